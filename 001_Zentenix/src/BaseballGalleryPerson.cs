@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Zentenix
+{
+	public class BaseballGalleryPerson : MonoBehaviour
+	{
+		public MeshRenderer		meshRenderer;
+		public MeshFilter		meshFilter;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Zentenix
+{
+	/// <summary>
+	/// 建物のプレハブを保持するクラス
+	/// </summary>
+	public class BuildingPrefabManager : PrefabStocker  
+	{
+	}
+}

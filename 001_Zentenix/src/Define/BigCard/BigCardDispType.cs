@@ -1,0 +1,9 @@
+namespace Zentenix.Define.BigCard
+{
+	public enum BigCardDispType
+	{
+		Full, //全て表示
+		Other,//相手選手表示
+		Base,//基本パラメタのみ表示
+	}
+}

@@ -1,0 +1,15 @@
+namespace Zentenix.Define.Option {
+	//####################################################################
+	//enums
+	//####################################################################
+
+	public enum OptionType {
+		Sound,
+		Support,
+		Push,
+		DataPassword,
+		License,
+		CampaignReward,
+		GraphicsSettings,
+	}
+}

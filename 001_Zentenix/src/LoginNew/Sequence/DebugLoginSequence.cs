@@ -1,0 +1,31 @@
+using System;
+using Miladex.Package;
+using Miladex.Package.File;
+using Zentenix.Event.Modules;
+using Zentenix.Lib.Modules;
+using Zentenix.MonsterCollection.Modules;
+using Zentenix.War.Modules;
+using UnityEngine;
+using Zentenix.Army.Modules;
+using Zentenix.MonsterCollection.WebModule.Protocol;
+using Zentenix.Modules;
+
+namespace Zentenix.LoginNew.Sequence
+{
+    /// <summary>
+    /// Only holds references to the debug login controls; the scene worker turns it off at start.
+    /// </summary>
+    [Serializable]
+    public class DebugLoginSequence : SequenceBase
+    {
+        public UIPanel Panel;
+        public UIToggle LoginTypeNormalToggle;
+        public UIPopupList HostsPopupList;
+        public UIInput LoginIdInput;
+        public UIInput PasswordInput;
+        public UIButton LoginButton;
+        public UIButton AutoSaveButton;
+        public UILabel AutoSaveLabel;
+        public UIButton ClearCustomerCodeButton;
+    }
+}

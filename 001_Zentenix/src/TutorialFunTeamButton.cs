@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// ちゅーとりある ふぁんてぃむ ぼたん
+/// </summary>
+public class TutorialFunTeamButton : MonoBehaviourExtends
+{
+	/// <summary>ぼたん</summary>
+	public UIButton Button;
+
+	/// <summary>ちーむろごすぷらいと</summary>
+	public UISprite TeamLogo;
+}

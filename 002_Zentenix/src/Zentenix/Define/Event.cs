@@ -1,0 +1,304 @@
+namespace Zentenix.Define
+{
+    /// <summary>
+    /// Event and notification kinds and their targets, with values shared with the server.
+    /// </summary>
+    public class Event
+    {
+        /// <summary>
+        /// Has no state. It only holds the nested enums.
+        /// </summary>
+        public Event()
+        {
+        }
+
+        /// <summary>
+        /// The hour from which an event applies. Condition0 means midnight every day. ConditionN
+        /// starts at hour N and covers users who launch before the next midnight, e.g. Condition13
+        /// covers launches from 13:00 to 0:00. Hours stop at 22.
+        /// </summary>
+        public enum ConditionType {
+            /** 毎日0時 */
+            Condition0 = 0,
+            /** 午前1時スタート0時までに起動したユーザ */
+            Condition1 = 1,
+            /** 午前2時スタート0時までに起動したユーザ */
+            Condition2 = 2,
+            /** 午前3時スタート0時までに起動したユーザ */
+            Condition3 = 3,
+            /** 午前4時スタート0時までに起動したユーザ */
+            Condition4 = 4,
+            /** 午前5時スタート0時までに起動したユーザ */
+            Condition5 = 5,
+            /** 午前6時スタート0時までに起動したユーザ */
+            Condition6 = 6,
+            /** 午前7時スタート0時までに起動したユーザ */
+            Condition7 = 7,
+            /** 午前8時スタート0時までに起動したユーザ */
+            Condition8 = 8,
+            /** 午前9時スタート0時までに起動したユーザ */
+            Condition9 = 9,
+            /** 午前10時スタート0時までに起動したユーザ */
+            Condition10 = 10,
+            /** 午前11時スタート0時までに起動したユーザ */
+            Condition11 = 11,
+            /** 午後0時スタート0時までに起動したユーザ */
+            Condition12 = 12,
+            /** 午後1時スタート0時までに起動したユーザ */
+            Condition13 = 13,
+            /** 午後2時スタート0時までに起動したユーザ */
+            Condition14 = 14,
+            /** 午後3時スタート0時までに起動したユーザ */
+            Condition15 = 15,
+            /** 午後4時スタート0時までに起動したユーザ */
+            Condition16 = 16,
+            /** 午後5時スタート0時までに起動したユーザ */
+            Condition17 = 17,
+            /** 午後6時スタート0時までに起動したユーザ */
+            Condition18 = 18,
+            /** 午後7時スタート0時までに起動したユーザ */
+            Condition19 = 19,
+            /** 午後8時スタート0時までに起動したユーザ */
+            Condition20 = 20,
+            /** 午後9時スタート0時までに起動したユーザ */
+            Condition21 = 21,
+            /** 午後10時スタート0時までに起動したユーザ */
+            Condition22 = 22
+        }
+
+        /// <summary>
+        /// Category of an event. It starts at 1 with no zero member, so a default-initialised value
+        /// matches no named category.
+        /// </summary>
+        public enum EventType {
+            /// <summary>
+            /// Season, gameplay, building and sponsor categories. 5 and 6 are operator and error
+            /// notices.
+            /// </summary>
+            EventSeason = 1,
+            EventGameplay = 2,
+            EventBuilding = 3,
+            EventSponsor = 4,
+            /** 運営案内 */
+            EventOperation = 5,
+            /** エラー配信案内 */
+            EventError = 6
+        }
+
+        /// <summary>
+        /// The screen or flow an event leads to. Values are grouped by hundreds per feature: 100
+        /// unseen games, 200 season and pennant, 300 hometown, 400 study abroad, 500 original
+        /// players, 600 NPB, 700 quests, 800 cost duels, 900 and up camps, scouts and guild events.
+        /// </summary>
+        public enum SpecificOperation {
+            /** その他 */
+            None = 0,
+            /** ログイン */
+            Login = 1,
+            /// <summary>
+            /// A newly registered user. It sits between Login (1) and LoginBonus (3).
+            /// </summary>
+            NewUser = 2,
+            /** ログインボーナス */
+            LoginBonus = 3,
+            /** 今日のけいかイベントへ */
+            UnseenGameToday = 100,
+            /** 昨日のけいかイベントへ */
+            UnseenGameYesterday = 101,
+            /** 過去試合結果へ */
+            UnseenGamePassed = 102,
+            /** クライマックスの結果へ */
+            UnseenGameClimax1st = 103,
+            /** クライマックスの結果へ */
+            UnseenGameClimax2nd = 104,
+            /** クライマックスの結果へ */
+            UnseenGameClimax3rd = 105,
+            /// <summary>
+            /// Last of the 100 block of unseen-game results, after the three climax stages.
+            /// </summary>
+            UnseenGameChampion = 106,
+            /** ペナントレース終了 */
+            SeasonEnd = 200,
+            /** 交流戦終了 */
+            InterleagueEnd = 201,
+            /// <summary>
+            /// Season-phase ends in the 200 block, next to SeasonEnd and InterleagueEnd.
+            /// </summary>
+            PennantEnd = 202,
+            /// <summary>
+            /// Strengthening-phase end, in the 200 block.
+            /// </summary>
+            StrengtheningEnd = 203,
+            /** **勝利おめでとう */
+            ClimaxWin = 204,
+            /** 惜しくも敗れてしまいました */
+            ClimaxLose = 205,
+            /** 日本一おめでとう */
+            ChampionEnd = 206,
+            /** リーグとランクの変更お知らせ */
+            LeagueRankChange = 207,
+            /** 試合中盤(開幕) */
+            PennantHalf = 208,
+            /** 試合終盤(開幕) */
+            PennantFinal = 209,
+            /** 公式戦日次MVP */
+            DailyMvp = 210,
+            /** 交流戦総勝ち抜きMVP */
+            InterleagueMvp = 211,
+            /** 開幕編成通期MVP */
+            PennantMvp = 212,
+            /** シーズン通期MVP */
+            SeasonMvp = 213,
+            /// <summary>
+            /// Season summaries. 215 is the double form of 214.
+            /// </summary>
+            SeasonSummary = 214,
+            /// <summary>
+            /// Double form of SeasonSummary (214).
+            /// </summary>
+            SeasonSummaryDouble = 215,
+            /** 週間トピックス */
+            ThisWeekSynopsis = 216,
+            /** 大学リーグ終了 */
+            DLeagueEnd = 217,
+            /** リーグ復帰戦1軍終了 */
+            ComeBackALeagueEnd = 218,
+            /** リーグ復帰戦2軍終了 */
+            ComeBackBLeagueEnd = 219,
+            /** リーグ復帰戦3軍終了 */
+            ComeBackCLeagueEnd = 220,
+            /** シーズン開始 */
+            SeasonStart = 221,
+            /// <summary>
+            /// Comeback league end for SS. Follows the A, B and C comeback ends (218 to 220) but
+            /// takes the next free number, 222.
+            /// </summary>
+            ComeBackSsLeagueEnd = 222,
+            /// <summary>
+            /// Daily total results. 224 is the halfway form.
+            /// </summary>
+            DailySumResult = 223,
+            /// <summary>
+            /// Halfway form of DailySumResult (223).
+            /// </summary>
+            DailySumResultHalfway = 224,
+            /// <summary>
+            /// Leads to a confirmation of the next pennant.
+            /// </summary>
+            ConfirmNextPennant = 225,
+            /** リーグ誕生イベントへ */
+            LeagueIntroduction = 226,
+            /** 中間結果 */
+            InterleagueHalfway = 227,
+            /** クライマックス誕生イベントへ */
+            ClimaxIntroduction = 228,
+            /** クライマックス終了イベントへ */
+            ClimaxEnd = 229,
+            /// <summary>
+            /// Recent events and before-result entries, 230 and 231.
+            /// </summary>
+            RecentlyEvent = 230,
+            /// <summary>
+            /// The before-result entry.
+            /// </summary>
+            BeforeResult = 231,
+            /** 交流戦結果イベントへ */
+            InterleagueResult = 232,
+            /// <summary>
+            /// 233 is skipped between InterleagueResult (232) and ChangeTeamCost (234).
+            /// </summary>
+            ChangeTeamCost = 234,
+            /// <summary>
+            /// Champion introduction, in the 200 block.
+            /// </summary>
+            ChampionIntroduction = 235,
+            /// <summary>
+            /// Pennant allotment, in the 200 block.
+            /// </summary>
+            GetPennantAlotment = 236,
+            /// <summary>
+            /// Interleague start, in the 200 block.
+            /// </summary>
+            InterleagueStart = 237,
+            /** リーグ・ランク変更(初回) */
+            LeagueRankChangeFirst = 238,
+            /** プラチナユーザ向け有効期限終了案内 */
+            PlatinumEndPreview = 239,
+            /// <summary>
+            /// Passport notice, listed after the platinum expiry notice (239).
+            /// </summary>
+            TsukudamaPassport = 240,
+            /** ホームタウン建設完了 */
+            HometownBuildComplete = 300,
+            /** ボールクラブレベルアップ */
+            HometownBallclubLevelUp = 301,
+            /** 首都化レベルアップ */
+            HometownCapitalizeLevelUp = 302,
+            /** 留学から帰国 */
+            AbroadReturn = 400,
+            /** 留学延長 */
+            AbroadExtend = 401,
+            /** 資格保持オリジナルの発見 */
+            OriginalPlayerFound = 501,
+            /** NPBベストナイン・プレゼント配布 */
+            NpbMatchPresent = 601,
+            /** NPBベストナイン・全員揃えて報酬GET */
+            NpbMatchAllClear = 602,
+            /** 新人クエストクリア */
+            RookieQuestClear = 701,
+            /** デイリークエストクリア */
+            DailyQuestClear = 702,
+            /** 全クエストクリア */
+            AllQuestClear = 703,
+            /** アチーブメントクエストクリア */
+            AchievementsQuestClear = 704,
+            /** 新人クエスト発生 */
+            RookieQuestArise = 705,
+            /** チームコスト決闘開始 */
+            StartFightingEvent = 801,
+            /** チームコスト決闘勝利 */
+            FinishFightingEvent = 802,
+            /** チームコスト決闘敗北 */
+            FinishFightingEventOut = 803,
+            /** トレーニングキャンプ開始 */
+            StartTrainingCamp = 901,
+            /** ドリームスカウト開始 */
+            StartDreamScout = 1001,
+            /** ドリームスカウト勝利 */
+            FinishDreamScout = 1002,
+            /** ドリームスカウト敗北 */
+            FinishDreamScoutOut = 1003,
+            /** フレキシブルギルド間交流戦勝利ボーナス */
+            Flexible = 1010,
+            /** SmashUP!開始 */
+            StartAllStars = 1021,
+            /** SmashUP!ギルド報酬勝利 */
+            FinishAllStarsGuild = 1022,
+            /** SmashUP!ギルド報酬敗北 */
+            FinishAllStarsGuildOut = 1023,
+            /** SmashUP!個人報酬勝利 */
+            FinishAllStarsGuildPersonal = 1024,
+            /** SmashUP!個人報酬敗北 */
+            FinishAllStarsGuildPersonalOut = 1025,
+            /** ギルド宝箱獲得 */
+            GuildTreasureBoxOpen = 1026,
+            /** ギルド宝箱解放 */
+            GuildTreasureBoxAllOpen = 1027
+        }
+
+        /// <summary>
+        /// Which users an event targets. UserAll (3) is its own value, not a bit combination of
+        /// free (1) and platinum (2).
+        /// </summary>
+        public enum TargetUser {
+            /// <summary>
+            /// Free (non-platinum) users.
+            /// </summary>
+            UserFree = 1,
+            /** プラチナユーザ向け */
+            UserPlatinum = 2,
+            /** 全ユーザ */
+            UserAll = 3
+        }
+    }
+}

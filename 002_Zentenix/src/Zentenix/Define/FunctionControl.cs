@@ -1,0 +1,35 @@
+namespace Zentenix.Define
+{
+    /// <summary>
+    /// Switches that open or close whole features.
+    /// </summary>
+    public class FunctionControl
+    {
+        /// <summary>
+        /// Has no state.
+        /// </summary>
+        public FunctionControl()
+        {
+        }
+
+        /// <summary>
+        /// Zero means open, so a default value leaves the feature open.
+        /// </summary>
+        public enum Controlstate {
+            /** 開く */
+            Open = 0,
+            /** クローズ */
+            Close = 1
+        }
+
+        /// <summary>
+        /// Feature that can be switched. It starts at 1, and zero matches no feature.
+        /// </summary>
+        public enum Functiontype {
+            /** ギルド */
+            Guild = 1,
+            /** ギルド間交流戦 */
+            Gvg = 2
+        }
+    }
+}

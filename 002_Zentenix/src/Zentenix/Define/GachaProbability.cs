@@ -1,0 +1,27 @@
+namespace Zentenix.Define
+{
+    /// <summary>
+    /// Gacha probability tiers.
+    /// </summary>
+    public class GachaProbability
+    {
+        /// <summary>
+        /// Has no state.
+        /// </summary>
+        public GachaProbability()
+        {
+        }
+
+        /// <summary>
+        /// Rarity tiers from 1 to 3, in ascending order.
+        /// </summary>
+        public enum RareType {
+            /** Normal */
+            Normal = 1,
+            /** Rare */
+            Rare = 2,
+            /** SRare */
+            SRare = 3
+        }
+    }
+}

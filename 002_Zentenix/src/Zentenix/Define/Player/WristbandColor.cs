@@ -1,0 +1,14 @@
+namespace Zentenix.Define.Player
+{
+	public enum WristbandColor
+	{
+		/// <summary>
+		/// Black is pinned to 0 and TeamColor is 4; there is no None member.
+		/// </summary>
+		Black = 0,
+		Red,
+		Blue,
+		White,
+		TeamColor,
+	}
+}

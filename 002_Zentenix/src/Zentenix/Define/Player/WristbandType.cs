@@ -1,0 +1,16 @@
+namespace Zentenix.Define.Player
+{
+	/// <summary>
+	/// リストバンドの識別IDを定義します。
+	/// </summary>
+	public enum WristbandType
+	{
+		/// <summary>
+		/// None is 0, so an unset field means no wristband.
+		/// </summary>
+		None,
+		WristShort,
+		WristLong,
+		FrontArm,
+	}
+}

@@ -1,0 +1,3 @@
+using System;
+using System.Collections.Generic;
+namespace Zentenix.ProtocolService{public class ExecuteTrainingCampParameterUp : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{public long playerId;public List<int> pointList;}[Serializable]public class Response : ProtocolResponse{public int status;public List<int> fielderExpList;public List<int> pitcherExpList;}public Request request = new Request();public Response response = new Response();public ExecuteTrainingCampParameterUp(){}public override string url{get{return "api/ExecuteTrainingCampParameterUp/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

@@ -1,0 +1,2 @@
+using System;
+namespace Zentenix.ProtocolService{public class ExitFunction : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{}[Serializable]public class Response : ProtocolResponse{public int status;}public Request request = new Request();public Response response = new Response();public ExitFunction(){}public override string url{get{return "api/ExitFunction/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

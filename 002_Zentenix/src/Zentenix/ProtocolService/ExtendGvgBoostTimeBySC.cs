@@ -1,0 +1,3 @@
+using System;
+using Zentenix.ProtocolService.Param;
+namespace Zentenix.ProtocolService{public class ExtendGvgBoostTimeBySC : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{public int eventId;public int useNum;}[Serializable]public class Response : ProtocolResponse{public int status;public PointInfo pointInfo;}public Request request = new Request();public Response response = new Response();public ExtendGvgBoostTimeBySC(){}public override string url{get{return "api/ExtendGvgBoostTimeBySC/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

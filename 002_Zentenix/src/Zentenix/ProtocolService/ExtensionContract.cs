@@ -1,0 +1,3 @@
+using System;
+using System.Collections.Generic;
+namespace Zentenix.ProtocolService{public class ExtensionContract : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{public List<long> playerId;public List<long> managerId;}[Serializable]public class Response : ProtocolResponse{public int status;}public Request request = new Request();public Response response = new Response();public ExtensionContract(){}public override string url{get{return "api/ExtensionContract/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

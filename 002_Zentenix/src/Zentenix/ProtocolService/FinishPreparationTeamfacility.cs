@@ -1,0 +1,3 @@
+using System;
+using Zentenix.ProtocolService.Param;
+namespace Zentenix.ProtocolService{public class FinishPreparationTeamfacility : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{public int type;public string condition;}[Serializable]public class Response : ProtocolResponse{public int status;public PointInfo pointInfo;}public Request request = new Request();public Response response = new Response();public FinishPreparationTeamfacility(){}public override string url{get{return "api/FinishPreparationTeamfacility/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

@@ -1,0 +1,3 @@
+using System;
+using Zentenix.ProtocolService.Param;
+namespace Zentenix.ProtocolService{public class GetAbroadImmediateReturnInfo : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{public long playerId;}[Serializable]public class Response : ProtocolResponse{public int status;public int costTicket;public int costSc;public StudyAbroadPlayerInfo player;}public Request request = new Request();public Response response = new Response();public GetAbroadImmediateReturnInfo(){}public override string url{get{return "api/GetAbroadImmediateReturnInfo/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

@@ -1,0 +1,3 @@
+using System;
+using System.Collections.Generic;
+namespace Zentenix.ProtocolService{public class GetAlbumPlayerInfo : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{public int cardId;}[Serializable]public class Response : ProtocolResponse{public int status;public int cardId;public List<int> param;}public Request request = new Request();public Response response = new Response();public GetAlbumPlayerInfo(){}public override string url{get{return "api/GetAlbumPlayerInfo/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

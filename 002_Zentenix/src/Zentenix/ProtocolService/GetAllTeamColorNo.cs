@@ -1,0 +1,3 @@
+using System;
+using System.Collections.Generic;
+namespace Zentenix.ProtocolService{public class GetAllTeamColorNo : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{}[Serializable]public class Response : ProtocolResponse{public int status;public List<int> colorNoList;}public Request request = new Request();public Response response = new Response();public GetAllTeamColorNo(){}public override string url{get{return "api/GetAllTeamColorNo/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

@@ -1,0 +1,4 @@
+using System;
+using System.Collections.Generic;
+using Zentenix.ProtocolService.Param;
+namespace Zentenix.ProtocolService{public class GetBeginnersLeagueProgress : ProtocolServiceBase{[Serializable]public class Request : ProtocolRequest{}[Serializable]public class Response : ProtocolResponse{public int status;public int progress;public BeginnersLeagueQuest questInfo;public int resumePoint;public int achieved;public List<string> currentStatus;public List<RewardInfo> totalRewardItems;public List<BeginnersLeagueMatchSet> matchSets;public List<PennantRanking> rankings;}public Request request = new Request();public Response response = new Response();public GetBeginnersLeagueProgress(){}public override string url{get{return "api/GetBeginnersLeagueProgress/";}}public override ProtocolRequest requestObject{get{return request;}}public override ProtocolResponse responseObject{get{return response;}set{response = (value as Response);}}}}

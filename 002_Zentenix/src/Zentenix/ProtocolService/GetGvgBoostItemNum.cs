@@ -1,0 +1,57 @@
+namespace Zentenix.ProtocolService
+{
+	using Zentenix.ProtocolService.Param;
+
+	/// <summary>
+	/// Client definition of the GetGvgBoostItemNum call. Its item fields match those in
+	/// GetGvgBonusTimeInfo.
+	/// </summary>
+	public class GetGvgBoostItemNum : ProtocolServiceBase
+	{
+		public Request request = new Request();
+		public Response response = new Response();
+
+		public override string url
+		{
+			get { return "api/GetGvgBoostItemNum/"; }
+		}
+		
+		public override ProtocolRequest requestObject
+		{
+			get
+			{
+				return request;
+			}
+		}
+		public override ProtocolResponse responseObject
+		{
+			get
+			{
+				return response;
+			}
+			set
+			{
+				// A reply object of any other type sets response to null.
+				response = value as Response;
+			}
+		}
+		/// リクエスト用定義
+		[System.Serializable]
+		public class Request : ProtocolRequest
+		{
+			public int eventId;
+
+		}
+		/// レスポンス用定義
+		[System.Serializable]
+		public class Response : ProtocolResponse
+		{
+			public int status;
+			public int count;
+			public int itemType;
+			public int itemId;
+
+		}
+	}
+
+}

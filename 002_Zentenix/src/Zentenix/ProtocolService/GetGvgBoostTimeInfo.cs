@@ -1,0 +1,61 @@
+namespace Zentenix.ProtocolService
+{
+	using Zentenix.ProtocolService.Param;
+
+	/// <summary>
+	/// Client definition of the GetGvgBoostTimeInfo call.
+	/// </summary>
+	public class GetGvgBoostTimeInfo : ProtocolServiceBase
+	{
+		public Request request = new Request();
+		public Response response = new Response();
+
+		public override string url
+		{
+			get { return "api/GetGvgBoostTimeInfo/"; }
+		}
+		
+		public override ProtocolRequest requestObject
+		{
+			get
+			{
+				return request;
+			}
+		}
+		public override ProtocolResponse responseObject
+		{
+			get
+			{
+				return response;
+			}
+			set
+			{
+				// A reply object of any other type sets response to null.
+				response = value as Response;
+			}
+		}
+		/// リクエスト用定義
+		[System.Serializable]
+		public class Request : ProtocolRequest
+		{
+			public int eventId;
+
+		}
+		/// レスポンス用定義
+		[System.Serializable]
+		public class Response : ProtocolResponse
+		{
+			public int status;
+			/// <summary>
+			/// A double, so the multiplier can be fractional.
+			/// </summary>
+			public double rate;
+			public int maxExtensionSec;
+			public int maxSec;
+			public int skillMaterialDropCount;
+			public int useSc;
+
+		}
+	}
+
+}

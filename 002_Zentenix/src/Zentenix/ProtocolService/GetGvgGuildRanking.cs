@@ -1,0 +1,56 @@
+namespace Zentenix.ProtocolService
+{
+	using System.Collections.Generic;
+	using Zentenix.ProtocolService.Param;
+
+	/// <summary>
+	/// Client definition of the GetGvgGuildRanking call. Its response shape matches
+	/// GetGvgGuildMiddleRanking.
+	/// </summary>
+	public class GetGvgGuildRanking : ProtocolServiceBase
+	{
+		public Request request = new Request();
+		public Response response = new Response();
+
+		public override string url
+		{
+			get { return "api/GetGvgGuildRanking/"; }
+		}
+		
+		public override ProtocolRequest requestObject
+		{
+			get
+			{
+				return request;
+			}
+		}
+		public override ProtocolResponse responseObject
+		{
+			get
+			{
+				return response;
+			}
+			set
+			{
+				// A reply object of any other type sets response to null.
+				response = value as Response;
+			}
+		}
+		/// リクエスト用定義
+		[System.Serializable]
+		public class Request : ProtocolRequest
+		{
+			public int eventId;
+
+		}
+		/// レスポンス用定義
+		[System.Serializable]
+		public class Response : ProtocolResponse
+		{
+			public int status;
+			public List<EventRankInfo> ranking;
+
+		}
+	}
+
+}

@@ -1,0 +1,34 @@
+using System;
+
+namespace Zentenix.ProtocolService
+{
+    /// <summary>
+    /// Message for GetLastSeasonResults. The request has no fields and the response carries only a
+    /// status.
+    /// </summary>
+    public class GetLastSeasonResults : ProtocolServiceBase
+    {
+        [Serializable]
+        public class Request : ProtocolRequest
+        {
+        }
+
+        [Serializable]
+        public class Response : ProtocolResponse
+        {
+            public int status;
+        }
+
+        public Request request = new Request();
+        public Response response = new Response();
+
+        public override string url { get { return "api/GetLastSeasonResults/"; } }
+
+        public override ProtocolRequest requestObject { get { return request; } }
+        /// <summary>
+        /// Any object that is not this Response type becomes null here.
+        /// </summary>
+        public override ProtocolResponse responseObject { get { return response; } set { response = value as Response; } }
+
+    }
+}

@@ -1,0 +1,18 @@
+namespace Zentenix.ProtocolService.Param
+{
+	using System;
+	using System.Collections.Generic;
+	using Zentenix.ProtocolService.Enum;
+	
+	/// <summary>
+	/// gameCntList holds a count for each game in the round.
+	/// </summary>
+	[Serializable]
+	public class TournamentGameConfirmed
+	{
+		public int gameType;
+		public int round;
+		public List<int> gameCntList;
+		public long teamId;
+	}
+}

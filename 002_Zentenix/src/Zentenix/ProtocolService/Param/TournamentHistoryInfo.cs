@@ -1,0 +1,21 @@
+namespace Zentenix.ProtocolService.Param
+{
+	using System;
+	using Zentenix.ProtocolService.Enum;
+	
+	/// <summary>
+	/// A past edition of a tournament, together with its champion.
+	/// </summary>
+	[Serializable]
+	public class TournamentHistoryInfo
+	{
+		public int tournamentId;
+		public int number;
+		public string startDate;
+		public int entryStatus;
+		public int rank;
+		public long championTeamId;
+		public int championLogo;
+		public string championTeamName;
+	}
+}

@@ -1,0 +1,17 @@
+namespace Zentenix.ProtocolService.Param
+{
+	using System;
+	using Zentenix.ProtocolService.Enum;
+	
+	/// <summary>
+	/// One player's slot in a tournament order, with rarity and position.
+	/// </summary>
+	[Serializable]
+	public class TournamentPlayerOrder
+	{
+		public long playerCardId;
+		public long originalPlayerId;
+		public int rarity;
+		public int position;
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using Zentenix.ProtocolService.Param;
+namespace Zentenix
+{
+    namespace ProtocolService
+    {
+        /// <summary>
+        /// Starts pitcher training. The request is empty and the reply is a status only.
+        /// </summary>
+        public class StartPitcherTraining : ProtocolServiceBase
+        {
+            [Serializable]
+            public class Request : ProtocolRequest
+            {
+            }
+
+            [Serializable]
+            public class Response : ProtocolResponse
+            {
+                public int status;
+            }
+
+            public Request request = new Request();
+            public Response response = new Response();
+            public override string url { get { return "api/StartPitcherTraining/"; } }
+
+            public override ProtocolRequest requestObject { get { return request; } }
+            public override ProtocolResponse responseObject { get { return response; } set { response = value as Response; } }
+        }
+    }
+}
