@@ -69,10 +69,10 @@ public class AppUIAssetLoadingIcon : AppUIControl
 	/// </summary>
 	public static void Destroy(AppUIAssetLoadingIcon icon ) 
 	{
-		if(icon.dfd!=null)
+		if(icon.m_gameObject!=null)
         {
-            UnityEngine.GameObject.Destroy(icon.dfd);
-            icon.dfd=null;
+            UnityEngine.GameObject.Destroy(icon.m_gameObject);
+            icon.m_gameObject=null;
         }
 	}
 	

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SerifJsonData;
 using System.Collections.Generic;
 
 using Zentenix;

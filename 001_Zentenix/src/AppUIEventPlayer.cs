@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SerifJsonData;
 using System.Collections.Generic;
 
 using Zentenix;

@@ -64,13 +64,13 @@ namespace Zentenix
 		}
 		
 		/// <summary>
-		/// Destroys only the wrapped GameObject. After this call, dfd is null.
+		/// Destroys only the wrapped GameObject. After this call, m_gameObject is null.
 		/// </summary>
 		public static void	Destroy( AppUIProcessingIcon icon )
 		{
-			if ( icon.dfd != null ) {
-				UnityEngine.Object.Destroy( icon.dfd );
-				icon.dfd = null;
+			if ( icon.m_gameObject != null ) {
+				UnityEngine.Object.Destroy( icon.m_gameObject );
+				icon.m_gameObject = null;
 			}
 		}
 	}

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zentenix.Define;
+using Player = Zentenix.Define.Player;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 

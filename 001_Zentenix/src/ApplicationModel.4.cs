@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Player;
-using Zentenix.Define.CommonDefine;
-using Zentenix.Define.BeginnersLeagueEvent;
+using static Zentenix.Define.BeginnersLeagueEvent;
 
 namespace Zentenix
 {
@@ -616,6 +615,7 @@ namespace Zentenix
 		{
 			// The name comparison ignores letter case through ToLower. When several rows match,
 			// the first in list order wins.
+			if (protocolHostSpec == null) return null;
 			var work = protocolHostSpec.FindAll(x => x.ProtocolName.ToLower() == protocolName.ToLower());
 			if (work.Count == 0) return null;
 
@@ -633,7 +633,7 @@ namespace Zentenix
 		/// <summary>
 		/// 大会の活躍度のための各素質レベルのランダム取得セレクタ取得
 		/// </summary>
-		public RankSelector<AptitudeLevel, int> GetBattingLinkageSelfPointSelector()
+		public RankSelector<Define.CommonDefine.AptitudeLevel, int> GetBattingLinkageSelfPointSelector()
 		{
 			return battingLinkageSelfPointSelector;
 		}

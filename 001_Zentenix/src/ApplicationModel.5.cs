@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define;
+using Player = Zentenix.Define.Player;
 
 namespace Zentenix
 {
@@ -15,6 +16,15 @@ namespace Zentenix
             public bool                                     IsChangedTeamColor;//チームカラーが変更したかどうか
             public ProtocolService.GetStrengtheningMenuInfo.Response   StrengtheningMenuInfo;//ロビーに紐づく情報//年間振返りお知らせ用
             public ProtocolService.GetSuccessPlayers.Response          SuccessPlayers;      //こちらにも　年間振り返りお知らせ用
+        }
+
+        /// <summary>
+        /// One tournament's status pair from GetTournamentMainStatus, as TopSceneWorker stores it.
+        /// </summary>
+        public struct TournamentStatus
+        {
+            public int status;
+            public bool isEntry;
         }
 
         private class OriginalPlayerSet

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zentenix;
 using Zentenix.Define;
-using Zentenix.Define.Inventory;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService.Param;
 
@@ -20,7 +19,7 @@ namespace Zentenix
         /// マスタデータ初期化
         /// </summary>
         /// <returns></returns>
-        private IEnumerator MasterDataInitialize()
+        private IEnumerator CoLoadMasterData()
         {
             // A single loader is reused for every table. Each GetAsset call reads the asset from
             // the LoadAsync just before it, so every load and its read must stay paired in this
@@ -376,9 +375,9 @@ namespace Zentenix
             // 能力回復チケットデータの読み込み
             yield return LoadSpec<CostupTicketSpecList>(loader, l =>
             {
-                costupTicketSpec = l.list;
+                costupTicketSpec = l.list.FirstOrDefault();
                 costupTicketSpecDic = new Dictionary<int, CostupTicketSpec>();
-                foreach (var spec in costupTicketSpec)
+                foreach (var spec in l.list)
                 {
                     costupTicketSpecDic[spec.ItemId] = spec;
                 }

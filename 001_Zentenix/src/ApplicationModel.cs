@@ -512,6 +512,8 @@ public partial class ApplicationModel : MonoBehaviourSingleton<ApplicationModel>
     [SerializeField]
     private CostupTicketSpec costupTicketSpec;
 
+    private Dictionary<int, CostupTicketSpec> costupTicketSpecDic;
+
     [SerializeField]
     private List<ScoutTicketSpec> scoutTicketSpec = null;
 
@@ -994,6 +996,39 @@ public partial class ApplicationModel : MonoBehaviourSingleton<ApplicationModel>
 
     [SerializeField]
     private List<RankUpDownBorderSpec> rankUpDownBorderSpec = null;
+
+    [SerializeField]
+    private List<SecretarySerifSpec> secretarySerifSpec = new List<SecretarySerifSpec>();
+
+    [SerializeField]
+    private List<AroundAptitudeBattingLinkagePointSpec> aroundAptitudeBattingLinkagePointSpec = new List<AroundAptitudeBattingLinkagePointSpec>();
+
+    [SerializeField]
+    private List<AptitudeBattingLinkagePointSpec> aptitudeBattingLinkagePointSpec = new List<AptitudeBattingLinkagePointSpec>();
+
+    [SerializeField]
+    private List<ConditionBattingLinkagePointSpec> conditionBattingLinkagePointSpec = new List<ConditionBattingLinkagePointSpec>();
+
+    [SerializeField]
+    private List<ManagerBattingLinkagePointSpec> managerBattingLinkagePointSpec = new List<ManagerBattingLinkagePointSpec>();
+
+    [SerializeField]
+    private List<ProfileBattingLinkagePointSpec> profileBattingLinkagePointSpec = new List<ProfileBattingLinkagePointSpec>();
+
+    [SerializeField]
+    private List<PlayerParamBasicRankSpec> playerParamBasicRankSpec = new List<PlayerParamBasicRankSpec>();
+
+    [SerializeField]
+    private List<PlayerParamBattingAptitudeRankSpec> playerParamBattingAptitudeRankSpec = new List<PlayerParamBattingAptitudeRankSpec>();
+
+    [SerializeField]
+    private List<PlayerParamFieldingAptitudeRankSpec> playerParamFieldingAptitudeRankSpec = new List<PlayerParamFieldingAptitudeRankSpec>();
+
+    [SerializeField]
+    private List<PlayerParamPitchingAptitudeRankSpec> playerParamPitchingAptitudeRankSpec = new List<PlayerParamPitchingAptitudeRankSpec>();
+
+    [SerializeField]
+    private List<PlayerParamPopularityRankSpec> playerParamPopularityRankSpec = new List<PlayerParamPopularityRankSpec>();
 }
 
 }

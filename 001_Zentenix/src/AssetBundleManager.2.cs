@@ -230,9 +230,9 @@ public class AssetBundleManager : MonoBehaviourSingleton<AssetBundleManager>
             return true;
         }
 
-        // For Separate bundles the asset name is appended to the path. Bundle names are compared
+        // For OneOnOne bundles the asset name is appended to the path. Bundle names are compared
         // in lower case.
-        string path = dualPath.AssetBundleType == AssetLoader.AssetBundleType.Separate
+        string path = dualPath.AssetBundleType == AssetLoader.ABType.OneOnOne
             ? dualPath.AssetBundlePath + assetName
             : dualPath.AssetBundlePath;
         string assetBundleName = path.ToLower();
@@ -273,7 +273,7 @@ public class AssetBundleManager : MonoBehaviourSingleton<AssetBundleManager>
             yield break;
         }
 
-        string path = dualPath.AssetBundleType == AssetLoader.AssetBundleType.Separate
+        string path = dualPath.AssetBundleType == AssetLoader.ABType.OneOnOne
             ? dualPath.AssetBundlePath + assetName
             : dualPath.AssetBundlePath;
         string assetBundleName = path.ToLower();

@@ -170,6 +170,7 @@ namespace Zentenix
             AutomaticOrder,     // 戦略の自動配置
             TsukudamaPassport,
             CommonDrumroll,
+            None = -1,          // 未指定 (AppUIScene の初期値)
         };
 
         public AssetLoader(LoaderMode mode)

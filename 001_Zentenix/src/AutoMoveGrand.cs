@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Cue;
 using System;
+using static Zentenix.Cue;
 
 namespace Zentenix
 {

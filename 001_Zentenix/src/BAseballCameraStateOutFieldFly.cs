@@ -1,5 +1,5 @@
 using Zentenix.Baseball;
-using Zentenix.Baseball.ConstBaseballScene;
+using Role = Zentenix.Baseball.ConstBaseballScene.Role;
 
 namespace Zentenix
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Zentenix.Baseball;
-using Zentenix.Baseball.ConstBaseballScene;
+using CameraPositionType = Zentenix.Baseball.ConstBaseballScene.CameraPositionType;
+using Role = Zentenix.Baseball.ConstBaseballScene.Role;
 
 namespace Zentenix
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define;
 using Zentenix.Define.Player;
-using Zentenix.Baseball.ConstBaseballScene;
+using SceneType = Zentenix.Baseball.ConstBaseballScene.SceneType;
+using PitBatType = Zentenix.Baseball.ConstBaseballScene.PitBatType;
+using CatchingCourse = Zentenix.Baseball.ConstBaseballScene.CatchingCourse;
 
 namespace Zentenix
 {

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Baseball;
-using Zentenix.Baseball.ConstBaseballScene;
 using Zentenix.Define;
 using Zentenix.Define.Player;
-using Zentenix.Network.Protocol;
-using Zentenix.Norrarel;
 using UnityEngine;
+using Role = Zentenix.Baseball.ConstBaseballScene.Role;
 
 namespace Zentenix
 {

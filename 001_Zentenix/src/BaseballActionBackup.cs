@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zentenix.Baseball;
-using Zentenix.Baseball.Property;
 
 namespace Zentenix
 {

@@ -298,7 +298,7 @@ namespace Zentenix
         
         /// <summary>
         /// Returns without sending anything if there is no throw to this fielder, the base is
-        /// invalid, the catch is not Safe, or no runner targets that base.
+        /// invalid, the catch is not Ok, or no runner targets that base.
         /// </summary>
         private void SendCallUmpireResult()
         {
@@ -315,7 +315,7 @@ namespace Zentenix
                 return;
             }
 
-            if (throwingInfo.m_catchingResult == BaseballSceneData.CatchingResult.Safe)
+            if (throwingInfo.m_catchingResult == ConstBaseballCommon.CatchingResult.Ok)
             {
                 BaseballSceneRunnerActionInfoRawData runnnerInfo = CurrentAtBatData.runnerActionInfoList.FirstOrDefault(obj => obj.m_targetBaseId == baseId);
                 if (runnnerInfo == null)

@@ -75,7 +75,7 @@ namespace Zentenix
 					ChangeState(BaseballActionState.StandNoThrow);
 				}
 				//座標補正が必要な野手[WaitThrowing]
-				else if (ParameterBank.Peek<object>(ParameterBank.Key.BaseCovering) != null) {
+				else if (ParameterBank.Peek<object>(ParameterBank.Key.BaseCovering, null) != null) {
 					Context.property.ThrowingTargetPositionPassball = Context.property.ActionList.CoverPosition;
 					ChangeState(BaseballActionState.WaitThrowing);
 				}

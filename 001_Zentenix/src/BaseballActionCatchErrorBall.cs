@@ -45,7 +45,7 @@ namespace Zentenix
 					SignalNextSceneEvent();
 					ChangeState(BaseballActionState.BeLazy);
 				}
-				else if (ParameterBank.Peek<object>(ParameterBank.Key.BaseCovering) != null) {
+				else if (ParameterBank.Peek<object>(ParameterBank.Key.BaseCovering, null) != null) {
 					Context.property.ThrowingTargetPositionPassball = Context.property.ActionList.CoverPosition;
 					ChangeState(BaseballActionState.WaitThrowing);
 				}

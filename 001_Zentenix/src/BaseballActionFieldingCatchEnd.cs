@@ -20,7 +20,7 @@ namespace Zentenix
 		{
 			// Jogging or faster moves get their own stop motion here; slower ones only pick the
 			// follow-up pose below.
-			if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType >= BaseballPlaybackEngine.FieldingInformation.MoveType.JogLeftOrRight)
+			if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType >= BaseballAnimationThrowSetup.CatchAnimationParameter.MoveType.JogLeftOrRight)
 			{
 				bool flag = false;
 				// An appeal flag replaces the dash stop only when it is diving or sliding; any

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ConstBaseballScene = Zentenix.Baseball.ConstBaseballScene;
 
 namespace Zentenix
 {

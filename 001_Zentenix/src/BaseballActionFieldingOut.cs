@@ -603,7 +603,7 @@ namespace Zentenix
                     SignalNextSceneEvent();
                     ChangeState(BaseballActionState.BeLazy);
                 }
-                else if (ParameterBank.Peek<object>(ParameterBank.Key.BaseCovering) != null)
+                else if (ParameterBank.Peek<object>(ParameterBank.Key.BaseCovering, null) != null)
                 {
                     // A pending cover entry in ParameterBank sends the ball to the cover position
                     // and takes priority over a normal throw.

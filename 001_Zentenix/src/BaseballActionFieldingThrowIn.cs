@@ -1,4 +1,3 @@
-using ConstParameter;
 using Zentenix;
 using UnityEngine;
 
@@ -102,7 +101,7 @@ public class BaseballActionFieldingThrowIn : BaseballActionState
         {
             // Infield throws with frame data use the shared throw setup, which returns the state
             // hash that OnUpdate watches.
-            this.nameHash = this.SetupSharedThrowAnimation(throwFrames, forward);
+            this.nameHash = this.SetupSharedThrowAnimation(throwFrames[0], forward);
         }
     }
 

@@ -131,7 +131,7 @@ namespace Zentenix
 						// state transitions catch on base after clean-up.
 						
 						// clean-up after running.
-						ResetLookAt(fastBlend: true);
+						ResetLookAt(interpolate: false);
 						
 						ChangeState(BaseballActionState.CatchOnBase);
 					}

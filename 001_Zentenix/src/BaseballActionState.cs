@@ -1150,7 +1150,7 @@ namespace Zentenix
 		}
 
 
-		protected bool CheckRangeInTargetPosition (Vector3 targetPosition, float range)
+		protected bool CheckRangeInTargetPosition (Vector3 targetPosition, float range = 1.0f)
 		{
 			Vector3 vec = targetPosition - Context.transform.position;
 			vec.y = 0.0f;

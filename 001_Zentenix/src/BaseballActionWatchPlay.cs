@@ -302,7 +302,7 @@ namespace Zentenix
 					//打球は最後までみてから.
 					if(IsAnimationFinish(ConstAnimatorStateName.UmpireBatted))
 					{
-						BaseballSceneRunnerStatusData statusData = BaseballSceneQuery.GetLastHomeInRunnerData(CurrentAtBatData);
+						BaseballSceneRunnerActionInfoRawData statusData = BaseballSceneQuery.GetLastHomeInRunnerData(CurrentAtBatData);
 						if(statusData != null)
 						{
 							// ランナーがホームに入っているので、セーフをコールする

@@ -475,7 +475,7 @@ namespace Zentenix
                     // right-throwing catcher, bases empty gives 8.
                     bool isGutsPoseUsed = IsGutsPoseUsed(atbatData);
 
-                    if (atbatData.TeamSide == ConstBaseballCommon.InningSide.Top)
+                    if (atbatData.InningSide == ConstBaseballCommon.InningSide.Top)
                     {
                         // 左投げ
                         if (catcherSpec.ThrowsType == Define.Player.RightAndLeft.L)

@@ -3,7 +3,8 @@ using System.Linq;
 using System.Collections.Generic;
 
 using Zentenix.Baseball;
-using Zentenix.Baseball.ConstBaseballScene;
+using Area = Zentenix.Baseball.ConstBaseballScene.Area;
+using Role = Zentenix.Baseball.ConstBaseballScene.Role;
 
 #if UNITY_EDITOR
 using UnityEditor;
@@ -464,7 +465,7 @@ namespace Zentenix
 						{
 							int addValue = 0;
 
-							if (atbatData.TeamSide == GameConstants.Mof.TeamSide.MOF_FRONT)
+							if (atbatData.TeamSide == ConstBaseballCommon.TeamSide.Visitor)
 							{
 								addValue = 1;
 							}
@@ -1223,7 +1224,7 @@ namespace Zentenix
 							else if (atbatData.IsInningChange == true && behavior.appearanceData.ThrowsType == Define.Player.RightAndLeft.RIGHT)
 							{
 								int addValue = 0;
-								if (atbatData.TeamSide == GameConstants.Mof.TeamSide.MOF_FRONT)
+								if (atbatData.TeamSide == ConstBaseballCommon.TeamSide.Visitor)
 								{
 									addValue = 1;
 								}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Zentenix.Baseball;
-using SceneData;
 
 namespace Zentenix
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zentenix.Baseball;
 using Zentenix.Define;
-using Zentenix.Scenario;
 
 namespace Zentenix
 {

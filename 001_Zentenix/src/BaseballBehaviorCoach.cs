@@ -1,8 +1,6 @@
 using UnityEngine;
 using Zentenix;
-using Zentenix.Utility;
 using Zentenix.Baseball;
-using Zentenix.Baseball.Appearance;
 
 namespace Zentenix {
 	/// <summary>
@@ -65,7 +63,7 @@ namespace Zentenix {
 		private void ResponseWarmup(BaseballEventMessage message) {
 			BaseballWarmupEventMessage data = message as BaseballWarmupEventMessage;
 			if(data != null) {
-				if(data.target == BaseballWarmupEventMessage.Target.Pitcher && this.role == ConstBaseballScene.Role.Coach) {
+				if(data.target == ConstBaseballScene.Role.Pitcher && this.role == ConstBaseballScene.Role.Coach) {
 					// Only the generic coach role moves, to the shared pitcher-switch spot, when
 					// the pitcher warms up.
 					BaseballLocationBasedService.Data location = BaseballPlaybackEngine.Instance.locations[ConstBaseballScene.Area.SwitchPitcher_Fielder02_Coach];

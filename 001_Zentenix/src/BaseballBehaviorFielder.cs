@@ -1,5 +1,4 @@
 using Zentenix.Baseball;
-using DSSUnity;
 using System.Collections.Generic;
 using UnityEngine;
 

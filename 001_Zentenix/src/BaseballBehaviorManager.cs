@@ -1,5 +1,4 @@
 using Zentenix.Baseball;
-using DSSUnity;
 using UnityEngine;
 
 namespace Zentenix

@@ -1,5 +1,4 @@
 using Zentenix.Baseball;
-using DSSUnity;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -219,7 +218,7 @@ namespace Zentenix
                 case ConstBaseballScene.PitBatType.Strike:
                     break;
                 case ConstBaseballScene.PitBatType.StrikeOut:
-                    ConstBaseballCommon.BaseId stealBaseId = data.GetStealBaseId();
+                    ConstBaseballCommon.BaseId stealBaseId = BaseballSceneQuery.GetStealBaseId(data);
                     // The pitcher plays its after-pitch motion on a strikeout only when no runner
                     // is stealing and the batter did not swing.
                     if (stealBaseId == ConstBaseballCommon.BaseId.Invalid && data.SwingType == ConstBaseballScene.SwingType.NoSwing)
@@ -248,7 +247,7 @@ namespace Zentenix
         void ResponseThrowSteal(BaseballEventMessage message)
         {
             BaseballSceneAtBatData data = message.GetUserData<BaseballSceneAtBatData>();
-            ConstBaseballCommon.BaseId stealBaseId = data.GetStealBaseId();
+            ConstBaseballCommon.BaseId stealBaseId = BaseballSceneQuery.GetStealBaseId(data);
             // Only a steal base of First starts the after-pitch motion here; other steal bases
             // leave the pitcher's animation alone.
             if (stealBaseId == ConstBaseballCommon.BaseId.First)

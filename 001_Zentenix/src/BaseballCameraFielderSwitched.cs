@@ -1,6 +1,7 @@
 using UnityEngine;
 using Zentenix.Baseball;
-using Zentenix.Baseball.ConstBaseballScene;
+using SwitchType = Zentenix.Baseball.ConstBaseballScene.SwitchType;
+using Role = Zentenix.Baseball.ConstBaseballScene.Role;
 
 namespace Zentenix
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Zentenix.Baseball;
-using Zentenix.Baseball.ConstBaseballScene;
+using SwitchType = Zentenix.Baseball.ConstBaseballScene.SwitchType;
 
 namespace Zentenix
 {

@@ -1,6 +1,8 @@
-using Zentenix.Baseball.ConstBaseballScene;
 using System.Collections.Generic;
 using UnityEngine;
+using CameraPositionType = Zentenix.Baseball.ConstBaseballScene.CameraPositionType;
+using Role = Zentenix.Baseball.ConstBaseballScene.Role;
+using BaseSituation = Zentenix.Baseball.ConstBaseballScene.BaseSituation;
 
 
 

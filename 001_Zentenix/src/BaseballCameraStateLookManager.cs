@@ -1,6 +1,9 @@
 using UnityEngine;
 using Zentenix.Baseball;
-using Zentenix.Baseball.ConstBaseballScene;
+using Role = Zentenix.Baseball.ConstBaseballScene.Role;
+using SceneType = Zentenix.Baseball.ConstBaseballScene.SceneType;
+using SwitchType = Zentenix.Baseball.ConstBaseballScene.SwitchType;
+using TeamSide = Zentenix.ConstBaseballCommon.TeamSide;
 
 namespace Zentenix
 {

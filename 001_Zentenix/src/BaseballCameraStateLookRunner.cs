@@ -1,6 +1,6 @@
 using UnityEngine;
 using Zentenix.Baseball;
-using Zentenix.Baseball.ConstBaseballScene;
+using Role = Zentenix.Baseball.ConstBaseballScene.Role;
 
 namespace Zentenix
 {

@@ -48,7 +48,7 @@ namespace Zentenix
             }
             else
             {
-                global::Debug.LogError("not found BaseballMessageManager.");
+                UnityEngine.Debug.LogError("not found BaseballMessageManager.");
             }
 
             // Sheets are collected only after loading. Until then SetAllAnimationType does nothing

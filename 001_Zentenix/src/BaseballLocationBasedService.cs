@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zentenix.Baseball;
 using ConstBaseballScene = Zentenix.Baseball.ConstBaseballScene;
-using ConstBaseballCommon;
+using FielderShift = Zentenix.ConstBaseballCommon.FielderShift;
 
 namespace Zentenix
 {

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using UnityEngine;
 using System.Collections.Generic;
+using Debug = UnityEngine.Debug;
 
 namespace Zentenix
 {

@@ -1,6 +1,7 @@
 using System.Collections;
 using Zentenix.Baseball;
 using Zentenix.Define;
+using Player = Zentenix.Define.Player;
 
 namespace Zentenix
 {

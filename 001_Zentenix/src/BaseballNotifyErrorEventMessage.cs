@@ -1,5 +1,4 @@
 using UnityEngine;
-using SceneData;
 using Zentenix.Baseball;
 
 namespace Zentenix

@@ -4,6 +4,7 @@ using System.Collections;
 using UnityEngine;
 using Zentenix.Baseball;
 using Zentenix.Define;
+using Player = Zentenix.Define.Player;
 
 namespace Zentenix
 {

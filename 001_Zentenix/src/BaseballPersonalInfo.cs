@@ -1,6 +1,4 @@
-using Ghost.xmlsheet;
 using System;
-using gu.db;
 
 namespace Zentenix
 {

@@ -150,7 +150,7 @@ namespace Zentenix
 			// IsPhysicalbased allows it; otherwise it stays asleep.
 			var data = message.GetUserData<BaseballSceneAtBatData>();
 			//通常シーンの場合
-			if (data.SceneType == BaseballSceneAtBatData.eSceneType.Normal)
+			if (data.SceneType == Baseball.ConstBaseballScene.SceneType.Batted)
 			{
 				//最初の守備側アクションを取得する
 				var fielderInfo = BaseballSceneQuery.GetFirstAction(data);

@@ -66,25 +66,25 @@ namespace Zentenix
 			ProgressHelper.BeginTips();
 			ProgressHelper.BeginLoading(false);
 			bool downloadError = false;
-			var loadFromAssetBundle = (SystemSetting.Instance.LoadAssetMode == SystemSetting.LoadAssetModeType.AssetBundle ||
+			var loadFromAssetBundle = (SystemSetting.Instance.LoadAssetMode == SystemSetting.LoadAssetModeType.ServerAssetBundle ||
 			                           SystemSetting.Instance.LoadAssetMode == SystemSetting.LoadAssetModeType.LocalAssetBundle);
 			if (loadFromAssetBundle)
 			{
 				var loader = AssetBundleManager.Instance.LoadLevelAsync(assetBundle, sceneName, false);
 				StartCoroutine(loader);
 				ProgressHelper.Instance.ShowLoading();
-				ProgressHelper.InitProgressBar(100);
+				ProgressHelper.InitProgressBar(100, 1);
 				while (!loader.IsDone())
 				{
 					var async = loader.GetAsyncOperation();
 					if (async != null)
 					{
 						// Scene load progress from 0 to 1 is scaled to the bar's 0 to 100 range.
-						ProgressHelper.SetProgressBarValue((int)(async.progress * 100));
+						ProgressHelper.SetProgressBarValue((int)(async.progress * 100), 0);
 					}
 					yield return null;
 				}
-				ProgressHelper.SetProgressBarValue(100);
+				ProgressHelper.SetProgressBarValue(100, 1);
 				// Waits one frame so the full bar is drawn before the loading view hides.
 				yield return null;
 				ProgressHelper.Instance.HideLoading();

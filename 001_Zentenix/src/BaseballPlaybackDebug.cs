@@ -338,7 +338,7 @@ namespace Zentenix
 			}
 			catch(System.Exception e)
 			{
-				global::Debug.LogError(e);
+				UnityEngine.Debug.LogError(e);
 			}
 		}
 
@@ -354,7 +354,7 @@ namespace Zentenix
 			}
 			catch(System.Exception e)
 			{
-				global::Debug.LogError(e);
+				UnityEngine.Debug.LogError(e);
 			}
 		}
 
@@ -379,7 +379,7 @@ namespace Zentenix
 			}
 			catch(System.Exception e)
 			{
-				global::Debug.LogError(e);
+				UnityEngine.Debug.LogError(e);
 			}
 		}
 
@@ -399,7 +399,7 @@ namespace Zentenix
 			}
 			catch(System.Exception e)
 			{
-				global::Debug.LogError(e);
+				UnityEngine.Debug.LogError(e);
 			}
 		}
 

@@ -174,7 +174,7 @@ namespace Zentenix {
 		/// Restores the normal frame rate and a timeScale of 1 that playback may have changed.
 		/// </summary>
 		public void ToScoreboard() {
-			bgmController.StopDigest(fadeOut: true);
+			bgmController.StopDigest(immediately: false);
 			GraphicsSettingsWindow.ChangeTargetFrameRate(true);
 			Time.timeScale = 1.0f;
 		}

@@ -1576,7 +1576,7 @@ namespace Zentenix {
 				}
 				else
 				{
-					global::Debug.LogError("SceneId[ " + this.SceneId + " ] : not found runnerActionInfoList.");
+					UnityEngine.Debug.LogError("SceneId[ " + this.SceneId + " ] : not found runnerActionInfoList.");
 				}
 			}
 			//
@@ -1589,7 +1589,7 @@ namespace Zentenix {
 			}
 			else
 			{
-				global::Debug.LogError("SceneId[ " + this.SceneId + " ] : number of runnerActionInfoList is not 4.");
+				UnityEngine.Debug.LogError("SceneId[ " + this.SceneId + " ] : number of runnerActionInfoList is not 4.");
 			}
 
 			// 一旦

@@ -1,5 +1,4 @@
 using UnityEngine;
-using QuaraTor;
 
 namespace Zentenix
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SmartTool;
 
 namespace Zentenix
 {

@@ -282,7 +282,7 @@ namespace Zentenix
                 }
 
                 // Any non-null value stored under SkipSceneEvent ends the wait without input.
-                if (ParameterBank.Retrieve<object>(ParameterBank.Key.SkipSceneEvent) != null)
+                if (ParameterBank.Retrieve<object>(ParameterBank.Key.SkipSceneEvent, null) != null)
                 {
                     break;
                 }

@@ -157,7 +157,7 @@ namespace Zentenix
             {
                 // Any message other than the four requests is logged as an error, including
                 // NextSceneEvent.
-                global::Debug.LogError(string.Format("receive unknown event message[ {0} ].", message.message));
+                UnityEngine.Debug.LogError(string.Format("receive unknown event message[ {0} ].", message.message));
             }
         }
 

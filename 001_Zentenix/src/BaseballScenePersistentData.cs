@@ -64,7 +64,7 @@ namespace Zentenix
     public BaseballBattedBallParameter.BattedDetail CurrentBattedBall { get { return currentPrecompiledData.battedDetail; } } ///< うち上げ打球詳細
     public Vector3 CurrentBattedBallPosition { get { return currentPrecompiledData.battedBallPosition; } } ///< うち上げ打球位置
     /// ピボットマンの位置
-    public Vector3 CurrentRelayPosition { get { return currentPrecompiledData.relayPosition; } private set { } }
+    public Vector3 CurrentRelayPosition { get { return currentPrecompiledData.relayPosition; } set { currentPrecompiledData.relayPosition = value; } }
     /// 横エラーをしたときに投球ターゲットとなる位置
     public Vector3 SideErrorPosition { get { return currentPrecompiledData.sideErrorPosition; } private set { } }
     /// 後逸エラーをしたときに投球ターゲットとなる位置

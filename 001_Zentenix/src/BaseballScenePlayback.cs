@@ -24,7 +24,7 @@ public class BaseballScenePlayback : MonoBehaviour, IBaseballMessageBehavior
         }
         else
         {
-            global::Debug.LogError("not found BaseballMessageManager.");
+            UnityEngine.Debug.LogError("not found BaseballMessageManager.");
         }
 
         messageResponse = new BaseballMessageResponse();

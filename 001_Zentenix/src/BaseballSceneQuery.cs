@@ -6,7 +6,7 @@ namespace Zentenix
         /// Total bases are tested before ball type, so any extra-base result overrides the ball's
         /// shape. A single to Left, Center or Right is HitOuter whatever its type.
         /// </summary>
-        public static global::Zentenix.Baseball.ConstBaseballScene.BattedBall GetBattedBall(global::BaseballSceneBattedResultInfo result)
+        public static global::Zentenix.Baseball.ConstBaseballScene.BattedBall GetBattedBall(BaseballSceneBattedResultInfo result)
         {
             // Thresholds must stay in descending order; otherwise a 4-base hit would match the
             // 2-base test first.
@@ -22,19 +22,19 @@ namespace Zentenix
             {
                 return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.Over2;
             }
-            if ((global::ConstBaseballCommon.BattedResultType.Hit == result.m_battedResultType))
+            if ((ConstBaseballCommon.BattedResultType.Hit == result.m_battedResultType))
             {
                 switch (result.m_battedBallPosId)
                 {
-                    case global::ConstBaseballCommon.PosId.Left:
-                    case global::ConstBaseballCommon.PosId.Center:
-                    case global::ConstBaseballCommon.PosId.Right:
+                    case ConstBaseballCommon.PosId.Left:
+                    case ConstBaseballCommon.PosId.Center:
+                    case ConstBaseballCommon.PosId.Right:
                         return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.HitOuter;
                 }
             }
             switch (result.m_battedBallType)
             {
-                case global::ConstBaseballCommon.BattedBallType.Grounder:
+                case ConstBaseballCommon.BattedBallType.Grounder:
                     // Bunt is tested before position, so a bunted grounder to the outfield still
                     // gives GoroBunt.
                     if ((global::Zentenix.Baseball.ConstBaseballScene.SwingType.Bunt == result.m_battedSwingType))
@@ -43,36 +43,36 @@ namespace Zentenix
                     }
                     switch (result.m_battedBallPosId)
                     {
-                        case global::ConstBaseballCommon.PosId.Left:
-                        case global::ConstBaseballCommon.PosId.Center:
-                        case global::ConstBaseballCommon.PosId.Right:
+                        case ConstBaseballCommon.PosId.Left:
+                        case ConstBaseballCommon.PosId.Center:
+                        case ConstBaseballCommon.PosId.Right:
                             return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.GoroOuter;
                         default:
                             return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.Goro;
                     }
 
                 // Liners have no bunt variant and are classified by position only.
-                case global::ConstBaseballCommon.BattedBallType.Liner:
+                case ConstBaseballCommon.BattedBallType.Liner:
                     switch (result.m_battedBallPosId)
                     {
-                        case global::ConstBaseballCommon.PosId.Left:
-                        case global::ConstBaseballCommon.PosId.Center:
-                        case global::ConstBaseballCommon.PosId.Right:
+                        case ConstBaseballCommon.PosId.Left:
+                        case ConstBaseballCommon.PosId.Center:
+                        case ConstBaseballCommon.PosId.Right:
                             return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.LinerOuter;
                         default:
                             return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.Liner;
                     }
 
-                case global::ConstBaseballCommon.BattedBallType.Fly:
+                case ConstBaseballCommon.BattedBallType.Fly:
                     if ((global::Zentenix.Baseball.ConstBaseballScene.SwingType.Bunt == result.m_battedSwingType))
                     {
                         return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.FlyBunt;
                     }
                     switch (result.m_battedBallPosId)
                     {
-                        case global::ConstBaseballCommon.PosId.Left:
-                        case global::ConstBaseballCommon.PosId.Center:
-                        case global::ConstBaseballCommon.PosId.Right:
+                        case ConstBaseballCommon.PosId.Left:
+                        case ConstBaseballCommon.PosId.Center:
+                        case ConstBaseballCommon.PosId.Right:
                             return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.FlyOuter;
                         default:
                             return global::Zentenix.Baseball.ConstBaseballScene.BattedBall.Fly;
@@ -90,39 +90,39 @@ namespace Zentenix
         /// Backnet for hits and for non-hits with a direction below 120°. Every other case is
         /// FirstUp.
         /// </summary>
-        public static global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType GetCamera(global::BaseballSceneAtBatData atbatData)
+        public static global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType GetCamera(BaseballSceneAtBatData atbatData)
         {
             switch (atbatData.BattedResultInfo.m_battedBallPosId)
             {
-                case global::ConstBaseballCommon.PosId.Pitcher:
+                case ConstBaseballCommon.PosId.Pitcher:
                     return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.FirstUp;
-                case global::ConstBaseballCommon.PosId.Catcher:
+                case ConstBaseballCommon.PosId.Catcher:
                     return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.FirstUp;
-                case global::ConstBaseballCommon.PosId.First:
+                case ConstBaseballCommon.PosId.First:
                     return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.FirstUp;
-                case global::ConstBaseballCommon.PosId.Second:
-                    if ((global::ConstBaseballCommon.BaseId.Invalid == atbatData.topRunnerBaseId))
+                case ConstBaseballCommon.PosId.Second:
+                    if ((ConstBaseballCommon.BaseId.Invalid == atbatData.topRunnerBaseId))
                     {
                         return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.FirstUp;
                     }
                     return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.Backnet;
-                case global::ConstBaseballCommon.PosId.Shortstop:
-                    if ((global::ConstBaseballCommon.BaseId.Invalid == atbatData.topRunnerBaseId))
+                case ConstBaseballCommon.PosId.Shortstop:
+                    if ((ConstBaseballCommon.BaseId.Invalid == atbatData.topRunnerBaseId))
                     {
                         return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.FirstUp;
                     }
                     return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.Backnet;
-                case global::ConstBaseballCommon.PosId.Third:
+                case ConstBaseballCommon.PosId.Third:
                     return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.FirstUp;
-                case global::ConstBaseballCommon.PosId.Right:
+                case ConstBaseballCommon.PosId.Right:
                     return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.FirstUp;
-                case global::ConstBaseballCommon.PosId.Center:
-                    if ((global::ConstBaseballCommon.BaseId.Invalid == atbatData.topRunnerBaseId))
+                case ConstBaseballCommon.PosId.Center:
+                    if ((ConstBaseballCommon.BaseId.Invalid == atbatData.topRunnerBaseId))
                     {
                         return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.FirstUp;
                     }
                     return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.Backnet;
-                case global::ConstBaseballCommon.PosId.Left:
+                case ConstBaseballCommon.PosId.Left:
                     if ((atbatData.IsHit))
                     {
                         return global::Zentenix.Baseball.ConstBaseballScene.CameraPositionType.Backnet;
@@ -143,22 +143,22 @@ namespace Zentenix
             }
         }
 
-        public static bool IsHR(global::BaseballSceneBattedResultInfo result)
+        public static bool IsHR(BaseballSceneBattedResultInfo result)
         {
             if ((null == result))
             {
                 return false;
             }
 
-            return ((global::ConstBaseballCommon.BattedResultType.Hit == result.m_battedResultType) && (3 < result.m_battedTotalBases));
+            return ((ConstBaseballCommon.BattedResultType.Hit == result.m_battedResultType) && (3 < result.m_battedTotalBases));
         }
 
         /// <summary>
         /// The argument is not read; the answer comes only from the shared situation flag.
         /// </summary>
-        public static bool IsHRSwing(global::BaseballSceneAtBatData atbatData)
+        public static bool IsHRSwing(BaseballSceneAtBatData atbatData)
         {
-            return ((global::BaseballScenePersistentData.situationFlag & global::BaseballScenePersistentData.SITUATION_FLAG_HOMERUN_SWING) != 0);
+            return ((BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_HOMERUN_SWING) != 0);
         }
 
         /// <summary>
@@ -166,14 +166,14 @@ namespace Zentenix
         /// angle below 67.5° get 0 to 2, and others with angle above 112.5° get 3 to 5. Everything
         /// else is -1.
         /// </summary>
-        public static int getOppositeSideSwing(global::BaseballSceneAtBatData atbatData)
+        public static int getOppositeSideSwing(BaseballSceneAtBatData atbatData)
         {
-            if ((atbatData.BattedResultInfo.m_battedBallPosId == global::ConstBaseballCommon.PosId.None) || (atbatData.BattedResultInfo.m_battedBallPosId == 0) || (atbatData.BattedResultInfo.m_battedBallPosId == global::ConstBaseballCommon.PosId.Catcher))
+            if ((atbatData.BattedResultInfo.m_battedBallPosId == ConstBaseballCommon.PosId.None) || (atbatData.BattedResultInfo.m_battedBallPosId == 0) || (atbatData.BattedResultInfo.m_battedBallPosId == ConstBaseballCommon.PosId.Catcher))
             {
                 return -1;
             }
 
-            global::PlayerSpec spec = global::BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Batter.PersonalInfo);
+            global::PlayerSpec spec = BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Batter.PersonalInfo);
             // Atan2(y, x) yields -180 to 180 degrees. A catch at (1, 1) is 45°, (-1, 1) is 135°,
             // and (0, 1) is 90°, which lies in neither band and returns -1.
             float angle = (global::UnityEngine.Mathf.Atan2(atbatData.BattedResultInfo.m_battedBallCatchPosition.y, atbatData.BattedResultInfo.m_battedBallCatchPosition.x) * global::UnityEngine.Mathf.Rad2Deg);
@@ -201,13 +201,13 @@ namespace Zentenix
         /// Uses the batter's TechR or TechL according to the pitcher's throwing hand, and a tech
         /// equal to the ability counts as over.
         /// </summary>
-        public static bool IsOverTech(int tech, global::BaseballSceneAtBatData atbatData)
+        public static bool IsOverTech(int tech, BaseballSceneAtBatData atbatData)
         {
-            global::PlayerSpec spec = global::BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Pitcher.PersonalInfo);
-            return (global::Zentenix.Define.Player.RightAndLeft.Right == spec.ThrowsType) ? (tech <= atbatData.Batter.AbilityData.GetAbiliy(global::BaseballScenePlayerAbilityData.AbilityId.TechR)) : (tech <= atbatData.Batter.AbilityData.GetAbiliy(global::BaseballScenePlayerAbilityData.AbilityId.TechL));
+            global::PlayerSpec spec = BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Pitcher.PersonalInfo);
+            return (global::Zentenix.Define.Player.RightAndLeft.Right == spec.ThrowsType) ? (tech <= atbatData.Batter.AbilityData.GetAbiliy(BaseballScenePlayerAbilityData.AbilityId.TechR)) : (tech <= atbatData.Batter.AbilityData.GetAbiliy(BaseballScenePlayerAbilityData.AbilityId.TechL));
         }
 
-        public static bool IsBunt(global::BaseballSceneAtBatData atbatData)
+        public static bool IsBunt(BaseballSceneAtBatData atbatData)
         {
             return (null != atbatData) && (atbatData.SwingType == global::Zentenix.Baseball.ConstBaseballScene.SwingType.Bunt);
         }
@@ -216,7 +216,7 @@ namespace Zentenix
         /// Index 0 must not have advanced with result Safe, and at least one of indices 1 to 3 must
         /// have.
         /// </summary>
-        public static bool IsSacrificebunt(global::BaseballSceneAtBatData atbatData)
+        public static bool IsSacrificebunt(BaseballSceneAtBatData atbatData)
         {
             if (((atbatData.IsBatterBunt()) && (!IsMoveOnSuccess(atbatData, 0))))
             {
@@ -236,15 +236,15 @@ namespace Zentenix
         /// The list is indexed only after isMoveOnRunner accepts the index. Only result Safe gives
         /// true.
         /// </summary>
-        public static bool IsMoveOnSuccess(global::BaseballSceneAtBatData atbatData, int runnerIndex)
+        public static bool IsMoveOnSuccess(BaseballSceneAtBatData atbatData, int runnerIndex)
         {
             if ((atbatData.isMoveOnRunner(runnerIndex)))
             {
-                global::BaseballSceneRunnerActionInfoRawData actionInfo = atbatData.runnerActionInfoList[runnerIndex];
-                global::ConstBaseballCommon.RunnerResultType runnerResultType = actionInfo.ResultType;
+                BaseballSceneRunnerActionInfoRawData actionInfo = atbatData.runnerActionInfoList[runnerIndex];
+                ConstBaseballCommon.RunnerResultType runnerResultType = actionInfo.ResultType;
                 switch (runnerResultType)
                 {
-                    case global::ConstBaseballCommon.RunnerResultType.Safe:
+                    case ConstBaseballCommon.RunnerResultType.Safe:
                         return true;
                 }
                 return false;
@@ -256,9 +256,9 @@ namespace Zentenix
         /// Only a squeeze play ending in StealFail returns false; every other case, non-squeeze
         /// included, returns true.
         /// </summary>
-        public static bool IsSqueezeToSafe(global::BaseballSceneAtBatData atbatData)
+        public static bool IsSqueezeToSafe(BaseballSceneAtBatData atbatData)
         {
-            if (atbatData.IsSqueezePlay && (atbatData.PitBatPlusResult == global::ConstBaseballCommon.PlusResult.StealFail))
+            if (atbatData.IsSqueezePlay && (atbatData.PitBatPlusResult == ConstBaseballCommon.PlusResult.StealFail))
             {
                 return false;
             }
@@ -270,40 +270,40 @@ namespace Zentenix
         /// Liners count as flies here, which also shapes IsCatcherFly, IsFoulFlyInfield and
         /// IsFlyOut. A null result gives false.
         /// </summary>
-        public static bool IsFly(global::BaseballSceneBattedResultInfo result)
+        public static bool IsFly(BaseballSceneBattedResultInfo result)
         {
-            return (null != result) ? (result.m_battedBallType == global::ConstBaseballCommon.BattedBallType.Fly || result.m_battedBallType == global::ConstBaseballCommon.BattedBallType.Liner) : false;
+            return (null != result) ? (result.m_battedBallType == ConstBaseballCommon.BattedBallType.Fly || result.m_battedBallType == ConstBaseballCommon.BattedBallType.Liner) : false;
         }
 
         /// <summary>
         /// Unlike IsFly, this reads result directly, so result must not be null.
         /// </summary>
-        public static bool IsCatcherGrounder(global::BaseballSceneBattedResultInfo result)
+        public static bool IsCatcherGrounder(BaseballSceneBattedResultInfo result)
         {
-            return ((result.m_battedBallType == global::ConstBaseballCommon.BattedBallType.Grounder) && (result.BattedBallPosId == global::ConstBaseballCommon.PosId.Catcher));
+            return ((result.m_battedBallType == ConstBaseballCommon.BattedBallType.Grounder) && (result.BattedBallPosId == ConstBaseballCommon.PosId.Catcher));
         }
 
-        public static bool IsCatcherFly(global::BaseballSceneBattedResultInfo result)
+        public static bool IsCatcherFly(BaseballSceneBattedResultInfo result)
         {
-            return (IsFly(result) && (result.BattedBallPosId == global::ConstBaseballCommon.PosId.Catcher));
+            return (IsFly(result) && (result.BattedBallPosId == ConstBaseballCommon.PosId.Catcher));
         }
 
         /// <summary>
         /// Only catcher, third and first count as infield for a foul fly.
         /// </summary>
-        public static bool IsFoulFlyInfield(global::BaseballSceneBattedResultInfo result)
+        public static bool IsFoulFlyInfield(BaseballSceneBattedResultInfo result)
         {
-            return ((IsFly(result)) && (result.IsFoulZone) && ((result.BattedBallPosId == global::ConstBaseballCommon.PosId.Catcher) || (result.BattedBallPosId == global::ConstBaseballCommon.PosId.Third) || (result.BattedBallPosId == global::ConstBaseballCommon.PosId.First)));
+            return ((IsFly(result)) && (result.IsFoulZone) && ((result.BattedBallPosId == ConstBaseballCommon.PosId.Catcher) || (result.BattedBallPosId == ConstBaseballCommon.PosId.Third) || (result.BattedBallPosId == ConstBaseballCommon.PosId.First)));
         }
 
         /// <summary>
         /// Error counts as a fly out alongside Out.
         /// </summary>
-        public static bool IsFlyOut(global::BaseballSceneBattedResultInfo result)
+        public static bool IsFlyOut(BaseballSceneBattedResultInfo result)
         {
             if (IsFly(result))
             {
-                if ((result.BattedResultType == global::ConstBaseballCommon.BattedResultType.Out) || (result.BattedResultType == global::ConstBaseballCommon.BattedResultType.Error))
+                if ((result.BattedResultType == ConstBaseballCommon.BattedResultType.Out) || (result.BattedResultType == ConstBaseballCommon.BattedResultType.Error))
                 {
                     return true;
                 }
@@ -318,33 +318,33 @@ namespace Zentenix
         /// result type None, the label comes from the pitch-bat result alone and has no position
         /// prefix.
         /// </summary>
-        public static string GetBattedName(global::BaseballSceneAtBatData atbatData, global::BaseballSceneData.DetailedResultData record)
+        public static string GetBattedName(BaseballSceneAtBatData atbatData, BaseballSceneData.DetailedResultData record)
         {
-            global::TextManager textMgr = global::MonoBehaviourSingleton<global::TextManager>.Instance;
+            TextManager textMgr = MonoBehaviourSingleton<TextManager>.Instance;
             string position_str = null;
             string result_suffix_str = null;
             // A failed bunt wins over bunt type and tag-up, and it uses the strikeout text.
             if ((atbatData.isBuntFailed()))
             {
-                return textMgr.GetText(global::TextId.PENNANT_STRIKE_OUT);
+                return textMgr.GetText(TextId.PENNANT_STRIKE_OUT);
             }
 
             switch (atbatData.GetBuntType())
             {
-                case global::ConstBaseballCommon.BuntType.Sacrifice:
-                case global::ConstBaseballCommon.BuntType.Squeeze:
+                case ConstBaseballCommon.BuntType.Sacrifice:
+                case ConstBaseballCommon.BuntType.Squeeze:
                     // With no outs, a sacrifice or squeeze bunt gets the same text used for a
                     // single.
                     if ((atbatData.Outs <= 0))
                     {
-                        return textMgr.GetText(global::TextId.PENNANT_TOTAL_HIT_BEELINE);
+                        return textMgr.GetText(TextId.PENNANT_TOTAL_HIT_BEELINE);
                     }
 
                     // Only an out at first with exactly one out gives the sacrifice text. Any
                     // other bunt continues to the general labels.
-                    if (((IsTargetBaseOut(atbatData, global::ConstBaseballCommon.TargetBaseId.First)) && (atbatData.Outs == 1)))
+                    if (((IsTargetBaseOut(atbatData, ConstBaseballCommon.TargetBaseId.First)) && (atbatData.Outs == 1)))
                     {
-                        return textMgr.GetText(global::TextId.PENNANT_SACRIFICE_BANT_BEELINE);
+                        return textMgr.GetText(TextId.PENNANT_SACRIFICE_BANT_BEELINE);
                     }
 
                     break;
@@ -352,75 +352,75 @@ namespace Zentenix
 
             if ((atbatData.IsTagUpPlay))
             {
-                return textMgr.GetText(global::TextId.PENNANT_SACRIFICE_FLY_TAGUP_BEELINE);
+                return textMgr.GetText(TextId.PENNANT_SACRIFICE_FLY_TAGUP_BEELINE);
             }
 
-            global::BaseballSceneBattedResultInfo result = record.result;
+            BaseballSceneBattedResultInfo result = record.result;
             switch (result.m_battedResultType)
             {
-                case global::ConstBaseballCommon.BattedResultType.None:
+                case ConstBaseballCommon.BattedResultType.None:
                     switch (atbatData.PitBatResult)
                     {
                         case global::Zentenix.Baseball.ConstBaseballScene.PitBatType.StrikeOut:
                         case global::Zentenix.Baseball.ConstBaseballScene.PitBatType.UncaughtThirdStrike:
-                            return textMgr.GetText(global::TextId.PENNANT_STRIKE_OUT);
+                            return textMgr.GetText(TextId.PENNANT_STRIKE_OUT);
                         case global::Zentenix.Baseball.ConstBaseballScene.PitBatType.Walk:
                         case global::Zentenix.Baseball.ConstBaseballScene.PitBatType.Intentional:
-                            return textMgr.GetText(global::TextId.PENNANT_FOUR_BALL);
+                            return textMgr.GetText(TextId.PENNANT_FOUR_BALL);
                         case global::Zentenix.Baseball.ConstBaseballScene.PitBatType.HitByPitch:
-                            return textMgr.GetText(global::TextId.PENNANT_DEAD_BALL);
+                            return textMgr.GetText(TextId.PENNANT_DEAD_BALL);
                         default:
                             // Pitch-bat results not listed here fall back to the strikeout text.
-                            return textMgr.GetText(global::TextId.PENNANT_STRIKE_OUT);
+                            return textMgr.GetText(TextId.PENNANT_STRIKE_OUT);
                     }
 
-                case global::ConstBaseballCommon.BattedResultType.Hit:
+                case ConstBaseballCommon.BattedResultType.Hit:
                     // Uses the same total-base thresholds as GetBattedBall: more than 3 is a home
                     // run, 3 a triple, 2 a double, otherwise a single.
                     if ((3 < result.m_battedTotalBases))
                     {
-                        result_suffix_str = textMgr.GetText(global::TextId.PENNANT_HOMERUN_SHORT);
+                        result_suffix_str = textMgr.GetText(TextId.PENNANT_HOMERUN_SHORT);
                     }
                     else if ((2 < result.m_battedTotalBases))
                     {
-                        result_suffix_str = textMgr.GetText(global::TextId.PENNANT_RBI_TRIPLE_SHORT);
+                        result_suffix_str = textMgr.GetText(TextId.PENNANT_RBI_TRIPLE_SHORT);
                     }
                     else if ((1 < result.m_battedTotalBases))
                     {
-                        result_suffix_str = textMgr.GetText(global::TextId.PENNANT_RBI_DOUBLE_SHORT);
+                        result_suffix_str = textMgr.GetText(TextId.PENNANT_RBI_DOUBLE_SHORT);
                     }
                     else
                     {
-                        result_suffix_str = textMgr.GetText(global::TextId.PENNANT_TOTAL_HIT_BEELINE);
+                        result_suffix_str = textMgr.GetText(TextId.PENNANT_TOTAL_HIT_BEELINE);
                     }
 
                     break;
-                case global::ConstBaseballCommon.BattedResultType.Foul:
-                    result_suffix_str = textMgr.GetText(global::TextId.PENNANT_FOUL);
+                case ConstBaseballCommon.BattedResultType.Foul:
+                    result_suffix_str = textMgr.GetText(TextId.PENNANT_FOUL);
                     break;
                 // This covers out and error results. A ball type not listed leaves the suffix
                 // null, so only the position text remains.
                 default:
                     switch (result.m_battedBallType)
                     {
-                        case global::ConstBaseballCommon.BattedBallType.Grounder:
-                            result_suffix_str = textMgr.GetText(global::TextId.PENNANT_GROUNDER);
+                        case ConstBaseballCommon.BattedBallType.Grounder:
+                            result_suffix_str = textMgr.GetText(TextId.PENNANT_GROUNDER);
                             break;
-                        case global::ConstBaseballCommon.BattedBallType.Fly:
+                        case ConstBaseballCommon.BattedBallType.Fly:
                             // A fly in foul territory gets the foul text even when the result type
                             // is not Foul.
                             if ((result.IsFoulZone))
                             {
-                                result_suffix_str = textMgr.GetText(global::TextId.PENNANT_FOUL);
+                                result_suffix_str = textMgr.GetText(TextId.PENNANT_FOUL);
                             }
                             else
                             {
-                                result_suffix_str = textMgr.GetText(global::TextId.PENNANT_FLY);
+                                result_suffix_str = textMgr.GetText(TextId.PENNANT_FLY);
                             }
 
                             break;
-                        case global::ConstBaseballCommon.BattedBallType.Liner:
-                            result_suffix_str = textMgr.GetText(global::TextId.PENNNT_LINER);
+                        case ConstBaseballCommon.BattedBallType.Liner:
+                            result_suffix_str = textMgr.GetText(TextId.PENNNT_LINER);
                             break;
                     }
 
@@ -429,32 +429,32 @@ namespace Zentenix
 
             switch (result.m_battedBallPosId)
             {
-                case global::ConstBaseballCommon.PosId.First:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_FIRST);
+                case ConstBaseballCommon.PosId.First:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_FIRST);
                     break;
-                case global::ConstBaseballCommon.PosId.Second:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_SECOND);
+                case ConstBaseballCommon.PosId.Second:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_SECOND);
                     break;
-                case global::ConstBaseballCommon.PosId.Third:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_THIRD);
+                case ConstBaseballCommon.PosId.Third:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_THIRD);
                     break;
-                case global::ConstBaseballCommon.PosId.Shortstop:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_SHORT);
+                case ConstBaseballCommon.PosId.Shortstop:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_SHORT);
                     break;
-                case global::ConstBaseballCommon.PosId.Center:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_CENTER);
+                case ConstBaseballCommon.PosId.Center:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_CENTER);
                     break;
-                case global::ConstBaseballCommon.PosId.Left:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_LEFT);
+                case ConstBaseballCommon.PosId.Left:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_LEFT);
                     break;
-                case global::ConstBaseballCommon.PosId.Right:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_RIGHT);
+                case ConstBaseballCommon.PosId.Right:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_RIGHT);
                     break;
-                case global::ConstBaseballCommon.PosId.Catcher:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_CATCHER);
+                case ConstBaseballCommon.PosId.Catcher:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_CATCHER);
                     break;
-                case global::ConstBaseballCommon.PosId.Pitcher:
-                    position_str = textMgr.GetText(global::TextId.COMM_SHORT_POSITION_PITCHER);
+                case ConstBaseballCommon.PosId.Pitcher:
+                    position_str = textMgr.GetText(TextId.COMM_SHORT_POSITION_PITCHER);
                     break;
                 default:
                     break;
@@ -470,7 +470,7 @@ namespace Zentenix
         /// non-negative, at least one run must score, and the result must be Walk or HitByPitch.
         /// Intentional is not in that list.
         /// </summary>
-        public static bool IsForcedRun(global::BaseballSceneAtBatData data)
+        public static bool IsForcedRun(BaseballSceneAtBatData data)
         {
             if ((data.SceneType == global::Zentenix.Baseball.ConstBaseballScene.SceneType.Pitbat))
             {
@@ -497,9 +497,9 @@ namespace Zentenix
             return false;
         }
 
-        public static bool IsErrorCatch(global::BaseballSceneAtBatData data)
+        public static bool IsErrorCatch(BaseballSceneAtBatData data)
         {
-            if ((data.BattedResultInfo.m_battedFieldingResultType == global::ConstBaseballCommon.BattedFieldingResultType.ErrorCatch))
+            if ((data.BattedResultInfo.m_battedFieldingResultType == ConstBaseballCommon.BattedFieldingResultType.ErrorCatch))
             {
                 return true;
             }
@@ -510,13 +510,13 @@ namespace Zentenix
         /// <summary>
         /// Needs a throwing-error fielding result plus at least one throw caught with result Side.
         /// </summary>
-        public static bool IsSideError(global::BaseballSceneAtBatData data)
+        public static bool IsSideError(BaseballSceneAtBatData data)
         {
-            if ((data.BattedResultInfo.m_battedFieldingResultType == global::ConstBaseballCommon.BattedFieldingResultType.ErrorThrow))
+            if ((data.BattedResultInfo.m_battedFieldingResultType == ConstBaseballCommon.BattedFieldingResultType.ErrorThrow))
             {
-                foreach (global::BaseballSceneFielderThrowingInfoRawData info in data.fielderThrowingInfoList)
+                foreach (BaseballSceneFielderThrowingInfoRawData info in data.fielderThrowingInfoList)
                 {
-                    if ((info.m_catchingResult == global::ConstBaseballCommon.CatchingResult.Side))
+                    if ((info.m_catchingResult == ConstBaseballCommon.CatchingResult.Side))
                     {
                         return true;
                     }
@@ -529,13 +529,13 @@ namespace Zentenix
         /// <summary>
         /// Needs a throwing-error fielding result plus at least one throw with result CantCatch.
         /// </summary>
-        public static bool IsErrorRun(global::BaseballSceneAtBatData data)
+        public static bool IsErrorRun(BaseballSceneAtBatData data)
         {
-            if ((data.BattedResultInfo.m_battedFieldingResultType == global::ConstBaseballCommon.BattedFieldingResultType.ErrorThrow))
+            if ((data.BattedResultInfo.m_battedFieldingResultType == ConstBaseballCommon.BattedFieldingResultType.ErrorThrow))
             {
-                foreach (global::BaseballSceneFielderThrowingInfoRawData info in data.fielderThrowingInfoList)
+                foreach (BaseballSceneFielderThrowingInfoRawData info in data.fielderThrowingInfoList)
                 {
-                    if ((info.m_catchingResult == global::ConstBaseballCommon.CatchingResult.CantCatch))
+                    if ((info.m_catchingResult == ConstBaseballCommon.CatchingResult.CantCatch))
                     {
                         return true;
                     }
@@ -548,11 +548,11 @@ namespace Zentenix
         /// <summary>
         /// BaseId.Num as a runner target is the home arrival, matching the Home pairing in Equals.
         /// </summary>
-        public static bool IsHomeIn(global::BaseballSceneAtBatData data)
+        public static bool IsHomeIn(BaseballSceneAtBatData data)
         {
-            foreach (global::BaseballSceneRunnerActionInfoRawData info in data.runnerActionInfoList)
+            foreach (BaseballSceneRunnerActionInfoRawData info in data.runnerActionInfoList)
             {
-                if ((info.m_targetBaseId == global::ConstBaseballCommon.BaseId.Num))
+                if ((info.m_targetBaseId == ConstBaseballCommon.BaseId.Num))
                 {
                     return true;
                 }
@@ -566,16 +566,16 @@ namespace Zentenix
         /// entries for bases it covers. It returns null for a role with no PosId and when nothing
         /// is collected, never an empty list.
         /// </summary>
-        public static global::BaseballActionList GetActionList(global::Zentenix.Baseball.ConstBaseballScene.Role role, global::BaseballSceneAtBatData data)
+        public static BaseballActionList GetActionList(global::Zentenix.Baseball.ConstBaseballScene.Role role, BaseballSceneAtBatData data)
         {
-            global::ConstBaseballCommon.PosId posId = RoleExtension.ToPosId(role);
-            if ((global::ConstBaseballCommon.PosId.None == posId))
+            ConstBaseballCommon.PosId posId = RoleExtension.ToPosId(role);
+            if ((ConstBaseballCommon.PosId.None == posId))
             {
                 return null;
             }
 
-            System.Collections.Generic.List<global::BaseballSceneFielderThrowingInfoRawData> actionList = new System.Collections.Generic.List<global::BaseballSceneFielderThrowingInfoRawData>();
-            foreach (global::BaseballSceneFielderThrowingInfoRawData action in data.fielderThrowingInfoList)
+            System.Collections.Generic.List<BaseballSceneFielderThrowingInfoRawData> actionList = new System.Collections.Generic.List<BaseballSceneFielderThrowingInfoRawData>();
+            foreach (BaseballSceneFielderThrowingInfoRawData action in data.fielderThrowingInfoList)
             {
                 // The else-if chain adds each throw at most once, even when the role fills several
                 // fields.
@@ -587,7 +587,7 @@ namespace Zentenix
                 {
                     // Catches of an Invalid-target throw are dropped, while throws and backups are
                     // kept whatever their target.
-                    if ((action.m_targetBaseId != global::ConstBaseballCommon.TargetBaseId.Invalid))
+                    if ((action.m_targetBaseId != ConstBaseballCommon.TargetBaseId.Invalid))
                     {
                         actionList.Add(action);
                     }
@@ -608,7 +608,7 @@ namespace Zentenix
                     // role listed for two cover bases gets a cover entry only for the lower index,
                     // because that entry already makes it a catcher when the next index is
                     // checked.
-                    foreach (global::BaseballSceneFielderThrowingInfoRawData action in actionList)
+                    foreach (BaseballSceneFielderThrowingInfoRawData action in actionList)
                     {
                         if ((action.m_catchPlayerPosId == data.baseCoverFielderPosList[cover]))
                         {
@@ -620,16 +620,16 @@ namespace Zentenix
                     {
                         // The cover entry has no thrower, no results and no backup; only the
                         // catcher and the target base are set.
-                        global::BaseballSceneFielderThrowingInfoRawData raw = new global::BaseballSceneFielderThrowingInfoRawData();
-                        raw.m_throwPlayerPosId = global::ConstBaseballCommon.PosId.None;
-                        raw.m_throwingResult = global::ConstBaseballCommon.ThrowingResult.None;
-                        raw.m_catchingResult = global::ConstBaseballCommon.CatchingResult.None;
-                        raw.m_backupPlayerPosId = global::ConstBaseballCommon.PosId.None;
+                        BaseballSceneFielderThrowingInfoRawData raw = new BaseballSceneFielderThrowingInfoRawData();
+                        raw.m_throwPlayerPosId = ConstBaseballCommon.PosId.None;
+                        raw.m_throwingResult = ConstBaseballCommon.ThrowingResult.None;
+                        raw.m_catchingResult = ConstBaseballCommon.CatchingResult.None;
+                        raw.m_backupPlayerPosId = ConstBaseballCommon.PosId.None;
                         raw.m_catchPlayerPosId = data.baseCoverFielderPosList[cover];
                         // The cover index is cast straight to TargetBaseId. This relies on index
                         // 0..n of baseCoverFielderPosList lining up with the numeric TargetBaseId
                         // values; for example, index 2 becomes (TargetBaseId)2.
-                        raw.m_targetBaseId = (global::ConstBaseballCommon.TargetBaseId)((int)cover);
+                        raw.m_targetBaseId = (ConstBaseballCommon.TargetBaseId)((int)cover);
                         actionList.Add(raw);
                     }
                 }
@@ -637,7 +637,7 @@ namespace Zentenix
 
             if ((0 < actionList.Count))
             {
-                global::BaseballActionList actionListInfo = new global::BaseballActionList();
+                BaseballActionList actionListInfo = new BaseballActionList();
                 actionListInfo.List = (actionList);
                 actionListInfo.Role = (role);
                 actionListInfo.BattedResultInfo = (data.BattedResultInfo);
@@ -647,7 +647,7 @@ namespace Zentenix
             return null;
         }
 
-        public static global::BaseballSceneFielderThrowingInfoRawData GetFirstAction(global::BaseballSceneAtBatData data)
+        public static BaseballSceneFielderThrowingInfoRawData GetFirstAction(BaseballSceneAtBatData data)
         {
             return (0 < data.fielderThrowingInfoList.Count) ? data.fielderThrowingInfoList[0] : null;
         }
@@ -657,28 +657,28 @@ namespace Zentenix
         /// base. A missing runner returns null without logging. Any other role logs an error, and a
         /// null or empty list returns null silently.
         /// </summary>
-        public static global::BaseballSceneRunnerActionInfoRawData GetRunnerAction(global::Zentenix.Baseball.ConstBaseballScene.Role role, global::BaseballSceneAtBatData data)
+        public static BaseballSceneRunnerActionInfoRawData GetRunnerAction(global::Zentenix.Baseball.ConstBaseballScene.Role role, BaseballSceneAtBatData data)
         {
             if (null != data.runnerActionInfoList && 0 < data.runnerActionInfoList.Count)
             {
                 if (role == global::Zentenix.Baseball.ConstBaseballScene.Role.Batter)
                 {
-                    return global::System.Linq.Enumerable.FirstOrDefault<global::BaseballSceneRunnerActionInfoRawData>(data.runnerActionInfoList, (obj) => { return obj.CurrentBaseId == global::ConstBaseballCommon.BaseId.Home; });
+                    return global::System.Linq.Enumerable.FirstOrDefault<BaseballSceneRunnerActionInfoRawData>(data.runnerActionInfoList, (obj) => { return obj.CurrentBaseId == ConstBaseballCommon.BaseId.Home; });
                 }
                 else if (role == global::Zentenix.Baseball.ConstBaseballScene.Role.Runner1st)
                 {
-                    return global::System.Linq.Enumerable.FirstOrDefault<global::BaseballSceneRunnerActionInfoRawData>(data.runnerActionInfoList, (obj) => { return obj.CurrentBaseId == global::ConstBaseballCommon.BaseId.First; });
+                    return global::System.Linq.Enumerable.FirstOrDefault<BaseballSceneRunnerActionInfoRawData>(data.runnerActionInfoList, (obj) => { return obj.CurrentBaseId == ConstBaseballCommon.BaseId.First; });
                 }
                 else if (role == global::Zentenix.Baseball.ConstBaseballScene.Role.Runner2nd)
                 {
-                    return global::System.Linq.Enumerable.FirstOrDefault<global::BaseballSceneRunnerActionInfoRawData>(data.runnerActionInfoList, (obj) => { return obj.CurrentBaseId == global::ConstBaseballCommon.BaseId.Second; });
+                    return global::System.Linq.Enumerable.FirstOrDefault<BaseballSceneRunnerActionInfoRawData>(data.runnerActionInfoList, (obj) => { return obj.CurrentBaseId == ConstBaseballCommon.BaseId.Second; });
                 }
                 else if (role == global::Zentenix.Baseball.ConstBaseballScene.Role.Runner3rd)
                 {
-                    return global::System.Linq.Enumerable.FirstOrDefault<global::BaseballSceneRunnerActionInfoRawData>(data.runnerActionInfoList, (obj) => { return obj.CurrentBaseId == global::ConstBaseballCommon.BaseId.Third; });
+                    return global::System.Linq.Enumerable.FirstOrDefault<BaseballSceneRunnerActionInfoRawData>(data.runnerActionInfoList, (obj) => { return obj.CurrentBaseId == ConstBaseballCommon.BaseId.Third; });
                 }
 
-                global::Debug.LogError("not found runnder action info.");
+                UnityEngine.Debug.LogError("not found runnder action info.");
                 return null;
             }
 
@@ -689,11 +689,11 @@ namespace Zentenix
         /// A steal counts only when some runner steals and the catcher makes a throw; a steal with
         /// no catcher throw gives false.
         /// </summary>
-        public static bool IsSteal(global::BaseballSceneAtBatData atBatData)
+        public static bool IsSteal(BaseballSceneAtBatData atBatData)
         {
-            if (System.Linq.Enumerable.Any(atBatData.runnerActionInfoList, (obj) => { return obj.ActionType == global::ConstBaseballCommon.RunnerActionType.Steal; }))
+            if (System.Linq.Enumerable.Any(atBatData.runnerActionInfoList, (obj) => { return obj.ActionType == ConstBaseballCommon.RunnerActionType.Steal; }))
             {
-                if (System.Linq.Enumerable.Any(atBatData.fielderThrowingInfoList, (obj) => { return obj.m_throwPlayerPosId == global::ConstBaseballCommon.PosId.Catcher; }))
+                if (System.Linq.Enumerable.Any(atBatData.fielderThrowingInfoList, (obj) => { return obj.m_throwPlayerPosId == ConstBaseballCommon.PosId.Catcher; }))
                 {
                     return true;
                 }
@@ -708,7 +708,7 @@ namespace Zentenix
         /// to second, used only for Second or Shortstop; and, on an overthrow error, the base of
         /// the throw this role backed up.
         /// </summary>
-        public static global::BaseballSceneRunnerActionInfoRawData GetStealCoverAction(global::Zentenix.Baseball.ConstBaseballScene.Role role, global::BaseballSceneAtBatData atBatData)
+        public static BaseballSceneRunnerActionInfoRawData GetStealCoverAction(global::Zentenix.Baseball.ConstBaseballScene.Role role, BaseballSceneAtBatData atBatData)
         {
             if ((!IsSteal(atBatData)))
             {
@@ -720,34 +720,34 @@ namespace Zentenix
                 return null;
             }
 
-            global::ConstBaseballCommon.PosId rolePos = RoleExtension.ToPosId(role);
-            global::BaseballSceneFielderThrowingInfoRawData baseCoverThrow = atBatData.fielderThrowingInfoList.Find((obj) => { return ((obj.m_targetBaseId != global::ConstBaseballCommon.TargetBaseId.Invalid) && (obj.m_targetBaseId != global::ConstBaseballCommon.TargetBaseId.Relay) && (obj.m_catchPlayerPosId == rolePos)); });
+            ConstBaseballCommon.PosId rolePos = RoleExtension.ToPosId(role);
+            BaseballSceneFielderThrowingInfoRawData baseCoverThrow = atBatData.fielderThrowingInfoList.Find((obj) => { return ((obj.m_targetBaseId != ConstBaseballCommon.TargetBaseId.Invalid) && (obj.m_targetBaseId != ConstBaseballCommon.TargetBaseId.Relay) && (obj.m_catchPlayerPosId == rolePos)); });
             if ((null != baseCoverThrow))
             {
-                global::ConstBaseballCommon.BaseId targetBaseId = TargetBaseIdExtension.ToBaseId(baseCoverThrow.m_targetBaseId);
-                return atBatData.runnerActionInfoList.Find((obj) => { return (obj.ActionType == global::ConstBaseballCommon.RunnerActionType.Steal && obj.TargetBaseId == targetBaseId); });
+                ConstBaseballCommon.BaseId targetBaseId = TargetBaseIdExtension.ToBaseId(baseCoverThrow.m_targetBaseId);
+                return atBatData.runnerActionInfoList.Find((obj) => { return (obj.ActionType == ConstBaseballCommon.RunnerActionType.Steal && obj.TargetBaseId == targetBaseId); });
             }
             else
             {
                 // Reached only when the role caught no base throw. Both middle infielders then
                 // resolve to the steal toward second.
-                global::BaseballSceneFielderThrowingInfoRawData baseCoverThrowSecond = atBatData.fielderThrowingInfoList.Find((obj) => { return obj.m_targetBaseId == global::ConstBaseballCommon.TargetBaseId.Second; });
+                BaseballSceneFielderThrowingInfoRawData baseCoverThrowSecond = atBatData.fielderThrowingInfoList.Find((obj) => { return obj.m_targetBaseId == ConstBaseballCommon.TargetBaseId.Second; });
                 if ((null != baseCoverThrowSecond))
                 {
                     if ((role == global::Zentenix.Baseball.ConstBaseballScene.Role.Second || role == global::Zentenix.Baseball.ConstBaseballScene.Role.Shortstop))
                     {
-                        global::ConstBaseballCommon.BaseId targetBaseId = TargetBaseIdExtension.ToBaseId(baseCoverThrowSecond.m_targetBaseId);
-                        return atBatData.runnerActionInfoList.Find((obj) => { return obj.ActionType == global::ConstBaseballCommon.RunnerActionType.Steal && obj.TargetBaseId == targetBaseId; });
+                        ConstBaseballCommon.BaseId targetBaseId = TargetBaseIdExtension.ToBaseId(baseCoverThrowSecond.m_targetBaseId);
+                        return atBatData.runnerActionInfoList.Find((obj) => { return obj.ActionType == ConstBaseballCommon.RunnerActionType.Steal && obj.TargetBaseId == targetBaseId; });
                     }
                 }
 
                 if ((atBatData.IsErrorThrowOver))
                 {
-                    global::BaseballSceneFielderThrowingInfoRawData beck = atBatData.fielderThrowingInfoList.Find((obj) => { return obj.m_backupPlayerPosId == rolePos; });
+                    BaseballSceneFielderThrowingInfoRawData beck = atBatData.fielderThrowingInfoList.Find((obj) => { return obj.m_backupPlayerPosId == rolePos; });
                     if ((null != beck))
                     {
-                        global::ConstBaseballCommon.BaseId targetBaseId = TargetBaseIdExtension.ToBaseId(beck.m_targetBaseId);
-                        return atBatData.runnerActionInfoList.Find((obj) => { return obj.ActionType == global::ConstBaseballCommon.RunnerActionType.Steal && obj.TargetBaseId == targetBaseId; });
+                        ConstBaseballCommon.BaseId targetBaseId = TargetBaseIdExtension.ToBaseId(beck.m_targetBaseId);
+                        return atBatData.runnerActionInfoList.Find((obj) => { return obj.ActionType == ConstBaseballCommon.RunnerActionType.Steal && obj.TargetBaseId == targetBaseId; });
                     }
                 }
             }
@@ -759,7 +759,7 @@ namespace Zentenix
         /// Switch is never a fielding scene and Fielding always is. Pitbat counts only with a steal
         /// or a wild pitch, passed ball or uncaught third strike. Other scene types give false.
         /// </summary>
-        public static bool IsFieldingScene(global::BaseballSceneAtBatData data)
+        public static bool IsFieldingScene(BaseballSceneAtBatData data)
         {
             if ((data.SceneType == global::Zentenix.Baseball.ConstBaseballScene.SceneType.Switch))
             {
@@ -771,9 +771,9 @@ namespace Zentenix
             }
             else if ((data.SceneType == global::Zentenix.Baseball.ConstBaseballScene.SceneType.Pitbat))
             {
-                foreach (global::BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
+                foreach (BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
                 {
-                    if ((action.ActionType == global::ConstBaseballCommon.RunnerActionType.Steal))
+                    if ((action.ActionType == ConstBaseballCommon.RunnerActionType.Steal))
                     {
                         return true;
                     }
@@ -795,12 +795,12 @@ namespace Zentenix
         /// With several steals, the last one in list order decides, and Invalid is returned when
         /// there is none.
         /// </summary>
-        public static global::ConstBaseballCommon.BaseId GetStealBaseId(global::BaseballSceneAtBatData data)
+        public static ConstBaseballCommon.BaseId GetStealBaseId(BaseballSceneAtBatData data)
         {
-            global::ConstBaseballCommon.BaseId baseId = global::ConstBaseballCommon.BaseId.Invalid;
-            foreach (global::BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
+            ConstBaseballCommon.BaseId baseId = ConstBaseballCommon.BaseId.Invalid;
+            foreach (BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
             {
-                if ((action.ActionType == global::ConstBaseballCommon.RunnerActionType.Steal))
+                if ((action.ActionType == ConstBaseballCommon.RunnerActionType.Steal))
                 {
                     baseId = action.CurrentBaseId;
                 }
@@ -812,11 +812,11 @@ namespace Zentenix
         /// <summary>
         /// One stealer with result Safe is enough, even if another stealer is out.
         /// </summary>
-        public static bool CheckStealSuccess(global::BaseballSceneAtBatData data)
+        public static bool CheckStealSuccess(BaseballSceneAtBatData data)
         {
-            foreach (global::BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
+            foreach (BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
             {
-                if ((action.ActionType == global::ConstBaseballCommon.RunnerActionType.Steal && global::ConstBaseballCommon.RunnerResultType.Safe == action.ResultType))
+                if ((action.ActionType == ConstBaseballCommon.RunnerActionType.Steal && ConstBaseballCommon.RunnerResultType.Safe == action.ResultType))
                 {
                     return true;
                 }
@@ -825,12 +825,12 @@ namespace Zentenix
             return false;
         }
 
-        public static bool checkDoubleSteal(global::BaseballSceneAtBatData data)
+        public static bool checkDoubleSteal(BaseballSceneAtBatData data)
         {
             int stealCount = 0;
-            foreach (global::BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
+            foreach (BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
             {
-                if ((action.ActionType == global::ConstBaseballCommon.RunnerActionType.Steal))
+                if ((action.ActionType == ConstBaseballCommon.RunnerActionType.Steal))
                 {
                     stealCount++;
                 }
@@ -848,35 +848,35 @@ namespace Zentenix
         /// The first throw with a thrower wins. Without one, the batted ball position is used, and
         /// if both are None an error is logged.
         /// </summary>
-        public static global::ConstBaseballCommon.PosId GetFirstCatcherPosId(global::BaseballSceneAtBatData data)
+        public static ConstBaseballCommon.PosId GetFirstCatcherPosId(BaseballSceneAtBatData data)
         {
-            foreach (global::BaseballSceneFielderThrowingInfoRawData action in data.fielderThrowingInfoList)
+            foreach (BaseballSceneFielderThrowingInfoRawData action in data.fielderThrowingInfoList)
             {
-                if ((action.m_throwPlayerPosId != global::ConstBaseballCommon.PosId.None))
+                if ((action.m_throwPlayerPosId != ConstBaseballCommon.PosId.None))
                 {
                     return action.m_throwPlayerPosId;
                 }
             }
 
-            if ((global::ConstBaseballCommon.PosId.None != data.BattedResultInfo.BattedBallPosId))
+            if ((ConstBaseballCommon.PosId.None != data.BattedResultInfo.BattedBallPosId))
             {
                 return data.BattedResultInfo.BattedBallPosId;
             }
 
-            global::Debug.LogError("not found first catcher posId.");
-            return global::ConstBaseballCommon.PosId.None;
+            UnityEngine.Debug.LogError("not found first catcher posId.");
+            return ConstBaseballCommon.PosId.None;
         }
 
         /// <summary>
         /// Returns false only when a runner on second or third has RosterType None. It returns true
         /// when no such runner exists at all.
         /// </summary>
-        public static bool IsScoringPosition(global::BaseballSceneAtBatData data)
+        public static bool IsScoringPosition(BaseballSceneAtBatData data)
         {
-            var actions2nd3rd = data.runnerActionInfoList.FindAll(delegate(global::BaseballSceneRunnerActionInfoRawData item) { return (item.CurrentBaseId == global::ConstBaseballCommon.BaseId.Third || item.CurrentBaseId == global::ConstBaseballCommon.BaseId.Second); });
-            foreach (global::BaseballSceneRunnerActionInfoRawData action in actions2nd3rd)
+            var actions2nd3rd = data.runnerActionInfoList.FindAll(delegate(BaseballSceneRunnerActionInfoRawData item) { return (item.CurrentBaseId == ConstBaseballCommon.BaseId.Third || item.CurrentBaseId == ConstBaseballCommon.BaseId.Second); });
+            foreach (BaseballSceneRunnerActionInfoRawData action in actions2nd3rd)
             {
-                if ((action.RosterType == global::ConstBaseballCommon.RosterType.None))
+                if ((action.RosterType == ConstBaseballCommon.RosterType.None))
                 {
                     return false;
                 }
@@ -890,7 +890,7 @@ namespace Zentenix
         /// occupied and a negative value means empty; index 0 is not read. For example, {x, 5, -1,
         /// 7} gives FirstAndThird.
         /// </summary>
-        public static global::Zentenix.Baseball.ConstBaseballScene.BaseSituation GetBaseSituation(global::BaseballSceneAtBatData atbatData)
+        public static global::Zentenix.Baseball.ConstBaseballScene.BaseSituation GetBaseSituation(BaseballSceneAtBatData atbatData)
         {
             var s = atbatData.PreBaseSituation;
             if ((s[1] >= 0))
@@ -918,7 +918,7 @@ namespace Zentenix
         /// Own pre-play score minus the opponent's, plus one for the batter and one per occupied
         /// base. For example, trailing 2 to 3 with runners on first and third gives -1 + 3 = 2.
         /// </summary>
-        public static int getMaxScoreDifferencePossibility(global::BaseballSceneAtBatData atbatData)
+        public static int getMaxScoreDifferencePossibility(BaseballSceneAtBatData atbatData)
         {
             int maxBackrun = 1;
             for (int runner = 1; runner < 4; runner++)
@@ -935,23 +935,23 @@ namespace Zentenix
             return atbatData.preScoreData[mySide] - atbatData.preScoreData[1 - mySide] + maxBackrun;
         }
 
-        public static global::ConstBaseballCommon.PositionAreaType GetPositionAreaType(global::ConstBaseballCommon.PosId posId)
+        public static ConstBaseballCommon.PositionAreaType GetPositionAreaType(ConstBaseballCommon.PosId posId)
         {
             switch (posId)
             {
-                case global::ConstBaseballCommon.PosId.Pitcher:
-                case global::ConstBaseballCommon.PosId.Catcher:
-                case global::ConstBaseballCommon.PosId.First:
-                case global::ConstBaseballCommon.PosId.Second:
-                case global::ConstBaseballCommon.PosId.Third:
-                case global::ConstBaseballCommon.PosId.Shortstop:
-                    return global::ConstBaseballCommon.PositionAreaType.Infield;
-                case global::ConstBaseballCommon.PosId.Left:
-                case global::ConstBaseballCommon.PosId.Center:
-                case global::ConstBaseballCommon.PosId.Right:
-                    return global::ConstBaseballCommon.PositionAreaType.Outfield;
+                case ConstBaseballCommon.PosId.Pitcher:
+                case ConstBaseballCommon.PosId.Catcher:
+                case ConstBaseballCommon.PosId.First:
+                case ConstBaseballCommon.PosId.Second:
+                case ConstBaseballCommon.PosId.Third:
+                case ConstBaseballCommon.PosId.Shortstop:
+                    return ConstBaseballCommon.PositionAreaType.Infield;
+                case ConstBaseballCommon.PosId.Left:
+                case ConstBaseballCommon.PosId.Center:
+                case ConstBaseballCommon.PosId.Right:
+                    return ConstBaseballCommon.PositionAreaType.Outfield;
                 default:
-                    return global::ConstBaseballCommon.PositionAreaType.None;
+                    return ConstBaseballCommon.PositionAreaType.None;
             }
         }
 
@@ -959,9 +959,9 @@ namespace Zentenix
         /// TargetBaseId.Home pairs with BaseId.Num, not BaseId.Home. BaseId.Home is the batter's
         /// starting base, as in GetRunnerAction.
         /// </summary>
-        public static bool Equals(global::ConstBaseballCommon.TargetBaseId targetBase, global::ConstBaseballCommon.BaseId baseId)
+        public static bool Equals(ConstBaseballCommon.TargetBaseId targetBase, ConstBaseballCommon.BaseId baseId)
         {
-            if ((((targetBase) == (global::ConstBaseballCommon.TargetBaseId.First)) && ((baseId) == (global::ConstBaseballCommon.BaseId.First))) || (((targetBase) == (global::ConstBaseballCommon.TargetBaseId.Second)) && ((baseId) == (global::ConstBaseballCommon.BaseId.Second))) || (((targetBase) == (global::ConstBaseballCommon.TargetBaseId.Third)) && ((baseId) == (global::ConstBaseballCommon.BaseId.Third))) || (((targetBase) == (global::ConstBaseballCommon.TargetBaseId.Home)) && ((baseId) == (global::ConstBaseballCommon.BaseId.Num))))
+            if ((((targetBase) == (ConstBaseballCommon.TargetBaseId.First)) && ((baseId) == (ConstBaseballCommon.BaseId.First))) || (((targetBase) == (ConstBaseballCommon.TargetBaseId.Second)) && ((baseId) == (ConstBaseballCommon.BaseId.Second))) || (((targetBase) == (ConstBaseballCommon.TargetBaseId.Third)) && ((baseId) == (ConstBaseballCommon.BaseId.Third))) || (((targetBase) == (ConstBaseballCommon.TargetBaseId.Home)) && ((baseId) == (ConstBaseballCommon.BaseId.Num))))
             {
                 return true;
             }
@@ -969,9 +969,9 @@ namespace Zentenix
             return false;
         }
 
-        public static bool CheckThrowBallToBase(global::BaseballSceneAtBatData atbatData, global::ConstBaseballCommon.TargetBaseId targetBase)
+        public static bool CheckThrowBallToBase(BaseballSceneAtBatData atbatData, ConstBaseballCommon.TargetBaseId targetBase)
         {
-            foreach (global::BaseballSceneFielderThrowingInfoRawData thtowingInfo in atbatData.fielderThrowingInfoList)
+            foreach (BaseballSceneFielderThrowingInfoRawData thtowingInfo in atbatData.fielderThrowingInfoList)
             {
                 if (thtowingInfo.m_targetBaseId == targetBase)
                 {
@@ -986,16 +986,16 @@ namespace Zentenix
         /// Always false outside JustPlay. The index passed on is the throw's position in the full
         /// list.
         /// </summary>
-        public static bool IsTouchPlayToTargetBase(global::BaseballSceneAtBatData atbatData, global::ConstBaseballCommon.TargetBaseId targetBase)
+        public static bool IsTouchPlayToTargetBase(BaseballSceneAtBatData atbatData, ConstBaseballCommon.TargetBaseId targetBase)
         {
-            if ((global::BaseballPlaybackEngine.Instance.persistentData.scenePlayingType != global::BaseballScenePersistentData.ScenePlayingType.JustPlay))
+            if ((BaseballPlaybackEngine.Instance.persistentData.scenePlayingType != BaseballScenePersistentData.ScenePlayingType.JustPlay))
             {
                 return false;
             }
 
-            global::ConstBaseballCommon.BaseId baseId = TargetBaseIdExtension.ToBaseId(targetBase);
+            ConstBaseballCommon.BaseId baseId = TargetBaseIdExtension.ToBaseId(targetBase);
             int index = 0;
-            foreach (global::BaseballSceneFielderThrowingInfoRawData thtowingInfo in atbatData.fielderThrowingInfoList)
+            foreach (BaseballSceneFielderThrowingInfoRawData thtowingInfo in atbatData.fielderThrowingInfoList)
             {
                 if ((thtowingInfo.m_targetBaseId == targetBase) && (atbatData.IsTouchPlayThrowingIndex(index)))
                 {
@@ -1008,12 +1008,12 @@ namespace Zentenix
             return false;
         }
 
-        public static bool isBaseTouch(global::BaseballSceneAtBatData atbatData, global::ConstBaseballCommon.TargetBaseId targetBase)
+        public static bool isBaseTouch(BaseballSceneAtBatData atbatData, ConstBaseballCommon.TargetBaseId targetBase)
         {
-            foreach (global::BaseballSceneFielderThrowingInfoRawData thtowingInfo in atbatData.fielderThrowingInfoList)
+            foreach (BaseballSceneFielderThrowingInfoRawData thtowingInfo in atbatData.fielderThrowingInfoList)
             {
                 if (thtowingInfo.m_targetBaseId == targetBase
-                    && (thtowingInfo.m_throwingResult == global::ConstBaseballCommon.ThrowingResult.BaseTouch))
+                    && (thtowingInfo.m_throwingResult == ConstBaseballCommon.ThrowingResult.BaseTouch))
                 {
                     return true;
                 }
@@ -1025,14 +1025,14 @@ namespace Zentenix
         /// <summary>
         /// Returns the first side or over throwing error, or null when there is none.
         /// </summary>
-        public static global::BaseballSceneFielderThrowingInfoRawData GetErrorThrow(global::BaseballSceneAtBatData atbatData)
+        public static BaseballSceneFielderThrowingInfoRawData GetErrorThrow(BaseballSceneAtBatData atbatData)
         {
-            foreach (global::BaseballSceneFielderThrowingInfoRawData thtowingInfo in atbatData.fielderThrowingInfoList)
+            foreach (BaseballSceneFielderThrowingInfoRawData thtowingInfo in atbatData.fielderThrowingInfoList)
             {
                 switch (thtowingInfo.m_throwingResult)
                 {
-                    case global::ConstBaseballCommon.ThrowingResult.ErrorSide:
-                    case global::ConstBaseballCommon.ThrowingResult.ErrorOver:
+                    case ConstBaseballCommon.ThrowingResult.ErrorSide:
+                    case ConstBaseballCommon.ThrowingResult.ErrorOver:
                         return thtowingInfo;
                 }
             }
@@ -1044,13 +1044,13 @@ namespace Zentenix
         /// Only the first entry targeting BaseId.Num is considered, and its starting base must
         /// equal currentBaseId. Later home-bound entries are ignored.
         /// </summary>
-        public static bool IsLastHomeinRunner(global::BaseballSceneAtBatData atbatData, global::ConstBaseballCommon.BaseId currentBaseId)
+        public static bool IsLastHomeinRunner(BaseballSceneAtBatData atbatData, ConstBaseballCommon.BaseId currentBaseId)
         {
             // ホーム生還のデータを検索.
-            global::BaseballSceneRunnerActionInfoRawData homein = null;
-            foreach (global::BaseballSceneRunnerActionInfoRawData info in atbatData.runnerActionInfoList)
+            BaseballSceneRunnerActionInfoRawData homein = null;
+            foreach (BaseballSceneRunnerActionInfoRawData info in atbatData.runnerActionInfoList)
             {
-                if ((info.TargetBaseId == global::ConstBaseballCommon.BaseId.Num))
+                if ((info.TargetBaseId == ConstBaseballCommon.BaseId.Num))
                 {
                     homein = info;
                     break;
@@ -1072,7 +1072,7 @@ namespace Zentenix
         /// first makes count 2, so First is returned. With a tie, the lead runner is returned.
         /// Invalid is returned when there are too few runners.
         /// </summary>
-        public static global::ConstBaseballCommon.BaseId getSayonaraRunner(global::BaseballSceneAtBatData atbatData)
+        public static ConstBaseballCommon.BaseId getSayonaraRunner(BaseballSceneAtBatData atbatData)
         {
             // Abs makes the result the same whichever side leads.
             int sayonararia = global::UnityEngine.Mathf.Abs(atbatData.preScoreData[0] - atbatData.preScoreData[1]);
@@ -1084,22 +1084,22 @@ namespace Zentenix
                     count++;
                     if ((sayonararia < count))
                     {
-                        return (global::ConstBaseballCommon.BaseId)baseId;
+                        return (ConstBaseballCommon.BaseId)baseId;
                     }
                 }
             }
 
-            return global::ConstBaseballCommon.BaseId.Invalid;
+            return ConstBaseballCommon.BaseId.Invalid;
         }
 
         /// <summary>
         /// The last matching entry in list order wins, so the result depends on how
         /// runnerActionInfoList is ordered.
         /// </summary>
-        public static global::BaseballSceneRunnerActionInfoRawData GetTopRunner(global::BaseballSceneAtBatData atbatData)
+        public static BaseballSceneRunnerActionInfoRawData GetTopRunner(BaseballSceneAtBatData atbatData)
         {
-            global::BaseballSceneRunnerActionInfoRawData top = null;
-            foreach (global::BaseballSceneRunnerActionInfoRawData action in atbatData.runnerActionInfoList)
+            BaseballSceneRunnerActionInfoRawData top = null;
+            foreach (BaseballSceneRunnerActionInfoRawData action in atbatData.runnerActionInfoList)
             {
                 if ((0 <= action.m_rosterType))
                 {
@@ -1113,12 +1113,12 @@ namespace Zentenix
         /// <summary>
         /// Same as GetTopRunner, but entries heading to BaseId.Num are skipped.
         /// </summary>
-        public static global::BaseballSceneRunnerActionInfoRawData GetTopRunnerNotHomeIn(global::BaseballSceneAtBatData atbatData)
+        public static BaseballSceneRunnerActionInfoRawData GetTopRunnerNotHomeIn(BaseballSceneAtBatData atbatData)
         {
-            global::BaseballSceneRunnerActionInfoRawData top = null;
-            foreach (global::BaseballSceneRunnerActionInfoRawData action in atbatData.runnerActionInfoList)
+            BaseballSceneRunnerActionInfoRawData top = null;
+            foreach (BaseballSceneRunnerActionInfoRawData action in atbatData.runnerActionInfoList)
             {
-                if ((0 <= action.m_rosterType) && (action.m_targetBaseId != global::ConstBaseballCommon.BaseId.Num))
+                if ((0 <= action.m_rosterType) && (action.m_targetBaseId != ConstBaseballCommon.BaseId.Num))
                 {
                     top = action;
                 }
@@ -1133,20 +1133,20 @@ namespace Zentenix
         /// true. An Invalid target returns true with the seconds gathered so far. It returns false
         /// when the list is empty or holds only relays.
         /// </summary>
-        public static bool TryGetTotalSecondsGetToBase(out float seconds, global::UnityEngine.Vector3 from, global::UnityEngine.Vector3 relayPositon, global::BaseballSceneAtBatData data, global::BaseballBattedBallParameter.BattedDetail battedData, System.Collections.Generic.List<global::BaseballScenePersistentData.ThrowInformation> throwInformation)
+        public static bool TryGetTotalSecondsGetToBase(out float seconds, global::UnityEngine.Vector3 from, global::UnityEngine.Vector3 relayPositon, BaseballSceneAtBatData data, BaseballBattedBallParameter.BattedDetail battedData, System.Collections.Generic.List<BaseballScenePersistentData.ThrowInformation> throwInformation)
         {
             seconds = 0f;
             global::UnityEngine.Vector3 localFrom = from;
-            var engine = global::BaseballPlaybackEngine.Instance;
+            var engine = BaseballPlaybackEngine.Instance;
             for (int count = 0; count < data.fielderThrowingInfoList.Count; count++)
             {
-                global::BaseballSceneFielderThrowingInfoRawData thtowingInfo = data.fielderThrowingInfoList[count];
-                if ((global::ConstBaseballCommon.TargetBaseId.Invalid == thtowingInfo.m_targetBaseId))
+                BaseballSceneFielderThrowingInfoRawData thtowingInfo = data.fielderThrowingInfoList[count];
+                if ((ConstBaseballCommon.TargetBaseId.Invalid == thtowingInfo.m_targetBaseId))
                 {
                     return true;
                 }
 
-                if ((global::ConstBaseballCommon.TargetBaseId.Relay == thtowingInfo.m_targetBaseId))
+                if ((ConstBaseballCommon.TargetBaseId.Relay == thtowingInfo.m_targetBaseId))
                 {
                     global::UnityEngine.Vector3 toDistance = relayPositon - localFrom;
                     // Height is dropped so that a vertical offset does not lengthen the measured
@@ -1163,7 +1163,7 @@ namespace Zentenix
                     global::UnityEngine.Vector3 toDistance = targetPosition - localFrom;
                     toDistance.y = 0f;
                     var movementParam = engine.throwingBallParameter.GetMovementParameter(toDistance.magnitude);
-                    var touches = global::BaseballPlaybackEngine.Instance.persistentData.touchInformatinoList;
+                    var touches = BaseballPlaybackEngine.Instance.persistentData.touchInformatinoList;
                     if ((null != touches))
                     {
                         for (int count2 = 0; count2 < touches.Count; count2++)
@@ -1188,12 +1188,12 @@ namespace Zentenix
         /// throw from `from`, and any other play chains each throw from the previous target.
         /// catchToThrowSecond is added only where throwInformation has an entry at the same index.
         /// </summary>
-        public static void GetTotalSecondsGetToBase(global::BaseballPlaytimeData playtime, global::UnityEngine.Vector3 from, global::UnityEngine.Vector3 relayPosition, global::BaseballSceneAtBatData data, System.Collections.Generic.List<global::BaseballScenePersistentData.ThrowInformation> throwInformation)
+        public static void GetTotalSecondsGetToBase(BaseballPlaytimeData playtime, global::UnityEngine.Vector3 from, global::UnityEngine.Vector3 relayPosition, BaseballSceneAtBatData data, System.Collections.Generic.List<BaseballScenePersistentData.ThrowInformation> throwInformation)
         {
             if (null != data.fielderThrowingInfoList && 0 < data.fielderThrowingInfoList.Count)
             {
                 global::UnityEngine.Vector3 localFrom = from;
-                var engine = global::BaseballPlaybackEngine.Instance;
+                var engine = BaseballPlaybackEngine.Instance;
                 if ((IsSteal(data)))
                 {
                     for (int count = 0; count < data.fielderThrowingInfoList.Count; count++)
@@ -1231,15 +1231,15 @@ namespace Zentenix
                 {
                     for (int count = 0; count < data.fielderThrowingInfoList.Count; count++)
                     {
-                        global::BaseballSceneFielderThrowingInfoRawData thtowingInfo = data.fielderThrowingInfoList[count];
-                        if ((global::ConstBaseballCommon.TargetBaseId.Invalid == thtowingInfo.m_targetBaseId))
+                        BaseballSceneFielderThrowingInfoRawData thtowingInfo = data.fielderThrowingInfoList[count];
+                        if ((ConstBaseballCommon.TargetBaseId.Invalid == thtowingInfo.m_targetBaseId))
                         {
                             // An Invalid target ends the chain, so later throws get no playing
                             // seconds.
                             return;
                         }
 
-                        if ((global::ConstBaseballCommon.TargetBaseId.Relay == thtowingInfo.m_targetBaseId))
+                        if ((ConstBaseballCommon.TargetBaseId.Relay == thtowingInfo.m_targetBaseId))
                         {
                             float distance = global::Vector3Utility.FlattenMagnitude(localFrom, relayPosition);
                             var movementParam = engine.throwingBallParameter.GetMovementParameter(distance);
@@ -1271,14 +1271,14 @@ namespace Zentenix
                                 distance = 4f;
                             }
 
-                            global::BaseballAbstractBall.MovementParameter movementParam = null;
+                            BaseballAbstractBall.MovementParameter movementParam = null;
                             // The alternative parameter sets are chosen only for the first throw
                             // and only when the current batted ball's resultId is 8. Fielding ids
                             // 0 to 3 use set 9, ids 4 and 5 use set 10, and any other id uses the
                             // default.
-                            if (global::BaseballPlaybackEngine.Instance.persistentData.CurrentBattedBall.resultId == 8 && count == 0)
+                            if (BaseballPlaybackEngine.Instance.persistentData.CurrentBattedBall.resultId == 8 && count == 0)
                             {
-                                var integer = global::BaseballPlaybackEngine.Instance.persistentData.CurrentBattedBall.GetInteger(global::ConstBattedBallCommon.IntegerParam.FieldingId);
+                                var integer = BaseballPlaybackEngine.Instance.persistentData.CurrentBattedBall.GetInteger(ConstBattedBallCommon.IntegerParam.FieldingId);
                                 switch (integer)
                                 {
                                     case 0:
@@ -1323,9 +1323,9 @@ namespace Zentenix
         /// Quick pitching forms always return true; any other form returns true only with runners
         /// on base.
         /// </summary>
-        public static bool IsQuick(global::BaseballSceneAtBatData data)
+        public static bool IsQuick(BaseballSceneAtBatData data)
         {
-            global::PlayerSpec spec = global::BaseballPlayerSpecProxy.GetPlayerSpec(data.Pitcher.PersonalInfo);
+            global::PlayerSpec spec = BaseballPlayerSpecProxy.GetPlayerSpec(data.Pitcher.PersonalInfo);
             switch (spec.PitchingForm1)
             {
                 case global::Zentenix.Define.Player.PitchingFormType.SITA_RIGHT_QUICK:
@@ -1347,9 +1347,9 @@ namespace Zentenix
         /// Only the first two throws are checked. Each must target a base where some runner was
         /// out, and a fielder's choice never counts.
         /// </summary>
-        public static bool IsDoublePlay(global::BaseballSceneAtBatData data)
+        public static bool IsDoublePlay(BaseballSceneAtBatData data)
         {
-            if ((data.BattedResultInfo.BattedFieldingResultType == global::ConstBaseballCommon.BattedFieldingResultType.FieldersChoice))
+            if ((data.BattedResultInfo.BattedFieldingResultType == ConstBaseballCommon.BattedFieldingResultType.FieldersChoice))
             {
                 return false;
             }
@@ -1365,7 +1365,7 @@ namespace Zentenix
         /// No fielder's choice check here. The first throw must produce an out and the second must
         /// not.
         /// </summary>
-        public static bool IsDoublePlayCorrupsed(global::BaseballSceneAtBatData data)
+        public static bool IsDoublePlayCorrupsed(BaseballSceneAtBatData data)
         {
             if ((2 <= data.fielderThrowingInfoList.Count) && (IsTargetBaseOut(data, data.fielderThrowingInfoList[0].m_targetBaseId)) && (!IsTargetBaseOut(data, data.fielderThrowingInfoList[1].m_targetBaseId)))
             {
@@ -1375,7 +1375,7 @@ namespace Zentenix
             return false;
         }
 
-        public static bool IsPassBall(global::BaseballSceneAtBatData data)
+        public static bool IsPassBall(BaseballSceneAtBatData data)
         {
             if ((data.PitBatResult == global::Zentenix.Baseball.ConstBaseballScene.PitBatType.WildPitch) || (data.PitBatResult == global::Zentenix.Baseball.ConstBaseballScene.PitBatType.PassedBall) || (data.PitBatResult == global::Zentenix.Baseball.ConstBaseballScene.PitBatType.UncaughtThirdStrike))
             {
@@ -1389,16 +1389,16 @@ namespace Zentenix
         /// Matches any runner out at that base, regardless of which throw went there. Invalid and
         /// Relay never match.
         /// </summary>
-        public static bool IsTargetBaseOut(global::BaseballSceneAtBatData data, global::ConstBaseballCommon.TargetBaseId targetBaseId)
+        public static bool IsTargetBaseOut(BaseballSceneAtBatData data, ConstBaseballCommon.TargetBaseId targetBaseId)
         {
-            if ((global::ConstBaseballCommon.TargetBaseId.Invalid == targetBaseId) || (global::ConstBaseballCommon.TargetBaseId.Relay == targetBaseId))
+            if ((ConstBaseballCommon.TargetBaseId.Invalid == targetBaseId) || (ConstBaseballCommon.TargetBaseId.Relay == targetBaseId))
             {
                 return false;
             }
 
-            foreach (global::BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
+            foreach (BaseballSceneRunnerActionInfoRawData action in data.runnerActionInfoList)
             {
-                if ((action.TargetBaseId == TargetBaseIdExtension.ToBaseId(targetBaseId)) && (global::ConstBaseballCommon.RunnerResultType.Out == action.ResultType))
+                if ((action.TargetBaseId == TargetBaseIdExtension.ToBaseId(targetBaseId)) && (ConstBaseballCommon.RunnerResultType.Out == action.ResultType))
                 {
                     return true;
                 }
@@ -1410,19 +1410,19 @@ namespace Zentenix
         /// <summary>
         /// Needs exactly two throws, made by second and shortstop in either order.
         /// </summary>
-        public static bool IsDoublePlaySecondOrShort(global::BaseballSceneAtBatData data)
+        public static bool IsDoublePlaySecondOrShort(BaseballSceneAtBatData data)
         {
-            if ((data.BattedResultInfo.BattedFieldingResultType == global::ConstBaseballCommon.BattedFieldingResultType.FieldersChoice))
+            if ((data.BattedResultInfo.BattedFieldingResultType == ConstBaseballCommon.BattedFieldingResultType.FieldersChoice))
             {
                 return false;
             }
             else if ((data.fielderThrowingInfoList.Count == 2))
             {
-                if ((data.fielderThrowingInfoList[0].m_throwPlayerPosId == global::ConstBaseballCommon.PosId.Second) && (data.fielderThrowingInfoList[1].m_throwPlayerPosId == global::ConstBaseballCommon.PosId.Shortstop))
+                if ((data.fielderThrowingInfoList[0].m_throwPlayerPosId == ConstBaseballCommon.PosId.Second) && (data.fielderThrowingInfoList[1].m_throwPlayerPosId == ConstBaseballCommon.PosId.Shortstop))
                 {
                     return true;
                 }
-                else if ((data.fielderThrowingInfoList[0].m_throwPlayerPosId == global::ConstBaseballCommon.PosId.Shortstop) && (data.fielderThrowingInfoList[1].m_throwPlayerPosId == global::ConstBaseballCommon.PosId.Second))
+                else if ((data.fielderThrowingInfoList[0].m_throwPlayerPosId == ConstBaseballCommon.PosId.Shortstop) && (data.fielderThrowingInfoList[1].m_throwPlayerPosId == ConstBaseballCommon.PosId.Second))
                 {
                     return true;
                 }
@@ -1435,18 +1435,18 @@ namespace Zentenix
         /// A grounder fine play always counts. Any other ball type counts only when the first throw
         /// entry has an Invalid target, and an empty list gives false.
         /// </summary>
-        public static bool IsFineplay(global::BaseballSceneAtBatData data)
+        public static bool IsFineplay(BaseballSceneAtBatData data)
         {
-            if ((data.BattedResultInfo.BattedFieldingResultType == global::ConstBaseballCommon.BattedFieldingResultType.FinePlay))
+            if ((data.BattedResultInfo.BattedFieldingResultType == ConstBaseballCommon.BattedFieldingResultType.FinePlay))
             {
-                if ((data.BattedResultInfo.BattedBallType == global::ConstBaseballCommon.BattedBallType.Grounder))
+                if ((data.BattedResultInfo.BattedBallType == ConstBaseballCommon.BattedBallType.Grounder))
                 {
                     return true;
                 }
                 else if ((0 < data.fielderThrowingInfoList.Count))
                 {
-                    global::BaseballSceneFielderThrowingInfoRawData info = data.fielderThrowingInfoList[0];
-                    if ((info.m_targetBaseId == global::ConstBaseballCommon.TargetBaseId.Invalid))
+                    BaseballSceneFielderThrowingInfoRawData info = data.fielderThrowingInfoList[0];
+                    if ((info.m_targetBaseId == ConstBaseballCommon.TargetBaseId.Invalid))
                     {
                         return true;
                     }
@@ -1459,7 +1459,7 @@ namespace Zentenix
         /// <summary>
         /// IsDoublePlaySecondOrShort guarantees two entries before index 0 is read.
         /// </summary>
-        public static bool IsDoublePlayReceiver(global::BaseballSceneAtBatData data, global::Zentenix.Baseball.ConstBaseballScene.Role role)
+        public static bool IsDoublePlayReceiver(BaseballSceneAtBatData data, global::Zentenix.Baseball.ConstBaseballScene.Role role)
         {
             if ((IsDoublePlaySecondOrShort(data)) && (data.fielderThrowingInfoList[0].m_catchPlayerPosId == RoleExtension.ToPosId(role)))
             {
@@ -1474,14 +1474,14 @@ namespace Zentenix
         /// 0. A first throw with BaseTouch at First always takes rule one, so rule two only applies
         /// when the first BaseTouch is not at First.
         /// </summary>
-        public static bool TryGetFixedBattedDetail(out int integerParameter, out int battedResultId, global::BaseballSceneAtBatData data)
+        public static bool TryGetFixedBattedDetail(out int integerParameter, out int battedResultId, BaseballSceneAtBatData data)
         {
             integerParameter = -1;
             battedResultId = 0;
             if (0 < data.fielderThrowingInfoList.Count)
             {
-                global::BaseballSceneFielderThrowingInfoRawData first = data.fielderThrowingInfoList[0];
-                if ((first.m_throwingResult == global::ConstBaseballCommon.ThrowingResult.BaseTouch && first.m_targetBaseId == global::ConstBaseballCommon.TargetBaseId.First))
+                BaseballSceneFielderThrowingInfoRawData first = data.fielderThrowingInfoList[0];
+                if ((first.m_throwingResult == ConstBaseballCommon.ThrowingResult.BaseTouch && first.m_targetBaseId == ConstBaseballCommon.TargetBaseId.First))
                 {
                     integerParameter = 0;
                     battedResultId = 10;
@@ -1491,22 +1491,22 @@ namespace Zentenix
 
             if (1 < data.fielderThrowingInfoList.Count)
             {
-                global::BaseballSceneFielderThrowingInfoRawData first = data.fielderThrowingInfoList[0];
-                global::BaseballSceneFielderThrowingInfoRawData second = data.fielderThrowingInfoList[1];
+                BaseballSceneFielderThrowingInfoRawData first = data.fielderThrowingInfoList[0];
+                BaseballSceneFielderThrowingInfoRawData second = data.fielderThrowingInfoList[1];
                 // The third baseman must both touch with the first throw and make the second
                 // throw. The second throw must have a result other than None or BaseTouch.
-                if ((first.m_throwPlayerPosId == global::ConstBaseballCommon.PosId.Third && first.m_throwingResult == global::ConstBaseballCommon.ThrowingResult.BaseTouch
-                    && second.m_throwPlayerPosId == global::ConstBaseballCommon.PosId.Third
-                    && second.m_throwingResult != global::ConstBaseballCommon.ThrowingResult.None
-                    && second.m_throwingResult != global::ConstBaseballCommon.ThrowingResult.BaseTouch))
+                if ((first.m_throwPlayerPosId == ConstBaseballCommon.PosId.Third && first.m_throwingResult == ConstBaseballCommon.ThrowingResult.BaseTouch
+                    && second.m_throwPlayerPosId == ConstBaseballCommon.PosId.Third
+                    && second.m_throwingResult != ConstBaseballCommon.ThrowingResult.None
+                    && second.m_throwingResult != ConstBaseballCommon.ThrowingResult.BaseTouch))
                 {
-                    if ((second.m_targetBaseId == global::ConstBaseballCommon.TargetBaseId.First))
+                    if ((second.m_targetBaseId == ConstBaseballCommon.TargetBaseId.First))
                     {
                         integerParameter = 9;
                         battedResultId = 10;
                         return true;
                     }
-                    else if ((second.m_targetBaseId == global::ConstBaseballCommon.TargetBaseId.Second))
+                    else if ((second.m_targetBaseId == ConstBaseballCommon.TargetBaseId.Second))
                     {
                         integerParameter = 10;
                         battedResultId = 10;
@@ -1517,13 +1517,13 @@ namespace Zentenix
 
             if (1 < data.fielderThrowingInfoList.Count)
             {
-                global::BaseballSceneFielderThrowingInfoRawData first = data.fielderThrowingInfoList[0];
+                BaseballSceneFielderThrowingInfoRawData first = data.fielderThrowingInfoList[0];
                 // Needs a first throw to Home followed by a second throw to a real base; a relay
                 // or Invalid second throw does not match.
-                if ((global::ConstBaseballCommon.TargetBaseId.Home == first.m_targetBaseId))
+                if ((ConstBaseballCommon.TargetBaseId.Home == first.m_targetBaseId))
                 {
-                    global::BaseballSceneFielderThrowingInfoRawData second = data.fielderThrowingInfoList[1];
-                    if ((second.m_targetBaseId != global::ConstBaseballCommon.TargetBaseId.Relay && second.m_targetBaseId != global::ConstBaseballCommon.TargetBaseId.Invalid))
+                    BaseballSceneFielderThrowingInfoRawData second = data.fielderThrowingInfoList[1];
+                    if ((second.m_targetBaseId != ConstBaseballCommon.TargetBaseId.Relay && second.m_targetBaseId != ConstBaseballCommon.TargetBaseId.Invalid))
                     {
                         integerParameter = -1;
                         battedResultId = 11;
@@ -1538,7 +1538,7 @@ namespace Zentenix
         /// <summary>
         /// Only a full count with two outs returns true.
         /// </summary>
-        public static bool isHitAndRun(global::BaseballSceneAtBatData data)
+        public static bool isHitAndRun(BaseballSceneAtBatData data)
         {
 
             if ((data.BallCount == 3 && data.OutCount == 2 && data.StrikeCount == 2))
@@ -1553,20 +1553,20 @@ namespace Zentenix
         /// Relay reads the current relay point from persistent data, and Invalid or any other value
         /// gives Vector3.zero.
         /// </summary>
-        public static global::UnityEngine.Vector3 ToWorldPosition(global::ConstBaseballCommon.TargetBaseId targetBaseId)
+        public static global::UnityEngine.Vector3 ToWorldPosition(ConstBaseballCommon.TargetBaseId targetBaseId)
         {
             switch (targetBaseId)
             {
-                case global::ConstBaseballCommon.TargetBaseId.Home:
-                    return global::BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.Home].position;
-                case global::ConstBaseballCommon.TargetBaseId.First:
-                    return global::BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.FirstBase].position;
-                case global::ConstBaseballCommon.TargetBaseId.Second:
-                    return global::BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.SecondBase].position;
-                case global::ConstBaseballCommon.TargetBaseId.Third:
-                    return global::BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.ThirdBase].position;
-                case global::ConstBaseballCommon.TargetBaseId.Relay:
-                    return global::BaseballPlaybackEngine.Instance.persistentData.CurrentRelayPosition;
+                case ConstBaseballCommon.TargetBaseId.Home:
+                    return BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.Home].position;
+                case ConstBaseballCommon.TargetBaseId.First:
+                    return BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.FirstBase].position;
+                case ConstBaseballCommon.TargetBaseId.Second:
+                    return BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.SecondBase].position;
+                case ConstBaseballCommon.TargetBaseId.Third:
+                    return BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.ThirdBase].position;
+                case ConstBaseballCommon.TargetBaseId.Relay:
+                    return BaseballPlaybackEngine.Instance.persistentData.CurrentRelayPosition;
                 default:
                     return global::UnityEngine.Vector3.zero;
             }
@@ -1575,9 +1575,9 @@ namespace Zentenix
         /// <summary>
         /// The first throw to that target decides, and None is returned when no throw went there.
         /// </summary>
-        public static global::ConstBaseballCommon.PosId GetBaseOnFielderPosId(global::BaseballSceneAtBatData atbatData, global::ConstBaseballCommon.TargetBaseId targetBaseId)
+        public static ConstBaseballCommon.PosId GetBaseOnFielderPosId(BaseballSceneAtBatData atbatData, ConstBaseballCommon.TargetBaseId targetBaseId)
         {
-            foreach (global::BaseballSceneFielderThrowingInfoRawData fielder in atbatData.fielderThrowingInfoList)
+            foreach (BaseballSceneFielderThrowingInfoRawData fielder in atbatData.fielderThrowingInfoList)
             {
                 if ((fielder.m_targetBaseId == targetBaseId))
                 {
@@ -1585,7 +1585,7 @@ namespace Zentenix
                 }
             }
 
-            return global::ConstBaseballCommon.PosId.None;
+            return ConstBaseballCommon.PosId.None;
         }
 
         /// <summary>
@@ -1593,9 +1593,9 @@ namespace Zentenix
         /// slot. Indices 0 to 2 are read without a length check; only index 3 is guarded. The list
         /// must hold at least three entries.
         /// </summary>
-        public static global::Zentenix.Baseball.ConstBaseballScene.Area GetBaseCoverArea(global::BaseballSceneAtBatData atbatData, global::ConstBaseballCommon.PosId fielderPosId, global::Zentenix.Baseball.ConstBaseballScene.Area defaultArea)
+        public static global::Zentenix.Baseball.ConstBaseballScene.Area GetBaseCoverArea(BaseballSceneAtBatData atbatData, ConstBaseballCommon.PosId fielderPosId, global::Zentenix.Baseball.ConstBaseballScene.Area defaultArea)
         {
-            global::ConstBaseballCommon.BattedBallType battedType = atbatData.BattedResultInfo.m_battedBallType;
+            ConstBaseballCommon.BattedBallType battedType = atbatData.BattedResultInfo.m_battedBallType;
             if ((atbatData.baseCoverFielderPosList[0] == fielderPosId))
             {
                 return global::Zentenix.Baseball.ConstBaseballScene.Area.HomeCover;
@@ -1609,7 +1609,7 @@ namespace Zentenix
                 // && binds tighter than ||, so a runner on first alone gives SecondBase, while a
                 // runner on second needs a fly or liner. For example, a runner only on second with
                 // a grounder falls through to the direction check.
-                if ((atbatData.isExistRunner(1) || atbatData.isExistRunner(2) && (battedType == global::ConstBaseballCommon.BattedBallType.Fly || battedType == global::ConstBaseballCommon.BattedBallType.Liner)))
+                if ((atbatData.isExistRunner(1) || atbatData.isExistRunner(2) && (battedType == ConstBaseballCommon.BattedBallType.Fly || battedType == ConstBaseballCommon.BattedBallType.Liner)))
                 {
                     return global::Zentenix.Baseball.ConstBaseballScene.Area.SecondBase;
                 }
@@ -1630,20 +1630,20 @@ namespace Zentenix
             return defaultArea;
         }
 
-        public static bool IsPrecomputedEnable(global::BaseballBattedBallParameter.BattedDetail detail)
+        public static bool IsPrecomputedEnable(BaseballBattedBallParameter.BattedDetail detail)
         {
-            return (global::BaseballBattedBallParameter.MovementType.Precomputed == detail.movementType);
+            return (BaseballBattedBallParameter.MovementType.Precomputed == detail.movementType);
         }
 
         /// <summary>
         /// Reads the engine's current at-bat rather than a parameter. Any runner heading to the
         /// base returns true, and an Invalid base gives false.
         /// </summary>
-        public static bool IsRunnerStopped(global::ConstBaseballCommon.TargetBaseId targetBaseId)
+        public static bool IsRunnerStopped(ConstBaseballCommon.TargetBaseId targetBaseId)
         {
-            var currentAtBatData = global::BaseballPlaybackEngine.Instance.baseballSceneData.CurrentAtBatData;
+            var currentAtBatData = BaseballPlaybackEngine.Instance.baseballSceneData.CurrentAtBatData;
             var baseId = TargetBaseIdExtension.ToBaseId(targetBaseId);
-            if ((global::ConstBaseballCommon.BaseId.Invalid == baseId))
+            if ((ConstBaseballCommon.BaseId.Invalid == baseId))
             {
                 return false;
             }
@@ -1664,9 +1664,9 @@ namespace Zentenix
         /// Any one of these conditions is enough: an infield ball position, a wild pitch, a passed
         /// ball, an uncaught third strike, or a double play.
         /// </summary>
-        public static bool IsJustHomeIn(global::BaseballSceneAtBatData atbatData)
+        public static bool IsJustHomeIn(BaseballSceneAtBatData atbatData)
         {
-            if ((global::ConstBaseballCommon.PositionAreaType.Infield == GetPositionAreaType(atbatData.BattedResultInfo.BattedBallPosId)))
+            if ((ConstBaseballCommon.PositionAreaType.Infield == GetPositionAreaType(atbatData.BattedResultInfo.BattedBallPosId)))
             {
                 return true;
             }
@@ -1694,13 +1694,13 @@ namespace Zentenix
             return false;
         }
 
-        public static global::BaseballSceneRunnerActionInfoRawData GetLastHomeInRunnerData(global::BaseballSceneAtBatData atbatData)
+        public static BaseballSceneRunnerActionInfoRawData GetLastHomeInRunnerData(BaseballSceneAtBatData atbatData)
         {
             // ホーム生還のデータを検索.
-            global::BaseballSceneRunnerActionInfoRawData homein = null;
-            foreach (global::BaseballSceneRunnerActionInfoRawData info in atbatData.runnerActionInfoList)
+            BaseballSceneRunnerActionInfoRawData homein = null;
+            foreach (BaseballSceneRunnerActionInfoRawData info in atbatData.runnerActionInfoList)
             {
-                if ((info.m_targetBaseId == global::ConstBaseballCommon.BaseId.Num))
+                if ((info.m_targetBaseId == ConstBaseballCommon.BaseId.Num))
                 {
                     homein = info;
                     break;
@@ -1714,20 +1714,20 @@ namespace Zentenix
         /// First is always forced. Each higher base needs every base below it occupied; for
         /// example, Third needs runners on first and second.
         /// </summary>
-        public static bool IsForceRunner(global::BaseballSceneAtBatData atbatData, global::ConstBaseballCommon.TargetBaseId target)
+        public static bool IsForceRunner(BaseballSceneAtBatData atbatData, ConstBaseballCommon.TargetBaseId target)
         {
             switch (target)
             {
-                case global::ConstBaseballCommon.TargetBaseId.First:
+                case ConstBaseballCommon.TargetBaseId.First:
                     return true;
 
-                case global::ConstBaseballCommon.TargetBaseId.Second:
+                case ConstBaseballCommon.TargetBaseId.Second:
                     return (0 <= atbatData.preBaseSituationData[1]);
 
-                case global::ConstBaseballCommon.TargetBaseId.Third:
+                case ConstBaseballCommon.TargetBaseId.Third:
                     return (0 <= atbatData.preBaseSituationData[2]) && (0 <= atbatData.preBaseSituationData[1]);
 
-                case global::ConstBaseballCommon.TargetBaseId.Home:
+                case ConstBaseballCommon.TargetBaseId.Home:
                     return (0 <= atbatData.preBaseSituationData[3]) && (0 <= atbatData.preBaseSituationData[2]) && (0 <= atbatData.preBaseSituationData[1]);
             }
 
@@ -1749,11 +1749,11 @@ namespace Zentenix
                 if ((5 < elem))
                 {
                     // フォント上余裕がないので半角にする.
-                    name = global::StringConversion.ToKatakanaHalfFromKatakana(name);
+                    name = StringConversion.ToKatakanaHalfFromKatakana(name);
                 }
                 else
                 {
-                    name = global::StringConversion.ToKatakanaFromKatakanaHalf(name);
+                    name = StringConversion.ToKatakanaFromKatakanaHalf(name);
                 }
             }
 
@@ -1764,7 +1764,7 @@ namespace Zentenix
         /// The first at-bat is never reported. Otherwise this is true when the batting side differs
         /// from the previous at-bat's side.
         /// </summary>
-        public static bool IsFirstPitchToInning(global::BaseballSceneData sceneData)
+        public static bool IsFirstPitchToInning(BaseballSceneData sceneData)
         {
             if ((0 != sceneData.CurrentAtBatIndex))
             {
@@ -1778,7 +1778,7 @@ namespace Zentenix
             return false;
         }
 
-        public static bool IsSwitchPlayerToPrevScene(global::BaseballSceneData sceneData)
+        public static bool IsSwitchPlayerToPrevScene(BaseballSceneData sceneData)
         {
             if ((0 != sceneData.CurrentAtBatIndex))
             {
@@ -1798,18 +1798,18 @@ namespace Zentenix
         /// exactly on the line gives y equal to 0 and returns false. Other positions are always
         /// fair.
         /// </summary>
-        public static bool IsFair(global::BaseballSceneAtBatData atbatData, global::UnityEngine.Vector3 ballPosition)
+        public static bool IsFair(BaseballSceneAtBatData atbatData, global::UnityEngine.Vector3 ballPosition)
         {
             // ポジションのエリア位置からファウルゾーン判定
-            global::UnityEngine.Vector3 homePos = global::BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.Home].position;
+            global::UnityEngine.Vector3 homePos = BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.Home].position;
             global::UnityEngine.Vector3 linePos = new global::UnityEngine.Vector3();
             global::UnityEngine.Vector3 dir = new global::UnityEngine.Vector3();
             global::UnityEngine.Vector3 inLineDir = new global::UnityEngine.Vector3();
             switch (atbatData.BattedResultInfo.BattedBallPosId)
             {
-                case global::ConstBaseballCommon.PosId.First:
-                case global::ConstBaseballCommon.PosId.Right:
-                    linePos = global::BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.FirstLine].position;
+                case ConstBaseballCommon.PosId.First:
+                case ConstBaseballCommon.PosId.Right:
+                    linePos = BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.FirstLine].position;
                     dir = global::Vector3Utility.FlattenDirection(homePos, linePos);
                     inLineDir = global::Vector3Utility.FlattenDirection(homePos, ballPosition);
                     if (global::UnityEngine.Vector3.Cross(dir, inLineDir).y < 0)
@@ -1817,9 +1817,9 @@ namespace Zentenix
                         return true;
                     }
                     break;
-                case global::ConstBaseballCommon.PosId.Third:
-                case global::ConstBaseballCommon.PosId.Left:
-                    linePos = global::BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.ThirdLine].position;
+                case ConstBaseballCommon.PosId.Third:
+                case ConstBaseballCommon.PosId.Left:
+                    linePos = BaseballPlaybackEngine.Instance.locations[global::Zentenix.Baseball.ConstBaseballScene.Area.ThirdLine].position;
                     dir = global::Vector3Utility.FlattenDirection(homePos, linePos);
                     inLineDir = global::Vector3Utility.FlattenDirection(homePos, ballPosition);
                     if (global::UnityEngine.Vector3.Cross(dir, inLineDir).y > 0)
@@ -1834,23 +1834,23 @@ namespace Zentenix
             return false;
         }
 
-        public static global::Zentenix.Baseball.ConstBaseballScene.Role GetUmpireRoleInPosId(global::ConstBaseballCommon.PosId posId)
+        public static global::Zentenix.Baseball.ConstBaseballScene.Role GetUmpireRoleInPosId(ConstBaseballCommon.PosId posId)
         {
             switch (posId)
             {
-                case global::ConstBaseballCommon.PosId.First:
-                case global::ConstBaseballCommon.PosId.Right:
+                case ConstBaseballCommon.PosId.First:
+                case ConstBaseballCommon.PosId.Right:
                     return global::Zentenix.Baseball.ConstBaseballScene.Role.UmpireFirst;
-                case global::ConstBaseballCommon.PosId.Second:
-                case global::ConstBaseballCommon.PosId.Shortstop:
-                case global::ConstBaseballCommon.PosId.Center:
+                case ConstBaseballCommon.PosId.Second:
+                case ConstBaseballCommon.PosId.Shortstop:
+                case ConstBaseballCommon.PosId.Center:
                     return global::Zentenix.Baseball.ConstBaseballScene.Role.UmpireSecond;
-                case global::ConstBaseballCommon.PosId.Third:
-                case global::ConstBaseballCommon.PosId.Left:
+                case ConstBaseballCommon.PosId.Third:
+                case ConstBaseballCommon.PosId.Left:
                     return global::Zentenix.Baseball.ConstBaseballScene.Role.UmpireThird;
-                case global::ConstBaseballCommon.PosId.Catcher:
+                case ConstBaseballCommon.PosId.Catcher:
                     return global::Zentenix.Baseball.ConstBaseballScene.Role.Umpire;
-                case global::ConstBaseballCommon.PosId.Pitcher:
+                case ConstBaseballCommon.PosId.Pitcher:
                     return global::Zentenix.Baseball.ConstBaseballScene.Role.Umpire;
                 default:
                     return global::Zentenix.Baseball.ConstBaseballScene.Role.Invalid;
@@ -1862,12 +1862,12 @@ namespace Zentenix
         /// </summary>
         public static global::UnityEngine.Vector3 GetAreaPosition(global::Zentenix.Baseball.ConstBaseballScene.Area area)
         {
-            if (null != global::BaseballPlaybackEngine.Instance)
+            if (null != BaseballPlaybackEngine.Instance)
             {
-                return global::BaseballPlaybackEngine.Instance.locations[area].position;
+                return BaseballPlaybackEngine.Instance.locations[area].position;
             }
 
-            global::Debug.LogError(string.Format("not found area position[ {0} ].", area));
+            UnityEngine.Debug.LogError(string.Format("not found area position[ {0} ].", area));
             return global::UnityEngine.Vector3.zero;
         }
 
@@ -1876,9 +1876,9 @@ namespace Zentenix
         /// least 0.99; for example, (0.6, 0.8) gives 1.0 and is true, while (0.5, 0.5) gives about
         /// 0.71 and is false.
         /// </summary>
-        public static bool IsFencePlay(global::BaseballSceneAtBatData atbatData)
+        public static bool IsFencePlay(BaseballSceneAtBatData atbatData)
         {
-            if (global::ConstBaseballCommon.PositionAreaType.Outfield == GetPositionAreaType(atbatData.BattedResultInfo.BattedBallPosId))
+            if (ConstBaseballCommon.PositionAreaType.Outfield == GetPositionAreaType(atbatData.BattedResultInfo.BattedBallPosId))
             {
                 // The catch position's y is placed in z so that the distance is measured on the
                 // ground plane.
@@ -1892,24 +1892,24 @@ namespace Zentenix
             return false;
         }
 
-        public static bool IsPitcherLiner(global::BaseballSceneAtBatData atbatData)
+        public static bool IsPitcherLiner(BaseballSceneAtBatData atbatData)
         {
-            return (global::ConstBaseballCommon.PosId.Pitcher == atbatData.BattedResultInfo.BattedBallPosId)
-                && (global::ConstBaseballCommon.BattedBallType.Liner == atbatData.BattedResultInfo.BattedBallType);
+            return (ConstBaseballCommon.PosId.Pitcher == atbatData.BattedResultInfo.BattedBallPosId)
+                && (ConstBaseballCommon.BattedBallType.Liner == atbatData.BattedResultInfo.BattedBallType);
         }
 
         /// <summary>
         /// Only an Out result counts here, unlike IsFlyOut, which also accepts Error.
         /// </summary>
-        public static bool IsBuntFlyOut(global::BaseballSceneAtBatData atbatData)
+        public static bool IsBuntFlyOut(BaseballSceneAtBatData atbatData)
         {
             bool isSac = false;
             if (atbatData.SwingType == global::Zentenix.Baseball.ConstBaseballScene.SwingType.Bunt)
             {
-                if (atbatData.BattedResultInfo.BattedBallType == global::ConstBaseballCommon.BattedBallType.Fly
-                    || atbatData.BattedResultInfo.BattedBallType == global::ConstBaseballCommon.BattedBallType.Liner)
+                if (atbatData.BattedResultInfo.BattedBallType == ConstBaseballCommon.BattedBallType.Fly
+                    || atbatData.BattedResultInfo.BattedBallType == ConstBaseballCommon.BattedBallType.Liner)
                 {
-                    if (atbatData.BattedResultInfo.BattedResultType == global::ConstBaseballCommon.BattedResultType.Out)
+                    if (atbatData.BattedResultInfo.BattedResultType == ConstBaseballCommon.BattedResultType.Out)
                     {
                         isSac = true;
                     }
@@ -1923,7 +1923,7 @@ namespace Zentenix
         /// Reads the shared situation flag. When it is set, only the catcher of the first throw is
         /// compared with the role.
         /// </summary>
-        public static bool IsRunningCatchOnBase(global::BaseballSceneAtBatData atbatData, global::Zentenix.Baseball.ConstBaseballScene.Role role)
+        public static bool IsRunningCatchOnBase(BaseballSceneAtBatData atbatData, global::Zentenix.Baseball.ConstBaseballScene.Role role)
         {
             if ((BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_RUNNING_CATCH_ON_BASE) == 0)
             {

@@ -59,7 +59,7 @@ namespace Zentenix
 			if (currentResolutionWidth != Screen.width || currentResolutionHeight != Screen.height)
 			{
 				Screen.SetResolution(currentResolutionWidth, currentResolutionHeight, false);
-				global::Debug.LogWarning("Change Resolution (" + currentResolutionWidth + "," + currentResolutionHeight + ")");
+				UnityEngine.Debug.LogWarning("Change Resolution (" + currentResolutionWidth + "," + currentResolutionHeight + ")");
 			}
 	    }
 
@@ -150,7 +150,7 @@ namespace Zentenix
 			}
 			catch (System.Exception e)
 			{
-				global::Debug.LogError(e);
+				UnityEngine.Debug.LogError(e);
 			}
 		}
 

@@ -44,6 +44,11 @@ namespace Zentenix
 				GameObject largeBitmapFontObj = null;
 				GameObject teamNameBitmapFontObj = null;
 
+				/// <summary>
+				/// 先攻／後攻（ユニフォームを読み込んだときの側）
+				/// </summary>
+				public ConstBaseballCommon.TeamSide TeamSide { get; private set; }
+
 				public BaseballTeamAppearanceData () {}
 
 				public BaseballTeamAppearanceData (UniformInfo info) 
@@ -216,6 +221,7 @@ namespace Zentenix
 
 				public IEnumerator CoLoadUniformAsync (UniformInfo info, ConstBaseballCommon.TeamSide teamSide)
 				{
+						TeamSide = teamSide;
 						// This is stored before the ApplicationCore check, so IsNpb reflects this
 						// call even when the load ends early.
 						uniformInfo = info;
@@ -485,6 +491,7 @@ namespace Zentenix
 
 				public IEnumerator CoLoadNpbUniformAsync (int npbId, ConstBaseballCommon.TeamSide teamSide)
 				{
+						TeamSide = teamSide;
 						// Clearing uniformInfo makes IsNpb true, and that true value decides how
 						// logo materials are released.
 						uniformInfo = null;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Zentenix.Define;
+using Player = Zentenix.Define.Player;
 
 namespace Zentenix
 {
@@ -144,7 +145,7 @@ namespace Zentenix
 			catch (Exception ex)
 			{
 				texture2D = null;
-				global::Debug.LogError(ex);
+				UnityEngine.Debug.LogError(ex);
 			}
 			return texture2D;
 		}
@@ -166,7 +167,7 @@ namespace Zentenix
 			}
 			catch (Exception ex)
 			{
-				global::Debug.LogError(ex);
+				UnityEngine.Debug.LogError(ex);
 			}
 			return null;
 		}

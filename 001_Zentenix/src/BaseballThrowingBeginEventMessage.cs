@@ -1,5 +1,4 @@
 using UnityEngine;
-using SceneData;
 using System.Collections.Generic;
 using Zentenix.Baseball;
 

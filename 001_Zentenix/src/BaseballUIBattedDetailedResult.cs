@@ -301,7 +301,7 @@ namespace Zentenix
 					BaseballSeUtility.PlayWithAisac(1021);
 					// The voice depends on the first throw only; with no throws recorded the else
 					// branch is taken.
-					if (data.fielderThrowingInfoList.Count > 0 && data.fielderThrowingInfoList[0].m_targetBaseId == BaseballSceneFielderThrowingInfo.Base.First)
+					if (data.fielderThrowingInfoList.Count > 0 && data.fielderThrowingInfoList[0].m_targetBaseId == ConstBaseballCommon.TargetBaseId.First)
 					{
 						BaseballSeUtility.PlayVoice(2002, voiceControlValue);
 					}

@@ -133,9 +133,9 @@ namespace Zentenix
 			if (potentialSpec != null)
 			{
 				BaseballTeamAppearanceData teamData;
-				// Bottom maps to the visitor's appearance data and any other side maps to the home
+				// The visitor side maps to the visitor's appearance data and any other side maps to the home
 				// team's.
-				if(data.teamSide == Marker.TeamSide.Bottom) {	//表
+				if(data.teamSide == ConstBaseballCommon.TeamSide.Visitor) {	//表
 					teamData = BaseballPlaybackEngine.Instance.playerResources.visitorAppearanceData;
 				} else {	//裏
 					teamData = BaseballPlaybackEngine.Instance.playerResources.homeAppearanceData;
@@ -161,10 +161,10 @@ namespace Zentenix
 					// slot count comes from the children under Potential_Icon and is never checked
 					// against the number of set flags.
 					int index = 0;
-					// Batter-side roster types (up to P_EKIT) fill icon slots in the order 1024,
+					// Batter-side roster types (up to Bw5, the last bench batter) fill icon slots in the order 1024,
 					// 16, 8, 4, 2, 1. Any other roster type uses 32, 64, 128, 256, 512, 1024. Flag
 					// 1024 shows icon_6 on both paths.
-					if (data.rosterType <= (int)LineupType.P_EKIT)
+					if (data.rosterType <= ConstBaseballCommon.RosterType.Bw5)
 					{
 						if ((data.effectFlag & 1024) != 0)
 						{
@@ -270,9 +270,9 @@ namespace Zentenix
 			{
 				foreach (BaseballScenePotentialActuatedData data in atBatData.PotentialActuatedDataList)
 				{
-					// Roster types below LineupType.P are treated as batters and the rest as
+					// Roster types below RosterType.Sp (the starting pitcher) are treated as batters and the rest as
 					// pitchers. If the list holds several entries for one side, the last one wins.
-					if (data.rosterType < (int)LineupType.P)
+					if (data.rosterType < ConstBaseballCommon.RosterType.Sp)
 					{
 						batterPotentialData = data;
 					}

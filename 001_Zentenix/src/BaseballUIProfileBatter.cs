@@ -279,7 +279,7 @@ namespace Zentenix
 
                         switch (Record[Loop].result.m_battedResultType)
                         {
-                            case Zentenix.Baseball.ConstBaseballCommon.BattedResultType.Hit:
+                            case Zentenix.ConstBaseballCommon.BattedResultType.Hit:
                                 // A hit of 4 total bases (a home run) is shown in red. Other hits
                                 // are orange, and non-hits stay white.
                                 if (Record[Loop].result.m_battedTotalBases > 3)
@@ -397,31 +397,31 @@ namespace Zentenix
         /// Maps a field position to the roster type used for position names. PosId.FielderNum maps
         /// to Dh, and any other value maps to None.
         /// </summary>
-        private Zentenix.Baseball.ConstBaseballCommon.RosterType GetRostreType(Zentenix.Baseball.ConstBaseballCommon.PosId posId)
+        private Zentenix.ConstBaseballCommon.RosterType GetRostreType(Zentenix.ConstBaseballCommon.PosId posId)
         {
 
             switch (posId)
             {
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.Catcher:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.Catcher;
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.First:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.First;
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.Second:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.Second;
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.Third:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.Third;
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.Shortstop:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.Shortstop;
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.Left:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.Left;
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.Center:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.Center;
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.Right:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.Right;
-                case Zentenix.Baseball.ConstBaseballCommon.PosId.FielderNum:
-                    return Zentenix.Baseball.ConstBaseballCommon.RosterType.Dh;
+                case Zentenix.ConstBaseballCommon.PosId.Catcher:
+                    return Zentenix.ConstBaseballCommon.RosterType.Catcher;
+                case Zentenix.ConstBaseballCommon.PosId.First:
+                    return Zentenix.ConstBaseballCommon.RosterType.First;
+                case Zentenix.ConstBaseballCommon.PosId.Second:
+                    return Zentenix.ConstBaseballCommon.RosterType.Second;
+                case Zentenix.ConstBaseballCommon.PosId.Third:
+                    return Zentenix.ConstBaseballCommon.RosterType.Third;
+                case Zentenix.ConstBaseballCommon.PosId.Shortstop:
+                    return Zentenix.ConstBaseballCommon.RosterType.Shortstop;
+                case Zentenix.ConstBaseballCommon.PosId.Left:
+                    return Zentenix.ConstBaseballCommon.RosterType.Left;
+                case Zentenix.ConstBaseballCommon.PosId.Center:
+                    return Zentenix.ConstBaseballCommon.RosterType.Center;
+                case Zentenix.ConstBaseballCommon.PosId.Right:
+                    return Zentenix.ConstBaseballCommon.RosterType.Right;
+                case Zentenix.ConstBaseballCommon.PosId.FielderNum:
+                    return Zentenix.ConstBaseballCommon.RosterType.Dh;
             }
-            return Zentenix.Baseball.ConstBaseballCommon.RosterType.None;
+            return Zentenix.ConstBaseballCommon.RosterType.None;
         }
 
 

@@ -299,7 +299,7 @@ namespace Zentenix
 			}
 
 			//最終回
-			if( sceneData.GetLastInningSide() == ConstBaseballCommon.TeamSide.Visitor )
+			if( sceneData.GetLastInningSide() == ConstBaseballCommon.InningSide.Top )
 			{
 				// After the loop i equals lastInning + 1, so this points at the label of the last
 				// inning index (1-based) for the home row.

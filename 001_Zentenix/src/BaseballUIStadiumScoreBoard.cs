@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Globalization;
 using Zentenix.Baseball;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace Zentenix{
 	/// <summary>

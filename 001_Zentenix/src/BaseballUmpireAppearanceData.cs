@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Baseball;
 using Zentenix.Define;
+using Player = Zentenix.Define.Player;
 
 namespace Zentenix
 {

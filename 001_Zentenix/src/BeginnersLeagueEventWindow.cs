@@ -2,9 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Define;
-using Zentenix.Define.CommonDefine;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using BeginnersLeagueEventType = Zentenix.Define.CommonDefine.BeginnersLeagueEventType;
+using PresentType = Zentenix.Define.CommonDefine.PresentType;
 
 namespace Zentenix
 {

@@ -6,8 +6,8 @@ using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Player;
 using Zentenix.Define.BigCard;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Scout;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

@@ -1074,7 +1074,7 @@ namespace Zentenix
 					// プロフィール
 					string baseMessage = ApplicationModel.Instance.GetOriginalPlayerDebutComment(playerInfoExtends);
 					// Logs the debut comment on every call.
-					global::Debug.Log("baseMessage : " + baseMessage);
+					UnityEngine.Debug.Log("baseMessage : " + baseMessage);
 					// An empty debut comment clears the profile rather than passing through the
 					// wrapper.
 					string message = (baseMessage != string.Empty) ? hypenLabel.TextGetTest(baseMessage, PROFILE_LENGTH, PROFILE_ROW, backData.profile.target.GetComponent<UILabel>()) : string.Empty;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
 using Zentenix.HomeTown;
 using System.Text.RegularExpressions;
+using GetFacilityDetail = Zentenix.ProtocolService.GetFacilityDetail;
 
 namespace Zentenix
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zentenix.ProtocolService.GetScResultPlayOff;
 using Zentenix.ProtocolService.Param;
 namespace Zentenix
 {

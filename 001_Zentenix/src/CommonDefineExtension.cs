@@ -1,6 +1,6 @@
 using Zentenix.Define.Player;
-using Zentenix.Define.CommonDefine;
 using UnityEngine;
+using GameSummaryType = Zentenix.Define.CommonDefine.GameSummaryType;
 
 
 namespace Zentenix {

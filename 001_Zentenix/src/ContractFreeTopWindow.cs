@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtocolService=Zentenix.ProtocolService;
+using Zentenix.ProtocolService.Param;
 
 namespace Zentenix
 {

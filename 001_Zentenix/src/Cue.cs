@@ -7,7 +7,7 @@ namespace Zentenix
     /// <summary>
     /// 画面遷移やイベントの通知を行うキューです
     /// </summary>
-    public class Cue
+    public partial class Cue
     {
         public enum Category
         {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameDefine;
-using TownObjectDefine;
 using Zentenix.Define.Player;
 
 namespace Zentenix

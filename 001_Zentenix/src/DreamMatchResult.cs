@@ -6,6 +6,7 @@ using UnityEngine;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
 using UI;
+using Player = Zentenix.Define.Player;
 
 namespace Zentenix
 {

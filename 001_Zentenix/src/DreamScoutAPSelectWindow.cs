@@ -431,7 +431,7 @@ namespace Zentenix
 
 				}
 			} else {
-				global::WebViewHelper.Open(m_getDreamScoutInfoResponse.detailURL, true);
+				WebViewHelper.Open(m_getDreamScoutInfoResponse.detailURL, true);
 			}
 		}
 

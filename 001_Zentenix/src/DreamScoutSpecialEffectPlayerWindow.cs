@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Zentenix.Define.BigCard;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.ErrorCode;
 using UnityEngine;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

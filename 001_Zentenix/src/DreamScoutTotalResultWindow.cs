@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zentenix.Define.CommonDefine;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 

@@ -6,8 +6,8 @@ using System.Text;
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Player;
-using Zentenix.Define.CommonDefine;
 using ConditionCorrection = Zentenix.Define.ConditionCorrection;
+using GameBattleType = Zentenix.Define.CommonDefine.GameBattleType;
 
 namespace Zentenix
 {

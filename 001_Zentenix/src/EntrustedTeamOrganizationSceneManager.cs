@@ -1,5 +1,4 @@
 using System;
-using Helper;
 using UnityEngine;
 using Zentenix;
 using Zentenix.EntrustedTeamOrganizationDefines;

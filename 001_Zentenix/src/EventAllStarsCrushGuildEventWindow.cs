@@ -4,8 +4,6 @@ using UnityEngine;
 
 using Zentenix;
 using Zentenix.Define;
-using Zentenix.Util;
-using Zentenix.Scene;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 

@@ -1,8 +1,6 @@
 using Zentenix;
 using Zentenix.ProtocolService;
-using Zentenix.Util;
 using UnityEngine;
-using Zentenix.Scene;
 
 namespace Zentenix
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Define;
-using Zentenix.Lib.DataTable;
 using Zentenix.ProtocolService;
-using Zentenix.Scene;
 using UnityEngine;
 
 namespace Zentenix

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define.Skill;
-using Zentenix.Define.CommonDefine;
 
 namespace Zentenix
 {

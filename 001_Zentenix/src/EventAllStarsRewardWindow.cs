@@ -3,8 +3,8 @@ using System.Collections;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using System.Collections.Generic;
-using Zentenix.Define.CommonDefine;
 using System.Linq;
+using PresentType = Zentenix.Define.CommonDefine.PresentType;
 
 namespace Zentenix {
 	public class EventAllStarsRewardWindow : AppUIWindow {

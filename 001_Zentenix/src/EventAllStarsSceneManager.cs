@@ -1,9 +1,9 @@
+using Param = Zentenix.ProtocolService.Param;
 namespace Zentenix
 {
 	using UnityEngine;
 	using System;
 	using System.Collections.Generic;
-    using Ionic.Zlib;
     using Zentenix.Define;
     using Zentenix.ProtocolService;
 

@@ -3,10 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

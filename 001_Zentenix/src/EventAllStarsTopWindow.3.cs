@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolCommon;
 
 namespace Zentenix
 {

@@ -34,12 +34,12 @@ namespace Zentenix
 			global::Zentenix.ProtocolService.GetGvgEventInfo getGvgEventInfo = new global::Zentenix.ProtocolService.GetGvgEventInfo();
 			protocolServiceList.Add(getGvgEventInfo);
 			global::Zentenix.ProtocolService.GetGuildInfo getGuildInfo = new global::Zentenix.ProtocolService.GetGuildInfo();
-			getGuildInfo.request.guildId = MonoBehaviourSingleton<global::ApplicationModel>.Instance.guildInfo.guildId;
+			getGuildInfo.request.guildId = MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo.guildId;
 			protocolServiceList.Add(getGuildInfo);
 			// First batch. The detail requests below need eventId and eventStatus from this
 			// response, so they cannot go in the same batch.
 			global::Zentenix.ProtocolService.ExecMultiApi protocol = global::Zentenix.ProtocolManager.RequestMulti(protocolServiceList, false);
-			yield return MonoBehaviourSingleton<global::ApplicationCore>.Instance.WaitTask(protocol);
+			yield return MonoBehaviourSingleton<ApplicationCore>.Instance.WaitTask(protocol);
 			// On a transport failure the coroutine just ends with the timer still stopped, and no
 			// dialog is shown here.
 			if (!protocol.isSuccess)
@@ -199,7 +199,7 @@ namespace Zentenix
 			// The detail batch fails the same way as the first batch, with no dialog and with the
 			// timer still stopped.
 			global::Zentenix.ProtocolService.ExecMultiApi detailProtocol = global::Zentenix.ProtocolManager.RequestMulti(detailServiceList, false);
-			yield return MonoBehaviourSingleton<global::ApplicationCore>.Instance.WaitTask(detailProtocol);
+			yield return MonoBehaviourSingleton<ApplicationCore>.Instance.WaitTask(detailProtocol);
 			if (!detailProtocol.isSuccess)
 			{
 				yield break;

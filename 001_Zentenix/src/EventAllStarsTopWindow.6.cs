@@ -8,7 +8,7 @@ using Gsc.UI;
 using Gsc.Network;
 
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.CommonDefine;
+using static Zentenix.Define.CommonDefine;
 
 
 namespace Zentenix
@@ -340,7 +340,7 @@ namespace Zentenix
 						GameObject panel = teamInstance.transform.FindChild(dicPenelName[count % 2]).gameObject;
 						panel.SetActive(true);
 						
-						GameObject obj = global::UnityExtention.FindChildPath (panel, "Team_Logo");
+						GameObject obj = UnityExtention.FindChildPath (panel, "Team_Logo");
 						if (obj != null) {
 							UITexture tex = obj.GetComponent<UITexture> ();
 							if (tex != null) {
@@ -348,7 +348,7 @@ namespace Zentenix
 							}
 						}
 
-						GameObject icon = global::UnityExtention.FindChildPath (panel, "Icon_Leader");
+						GameObject icon = UnityExtention.FindChildPath (panel, "Icon_Leader");
 						if( m.isLeaderTeam == 1 )
 						{
 							icon.SetActive(true);
@@ -358,9 +358,9 @@ namespace Zentenix
 							icon.SetActive(false);
 						}
 
-						GameObject maskObj = global::UnityExtention.FindChildPath (panel, "Mask");
-						GameObject myTeamObj = global::UnityExtention.FindChildPath (panel, "My_Team");
-						GameObject teammateObj = global::UnityExtention.FindChildPath (panel, "Teammate");
+						GameObject maskObj = UnityExtention.FindChildPath (panel, "Mask");
+						GameObject myTeamObj = UnityExtention.FindChildPath (panel, "My_Team");
+						GameObject teammateObj = UnityExtention.FindChildPath (panel, "Teammate");
 
 						// 自分のチーム
 						if( m.teamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId )
@@ -368,7 +368,7 @@ namespace Zentenix
 							myTeamObj.SetActive(true);
 							teammateObj.SetActive( false );
 
-							obj = global::UnityExtention.FindChildPath (myTeamObj, "Label_Team_Name");
+							obj = UnityExtention.FindChildPath (myTeamObj, "Label_Team_Name");
 							if( obj != null )
 							{
 								UITeamName teamName = obj.AddComponent<UITeamName>();
@@ -379,7 +379,7 @@ namespace Zentenix
 								}
 							}
 
-							obj = global::UnityExtention.FindChildPath(myTeamObj, "Label_Strength_Value");
+							obj = UnityExtention.FindChildPath(myTeamObj, "Label_Strength_Value");
 							if (obj != null) {
 								UILabel label = obj.GetComponent<UILabel> ();
 								if (label != null) {
@@ -397,7 +397,7 @@ namespace Zentenix
 							myTeamObj.SetActive(false);
 							teammateObj.SetActive( true );
 
-							obj = global::UnityExtention.FindChildPath (teammateObj, "Label_Teammate_Name");
+							obj = UnityExtention.FindChildPath (teammateObj, "Label_Teammate_Name");
 							if (obj != null) {
 								UITeamName teamName = obj.AddComponent<UITeamName>();
 								if( teamName != null )
@@ -407,7 +407,7 @@ namespace Zentenix
 								}
 							}
 
-							obj = global::UnityExtention.FindChildPath (teammateObj, "Icon_In");
+							obj = UnityExtention.FindChildPath (teammateObj, "Icon_In");
 							if (obj != null) {
 								if (m.isEntry == 1) {
 									obj.SetActive (true);
@@ -418,7 +418,7 @@ namespace Zentenix
 								}
 							}
 
-							obj = global::UnityExtention.FindChildPath (teammateObj, "Label_Strength_Value");
+							obj = UnityExtention.FindChildPath (teammateObj, "Label_Strength_Value");
 							if (obj != null) {
 								if (m.isEntry == 1) {
 									obj.SetActive (true);
@@ -435,7 +435,7 @@ namespace Zentenix
 						}
 
 						// 戦闘エフェクト設定
-						obj = global::UnityExtention.FindChildPath(panel, "Effect_Battle");
+						obj = UnityExtention.FindChildPath(panel, "Effect_Battle");
 						if ( obj != null ) {
 							team.m_battleEffect = obj;
 						}
@@ -620,7 +620,7 @@ namespace Zentenix
 						GameObject panel = teamInstance.transform.FindChild (dicPenelName [count % 2]).gameObject;
 						panel.SetActive(true);
 						
-						GameObject obj = global::UnityExtention.FindChildPath (panel, "Team_Logo");
+						GameObject obj = UnityExtention.FindChildPath (panel, "Team_Logo");
 						if (obj != null) {
 							UITexture tex = obj.GetComponent<UITexture> ();
 							if (tex != null) {
@@ -628,7 +628,7 @@ namespace Zentenix
 							}
 						}
 						
-						obj = global::UnityExtention.FindChildPath (panel, "Label_Team_Name");
+						obj = UnityExtention.FindChildPath (panel, "Label_Team_Name");
 						if (obj != null) {
 							UILabel label = obj.GetComponent<UILabel> ();
 							if (label != null) {
@@ -637,7 +637,7 @@ namespace Zentenix
 							}
 						}
 
-						obj = global::UnityExtention.FindChildPath (panel, "Icon_Leader");
+						obj = UnityExtention.FindChildPath (panel, "Icon_Leader");
 						if( obj != null ) {
 							if (m.member.isLeaderTeam == 1) {
 								obj.SetActive (true);
@@ -646,7 +646,7 @@ namespace Zentenix
 							}
 						}
 						
-						obj = global::UnityExtention.FindChildPath (panel, "Label_Strength_Value");
+						obj = UnityExtention.FindChildPath (panel, "Label_Strength_Value");
 						if (obj != null) {
 							UILabel label = obj.GetComponent<UILabel> ();
 							if (label != null) {
@@ -655,7 +655,7 @@ namespace Zentenix
 							}
 						}
 						
-						obj = global::UnityExtention.FindChildPath (panel, "Condition");
+						obj = UnityExtention.FindChildPath (panel, "Condition");
 						if (obj != null) {
 							UISprite sprite = obj.GetComponent<UISprite> ();
 							if (sprite != null) {
@@ -663,14 +663,14 @@ namespace Zentenix
 							}
 						}
 
-						obj = global::UnityExtention.FindChildPath( panel, "Button_Play" );
+						obj = UnityExtention.FindChildPath( panel, "Button_Play" );
 						if( obj != null )
 						{
 							team.m_btn = new AppUIButton( obj, AppUIButton.Type.None );
 							team.m_btn.onClick += OnClickPlayGame;
 						}
 
-						GameObject crushObj = global::UnityExtention.FindChildPath (panel, "Crush");
+						GameObject crushObj = UnityExtention.FindChildPath (panel, "Crush");
 						// A teamId of exactly 0 is shown as playable. Any other value shows the
 						// Crush overlay and disables play.
 						if( m.teamId == 0 )
@@ -689,18 +689,18 @@ namespace Zentenix
 							{
 								if( mem.teamId == m.teamId )
 								{
-									obj = global::UnityExtention.FindChildPath (panel, "Crush/Team_Logo");
+									obj = UnityExtention.FindChildPath (panel, "Crush/Team_Logo");
 									if (obj != null) {
 										var texture = obj.GetComponent<UITexture> ();
 										if ( texture != null) {
 											MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget( texture, mem.teamLogo, false, ()=>
 											{					
-												global::UnityExtention.DestroyChildren( texture.gameObject );			
+												UnityExtention.DestroyChildren( texture.gameObject );			
 											});
 										}
 									}
 
-									obj = global::UnityExtention.FindChildPath (panel, "Crush/Label");
+									obj = UnityExtention.FindChildPath (panel, "Crush/Label");
 									if (obj != null) {
 										UILabel label = obj.GetComponent<UILabel> ();
 										if (label != null) {
@@ -715,7 +715,7 @@ namespace Zentenix
 						}
 
 						// 戦闘エフェクト設定
-						obj = global::UnityExtention.FindChildPath(panel, "Effect_Battle");
+						obj = UnityExtention.FindChildPath(panel, "Effect_Battle");
 						if ( obj != null ) {
 							team.m_battleEffect = obj;
 						}

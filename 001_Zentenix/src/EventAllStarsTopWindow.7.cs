@@ -1,14 +1,6 @@
-using Dalnorio.Define.EnumDefineCommon;
-using Zentenix.Define.CommonDefine;
-using Zentenix.Ability;
-using Zentenix.Blockade;
-using Zentenix.Chara;
 using Zentenix.Define;
-using Zentenix.Dictionary;
-using Zentenix.Memory;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

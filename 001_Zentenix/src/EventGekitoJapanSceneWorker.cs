@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityOSSPlugins.SimpleJSON;
 using Zentenix.Define;
 using Zentenix.Define.Player;
 

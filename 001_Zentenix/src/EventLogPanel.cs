@@ -119,7 +119,7 @@ namespace Zentenix
                 // -1 asks for every category, and season, team and town send 1, 2 and 3.
                 this.PostCue(new EventLogCue(Cue.Category.Data, EventLogCue.Id.ChangeCategory).With(-1));
                 //SE再生部分。
-                global::SeHandler.Instance.Play(global::Se.OK);
+                SeHandler.Instance.Play(Se.OK);
             }
             /*戻る*/
             else if (UIButton.current == Buttons.CloseButton)
@@ -129,25 +129,25 @@ namespace Zentenix
                 //リストのclearはされない
                 this.PostCue(new EventLogCue(Cue.Category.Data, EventLogCue.Id.CloseScene));
                 //SE再生部分。
-                global::SeHandler.Instance.Play(global::Se.Back);
+                SeHandler.Instance.Play(Se.Back);
             }
             else if (UIButton.current == Buttons.SeasonButton)
             {
                 this.PostCue(new EventLogCue(Cue.Category.Data, EventLogCue.Id.ChangeCategory).With(1));
                 //SE再生部分。
-                global::SeHandler.Instance.Play(global::Se.OK);
+                SeHandler.Instance.Play(Se.OK);
             }
             else if (UIButton.current == Buttons.TeamButton)
             {
                 this.PostCue(new EventLogCue(Cue.Category.Data, EventLogCue.Id.ChangeCategory).With(2));
                 //SE再生部分。
-                global::SeHandler.Instance.Play(global::Se.OK);
+                SeHandler.Instance.Play(Se.OK);
             }
             else if (UIButton.current == Buttons.TownButton)
             {
                 this.PostCue(new EventLogCue(Cue.Category.Data, EventLogCue.Id.ChangeCategory).With(3));
                 //SE再生部分。
-                global::SeHandler.Instance.Play(global::Se.OK);
+                SeHandler.Instance.Play(Se.OK);
             }
         }
 

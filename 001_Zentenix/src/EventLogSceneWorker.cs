@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zentenix.ProtocolService;
+using Param = Zentenix.ProtocolService.Param;
 
 namespace Zentenix {
 	/// <summary>

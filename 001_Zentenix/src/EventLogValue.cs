@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Zentenix.ProtocolService;
+using Param = Zentenix.ProtocolService.Param;
 
 
 namespace Zentenix

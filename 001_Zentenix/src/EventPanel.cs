@@ -115,7 +115,7 @@ namespace Zentenix
         }
         
         // パネルの動作を行う処理(引数はInstantiate時のコールバック)
-        public virtual void Action(object obj) {
+        public virtual void Action(object obj = null) {
             
         }
 #endregion

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Zentenix;
 using Zentenix.Event;
-using Zentenix.Global;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Quest;
 namespace Zentenix

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.GetEventAllStarsResult;
 
 namespace Zentenix
 {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Zentenix;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.GetPennantReward;
 
 namespace Zentenix
 {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zentenix.ProtocolService;
+using Param = Zentenix.ProtocolService.Param;
 
 namespace Zentenix
 {

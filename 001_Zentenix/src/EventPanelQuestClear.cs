@@ -2,7 +2,6 @@ using Zentenix.Define;
 using Zentenix.Event;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Quest;
-using Zentenix.Sprite;
 using System;
 using System.Collections.Generic;
 using System.Linq;

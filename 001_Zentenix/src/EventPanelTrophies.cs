@@ -2,7 +2,8 @@ namespace Zentenix {
 	using System;
 	using System.Collections.Generic;
 	using UnityEngine;
-	using Zentenix.Define.CommonDefine;
+	using GameType = Zentenix.Define.CommonDefine.GameType;
+	using League = Zentenix.Define.CommonDefine.League;
 
 	public class EventPanelTrophies : EventPanel {
 

@@ -1,11 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Zentenix.Api;
 using Zentenix.ProtocolService;
-using Zentenix.Define.Event;
+using static Zentenix.Define.Event;
 using Zentenix.Event;
-using Zentenix.Define.CommonDefine;
+using static Zentenix.Define.CommonDefine;
 
 namespace Zentenix
 {

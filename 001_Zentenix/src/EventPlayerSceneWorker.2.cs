@@ -2,16 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using UnityEngine.UI;
-using Cue;
-using WildCard;
 using Zentenix.Define;
 using Zentenix.Define.BigCard;
-using Zentenix.Define.Event;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using SpecificOperation = Zentenix.Define.Event.SpecificOperation;
+using static Zentenix.Cue;
 
-using SexyProto;
 
 
 

@@ -2,14 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
-using Yto.Text;
 using Zentenix.Define;
 using Zentenix.Event;
-using Zentenix.Network;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using EventDefine = Zentenix.Define.EventChoice;
+using EventChoice = Zentenix.ProtocolService.Param.EventChoice;
 
 namespace Zentenix
 {
@@ -174,14 +172,14 @@ namespace Zentenix
             eventPanel.Open();
             eventPanel.SetAdvertisings(null);
 
-            var SerifId = (currentEvent.specificOperation == (int)CommonDefine.EventSpecificOperation.CraftsmenFinished) ? (int)SomewhatGameSerifId.WarpClear : (int)SomewhatGameSerifId.PennantQuestEnd;
+            var SerifId = (currentEvent.specificOperation == (int)CommonDefine.EventSpecificOperation.CraftsmenFinished) ? (int)SomewhatGameSerifId.WarpClear : (int)SecretarySerif.PennantQuestResult;
             // Counts quests with a clear value above zero. If that count is zero, the failure line
             // is used and the fanfare is skipped.
             var counter = infoList.Where(e => e.clear > 0).Count();
 
             if (counter == 0)
             {
-                SerifId = (currentEvent.specificOperation == (int)CommonDefine.EventSpecificOperation.CraftsmenFinished) ? (int)SomewhatGameSerifId.WarpNg : (int)SomewhatGameSerifId.PennantQuestFalse;
+                SerifId = (currentEvent.specificOperation == (int)CommonDefine.EventSpecificOperation.CraftsmenFinished) ? (int)SomewhatGameSerifId.WarpNg : (int)SecretarySerif.PennantQuestNoClear;
             }
 
             secretaryPanel.SetEventSerif(ConvertEventSerif(SerifId));
@@ -248,7 +246,7 @@ namespace Zentenix
                 secretaryPanel.OpenDelay(SecretaryOpenAnimeDelay);
             }
 
-            var SerifId = (int)SomewhatGameSerifId.PennantQuestStart;
+            var SerifId = (int)SecretarySerif.PennantQuestStart;
             secretaryPanel.SetEventSerif(ConvertEventSerif(SerifId));
             secretaryPanel.SetSerifFinishCallBack(null);
 
@@ -259,12 +257,19 @@ namespace Zentenix
 
         /// <summary>
         /// Shows the event's reward. Effect types 1, 20 and 22 get one narration line per reward
-        /// entry; every other type gets a single summary screen.
+        /// entry; every other type gets a single summary screen. An effect set without details is
+        /// the comeback league result (CoComebackResultSlide), which turns the items it receives
+        /// into details and comes back here to show them.
         /// </summary>
         private IEnumerator CoResultSlide()
         {
             if(SkipMode)
             {
+                yield break;
+            }
+            if (currentEvent.effectSet.detail.IsNullOrEmpty())
+            {
+                yield return StartCoroutine(CoComebackResultSlide());
                 yield break;
             }
             var jsonText = JsonUtility.ToJson(currentEvent);
@@ -320,7 +325,7 @@ namespace Zentenix
                     switch ((EffectDetailType)detail.type)
                     {
                         case EffectDetailType.Item:
-                            serifId = (int)GetItemGetSerifId.Item;
+                            serifId = (int)SecretarySerif.GetItem;
                             SetWildCard(TextWildCard.SECRETARY_TEXT2, GetItemName((int)detail.id));
                             SetWildCard(TextWildCard.SECRETARY_TEXT3, detail.value[0].ToString());
                             break;
@@ -330,7 +335,7 @@ namespace Zentenix
                             if (detail.value[0] <= 0)
                                 continue;
                             image = EffectImage.GetYP;
-                            serifId = (int)GetItemGetSerifId.YP;
+                            serifId = (int)SecretarySerif.GetYP;
                             SetWildCard(TextWildCard.SECRETARY_TEXT1, StringConversion.CommaStyle(detail.value[0]));
                             break;
                         default:
@@ -433,7 +438,7 @@ namespace Zentenix
             {
                 yield break;
             }
-            secretaryPanel.SetEventSerif(ConvertEventSerif((int)SomewhatGameSerifId.ConpetitionReward));
+            secretaryPanel.SetEventSerif(ConvertEventSerif((int)SecretarySerif.ConpetitionReward));
             secretaryPanel.SetSerifFinishCallBack(() => { });
             SeHandler.Instance.Play(CommonDefine.SE.SYSTEM_BONUS_REWARD);
             yield return StartCoroutine(CoWaitForSecretaryPanel());
@@ -541,13 +546,13 @@ namespace Zentenix
                         {
                             case EffectDetailType.Item:
                                 image = EffectImage.GetItem;
-                                serifId = (int)GetItemGetSerifId.Item;
+                                serifId = (int)SecretarySerif.GetItem;
                                 SetWildCard(TextWildCard.SECRETARY_TEXT2, GetItemName((int)detail.id));
                                 SetWildCard(TextWildCard.SECRETARY_TEXT3, detail.value[0].ToString());
                                 break;
                             case EffectDetailType.YP:
                                 image = EffectImage.GetYP;
-                                serifId = (int)GetItemGetSerifId.YP;
+                                serifId = (int)SecretarySerif.GetYP;
                                 SetWildCard(TextWildCard.SECRETARY_TEXT1, StringConversion.CommaStyle(detail.value[0]));
                                 break;
                             default:
@@ -626,7 +631,7 @@ namespace Zentenix
             {
                 if(!possesion)
                 {
-                    var serifs = ConvertEventSerif((int)PlayerBehaviourSerifId.Victim);
+                    var serifs = ConvertEventSerif((int)SecretarySerif.FollowTownUnPossession);
                     if (serifs == null)
                     {
                         yield break;

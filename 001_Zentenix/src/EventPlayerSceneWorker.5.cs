@@ -1,12 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Zentenix.Util;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
-using Zentenix.Define.Event;
 using Zentenix.Event;
+using ItemInfo = Zentenix.ProtocolService.Param.ItemInfo;
+using SpecificOperation = Zentenix.Define.Event.SpecificOperation;
 
 namespace Zentenix
 {

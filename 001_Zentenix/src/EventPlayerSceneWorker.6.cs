@@ -483,7 +483,7 @@ namespace Zentenix
                     rewardItems += ",";
                 }
 
-                string reward = this.CreateRewardText(info);
+                string reward = CreateRewardText(info);
                 if (reward != null && reward.Length > 0)
                 {
                     rewardItems += reward;

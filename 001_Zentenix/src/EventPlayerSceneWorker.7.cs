@@ -36,7 +36,7 @@ namespace Zentenix
 			var service = new global::Zentenix.ProtocolService.EventConfirmed();
 			// The request gets its own copy of the built list.
 			service.request.userEvent = new System.Collections.Generic.List<global::Zentenix.ProtocolService.Param.UserEventList>(EventList);
-			global::ProtocolManager.Request(service);
+			ProtocolManager.Request(service);
 
 			// The handler runs only on status 0; any other status shows the server error dialog
 			// and the callback is skipped.
@@ -53,7 +53,7 @@ namespace Zentenix
 				}
 				else
 				{
-					MonoBehaviourSingleton< global::SystemDialogManager >.Instance.ShowServerError(response.status);
+					MonoBehaviourSingleton< SystemDialogManager >.Instance.ShowServerError(response.status);
 				}
 			};
 		}
@@ -62,19 +62,20 @@ namespace Zentenix
 		private void RequestGetArrivalPlayerInfo( System.Action< global::Zentenix.ProtocolService.GetArrivalPlayerInfo.Response, System.Collections.Generic.List<string> > onAction )
 		{
 			var service = new global::Zentenix.ProtocolService.GetArrivalPlayerInfo();
-			global::ProtocolManager.Request(service);
+			ProtocolManager.Request(service);
 
 			service.onReceiveResponse += delegate(global::Zentenix.ProtocolService.ProtocolServiceBase s)
 			{
 				var response = s.responseObject as global::Zentenix.ProtocolService.GetArrivalPlayerInfo.Response;
 
-				var playerSpec1 = global::PlayerInfoExtends.GetPlayerSpec(response.afterPlayerInfo);
-				// Slot 0 collects text for the skills from GetSkillSpecs and slot 1 for those from
-				// GetFilterdSkillSpecs, so the list always has exactly two entries, either of
-				// which may stay empty.
+				// One entry per returning player, in the order of response.players (the caller reads
+				// serif[i] for players[i]): the return result line, then the text for the skills from
+				// GetSkillSpecs and for those from GetFilterdSkillSpecs of that player.
 				var serifList = new System.Collections.Generic.List<string>();
-				serifList.Add(string.Empty);
-				serifList.Add(string.Empty);
+				_makeSerifList(serifList, response.players);
+				for (int i = 0; i < response.players.Count; ++i)
+				{
+				var playerSpec1 = PlayerInfoExtends.GetPlayerSpec(response.players[i].afterPlayerInfo);
 				// A skill adds text only when its groupId differs from the previous non-null
 				// skill's. Runs of the same group give one line, but a group that comes back after
 				// another group is added again.
@@ -90,8 +91,8 @@ namespace Zentenix
 					{
 						// The wildcard must be set before GetText, because the text fills its
 						// placeholder from the current wildcard value.
-						SetWildCard(global::TextWildCard.SkillInfoName, Skill.name);
-						serifList[0] += GetText(TextId.ABROAD_SHAKERESULTSECRETARY_SERIF_PLUS_WC);
+						SetWildCard(TextWildCard.SkillInfoName, Skill.name);
+						serifList[i] += GetText(TextId.ABROAD_SHAKERESULTSECRETARY_SERIF_PLUS_WC);
 						type = Skill.groupId;
 					}
 				}
@@ -107,15 +108,16 @@ namespace Zentenix
 
 					if (type != filterdSkill.groupId)
 					{
-						SetWildCard(global::TextWildCard.SkillInfoName, filterdSkill.name);
-						serifList[1] += GetText(TextId.ABROAD_SHAKERESULTSECRETARY_SERIF_MINUS_WC);
+						SetWildCard(TextWildCard.SkillInfoName, filterdSkill.name);
+						serifList[i] += GetText(TextId.ABROAD_SHAKERESULTSECRETARY_SERIF_MINUS_WC);
 						type = filterdSkill.groupId;
 					}
 				}
+				}
 
-				// Acceptances are registered before the callback, so the caller sees the formation
-				// manager already updated.
-				foreach (var accquire in response.acceptances)
+				// The returning players are registered before the callback, so the caller sees the
+				// formation manager already updated.
+				foreach (var accquire in response.players)
 				{
 					MonoBehaviourSingleton< ApplicationModel >.Instance.AbroadFormationManager.AcquireAbroadPlayer(accquire);
 				}
@@ -130,14 +132,14 @@ namespace Zentenix
 		{
 			foreach( var player in players ){
 				var spec = MonoBehaviourSingleton< ApplicationModel >.Instance.GetAbroadPlaceSpec(player.placeId);
-				var modify = global::PlayerInfoExtends.GetPlayerSpec(player.beforePlayerInfo);
+				var modify = PlayerInfoExtends.GetPlayerSpec(player.beforePlayerInfo);
 	
 	
 				string text3 = string.Empty;
 				// Player and league names are set before each GetText so each line uses its own
 				// player's values.
-				SetWildCard(global::TextWildCard.PLAYER_NAME, modify.FullName);
-				SetWildCard(global::TextWildCard.LEAGU_NAME, spec.LeagueName);
+				SetWildCard(TextWildCard.PLAYER_NAME, modify.FullName);
+				SetWildCard(TextWildCard.LEAGU_NAME, spec.LeagueName);
 	
 				// successType 1, 2, 3 and 4 pick the small, middle, big and exp texts. Any other
 				// value falls back to the small text.
@@ -161,7 +163,7 @@ namespace Zentenix
 		private global::Zentenix.ProtocolService.GetAddAbroadPlayerInfo RequestGetAddAbroadPlayerInfo( System.Action<global::Zentenix.ProtocolService.GetAddAbroadPlayerInfo.Response> onAction = null )
 		{
 			var service = new global::Zentenix.ProtocolService.GetAddAbroadPlayerInfo();
-			global::ProtocolManager.Request(service);
+			ProtocolManager.Request(service);
 
 			service.onReceiveResponse += delegate(global::Zentenix.ProtocolService.ProtocolServiceBase s)
 			{
@@ -277,7 +279,7 @@ namespace Zentenix
 						// gives 0.6 for 6 wins and 4 losses, 60 is ranked.
 						var rateCommentValue = winRateRanker.Rank( ( GameScoreUtility.GetWinRate( win, lose ) *100) );
 
-						SetWildCard( global::TextWildCard.WIN_RATE_COMMENT, GetText( WinRateSecretaryDictionary[rateCommentValue] ) );
+						SetWildCard( TextWildCard.WIN_RATE_COMMENT, GetText( WinRateSecretaryDictionary[rateCommentValue] ) );
 					}
 
 					// The callback runs only on success. On error the caller is never called back.
@@ -307,17 +309,17 @@ namespace Zentenix
 				
 				if (response.status == 0){
 
-					SetWildCard( global::TextWildCard.WIN_NUM, response.win.ToString() );
-					SetWildCard( global::TextWildCard.LOSE_NUM, response.lose.ToString() );
-					SetWildCard( global::TextWildCard.DRAW_NUM, response.draw.ToString() );
-					SetWildCard( global::TextWildCard.POINT_NUM, response.point.ToString() );
+					SetWildCard( TextWildCard.WIN_NUM, response.win.ToString() );
+					SetWildCard( TextWildCard.LOSE_NUM, response.lose.ToString() );
+					SetWildCard( TextWildCard.DRAW_NUM, response.draw.ToString() );
+					SetWildCard( TextWildCard.POINT_NUM, response.point.ToString() );
 
 					// The game count includes draws. For example, 5 wins, 3 losses and 2 draws set
 					// GAME_NUM to 10.
 					var wkChange = response.win + response.lose + response.draw;
-					SetWildCard( global::TextWildCard.GAME_NUM, wkChange.ToString() );
+					SetWildCard( TextWildCard.GAME_NUM, wkChange.ToString() );
 				}else{
-					MonoBehaviourSingleton< global::SystemDialogManager >.Instance.ShowServerError(response.status);
+					MonoBehaviourSingleton< SystemDialogManager >.Instance.ShowServerError(response.status);
 				}
 
 				// Runs on error too, after the dialog, so callers must check status.
@@ -373,12 +375,12 @@ namespace Zentenix
 
 			// The empty handler means this request's result is not used here. Callers use the
 			// returned service object.
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetQuestBulkPresent>(service, s => {
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetQuestBulkPresent>(service, s => {
 			});
 			return service;
 		}
 
-		private global::Zentenix.ProtocolService.GetQuestPresent RequestGetQuestPresent(global::Zentenix.Event.QuestEventType type, long questId, int questLv, int clearType, System.Action<global::Zentenix.ProtocolService.Param.QuestInfo> onAction)
+		private global::Zentenix.ProtocolService.GetQuestPresent RequestGetQuestPresent(global::Zentenix.Event.QuestEventType type, long questId, int questLv, int clearType = 0, System.Action<global::Zentenix.ProtocolService.Param.QuestInfo> onAction = null)
 		{
 			var service = new global::Zentenix.ProtocolService.GetQuestPresent();
 			service.request.type = (int)type;
@@ -387,7 +389,7 @@ namespace Zentenix
 			service.request.clearType = clearType;
 
 			// The onAction argument is never called. Callers read the returned service instead.
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetQuestPresent>(service, s => {
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetQuestPresent>(service, s => {
 			});
 			return service;
 		}
@@ -396,7 +398,7 @@ namespace Zentenix
 		{
 			var questService = new global::Zentenix.ProtocolService.GetQuestAllClearInfo();
 			questService.request.type = (int)type;
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetQuestAllClearInfo>(questService, s => {
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetQuestAllClearInfo>(questService, s => {
 				// The caller gets only presentInfo, not the whole response.
 				onAction( questService.response.presentInfo );
 			});
@@ -531,16 +533,16 @@ namespace Zentenix
 			var service = new global::Zentenix.ProtocolService.GetPointInfo();
 
 			//: ホームタウンアニメーション用
-			int mp = MonoBehaviourSingleton<global::ApplicationModel>.Instance.pointInfo.mp;
+			int mp = MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.mp;
 
 			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetPointInfo>(service, delegate(global::Zentenix.ProtocolService.GetPointInfo s){
 				var response = service.response;
 					HomeTownUITopBarPanel.SendUpdatePoint send = new HomeTownUITopBarPanel.SendUpdatePoint(TopBarSceneWorker.PointType.MP, mp, response.pointInfo.mp);
 					// The cue is posted before the model is updated. Both old and new values
 					// travel in the cue, so the order does not change what the top bar receives.
-					PostCue( new HomeTownUICue(global::Cue.Category.Data, HomeTownUICue.Id.FixUITopBarPoint).With(send) );
+					PostCue( new HomeTownUICue(Cue.Category.Data, HomeTownUICue.Id.FixUITopBarPoint).With(send) );
 				
-				MonoBehaviourSingleton<global::ApplicationModel>.Instance.pointInfo = response.pointInfo;
+				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo = response.pointInfo;
 
 				if (onAction != null)
 				{
@@ -584,8 +586,8 @@ namespace Zentenix
 
 				// The latest game list is built only when at least one result falls on the team's
 				// current pennant day.
-				if( response.gameResults.FindAll((global::Zentenix.ProtocolService.Param.GameResult x) => (x.day == MonoBehaviourSingleton<global::ApplicationModel>.Instance.teamInfo.pennantDay)) != null ){
-					if( response.gameResults.FindAll((global::Zentenix.ProtocolService.Param.GameResult x) => (x.day == MonoBehaviourSingleton<global::ApplicationModel>.Instance.teamInfo.pennantDay)).Count > 0 ){
+				if( response.gameResults.FindAll((global::Zentenix.ProtocolService.Param.GameResult x) => (x.day == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.pennantDay)) != null ){
+					if( response.gameResults.FindAll((global::Zentenix.ProtocolService.Param.GameResult x) => (x.day == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.pennantDay)).Count > 0 ){
 						ResultSceneWorker.CreateLatestGameList();
 					}
 				}
@@ -618,9 +620,9 @@ namespace Zentenix
 		{
 			var service = new global::Zentenix.ProtocolService.GetPennantReward();
 			// The reward request sends the team's current league rank type.
-			service.request.leagueRank = global::MonoBehaviourSingleton< global::ApplicationModel >.Instance.teamInfo.leagueRankType;
+			service.request.leagueRank = MonoBehaviourSingleton< ApplicationModel >.Instance.teamInfo.leagueRankType;
 			service.request.type = type;
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetPennantReward>(service, delegate(global::Zentenix.ProtocolService.GetPennantReward s){
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetPennantReward>(service, delegate(global::Zentenix.ProtocolService.GetPennantReward s){
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetPennantReward.Response;
 				if (onAction != null)
 				{
@@ -636,7 +638,7 @@ namespace Zentenix
 		private global::Zentenix.ProtocolService.GetLeagueMatchStatus RequestGetLeagueMatchStatus( System.Action<global::Zentenix.ProtocolService.GetLeagueMatchStatus.Response> onAction = null )
 		{
 			var service = new global::Zentenix.ProtocolService.GetLeagueMatchStatus();
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetLeagueMatchStatus>(service, delegate(global::Zentenix.ProtocolService.GetLeagueMatchStatus s){
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetLeagueMatchStatus>(service, delegate(global::Zentenix.ProtocolService.GetLeagueMatchStatus s){
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetLeagueMatchStatus.Response;
 				if (onAction != null)
 				{
@@ -649,7 +651,7 @@ namespace Zentenix
 		private global::Zentenix.ProtocolService.GetLeagueMatchResult RequestGetLeagueMatchResult( System.Action<global::Zentenix.ProtocolService.GetLeagueMatchResult.Response> onAction = null )
 		{
 			var service = new global::Zentenix.ProtocolService.GetLeagueMatchResult();
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetLeagueMatchResult>(service, delegate(global::Zentenix.ProtocolService.GetLeagueMatchResult s){
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetLeagueMatchResult>(service, delegate(global::Zentenix.ProtocolService.GetLeagueMatchResult s){
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetLeagueMatchResult.Response;
 				if (onAction != null)
 				{
@@ -665,7 +667,7 @@ namespace Zentenix
 		private global::Zentenix.ProtocolService.GetRisingCost RequestGetRisingCost( System.Action<global::Zentenix.ProtocolService.GetRisingCost.Response> onAction = null )
 		{
 			var service = new global::Zentenix.ProtocolService.GetRisingCost();
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetRisingCost>(service, delegate(global::Zentenix.ProtocolService.GetRisingCost s){
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetRisingCost>(service, delegate(global::Zentenix.ProtocolService.GetRisingCost s){
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetRisingCost.Response;
 				// The cost is stored on the worker before the callback, so the callback can read
 				// RisingCost.
@@ -694,7 +696,7 @@ namespace Zentenix
 				service.request.season = MonoBehaviourSingleton< ApplicationModel >.Instance.teamInfo.pennantCnt - 1;
 			}
 
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetTitleAnnounced>(service, delegate(global::Zentenix.ProtocolService.GetTitleAnnounced s){
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetTitleAnnounced>(service, delegate(global::Zentenix.ProtocolService.GetTitleAnnounced s){
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetTitleAnnounced.Response;
 				if (onAction != null)
 				{
@@ -711,7 +713,7 @@ namespace Zentenix
 			// whatever the day.
 			service.request.season = MonoBehaviourSingleton< ApplicationModel >.Instance.teamInfo.pennantCnt;
 			service.request.type = type;
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetClimaxTeams>(service, delegate(global::Zentenix.ProtocolService.GetClimaxTeams s){
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetClimaxTeams>(service, delegate(global::Zentenix.ProtocolService.GetClimaxTeams s){
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetClimaxTeams.Response;
 				if (onAction != null)
 				{
@@ -735,7 +737,7 @@ namespace Zentenix
 				service.request.season = MonoBehaviourSingleton< ApplicationModel >.Instance.teamInfo.pennantCnt - 1;
 			}
 
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetChampionResult>(service, delegate(global::Zentenix.ProtocolService.GetChampionResult s){
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetChampionResult>(service, delegate(global::Zentenix.ProtocolService.GetChampionResult s){
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetChampionResult.Response;
 				if (onAction != null)
 				{
@@ -753,7 +755,7 @@ namespace Zentenix
 		private global::Zentenix.ProtocolService.GetComeBackCommendationSumResult RequestGetComeBackCommendationSumResult(System.Action<global::Zentenix.ProtocolService.GetComeBackCommendationSumResult.Response> onAction = null)
 		{
 			var service = new global::Zentenix.ProtocolService.GetComeBackCommendationSumResult();
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetComeBackCommendationSumResult>(service, delegate(global::Zentenix.ProtocolService.GetComeBackCommendationSumResult s){
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetComeBackCommendationSumResult>(service, delegate(global::Zentenix.ProtocolService.GetComeBackCommendationSumResult s){
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetComeBackCommendationSumResult.Response;
 				if (onAction != null)
 				{
@@ -770,7 +772,7 @@ namespace Zentenix
 			var service = new global::Zentenix.ProtocolService.GetFriendReward();
 			// The season comes from the caller and is not taken from the team info.
 			service.request.season = season;
-			global::ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetFriendReward>(service, s => {
+			ProtocolManager.RequestUsual<global::Zentenix.ProtocolService.GetFriendReward>(service, s => {
 				var response = service.responseObject as global::Zentenix.ProtocolService.GetFriendReward.Response;
 				if( onAction != null ){
 					onAction( response );

@@ -7,6 +7,7 @@ using Zentenix.Define;
 using Zentenix.Event;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using ItemInfo = Zentenix.ProtocolService.Param.ItemInfo;
 
 namespace Zentenix
 {
@@ -17,9 +18,9 @@ namespace Zentenix
 		/// <summary>
 		/// Shows the comeback league result in two secretary steps, then, when the server sent
 		/// items and the event has no effects yet, turns those items into the event's effect set
-		/// and runs itself once more.
+		/// and runs CoResultSlide once more, which shows them as the reward.
 		/// </summary>
-		IEnumerator CoResultSlide ( )
+		IEnumerator CoComebackResultSlide ( )
 		{
 			List<ItemInfo> itemList = null;
 

@@ -1,15 +1,11 @@
 using System.Collections.Generic;
-using Cue;
 using UnityEngine;
 using Zentenix.Define;
-using Zentenix.Define.Event;
 using Zentenix.Event;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolValidator;
-using RaggedVoice;
-using TMPro;
 using Param = Zentenix.ProtocolService.Param;
+using SpecificOperation = Zentenix.Define.Event.SpecificOperation;
 
 namespace Zentenix
 {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Zentenix.Define.CommonDefine;
-using Zentenix.Define.ErrorCode;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using CommonDefine = Zentenix.Define.CommonDefine;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

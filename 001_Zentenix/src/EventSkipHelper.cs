@@ -1,7 +1,5 @@
 using UnityEngine;
 using Zentenix;
-using Zentenix.Actor;
-using Zentenix.Define.System;
 
 namespace Zentenix {
 

@@ -2,12 +2,10 @@ using UnityEngine;
 using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
-using Fbc;
 using Zentenix;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Player;
-using Zentenix.Define.ErrorCode;
 
 namespace Zentenix 
 {

@@ -5,10 +5,10 @@ using System.Linq;
 
 using UnityEngine;
 
-using Zentenix.Define.CommonDefine;
+using static Zentenix.Define.CommonDefine;
 using Zentenix.ProtocolService.Param;
 using Zentenix.ProtocolService.ReverseProtocolService;
-using Zentenix.ProtocolService.ExtensionContract;
+using static Zentenix.ProtocolService.ExtensionContract;
 
 
 namespace Zentenix

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.UI;
 using Zentenix;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;

@@ -73,14 +73,14 @@ namespace Zentenix
 			// later SetContext does not reach states already added.
 			if (this.Context == null)
 			{
-				global::Debug.LogError("Context must be initialized. please call SetContext.");
+				UnityEngine.Debug.LogError("Context must be initialized. please call SetContext.");
 				return;
 			}
 
 			// With a duplicate name, the state registered first is kept.
 			if (this.states.ContainsKey(name) == true)
 			{
-				global::Debug.LogError("State[ " + name + " ] already exists.");
+				UnityEngine.Debug.LogError("State[ " + name + " ] already exists.");
 				return;
 			}
 
@@ -131,7 +131,7 @@ namespace Zentenix
 			}
 			else
 			{
-				global::Debug.LogError("unknown state name[ " + name + " ]");
+				UnityEngine.Debug.LogError("unknown state name[ " + name + " ]");
 			}
 		}
 	}

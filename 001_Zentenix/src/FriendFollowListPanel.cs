@@ -1,9 +1,7 @@
 using Zentenix.Define;
-using Zentenix.Define.CommonDefine;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.Cache;
 using System.Collections.Generic;
 using System.Linq;
 using System;

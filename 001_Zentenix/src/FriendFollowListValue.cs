@@ -1,9 +1,10 @@
 using Zentenix.ProtocolService.Param;
 using Zentenix.ProtocolService;
-using Zentenix.Define.CommonDefine;
 using Zentenix.Define.Player;
 using System.Collections.Generic;
 using UnityEngine;
+using FollowStatus = Zentenix.Define.CommonDefine.FollowStatus;
+using HometownType = Zentenix.Define.CommonDefine.HometownType;
 
 namespace Zentenix
 {

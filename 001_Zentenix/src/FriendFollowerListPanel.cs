@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Zentenix.Define;
-using Zentenix.Define.CommonDefine;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.Cache;
 using UnityEngine;
 
 namespace Zentenix

@@ -89,13 +89,13 @@ namespace Zentenix
           // bonusTimeSec is shown in whole minutes, rounded down; for example 150 seconds shows as
           // 2.
           Dictionary<TextWildCard,string> param = new Dictionary<TextWildCard,string>{{TextWildCard.NUMBER_ARG1,(m_startExciteMatchEventGameResponse.bonusTimeSec / 60).ToString()},{TextWildCard.NUMBER_ARG2,m_startExciteMatchEventGameResponse.bonusTimeRate.ToString()}};
-          label.text = GetText(Define.TextId.EVENT_FIGHTING_BONUS_TIME_ABOUT_POINT,param);
+          label.text = GetText(TextId.EVENT_FIGHTING_BONUS_TIME_ABOUT_POINT,param);
           label.NoLocalize();
         }
         if(null != (label = GetNGUILabel("Panel_Bonus_Time/Label_Effect_3")))
         {
           Dictionary<TextWildCard,string> param = new Dictionary<TextWildCard,string>{{TextWildCard.NUMBER,(1).ToString()}};
-          label.text = GetText(Define.TextId.EVENT_FIGHTING_BONUS_TIME_ABOUT_GET_KEY,param);
+          label.text = GetText(TextId.EVENT_FIGHTING_BONUS_TIME_ABOUT_GET_KEY,param);
           label.NoLocalize();
         }
 	SeHandler.Play((int)SoundDefine.SE27.SE27_3);
@@ -109,13 +109,13 @@ namespace Zentenix
         if(null != (label = GetNGUILabel("Panel_Bonus_Time/Label_Effect_1")))
         {
           Dictionary<TextWildCard,string> param = new Dictionary<TextWildCard,string>{{TextWildCard.NUMBER_ARG1,(m_openExciteMatchEventChanceBonusBoxResponse.bonusTimeSec / 60).ToString()},{TextWildCard.NUMBER_ARG2,m_openExciteMatchEventChanceBonusBoxResponse.bonusTimeRate.ToString()}};
-          label.text = GetText(Define.TextId.EVENT_FIGHTING_BONUS_TIME_ABOUT_POINT,param);
+          label.text = GetText(TextId.EVENT_FIGHTING_BONUS_TIME_ABOUT_POINT,param);
           label.NoLocalize();
         }
         if(null != (label = GetNGUILabel("Panel_Bonus_Time/Label_Effect_3")))
         {
           Dictionary<TextWildCard,string> param = new Dictionary<TextWildCard,string>{{TextWildCard.NUMBER,(1).ToString()}};
-          label.text = GetText(Define.TextId.EVENT_FIGHTING_BONUS_TIME_ABOUT_GET_KEY,param);
+          label.text = GetText(TextId.EVENT_FIGHTING_BONUS_TIME_ABOUT_GET_KEY,param);
           label.NoLocalize();
         }
 	SeHandler.Play((int)SoundDefine.SE27.SE27_3);

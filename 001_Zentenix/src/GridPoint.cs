@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cue;
 using System.Collections.Generic;
 using System;
 

@@ -1,7 +1,4 @@
-using Cue;
-using Cue.HomeTown;
 using UnityEngine;
-using Zentenix.Path;
 
 namespace Zentenix
 {

@@ -2,11 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Cue;
-using ObjectPool;
+using static Zentenix.Cue;
+using static Zentenix.ObjectPool;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using UnityEngine;
+using Zentenix;
 
 namespace Zentenix
 {

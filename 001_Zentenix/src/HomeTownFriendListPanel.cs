@@ -6,7 +6,6 @@ using System.Linq;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.ErrorCode;
 
 namespace Zentenix
 {

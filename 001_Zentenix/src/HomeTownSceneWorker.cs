@@ -1,4 +1,3 @@
-using Owe;
 using Zentenix;
 using System;
 using UnityEngine;
@@ -6,9 +5,9 @@ using System.Collections;
 using Zentenix.HomeTown;
 using System.Collections.Generic;
 using Zentenix.Define;
-using Zentenix.Define.ErrorCode;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {
@@ -375,7 +374,7 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 		{
 			yield return null;
 		}
-		StartCoroutine(drawScene.PutNewlyFacility());
+		StartCoroutine(drawScene.CoPutUnplacedFacilities());
 		drawScene.UpdateMapRange();
 	}
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Define;
-using Zentenix.Data;
 using Zentenix.ProtocolService;
 using Zentenix.HomeTown;
 using Zentenix.ProtocolService.Param;

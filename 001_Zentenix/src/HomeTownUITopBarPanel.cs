@@ -322,7 +322,7 @@ namespace Zentenix
                 // The target value is set before the detail text is fetched so its placeholder is
                 // filled in.
                 SetWildCard(TextWildCard.Value0, currQ.condValue.ToString());   //まとめてセットしておく
-                var achiveStr = GetText((TextId)data.QuestDetail);
+                var achiveStr = GetText(data.QuestDetail);
                 var remainStr = string.Empty;
                 // Remaining-count text is added only while the goal is unmet; for example
                 // condValue 10 and currentValue 7 gives a remaining 3 followed by the quest's unit

@@ -219,7 +219,7 @@ namespace Zentenix {
                     continue;
                 }
 
-                label.text = MonoBehaviourSingleton<TextManager>.Instance.GetText((TextId)effectEventSpec.TextId);
+                label.text = MonoBehaviourSingleton<TextManager>.Instance.GetText(effectEventSpec.TextId);
 
                 effectIndex++;
             }
@@ -228,8 +228,8 @@ namespace Zentenix {
         public static string GetHaveTukutamaCount() {
             // The wildcard is set just before the text is fetched, so the count appears in the
             // returned string.
-            MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(Define.TextWildCard.Count0, MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.vm.ToString());
-            return MonoBehaviourSingleton<TextManager>.Instance.GetText(Define.TextId.TICKET_BALL_NUM);
+            MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.Count0, MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.vm.ToString());
+            return MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.TICKET_BALL_NUM);
         }
     }
 }

@@ -6,11 +6,6 @@ using Zentenix;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.GetGvgDialogInfo;
-using Zentenix.ProtocolService.GetGvgEventInfo;
-using Zentenix.ProtocolService.GetGvgTeamScore;
-using Zentenix.ProtocolService.GetGvgGuildMiddleScore;
-using Zentenix.ProtocolService.GetGvgGuildScore;
 
 namespace Zentenix
 {

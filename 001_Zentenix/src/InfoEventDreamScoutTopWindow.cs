@@ -1,5 +1,4 @@
 using Zentenix.Define;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
@@ -8,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PresentType = Zentenix.Define.CommonDefine.PresentType;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

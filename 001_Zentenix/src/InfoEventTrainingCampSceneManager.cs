@@ -1,6 +1,5 @@
 namespace Zentenix
 {
-	using Network;
 	using System;
 	using UnityEngine;
 

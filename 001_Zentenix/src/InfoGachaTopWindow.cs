@@ -1479,7 +1479,7 @@ namespace Zentenix
 						string type = string.Empty;
 						// The type label distinguishes legend managers from normal ones in the
 						// name text.
-						if(managerSpec.ManagerType == (int)Define.Manager.ManagerType.Legend)
+						if(managerSpec.ManagerType == (int)Define.CommonDefine.ManagerType.Legend)
 						{
 							type = GetText(TextId.SHOP_GACHA_WEB_TABLE_CATEGORY_LEGEND_MANAGER);
 						}
@@ -2214,7 +2214,7 @@ namespace Zentenix
 							continue;
 						}
 						
-						if(managerSpec.ManagerType == (int)Define.Manager.ManagerType.Legend)
+						if(managerSpec.ManagerType == (int)Define.CommonDefine.ManagerType.Legend)
 						{
 							TextUtility.Replacement replacement = new TextUtility.Replacement();
 							replacement.Add(TextWildCard.Name, managerSpec.FullName);

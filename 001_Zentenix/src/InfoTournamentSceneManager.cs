@@ -1,6 +1,3 @@
-using AssetLoader;
-using Def;
-using MainMenu;
 using System;
 using UnityEngine;
 

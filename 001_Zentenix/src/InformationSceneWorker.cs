@@ -1,5 +1,4 @@
 using System.Collections;
-using Mythril;
 using UnityEngine;
 using Zentenix;
 

@@ -5,8 +5,6 @@ namespace Zentenix
     using System.Linq;
     using UnityEngine;
     using Zentenix.Define;
-    using Zentenix.Grade;
-    using Zentenix.Happen;
     using Zentenix.HomeTown;
     using Zentenix.ProtocolService;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
-using Zentenix.UI.PopUp;
 
 namespace Zentenix {
 	/// <summary>

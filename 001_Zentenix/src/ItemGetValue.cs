@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UI.Common;
 using Zentenix.ProtocolService;
 using Zentenix.Define;
 using Zentenix;
+using Param = Zentenix.ProtocolService.Param;
 
 public class ItemGetValue : MonoBehaviourExtends 
 {

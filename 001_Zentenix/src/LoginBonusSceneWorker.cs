@@ -143,6 +143,16 @@ namespace Zentenix
             base.OnDestroy();
         }
 
+        /// <summary>
+        /// The bonus lists have arrived and the scene is shown: from now on the exit button
+        /// answers, and the scene ends once its close has finished.
+        /// </summary>
+        private void OnFadeInFinish()
+        {
+            if (ExitButton != null) EventDelegate.Add(ExitButton.onClick, OnExit);
+            onCloseFinish += OnCloseFinish;
+        }
+
         private void OnExit()
         {
             SeHandler.Instance.Play(SystemSeID.Click);

@@ -2,10 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Zentenix.Army.Modules;
-using Zentenix.War.Modules;
-using Zentenix.Event.Modules;
-using Zentenix.MonsterCollection.Modules;
 
 namespace Zentenix
 {

@@ -142,11 +142,11 @@ namespace Zentenix
             if (loginRootObj != null)
             {
                 hideObjects = new List<GameObject>();
-                hideObjects.Add(loginRootObj.FindChild("Button_ClearCache", isIncludeInactive: true));
-                hideObjects.Add(loginRootObj.FindChild("ErrorPanel", isIncludeInactive: true));
-                hideObjects.Add(loginRootObj.FindChild("Input_Parts", isIncludeInactive: true));
-                hideObjects.Add(loginRootObj.FindChild("QualitySettingsPopup", isIncludeInactive: true));
-                hideObjects.Add(loginRootObj.FindChild("Revision", isIncludeInactive: true));
+                hideObjects.Add(loginRootObj.FindChild("Button_ClearCache", includeInactive: true));
+                hideObjects.Add(loginRootObj.FindChild("ErrorPanel", includeInactive: true));
+                hideObjects.Add(loginRootObj.FindChild("Input_Parts", includeInactive: true));
+                hideObjects.Add(loginRootObj.FindChild("QualitySettingsPopup", includeInactive: true));
+                hideObjects.Add(loginRootObj.FindChild("Revision", includeInactive: true));
 
                 foreach (GameObject obj in hideObjects)
                 {

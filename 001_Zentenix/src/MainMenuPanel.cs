@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zentenix.Define;
-using Zentenix.Define.TutorialScenario;
+using static Zentenix.Define.TutorialScenario;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Quest;

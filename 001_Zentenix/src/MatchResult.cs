@@ -5,7 +5,6 @@ using System.Linq;
 
 using Zentenix.Define;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.Response;
 
 
 

@@ -40,7 +40,7 @@ namespace Zentenix {
       public int prizeId;                                           // プレゼントを一意に表す数
       public MedalPrize prizeInfo;                                  // プレゼント情報
       public int medalNum;                                          // 交換時に使用するメダルの数
-      public Define.PresentType itemType;                           // 交換したアイテムの種類
+      public Define.CommonDefine.PresentType itemType;                           // 交換したアイテムの種類
       public int exchangeNum;                                       // 交換時に手に入るアイテムの数
     }
 

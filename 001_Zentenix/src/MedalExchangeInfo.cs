@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using MedalPrize = Zentenix.ProtocolService.Param.MedalPrize;
 
 namespace Zentenix
 {

@@ -8,6 +8,7 @@ using Zentenix;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using MedalPrize = Zentenix.ProtocolService.Param.MedalPrize;
 
 namespace Zentenix
 {

@@ -2,9 +2,10 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.CommonDefine;
+using static Zentenix.Define.CommonDefine;
 using Zentenix.Define.Player;
 using Zentenix.Define.MedalMatch;
+using Rarity = Zentenix.Define.CommonDefine.Rarity;
 namespace Zentenix
 {
 	/// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Pennant;
 using System;
-using MasterData;
 
 namespace Zentenix
 {

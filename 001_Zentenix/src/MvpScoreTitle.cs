@@ -1,5 +1,3 @@
-using PlayerResponseTypes;
-using SupportResponseTypes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,12 +1,12 @@
-using Cue;
 using UnityEngine;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
-using Zentenix.Define.CommonDefine;
 using Zentenix.Define.Player;
 using System;
 using System.Collections.Generic;
+using Stream = Zentenix.Cue.Stream;
+using static Zentenix.Cue;
 
 /// <summary>
 /// マイオーダーページ

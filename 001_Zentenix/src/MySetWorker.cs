@@ -1,11 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Cue;
 using UnityEngine;
-using UnityEngine.UI;
 using Zentenix.ProtocolService.Param;
 using Random = UnityEngine.Random;
+using static Zentenix.Cue;
 
 namespace Zentenix
 {

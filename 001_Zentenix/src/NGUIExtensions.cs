@@ -28,7 +28,7 @@ public static class NGUIExtensions {
 		}
 	}
 
-	public static void ResetToBeginning(GameObject target, int group) {
+	public static void ResetToBeginning(this GameObject target, int group) {
 		var tweens = target.GetComponentsInChildren<UITweener>();
 		foreach(var tween in tweens) {
 			if(tween.tweenGroup == group) {
@@ -37,7 +37,7 @@ public static class NGUIExtensions {
 		}
 	}
 
-	public static void ResetToEnding(GameObject target, int group) {
+	public static void ResetToEnding(this GameObject target, int group) {
 		var tweens = target.GetComponentsInChildren<UITweener>();
 		foreach(var tween in tweens) {
 			if(tween.tweenGroup == group) {
@@ -46,7 +46,7 @@ public static class NGUIExtensions {
 		}
 	}
 
-	public static void ResetToBeginningWithPlay(GameObject target,int group = -1) {
+	public static void ResetToBeginningWithPlay(this GameObject target,int group = -1) {
 		var tweens = target.GetComponentsInChildren<UITweener>();
 		foreach(var tween in tweens) {
 			// Group -1 means every tween under the target, whatever its group.
@@ -57,7 +57,7 @@ public static class NGUIExtensions {
 			tween.Play(true);
 		}
 	}
-	public static void ResetToEndingWithPlay(GameObject target,int group = -1) {
+	public static void ResetToEndingWithPlay(this GameObject target,int group = -1) {
 		var tweens = target.GetComponentsInChildren<UITweener>();
 		foreach(var tween in tweens) {
 			if(tween.tweenGroup != group && group != -1) {
@@ -87,7 +87,7 @@ public static class NGUIExtensions {
 		tween.ResetToBeginning();
 	}
 
-	public static void ResetToBeginning(GameObject target) {
+	public static void ResetToBeginning(this GameObject target) {
 		var tweens = target.GetComponents<UIPlayTween>();
 		foreach(var tween in tweens) {
 			tween.ResetToBeginning();
@@ -188,7 +188,7 @@ public static class NGUIExtensions {
 		yield return WindowManager.Instance.StartCoroutine(CoPlayTemporaryAllInputGuard(tweens, callback));
 	}
 
-	public static IEnumerator CoPlayTemporaryAll(UIPlayTween[] playTweens, EventDelegate.Callback finishAll = null, bool waitOneFrame = true) {
+	public static IEnumerator CoPlayTemporaryAll(this UIPlayTween[] playTweens, EventDelegate.Callback finishAll = null, bool waitOneFrame = true) {
 		if(waitOneFrame) {
 			yield return null;
 		}
@@ -211,7 +211,7 @@ public static class NGUIExtensions {
 		tweener.Dispose();
 	}
 
-	public static IEnumerator CoPlayTemporaryAllInputGuard(UIPlayTween[] playTweens, EventDelegate.Callback finishAll = null, bool waitOneFrame = true) {
+	public static IEnumerator CoPlayTemporaryAllInputGuard(this UIPlayTween[] playTweens, EventDelegate.Callback finishAll = null, bool waitOneFrame = true) {
 		WindowManager.InputGuard(true);
 		// Input is released inside the finish callback, so touches stay blocked until every tween
 		// has finished; if the run never finishes, input stays blocked.
@@ -321,7 +321,7 @@ public static class NGUIExtensions {
 		tweensFieldInfo.SetValue(playTween, null);
 	}
 
-		public static IEnumerator CoOpen(UIButton AnimationButton)
+		public static IEnumerator CoOpen(this UIButton AnimationButton)
 	{
 		yield return new WaitForSeconds(0.2f);
 		var PlayTweens = AnimationButton.GetComponents<UIPlayTween>();
@@ -361,7 +361,7 @@ public static class NGUIExtensions {
 
 	
 	#region depth
-	public static int AdjustDepth (GameObject go, int adjustment)
+	public static int AdjustDepth (this GameObject go, int adjustment)
 	{
 		// Returns 1 if panel depths were shifted, 2 if widget depths were shifted under a parent
 		// panel, 0 if nothing changed.

@@ -6,6 +6,7 @@ using UnityEngine;
 using Zentenix;
 using Zentenix.Define;
 using ProtocolService = Zentenix.ProtocolService;
+using Player = Zentenix.Define.Player;
 
 namespace Zentenix
 {

@@ -128,7 +128,7 @@ namespace Zentenix
             request.onReceiveResponse += (ProtocolService.ProtocolServiceBase s) =>
             {
                 var res = s.responseObject as ProtocolService.GetExciteMatchSeriesInfo.Response;
-                if (res.status == ProceduralErrorCode.OK)
+                if (res.status == (int)ProtocolStatusCode.OK)
                 {
                     var bpData = new BPDataReceiver();
                     bpData.bp = res.battlePoint;

@@ -12,10 +12,10 @@ using Zentenix.Define.Training;
 using Zentenix.Define.GameEvent;
 using Zentenix.Define.Information;
 using Zentenix.Define.Result;
-using Zentenix.Define.UnifiedUrl;
+using static Zentenix.Define.UnifiedUrl;
 using Zentenix.Define.Mission;
 using Zentenix.Define.Item;
-using Zentenix.Define.ErrorCode;
+using static Zentenix.Define.ErrorCode;
 using Zentenix.Define.MethodSettings;
 using Zentenix.Define.Help;
 using Zentenix.Define.Campaign;
@@ -32,6 +32,7 @@ using Zentenix.ProtocolService.Mission;
 using Zentenix.ProtocolService.Item;
 using Zentenix.ProtocolService.MethodSetting;
 using Zentenix.ProtocolService.Help;
+using CommonStatus = Zentenix.ProtocolCommon.CommonStatus;
 
 namespace Zentenix
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 
 using Zentenix;
 using Zentenix.Define;
-using Zentenix.Define.UnifiedUrl;
 
 namespace Zentenix
 {

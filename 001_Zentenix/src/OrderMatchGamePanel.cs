@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Zentenix.Messages.Response;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Scripts.Gameplay.ExciteMatch;
 
 namespace Zentenix {
 

@@ -1,12 +1,10 @@
 namespace Zentenix
 {
-    using Extensions;
     using ProtocolService.Param;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using UnityEngine;
-    using ClientExtension;
 
     /// <summary>
     /// Bottom sheet where the player picks how many stamina points to spend on a challenge match,

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Zentenix.ProtocolService.GetExciteMatchInfo;
-using Zentenix.ProtocolService.GetExciteMatchUnconfirmationResult;
-using TextDefine;
 
 namespace Zentenix {
 

@@ -6,7 +6,6 @@ namespace Zentenix
     using System.Collections.Generic;
     using UnityEngine;
     using Define.Player;
-    using Extensions;
 
     /// <summary>
     /// Shows the results of a series of games one box at a time, tracks which boxes the player has

@@ -2,7 +2,6 @@ namespace Zentenix
 {
     using UnityEngine;
     using System.Collections.Generic;
-    using Extensions;
 
     /// <summary>
     /// A confirmation window that either spends skill-key stones to change a skill type, or offers

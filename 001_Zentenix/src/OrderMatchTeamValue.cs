@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using Zentenix.ProtocolService;
 using System.Collections.Generic;
+using Param = Zentenix.ProtocolService.Param;
 
 namespace Zentenix
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.DebutOriginalPlayer;
+using DebutOriginalPlayer = Zentenix.ProtocolService.DebutOriginalPlayer;
 
 namespace Zentenix
 {

@@ -1,6 +1,5 @@
 namespace Zentenix {
   using Zentenix.Define.BigCard;
-  using Zentenix.Define.ErrorCode;
   using Zentenix.Define.Original;
   using Zentenix.Define.Player;
   using Zentenix.ProtocolService;
@@ -9,6 +8,7 @@ namespace Zentenix {
   using System.Collections.Generic;
   using System.Text;
   using UnityEngine;
+  using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
   public class OriginalDebutPanel : UIElement {
     public GameObject BigCard;

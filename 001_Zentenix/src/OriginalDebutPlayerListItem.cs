@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Zentenix.Define;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Define.Original;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;

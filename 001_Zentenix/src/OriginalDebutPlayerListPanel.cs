@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zentenix.Define;
 using Zentenix.Define.Original;
-using Zentenix.Define.ErrorCode;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix

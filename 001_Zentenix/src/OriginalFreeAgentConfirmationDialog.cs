@@ -4,9 +4,9 @@ using System;
 using System.Text;
 using Zentenix.Define;
 using Zentenix.Define.Original;
-using Zentenix.Define.ErrorCode;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

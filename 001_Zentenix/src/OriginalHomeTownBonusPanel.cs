@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.Authentication;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Original;
-using Zentenix.Define.SceneTransfer;
 
 namespace Zentenix
 {

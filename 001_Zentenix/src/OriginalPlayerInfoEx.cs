@@ -114,7 +114,7 @@ namespace Zentenix
 		{
 			playerCapabilities.Clear();
 			
-			 if(!Zentenix.Define.OriginalPlayer.PlayerType.isPitcher(RealOriginalPlayerInfo.mainPosition)){
+			 if(!Zentenix.Define.Original.OriginalDefines.isPitcher((MainPositionType)RealOriginalPlayerInfo.mainPosition)){
                 // Hit and Run use the average of two params, while LongHit and Bunt use a single
                 // param.
                 playerCapabilities.Add(PlayerParamAverageCapability(new List<PlayerParam>

@@ -2,11 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.Authentication;
-using Zentenix.Define.Achievement;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Player;
-using Zentenix.Define.SceneTransfer;
 
 namespace Zentenix
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Text;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.Authentication;
 using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Original;

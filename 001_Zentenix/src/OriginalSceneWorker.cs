@@ -6,9 +6,9 @@ using Zentenix.Define;
 using Zentenix.Define.Original;
 using Zentenix.Define.BigCard;
 using Zentenix.Define.Support;
-using Zentenix.Define.ErrorCode;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

@@ -135,6 +135,19 @@ namespace Zentenix
 		}
 
 		/// <summary>
+		/// The child of parent named name, at any depth (UnityExtention.FindChild).
+		/// </summary>
+		private static GameObject FindChild(GameObject parent, string name)
+		{
+			return UnityExtention.FindChild(parent, name);
+		}
+
+		private static T FindChild<T>(GameObject parent, string name) where T : Component
+		{
+			return UnityExtention.FindChild<T>(parent, name);
+		}
+
+		/// <summary>
 		/// 取消ボタンが押された時.
 		/// </summary>
 		private void OnCancel()

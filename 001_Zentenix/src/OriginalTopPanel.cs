@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UI;
 
 namespace Zentenix
 {

@@ -3,7 +3,6 @@ using System;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
-using UI;
 
 namespace Zentenix
 {

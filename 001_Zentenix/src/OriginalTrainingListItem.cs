@@ -4,20 +4,15 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 
-using Zentenix.Network.Utility;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
-using Zentenix.Define.Scene;
-using Zentenix.Define.Url;
 using Zentenix.Define.Original;
 
 
 
 using Zentenix.Define.BigCard;
 using Zentenix;
-using YtoUtil;
-using Shop;
 namespace Zentenix
 {
     /// <summary>

@@ -1,13 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Zentenix.Network.Utility;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
 
-using Zentenix.Define.Scene;
-using Zentenix.Define.UI;
 using Zentenix.Define.Original;
 
 using Zentenix.Define.BigCard;

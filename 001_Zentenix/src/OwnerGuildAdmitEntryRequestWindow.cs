@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.ErrorCode;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

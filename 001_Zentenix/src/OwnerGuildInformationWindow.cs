@@ -5,6 +5,7 @@ using UnityEngine;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix {
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using ExitGames.Client.Photon;
 using Zentenix;
 using Zentenix.ProtocolService;
 

@@ -4,12 +4,7 @@ using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Define;
 using Zentenix.HomeTown;
-using Zentenix.Define.LookData;
-using Zentenix.Define.BattleData;
-using Zentenix.Logic.BattleData;
 using Zentenix.ProtocolService.Param;
-using MA5.ClientModel;
-using MCleaner;
 
 namespace Zentenix {
 /// <summary>

@@ -3,6 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Zentenix;
+using CommonDefine = Zentenix.Define.CommonDefine;
+using ErrorCode = Zentenix.Define.ErrorCode;
 
 namespace Zentenix
 {

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define;
-using Zentenix.Define.CommonDefine;
 using Zentenix.Define.Player;
 using ProtocolService = Zentenix.ProtocolService;
+using League = Zentenix.Define.CommonDefine.League;
+using PlayerTitle = Zentenix.Define.CommonDefine.PlayerTitle;
 
 namespace Zentenix
 {

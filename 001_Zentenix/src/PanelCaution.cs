@@ -1,4 +1,3 @@
-using MagatamaLib.Errors;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,7 +47,7 @@ namespace Zentenix
 		[Serializable]
 		public class UIElements1
 		{
-			public OPCountDownTimer countDownTimer;
+			public CountDownTimer countDownTimer;
 		}
 		public UIElements1 ui1;
 		

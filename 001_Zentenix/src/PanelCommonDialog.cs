@@ -1,4 +1,3 @@
-using MagatamaLib.Errors;
 using System;
 using System.Collections;
 using System.Collections.Generic;

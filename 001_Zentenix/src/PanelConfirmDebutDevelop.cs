@@ -1,11 +1,9 @@
-using MagatamaLib.Errors;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define.OriginalPlayer;
 using Zentenix.ProtocolService;
-using Zentenix.SceneManager;
 
 namespace Zentenix
 {

@@ -1,10 +1,8 @@
-using MagatamaLib.Errors;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService;
-using Zentenix.SceneManager;
 
 namespace Zentenix
 {

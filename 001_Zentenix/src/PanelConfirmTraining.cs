@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using Zentenix;
 using Zentenix.ProtocolService;
 using Zentenix.Define.OriginalPlayer;
-using Zentenix.Define.Card;
-using Zentenix.TrainingEvent;
 
 namespace Zentenix
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Zentenix.TrainingEvent;
-using Zentenix.Define.Card;
 
 namespace Zentenix
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Zentenix.Define.OriginalPlayer;
-using Zentenix.Define.CommonDefine;
 
 namespace Zentenix
 {

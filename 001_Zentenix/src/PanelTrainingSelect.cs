@@ -1,10 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Galvitia;
 using Zentenix;
 using Zentenix.Define.OriginalPlayer;
 using Zentenix.ProtocolService;
+using TrainingCardType = Zentenix.Define.CommonDefine.TrainingCardType;
 
 namespace Zentenix {
 	/// <summary>

@@ -3,8 +3,8 @@ using System;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
 using System.Collections.Generic;
-using Zentenix.Util;
 using PresentType = Zentenix.Define.CommonDefine.PresentType;
+using MedalPrize = Zentenix.ProtocolService.Param.MedalPrize;
 
 namespace Zentenix
 {

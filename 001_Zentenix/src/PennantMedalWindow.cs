@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Zentenix.ProtocolService;
+using Param = Zentenix.ProtocolService.Param;
 
 namespace Zentenix
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Zentenix;
-using ProtocolService;
-using ProtocolExtensions;
 
 namespace Zentenix
 {

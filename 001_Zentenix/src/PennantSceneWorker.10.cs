@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 using Zentenix;
 using Zentenix.Pennant;
 using Zentenix.ProtocolService;
@@ -29,7 +27,7 @@ namespace Zentenix
             {
                 leagueId = pennantInfo.leagueId;
             }
-            ProtocolCommon.GetExcellentPlayer(this.selectedPennant, leagueId, type, delegate (GetExcellentPlayer.Response response)
+            RequestGetExcellentPlayer(delegate (GetExcellentPlayer.Response response)
             {
                 if (response.status == (long)((ulong)0))
                 {
@@ -116,11 +114,11 @@ namespace Zentenix
                     // error
                 }
             }
-            );
+            , this.selectedPennant, leagueId, type: type);
         }
         private void GetDailyMvpScore(Action<GetDailyMvpPlayer.Response> onAction = null)
         {
-            ProtocolCommon.GetDailyMvpPlayer(selectedClubId, selectedPennant, delegate (GetDailyMvpPlayer.Response response)
+            RequestGetDailyMvpPlayer(delegate (GetDailyMvpPlayer.Response response)
             {
                 if (response.status == (long)((ulong)0))
                 {
@@ -199,11 +197,11 @@ namespace Zentenix
                     // error
                 }
             }
-            );
+            , selectedPennant, selectedLeagueId);
         }
         public void GetTitleMvpScore(int pennantSeason, long leagueId, System.Action<GetExcellentPlayer.Response> onAction = null)
         {
-            ProtocolCommon.GetTitleMvpPlayer((long)this.selectedClubId, pennantSeason, leagueId, delegate (GetExcellentPlayer.Response response)
+            RequestGetTitlePlayer(delegate (GetExcellentPlayer.Response response)
             {
                 if (response.status == (long)((ulong)0))
                 {
@@ -275,7 +273,7 @@ namespace Zentenix
                     // error
                 }
             }
-            );
+            , pennantSeason, leagueId);
         }
     }
 

@@ -4,16 +4,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Zentenix.WebAPI.Json;
 using Zentenix.Define;
 using Zentenix.Pennant;
-using Zentenix.Execution;
-using Zentenix.TextData;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.GetSchedule;
-using Zentenix.ProtocolService.GetExcellentType;
-using Zentenix.ProtocolService.GetMvpType;
+using BigCardDispType = Zentenix.Define.BigCard.BigCardDispType;
 
 namespace Zentenix
 {
@@ -51,8 +46,8 @@ namespace Zentenix
 				{
 					// Ranking data is rebuilt on entry to a ranking-type page, so both league and
 					// interleague rankings are discarded whenever the target is not the schedule.
-					dataList.PennantRank.DeleteRanking();
-					dataList.InterLeagueRank.DeleteRanking();
+					UnknownCollection.PennantRank.DeleteRanking();
+					UnknownCollection.InterLeagueRank.DeleteRanking();
 				}
 
 				//前回表示していたシーンのデータ削除

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Ionic.Zlib;
 
 using Zentenix.Define;
 using Zentenix.ProtocolService;
@@ -175,7 +174,7 @@ namespace Zentenix
 					// PostOpen.
 					if (cachedInputParams.request == PennantGameIdInputWindow.RequesType.OpenScoreboard) {
 						RequestOpenScoreboard (cachedInputParams.gameId, response, null, RequestScoreBoardAnimations);
-					} else if (cachedInputParams.request == PennantGameIdInputWindow.RequesType.Play) {
+					} else if (cachedInputParams.request == PennantGameIdInputWindow.RequesType.PlayFull) {
 						RequestOpenScoreboard (cachedInputParams.gameId, response, null, ()=>{
 							RequestGoToPennant3D (cachedInputParams.gameId, UIBaseballHelper.SceneType.Normal);
 						});
@@ -216,7 +215,7 @@ namespace Zentenix
 				cachedScoreboardInfo = ScoreBoardWorker.ConvertScoreBoard (response.scoreboard);
 				if (cachedInputParams.request == PennantGameIdInputWindow.RequesType.OpenScoreboard) {
 					RequestOpenScoreboard (cachedInputParams.gameId, cachedSummaryResponse, cachedScoreboardInfo, RequestScoreBoardAnimations);
-				} else if (cachedInputParams.request == PennantGameIdInputWindow.RequesType.Play) {
+				} else if (cachedInputParams.request == PennantGameIdInputWindow.RequesType.PlayFull) {
 					RequestOpenScoreboard (cachedInputParams.gameId, cachedSummaryResponse, cachedScoreboardInfo, ()=>{
 						RequestGoToTournament3D(cachedInputParams.gameId, cachedSummaryResponse.tournamentId, cachedScoreboardInfo, UIBaseballHelper.SceneType.Normal);
 					});

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Localize;
-using Zentenix.Bingo;
-using Zentenix.TutorialScenario;
 using Zentenix.Pennant;
 
 namespace Zentenix
@@ -122,11 +119,11 @@ namespace Zentenix
 			{
 				//指定日
 				var sortWeekList = teamRankDataList.FindAll(a => a.week == selectedDay);
-				obj.SetCategory(teamRankDataList: sortWeekList, category: category, num: num);
+				obj.SetCategory(list: sortWeekList, category: category, num: num);
 			}
 			else
 			{
-				obj.SetCategory(teamRankDataList: teamRankDataList, category: category, num: num);
+				obj.SetCategory(list: teamRankDataList, category: category, num: num);
 			}
 		}
 
@@ -557,8 +554,8 @@ namespace Zentenix
 				scoreboardObject = NGUITools.AddChild(MonoBehaviourSingleton<ApplicationCore>.Instance.GetComponent<SceneWorker>().Root.gameObject, ScoreBoardPrefab);
 				GameSceneScoreBoard = scoreboardObject.GetComponent<ScoreBoardWorker>();
 				ScoreBoardReceiver = new ScoreBoardWorker.ScoreBoardReceiver(
-											gameInfo: gameList[openGameIndex + 1],
-											selectedSeason: selectedSeason,
+											result: gameList[openGameIndex + 1],
+											season: selectedSeason,
 											isLastGame: isLastGame);
 			}
 
@@ -568,8 +565,8 @@ namespace Zentenix
 			StartCoroutine(
 				ScoreBoardWorker.SetScoreBoard(
 					receiver: new ScoreBoardWorker.ScoreBoardReceiver(
-						gameInfo: gameList[openGameIndex + 1],
-						selectedSeason: selectedSeason,
+						result: gameList[openGameIndex + 1],
+						season: selectedSeason,
 						isLastGame: CheckLastGame(gameList[openGameIndex + 1].gameId)),
 					scoreboardObject: scoreboardObject,
 					isGameScene: GameScene,
@@ -808,7 +805,7 @@ namespace Zentenix
 					climaxTournamentInfo = new ClimaxTournamentInfo();
 					climaxTournamentInfo.SetData(data);
 					scheduleWindowCollection.CTTournament.GetComponent<ClimaxTournamentValue>()
-											 .SetTournamentData(info: climaxTournamentInfo,
+											 .SetTournamentData(ct: climaxTournamentInfo,
 																							leagueName: headerCollection.leagueNameLabel.GetComponent<UILabel>().text);
 					OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 					FadeInCurrentDateWindow(CurrentDateShowType.CTournament);

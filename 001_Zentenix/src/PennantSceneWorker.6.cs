@@ -3,11 +3,11 @@ using System;
 using System.Collections.Generic;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using AppDefine;
 
 using System.Linq;
 using Zentenix;
 using Zentenix.Pennant;
+using ErrorCode = Zentenix.Define.ErrorCode;
 
 namespace Zentenix
 {
@@ -454,7 +454,7 @@ namespace Zentenix
 		}
 
 		/// <summary>
-		/// The result is only checked for errors here; onAction is never called on success.
+		/// onAction gets the response on success; errors are handled here.
 		/// </summary>
 		void RequestGetExcellentPlayer(System.Action<GetExcellentPlayer.Response> onAction, int pennantSeason, long leagueId, int limitRank = 3, int type = -1)
 		{
@@ -471,6 +471,7 @@ namespace Zentenix
 
 				if (res.status == (uint)ErrorCode.ERR_COMMON_SUCCESS)
 				{
+					onAction.Call(res);
 				}
 				else if (res.status == (uint)ErrorCode.ERR_NOT_DOUKO_GAME)
 				{
@@ -495,6 +496,7 @@ namespace Zentenix
 
 				if (res.status == (uint)ErrorCode.ERR_COMMON_SUCCESS)
 				{
+					onAction.Call(res);
 				}
 				else if (res.status == (uint)ErrorCode.ERR_NOT_DOUKO_GAME)
 				{
@@ -522,6 +524,7 @@ namespace Zentenix
 
 				if (res.status == (uint)ErrorCode.ERR_COMMON_SUCCESS)
 				{
+					onAction.Call(res);
 				}
 				else if (res.status == (uint)ErrorCode.ERR_NOT_DOUKO_GAME)
 				{

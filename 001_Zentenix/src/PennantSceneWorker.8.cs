@@ -792,7 +792,7 @@ namespace Zentenix
                 }
                 else
                 {
-                    MonoBehaviourSingleton<SystemDialogManager>.Instance.Show(this.GetText(TextId.E_GAME_LOAD_ERROR), null, null);
+                    MonoBehaviourSingleton<SystemDialogManager>.Instance.Show(this.GetText(TextId.E_GAME_LOAD_ERROR));
                 }
                 // The worker is kept across the scene load only when ChangeScene reports success.
                 if (flag)

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Zentenix.Define;
 using Zentenix.Pennant;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.GetBaseballSceneInfo;
 
 namespace Zentenix
 {

@@ -50,8 +50,6 @@ namespace Zentenix
 		public GameObject ScoreBoardParent;
 		public UIPlayTween PanelGameBrowseOpenTween;
 
-		public Pennant.PennantSceneType PSceneType { get; set; }
-
 		private	bool			scoreBoardOpened			= false;
 		private	bool			gameResultListItemSelected	= false;
 		private	bool			isFirstToggle				= true;

@@ -326,7 +326,7 @@ public class PlayerOrderChangePlayerPanel : UIElement, ICueReceiver<TeamOrganiza
         MiniCardDrawer drawer = added.GetComponent<MiniCardDrawer>();
 
         drawer.TeamOrganizationPlayerMode(team.IsSpecialEffectPlayer(info));
-        if (team.CurrentTeam == global::Define.GameBattleType.Gvg) {
+        if (team.CurrentTeam == Define.CommonDefine.GameBattleType.Gvg) {
             drawer.SetVisibleRental(team.Gvg.rentalTeamNameTable);
         }
         drawer.SetPlayerInfo(info);
@@ -380,16 +380,16 @@ public class PlayerOrderChangePlayerPanel : UIElement, ICueReceiver<TeamOrganiza
         SelectPlayerList.Callbacks.OnChangeDisplayMode = OnChangeDisplayMode;
 
         switch (team.CurrentTeam) {
-            case global::Define.GameBattleType.Pennant:
+            case Define.CommonDefine.GameBattleType.Pennant:
                 SelectPlayerList.SetSortType(SelectPlayerListPanel.SortType.OrderPennant);
                 break;
-            case global::Define.GameBattleType.ExciteMatch:
+            case Define.CommonDefine.GameBattleType.ExciteMatch:
                 SelectPlayerList.SetSortType(SelectPlayerListPanel.SortType.OrderExciteMatch);
                 break;
-            case global::Define.GameBattleType.Tutorial:
+            case Define.CommonDefine.GameBattleType.Tutorial:
                 SelectPlayerList.SetSortType(SelectPlayerListPanel.SortType.Normal);
                 break;
-            case global::Define.GameBattleType.Gvg:
+            case Define.CommonDefine.GameBattleType.Gvg:
                 if (rentalRegisterMode) {
                     SelectPlayerList.SetSortType(SelectPlayerListPanel.SortType.RentalRegisterGvg);
                 } else {
@@ -581,7 +581,7 @@ public class PlayerOrderChangePlayerPanel : UIElement, ICueReceiver<TeamOrganiza
         foreach (TeamOrganizationInfo.IdSet set in team.Player) {
             if (set.playerId != 0) {
                 // 他チーム選手が入っている場合スルー（入っていないので新規登録可能）
-                if (team.CurrentTeam == global::Define.GameBattleType.Gvg) {
+                if (team.CurrentTeam == Define.CommonDefine.GameBattleType.Gvg) {
                     if (set.IsOtherTeam()) {
                         continue;
                     }

@@ -6,11 +6,11 @@ using UnityEngine;
 using Zentenix;
 using Zentenix.Define;
 using Zentenix.Define.Player;
-using Zentenix.Define.TutorialScenario;
 using Zentenix.EntrustedTeamOrganizationDefines;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using EntrustedTargetParam = Zentenix.EntrustedTeamOrganizationDefines.EntrustedTarget;
+using GuideSequence = Zentenix.Define.TutorialScenario.GuideSequence;
 
 namespace Zentenix
 {

@@ -6,6 +6,7 @@ using System.Linq;
 
 using Zentenix.Define.Player;
 using PlayerProto = Zentenix.ProtocolService.Param.PlayerInfo;
+using Zentenix.ProtocolService.Param;
 
 namespace Zentenix {
 

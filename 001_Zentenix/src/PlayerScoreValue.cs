@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Zentenix.Utility;
 using Zentenix.Define.Player;
-using Zentenix.Define.CommonDefine;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix

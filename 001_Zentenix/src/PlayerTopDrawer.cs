@@ -36,7 +36,7 @@ namespace Zentenix {
 			public UILabel labelLimitDays = null;
 			public UILabel labelLimitStaminaNumerator = null;
 			public UILabel labelLimitStaminaDenominator = null;
-			public OPCountDownTimer timerStamina = null;
+			public CountDownTimer timerStamina = null;
 		}
 		
 		public UIElements ui = new UIElements();

@@ -4,12 +4,12 @@ using System.Linq;
 
 using UnityEngine;
 
-using Zentenix.Define.TutorialScenario;
 
-using Zentenix.Define.CommonDefine;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Present;
+using GuideSequence = Zentenix.Define.TutorialScenario.GuideSequence;
+using CommonDefine = Zentenix.Define.CommonDefine;
 
 namespace Zentenix
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Zentenix.Define;
-using Zentenix.Define.CommonDefine;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Present;

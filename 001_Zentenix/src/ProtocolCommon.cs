@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zentenix.Define;
-using Zentenix.Define.ErrorCode;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 
@@ -14,6 +14,14 @@ namespace Zentenix
 	/// </summary>
 	public static class ProtocolCommon
 	{
+		/// <summary>
+		/// Status values shared by every response.
+		/// </summary>
+		public enum CommonStatus
+		{
+			Ok = (int)ProtocolStatusCode.OK,
+		}
+
 		#region メニュー一覧
 
 

@@ -1,7 +1,7 @@
-using UI;
 using UnityEngine;
 using System.Collections.Generic;
 using Zentenix;
+using Zentenix.ProtocolService;
 
 namespace Zentenix
 {

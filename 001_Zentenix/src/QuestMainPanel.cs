@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zentenix;
 using UnityEngine;
-using YtoProto;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Quest;
 using Zentenix.Define;

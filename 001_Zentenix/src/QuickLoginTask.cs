@@ -4,8 +4,6 @@ using Zentenix.LoginNew.Sequence;
 using Zentenix;
 using Zentenix.ProtocolService.Param;
 using Zentenix.ProtocolService;
-using Zentenix.LoginNew.Data;
-using Zentenix.Flow;
 
 namespace Zentenix
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Zentenix.Define.BigCard;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Scout;
-using Zentenix.ScoutAnimation;
 
 namespace Zentenix
 {

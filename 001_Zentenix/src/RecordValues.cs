@@ -5,7 +5,6 @@ using UnityEngine;
 using Zentenix.Define;
 using Zentenix.Define.Player;
 using Zentenix.Result;
-using Gs3.Util;
 
 namespace Zentenix
 {

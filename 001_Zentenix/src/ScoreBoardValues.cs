@@ -9,7 +9,6 @@ using Zentenix.Define;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.Param.Skill;
 
 namespace Zentenix
 {

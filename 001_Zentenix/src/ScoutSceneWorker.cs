@@ -3,12 +3,10 @@ using System.Collections;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.BigCard;
-using Zentenix.Define.CommonDefine;
 using Zentenix.Define;
 using Zentenix.Quest;
 using Zentenix.Scout;
 using System.Collections.Generic;
-using Zentenix.Define.Role;
 using System;
 namespace Zentenix
 {

@@ -164,6 +164,9 @@ namespace Zentenix
         public const int VDreamscoutMiracle = 221;
         public const int VVictoryroadStart = 222;
         public const int VVictoryroadFinish = 223;
+        public const int ORIGINAL_TRAINING_SHUFFLE = 224;
+        public const int ORIGINAL_CHANCE_TIME_ANOUNCE = 225;
+        public const int ORIGINAL_RARE_CARD_ANOUNCE = 226;
         //"1000_ゲーム（選手、プレイボール前）"
         public const int SE_Catch = 1000;
         public const int SE_Swing = 1001;

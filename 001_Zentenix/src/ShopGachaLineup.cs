@@ -6,6 +6,7 @@ using UnityEngine;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using GachaInfo = Zentenix.ProtocolService.Param.GachaInfo;
 
 namespace Zentenix
 {

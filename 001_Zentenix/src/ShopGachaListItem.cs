@@ -6,6 +6,7 @@ using Zentenix;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using GachaInfo = Zentenix.ProtocolService.Param.GachaInfo;
 
 namespace Zentenix
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
 using Zentenix.Define.Player;
-using Zentenix.Define.ItemInfo;
 
 namespace Zentenix
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Zentenix.ProtocolService;
 using Zentenix.Define;
+using Param = Zentenix.ProtocolService.Param;
 
 namespace Zentenix
 {

@@ -2,17 +2,14 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.PlayGacha;
-using Zentenix.ProtocolService.ResetGacha;
-using Zentenix.ProtocolService.UpdateDuel;      // PointInfo用.
 using Zentenix.Define;
-using Zentenix.Define.CommonDefine;
-using Zentenix.Define.GachaProbability;
-using Zentenix.Define.ItemInfo;
 using Zentenix.Define.BigCard;
 using Zentenix.Define.Player;
 using Zentenix.Define.Manager;
 using Zentenix.Define.Skill;
+using PresentType = Zentenix.Define.CommonDefine.PresentType;
+using RareType = Zentenix.Define.GachaProbability.RareType;
+using PlayerKind = Zentenix.Define.CommonDefine.PlayerKind;
 
 namespace Zentenix
 {

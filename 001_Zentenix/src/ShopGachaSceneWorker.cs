@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.PlayGacha;
-using Zentenix.ProtocolService.UpdateDuel;      // PointInfo用.
 
 namespace Zentenix
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
+using Param = Zentenix.ProtocolService.Param;
 
 namespace Zentenix
 {

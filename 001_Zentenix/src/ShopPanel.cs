@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Zentenix.Define;
 using Zentenix.ProtocolService.Param;
 using Zentenix.ProtocolService;
+using GachaInfo = Zentenix.ProtocolService.Param.GachaInfo;
 
 namespace Zentenix
 {

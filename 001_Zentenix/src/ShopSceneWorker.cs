@@ -14,7 +14,6 @@ using UIDefine = Zentenix.Define.UI.UIDefines;
 using TimeDefine = Zentenix.Define.Time.TimeDefines;
 using NetworkConstants = Zentenix.Define.Network.NetworkConstants;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.Controller.V4;
 
 namespace Zentenix
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Zentenix.Define.CommonDefine;
 using Zentenix.Define.Skill;
 using ServerDataDefine = ServerDataDefine;
 using PlayerDefine = Zentenix.Define.Player.PlayerDefines;
@@ -17,6 +16,7 @@ using UIDefine = Zentenix.Define.UI.UIDefines;
 using TimeDefine = Zentenix.Define.Time.TimeDefines;
 using GachaDefine = GachaDefine;
 using Zentenix.ProtocolService.Param;
+using PresentType = Zentenix.Define.CommonDefine.PresentType;
 
 namespace Zentenix
 {

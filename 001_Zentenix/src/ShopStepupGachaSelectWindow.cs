@@ -6,6 +6,8 @@ using Zentenix.Define;
 using Zentenix.Define.Skill;
 using Zentenix.Define.Player;
 using Zentenix.Define.BigCard;
+using GachaInfo = Zentenix.ProtocolService.Param.GachaInfo;
+using ItemInfo = Zentenix.Define.ItemInfo;
 
 namespace Zentenix
 {

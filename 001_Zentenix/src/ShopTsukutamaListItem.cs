@@ -389,7 +389,7 @@ namespace Zentenix
 									}
 								}
 							);
-							ShopTsukutama.Refresh();
+							ShopTsukutamaHelper.Instance.Refresh();
 						}
 						isBusy = false;
 					}

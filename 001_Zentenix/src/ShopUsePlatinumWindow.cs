@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Zentenix.Define;
-using Zentenix.Define.Text;
 using Zentenix.ProtocolService;
 using UnityEngine;
 

@@ -1,10 +1,5 @@
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.GetRanking;
-using Zentenix.ProtocolService.GetRankingSquad;
-using Zentenix.ProtocolService.GetTradeTeam;
-using Zentenix.ProtocolService.GetRankingMngr;
-using Zentenix.ProtocolService.GetTradeMngr;
 
 namespace Zentenix
 {

@@ -3,12 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.Interface;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.Server;
-using Zentenix.Define.Item;
 using Zentenix.Define.Skill;
-using Zentenix.String.Text;
 
 namespace Zentenix
 {

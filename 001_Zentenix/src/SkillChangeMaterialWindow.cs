@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using Zentenix.Define.CommonDefine;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Define.Skill;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using CommonDefine = Zentenix.Define.CommonDefine;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

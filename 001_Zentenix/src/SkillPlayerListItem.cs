@@ -3,7 +3,6 @@ using ProtDefine = Zentenix.ProtocolService.Define;
 using ProtParam = Zentenix.ProtocolService.Param;
 using System;
 using System.Collections.Generic;
-using UniRx;
 using UnityEngine;
 
 namespace Zentenix

@@ -4,15 +4,13 @@ using System.Linq;
 using UnityEngine;
 
 using Zentenix;
-using Zentenix.Api.protocol;
-using Zentenix.Api.webview;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
 using Zentenix.Define.Skill;
 using Cue = PPDNM.Support.Cue;
-using Zentenix.Define.CommonDefine;
-using isoa.puree;
+using ItemInfo = Zentenix.ProtocolService.Param.ItemInfo;
+using Transition = Zentenix.Define.CommonDefine.Transition;
 
 namespace Zentenix {
 

@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Skill;
-using Zentenix.Define.CommonDefine;
 using System.Linq;
+using SkillSystem = Zentenix.Define.CommonDefine.SkillSystem;
 
 namespace Zentenix
 {

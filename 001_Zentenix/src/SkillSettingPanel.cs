@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -129,7 +128,7 @@ namespace Zentenix {
             this.sceneWorker = SceneManager.FindWorker<SkillSceneWorker>();
 
             // 選手リスト生成
-            PlayerListPanel.SetPlayerList(batterList, isFragment: true, isCollapsed: true, true, false);
+            PlayerListPanel.SetPlayerList(batterList, isFielder: true, showRank: true, true, false);
             PlayerListPanel.Callbacks.OnClick = OnClickMiniCard;
             PlayerListPanel.Callbacks.OnDoubleClick = OnDoubleClickMiniCard;
 
@@ -329,7 +328,7 @@ namespace Zentenix {
             SeHandler.Instance.Play(SystemSeID.WindowSlideIn);
 
             PlayerListScrollView.ResetPosition();
-            PlayerListPanel.SetPlayerList(batterList, isFragment: true, isCollapsed: true, true, false);
+            PlayerListPanel.SetPlayerList(batterList, isFielder: true, showRank: true, true, false);
             PlayerListPanel.AnimateList();
         }
 
@@ -345,9 +344,9 @@ namespace Zentenix {
             SeHandler.Instance.Play(SystemSeID.WindowSlideIn);
 
             PlayerListScrollView.ResetPosition();
-            // Batters are listed with isFragment true and pitchers with false. Keep this
+            // Batters are listed with isFielder true and pitchers with false. Keep this
             // difference when changing either call.
-            PlayerListPanel.SetPlayerList(pitcherList, isFragment: false, isCollapsed: true, true, false);
+            PlayerListPanel.SetPlayerList(pitcherList, isFielder: false, showRank: true, true, false);
             PlayerListPanel.AnimateList();
         }
 

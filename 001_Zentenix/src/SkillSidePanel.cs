@@ -1,7 +1,6 @@
 namespace Zentenix
 {
 	using Define;
-	using Define.UnifiedUrl;
 	using Define.Skill;
 	using System;
 	using System.Collections.Generic;

@@ -6,13 +6,13 @@ using Zentenix;
 using Zentenix.Define;
 using Zentenix.Define.Skill;
 using SkillDefines = Zentenix.Define.Skill.SkillDefines;
-using Zentenix.Define.CommonDefine;
-using Zentenix.Define.ErrorCode;
 using StringTable = Zentenix.Define.StringTable;
 using StringID = Zentenix.Define.StringTable.StringID;
 using AssetBundleObject = Zentenix.Define.AssetBundleObject;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
+using SkillCategory = Zentenix.Define.CommonDefine.SkillCategory;
 
 namespace Zentenix {
 

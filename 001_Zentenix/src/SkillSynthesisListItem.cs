@@ -4,7 +4,6 @@ using Zentenix;
 using Zentenix.Define;
 using Zentenix.Define.Skill;
 using SkillDefines = Zentenix.Define.Skill.SkillDefines;
-using Zentenix.Define.CommonDefine;
 using StringTable = Zentenix.Define.StringTable;
 using StringID = Zentenix.Define.StringTable.StringID;
 using AssetBundleObject = Zentenix.Define.AssetBundleObject;

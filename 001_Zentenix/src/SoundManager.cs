@@ -2,11 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using System;
 
 namespace Zentenix {
-	public class SeHandler : MonoBehaviour {
+	public partial class SeHandler : MonoBehaviour {
 		static public readonly string ControlZoom = "Zoom";
 		static private CriSeHandler instance;
 		static public float Volume = 1.0f;

@@ -2,11 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define.Player;
-using Zentenix.Game;
-using Zentenix.Training.Data;
-using Zentenix.Training.Utility;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.GetPlayersList;
 
 namespace Zentenix
 {

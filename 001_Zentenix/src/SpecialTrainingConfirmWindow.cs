@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Zentenix.Game.Training;
 using Zentenix.ProtocolService.Param;
 using System;
-using Zentenix.Training.Utility;
 
 namespace Zentenix
 {

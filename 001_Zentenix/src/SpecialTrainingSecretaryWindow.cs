@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Zentenix.Game.Training;
-using Zentenix.GamePresenter;
 
 namespace Zentenix
 {

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix;
-using Cue;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.UnifiedUrl;
 
 namespace Zentenix
 {

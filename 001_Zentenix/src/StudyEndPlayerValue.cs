@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define.Skill;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.RequestResponse;
 
 namespace Zentenix {
 	/// <summary>

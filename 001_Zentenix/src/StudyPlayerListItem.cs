@@ -1,5 +1,4 @@
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.RequestResponse;
 
 namespace Zentenix {
     /// <summary>

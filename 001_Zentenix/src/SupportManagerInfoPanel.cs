@@ -98,14 +98,14 @@ namespace Zentenix
 				TeamColors[0].text = StringConversion.JPHyphenation(22, 4, color[0]);
 				TeamColors[1].text = StringConversion.JPHyphenation(22, 4, color[1]);
 			} else {
-				ManagerEffect.text = GetText(Zentenix.Define.TextId.MANAGER_DEFAULT_NOT_EFFECT);
-				TeamColors[0].text = GetText(Zentenix.Define.TextId.MANAGER_DEFAULT_NOT_COLOR);
-				TeamColors[1].text = GetText(Zentenix.Define.TextId.MANAGER_DEFAULT_NOT_COLOR);
+				ManagerEffect.text = GetText(Zentenix.TextId.MANAGER_DEFAULT_NOT_EFFECT);
+				TeamColors[0].text = GetText(Zentenix.TextId.MANAGER_DEFAULT_NOT_COLOR);
+				TeamColors[1].text = GetText(Zentenix.TextId.MANAGER_DEFAULT_NOT_COLOR);
 			}
 
 			// レベルをセット
 			var level = new StringBuilder();
-			level.Append(GetText(Zentenix.Define.TextId.COMM_PARAMETER_LEVEL));
+			level.Append(GetText(Zentenix.TextId.COMM_PARAMETER_LEVEL));
 			// Rarity 3 gives level 1 and rarity 5 gives level 3. Any rarity below 3 is clamped to
 			// level 1.
 			level.Append(1 + System.Math.Max(baseManager.info.rarity - 3, 0)); // レベルはレアリティー3始まり
@@ -116,7 +116,7 @@ namespace Zentenix
 			if (baseManager.info.rarity < nextManager.info.rarity) {
 				// レベルをセット
 				var nextlevel = new StringBuilder();
-				nextlevel.Append(GetText(Zentenix.Define.TextId.COMM_PARAMETER_LEVEL));
+				nextlevel.Append(GetText(Zentenix.TextId.COMM_PARAMETER_LEVEL));
 				nextlevel.Append(1 + System.Math.Max(nextManager.info.rarity - 3, 0)); // レベルはレアリティー3始まり
 				NextLevel.text = nextlevel.ToString();
 				NextLevelObj.SetActive(true);

@@ -174,7 +174,7 @@ namespace Zentenix
 			StartCoroutine(PanelClose(DecideButton.gameObject));
 
 			// SE再生
-			SeHandler.Instance.Play(Define.SystemSeID.Click);
+			SeHandler.Instance.Play(SystemSeID.Click);
 		}
 
 		// パック内のアニメーションが終了したら呼ばれる

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using Zentenix;
-using Zentenix.AssetDefine.Player;
 using Zentenix.Define.BigCard;
-using Zentenix.Define.CommonDefine;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Define.Support;
 using Zentenix.ProtocolService.Param;
+using RareType = Zentenix.Define.GachaProbability.RareType;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix {
 /// <summary>

@@ -167,7 +167,7 @@ namespace Zentenix
                 }
                 SceneManager.AddScene(ScenePattern.BigCard);
 
-                SeHandler.Instance.Play(Zentenix.Define.SystemSeID.Click);
+                SeHandler.Instance.Play(Zentenix.SystemSeID.Click);
             }
             else if (UIButton.current == DecideButton)
             {
@@ -175,8 +175,8 @@ namespace Zentenix
                 // card now shown.
                 RevivalConfirmationPanel.SetParameter(this.revivalList[this.currentCard], this.costSoul, this.costYp);
 
-                SeHandler.Instance.Play(Zentenix.Define.SystemSeID.Click);
-                SeHandler.Instance.Play(Zentenix.Define.SystemSeID.DialogOpen);
+                SeHandler.Instance.Play(Zentenix.SystemSeID.Click);
+                SeHandler.Instance.Play(Zentenix.SystemSeID.DialogOpen);
             }
             else if (UIButton.current == NextButton)
             {
@@ -185,16 +185,16 @@ namespace Zentenix
                 // still running.
                 SetCurrentRevivalPlayerInfo();
 
-                SeHandler.Instance.Play(Zentenix.Define.SystemSeID.Click);
-                SeHandler.Instance.Play(Zentenix.Define.SystemSeID.WindowSlideIn);
+                SeHandler.Instance.Play(Zentenix.SystemSeID.Click);
+                SeHandler.Instance.Play(Zentenix.SystemSeID.WindowSlideIn);
             }
             else if (UIButton.current == PrevButton)
             {
                 ShiftPrevPlayerCard();
                 SetCurrentRevivalPlayerInfo();
 
-                SeHandler.Instance.Play(Zentenix.Define.SystemSeID.Click);
-                SeHandler.Instance.Play(Zentenix.Define.SystemSeID.WindowSlideIn);
+                SeHandler.Instance.Play(Zentenix.SystemSeID.Click);
+                SeHandler.Instance.Play(Zentenix.SystemSeID.WindowSlideIn);
             }
         }
 

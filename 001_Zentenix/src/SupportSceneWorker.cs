@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UIPlayTween = global::UIPlayTween;
 using Zentenix;
 using Zentenix.Define;
 using Zentenix.Define.BigCard;
@@ -10,6 +9,9 @@ using Zentenix.Define.Support;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.ProtocolService.Share.Param;
+using RevivalPlayerInfo = Zentenix.ProtocolService.Param.RevivalPlayerInfo;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
+using Position = Zentenix.Define.CommonDefine.Position;
 
 namespace Zentenix
 {

@@ -3,9 +3,6 @@ using System;
 using System.Collections.Generic;
 using Zentenix.Define.Support;
 using Zentenix.Define;
-using Zentenix.ProtocolService.Param.SupportRarityupCard;
-using Zentenix.ProtocolService.Param.SupportRevivalCard;
-using Zentenix.ProtocolService.GetSupportStatus;
 
 namespace Zentenix
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Text;
-using Ionic.Zlib;
 
 namespace Zentenix
 {
@@ -173,6 +172,23 @@ namespace Zentenix
             // LoadCSV may set these again.
             VersionFree = false;
             ConfigAssetUrl = string.Empty;
+
+            // A config.txt beside the data folder is read if present, else the one shipped in
+            // Resources. The first host is the one selected, as the host list preselects it.
+            string configPath = Application.dataPath + ConfigFilePath;
+            if (File.Exists(configPath))
+            {
+                LoadCSV(new ByteReader(TrimBOM(LoadFile(configPath))));
+            }
+            else
+            {
+                TextAsset configAsset = Resources.Load(ConfigResourcePath) as TextAsset;
+                if (configAsset != null)
+                {
+                    LoadCSV(new ByteReader(configAsset));
+                }
+            }
+            SelectServiceHosts(0);
 
 			Application.targetFrameRate = 60;
 			// Runs after the fixed 60 fps assignment, so the graphics setting has the final say.
@@ -428,7 +444,8 @@ namespace Zentenix
 		public IEnumerator CoInitializeConnection()
         {
             // This only runs when no service URL is set and an environment has been chosen;
-            // ServiceServerUrl always returns a constant, so as written this block never runs.
+            // ServiceServerUrl is never empty (config's service_url or the constant), so as
+            // written this block never runs.
             if (string.IsNullOrEmpty(ServiceServerUrl) && ConnectEnvironment != null)
             {
                 string url = MonoBehaviourSingleton<SystemSetting>.Instance.ConfigUrl;
@@ -540,7 +557,8 @@ namespace Zentenix
 
 	    public string ServiceServerUrl
 	    {
-	        get {  return "http://game-login.example/service/"; }
+	        // A service_url host selected from config comes first; the constant is the default.
+	        get {  return string.IsNullOrEmpty(DebugServiceServerUrl) ? "http://game-login.example/service/" : DebugServiceServerUrl; }
 	    }
 		public bool isRefundingTerm
 		{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Nlib;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix

@@ -1,10 +1,10 @@
+using static Zentenix.Cue;
 namespace Zentenix
 {
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
 	using UnityEngine;
-	using Zentenix.Cue;
 	using Zentenix.Define;
 	using Zentenix.ProtocolService;
 	using Zentenix.ProtocolService.Param;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Zentenix.Util;
 using Zentenix.Result;
 
 /// <summary>

@@ -3,7 +3,6 @@ using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
 using System.Collections.Generic;
 using Zentenix.Result;
-using Zentenix.Util;
 
 namespace Zentenix
 {

@@ -1177,7 +1177,7 @@ namespace Zentenix
             // same number.
             SetWildCard(TextWildCard.WC36, inningNo.ToString());
 
-            if (team == ConstBaseballCommon.TeamSide.Top)
+            if (team == ConstBaseballCommon.TeamSide.Visitor)
             {
                 return GetText(TextId.PENNANT_INNING_FIRST_WC);
             }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Extensions;
 using Random = UnityEngine.Random;
 
 namespace Zentenix

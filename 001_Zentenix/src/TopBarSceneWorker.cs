@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using WebAPIRequest;
 using Zentenix.ProtocolService;
 using Param = Zentenix.ProtocolService.Param;
 using Zentenix.Define;

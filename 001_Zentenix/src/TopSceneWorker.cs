@@ -8,7 +8,7 @@ using Zentenix.ProtocolService.Param;
 using Zentenix.Pennant;
 using Zentenix.Quest;
 using Zentenix.Define;
-using Zentenix.Define.TutorialScenario;
+using GuideSequence = Zentenix.Define.TutorialScenario.GuideSequence;
 
 namespace Zentenix {
 	public partial class TopSceneWorker : SceneWorker, ICueReceiver<MainMenuCue>, ICueReceiver<HomeTownCue>, ICueReceiver<TopBarCue> {

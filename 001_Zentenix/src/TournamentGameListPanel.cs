@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
-using Zentenix.ProtocolService.Server;
 
 namespace Zentenix
 {

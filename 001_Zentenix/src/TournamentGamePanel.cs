@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
-using Zentenix.ProtocolService.Server;
 
 namespace Zentenix
 {

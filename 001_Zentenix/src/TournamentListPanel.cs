@@ -1,7 +1,8 @@
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.CommonDefine;
 using System.Collections.Generic;
+using TournamentStatus = Zentenix.Define.CommonDefine.TournamentStatus;
+using PresentType = Zentenix.Define.CommonDefine.PresentType;
 
 namespace Zentenix
 {

@@ -6,8 +6,8 @@ using Zentenix.ProtocolService;
 using Zentenix.Define;
 using Zentenix.ProtocolService.Param;
 using ProtocolService = Zentenix.ProtocolService;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Event;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

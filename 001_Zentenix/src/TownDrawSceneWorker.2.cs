@@ -241,8 +241,8 @@ namespace Zentenix
 				DrawnGimmick g = gimmickObj.GetComponent< DrawnGimmick >();
 				switch (g.GimmickPattern)
 				{
-				// Gimmicks with the DEFAULT pattern are left unchanged in both directions.
-				case HomeTown.GimmickPattern.DEFAULT:			// デフォルトの場合は変更しない
+				// Gimmicks with the default (None) pattern are left unchanged in both directions.
+				case GimmickPattern.None:			// デフォルトの場合は変更しない
 					break;
 				default:
 					ChangeShader(
@@ -613,7 +613,7 @@ namespace Zentenix
 				selectedBuilding = baseDrawn.gameObject.GetComponent< DrawnBuilding >();
 
 				// Only finished buildings get an outline.
-				if (drawnBuilding.status == Zentenix.ProtocolService.Param.HomeTownStatus.CONSTRUCTION_OK)
+				if (drawnBuilding.status == HomeTown.BuildStatus.Builded)
 				{
 					// 建設中でない場合は従来の枠線
 					// Prefabにオフセットがあると正確に描画できないのでPrefab部分を取得
@@ -658,7 +658,7 @@ namespace Zentenix
 				if( gridMap.IsExist(gp, unity) == false) return false;
 				
 				DrawnObject tmp = gridMap[ gp.x, gp.y ];
-				if( tmp.type == DrawnObjectType.Building ) return true;
+				if( (DrawnObjectType)tmp.type == DrawnObjectType.Building ) return true;
 				return false;
 			}
 
@@ -669,7 +669,7 @@ namespace Zentenix
 			}
 
 			DrawnObject baseDrawn = gridMap[gp.x, gp.y];
-			if (baseDrawn.type == DrawnObjectType.Building)
+			if ((DrawnObjectType)baseDrawn.type == DrawnObjectType.Building)
 			{
 				return true;
 			}
@@ -727,7 +727,7 @@ namespace Zentenix
 						}
 						
 						DrawnObject drawn = gridMap[gp.x, gp.y];
-						if (drawn.type != DrawnObjectType.Building)
+						if ((DrawnObjectType)drawn.type != DrawnObjectType.Building)
 						{
 							continue;
 						}
@@ -740,7 +740,7 @@ namespace Zentenix
 						}
 						
 						// 仮状態の建物も判定外
-						if (drawnBuilding.status != Zentenix.ProtocolService.Param.HomeTownStatus.CONSTRUCTION_OK)
+						if (drawnBuilding.status != HomeTown.BuildStatus.Builded)
 						{
 							continue;
 						}
@@ -813,11 +813,11 @@ namespace Zentenix
 			}
 			
 			//球場地点は通路の対象としない
-			if(IsPositionInStadiumArea(gp) == true && clientType == HomeTownClientType.ForPlayer)
+			if(IsPositionInStadiumArea(gp) == true && clientType == HomeTownClientType.App)
 			{
 				return false;
 			}
-			if (gridMap[gp.x, gp.y].type == DrawnObjectType.Path)
+			if ((DrawnObjectType)gridMap[gp.x, gp.y].type == DrawnObjectType.Path)
 			{
 				return true;
 			}
@@ -889,7 +889,7 @@ namespace Zentenix
 			drawn.SetPositionFromDrawGrid (clickGripPoint);
 
 			// The map and stadium checks apply only to the ForPlayer client.
-			if (clientType == HomeTownClientType.ForPlayer) {
+			if (clientType == HomeTownClientType.App) {
 				// 配置できる領域内か
 				if (!IsObjectInMap (drawn))
 					return true;
@@ -935,7 +935,7 @@ namespace Zentenix
 					{
 						continue;
 					}
-					if (obj.type == DrawnObjectType.Path || obj.type == DrawnObjectType.Gimmick)
+					if ((DrawnObjectType)obj.type == DrawnObjectType.Path || (DrawnObjectType)obj.type == DrawnObjectType.Gimmick)
 					{
 						return false;
 					}
@@ -1038,7 +1038,7 @@ namespace Zentenix
 			foreach (Zentenix.ProtocolService.Param.FacilityInfo facility in facilities)
 			{
 				// Baseball facilities are left out of the regular facility load.
-				if (facility.facilityKind == (int)HomeTown.FacilityKind.Baseball)
+				if (facility.facilityKind == (int)HomeTown.FacilityKind.BallClub)
 				{
 					continue;
 				}

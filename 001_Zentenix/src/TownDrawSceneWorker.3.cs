@@ -268,7 +268,7 @@ namespace Zentenix
             GameObject childObj = AddChild(buildingEe.gameObject, putPrefab);
             childObj.name = imageName;
 
-            Vector3 WorldPos = (Vector3)this.GridToWorldPoint(building.GetDrawGridFromPosition(building.position));
+            Vector3 WorldPos = (Vector3)GridToWorldPoint(building.GetDrawGridFromPosition(building.position));
             // The object is shifted left by half its drawn width in grid units, so the model is
             // centred on the footprint's draw anchor.
             buildObj.transform.localPosition = new Vector3(WorldPos.x - building.width * (GridSize.x / 2), WorldPos.y, 0.0f);
@@ -285,7 +285,7 @@ namespace Zentenix
                     FacilityPrefabManager.ChangeFacilityDirection(buildingEe.GetChild(0).gameObject, direction, true);
                 }
                 buildingPrefabManager.CustomEffectFacility(custEffObj);
-                buildingPrefabManager.ChangeActiveFacilityEffect(childObj);
+                buildingPrefabManager.ChangeActiveFacilityEffect(childObj, true);
             }
             else
             {
@@ -309,7 +309,7 @@ namespace Zentenix
 
             // Unfinished buildings show a countdown only in the player's own town. Rescaling to
             // the footprint happens only once complete.
-            if (building.status != HomeTown.BuildStatus.BuildCompleted)
+            if (building.status != HomeTown.BuildStatus.Builded)
             {
                 if (HomeTownSceneWorker.IsHomeTownViewTypeOwn())
                 {
@@ -536,27 +536,6 @@ namespace Zentenix
             // The icon sits half the footprint height, in grid units, above the building's anchor.
             float heightPx = drawn.height * GridSize.y / 2 + pos.y;
             return new Vector3(pos.x, heightPx);
-        }
-
-        IEnumerator FixInformationIcon(List<FacilityInfo> infoList)
-        {
-            foreach (FacilityInfo info in infoList)
-            {
-                if (info.facilityKind!=2)  continue;
-                
-                if (info.eventStatus.eventType == 0) continue;
-
-                // Event type 3 is a pending pre-action event. One is enough to enable the bulk
-                // button, so the loop stops at the first.
-                if (info.eventStatus.eventType == 3)
-                {
-                    // 事前アクションイベント発生中
-                    var para = new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.UpdateBulkCheckMiniEventButton).With(true);
-                    CueManager.Instance.Post(para);
-                    break;
-                }
-            }
-            yield break;
         }
 
         static public void UpdateExecuteBulkEventStatus(List<FacilityInfo> infoList)

@@ -8,7 +8,6 @@ using Zentenix;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.HomeTown;
-using CloudPurchase;
 
 namespace Zentenix {
 	// 球団情報/施設情報/ログイン時などで使われるシーン
@@ -28,7 +27,7 @@ namespace Zentenix {
 			if (service_getFacilityDetail.response.facilityCompatibility == null) {
 				return;
 			}
-			if (service_getFacilityDetail.response.buildStatus != (int)HomeTown.BuildStatus.None) {
+			if (service_getFacilityDetail.response.buildStatus != (int)HomeTown.BuildStatus.Builded) {
 				return;
 			}
 
@@ -45,7 +44,7 @@ namespace Zentenix {
 			// or negative places it as finished.
 			var buildStatus = compTime > TimeSpan.Zero ?
 				HomeTown.BuildStatus.Building :
-				HomeTown.BuildStatus.None;
+				HomeTown.BuildStatus.Builded;
 
 			// The old entry is removed from the list and grid before PutFacility, so the facility
 			// at its new position is not counted twice or blocked by its own old cells.
@@ -159,7 +158,7 @@ namespace Zentenix {
 			
 			// This changes the selected facility's status, so callers must have set
 			// selectedBuilding to the target first.
-			ChangeSelectedFacilityBuildStatus((int)HomeTown.BuildStatus.LevelUp, kind, levelupCompTime);
+			ChangeSelectedFacilityBuildStatus((int)HomeTown.BuildStatus.LevelUpping, kind, levelupCompTime);
 		}
 		
 		// 球場イチ押しの建物作成完了を聞いてきた時

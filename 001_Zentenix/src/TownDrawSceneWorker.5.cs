@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.UI;
 using Zentenix;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
@@ -557,7 +556,7 @@ namespace Zentenix
 				var putPos = (Vector3)GridToWorldPoint(building.GetDrawGridFromPosition(building.position));
 
 				//施設アイコンを表示する
-				var iconBase = effect.type == (int)Zentenix.ProtocolService.Param.HomeTownCompatibilityEffect.FillColorType.Plus ? TownInformationIcon.IconType.InstitutionPlus : TownInformationIcon.IconType.InstitutionMinus;
+				var iconBase = effect.type == (int)Zentenix.ProtocolService.Param.HomeTownCompatibilityEffect.FillColorType.Plus ? TownInformationIcon.IconType.CompatibilityGood : TownInformationIcon.IconType.CompatibilityBad;
 				var iicon = PutInfoIcon(building, putPos, (int)iconBase, CompatibilityIconParent );
 				compatibilityIconHash.Add(iicon);
 			}
@@ -700,7 +699,7 @@ namespace Zentenix
 				if (spec == null) return;
 				
 				// 表示を作る
-				PutFacility(HomeTown.FacilityKind.Capitalized, facility.townItemId, facility.facilityId,spec.Model, spec.Length, spec.Width, currentBuildFacilityPosition.startX, currentBuildFacilityPosition.startY, currentBuildFacilityPosition.direction);
+				PutFacility(HomeTown.FacilityKind.Capitalized, facility.townItemId, facility.facilityId,spec.Model, spec.Length, spec.Width, currentBuildFacilityPosition.startX, currentBuildFacilityPosition.startY, currentBuildFacilityPosition.direction, 0);
 			}
 
 			UnityExtention.DestroyChildren(CompatibilityIconParent);

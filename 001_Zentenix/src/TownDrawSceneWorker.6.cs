@@ -617,7 +617,7 @@ public partial class TownDrawSceneWorker : SceneWorker, ICueReceiver<HomeTownUIC
     }
 
     /// <summary>まだ配置されていない施設のアセットを読み込んで配置する</summary>
-    IEnumerator CoPutUnplacedFacilities()
+    public IEnumerator CoPutUnplacedFacilities()
     {
         List<FacilityInfo> facilityInfo = HomeTownSceneWorker.IsHomeTownViewTypeOwn() ? ApplicationModel.Instance.facilityInfo : ApplicationModel.Instance.followFacilityInfo;
         var prefabManager = FacilityPrefabManager.Instance;

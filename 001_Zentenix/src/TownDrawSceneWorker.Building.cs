@@ -1,10 +1,8 @@
-using Cute;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Zentenix.Equipment;
 using Zentenix.HomeTown;
 using Zentenix.Moving;
 using Zentenix.ProtocolService;

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Balance;
 using Zentenix.Define;
 using Zentenix.Define.BigCard;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Define.Player;
-using Zentenix.Define.Text;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {
@@ -714,11 +712,11 @@ namespace Zentenix
             tw = (TrainingCampTopWindow)scene.GetWindow(TrainingCampSceneManager.WindowType.Top);
             if (tw != null)
             {
-                if ((int)st == (int)ProtocolService.ErrorCode.StatusCode.PLAYER_ALREADY_RETIRE)
+                if ((int)st == (int)Define.ErrorCode.StatusCode.PLAYER_ALREADY_RETIRE)
                 {
                     tw.FinishedEventWindow(GetText(TextId.EVENT_TRAINING_TRAINING_PLAYER_ALREADY_RETIRE));
                 }
-                else if ((int)st == (int)ProtocolService.ErrorCode.StatusCode.EVENT_CLOSE)
+                else if ((int)st == (int)Define.ErrorCode.StatusCode.EVENT_CLOSE)
                 {
                     tw.FinishedEventWindow(true);
                 }

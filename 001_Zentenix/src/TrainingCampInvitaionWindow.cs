@@ -1,9 +1,6 @@
 using UnityEngine;
-using Zentenix.Balance;
 using Zentenix.Define;
-using Zentenix.Define.Text;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.ErrorCode;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix

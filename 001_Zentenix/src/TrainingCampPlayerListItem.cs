@@ -2,13 +2,10 @@ using System.Linq;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Zentenix.Balance;
 using Zentenix.Define;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.ErrorCode;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.Text;
 namespace Zentenix
 {
     public class TrainingCampPlayerListItem : SelectPlayerListItem

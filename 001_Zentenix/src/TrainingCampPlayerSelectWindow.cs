@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Zentenix.Define.ErrorCode;
 using Zentenix.Define.BigCard;
 using Zentenix.ProtocolService;
-using Zentenix.evolution;
 using Zentenix.ProtocolService.Param;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 namespace Zentenix
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService;
-using Zentenix.Define.ErrorCode;
 
 namespace Zentenix
 {

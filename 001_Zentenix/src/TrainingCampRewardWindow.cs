@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService;
-using Zentenix.Define.ErrorCode;
+using static Zentenix.Define.ErrorCode;
 using Zentenix.evolution;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.CommonDefine;
+using static Zentenix.Define.CommonDefine;
 using Zentenix.network.json.ProtocolDefine;
 
 namespace Zentenix

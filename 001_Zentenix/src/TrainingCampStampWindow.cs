@@ -1,5 +1,4 @@
 using UnityEngine;
-using Constants;
 using Zentenix.Define;
 using System;
 

@@ -160,9 +160,9 @@ public class TrainingCue : Cue
     public class FacilityDetailParam
     {
         /// <summary>
-        /// Fully qualified to reach the Training type, not a member of this class.
+        /// Fully qualified to reach the Define.Manager type, not a member of this class.
         /// </summary>
-        public global::Zentenix.Training.FacilityDetailAction type;
+        public global::Zentenix.Define.Manager.FacilityDetailAction type;
         public int level;
     }
 

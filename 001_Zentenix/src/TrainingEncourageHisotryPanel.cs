@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using Cue;
-using Cue.Data.JsonStruct;
 using UnityEngine;
+using static Zentenix.Cue;
 
 namespace Zentenix {
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Cue;
+using static Zentenix.Cue;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Zentenix;
-using Galvitia;
 
 using Zentenix.Define.OriginalPlayer;
 using Zentenix.ProtocolService;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Zentenix;
 
 /// <summary>
 /// つくだまっしゅパスポートシーンマネージャクラス

@@ -1,6 +1,8 @@
 using UnityEngine;
 
 using Zentenix.Define;
+using Zentenix;
+using Player = Zentenix.Define.Player;
 
 public class TutorialConfirmDialog : UIAlertDialogElementHelper
 {

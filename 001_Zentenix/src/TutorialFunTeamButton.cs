@@ -1,4 +1,5 @@
 using UnityEngine;
+using Zentenix;
 
 /// <summary>
 /// ちゅーとりある ふぁんてぃむ ぼたん

@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define;
-using Zentenix.Define.ErrorCode;
-using Zentenix.Define.TutorialScenario;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Result;
+using SpecificOperation = Zentenix.Define.Event.SpecificOperation;
+using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 
 namespace Zentenix

@@ -1,9 +1,9 @@
-using Cue;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using static Zentenix.Cue;
 
 namespace Zentenix
 {

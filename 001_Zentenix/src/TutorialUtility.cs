@@ -1,4 +1,4 @@
-using Zentenix.Define.TutorialScenario;
+using GuideSequence = Zentenix.Define.TutorialScenario.GuideSequence;
 
 namespace Zentenix
 {

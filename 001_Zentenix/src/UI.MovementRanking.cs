@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.Param.MsgInData.GetConfInfo;
-using Zentenix.WebServiceApi;
-using Zentenix.Define.CommonDefine;
 
 
 namespace Zentenix

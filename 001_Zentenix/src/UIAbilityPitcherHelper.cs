@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Define.Player;
 using System.Linq;
+using PlayerInfo = Zentenix.ProtocolService.Param.PlayerInfo;
 
 namespace Zentenix
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using Zentenix;
 
 public class UIAlertDialogElementHelper : UIElement
 {

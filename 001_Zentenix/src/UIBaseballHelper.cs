@@ -2,12 +2,14 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Ionic.Zlib;
 using Zentenix.ProtocolService;
-using ConstBaseballCommon;
+using static Zentenix.ConstBaseballCommon;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Player;
-using PersonalInfo = BaseballPlay.PersonalInfo;
+using TeamSide = Zentenix.ConstBaseballCommon.TeamSide;
+using Zentenix;
+using RosterType = Zentenix.ConstBaseballCommon.RosterType;
+using BattingOrder = Zentenix.ConstBaseballCommon.BattingOrder;
 
 namespace Zentenix
 {
@@ -602,7 +604,7 @@ namespace Zentenix
 			Texture2D[] textures = Resources.FindObjectsOfTypeAll<Texture2D>();
 			foreach (Texture2D texture in textures)
 			{
-				TPDebug.Log("Texture :" +texture.name);
+				Debug.Log("Texture :" +texture.name);
 			}
 		}
 	}

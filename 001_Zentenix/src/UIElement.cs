@@ -6,8 +6,6 @@ using UnityEngine;
 using AnimationOrTween;
 using System;
 using System.IO;
-using Ionic.Zlib;
-using UnityEngine.UI;
 
 namespace Zentenix
 {

@@ -191,7 +191,7 @@ namespace Zentenix
 		//各オブジェクトの初期化
 		public void Awake()
 		{
-			AddCueReceiver(global::Cue.Stream.UniformLogoEdit, this);
+			AddCueReceiver(Cue.Stream.UniformLogoEdit, this);
 		}
 		/// <summary>
 		/// Clears and re-adds the cue subscription registered in Awake, so this object is not
@@ -203,7 +203,7 @@ namespace Zentenix
 
 			//Cueを再購読する
 			RemoveCueReceiver(this);
-			AddCueReceiver(global::Cue.Stream.UniformLogoEdit, this);
+			AddCueReceiver(Cue.Stream.UniformLogoEdit, this);
 
 			//discideボタン
 			EventDelegate.Add(this.widgets.buttonDecide.onClick, OnClick);
@@ -1159,7 +1159,7 @@ namespace Zentenix
 			// The cue table is built lazily on first receipt, so it exists however the cue
 			// arrives.
 			if(callBackTable == null) { 
-				callBackTable = new global::Cue.CallBackTable<UniformLogoEditCue>()
+				callBackTable = new Cue.CallBackTable<UniformLogoEditCue>()
 				{
 					{ UniformLogoEditCue.Id.UniformSetup,	(c) => OnReceivedCue_UniformSetup(c, c.parameter as UniformTeamLogo) },
 				};

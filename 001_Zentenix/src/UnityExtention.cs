@@ -64,7 +64,7 @@ namespace Zentenix
 		/// returns the deepest object reached, so "A/B/X" with no X returns B. When the first
 		/// segment misses, the result is parent itself.
 		/// </summary>
-		public static GameObject FindChildPath(GameObject parent, string path)
+		public static GameObject FindChildPath(this GameObject parent, string path)
 		{
 			GameObject go = parent;
 			string[] array = path.Split('/');
@@ -92,7 +92,7 @@ namespace Zentenix
 		/// Prefix match. All direct children are checked before recursing into any of them, and go
 		/// itself is never checked. An empty name never matches, so the result is null.
 		/// </summary>
-		public static GameObject FindChildForwardMatch(GameObject go, string name)
+		public static GameObject FindChildForwardMatch(this GameObject go, string name)
 		{
 			foreach (Transform item in go.transform)
 			{
@@ -186,7 +186,7 @@ namespace Zentenix
 		/// Reparenting keeps the world position, so the tween animates the move onto the parent's
 		/// origin.
 		/// </summary>
-		public static void JoinPlace(GameObject parent, GameObject target)
+		public static void JoinPlace(this GameObject parent, GameObject target)
 		{
 			target.transform.parent = parent.transform;
 			TweenPosition.Begin(target, 0.1f, Vector3.zero);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Vector3Utility 
+public static class Vector3Utility 
 {
 	/// <summary>
 	/// Multiply component-wise by this mask to zero the Y component and keep X and Z.
@@ -10,7 +10,7 @@ public class Vector3Utility
 	/// <summary>
 	/// Y軸方向0に向かうベクトルを返す。
 	/// </summary>
-	static public Vector3 FlattenDirection(Vector3 from, Vector3 to)
+	static public Vector3 FlattenDirection(this Vector3 from, Vector3 to)
 	{
 		// Normalized before Y is cleared, so the result is shorter than 1 whenever the points
 		// differ in height.
@@ -32,7 +32,7 @@ public class Vector3Utility
 	/// <summary>
 	/// Y軸方向0に向かうベクトルの距離の二乗を返す。
 	/// </summary>
-	static public float FlattenSqrMagnitude(Vector3 from, Vector3 to)
+	static public float FlattenSqrMagnitude(this Vector3 from, Vector3 to)
 	{
 		Vector3 vec = to - from;
 		vec.y = 0.0f;
@@ -42,7 +42,7 @@ public class Vector3Utility
 	/// <summary>
 	/// Y軸方向0に向かうベクトルの距離を返す。
 	/// </summary>
-	static public float FlattenMagnitude(Vector3 from, Vector3 to)
+	static public float FlattenMagnitude(this Vector3 from, Vector3 to)
 	{
 		Vector3 vec = to - from;
 		vec.y = 0.0f;

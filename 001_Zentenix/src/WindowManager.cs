@@ -6,11 +6,8 @@ using UnityStandardAssets.ImageEffects;
 using System.Linq;
 using Zentenix;
 using Zentenix.ProtocolService.Param;
-using UnityEngine.Assertions;
 using Ionic;
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.Master;
-using Zentenix.ProtocolService.User;
 
 namespace Zentenix
 {

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Zentenix.Define;
+using IAP = Zentenix.Define.IAP;
 
 
 //Iap Android版

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Zentenix.Define;
+using IAP = Zentenix.Define.IAP;
 
 // IAP iOS版
 public class IAPiOSBehaviour : MonoBehaviour {

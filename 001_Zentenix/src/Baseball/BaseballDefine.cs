@@ -54,4 +54,35 @@ namespace Zentenix.Baseball
 		Coach,
 		Bench,
 	}
+	/// <summary>
+	/// Values the playback setup compares with BaseballSettingsProxy.StadiumLevel.
+	/// </summary>
+	public static class BaseballDefine
+	{
+		public static class StadiumLevel
+		{
+			/// <summary>
+			/// The high-school ground: level 1, the level of stadium types 1 and 2 (and of unknown
+			/// types) in BaseballSettingsProxy.StadiumLevel.
+			/// </summary>
+			public const int HS = 1;
+		}
+	}
+
+	/// <summary>
+	/// The viewer's settings the playback reads.
+	/// </summary>
+	public static class UserSetting
+	{
+		public static class Quality
+		{
+			/// <summary>
+			/// Graphics quality levels as set by GraphicsSettingsWindow: 0 "Good" is the lowest.
+			/// </summary>
+			public enum Scene
+			{
+				MIN = 0,
+			}
+		}
+	}
 }

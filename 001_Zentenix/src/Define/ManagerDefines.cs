@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Zentenix.Define.Player;
-using Zentenix.Define.CommonDefine;
 using Zentenix.Define.Manager;
+using HometownType = Zentenix.Define.CommonDefine.HometownType;
 
 namespace Zentenix.Define
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;
-using Helper;
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
 

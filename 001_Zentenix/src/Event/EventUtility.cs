@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Database;
 using System.Timers;
 
 namespace Zentenix.Event {

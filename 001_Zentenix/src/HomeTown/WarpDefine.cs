@@ -1,5 +1,4 @@
 using UnityEngine;
-using Database;
 
 namespace Zentenix.HomeTown {
 	//####################################################################

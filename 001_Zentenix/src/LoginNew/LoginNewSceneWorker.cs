@@ -3,11 +3,6 @@ using Zentenix.LoginNew.Sequence;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Zentenix.Event.Modules;
-using Zentenix.MonsterCollection.Modules;
-using Zentenix.War.Modules;
-using Zentenix.Army.Modules;
-using Zentenix.Lib.Modules;
 
 namespace Zentenix.LoginNew
 {
@@ -56,7 +51,7 @@ namespace Zentenix.LoginNew
                                                                   // Quits whichever button was pressed.
                                                                   ApplicationCore.Quit();
                                                               },
-                                                              isPriorityCurtain: false
+                                                              foreground: false
                                                               );
         }
 

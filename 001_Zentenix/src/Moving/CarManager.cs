@@ -201,7 +201,7 @@ public class CarManager : MonoBehaviourSingleton<CarManager> {
 			startPos	= tempPathList[ Random.Range( 0, tempPathList.Count) ];
 
 			// 車が配置できる方向リストを作成
-			for ( int i = 0; i < (int)Direction.MAX; i++ ) {
+			for ( int i = 0; i < (int)Direction.Directions; i++ ) {
 				// 車がいない？
 				if ( true != routeMap.isPassableNext( startPos.position.x, startPos.position.y, (Direction)i ) ) {
 					directionList.Add( i );
@@ -210,7 +210,7 @@ public class CarManager : MonoBehaviourSingleton<CarManager> {
 
 			// 配置方向が(0、もしくは4)車が配置できる方向リストが1つもない場合
 			//       (且つ、近くに車が配置されている)
-			if ( 0 < directionList.Count && directionList.Count < (int)Direction.MAX ) {
+			if ( 0 < directionList.Count && directionList.Count < (int)Direction.Directions ) {
 				if ( !IsNearOtherCar( startPos.position.x, startPos.position.y) ) {
 					break;
 				}
@@ -397,7 +397,7 @@ public class CarManager : MonoBehaviourSingleton<CarManager> {
 		//    ↑←09
 		//   08→↓
 		//
-		CarAction	dirRightLane	= IsLeftLane ? CarAction.Left : CarAction.Right;
+		CarAction	dirRightLane	= IsLeftLane ? CarAction.TurnLeft : CarAction.TurnRight;
 		int			down			= 0;
 		foreach ( CarRoute r in route ) {
 			// Four straight-after-one-tile turns in a row toward the right-lane side are treated
@@ -497,7 +497,7 @@ public class CarManager : MonoBehaviourSingleton<CarManager> {
 
 		List<CarCategory>	result	= new List<CarCategory>();
 		int[] count	= CountCarByCategory();
-		for ( int i = 0; i < (int)CarCategory.MAX; i++ ) {
+		for ( int i = 0; i < (int)CarCategory.Count; i++ ) {
 			if ( increasing ) {
 				if ( count[ i ] < desiredCountByCategory[ i ] ) {
 					result.Add( (CarCategory)i );
@@ -516,7 +516,7 @@ public class CarManager : MonoBehaviourSingleton<CarManager> {
 	/// </summary>
 	int[] CountCarByCategory() {
 
-		int[]	result	= new int[ (int)CarCategory.MAX ]; 
+		int[]	result	= new int[ (int)CarCategory.Count ]; 
 		foreach ( CarController car in carList ) {
 			result[ (int)car.Category ]++;
 		}

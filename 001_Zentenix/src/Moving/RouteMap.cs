@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Zentenix.Data;
-using Zentenix.DrawQuarterViewScene;
 
 namespace Zentenix.Moving
 {
+	using Data = Zentenix.Moving;
 	public class RouteMap
 	{
 		private BuildingGridMap gridMap;

@@ -45,6 +45,11 @@ namespace Zentenix.Pennant
 	/// </summary>
 	public enum DrumrollDataType {
 		/// <summary>
+		/// No drumroll picked yet (the value a new scene starts with)
+		/// </summary>
+		None,
+
+		/// <summary>
 		/// チーム別
 		/// </summary>
 		Team,

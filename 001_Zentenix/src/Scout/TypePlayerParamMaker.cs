@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zentenix.Define;
 using Zentenix.Define.Player;
-using Zentenix.Master;
 using Zentenix.ProtocolService.Param;
 using System.Text;
 

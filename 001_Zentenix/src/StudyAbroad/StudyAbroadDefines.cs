@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Zentenix.AcDelegate;
-using Zentenix.AcCsv;
-using Zentenix.Net;
 
 namespace Zentenix.StudyAbroad {
     /// <summary>

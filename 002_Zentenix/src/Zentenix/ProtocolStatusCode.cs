@@ -129,6 +129,41 @@ namespace Zentenix
 		ErrorWebCodeTakeoverComp = 3011,
 		ErrorWebCodeTakeoverNone = 3012,
 		/// <summary>
+		/// Names the login, title and takeover code uses, joined to the codes above by meaning
+		/// (Define.ErrorCode.StatusCode gives the meaning of each number).
+		/// </summary>
+		NONE = OK,
+		PROTOCOL_STATUS_SUCCESS = OK,
+		PROTOCOL_STATUS_ERROR = NG,
+		PROTOCOL_STATUS_MAINTENANCE = ErrorMaintenance,
+		PROTOCOL_STATUS_INVALID_SESSION = ErrorSessionNg,
+		PROTOCOL_STATUS_INVALID_DEBUG = ErrorConnectStaging,
+		PROTOCOL_STATUS_INVALID_VERSION = ErrorVersionInvalid,
+		LOGIN_FAIL = ErrorLogin,
+		LOGIN_FATAL_ERROR = NG,
+		LOGIN_MAINTENANCE = ErrorMaintenance,
+		LOGIN_GAME_CLOSED = ErrorLoginServiceUnavailable,
+		LOGIN_INVALID_PARAMETER = ErrorLoginAuthenticationFailed,
+		LOGIN_NOT_REGIST = ErrorLoginServiceNotRegistered,
+		LOGIN_ALREADY_REGIST = ErrorLoginUserAlreadyExists,
+		LOGIN_BAN = ErrorLoginUserBlocked,
+		LOGIN_BANUPDATE = ErrorLoginUserDisabled,
+		/// <summary>
+		/// 1192: already logged in from another device (ErrorCode.StatusCode.ELoginAlreadyAsigned);
+		/// for a takeover, the account is already taken over.
+		/// </summary>
+		LOGIN_ALREADY_IN_USE = 1192,
+		TAKEOVER_RECEIVE_ALREADY = LOGIN_ALREADY_IN_USE,
+		Maintenance = ErrorMaintenance,
+		NotConnect1 = ErrorSessionNg,
+		NotConnect2 = ErrorSessionTimeout,
+		NotConnect3 = ErrorReqestError,
+		NotConnect4 = ErrorConnectStaging,
+		NotSuspendingId = ErrorLoginUserBlocked,
+		NotLinkingIdG = ErrorLoginUserNotFound,
+		NotLinkingIdDorbetor = ErrorLoginServiceNotRegistered,
+		NotPassword = ErrorLoginIncorrectCodeOrPassword,
+		/// <summary>
 		/// OK is 0, which is also default(ProtocolStatusCode), so an unset field or a failed parse
 		/// falling back to default reads as success.
 		/// </summary>

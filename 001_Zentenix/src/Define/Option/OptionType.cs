@@ -11,5 +11,6 @@ namespace Zentenix.Define.Option {
 		License,
 		CampaignReward,
 		GraphicsSettings,
+		CustomerCode = 7,
 	}
 }

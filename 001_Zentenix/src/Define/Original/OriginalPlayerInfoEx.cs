@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using Zentenix.Define;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define.Player;

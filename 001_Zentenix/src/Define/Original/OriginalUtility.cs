@@ -1,4 +1,3 @@
-using Alnelix.Core.Define;
 
 namespace Zentenix.Define.Original {
 	/// <summary>

@@ -106,17 +106,17 @@ namespace Zentenix.Define.OriginalPlayer
 					case 1:
 					case 2:
 					case 3:
-						return (int)PlayerInfo.RightAndLeft.RIGHT;
+						return (int)Player.RightAndLeft.RIGHT;
 					case 4:
 					case 5:
 					case 6:
-						return (int)PlayerInfo.RightAndLeft.LEFT;
+						return (int)Player.RightAndLeft.LEFT;
 					// Ids 7-9 map to BOTH for throwing, although no id for them exists in the
 					// pick-list.
 					case 7:
 					case 8:
 					case 9:
-						return (int)PlayerInfo.RightAndLeft.BOTH;
+						return (int)Player.RightAndLeft.BOTH;
 				}
 			}
 			else if (type == PlayerType.BATTER)
@@ -126,20 +126,20 @@ namespace Zentenix.Define.OriginalPlayer
 					case 1:
 					case 4:
 					case 7:
-						return (int)PlayerInfo.RightAndLeft.RIGHT;
+						return (int)Player.RightAndLeft.RIGHT;
 					case 3:
 					case 6:
 					case 9:
-						return (int)PlayerInfo.RightAndLeft.LEFT;
+						return (int)Player.RightAndLeft.LEFT;
 					case 2:
 					case 5:
 					case 8:
-						return (int)PlayerInfo.RightAndLeft.BOTH;
+						return (int)Player.RightAndLeft.BOTH;
 				}
 			}
 
 			// An unknown id or player type falls back to RIGHT instead of failing.
-			return (int)PlayerInfo.RightAndLeft.RIGHT;
+			return (int)Player.RightAndLeft.RIGHT;
 		}
 
 		/// <summary>
@@ -151,12 +151,12 @@ namespace Zentenix.Define.OriginalPlayer
 			// The table is rebuilt on every call. Only RIGHT or LEFT throwing is listed, so a BOTH
 			// thrower falls through to the default below.
 			var multipleDict = new MultipleDictionary<int, int, int>();
-			multipleDict[(int)PlayerInfo.RightAndLeft.RIGHT, (int)PlayerInfo.RightAndLeft.RIGHT] = 1;
-			multipleDict[(int)PlayerInfo.RightAndLeft.RIGHT, (int)PlayerInfo.RightAndLeft.BOTH] = 2;
-			multipleDict[(int)PlayerInfo.RightAndLeft.RIGHT, (int)PlayerInfo.RightAndLeft.LEFT] = 3;
-			multipleDict[(int)PlayerInfo.RightAndLeft.LEFT, (int)PlayerInfo.RightAndLeft.RIGHT] = 4;
-			multipleDict[(int)PlayerInfo.RightAndLeft.LEFT, (int)PlayerInfo.RightAndLeft.BOTH] = 5;
-			multipleDict[(int)PlayerInfo.RightAndLeft.LEFT, (int)PlayerInfo.RightAndLeft.LEFT] = 6;
+			multipleDict[(int)Player.RightAndLeft.RIGHT, (int)Player.RightAndLeft.RIGHT] = 1;
+			multipleDict[(int)Player.RightAndLeft.RIGHT, (int)Player.RightAndLeft.BOTH] = 2;
+			multipleDict[(int)Player.RightAndLeft.RIGHT, (int)Player.RightAndLeft.LEFT] = 3;
+			multipleDict[(int)Player.RightAndLeft.LEFT, (int)Player.RightAndLeft.RIGHT] = 4;
+			multipleDict[(int)Player.RightAndLeft.LEFT, (int)Player.RightAndLeft.BOTH] = 5;
+			multipleDict[(int)Player.RightAndLeft.LEFT, (int)Player.RightAndLeft.LEFT] = 6;
 
 			int id;
 			if (multipleDict.TryGetValue(pitcherType, batterType, out id))
@@ -166,7 +166,7 @@ namespace Zentenix.Define.OriginalPlayer
 
 			// The fallback is the RightAndLeft.RIGHT enum value, not arm id 1, so it only equals a
 			// valid id if that enum value happens to be 1–6.
-			return (int)PlayerInfo.RightAndLeft.RIGHT;
+			return (int)Player.RightAndLeft.RIGHT;
 		}
 
 		public static string GetDominantArmStringById(int id)

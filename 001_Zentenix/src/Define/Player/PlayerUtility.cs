@@ -243,5 +243,11 @@ namespace Zentenix.Define.Player {
 		RS = 6,
 		SP = 7,
 		Original = 8,
+		LEGEND = 9,
+		DEFAULT = 10,
+		R_SPECIAL = 11,
+		ORIGINAL = Original,
+		Max = 12,
+		NORMAL = 13,
 	}
 }

@@ -521,10 +521,10 @@ namespace Zentenix.Define.Skill
 
 	public class SkillUpParam
 	{
-		public Zentenix.CommonDefine.SkillSystem type;
+		public CommonDefine.SkillSystem type;
 		public int param;
 
-		public SkillUpParam(Zentenix.CommonDefine.SkillSystem type, int param)
+		public SkillUpParam(CommonDefine.SkillSystem type, int param)
 		{
 			this.type = type;
 			this.param = param;

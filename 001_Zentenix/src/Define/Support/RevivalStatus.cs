@@ -1,12 +1,3 @@
-using Alnelix.Core.Database;
-using Alnelix.Application.Common.Database.Support;
-using Alnelix.Application.Common.Database.Player;
-using Alnelix.Core.Define;
-using Alnelix.Application.Common.Player;
-using Alnelix.Core.Data;
-using Alnelix.Application.Common.Database.Skill;
-using Alnelix.Application.Common.Database.Item;
-using Database;
 
 namespace Zentenix.Define.Support {
 	/// <summary>

@@ -1,4 +1,3 @@
-using Miladex.Package;
 using System;
 using System.Collections;
 using System.IO;

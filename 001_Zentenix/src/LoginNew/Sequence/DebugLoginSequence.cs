@@ -1,14 +1,5 @@
 using System;
-using Miladex.Package;
-using Miladex.Package.File;
-using Zentenix.Event.Modules;
-using Zentenix.Lib.Modules;
-using Zentenix.MonsterCollection.Modules;
-using Zentenix.War.Modules;
 using UnityEngine;
-using Zentenix.Army.Modules;
-using Zentenix.MonsterCollection.WebModule.Protocol;
-using Zentenix.Modules;
 
 namespace Zentenix.LoginNew.Sequence
 {

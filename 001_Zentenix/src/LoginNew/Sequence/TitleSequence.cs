@@ -791,7 +791,7 @@ namespace Zentenix.LoginNew.Sequence
 			// Pnote初期化
 			InitializePnote();
 
-			AppAdUtility.SendEvent( AppAdUtility.Event.LOGIN );
+			AppAdUtility.SendEvent( AppAdUtility.Event.Login );
 
 			SceneManager.ChangeScene( ScenePattern.Top );
 		}

@@ -81,7 +81,7 @@ namespace Zentenix.LoginNew.Sequence
 				if (!ApplicationCore.IsReachableInternet()) {
 					MonoBehaviourSingleton<PrefsManager>.Instance.SaveHttpError( 200000, GetType().Name );
 					// リトライ待ち
-					yield return StartCoroutine (MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowRetryDialog(200000, (ret) => retry = ret));
+					yield return MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowRetryDialog(200000, (ret) => retry = ret);
 					if (!retry) {
 						// リトライ時でなければリセットして
 						SceneManager.ResetScene(ScenePattern.Login);

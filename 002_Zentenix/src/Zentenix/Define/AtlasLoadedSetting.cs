@@ -11,6 +11,10 @@ namespace Zentenix.Define
 			Disable		= 0,	//使用しない
 			Enable		= 1,	//使用する
 			Referlist	= 2,	//リストを参照する
+			disable = Disable,
+			MODEL = 3,
+			ON = 4,
+			OFF = 5,
 		}
 	}
 }

@@ -11,6 +11,11 @@ namespace Zentenix.Define
             Begin = 0,      // アタックレベル開始
             Select = 1,     // セレクト・イベントセレクト
             End = 2,        // 上記でのしめメッセージ
+            Goal = 3,
+            Entry = 4,
+            Succeed = 5,
+            MessageOn = 6,
+            MessageOff = 7,
         }
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Zentenix.Define
 {
-	public class CommonDefine
+	public partial class CommonDefine
 	{
 
 		/// <summary>球種</summary>
@@ -109,6 +109,16 @@ namespace Zentenix.Define
 			PitchesVariety9,     ///< 球種9
 			PitchesVariety10,   ///< 球種10
 			PitcherReaction,     ///< 投手反応
+			Contact = 36,
+			LongContact = 37,
+			Speed = 38,
+			Sense = 39,
+			Mental = 40,
+			Endurance = 41,
+			Original = 42,
+			Velocity = 43,
+			Stamina = 44,
+			BreakingBallLv = 45,
 		}
 
 		/// <summary>
@@ -131,6 +141,21 @@ namespace Zentenix.Define
 			DailyFielderMvp,       ///< 日間最優秀野手MVP
 			DailyPitcherMvp,       ///< 日間最優秀投手MVP
 			SeasonMvp,       ///< MVP
+			LEADING_HITTER = LeadingHitter,
+			DAILY_BEST_FILELDER = 15,
+			DAILY_BEST_PITCHER = 16,
+			EARNED_RUN_AVERAGE = EarnedRunAverage,
+			HIT = 17,
+			HOLD = 18,
+			HR = 19,
+			HIGHBASE_AVERAGE = HighbaseAverage,
+			RBI = 20,
+			SAVE = 21,
+			MVP = 22,
+			STOLEN = 23,
+			STRIKEOUT = 24,
+			WIN = 25,
+			WIN_AVERAGE = 26,
 		}
 
 		/// <summary>
@@ -282,6 +307,15 @@ namespace Zentenix.Define
 			ApRecover				,	///<行動回復
 			OriginalStaminaRecover	,	///<オリジナル選手GP回復
 			GekitoJapanBoxKey		,	///<激凸ジャパンBOXのカギ
+			ScoutHighCostContinued = 12,
+			POINT_SHORT = 13,
+			ExciteRecovery = 14,
+			CES_MAX = 15,
+			OriginalRecover = 16,
+			ChallengeOptimal = 17,
+			TSUKUTAMA = 18,
+			ExtendTeam = 19,
+			CostPlusTickets = 20,
 		}
 
 		/// <summary>
@@ -333,6 +367,34 @@ namespace Zentenix.Define
 			AClass       ,			/// Ａ
 			SClass		 ,			/// Ｓ
 			SsClass      , 			/// ＳＳ
+			B = 7,
+			WC = 8,
+			GC = 9,
+			AMATEUR = 10,
+			D = 11,
+			C = 12,
+			A = 13,
+			S = 14,
+			SS = 15,
+			Beginner1 = 16,
+			Beginner2 = 17,
+			L_2 = 18,
+			L_3 = 19,
+			L_4 = 20,
+			L_5 = 21,
+			L_6 = 22,
+			L_7 = 23,
+			BEGINNER = 24,
+			GONE_FAR_EAST = 25,
+			BRONZE_2 = 26,
+			SILVER_3 = 27,
+			GOLD_4 = 28,
+			PLATINUM_5 = 29,
+			DIAMOND_6 = 30,
+			RAINBOW_7 = 31,
+			G_A = 32,
+			G_S = 33,
+			G_SS = 34,
 		} ;
 
 		/// <summary> リーグ名種別 </summary>
@@ -349,6 +411,8 @@ namespace Zentenix.Define
 			Firstmanager       ,			/// 一軍監督
 			Secondmanager      ,			/// 二軍監督
 			Legendmanager      ,			/// レジェンド監督
+			Legend = Legendmanager,
+			ORIGINAL_MANAGER = 4,
 		} ;
 
 		public enum AptitudeLevel
@@ -381,6 +445,19 @@ namespace Zentenix.Define
 			HanshinTigers,
 			HiroshimaToyoCarp,
 			DenaBaystars,
+			Babystars = 12,
+			Seibu = 13,
+			Softbank = 14,
+			Nippon = 15,
+			Lotte = 16,
+			Orix = 17,
+			Rakuten = 18,
+			Chunichi = 19,
+			Yakult = 20,
+			Yomiuri = 21,
+			Hanshin = 22,
+			Toyo = 23,
+			Dena = 24,
 		}
 
 		public enum BattingProper
@@ -424,6 +501,7 @@ namespace Zentenix.Define
 			QuestStrategyAfterWin,
 			QuestStrategyAfterLose,
 			Complete,
+			BeginnersLeague = 23,
 		}
 
 		public enum BeginnersLeagueQuestType
@@ -725,6 +803,50 @@ namespace Zentenix.Define
 			/// next consecutive value.
 			/// </summary>
 			PracticeWord = 22,
+			SetItem = 23,
+			RandomSkill = 24,
+			RequotePractice = 25,
+			GetYp = 26,
+			PlayerParameter = 27,
+			PlayerRarityUp = 28,
+			BattingOrder = 29,
+			FieldingOrder = 30,
+			BreakingBall = 31,
+			BattingLinkage = 32,
+			BatteryFit = 33,
+			FatigueHeal = 34,
+			BallClubPopularity = 35,
+			PlayerPopularity = 36,
+			FlashRate = 37,
+			PowerFatigueHeal = 38,
+			MpMaxUp = 39,
+			MpHeal = 40,
+			FanClub = Fanclub,
+			Attendee = 41,
+			BuildDiscount = 42,
+			RandomSkillBoard = 43,
+			RandomTrainingWord = 44,
+			BATTING_LINKAGE = BattingLinkage,
+			BATTERY_FIT = BatteryFit,
+			TENSION_LEVEL = 45,
+			AUDIENCE = Audience,
+			TEAM_POPULARITY = 46,
+			MANPOWER_PERCENT = 47,
+			FAN_PERCENT = 48,
+			FLASH_RATE = FlashRate,
+			BUILDING_DISCOUNT = 49,
+			PLAYER_PARAMETER = PlayerParameter,
+			PLAYER_RARITY = 50,
+			BATTING_ORDER = BattingOrder,
+			FIELDING_ORDER = FieldingOrder,
+			BREAKINGBALL_VALUE = 51,
+			FATIGUE_HEAL = FatigueHeal,
+			OPW_HEAL = 52,
+			MP_HEAL = MpHeal,
+			PLAYER_POPULARITY = PlayerPopularity,
+			ITEM = Item,
+			RANDOM_SKILL = RandomSkill,
+			RANDOM_TRAINING_WORD = RandomTrainingWord,
 		}
 
 		public enum EventEffectType
@@ -811,6 +933,10 @@ namespace Zentenix.Define
 			NoticeTime,
 			OpenTime,
 			GraceTime,
+			Active = 4,
+			DuringPreliminaryTime = 5,
+			EventEnded = 6,
+			FINISHED = 7,
 		}
 
 		public enum ExciteMatchEventBonusChanceBoxType
@@ -826,6 +952,13 @@ namespace Zentenix.Define
 			Medal = 0,
 			SkillMaterial,
 			Yp,
+			SkillOpportunity = 3,
+			MedalOpportunity = 4,
+			YpOpportunity = 5,
+			BUST_SKILL = 6,
+			BUST_MEDAL = 7,
+			BUST_POINT = 8,
+			Material = 9,
 		}
 
 		public enum FanClubState
@@ -835,6 +968,11 @@ namespace Zentenix.Define
 			Wait,
 			Able,
 			Noexecute,
+			NONE = None,
+			FANSREPORT = 5,
+			STARTSUPPORTING = 6,
+			OPEN = 7,
+			PREPARATION = 8,
 		}
 
 		public enum FollowStatus
@@ -843,6 +981,12 @@ namespace Zentenix.Define
 			Follower,
 			FollowEachOther,
 			NoFollow,
+			FOLLOW = Follow,
+			MUTUAL = 5,
+			None = 6,
+			Follwer = 7,
+			FollowMutual = 8,
+			Mutual = MUTUAL,
 		}
 
 		public enum GachaCampaignType
@@ -860,6 +1004,27 @@ namespace Zentenix.Define
 			Tournament,
 			Gvg,
 			Term,
+			ExciteOrderMatch = 5,
+			Exite = 6,
+			None = 7,
+			GVG = Gvg,
+			Normal = 8,
+			Tutorial = 9,
+			ShunkanTraining = 10,
+			GvG = Gvg,
+			NormaTeamBatting = 11,
+			PENNANT = Pennant,
+			NPB_MATCH = 12,
+			TOURNAMENT = Tournament,
+			EXCITE = 13,
+			EVENT_GVG = 14,
+			NORMAL = Normal,
+			Max = 15,
+			Excite = EXCITE,
+			Team = 16,
+			Tournament_schedule = 17,
+			EXCITE_MATCH = ExciteMatch,
+			SALARY_NEGOTIATION = 18,
 		}
 
 		public enum GameEventType
@@ -868,6 +1033,9 @@ namespace Zentenix.Define
 			Bootcamp,
 			Dreamscout,
 			Allstar,
+			SHOP = 5,
+			Gvg = 6,
+			ExciteMatch = 7,
 		}
 
 		/// <summary>
@@ -884,6 +1052,22 @@ namespace Zentenix.Define
 			BeginnerRank,
 			Tournament,
 			None,
+			SeasonNormal = 9,
+			SeasonCombination = 10,
+			InterLeague = Interleague,
+			FutureStage = 11,
+			CLimaxFirstStage = 12,
+			CLimaxFinalStage = 13,
+			TournamentNormal = 14,
+			Friendly = 15,
+			Nothing = 16,
+			BATTING1P = 17,
+			BATTING1F = 18,
+			BATTING2F = 19,
+			BATTINGVS = 20,
+			PITCHING2P = 21,
+			PITCHING1F = 22,
+			PITCHING1P = 23,
 		}
 
 		public enum GameType
@@ -894,6 +1078,17 @@ namespace Zentenix.Define
 			Training,
 			Final,
 			BeginnerRank,
+			InterLeague = Interleague,
+			Pennant = 7,
+			ChampionShip = 8,
+			KnockOut = 9,
+			REGULAR = 10,
+			INTERLEAGUE = Interleague,
+			CLIMAX = Climax,
+			FINAL = Final,
+			LEAGUE = 11,
+			CHALLENGE_MATCH = 12,
+			CONTINUITY_POINT = 13,
 		}
 
 		public enum GekitoJapanBoxKeyAdd
@@ -910,6 +1105,7 @@ namespace Zentenix.Define
 			Copper,
 			Silver,
 			Gold,
+			Bronze = 4,
 		}
 
 		public enum GrowthType
@@ -949,6 +1145,7 @@ namespace Zentenix.Define
 		{
 			Guild = 1,
 			Gvg,
+			GVG = Gvg,
 		}
 
 		public enum GuildChatSenderType
@@ -996,6 +1193,14 @@ namespace Zentenix.Define
 			Win,
 			Lose,
 			Boosttime,
+			EVENT_WIN = 4,
+			EVENT_LOSE = 5,
+			EVENT_JOIN = 6,
+			EVENT_GUILD_BONUS = 7,
+			WIN = Win,
+			LOSE = Lose,
+			EVENT = 8,
+			GUILD_SCRAMBLE = 9,
 		}
 
 		public enum HometownType
@@ -1073,6 +1278,17 @@ namespace Zentenix.Define
 			HometownSpain,
 			HometownNicaragua,
 			HometownThailand,
+			NHT010 = 72,
+			NHT039 = 73,
+			NHT000 = 74,
+			NHT011 = 75,
+			NHT026 = 76,
+			NHT003 = 77,
+			NHT022 = 78,
+			NHT012 = 79,
+			NHT027 = 80,
+			NHT033 = 81,
+			NHT013 = 82,
 		}
 
 		public enum ItemLimit
@@ -1090,6 +1306,11 @@ namespace Zentenix.Define
 			Skill,
 			SkillMaterial,
 			Other,
+			EQUIP = 6,
+			TREASURE = 7,
+			COLLECTION = 8,
+			SUMMON = 9,
+			OTHER = Other,
 		}
 
 		public enum LegendTeamClearCondition
@@ -1118,6 +1339,30 @@ namespace Zentenix.Define
 			StreakStrikeOut,
 			OpponentFourBalls,
 			NotThirdBase,
+			LTCC_SCORE = 25,
+			LTCC_CONCEDE = 26,
+			LTCC_DIFFERENCE = 27,
+			LTCC_ATTACK_COUNT = 28,
+			LTCC_RBI_COUNT = 29,
+			LTCC_STEAL_COUNT = 30,
+			LTCC_ATTACK_HOMERUN_COUNT = 31,
+			LTCC_FINE_PLAY_COUNT = 32,
+			LTCC_BUNT_COUNT = 33,
+			LTCC_HITTINGSTREAK_COUNT = 34,
+			LTCC_ATTACK_MOUDARD_COUNT = 35,
+			LTCC_PINCH_COUNT = 36,
+			LTCC_TAKEOUT_COUNT = 37,
+			LTCC_DOUBLE_PLAY_COUNT = 38,
+			LTCC_ERROR_COUNT = 39,
+			LTCC_STRIKEOUT_COUNT = 40,
+			LTCC_COMPLETE = 41,
+			LTCC_SHUTOUT = 42,
+			LTCC_NO_HITTER = 43,
+			LTCC_HOMERUN_COUNT = 44,
+			LTCC_STEAL_LOST_COUNT = 45,
+			LTCC_SAME_STRIKEOUT_COUNT = 46,
+			LTCC_WALK_COUNT = 47,
+			LTCC_FIELDED_BALLS = 48,
 		}
 
 		public enum LegendTeamStrongType
@@ -1125,6 +1370,9 @@ namespace Zentenix.Define
 			Strongest = 1,
 			Strong,
 			Normal,
+			LTST_EASY = 4,
+			LTST_NORMAL = 5,
+			LTST_HARD = 6,
 		}
 
 		public enum LoginBonusPlatform
@@ -1154,6 +1402,13 @@ namespace Zentenix.Define
 			Dreamscout,
 			Gvg,
 			Bootcamp,
+			NORMAL = Normal,
+			TOTAL = Total,
+			Reserve_01 = 10,
+			EventCumulative = 11,
+			FreeCumulative = 12,
+			ComeBack = 13,
+			LoginCount = 14,
 		}
 
 		public enum LoginUserType
@@ -1226,6 +1481,13 @@ namespace Zentenix.Define
 			Pro,
 			Chancetime,
 			TrainingNow,
+			NONE = None,
+			EXIST = 7,
+			OPEN = 8,
+			CLOSE = 9,
+			PRO = Pro,
+			CHANCETIME = Chancetime,
+			TRAINING = 10,
 		}
 
 		public enum OutputLogBit
@@ -1260,6 +1522,9 @@ namespace Zentenix.Define
 		{
 			Fielder = 1,
 			Pitcher,
+			Batter = 3,
+			BAT = 4,
+			PITCH = 5,
 		}
 
 		public enum PlayerType
@@ -1269,6 +1534,14 @@ namespace Zentenix.Define
 			Legend,
 			Revival,
 			Special,
+			ORIGINAL_PLAYER = 6,
+			TOKEN = 7,
+			SPECIAL = Special,
+			UNIQUE = 8,
+			NORMAL = Normal,
+			ORIGINAL = Original,
+			BIG_STAR = 9,
+			MY_BEST = 10,
 		}
 
 		public enum Position
@@ -1283,6 +1556,8 @@ namespace Zentenix.Define
 			ThirdBaseman,
 			Shortstop,
 			Outfielder,
+			OUTFIELDER = Outfielder,
+			Batter = 10,
 		}
 
 		public enum PracticeTeamState
@@ -1290,6 +1565,9 @@ namespace Zentenix.Define
 			None = 0,
 			Able,
 			Full,
+			NONE = None,
+			BEERU = 3,
+			PERU = 4,
 		}
 
 		public enum PresentBoxType
@@ -1297,6 +1575,9 @@ namespace Zentenix.Define
 			All = 0,
 			Item,
 			Card,
+			ITEM = Item,
+			CARD = Card,
+			SCOUT = 3,
 		}
 
 		public enum PresentType
@@ -1314,6 +1595,72 @@ namespace Zentenix.Define
 			TutorialPlayer,
 			SpBaseballsoul,
 			KyoutouStar,
+			BaseballLevelExp = 13,
+			BaseballLevelExpS = 14,
+			Daibo = 15,
+			Flame = 16,
+			AutoDraw = 17,
+			Draw = 18,
+			PowerupItemMedal = 19,
+			ItemPackage = 20,
+			SkillMaterial = 21,
+			YP = Yp,
+			Shop = 22,
+			FRIEND_PLAYER = 23,
+			MY_PLAYER = 24,
+			PLAYER = Player,
+			MANAGER_CARD = 25,
+			BORDER = 26,
+			GACHA_TICKET = 27,
+			SKILL_SEED = 28,
+			PRESENTER_SKILLCARD = 29,
+			GET_CHAR_CARD = 30,
+			PlayerByName = 31,
+			MONEY = 32,
+			FRIEND_POINT = 33,
+			STAMINA = 34,
+			PAID_STONE = 35,
+			MINI_CARD = 36,
+			ENHANCED_MINI_CARD = 37,
+			RARITY = 38,
+			DURABLE_PLAYER = 39,
+			DURABLE_TRAINER = 40,
+			ITEM = Item,
+			BONUS_POINT = 41,
+			GUILD_GOLD = 42,
+			CHARM_POINT = 43,
+			GUILD_COIN = 44,
+			CARD = 45,
+			CHARM_CARD = 46,
+			Soul = 47,
+			SPSoul = 48,
+			SpecialItem = 49,
+			MyPlayer = MY_PLAYER,
+			Card = CARD,
+			YK_CARD = 50,
+			YK_MANAGER_CARD = 51,
+			YD = 52,
+			BALL = 53,
+			SOUL = Soul,
+			SP_SOUL = SPSoul,
+			HANADO_NOTE = 54,
+			SUCCESSMEDAL = 55,
+			YellPoint = 56,
+			Stamina = STAMINA,
+			Ten_Ball = 57,
+			GOLD = 58,
+			HOMERUN = 59,
+			MANAGER = Manager,
+			FOUNDATION_PENNANT = 60,
+			CHARA = 61,
+			YC = Yc,
+			MP = 62,
+			SPMP = 63,
+			PENNANT_MEDAL = PennantMedal,
+			SPECIAL_ITEM = SpecialItem,
+			p_card = 64,
+			card_limit = 65,
+			TOURNAMENT_ENTRY_TICKET = 66,
 		}
 
 		public enum ProperType
@@ -1343,6 +1690,8 @@ namespace Zentenix.Define
 			None = 0,
 			Clear,
 			Aleady,
+			UNCLEAR = 3,
+			COMPLETE = 4,
 		}
 
 		public enum QuestCondLarge
@@ -1548,6 +1897,71 @@ namespace Zentenix.Define
 			Gvg,
 			OrderchangeOperationMenu,
 			Itemshop,
+			ComLvUpWithPoint = 24,
+			Gacha = 25,
+			Lottery = 26,
+			TeamEdit = 27,
+			Invalid = 28,
+			KIRISHIMA_TOP = 29,
+			OrderConvert = 30,
+			Banner = 31,
+			HomeTown = Hometown,
+			Excite = 32,
+			Supporter = 33,
+			StudyAbroad = Studyabroad,
+			FanClub = Fanclub,
+			Training = 34,
+			SquadChange = 35,
+			Null = 36,
+			INVALID = Invalid,
+			SELECT_GVG = 37,
+			SHOP_TOP = 38,
+			EventVS = 39,
+			MONEY_EXCHANGE = 40,
+			SCOUT = Scout,
+			PLAYER_SORT = 41,
+			PENNANT_MODE = 42,
+			HOMETOWN = Hometown,
+			EXCITE_MATCH = Excitematch,
+			EVENT_SKILL = 43,
+			SUPPORT = Support,
+			STUDY_ABROAD = Studyabroad,
+			ORIGINAL = Original,
+			FAN_CLUB = Fanclub,
+			TRAINING = Training,
+			OWNER_INFORMATION = 44,
+			TEAM = 45,
+			PENNANT = Pennant,
+			EXCITE = Excite,
+			SKILL = Skill,
+			ABROAD = 46,
+			FAN = 47,
+			OWNER = 48,
+			NONE = None,
+			GEKITO_QUEST = 49,
+			Order = 50,
+			ShoppingPass = 51,
+			Form = 52,
+			Abroad = ABROAD,
+			Exercise = 53,
+			CompanyInfomation = 54,
+			ConvertShop = 55,
+			TenballShop = 56,
+			PromocodeSet = 57,
+			OTHER = 58,
+			Shop_IANCHOU = 59,
+			ExciteMatch = Excitematch,
+			OwnerGuild = 60,
+			LH_EVENT_TOP = 61,
+			ORGANIZATION = 62,
+			EXCITEMATCH = Excitematch,
+			ORIGINALPLAYER = 63,
+			FANCLUB = Fanclub,
+			OWNERINFORMATION = OWNER_INFORMATION,
+			ANOTHER = Another,
+			FIGHTING = 64,
+			EVENT = 65,
+			EVENT_EXCAVATION = 66,
 		}
 
 		public enum QuestType
@@ -1560,6 +1974,12 @@ namespace Zentenix.Define
 			EventCamp,
 			EventDreamScout,
 			EventAllStars,
+			EVENT_MEASURE_QUEST = 9,
+			EventVs = 10,
+			ROOKIE = Rookie,
+			DAILY_COMPLETE = 11,
+			Day = 12,
+			Event = 13,
 		}
 
 		public enum Rarity
@@ -1572,6 +1992,14 @@ namespace Zentenix.Define
 			Rs,
 			Sp,
 			Or,
+			SS = Ss,
+			ALL_OR = 9,
+			RS = Rs,
+			SP = Sp,
+			RARE = 10,
+			HARD = 11,
+			HONOBONO_SUPER_STAR = 12,
+			BASE = 13,
 		}
 
 		public enum ReadState
@@ -1607,6 +2035,10 @@ namespace Zentenix.Define
 			Excitematchevent,
 			Dreamscout,
 			Bootcamp,
+			DAY_CYCLE = 105,
+			WEEK_CYCLE = 106,
+			MONTH_CYCLE = 107,
+			WEEK_MONTH_CYCLE = 108,
 		}
 
 		public enum RewardCategory
@@ -1622,6 +2054,10 @@ namespace Zentenix.Define
 			TitlePlayer,
 			ClimaxTournament,
 			ChampionSerise,
+			OffSeason = 5,
+			Season = 6,
+			Pennant = 7,
+			Champion = 8,
 		}
 
 		public enum RookieQuestClearState
@@ -1726,6 +2162,59 @@ namespace Zentenix.Define
 			PassPurchased,
 			AbroadStarterSuccessBig,
 			AbroadStarterSuccessExp,
+			BBS_LIST = 56,
+			EVENT_ALL_STARS_RENTALPOINT = 57,
+			AFTER_GEKITOJAPAN = 58,
+			EXCITE_MATCH = 59,
+			FIRST_EXTEND_CONTRACT_MAIN = 60,
+			ID_052 = 61,
+			PARTNER_SEARCH = 62,
+			PARTNER_TOP = 63,
+			TownSettingBegin = 64,
+			OpenTrainingCamp = 65,
+			LOGIN_BONUS_TIP = 66,
+			TeamOrganizationManager = 67,
+			GachaNumMedalIsNotEnough = 68,
+			MySet = 69,
+			SD_EXCITE_NPBMATCH = 70,
+			PENNANT_NEWS = 71,
+			REHEARSE_END_HYOUKATOUSI = 72,
+			EXCITE_MATCH_START = 73,
+			OriginalPlayerTop = 74,
+			ORIGINAL_TRAINING_CARDSET = 75,
+			GuildInfo = 76,
+			OWNERINFO_ORDER = 77,
+			OWNERINFO_ALBUM = 78,
+			PennantRace = 79,
+			BattingOrder = 80,
+			OmakeFix = 81,
+			Kakutei = 82,
+			GoodConditionToPlayer = 83,
+			TrainingRookie = 84,
+			TrainingAchievement = 85,
+			TrainigPennant = 86,
+			FirstExciteMatch = 87,
+			RESULT = 88,
+			STATE_UP = 89,
+			HighAndLow = 90,
+			SEC_SHOP_GACHA = 91,
+			SEC_SHOP_ITEM = 92,
+			PLATINUM = 93,
+			PassportPurchased = 94,
+			SkillSynthesis = 95,
+			SkillSetting = 96,
+			SKILL_SETTING = SkillSetting,
+			SKILL_SYNTHESIS = SkillSynthesis,
+			SKILL_MATERIAL = 97,
+			STUDY_ABROAD_GROWN_UP_ERROR = 98,
+			STUDY_ABROAD_OVER_GROWN_UP_ERROR = 99,
+			STUDY_ABROAD_MAIN = 100,
+			CoachingStaffRank_2_1 = 101,
+			TeamColor = 102,
+			Tournament = 103,
+			TRAINING_ENCOURAGEMENT = 104,
+			TRA_FIELDER = 105,
+			MINI_GAME_PITCHER_19 = 106,
 		}
 
 		public enum SecretaryImage
@@ -1745,6 +2234,7 @@ namespace Zentenix.Define
 			None = 0,
 			Fielder,
 			Pitcher,
+			Batter = 3,
 		}
 
 		public enum SkillMaterialRarity
@@ -1867,6 +2357,63 @@ namespace Zentenix.Define
 			CircleChangeLearn,
 			DropLearn,
 			HighSliderLearn,
+			DEFENCE_CATCHING = 320,
+			APTITUDE_DIST_ATT = 321,
+			PITCHING_NORMAL = 322,
+			APTITUDE_DEAD_BALL = 323,
+			BASIC_HIT = 324,
+			BASIC_POWER = 325,
+			BASIC_RUN = 326,
+			BASIC_THROW = 327,
+			BASIC_CATCH = 328,
+			ADD_HIT = 329,
+			ADD_POWER = 330,
+			APTITUDE_DIST_DEF = 331,
+			APTITUDE_TIMING = 332,
+			DEFENCE_ARM_POWER = 333,
+			DEFENCE_SHORT_FIELD = 334,
+			DEFENCE_AGILITY = 335,
+			DEFENCE_DISTANCE = 336,
+			DEFENCE_DEXTERITY = 337,
+			BASIC_STAMINA = 338,
+			BASIC_CONTROL = 339,
+			BASIC_AGILITY = 340,
+			BASIC_BREAK_BALL = 341,
+			BASIC_PITCH = 342,
+			ADD_PITCH = 343,
+			ADD_CONTROL = 344,
+			APTITUDE_STAMINA = 345,
+			APTITUDE_CONCENTRATION = 346,
+			APTITUDE_DEY = 347,
+			PITCHING_AVOID_SPEED = 348,
+			PITCHING_MOVE_BALL = 349,
+			PITCHING_NARROW = 350,
+			PITCHING_MIDDLE_SLIDE = 351,
+			PITCHING_LMOVE = 352,
+			PITCHING_EX_01 = 353,
+			PITCHING_EX_02 = 354,
+			PITCHING_EX_03 = 355,
+			PITCHING_EX_04 = 356,
+			PITCHING_EX_05 = 357,
+			PITCHING_EX_06 = 358,
+			PITCHING_EX_07 = 359,
+			PITCHING_EX_08 = 360,
+			PITCHING_EX_09 = 361,
+			PITCHING_EX_10 = 362,
+			PITCHING_EX_11 = 363,
+			PITCHING_EX_12 = 364,
+			PowerControl = 365,
+			PowerVelo = 366,
+			PowerBreaking = 367,
+			PowerPhysical = 368,
+			PowerMindNMoral = 369,
+			BalanceO = 370,
+			Penalty = 371,
+			Contact = 372,
+			Power = 373,
+			Run = 374,
+			Chance = 375,
+			Defence = 376,
 		}
 
 		public enum SkillType
@@ -2099,6 +2646,9 @@ namespace Zentenix.Define
 			None = 0,
 			Able,
 			Full,
+			NONE = None,
+			OPEN = 3,
+			CLOSE = 4,
 		}
 
 		public enum SupportRoomState
@@ -2106,6 +2656,8 @@ namespace Zentenix.Define
 			None = 0,
 			Able,
 			Full,
+			NONE = None,
+			ENABLED = 3,
 		}
 
 		public enum TakeOverStatus
@@ -2130,6 +2682,11 @@ namespace Zentenix.Define
 			Good,
 			Better,
 			Best,
+			Weakness = 8,
+			SlightlyWeakness = 9,
+			SlightlyGood = 10,
+			Firney = 11,
+			unrivaled = 12,
 		}
 
 		public enum TicketScoutPattern
@@ -2156,6 +2713,15 @@ namespace Zentenix.Define
 			EntryMyKnown,
 			EntryRepUnknown,
 			EntryRepKnown,
+			NOT_TOURNAMNET_ENTRY = 25,
+			MATCH_START_ALL_CONFIRMED = 26,
+			MATCH_BEST16_ALL_CONFIRMED = 27,
+			MATCH_FINAL_ALL_CONFIRMED = 28,
+			TEAM_FIRST_WAITING = 29,
+			TEAM_NOT_ALL_CONFIRMED = 30,
+			BLOCK_FIRST_WAITING = 31,
+			BLOCK_NOT_ALL_CONFIRMED = 32,
+			NOT_TOURNAMNET = 33,
 		}
 
 		public enum TournamentCutIn
@@ -2185,6 +2751,14 @@ namespace Zentenix.Define
 			Win,
 			Lose,
 			Draw,
+			Undecided = 4,
+			LeftPlayerWin = 5,
+			RightPlayerWin = 6,
+			LeftWin = 7,
+			RightWin = 8,
+			BYE = 9,
+			DRAW = Draw,
+			WIN = Win,
 		}
 
 		public enum TournamentGameType
@@ -2192,6 +2766,10 @@ namespace Zentenix.Define
 			Qualifying = 0,
 			Main,
 			Final,
+			FINAL = Final,
+			QUALIFYING = Qualifying,
+			MAIN = Main,
+			Tournament = 3,
 		}
 
 		/// <summary>
@@ -2216,6 +2794,11 @@ namespace Zentenix.Define
 			Champion,
 			RunnerUp,
 			Best4,
+			NOT_PARTY = 5,
+			ENTRY = Entry,
+			FIRST = 6,
+			SECOND = 7,
+			OUT = 8,
 		}
 
 		public enum TournamentResultEvent
@@ -2229,6 +2812,14 @@ namespace Zentenix.Define
 			EventRepVictory,
 			EventNoEntry,
 			EventEntryCutoff,
+			FIRST_VICTORY_TEAMS = 9,
+			FIRST_VICTORY_TEAMS2 = 10,
+			FIRST_VICTORY_TEAMS3 = 11,
+			BEST16_TEAMS = 12,
+			BEST100_TEAMS = 13,
+			NOT_BEST100_TEAMS = 14,
+			DROP_OUT_OF_GRACE = 15,
+			TIME_LIMIT = 16,
 		}
 
 		public enum TournamentStatus
@@ -2249,6 +2840,34 @@ namespace Zentenix.Define
 			/// status &gt;= FinalStart is also true for Abort.
 			/// </summary>
 			Abort = 99,
+			REGULAR = 100,
+			EXCHANGE = 101,
+			WIN = 102,
+			AWAIT = 103,
+			ROUND = 104,
+			Before = 105,
+			Entry = 106,
+			TournametEnd = 107,
+			Result = 108,
+			ResultDecided = 109,
+			SEMI_FINAL = 110,
+			PRELIMINARY_ALL_GAME_END = 111,
+			BeforeEntry = 112,
+			BeforeQualifying = 113,
+			Qualifying1 = 114,
+			Qualifying1Result = 115,
+			Qualifying2 = 116,
+			Qualifying2Result = 117,
+			QualifyingFinal = 118,
+			AfterQualifying = 119,
+			AfterQualifyingResult = 120,
+			Standby = 121,
+			GROUPINGFUN = 122,
+			QUALIFIERS = 123,
+			MAKECOMBINATION = 124,
+			INPROGRESS = 125,
+			BROWSE = 126,
+			TOURNAMENT_END = 127,
 		}
 
 		public enum TournamentTeamType
@@ -2256,6 +2875,11 @@ namespace Zentenix.Define
 			Normal = 0,
 			MyTeam,
 			RepTeam,
+			Other = 3,
+			MyTeamRepresentative = 4,
+			NONE = 5,
+			REAL = 6,
+			COM = 7,
 		}
 
 		public enum TournamentType
@@ -2275,6 +2899,14 @@ namespace Zentenix.Define
 			Traffic,
 			Economy,
 			Amusement,
+			LIFE = Life,
+			TRAFFIC = Traffic,
+			ECONOMY = Economy,
+			AMUSEMENT = Amusement,
+			NONE = None,
+			COMMUTE = 5,
+			ACTIVITY = 6,
+			ENTERTAIMENT = 7,
 		}
 
 		public enum TrainingCardGrade
@@ -2310,6 +2942,19 @@ namespace Zentenix.Define
 			BreakingBall,
 			BallControl,
 			EmotionalStrength,
+			RIGHT_HIT = 13,
+			LONG_HIT = LongHit,
+			FIRST_REACTION = 14,
+			RUNNING = Running,
+			BUNT = Bunt,
+			EMOTIONAL_STRENGTH = EmotionalStrength,
+			BALL_SPEED = BallSpeed,
+			POWER = 15,
+			PHYSICAL_STRENGTH = 16,
+			PITCHES_VARIETY = 17,
+			CONTROL = 18,
+			PITCHER_EMOTIONAL_STRENGTH = 19,
+			NORMAL = 20,
 		}
 
 		public enum TrainingResult
@@ -2346,6 +2991,43 @@ namespace Zentenix.Define
 			Web = 99,
 			TrainingCamp = 101,
 			AllStarRecord = 201,
+			CardGacha = 202,
+			boostShop = 203,
+			CompositeCard = 204,
+			CardList = 205,
+			CardEvolution = 206,
+			TalentGacha = 207,
+			TalentGachaSelect = 208,
+			StudyAbroad = 209,
+			Evolution = 210,
+			SkillDevelop = 211,
+			Support = 212,
+			OrgPlayer = 213,
+			Contract = 214,
+			Friends = 215,
+			Gate = 216,
+			Kvs = 217,
+			URL = 218,
+			CONTRACT_FREE = 219,
+			ExciteTeamToGachaPlatinum = 220,
+			TransitionExciteInventory = 221,
+			HomeTown = Hometown,
+			Gacha = 222,
+			SHOP_YP_CONVERT = 223,
+			SHOP_ONETIME_CARD = 224,
+			SPECIAL_SCOUT = 225,
+			None = 226,
+			Shop_Gacha = ShopGacha,
+			Shop_Item = 227,
+			Shop_Platinum = ShopPlatinum,
+			TOURNAMENT = Tournament,
+			MEDALCHANGE = 228,
+			SHOP_KEY = 229,
+			WorldCup = 230,
+			TOURNAMENT_LIST_WCT = 231,
+			TournamentWCT = 232,
+			SkillAreaOpen = 233,
+			SkillArea = 234,
 		}
 
 		public enum TransitionScreen
@@ -2362,6 +3044,8 @@ namespace Zentenix.Define
 			Hometown,
 			Shop,
 			GvgGameTop,
+			Shop_Gacha = 13,
+			Shop_Platinum = 14,
 		}
 
 		public enum TsukudamaPassportRewardId
@@ -2389,6 +3073,13 @@ namespace Zentenix.Define
 			Practice,
 			Skill,
 			Fanclub,
+			eStadium = 8,
+			eSupport = 9,
+			eScout = 10,
+			eAbroad = 11,
+			eTraining = 12,
+			eSkill = 13,
+			eFanClub = 14,
 		}
 
 		public enum YcChargeError

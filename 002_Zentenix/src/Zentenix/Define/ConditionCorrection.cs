@@ -45,6 +45,15 @@ namespace Zentenix.Define
 			/// The column count, covering indices 0 to 6.
 			/// </summary>
 			ColumnIndexNum		= 7,
+			Speed = 10,
+			Power = 11,
+			Control = 12,
+			BreakingBall = 13,
+			MentalStrengthPitcher = 14,
+			Hit = 15,
+			LongHit = 16,
+			Defence = 17,
+			MentalStrengthFielder = 18,
 		}
 	}
 }

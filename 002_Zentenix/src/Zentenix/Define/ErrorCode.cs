@@ -34,7 +34,14 @@ namespace Zentenix.Define
             /** その他 */
             Other = 20,
             /** CONFIRM */
-            Confirm = 30
+            Confirm = 30,
+            NONE = None,
+            COMMON = 31,
+            FUNCTION_CAUTION = 32,
+            FUNCTION_ERROR = 33,
+            FUNCTION_WARNING = 34,
+            PERMISSION_CAUTION = 35,
+            Notice = 36
         }
 
         /// <summary>
@@ -48,7 +55,9 @@ namespace Zentenix.Define
             /** メイン画面へ遷移 */
             GotoMain = 2,
             /** 継続 */
-            Continue = 3
+            Continue = 3,
+            ERROR_CODE_SPEC_SPECIFIC_NONE = 4,
+            ResetScene = 5
         }
 
         /// <summary>
@@ -633,7 +642,94 @@ namespace Zentenix.Define
             /** ギルド間交流戦ブースト使用回数エラー */
             EGvgBoostLimitOver = 4109,
             /** ギルド間交流戦対戦ギルド不戦勝中エラー */
-            EGvgMatchTruce = 4110
+            EGvgMatchTruce = 4110,
+            OK = EOk,
+            Success = EOk,
+            NOT_EXIST_EVENT = 4111,
+            USE_MONEY_POINT_SHORT = 4112,
+            SUCCEED = EOk,
+            EVENT_3402_RANKING_SEASON_ALREADY_OVER = 4113,
+            SUCCESS = Success,
+            EVENT_END = 4114,
+            DREAM_SCOUT_TERM_IS_NOT_IN = 4115,
+            DREAM_SCOUT_EVENT_END = EDreamScoutEventEnd,
+            FollowSetLimitOver = 4116,
+            FollowSetSelfError = 4117,
+            NoError = EOk,
+            EventStatusInvalid = 4118,
+            Unknown = 4119,
+            Login_Already_In_Use = 4120,
+            Common_Close = 4121,
+            Login_Not_Regist = 4122,
+            Login_Already_Regist = 4123,
+            Login_BAN = 4124,
+            Login_Fatal_Error = 4125,
+            Login_BanUpdate = 4126,
+            Service_Fail = 4127,
+            DorbetorCode_Ban = 4128,
+            NO_ERROR = NoError,
+            Ok = OK,
+            GUILD_PROHIBIT = 4129,
+            GUILD_ALREADY_JOINED = 4130,
+            NOT_JOINED_GUILD = 4131,
+            GUILD_BREAKUP_MEMBER_OVER_ERROR = 4132,
+            GUILD_SECESSION_ERROR_FOR_NOT_JOIN = 4133,
+            GuildSubscriptionLimitPerDay = 4134,
+            AlreadyJoinedGuild = 4135,
+            GuildMemberAlreadyFull = 4136,
+            GUILD_JOIN_REQUEST_CLOSED = 4137,
+            GUILD_DISSOLVED = 4138,
+            GUILD_NOT_EXIST = 4139,
+            GuildJoinRequestAlreadySent = 4140,
+            E_GUILD_JOIN_RESTRICTION = EGuildJoinRestriction,
+            E_GUILD_JOIN_RESTRICTION_OK = 4141,
+            PRESENT_BOX_ALREADY_RECEIVED = 4142,
+            NORMAL = 4143,
+            SC_PLAYER_NOT_FOUND = 4144,
+            SC_CLARIFY_DOESNT_BELONG_TEAM = 4145,
+            SC_THE_TEAM_OF_IS_NOT_TAKE_THE_RIGHT_ACTION = 4146,
+            SC_OK = 4147,
+            OUT_OF_PERIOD_TOURNAMENT = 4148,
+            TOURNAMENT_ENTRY_NOT_EXIST = 4149,
+            DialogMaintenance = 4150,
+            AlreadyEnable = 4151,
+            AbroadNotSameTeam = 4152,
+            AbroadNotList = 4153,
+            AbroadNotSamePlace = 4154,
+            Critical = 4155,
+            BP_AMOUNT_ERROR = 4156,
+            TICKET_NOT_ENOUGH = 4157,
+            TOURNAMENT_END = 4158,
+            TOURNAMENT_TEAM_OVER = 4159,
+            TOURNAMENT_ENTRY_OVER = 4160,
+            E2413 = EBaseballTeamLimitOwnerName,
+            E2414 = EBaseballTeamLimitTeamName,
+            Ignore = 4161,
+            PointOrEpisodeInsufficiency_111 = 4162,
+            NoBuildBulkTarget_1220 = 4163,
+            BreakAwayVisitTownTimeOut_3301 = 4164,
+            BreakAwaySomethingMode_3302 = 4165,
+            Sugorokuventory = 4166,
+            Player_Already_Scratched = 4167,
+            GUILD_NOT_FOUND = 4168,
+            Error_Guild_GvgInfo_NotExist = 4169,
+            Error_Guild_GvgInfo_OutPeriod = 4170,
+            OwnerInformation_isNoOwnerName = 4171,
+            OwnerInformation_isNoTeamName = 4172,
+            OwnerInformation_overOwnerName = 4173,
+            OwnerInformation_overTeamName = 4174,
+            OwnerInformation_overCommnet = 4175,
+            COMMUNITY_NO_SKILL_DATA = 4176,
+            InsufficientYpError = 4177,
+            SynthesisLackParts = 4178,
+            SynthesisLackOwnerLevel = 4179,
+            TournamentNotOpen = 4180,
+            TouramentGetErrorBest16RoundTournamentTree = 4181,
+            TouramentGetErrorFinalRoundTournamentTree = 4182,
+            None = 4183,
+            PLAYER_ALREADY_RETIRE = 4184,
+            EVENT_CLOSE = 4185,
+            ErrorTrainingCampPlayerIsNotExist = 4186
         }
     }
 }

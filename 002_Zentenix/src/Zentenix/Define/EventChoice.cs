@@ -21,7 +21,8 @@ namespace Zentenix.Define
             /** （テキスト）texts */
             Text = 2,
             /** 選手（友達）id */
-            Player = 3
+            Player = 3,
+            Item = 4
         }
 
         /// <summary>
@@ -33,7 +34,10 @@ namespace Zentenix.Define
             /** 選択式 */
             Select = 2,
             /** 演出付きでイベント選択肢へ遷移 */
-            Adv = 3
+            Adv = 3,
+            SelectPlayer = 4,
+            NormalOrder = 5,
+            ItemIncentive = 6
         }
     }
 }

@@ -32,7 +32,15 @@ namespace Zentenix.Define
             /** 先発投手 */
             Forerunner = 6,
             /** 中継ぎ投手 */
-            Relief = 7
+            Relief = 7,
+            ALL = All,
+            INFIELDER = Infielder,
+            OUTFIELLDER = 8,
+            BENCH = 9,
+            STARTING = 10,
+            RELIEF = Relief,
+            FIELDER = Fielder,
+            PITCHER = Pitcher
         }
 
         /// <summary>
@@ -48,7 +56,12 @@ namespace Zentenix.Define
             /** 西地区 */
             Westernleague = 3,
             /** 東地区 */
-            Easternleague = 4
+            Easternleague = 4,
+            SamuraiLeague = 5,
+            NinjaLeague = 6,
+            Undefined = 7,
+            FeatureTeam1 = 8,
+            FeatureTeam2 = 9
         }
 
         /// <summary>
@@ -64,7 +77,12 @@ namespace Zentenix.Define
             /** 合計コスト */
             Totalcost = 3,
             /** 合計選手数 */
-            Totalplayernum = 4
+            Totalplayernum = 4,
+            BELONG_TEAM = 5,
+            COST = 6,
+            COST_TOTAL = 7,
+            EACH_TEAM_NUM = 8,
+            TOTAL_NUM = 9
         }
     }
 }

@@ -19,7 +19,13 @@ namespace Zentenix.Define
             /** 開く */
             Open = 0,
             /** クローズ */
-            Close = 1
+            Close = 1,
+            ON = 2,
+            CONTROL = 3,
+            ENABLED = 4,
+            ENABLE = 5,
+            DISABLE = 6,
+            Web = 7
         }
 
         /// <summary>
@@ -29,7 +35,10 @@ namespace Zentenix.Define
             /** ギルド */
             Guild = 1,
             /** ギルド間交流戦 */
-            Gvg = 2
+            Gvg = 2,
+            CLUB_MEMBER_GUILD = 3,
+            CLUB_MEMBER_EVENT = 4,
+            EVENT_GVG = 5
         }
     }
 }

@@ -21,7 +21,14 @@ namespace Zentenix.Define
             /** Rare */
             Rare = 2,
             /** SRare */
-            SRare = 3
+            SRare = 3,
+            NORMAL = Normal,
+            RARE = Rare,
+            S_RARE = SRare,
+            C = 4,
+            R = 5,
+            SR = 6,
+            SP = 7
         }
     }
 }

@@ -86,7 +86,26 @@ namespace Zentenix.Define
             /** skill_open */
             SkillOpen = 25,
             /** scout_golden_badge */
-            GoldenBadge = 26
+            GoldenBadge = 26,
+            CardExp = 27,
+            Exp = 28,
+            Gold = 29,
+            Stamina = 30,
+            APAndBPMaxUp = 31,
+            RankupMaterialCard = 32,
+            FrameUnlockTicket = 33,
+            IconCategoryUnlockTicket = 34,
+            NameEffectTicket = 35,
+            TrainingTicket = 36,
+            APAleady = 37,
+            BPAleady = 38,
+            APRecover = 39,
+            BPRecover = 40,
+            TeamPowerRecover = 41,
+            ConsumableItem = 42,
+            ConsumableRecoveryItem = 43,
+            SKILL = Skill,
+            SKILL_MATERIAL = SkillMaterial
         }
     }
 }

@@ -21,7 +21,8 @@ namespace Zentenix.Define
             /** ビギナーのみ受け取れる */
             Beginner = 1,
             /** 遷移中にカムバックの方のみ受け取れる */
-            ReturnPerson = 2
+            ReturnPerson = 2,
+            ComeBack = 3
         }
 
         /// <summary>

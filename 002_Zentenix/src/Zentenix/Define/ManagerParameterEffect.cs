@@ -50,7 +50,12 @@ namespace Zentenix.Define
             /** 先発投手 */
             Starterpitcher = 21,
             /** 中継ぎ投手 */
-            Reliefpitcher = 22
+            Reliefpitcher = 22,
+            StartingPitcher = 23,
+            TopOrder = 24,
+            CleanUp = 25,
+            LowerOrder = 26,
+            ReliefPitcher = Reliefpitcher
         }
 
         /// <summary>

@@ -24,7 +24,10 @@ namespace Zentenix.Define
             /** リーグランク */
             LeagueRank = 3,
             /** 経過日数 */
-            ElapsedDays = 4
+            ElapsedDays = 4,
+            LEVEL = 5,
+            LEAGUE = 6,
+            DAYS = 7
         }
 
         /// <summary>
@@ -38,7 +41,11 @@ namespace Zentenix.Define
             /** 1回のみ */
             Ever = 3,
             /** 毎日 */
-            Repeat = 4
+            Repeat = 4,
+            NORMAL_ENDLESS = 5,
+            REPLACE = 6,
+            TERM = 7,
+            SALE = 8
         }
     }
 }

@@ -33,7 +33,27 @@ namespace Zentenix.Define
             /** プラチナクーポン素質 */
             Platinum = 5,
             /** 未開放素質 */
-            NotOpen = 6
+            NotOpen = 6,
+            NONE = 7,
+            RARITY_SS = 8,
+            PLATINUM = Platinum,
+            YENDA_SLAB = 9,
+            LIMIT_BREAK = 10,
+            FOREIGN_STUDY = 11,
+            ENTRY_PURCHASE = 12,
+            RARITY_UNTIL_A = 13,
+            LIMIT_BRAKE = 14,
+            STUDY_ABROAD = 15,
+            TICKET = 16,
+            PLATINUM_SCOUT = 17,
+            OTHER = 18,
+            LockRarityLeaderses = 19,
+            DEFAULT = Default,
+            LEGEND = 20,
+            REVIVAL = 21,
+            OPB = 22,
+            ORIGINALCARD = 23,
+            NORMAL = 24
         }
     }
 }

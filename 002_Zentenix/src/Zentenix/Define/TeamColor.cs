@@ -26,7 +26,8 @@ namespace Zentenix.Define {
 			/// <summary>
 			/// 監督配色.
 			/// </summary>
-			Manager
+			Manager,
+			Staff = 4
 		}
 	}
 }

@@ -37,6 +37,8 @@ namespace Zentenix.ProtocolService
         [Serializable]
 		public class Response : ProtocolResponse
 		{
+			/// <summary>Server date and time of the response, for RealServerTime.</summary>
+			public string date;
 			//シリアライズ対象
 			public Int32 status; //!< ステータス
 			public Int32 totalFielderPower; //!< 総野手武力

@@ -19,6 +19,11 @@ namespace Zentenix.ProtocolService
 		[Serializable]
 		public class Response : ProtocolResponse
 		{
+			/// <summary>Values of status.</summary>
+			public static class Status {
+				public const int OK = (int)ProtocolStatusCode.OK;
+			}
+
 			public int status;			// 処理結果
 			public FanClubPlanSchedule fanClubPlanSchedule;		// プランスケジュール
 		}

@@ -8,6 +8,17 @@ namespace Zentenix.ProtocolService
 	/// </summary>
 	public class GetGuildInfo : ProtocolServiceBase
 	{
+		/// <summary>
+		/// Values of the action field of UpdatePrevisionMember and UpdatePrevisionMemberLeader: 1 asks to
+		/// join (a guild's invite accepted, a team's entry request admitted), 2 cancels (rejects).
+		/// </summary>
+		public static class MemberUpdateAction
+		{
+			public const int INVITE = 1;
+			public const int ADMIT = 1;
+			public const int REJECT = 2;
+		}
+
 		[Serializable]
 		public class Request : ProtocolRequest
 		{

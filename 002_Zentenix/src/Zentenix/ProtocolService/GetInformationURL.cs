@@ -8,6 +8,14 @@ namespace Zentenix.ProtocolService
 	/// </summary>
 	public class GetInformationURL : ProtocolServiceBase
 	{
+		/// <summary>
+		/// Values of Request.platformId.
+		/// </summary>
+		public enum Platform
+		{
+			Apptopia = 1,
+		}
+
 		public GetInformationURL.Request request = new GetInformationURL.Request();
 		public GetInformationURL.Response response = new GetInformationURL.Response();
 

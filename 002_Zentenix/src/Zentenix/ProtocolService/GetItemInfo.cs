@@ -6,6 +6,14 @@ namespace Zentenix.ProtocolService {
 	/// Wraps the api/GetItemInfo/ call, which sends one int, type, chosen by the caller.
 	/// </summary>
 	public class GetItemInfo : ProtocolServiceBase {
+		/// <summary>
+		/// Values of Request.type named by callers (1 is the skill list and 2 the material list in
+		/// SkillSceneWorker, 16 the excite match items).
+		/// </summary>
+		public enum item_type {
+			TICKET = 3,
+		}
+
 
 	#region Request
 		/// <summary>

@@ -12,6 +12,14 @@ namespace Zentenix.ProtocolService {
 		/// </summary>
 		[System.Serializable]
 		public class Request : ProtocolRequest {
+			/// <summary>
+			/// Values of gameType, as in GetMiniFirstTeamList.
+			/// </summary>
+			public static class GameType {
+				public const int Normal = GetMiniFirstTeamList.Request.GameType.Normal;
+				public const int Official = GetMiniFirstTeamList.Request.GameType.Official;
+			}
+
 			public int gameType;
 			/// <summary>
 			/// This is a long, unlike tournamentId, which is an int.

@@ -14,6 +14,15 @@ namespace Zentenix.ProtocolService {
 		/// </summary>
 		[System.Serializable]
 		public class Request : ProtocolRequest {
+			/// <summary>
+			/// Values of gameType: 0 the normal (pennant) team, 1 the official (tournament) team; also the
+			/// index into the per-game-type position and batting order arrays.
+			/// </summary>
+			public static class GameType {
+				public const int Normal = 0;
+				public const int Official = 1;
+			}
+
 			public int gameType;
 			public int spEffectType;
 			public int saveExecTimeFlag;

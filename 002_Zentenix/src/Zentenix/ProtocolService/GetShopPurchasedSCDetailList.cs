@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using Zentenix.YCAPI;
-using Zentenix.ProtocolClass;
-using Zentenix.ItemMaster;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.ProtocolService{

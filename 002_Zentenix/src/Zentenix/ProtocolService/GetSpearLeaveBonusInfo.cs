@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
-using Zentenix.YCAPI;
-using Zentenix.ProtocolClass;
-using Zentenix.ItemMaster;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.ProtocolService{

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using Zentenix.YCAPI;
-using Zentenix.ProtocolClass;
-using Zentenix.ItemMaster;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.ProtocolService{
@@ -52,6 +48,8 @@ namespace Zentenix.ProtocolService{
 
 		[Serializable]
 		public class Response : ProtocolResponse {
+			/// <summary>Server date and time of the response, for RealServerTime.</summary>
+			public string date;
 			public int status;									// ステータス
 			public List<TeamColorInfo> colors;					// 色情報
 			/// <summary>

@@ -11,6 +11,15 @@ namespace Zentenix.ProtocolService
     /// </summary>
     public class LoginService : ProtocolServiceBase
     {
+        /// <summary>
+        /// Login kinds sent in Request.type; the values are the account types (AccountTypes). UI is the
+        /// id and password login of the login scene, a debug account.
+        /// </summary>
+        public enum LoginType
+        {
+            UI = (int)com.dorbetor.Service.AccountTypes.Debug,
+        }
+
         public LoginService.Request request = new LoginService.Request();
         public LoginService.Response response = new LoginService.Response();
 

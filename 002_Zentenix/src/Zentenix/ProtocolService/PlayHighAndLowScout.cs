@@ -2,7 +2,6 @@ namespace Zentenix.ProtocolService
 {
 	using System;
 	using System.Collections.Generic;
-	using Zentenix.ProtocolService.Enum;
 	using Zentenix.ProtocolService.Param;
 	
 	/// <summary>

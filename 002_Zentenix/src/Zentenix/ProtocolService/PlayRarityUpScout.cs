@@ -1,7 +1,6 @@
 namespace Zentenix.ProtocolService
 {
 	using System;
-	using Zentenix.ProtocolService.Enum;
 	using Zentenix.ProtocolService.Param;
 	
 	/// <summary>

@@ -21,6 +21,11 @@ namespace Zentenix.ProtocolService{
         /// <summary>レスポンスパラメータ</summary>
         [Serializable]
         public class Response : ProtocolResponse {
+            /// <summary>Values of status.</summary>
+            public static class Status {
+                public const int OK = (int)ProtocolStatusCode.OK;
+            }
+
             /// <summary>ステータス(OK/NG)※章末参照</summary>
             public int status;
         }
@@ -668,6 +673,11 @@ namespace Zentenix.ProtocolService{
         /// <summary>レスポンスパラメータ</summary>
         [Serializable]
         public class Response : ProtocolResponse {
+            /// <summary>Values of status.</summary>
+            public static class Status {
+                public const int OK = (int)ProtocolStatusCode.OK;
+            }
+
             /// <summary>ステータス(OK/NG)</summary>
             public int status;
         }

@@ -33,6 +33,11 @@ namespace Zentenix.ProtocolService {
 
         [System.Serializable]
         public class Response : ProtocolResponse {
+            /// <summary>Values of status.</summary>
+            public static class Status {
+                public const int OK = (int)ProtocolStatusCode.OK;
+            }
+
             public int status;
             public System.Collections.Generic.List<Param.FanClubPlanResultInfo> fanClubPlanResultInfo;
             public Param.PointInfo pointInfo;

@@ -3,6 +3,14 @@ namespace Zentenix.ProtocolService {
     /// Message for requesting to join a guild with a comment.
     /// </summary>
     public class RequestJoinGuild : ProtocolServiceBase {
+        /// <summary>
+        /// Values of Response.joinResult: Direct_join when the guild took the team at once; otherwise an
+        /// entry request was sent.
+        /// </summary>
+        public enum JoinResult {
+            Direct_join = 1,
+        }
+
         public RequestJoinGuild.Request request = new RequestJoinGuild.Request();
         public RequestJoinGuild.Response response = new RequestJoinGuild.Response();
 

@@ -18,6 +18,8 @@ namespace Zentenix.ProtocolService
         [System.Serializable]
         public class Response : ProtocolResponse
         {
+            /// <summary>Server date and time of the response, for RealServerTime.</summary>
+            public string date;
             public int status;
         }
 

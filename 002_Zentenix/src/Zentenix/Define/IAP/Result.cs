@@ -15,5 +15,6 @@ namespace Zentenix.Define.IAP
 		NotLogin,	// ログインしていない
 		Purchasing,	// 決済中
 		None,		// 不明な状態
+		Success = 6,
 	}
 }

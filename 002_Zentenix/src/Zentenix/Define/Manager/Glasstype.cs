@@ -10,6 +10,9 @@ namespace Zentenix.Define.Manager
 		Silverframed,	//銀縁メガネ
 		Blackframed,	//黒ぶちメガネ
 		
+		Normal1 = 4,
+		Normal2 = 5,
+		Normal3 = 6,
 	}
 
 }

@@ -14,5 +14,7 @@ namespace Zentenix.Define.Player
 		/** BROWN_BLACK */	Brown_Black,
 		/** BLACK_BROWN */	Black_Brown,
 		/** BROWN_BROWN */	Brown_Brown,
+		None = 8,
+		Right = 9,
 	}
 }

@@ -11,5 +11,8 @@ namespace Zentenix.Define.Player
 		Blue,
 		White,
 		TeamColor,
+		Uniform = 6,
+		NONE = None,
+		Uniform1st = 7,
 	}
 }

@@ -8,5 +8,6 @@ namespace Zentenix.Define.Player
 		Center,		//中央
 		Left,		//左
 		Right,		//右
+		Scale_1 = 3,
 	}
 }

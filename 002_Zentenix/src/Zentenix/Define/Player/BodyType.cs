@@ -11,5 +11,8 @@ namespace Zentenix.Define.Player
 		Slim,			//スリム
 		Standard,		//標準
 		Fat,			//太め
+		Kumazou = 3,
+		Skinny = 4,
+		Weight = 5,
 	}
 }

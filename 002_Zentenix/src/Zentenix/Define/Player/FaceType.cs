@@ -30,5 +30,6 @@ namespace Zentenix.Define.Player
 		Yellow_9,
 		Yellow_10,
 		Yellow_11,
+		HgnToK_1 = 20,
 	}
 }

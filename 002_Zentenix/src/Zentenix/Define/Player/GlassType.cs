@@ -28,5 +28,23 @@ namespace Zentenix.Define.Player
 		/** 四角眼鏡 */	WireMetal,		//to_glass_7	= mMeganeShikaku4
 		/** 四角眼鏡 */	WireGold,		//to_glass_7	= mMeganeShikaku5
 		/** 四角眼鏡 */	WireWhite,		//to_glass_7	= mMeganeShikaku6
+		GLASS1 = 19,
+		SUNGLASS1 = 20,
+		GLOSSY1 = 21,
+		PINK1 = 22,
+		RIMLESS1 = 23,
+		TRANSPARENT1 = 24,
+		GLASS2 = 25,
+		SUNGLASS2 = 26,
+		GLOSSY2 = 27,
+		PINK2 = 28,
+		RIMLESS2 = 29,
+		TRANSPARENT2 = 30,
+		GLASS3 = 31,
+		SUNGLASS3 = 32,
+		GLOSSY3 = 33,
+		PINK3 = 34,
+		RIMLESS3 = 35,
+		TRANSPARENT3 = 36,
 	}
 }

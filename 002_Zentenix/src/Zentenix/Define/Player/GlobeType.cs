@@ -11,5 +11,6 @@ namespace Zentenix.Define.Player
 		/** RED */			Red,
 		/** BLUE */			Blue,
 		/** ORANGE */		Orange,
+		A1 = 5,
 	}
 }

@@ -13,5 +13,6 @@ namespace Zentenix.Define.Player
 		Short2,					//Hair.2.bRtsu.N.prefab
 		Long,					//Hair.3.bLbA.N.prefab
 		Short3,					//Hair.4.bRsB.N.prefab
+		Ponytail2 = 5,
 	}
 }

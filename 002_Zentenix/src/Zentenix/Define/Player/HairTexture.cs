@@ -14,5 +14,6 @@ namespace Zentenix.Define.Player
 		BlackPunch	= 3,
 		BrownCroppe	= 4,
 		Brown		= 5,
+		Black = 6,
 	}
 }

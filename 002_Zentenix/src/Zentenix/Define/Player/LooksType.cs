@@ -13,5 +13,7 @@ namespace Zentenix.Define.Player
 		None = 0,
 		Nowprinting = 1,
 		Dummy = 2,
+		UnCertifiedImage = 3,
+		DummyImage = 4,
 	}
 }

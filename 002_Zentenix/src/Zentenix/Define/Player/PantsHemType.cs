@@ -10,5 +10,8 @@ namespace Zentenix.Define.Player
 		/// </summary>
 		ShortHem,		//短い丈（標準）
 		LongHem,		//長い丈
+		Vertical = 2,
+		Long = 3,
+		None = 4,
 	}
 }

@@ -14,5 +14,23 @@ namespace Zentenix.Define.Player
 		Revival		=	3,		//復刻
 		Special		=	4,		//特殊
 
+		TOKEN = 5,
+		SPECIAL = Special,
+		GOSHOGURUMA = 6,
+		REVIVAL = Revival,
+		LEGEND = Legend,
+		NEW_COMER = NewComer,
+		SP = 7,
+		LegendNegotiation = 9,
+		NormalLower = 10,
+		NormalType = 11,
+		NormalTypeCapable = 12,
+		Empathy = 13,
+		Super = 14,
+		SECOND = 15,
+		BATTER = 16,
+		ORIGINAL = 17,
+		BIG_STAR = 18,
+		MY_BEST = 19,
 	}
 }

@@ -11,5 +11,13 @@ namespace Zentenix.Define.Player
 		Right,	//右
 		Left,	//左
 		Switch,	//両打ち
+		RIGHT = Right,
+		RHP = 3,
+		RightThrows = 4,
+		L = 5,
+		R = 6,
+		LEFT = Left,
+		BOTH = 7,
+		Swtich = 8,
 	}
 }

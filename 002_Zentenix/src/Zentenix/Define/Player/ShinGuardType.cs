@@ -10,5 +10,6 @@ namespace Zentenix.Define.Player
 		/// </summary>
 		None,	//なし
 		Exist,	//あり
+		SHIN = 2,
 	}
 }

@@ -11,5 +11,11 @@ namespace Zentenix.Define.Player
 		ShortSleeve,	//半袖
 		ThreeQuarter,	//七分袖
 		LongSleeved,	//長袖
+		LeftSleeveWhiteUpper = 3,
+		AllSleeveWhiteUpper = 4,
+		BothSleeveNone = 5,
+		Short = 6,
+		Long = 7,
+		LongPattern = 8,
 	}
 }

@@ -13,5 +13,6 @@ namespace Zentenix.Define.Player
 		Opening = 1,// 「2018-2019 オープニング選手」
 		Season = 2,	// その他の「2018-2019 シーズン選手」
 		Final = 3,	//	高卒ドラフト初日に使うデータ（17億）
+		CURRENT = 4,
 	}
 }

@@ -10,5 +10,7 @@ namespace Zentenix.Define.Player
 		Blue,
 		White,
 		TeamColor,
+		Uniform = 5,
+		Uniform1st = 6,
 	}
 }

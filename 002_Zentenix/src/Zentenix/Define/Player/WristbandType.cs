@@ -12,5 +12,8 @@ namespace Zentenix.Define.Player
 		WristShort,
 		WristLong,
 		FrontArm,
+		BRG1 = 4,
+		BRG2 = 5,
+		WRIST = 6,
 	}
 }

@@ -2,7 +2,6 @@ namespace Zentenix.ProtocolService.Param
 {
 	using System;
 	using System.Collections.Generic;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// The results are doubles; callers must not assume they are whole numbers.

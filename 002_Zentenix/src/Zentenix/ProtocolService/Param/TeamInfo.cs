@@ -2,7 +2,6 @@ namespace Zentenix.ProtocolService.Param
 {
 	using System;
 	using System.Collections.Generic;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// A team's full league state as the server sends it; several of the flags are ints rather than

@@ -1,7 +1,6 @@
 namespace Zentenix.ProtocolService.Param
 {
 	using System;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// Identifies a tournament together with the event it belongs to.

@@ -2,7 +2,6 @@ namespace Zentenix.ProtocolService.Param
 {
 	using System;
 	using System.Collections.Generic;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// gameCntList holds a count for each game in the round.

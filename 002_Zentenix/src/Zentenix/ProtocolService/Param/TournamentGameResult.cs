@@ -2,7 +2,6 @@ namespace Zentenix.ProtocolService.Param
 {
 	using System;
 	using System.Collections.Generic;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// A matchup between a left team and a right team, with a per-game breakdown in

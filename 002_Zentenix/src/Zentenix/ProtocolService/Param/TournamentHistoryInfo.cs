@@ -1,7 +1,6 @@
 namespace Zentenix.ProtocolService.Param
 {
 	using System;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// A past edition of a tournament, together with its champion.

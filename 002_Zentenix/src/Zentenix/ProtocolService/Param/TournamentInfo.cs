@@ -1,7 +1,6 @@
 namespace Zentenix.ProtocolService.Param
 {
 	using System;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// A tournament's schedule, entry limits and restrictions. The restrictions pair with From and

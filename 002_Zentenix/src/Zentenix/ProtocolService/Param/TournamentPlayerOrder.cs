@@ -1,7 +1,6 @@
 namespace Zentenix.ProtocolService.Param
 {
 	using System;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// One player's slot in a tournament order, with rarity and position.

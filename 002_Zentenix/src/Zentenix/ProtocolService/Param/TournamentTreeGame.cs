@@ -2,7 +2,6 @@ namespace Zentenix.ProtocolService.Param
 {
 	using System;
 	using System.Collections.Generic;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// One node of the bracket. leftTeamBlock and rightTeamBlock place each side in the tree.

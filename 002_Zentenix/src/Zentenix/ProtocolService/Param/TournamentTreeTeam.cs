@@ -1,7 +1,6 @@
 namespace Zentenix.ProtocolService.Param
 {
 	using System;
-	using Zentenix.ProtocolService.Enum;
 
 	/// <summary>
 	/// A team as it appears in the bracket, with a power value and a type.

@@ -1,7 +1,6 @@
 namespace Zentenix.ProtocolService.Param
 {
 	using System;
-	using Zentenix.ProtocolService.Enum;
 	
 	/// <summary>
 	/// The owner's profile and the team that owner runs.

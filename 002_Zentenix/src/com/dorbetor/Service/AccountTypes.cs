@@ -47,6 +47,16 @@ namespace com.dorbetor.Service {
 		/// Yahoo! ID。
 		/// </summary>
 		YahooId = 4,
+
+		/// <summary>
+		/// アカウントなし (キーを持たない)。
+		/// </summary>
+		None = -1,
+
+		/// <summary>
+		/// DorbetorId の別名。
+		/// </summary>
+		DORBETOR = DorbetorId,
 	}
 
 }
