@@ -417,7 +417,7 @@ namespace Zentenix
 
                         iconKeyHeader += "manager_";
 
-                        if (managerInfoSpec.ManagerType == (int)Zentenix.Define.Person.ManagerType.Legend)
+                        if (managerInfoSpec.ManagerType == (int)Zentenix.Define.CommonDefine.ManagerType.Legend)
                         {
                             iconKeyHeader += "legend";
                         }

@@ -867,7 +867,7 @@ namespace Zentenix
 		        return this.playerCardFrameSpecCategoryTable[(int)Define.CommonDefine.PlayerType.ORIGINAL_PLAYER].Common;
 		    }
 
-		    var spec = info.GetPlayerSpec();
+		    var spec = PlayerInfoExtends.GetPlayerSpec(info);
 		    // 選手種別に応じた枠の種別を選択
 		    Define.CommonDefine.PlayerType frameType;
 		    // Player types other than TOKEN and SPECIAL share the UNIQUE frame set.
@@ -911,7 +911,7 @@ namespace Zentenix
 		{
 			var spec = GetManagerSpec(info.planLineId);
 			// Original managers use the TOKEN frame set; every other manager uses UNIQUE.
-			var type = spec.ManagerType == (int)ManagerType.ORIGINAL_MANAGER ? Define.CommonDefine.PlayerType.TOKEN : Define.CommonDefine.PlayerType.UNIQUE;
+			var type = spec.ManagerType == (int)Define.CommonDefine.ManagerType.ORIGINAL_MANAGER ? Define.CommonDefine.PlayerType.TOKEN : Define.CommonDefine.PlayerType.UNIQUE;
 			var table = this.managerCardFrameSpecCategoryTable[(int)type];
 
 			// チームごとのカードが存在してかつ所属する球団チームの枠があったらそちらを選択

@@ -226,8 +226,8 @@ namespace Zentenix
                 baseballTeamSpecList = loader.GetAsset<BaseballTeamSpecList>();
             }
             baseballTeamSpec = baseballTeamSpecList.list;
-            // ToDictionary throws on a duplicate No, so team numbers must be unique.
-            baseballTeamSpecDic = baseballTeamSpec.ToDictionary(x => x.No, x => x);
+            // ToDictionary throws on a duplicate TeamNo, so team numbers must be unique.
+            baseballTeamSpecDic = baseballTeamSpec.ToDictionary(x => x.TeamNo, x => x);
             //NPB順番の生成
             NPBSortingOrder = new List<TeamNo>(new TeamNo[baseballTeamSpec.Count]);
             foreach (var spec in baseballTeamSpec)
@@ -570,7 +570,7 @@ namespace Zentenix
             int pitcherKeyIndex = 1;
             foreach (var spec in trainingResultScoreSpec)
             {
-                if (spec.Type == (int)TrainingResultScoreSpec.TypeValue.FIELDER)
+                if (spec.Type == (int)Zentenix.Training.TrainingType.FIELDER)
                 {
                     trainingFielderResultScoreSpecDic[fielderKeyIndex] = spec;
                     ++fielderKeyIndex;
@@ -718,7 +718,7 @@ namespace Zentenix
                 var specEventChoice = loader.GetAsset<EventChoiceSpecList>();
                 eventChoiceSpec = specEventChoice.list;
                 // ToDictionary throws on a duplicate ChoiceId.
-                eventChoiceSpecDic = eventChoiceSpec.ToDictionary(x => x.ChoiceId);
+                eventChoiceSpecDic = eventChoiceSpec.ToDictionary(x => x.Id);
             }
 
             // スタジアムデータの読み込み
@@ -778,7 +778,7 @@ namespace Zentenix
             yield return loader.LoadAsync<SkillMaterialTypeGroupSpecList>(AssetLoader.Type.Spec, "SkillMaterialTypeGroupSpecList");
             skillMaterialTypeGroupSpec = loader.GetAsset<SkillMaterialTypeGroupSpecList>().list;
             // ToDictionary throws on a duplicate Group.
-            skillMaterialTypeGroupSpecDic = skillMaterialTypeGroupSpec.ToDictionary(x => x.Group, x => x);
+            skillMaterialTypeGroupSpecDic = skillMaterialTypeGroupSpec.ToDictionary(x => x.GroupId, x => x);
 
             // トレーニングニュース設定値
             yield return loader.LoadAsync<TrainingNewsSpecList>(AssetLoader.Type.Spec, "TrainingNewsSpecList");
@@ -986,7 +986,7 @@ namespace Zentenix
             yield return loader.LoadAsync<QuestLinkInfoSpecList>(AssetLoader.Type.Spec, "QuestLinkInfoSpecList");
             questLinkInfoSpec = loader.GetAsset<QuestLinkInfoSpecList>().list;
             // ToDictionary throws on a duplicate LinkId.
-            questLinkInfoSpecDic = questLinkInfoSpec.ToDictionary(x => x.LinkId, x => x);
+            questLinkInfoSpecDic = questLinkInfoSpec.ToDictionary(x => x.QuestLink, x => x);
 
             //ユニフォームデータの読み込み
             yield return loader.LoadAsync<UniformSpecList>(AssetLoader.Type.Spec, "UniformSpecList");
@@ -998,12 +998,12 @@ namespace Zentenix
             //キャップデータの読み込み
             yield return loader.LoadAsync<UniformCapSpecList>(AssetLoader.Type.Spec, "UniformCapSpecList");
             uniformCapSpec = loader.GetAsset<UniformCapSpecList>().list;
-            uniformCapSpecDic = uniformCapSpec.ToDictionary(x => x.UniformCapId, x => x);
+            uniformCapSpecDic = uniformCapSpec.ToDictionary(x => x.CapId, x => x);
 
             //チームフォントデータの読み込み
             yield return loader.LoadAsync<UniformTeamFontSpecList>(AssetLoader.Type.Spec, "UniformTeamFontSpecList");
             uniformTeamFontSpec = loader.GetAsset<UniformTeamFontSpecList>().list;
-            uniformTeamFontSpecDic = uniformTeamFontSpec.ToDictionary(x => x.TeamFontId, x => x);
+            uniformTeamFontSpecDic = uniformTeamFontSpec.ToDictionary(x => x.FontId, x => x);
 
             //カラーデータの読み込み
             yield return loader.LoadAsync<UniformColorSpecList>(AssetLoader.Type.Spec, "UniformColorSpecList");
@@ -1013,20 +1013,20 @@ namespace Zentenix
             //ユニフォーム組み合わせ禁止設定値
             yield return loader.LoadAsync<UniformSetSpecList>(AssetLoader.Type.Spec, "UniformSetSpecList");
             uniformSetSpec = loader.GetAsset<UniformSetSpecList>().list;
-            uniformSetSpecDic = uniformSetSpec.ToDictionary(x => x.SetId, x => x);
+            uniformSetSpecDic = uniformSetSpec.ToDictionary(x => x.UniformSetId, x => x);
 
             //LOGOデータの読み込み
             yield return loader.LoadAsync<TeamLogoSpecList>(AssetLoader.Type.Spec, "TeamLogoSpecList");
             teamLogoSpec = loader.GetAsset<TeamLogoSpecList>().list;
-            // Counts only logos whose FreeFlg is false. Free logos are left out of teamLogoCount
+            // Counts only user logos (Logotype UserLogo). NPC logos are left out of teamLogoCount
             // but still appear in teamLogoSpecDic.
-            teamLogoCount = teamLogoSpec.FindAll(x => !x.FreeFlg).Count;
-            teamLogoSpecDic = teamLogoSpec.ToDictionary(x => x.LogoId, x => x);
+            teamLogoCount = teamLogoSpec.FindAll(x => x.Logotype == (int)Zentenix.Define.CommonDefine.LogoType.UserLogo).Count;
+            teamLogoSpecDic = teamLogoSpec.ToDictionary(x => x.TeamLogoId, x => x);
 
             // リアル用ユニフォームデータの読み込み
             yield return loader.LoadAsync<UniformRealSpecList>(AssetLoader.Type.Spec, "UniformRealSpecList");
             uniformRealSpec = loader.GetAsset<UniformRealSpecList>().list;
-            uniformRealSpecDic = uniformRealSpec.ToDictionary(x => x.RealUniformId, x => x);
+            uniformRealSpecDic = uniformRealSpec.ToDictionary(x => x.UniformId, x => x);
 
             // 球団名称ランダム用データの読み込み
             yield return loader.LoadAsync<TeamNameSpecList>(AssetLoader.Type.Spec, "TeamNameSpecList");

@@ -504,7 +504,7 @@ namespace Zentenix
             }
             else
             {
-                if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.TargetResultType.BaseSafe)
+                if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.RunnerResultType.Safe)
                 {
                     nameHash = ConstAnimatorStateName.RunnerSliding1;
                     matchTarget = AvatarTarget.RightFoot;
@@ -555,7 +555,7 @@ namespace Zentenix
                 if (Context.property.runnerActionInfo.ActionType == ConstBaseballCommon.RunnerActionType.Steal && !soundFlag)
                 {
                     BaseballSeUtility.PlayWithAisac(1021); // スライディング読み
-                    if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.TargetResultType.BaseSafe)
+                    if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.RunnerResultType.Safe)
                     {
                         BaseballSeUtility.PlayWithAisac(1013); // 到達したのでざわめき
                     }
@@ -571,7 +571,7 @@ namespace Zentenix
                     if (BaseballSceneQuery.IsLastHomeinRunner(CurrentAtBatData, Context.property.runnerActionInfo.CurrentBaseId) && !soundFlag)
                     {
                         // 率先ランナーのみ実行
-                        if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.TargetResultType.BaseSafe)
+                        if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.RunnerResultType.Safe)
                         {
                             BaseballSeUtility.PlayWithAisac(1014); // 到達したので「ランナー生還」
                         }
@@ -676,7 +676,7 @@ namespace Zentenix
                 if (Context.property.runnerActionInfo.ActionType == ConstBaseballCommon.RunnerActionType.Steal && !soundFlag)
                 {
                     BaseballSeUtility.PlayWithAisac(1021); // スライディング読み
-                    if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.TargetResultType.BaseSafe)
+                    if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.RunnerResultType.Safe)
                     {
                         BaseballSeUtility.PlayWithAisac(1013); // 到達したのでざわめき
                     }
@@ -692,7 +692,7 @@ namespace Zentenix
                     if (BaseballSceneQuery.IsLastHomeinRunner(CurrentAtBatData, Context.property.runnerActionInfo.CurrentBaseId) && !soundFlag)
                     {
                         // 率先ランナーのみ実行
-                        if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.TargetResultType.BaseSafe)
+                        if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.RunnerResultType.Safe)
                         {
                             BaseballSeUtility.PlayWithAisac(1014); // 到達したので「ランナー生還」
                         }

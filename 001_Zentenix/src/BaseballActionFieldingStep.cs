@@ -21,8 +21,8 @@ namespace Zentenix
             SetMatchTarget(nameHash, () =>
             {
                 // Only rotation toward the cover position is matched, over 0.2 to 1.0 of the clip.
-                animator.MatchTarget(UnityEngine.Vector3.zero, UnityEngine.Quaternion.LookRotation(vForward), AvatarTarget.Root,
-                                     new MatchTargetWeightMask(UnityEngine.Vector3.zero, 1f), 0.2f, 1f);
+                animator.MatchTarget(UnityEngine.Vector3.zero, UnityEngine.Quaternion.LookRotation(vForward), UnityEngine.AvatarTarget.Root,
+                                     new UnityEngine.MatchTargetWeightMask(UnityEngine.Vector3.zero, 1f), 0.2f, 1f);
             });
         }
 

@@ -142,7 +142,7 @@ namespace Zentenix
             if (CheckHomein(targetPosition) && !homeInFlag)
             {
                 // ホームインしたタイミングでスロー解除
-                if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.TargetResultType.BaseSafe &&
+                if (Context.property.runnerActionInfo.ResultType == ConstBaseballCommon.RunnerResultType.Safe &&
                     BaseballSceneQuery.IsLastHomeinRunner(CurrentAtBatData, Context.property.runnerActionInfo.CurrentBaseId))
                 {
                     homeInFlag = true;

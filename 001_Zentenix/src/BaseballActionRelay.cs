@@ -96,7 +96,7 @@ namespace Zentenix
             else
             {
                 // 送球しない場合のアニメーション
-                if (BaseballSceneQuery.GetBaseSituation(this.CurrentAtBatData) == ConstBaseballCommon.BaseSituation.None)
+                if (BaseballSceneQuery.GetBaseSituation(this.CurrentAtBatData) == ConstBaseballScene.BaseSituation.None)
                 {
                     // With no runners on base the no-throw motion is used; otherwise the no-relay
                     // one.

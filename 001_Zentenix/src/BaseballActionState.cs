@@ -210,6 +210,13 @@ namespace Zentenix
 
 
 
+		/// <summary>
+		/// この状態で動かす選手の Transform
+		/// </summary>
+		public Transform transform {
+			get { return Context.transform; }
+		}
+
 		public Animator animator {
 			get {
 				if (animatorInternal == null) {

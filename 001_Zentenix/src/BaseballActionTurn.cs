@@ -18,7 +18,7 @@ namespace Zentenix
             SetMatchTarget(ConstAnimatorStateName.FieldingTurn, () =>
             {
                 // Only rotation is matched, across the whole turn clip.
-                animator.MatchTarget(UnityEngine.Vector3.zero, qtn, AvatarTarget.Root, new MatchTargetWeightMask(UnityEngine.Vector3.zero, 1f), 0f, 1f);
+                animator.MatchTarget(UnityEngine.Vector3.zero, qtn, UnityEngine.AvatarTarget.Root, new UnityEngine.MatchTargetWeightMask(UnityEngine.Vector3.zero, 1f), 0f, 1f);
             });
         }
 

@@ -113,7 +113,7 @@ namespace Zentenix
 					// stands.
 					catchDirection = grabBallPosition.FlattenDirection(GetPosition(ConstBaseballScene.Area.Home));
 				}
-				else if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType != ConstBaseballScene.FieldingMoveType.NotMove)
+				else if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType != BaseballAnimationThrowSetup.CatchAnimationParameter.MoveType.Stand)
 				{
 					catchDirection = grabBallPosition.FlattenDirection(Context.transform.position);
 				}
@@ -145,7 +145,7 @@ namespace Zentenix
 
 				float nomalMoveAnimationSpeed = 1.0F;
                 Context.property.fieldingSetting.normalizedTime = 0;
-				if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType == ConstBaseballScene.FieldingMoveType.NotMove)
+				if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType == BaseballAnimationThrowSetup.CatchAnimationParameter.MoveType.Stand)
 				{
 					stopDistance = 0;
 					Context.property.fieldingSetting.moveStopAnimationNameHash = GetMoveStopAnimationNameHash(grabBallPosition);
@@ -341,7 +341,7 @@ namespace Zentenix
 			{
 				ChangeState(BaseballActionState.FieldingCatchWait);
 			}
-			else if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType == ConstBaseballScene.FieldingMoveType.NotMove)
+			else if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType == BaseballAnimationThrowSetup.CatchAnimationParameter.MoveType.Stand)
 			{
 				distance = Context.transform.position.FlattenMagnitude(catchAnimationStartPosition);
 				// Either getting inside stop range or running out of dash time starts the stop; on

@@ -24,6 +24,7 @@ namespace Zentenix {
                 RightBackDash,
                 LeftBackDash,
                 All,
+                JogLeftOrRight = Jog,
             }
             public enum HeightType
             {

@@ -68,7 +68,12 @@ namespace Zentenix
             /// <summary>
             /// 座標から動かさない
             /// </summary>
-            Fixed
+            Fixed,
+
+            /// <summary>
+            /// 打球位置（捕球位置データを使わない）
+            /// </summary>
+            HitLocation
         }
 
         /// <summary>

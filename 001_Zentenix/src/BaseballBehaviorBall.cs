@@ -201,7 +201,7 @@ namespace Zentenix
 			BaseballSceneAtBatData userData = message.GetUserData<BaseballSceneAtBatData> ();
 			// Catch only triggers a scene change for a valid scene type, while impact below does
 			// so only for INVALID; the two checks are opposite.
-			if (userData.SceneType != ConstBaseballScene.PlaySceneType.INVALID)
+			if (userData.SceneType != ConstBaseballScene.SceneType.None)
 			{
 				if( BaseballSceneQuery.IsFieldingScene(userData) ){
 					ToFieldingScene (userData);
@@ -214,7 +214,7 @@ namespace Zentenix
 		private void ResponseImpactBall(BaseballEventMessage message)
 		{
 			BaseballSceneAtBatData userData = message.GetUserData<BaseballSceneAtBatData> ();
-			if(userData.SceneType==ConstBaseballScene.PlaySceneType.INVALID){
+			if(userData.SceneType==ConstBaseballScene.SceneType.None){
 				if( BaseballSceneQuery.IsFieldingScene(userData) ){
 					ToFieldingScene (userData);
 				}else{

@@ -293,7 +293,7 @@ namespace Zentenix
         {
             BaseballSceneAtBatData data = message.GetUserData<BaseballSceneAtBatData>();
 
-            if (data.SceneType == ConstBaseballCommon.SceneType.Fielding)
+            if (data.SceneType == Baseball.ConstBaseballScene.SceneType.Fielding)
             {
                 BaseballSceneFielderThrowingInfoRawData thrown = BaseballSceneQuery.GetFirstAction(data);
 

@@ -38,6 +38,10 @@ namespace Zentenix
         public static readonly Vector3 playerPositionOffset = new Vector3(0, 1, 0);
 
         protected BaseballCameraObserver CameraObserver { get { return BaseballCameraObserver.Instance; } }
+        /// <summary>
+        /// 動かすカメラの Transform
+        /// </summary>
+        protected Transform transform { get { return Context.transform; } }
         protected BaseballSceneAtBatData CurrentAtBatData { get { return BaseballPlaybackEngine.Instance.baseballSceneData.CurrentAtBatData; } }
 
         protected BaseballCameraMonoBehavior.CameraState cameraState = new BaseballCameraMonoBehavior.CameraState();

@@ -416,7 +416,7 @@ namespace Zentenix {
 
 			// 6回以下なら、1,3塁
 			List<BaseballSceneAtBatData> digestPinchList = pinchScores.FindAll(obj => obj.InningNo <= 5 
-			                                                                       && BaseballSceneQuery.GetBaseSituation(obj) >= ConstBaseballScene.BaseSituationType.OneThird);
+			                                                                       && BaseballSceneQuery.GetBaseSituation(obj) >= ConstBaseballScene.BaseSituation.FirstAndThird);
 			if(digestPinchList != null && digestPinchList.Count > 0)
 			{
 				for(int i=0 ; i<digestPinchList.Count ; i++)
@@ -430,7 +430,7 @@ namespace Zentenix {
 
 			// 6回以上なら、1,2塁以上
 			digestPinchList = pinchScores.FindAll(obj => obj.InningNo >= 6 
-			                                             && BaseballSceneQuery.GetBaseSituation(obj) >= ConstBaseballScene.BaseSituationType.OneSecond);
+			                                             && BaseballSceneQuery.GetBaseSituation(obj) >= ConstBaseballScene.BaseSituation.FirstAndSecond);
 			if(digestPinchList != null && digestPinchList.Count > 0)
 			{
 				for(int i=0 ; i<digestPinchList.Count ; i++)
@@ -445,7 +445,7 @@ namespace Zentenix {
 			// ３振/6-4-3,6-3もピンチ
 			List<BaseballSceneAtBatData> digestPinchKOrDPList = pinchScores.FindAll(obj => (obj.PitBatResult == ConstBaseballScene.PitBatType.StrikeOut 
 			                                                                               || BaseballSceneQuery.IsDoublePlay(obj)) 
-			                                                                           && BaseballSceneQuery.GetBaseSituation(obj) >= ConstBaseballScene.BaseSituationType.OneThird);
+			                                                                           && BaseballSceneQuery.GetBaseSituation(obj) >= ConstBaseballScene.BaseSituation.FirstAndThird);
 			for(int i=0 ; i<digestPinchKOrDPList.Count ; i++)
 			{
 				int sceneId = digestPinchKOrDPList[i].SceneId;

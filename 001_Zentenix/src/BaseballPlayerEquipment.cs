@@ -26,7 +26,12 @@ namespace Zentenix
 			Hair,
 			Head,
 			LeftToe,
-			RightToe
+			RightToe,
+			// 投げ手から見たグラブ側・素手側（右投げならグラブは左手）
+			GLOVE_RIGHT = LeftHand,
+			GLOVE_LEFT = RightHand,
+			BARE_RIGHT = RightHand,
+			BARE_LEFT = LeftHand,
 		}
 
 		/// <summary>

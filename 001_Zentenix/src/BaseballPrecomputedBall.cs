@@ -138,7 +138,7 @@ namespace Zentenix
 
             isForceLook = false;
 
-            if (at.SceneType == ConstBaseballScene.Scene.BattedResult)
+            if (at.SceneType == ConstBaseballScene.SceneType.Batted)
             {
                 var firstAction = BaseballSceneQuery.GetFirstAction(at);
 

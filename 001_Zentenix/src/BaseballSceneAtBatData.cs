@@ -851,6 +851,26 @@ namespace Zentenix {
 				return "----";
 			} }
 
+		// 次打者表示で並べる人数
+		public const int NextBatterNum = 3;
+
+		/// <summary>
+		/// 次打者表示用：この打席の打者から NextBatterNum 人分の攻撃側の選手。
+		/// キーは 0 始まりの打順（9 番の次は 1 番に戻る）で、打順の順に並ぶ。
+		/// </summary>
+		public System.Collections.Generic.Dictionary<int, BaseballScenePlayerData> playerStatsData { get {
+				var ret = new System.Collections.Generic.Dictionary<int, BaseballScenePlayerData>();
+				BaseballSceneTeamData team = sceneData.GetTeamData(TeamSide);
+				for (int i = 0; i < NextBatterNum; i++) {
+					int order = (BattingOrderNo + i) % 9;
+					BaseballScenePlayerData playerData = team.getPlayerDataFromRosterIndex (offenseBattingOrder [order]);
+					if (playerData != null) {
+						ret [order] = playerData;
+					}
+				}
+				return ret;
+			} }
+
 		public int getDefenseRosterIndexFromPositionId (ConstBaseballCommon.PosId posId) {
 			if (null != defenseFieldingOrder && defenseFieldingOrder.Length > 0) {
 				switch (posId) {

@@ -350,10 +350,10 @@ namespace Zentenix
                 battedParameter.SetBattedSpeed (persistentData.sceneDebugSetup.dataList [index].battedSpeed);
                 // Presets fill only the first throw entry; the other entries keep their current
                 // values.
-                throwParameter.SetThrowTargetBaseId (0, persistentData.sceneDebugSetup.dataList [index].throwTarget);
-                throwParameter.SetThrowResult (0, persistentData.sceneDebugSetup.dataList [index].throwResult);
-                throwParameter.SetCatchPlaeyrPosId (0, persistentData.sceneDebugSetup.dataList [index].catchFielder);
-                throwParameter.SetCatchResult (0, persistentData.sceneDebugSetup.dataList [index].catchResult);
+                throwParameter.SetThrowTargetBaseId (0, persistentData.sceneDebugSetup.dataList [index].throwParamList[0].throwTarget);
+                throwParameter.SetThrowResult (0, persistentData.sceneDebugSetup.dataList [index].throwParamList[0].throwResult);
+                throwParameter.SetCatchPlaeyrPosId (0, persistentData.sceneDebugSetup.dataList [index].throwParamList[0].catchFielder);
+                throwParameter.SetCatchResult (0, persistentData.sceneDebugSetup.dataList [index].throwParamList[0].catchResult);
             }
         }
 
@@ -369,7 +369,7 @@ namespace Zentenix
             battedParameter.SetBattedPositionX (baseballSceneData.BattedResultInfo.m_battedBallCatchPosition.x);
             battedParameter.SetBattedPositionY (baseballSceneData.BattedResultInfo.m_battedBallCatchPosition.y);
             battedParameter.SetBattedBallType(baseballSceneData.BattedResultInfo.BattedBallType);
-            battedParameter.SetBattedPositionType(baseballSceneData.BattedResultInfo.BattedBallPosition);
+            battedParameter.SetBattedPositionType(baseballSceneData.BattedResultInfo.BattedBallPosId);
             if (persistentData.currentPrecompiledData.battedDetail != null) {
                 battedParameter.SetBattedSpeed (persistentData.currentPrecompiledData.battedDetail.kmPerHour);
             }
@@ -515,7 +515,7 @@ namespace Zentenix
             tempAtbatData.battedPositionX = baseballSceneData.BattedResultInfo.m_battedBallCatchPosition.x;
             tempAtbatData.battedPositionY = baseballSceneData.BattedResultInfo.m_battedBallCatchPosition.y;
             tempAtbatData.battedBallType = baseballSceneData.BattedResultInfo.BattedBallType;
-            tempAtbatData.battedPositionId = baseballSceneData.BattedResultInfo.BattedBallPosition;
+            tempAtbatData.battedPositionId = baseballSceneData.BattedResultInfo.BattedBallPosId;
             if (persistentData.currentPrecompiledData.battedDetail != null) {
                 tempAtbatData.battedSpeed = persistentData.currentPrecompiledData.battedDetail.kmPerHour;
             }
@@ -555,7 +555,7 @@ namespace Zentenix
             baseballSceneData.BattedResultInfo.m_battedBallCatchPosition.x = tempAtbatData.battedPositionX;
             baseballSceneData.BattedResultInfo.m_battedBallCatchPosition.y = tempAtbatData.battedPositionY;
             baseballSceneData.BattedResultInfo.m_battedBallType = tempAtbatData.battedBallType;
-            baseballSceneData.BattedResultInfo.m_battedBallPosition = tempAtbatData.battedPositionId;
+            baseballSceneData.BattedResultInfo.m_battedBallPosId = tempAtbatData.battedPositionId;
             if (persistentData.currentPrecompiledData.battedDetail != null) {
                 persistentData.currentPrecompiledData.battedDetail.kmPerHour = tempAtbatData.battedSpeed;
             }

@@ -119,6 +119,7 @@ namespace Zentenix
 
     // 守備関連の情報
     public BaseballScenePersistentData.FieldingInfomation fieldingInformation = new FieldingInfomation();	///< フィールディング情報
+    public BaseballSceneDebugSetup sceneDebugSetup;	///< デバッグ用シーン設定（シーンで設定、BaseballSceneDebugWindow が読む）
 
     // 走者の進塁情報
     public class RunnerInfor

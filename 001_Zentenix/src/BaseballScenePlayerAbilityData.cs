@@ -26,7 +26,8 @@ public class BaseballScenePlayerAbilityData
         Eye,            // コースの見え方
         Catching,       // キャッチャー捕球
         Throwing,       // キャッチャー送球
-        Num
+        Num,
+        TYPE_NUM = Num
     }
 
     [SerializeField]

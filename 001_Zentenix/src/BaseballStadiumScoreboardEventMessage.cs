@@ -11,6 +11,7 @@ namespace Zentenix
 			Switch,		// 試合直前
 			InningChange,	// イニング変更（裏表が変わる）
 			GameSet,	// ゲーム終了
+			RequestInitial = Open,	// 初期表示（Open と同じ）
 		}
 
 		public State requestState;

@@ -237,13 +237,9 @@ namespace Zentenix
 
 				BaseballScenePlayerData playerData2 = data.Value;
 
-				PlayerSpec spec = MonoBehaviourSingleton<PlayerSpecManager>.Instance.FindFromAll(playerData2.playerResId);
+				PlayerSpec spec = BaseballPlayerSpecProxy.GetPlayerSpec(playerData2.PersonalInfo);
 				nextBatterName[index].text = sceneData.GetTeamPlayerName(playerData2);
-				// The callback reads index when it runs. If the material arrives after index++ has
-				// run, the image goes into the next slot, or past the end of the array.
-				teamData.GetMaterial(sceneData.GetTeamPlayerId(playerData2), (Material material)=> {
-					this.nextBatterImage[index].material = material;
-				});
+				yield return StartCoroutine(CoLoadPlayerMiddleImage(spec, playerData2.PersonalInfo.IsMyself, this.nextBatterImage[index]));
 				index++;
 				// Fills one batter per frame.
 				yield return null;

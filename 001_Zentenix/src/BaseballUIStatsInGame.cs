@@ -107,7 +107,7 @@ namespace Zentenix
 			GameObject visitorLump =  UnityExtention.FindChild( inningSide[ 0 ], "Lump", true );
 			GameObject homeLump =  UnityExtention.FindChild( inningSide[ 1 ], "Lump", true );
 			// Both team panels stay visible. Only the "Lump" marker moves to the side now batting.
-			if( atbatData.InningSide == Zentenix.Baseball.ConstBaseballScene.InningSide.Top )
+			if( atbatData.InningSide == ConstBaseballCommon.InningSide.Top )
 			{
 				inningSide[ 0 ].SetActive( true );
 				inningSide[ 1 ].SetActive( true );

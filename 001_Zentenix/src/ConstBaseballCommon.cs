@@ -23,6 +23,7 @@ namespace Zentenix
 			/// so it falls outside those arrays.
 			/// </summary>
 			Num = 4,
+			HomeBase = Home,
 		}
 
 		public enum BattedBallStrengthType
@@ -62,6 +63,16 @@ namespace Zentenix
 			Out = 4,
 			Foul = 5,
 			Num = 6,
+			Doubleplay = 7,
+			Fineplay = 8,
+			HomeRun = 9,
+			Three = 10,
+			Two = 11,
+			Bunt = 12,
+			/// <summary>
+			/// A pitch-bat scene (no batted ball) keeps the default None in the batted result field.
+			/// </summary>
+			Pit_Bat = None,
 		}
 
 		public enum BattingOrder
@@ -178,6 +189,7 @@ namespace Zentenix
 			Side = 2,
 			CantCatch = 3,
 			Num = 4,
+			Failure = 5,
 		}
 
 		public enum FielderShift
@@ -295,6 +307,8 @@ namespace Zentenix
 			NoHitNoRun = 15,
 			Shutout = 16,
 			Num = 17,
+			No1Hit = 18,
+			AtbatHomerun = 19,
 		}
 
 		public enum PitchingForm
@@ -405,6 +419,11 @@ namespace Zentenix
 			/// </summary>
 			Outer = 6,
 			ToOuter = 7,
+			LeftField = Left,
+			/// <summary>
+			/// Fielding reaction is kept for seven positions (pitcher to shortstop, then one for the outfield).
+			/// </summary>
+			PositionNum = 7,
 		}
 
 		public enum PositionAreaType
@@ -444,6 +463,8 @@ namespace Zentenix
 			Su = 18,
 			Cl = 19,
 			Num = 20,
+			Pitcher = Sp,
+			PlayerNum = Num,
 		}
 
 		public enum RunnerActionType
@@ -466,6 +487,7 @@ namespace Zentenix
 			TouchOut = 2,
 			FlyOut = 3,
 			Num = 4,
+			Out = 5,
 		}
 
 		public enum SlidingType
@@ -525,6 +547,8 @@ namespace Zentenix
 			Visitor = 0,
 			Home = 1,
 			Num = 2,
+			Away = Visitor,
+			A = Visitor,
 		}
 
 		public enum TeamStats

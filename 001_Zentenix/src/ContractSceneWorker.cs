@@ -349,7 +349,7 @@ namespace Zentenix {
 			setTeamOrder.onReceiveResponse += ( ProtocolServiceBase service ) =>
 			{
 				GetContractTicket.Response response = service.responseObject as GetContractTicket.Response;
-				if (response.status == (int)ProtocolStatus.kOK)
+				if (response.status == (int)ProtocolStatusCode.OK)
 				{
 				}
 				else
@@ -374,7 +374,7 @@ namespace Zentenix {
 			api.onReceiveResponse += ( ProtocolServiceBase service ) =>
 			{
 				ExtensionContract.Response response = service.responseObject as ExtensionContract.Response;
-				if (response.status == (int)ProtocolStatus.kOK)
+				if (response.status == (int)ProtocolStatusCode.OK)
 				{
 				}
 				else
@@ -398,7 +398,7 @@ namespace Zentenix {
 			getManagerCardInfo.onReceiveResponse += ( ProtocolServiceBase service ) =>
 			{
 				GetManagerCardInfo.Response response = service.responseObject as GetManagerCardInfo.Response;
-				if (response.status == (int)ProtocolStatus.kOK)
+				if (response.status == (int)ProtocolStatusCode.OK)
 				{
 					if (onAction != null)
 					{
@@ -435,7 +435,7 @@ namespace Zentenix {
 			api.onReceiveResponse += ( ProtocolServiceBase service ) =>
 			{
 				GetManagerInfo.Response response = service.responseObject as GetManagerInfo.Response;
-				if (response.status == (int)ProtocolStatus.kOK)
+				if (response.status == (int)ProtocolStatusCode.OK)
 				{
 					if( onAction != null )
 					{

@@ -83,6 +83,7 @@ namespace Zentenix
         {
             Close,
             Next,
+            Score = Close,	// 閉じた後はトップで試合ごとのスコアを見られる
         };
 
 		/// <summary>

@@ -330,7 +330,7 @@ namespace Zentenix
         /// <summary>
         /// The argument is ignored; the camera is always deactivated.
         /// </summary>
-        public void SetupCamera(bool active)
+        public void SetupCamera(bool active = false)
         {
             m_cameraObject.gameObject.SetActive(false);
 		}

@@ -2,10 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Gsc.App;
-using Gsc.Localization;
-using Gsc.UI;
-using Gsc.Network;
+using EventTextWildCard = Zentenix.TextWildCard;
 
 using Zentenix.ProtocolService.Param;
 using static Zentenix.Define.CommonDefine;

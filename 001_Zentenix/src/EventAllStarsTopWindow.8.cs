@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using TutorialStep = Zentenix.Define.CommonDefine.TutorialStep;
-using Zentenix.Utility;
 
 namespace Zentenix
 {

@@ -89,10 +89,10 @@ namespace Zentenix {
 				// never makes another server request.
 				SeasonLogList = new List<Param.EventLog>(res.eventLogs.FindAll(x=>x.category == (int)Event.EventLogType.Season).ToList());
 				TeamLogList = new List<Param.EventLog>(res.eventLogs.FindAll(x => x.category == (int)Event.EventLogType.Team).ToList());
-				TownLogList = new List<Param.EventLog>(res.eventLogs.FindAll(x => x.category == (int)Event.EventLogType.Town).ToList());
+				TownLogList = new List<Param.EventLog>(res.eventLogs.FindAll(x => x.category == (int)Event.EventLogType.Hometown).ToList());
 
 				// Get textValues(type==5).
-				var bPlayerCount = EventLogList.FindAll(e => e.textValues.FindAll(t => t.type == (int)Event.TextValueType.OriginalPlayer) != null);
+				var bPlayerCount = EventLogList.FindAll(e => e.textValues.FindAll(t => t.type == (int)Event.EventLogValueType.Original) != null);
                 
 				// Collects every OriginalPlayer id across all entries so their details can be
 				// fetched in one request before any row is drawn.
@@ -101,7 +101,7 @@ namespace Zentenix {
 				foreach (var item in bPlayerCount)
 				{
 					valueIDList.AddRange(
-						item.textValues.FindAll(t => t.type == (int)Event.TextValueType.OriginalPlayer).Select(v => v.value));
+						item.textValues.FindAll(t => t.type == (int)Event.EventLogValueType.Original).Select(v => v.value));
 				}
 
 				// With no original players the panel opens straight away; with some, it waits for

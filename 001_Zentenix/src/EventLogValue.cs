@@ -126,7 +126,7 @@ namespace Zentenix
 			if (eventLogSet == null)
 			{
 				// Classify acquisition besides event dispatch or not data.
-				if (eventlog.category == (int)Event.EventLogType.Town)
+				if (eventlog.category == (int)Event.EventLogType.Hometown)
 				{
 
 					// A town entry uses set -1, or set -3 when it carries a TownCfgId value.
@@ -289,12 +289,12 @@ namespace Zentenix
 				// From the fifth value on, or at a UnitCount value, non-MONEY lists stop. For a
 				// player list, the rest become an "etc." count. Example: seven values stop at
 				// index 5, so REST = 7 - 5 + 1 = 3.
-				if (value.type == (int)Event.TextValueType.UnitCount || index > 4)
+				if (value.type == (int)Event.EventLogValueType.None || index > 4)
 				{
 
 					if (wild != (int)TextWildCard.MONEY)
 					{
-						long unit = value.type == (int)Event.TextValueType.UnitCount ? value.value : valueList.Count - index + 1;
+						long unit = value.type == (int)Event.EventLogValueType.None ? value.value : valueList.Count - index + 1;
 
 						if (wild == (int)TextWildCard.PLAYER || wild == (int)TextWildCard.PLAYER_SHORT)
 						{
@@ -342,7 +342,7 @@ namespace Zentenix
 			}
 			switch (value.type)
 			{
-				case (int)Event.TextValueType.UnitCount:
+				case (int)Event.EventLogValueType.None:
 					if (wild == (int)TextWildCard.ACQUIRE_POINT)
 					{
 						// The value must be 1 to 6 for LeagueRankDictionary; other values throw.
@@ -358,7 +358,7 @@ namespace Zentenix
 						dispText = CreateUnit(value.value, (TextWildCard)wild);
 					}
 					break;
-				case (int)Event.TextValueType.Item:
+				case (int)Event.EventLogValueType.Item:
 					var itemSpec = ApplicationModel.Instance.GetItemSpec((int)value.value);
 					if (itemSpec != null)
 					{
@@ -370,7 +370,7 @@ namespace Zentenix
 					}
 					break;
 
-				case (int)Event.TextValueType.Facility:
+				case (int)Event.EventLogValueType.Building:
 					var spec1 = ApplicationModel.Instance.GetCapitalizedBuildingSpec((int)value.value);
 					if (spec1 != null && wild == (int)TextWildCard.COMPANY)
 					{
@@ -387,7 +387,7 @@ namespace Zentenix
 					}
 					break;
 
-				case (int)Event.TextValueType.Player:
+				case (int)Event.EventLogValueType.Player:
 					var playerSpec = ApplicationModel.Instance.GetPlayerSpec((int)value.value);
 					if (playerSpec != null)
 					{
@@ -410,7 +410,7 @@ namespace Zentenix
 					}
 					break;
 				
-				case(int)Event.TextValueType.OriginalPlayer:
+				case(int)Event.EventLogValueType.Original:
 					// This lookup depends on the original-player info fetched by the scene worker
 					// before the panel is filled.
 					var originalPlayerSpec = ApplicationModel.Instance.GetOriginalPlayerSpec(value.value, true);
@@ -435,7 +435,7 @@ namespace Zentenix
 					}
 					break;
 					
-				case (int)Event.TextValueType.Manager:
+				case (int)Event.EventLogValueType.Manager:
 					var managerSpec = ApplicationModel.Instance.GetManagerSpec((int)value.value);
 					if (managerSpec != null)
 					{
@@ -458,14 +458,14 @@ namespace Zentenix
 					}
 					break; 
 
-				case (int)Event.TextValueType.TukuballCount:
+				case (int)Event.EventLogValueType.Stone:
 					dispText = GetText(TextId.COMM_TUKUBALL_COUNT,  new Dictionary<TextWildCard, string>()
 					{
 						{(TextWildCard)TextWildCard.TUKUBALL_NUM,value.value.ToString()}
 					});
 					break;
 
-				case (int)Event.TextValueType.SupportLevel:
+				case (int)Event.EventLogValueType.Friend:
 					dispText = GetText(TextId.MAIN_MAINMENU_STATUS_SUPPORT,  new Dictionary<TextWildCard, string>()
 					{
 						{(TextWildCard)TextWildCard.SUPPORT_LEVEL,value.value.ToString()}
@@ -479,7 +479,7 @@ namespace Zentenix
 					// A TownCfgId only picks the template, set -3, so it adds no text.
 					break;
 
-				case (int)Event.TextValueType.PennantMedalCount:
+				case (int)Event.EventLogValueType.PennantMedal:
 
 					var dictionary = new Dictionary<TextWildCard, string>()
 					{
@@ -509,7 +509,7 @@ namespace Zentenix
 
 			if (eventLogSet == null)
 			{
-				if (eventlog.category == (int)Event.EventLogType.Town)
+				if (eventlog.category == (int)Event.EventLogType.Hometown)
 				{
 					// Town fallback uses the same -1 and -3 choice as SetEventLogValue.
 					eventLogSet = Event.TextEventLogTable.GetEventLogSet(-1);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Zentenix.ProtocolService.Param;
+using Response = Zentenix.ProtocolService.GetEventAllStarsResult.Response;
 
 namespace Zentenix
 {

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using Zentenix;
 using Zentenix.ProtocolService.Param;
+using Response = Zentenix.ProtocolService.GetPennantReward.Response;
 
 namespace Zentenix
 {

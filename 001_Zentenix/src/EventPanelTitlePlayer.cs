@@ -211,15 +211,15 @@ public class EventPanelTitlePlayer : EventPanel
 			MiniCardDrawer minicard = minicardObject.GetComponent<MiniCardDrawer>();
 			// The vote flag is read from cardInfo[4] only when that slot exists; shorter lists
 			// give 0. cardInfo[0] to [2] are read without a length check.
-			int voteFlag = titleInfo.playerInfo.cardInfo.Count >= 5 ? titleInfo.playerInfo.cardInfo[4] : 0;
+			int voteFlag = titleInfo.playerInfo.cardInfo.Count >= 5 ? (int)titleInfo.playerInfo.cardInfo[4] : 0;
 			if(titleInfo.playerInfo.cardInfo[0] == (int)Zentenix.Define.Player.Rarity.DEFAULT) //  デフォルトキャラの場合はチームロゴテクスチャに差し替える
 			{
 				minicard.SetOriginalTeamLogo(titleInfo.playerInfo.teamLogo);  
 			}
 			minicard.SetPlayerInfo(spec, 
 			                       (Zentenix.Define.Player.Rarity)titleInfo.playerInfo.cardInfo[0],
-			                       titleInfo.playerInfo.cardInfo[1],
-			                       titleInfo.playerInfo.cardInfo[2],
+			                       (int)titleInfo.playerInfo.cardInfo[1],
+			                       (int)titleInfo.playerInfo.cardInfo[2],
 						           (titleInfo.playerInfo.teamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
 								   ,voteFlag);
 			// The lambda captures this iteration's titleInfo. Each card therefore opens its own

@@ -7,7 +7,6 @@ using UnityEngine;
 
 using static Zentenix.Define.CommonDefine;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.ReverseProtocolService;
 using static Zentenix.ProtocolService.ExtensionContract;
 
 

@@ -1,7 +1,6 @@
 namespace Zentenix
 {
 	using Define;
-	using Model;
 
 	using System;
 	using System.Collections;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Zentenix;
 using Zentenix.Define;
-using Zentenix.Define.FanClub;
 
 namespace Zentenix
 {

@@ -509,7 +509,7 @@ namespace Zentenix
 
 			// Counts cards whose compStatus is not NONE. The shine sound plays only when there is
 			// at least one.
-			int lvCount = infoList.Where(i => !(i.hitplayerInfo.compStatus == (int)ScoutCard.CompStatus.NONE)).Count();
+			int lvCount = infoList.Where(i => !(i.hitplayerInfo.compStatus == (int)Zentenix.Scout.ScoutResultType.Normal)).Count();
 			resultWindow.presentReturnButton.gameObject.SetActive(true);
 			// 戻るボタンをクリックした時の処理を登録
 			EventDelegate.Add(resultWindow.presentReturnButton.onClick, PanelClose);

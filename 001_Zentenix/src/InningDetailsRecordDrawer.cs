@@ -67,7 +67,7 @@ namespace Zentenix
 				}
 				// Shows the small NPB logo only when a spec was found and its PetmarkId is a key
 				// in NPBTeamSpriteDictionary; in every other case the normal team logo is shown.
-				if (spec != null && NPBTeamMatchPanel.NPBTeamSpriteDictionary.ContainsKey((int)spec.PetmarkId))
+				if (spec != null && NPBTeamMatchPanel.NPBTeamSpriteDictionary.ContainsKey(spec.PetmarkId))
 				{
 					// 出場チームがNPBチームの場合は、NPBマーク表示
 					MonoBehaviourSingleton<TeamLogoManager>.Instance.

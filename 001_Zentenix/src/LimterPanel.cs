@@ -57,7 +57,7 @@ namespace Zentenix
 			EventDelegate.Add( this.Buttons.Scout.onClick , new EventDelegate.Callback( this.OnClickScout ) );
 
 			// The cue receiver is removed in OnDestroy; both must stay paired.
-			AddCueReceiver( Cue.Stream.Scout , ( object )this );
+			AddCueReceiver( Cue.Stream.Scout , this );
 
 			this.MainPanel = FindElement<ScoutMainPanel>();
 
@@ -219,7 +219,7 @@ namespace Zentenix
 				yield return this.WaitTask( service );
 
 				//切れ目演出
-				if( service.statusCode == ProtocolStatusCode.ScoutConfirmationNG )
+				if( service.statusCode == ProtocolStatusCode.ErrorScoutPlaySpecialTime )
 				{
 					yield return this.StartCoroutine( this.scoutScene.CoRequestGetScoutInfo( false ) );//スカウト情報リクエスト
 					//トップ画面切り換えチェック
@@ -233,7 +233,7 @@ namespace Zentenix
 				}
 
 				//プログラム側でスカウト可能な判定
-				if( service.statusCode != ProtocolStatusCode.NoError )
+				if( service.statusCode != ProtocolStatusCode.OK )
 				{
 					isWork = false;
 					continue;

@@ -8,7 +8,6 @@ using static Zentenix.Define.TutorialScenario;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Quest;
-using Zentenix.Quest.RookieQuestSceneManga;
 
 namespace Zentenix
 {
@@ -1366,7 +1365,7 @@ namespace Zentenix
 			PlayerImage.Name.text = spec.FullName;
 
 			// 帽子
-			if (spec.MainPosition >= (int)CommonDefine.Position.OUTFIELDER)
+			if ((int)spec.MainPosition >= (int)CommonDefine.Position.OUTFIELDER)
 			{
 				PlayerImage.BatterCap.SetActive(true);
 				PlayerImage.PitcherCap.SetActive(false);
@@ -1385,7 +1384,7 @@ namespace Zentenix
 				if (count == 0)
 				{
 					// ミート or 防御
-					if (spec.MainPosition >= (int)CommonDefine.Position.OUTFIELDER)
+					if ((int)spec.MainPosition >= (int)CommonDefine.Position.OUTFIELDER)
 					{
 						label.text = GameScoreUtility.FixBatting(successPlayer.player.results[count]);
 					}
@@ -2043,7 +2042,7 @@ namespace Zentenix
 				// Input stays blocked from scene creation until the scene's onInitialized handler
 				// releases it.
 				WindowManager.InputGuard(true);
-				m_beginnersLeagueSceneManager = BeginnersLeagueSceneManager.CreateSceneManager();
+				m_beginnersLeagueSceneManager = BeginnersLeagueSceneManager.CreateSceneManager(null);
 				uiSys.AddUIScene(m_beginnersLeagueSceneManager);
 				if(isEntrySelect)
 				{

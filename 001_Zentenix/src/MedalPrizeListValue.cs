@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
 using static Zentenix.Define.CommonDefine;
 using Zentenix.Define.Player;
-using Zentenix.Define.MedalMatch;
 using Rarity = Zentenix.Define.CommonDefine.Rarity;
 namespace Zentenix
 {

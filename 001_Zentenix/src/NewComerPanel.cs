@@ -46,7 +46,7 @@ namespace Zentenix
 
 		private void Start()
 		{
-			AddCueReceiver( Cue.Stream.Scout , ( object )this );
+			AddCueReceiver( Cue.Stream.Scout , this );
             EventDelegate.Add( this.Buttons.Scout.onClick , new EventDelegate.Callback( this.OnClickScout ) );
 			EventDelegate.Add(this.Buttons.Detail.onClick, new EventDelegate.Callback(this.OnClickDetail));
             this.scoutScene = SceneManager.FindWorker<ScoutSceneWorker>();
@@ -157,7 +157,7 @@ namespace Zentenix
 				yield return this.WaitTask( service );
 
 				//切れ目演出
-				if( service.statusCode == ProtocolStatusCode.ScoutConfirmationNG )
+				if( service.statusCode == ProtocolStatusCode.ErrorScoutPlaySpecialTime )
 				{
 					yield return this.StartCoroutine( this.scoutScene.CoRequestGetScoutInfo( false ) );
 					//トップ画面切り換えチェック
@@ -171,7 +171,7 @@ namespace Zentenix
 				}
 
 				//プログラム側でスカウト可能な判定
-				if( service.statusCode != ProtocolStatusCode.NoError )
+				if( service.statusCode != ProtocolStatusCode.OK )
 				{
 					isWork = false;
 					continue;

@@ -7,31 +7,10 @@ using UnityEngine;
 using Zentenix.Define;
 using Zentenix.Define.Player;
 using Zentenix.Define.Option;
-using Zentenix.Define.Scout;
-using Zentenix.Define.Training;
-using Zentenix.Define.GameEvent;
-using Zentenix.Define.Information;
-using Zentenix.Define.Result;
 using static Zentenix.Define.UnifiedUrl;
-using Zentenix.Define.Mission;
-using Zentenix.Define.Item;
 using static Zentenix.Define.ErrorCode;
-using Zentenix.Define.MethodSettings;
-using Zentenix.Define.Help;
-using Zentenix.Define.Campaign;
 
 using Zentenix.ProtocolService;
-using Zentenix.ProtocolService.Login;
-using Zentenix.ProtocolService.Scout;
-using Zentenix.ProtocolService.Training;
-using Zentenix.ProtocolService.MyPage;
-using Zentenix.ProtocolService.Game;
-using Zentenix.ProtocolService.Player;
-using Zentenix.ProtocolService.Environment;
-using Zentenix.ProtocolService.Mission;
-using Zentenix.ProtocolService.Item;
-using Zentenix.ProtocolService.MethodSetting;
-using Zentenix.ProtocolService.Help;
 using CommonStatus = Zentenix.ProtocolCommon.CommonStatus;
 
 namespace Zentenix
@@ -217,7 +196,7 @@ namespace Zentenix
 			{
 				GetOptionSetting.Response res = response.responseObject as GetOptionSetting.Response;
 
-				if (res.status == CommonStatus.OK)
+				if (res.status == (int)CommonStatus.Ok)
 				{
 					optionProperty = new OptionDataProperty();
 					optionProperty.customerCode = res.customerCode;
@@ -304,7 +283,7 @@ namespace Zentenix
 		{
 			GetWebSessionId.Response res =
 				response.responseObject as GetWebSessionId.Response;
-			if (res.status == CommonStatus.OK)
+			if (res.status == (int)CommonStatus.Ok)
 			{
 				// The support page is opened with the session id returned by the server.
 				WebViewHelper.OpenWithSessionId(UnifiedUrl.Id.OPTION_TO_SUPPORT, res.sessionId, null);

@@ -96,7 +96,7 @@ namespace Zentenix
             card.OnDoubleClickAction = ((obj) => { OnDoubleClickMiniCard(MiniCardRoot, player.playerInfo); });
             card.SetOriginalPlayerInfo(playerInfo.playerInfo);
             card.SetOthersCard();
-            SetWildCard(Zentenix.Define.Text.TextWildCard.MISC_PARAMETER, ApplicationModel.Instance.GetOriginalPlayerMiscParameterSpec(Zentenix.Define.Original.OriginalMiscParameter.GAINABLE_STATUS_COEF).Value.ToString());
+            SetWildCard(TextWildCard.MISC_PARAMETER, ApplicationModel.Instance.GetOriginalPlayerMiscParameterSpec(Zentenix.Define.Original.OriginalMiscParameter.GAINABLE_STATUS_COEF).Value.ToString());
             DebutAlert.text = GetText(TextId.ORIGINAL_DEBUT_FINAL_ALERT);
 
             playerEx = new OriginalPlayerInfoEx(playerInfo.playerInfo);
@@ -109,7 +109,7 @@ namespace Zentenix
             }
 
             //適正は配合数値の操作と表示用の数値調整
-            if (playerEx.playerInfo.type == (int)Define.Player.Type.BATTER)
+            if (playerEx.playerInfo.type == Define.OriginalPlayer.PlayerType.BATTER)
             {
                 // Aptitude display value is addition divided by the transfer coefficient, times
                 // the gainable coefficient; with an addition of 20, a base of 10 and a coefficient

@@ -81,7 +81,7 @@ namespace Zentenix
         public void SetParameter(OriginalPlayerDevelopmentInfo player)
         {
             playerInfo = player;
-            SetWildCard(Zentenix.Define.Text.TextWildCard.MISC_PARAMETER, ApplicationModel.Instance.GetOriginalPlayerMiscParameterSpec(Zentenix.Define.Original.OriginalMiscParameter.GAINABLE_STATUS_COEF).Value.ToString());
+            SetWildCard(TextWildCard.MISC_PARAMETER, ApplicationModel.Instance.GetOriginalPlayerMiscParameterSpec(Zentenix.Define.Original.OriginalMiscParameter.GAINABLE_STATUS_COEF).Value.ToString());
 
             DebutAlert.text = GetText(TextId.ORIGINAL_DEBUT_ALERT);
             // Creates the mini card only on the first call; later calls reuse it and replace the

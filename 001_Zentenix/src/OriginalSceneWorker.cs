@@ -46,6 +46,20 @@ namespace Zentenix
             ChanceTime_2,
             StaminaFullRecovery_2,
             StaminaOneRecovery_2,
+
+            // Names the panels use for the same timers (slot 1 = index 0, slot 2 = index 1).
+            MASTER_TPLAYER_CHANCE = ChanceTime_1,
+            SCOUT_TPLAYER_CHANCE = ChanceTime_2,
+            FreeGacha = ChanceTime_1,
+            TrainingGacha = ChanceTime_2,
+            AppSecond_ChanceTimeTimer = ChanceTime_1,
+            AppSecond_CounterStopTimer = ChanceTime_2,
+            RecoverStamina_1 = StaminaFullRecovery_1,
+            RecoverStamina_2 = StaminaFullRecovery_2,
+            MASTER_TPLAYER_STAMINA = StaminaFullRecovery_1,
+            SCOUT_TPLAYER_STAMINA = StaminaFullRecovery_2,
+            Training = StaminaOneRecovery_1,
+            RestTraining = StaminaOneRecovery_2,
         }
         private List<CountDownTimer> timerList;
         private List<TimeSpan> timeSpanList;
@@ -544,7 +558,7 @@ namespace Zentenix
             };
         }
 
-        public void RequestGetOriginalPlayerTrainingChanceTime(Action<GetOriginalPlayerTrainingChanceTime.Response> onAction)
+        public void RequestGetOriginalPlayerTrainingChanceTime(Action<GetOriginalPlayerTrainingChanceTime.Response> onAction = null)
         {
             GetOriginalPlayerTrainingChanceTime request = new GetOriginalPlayerTrainingChanceTime();
             ProtocolManager.Request(request);

@@ -122,7 +122,7 @@ public class OriginalTopPanel : UIElement
                     if (restTimers[i] != sts.TotalSeconds && sts.TotalSeconds >= 0f)
                     {
                         restTimers[i] = sts.TotalSeconds;
-                        SetWildCard(TextWildCard.W156, Zentenix.TimeUtility.TimeSpanToStr(sts, digitOnly: true, includeMonth: false));
+                        SetWildCard(TextWildCard.W156, Zentenix.TimeUtility.TimeSpanToStr(sts, forceHour: true, useDayFromat: false));
                         StaminaGauges[i].recoveryTime.text = GetText(TextId.ORIGINAL_RECOVERY_TIME_WC);
 
                         // When recovery reaches zero, all three cells switch to the sprite under
@@ -292,7 +292,7 @@ public class OriginalTopPanel : UIElement
                 ChanceTimeBar.SetActive(tsct.TotalSeconds > 0f);
                 // A wildcard is set before the GetText call that expands it. Each SetWildCard and
                 // GetText pair below keeps that order.
-                SetWildCard(TextWildCard.W145, Zentenix.TimeUtility.TimeSpanToStr(tsct, digitOnly: false, includeMonth: false));
+                SetWildCard(TextWildCard.W145, Zentenix.TimeUtility.TimeSpanToStr(tsct, forceHour: false, useDayFromat: false));
                 LeftChanceTime.text = GetText(TextId.ORIGINAL_CHANCE_TIME_REMAIN_WC);
 
                 restTimers.Add(tsct.TotalSeconds);
@@ -360,7 +360,7 @@ public class OriginalTopPanel : UIElement
                 {
                     var type = (idx > 0 ? OriginalSceneWorker.TimerType.RecoverStamina_2 : OriginalSceneWorker.TimerType.RecoverStamina_1);
                     TimeSpan ts = worker.GetCountDownTimeSpan(type);
-                    SetWildCard(TextWildCard.W156, TimeUtility.TimeSpanToStr(ts, digitOnly: true, includeMonth: false));
+                    SetWildCard(TextWildCard.W156, TimeUtility.TimeSpanToStr(ts, forceHour: true, useDayFromat: false));
                     StaminaGauges[idx].recoveryTime.text = GetText(TextId.ORIGINAL_RECOVERY_TIME_WC);
 
                     restTimers.Add(ts.TotalSeconds);
@@ -371,7 +371,7 @@ public class OriginalTopPanel : UIElement
             else
             {
                 // With no countdown running, the label shows a zero span.
-                SetWildCard(TextWildCard.W156, TimeUtility.TimeSpanToStr(TimeSpan.FromSeconds(0f), digitOnly: true, includeMonth: false));
+                SetWildCard(TextWildCard.W156, TimeUtility.TimeSpanToStr(TimeSpan.FromSeconds(0f), forceHour: true, useDayFromat: false));
                 StaminaGauges[idx].recoveryTime.text = GetText(TextId.ORIGINAL_RECOVERY_TIME_WC);
 
                 restTimers.Add(0f);

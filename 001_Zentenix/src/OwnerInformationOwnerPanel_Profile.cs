@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Zentenix;
 using CommonDefine = Zentenix.Define.CommonDefine;
 using ErrorCode = Zentenix.Define.ErrorCode;
+using Multilingual = Zentenix;
 
 namespace Zentenix
 {
@@ -555,7 +556,7 @@ namespace Zentenix
 			}
 
 			// Passed to the uniform editor, which receives it as the fourth scene argument.
-			isPremium = response.isPremium == (int)ProtocolService.Define.PREMIUM_STATUS.PREMIUM;
+			isPremium = response.isPremium == (int)Define.PREMIUM_STATUS.PREMIUM;
 
 			SetParameterDisp(parameter);
 

@@ -123,7 +123,7 @@ namespace Zentenix {
 					yield return StartCoroutine(drawer.SetData(_data.normalCardList[index], itemHolder));
 				} else {
 					drawer.ClearData();
-					yield return StartCoroutine(drawer.SetCardImage(TrainingCardType.NORMAL, PlayerType.GetTypeByPosition(_data.opdevInfo.playerInfo.mainPosition), itemHolder));
+					yield return StartCoroutine(drawer.SetCardImage((int)TrainingCardType.NORMAL, PlayerType.GetTypeByPosition(_data.opdevInfo.playerInfo.mainPosition), itemHolder));
 					drawer.SetEnabled(false);
 				}
 				index++;

@@ -568,9 +568,9 @@ namespace Zentenix
 						result: gameList[openGameIndex + 1],
 						season: selectedSeason,
 						isLastGame: CheckLastGame(gameList[openGameIndex + 1].gameId)),
-					scoreboardObject: scoreboardObject,
-					isGameScene: GameScene,
-					action: null));
+					obj: scoreboardObject,
+					gameScene: GameScene,
+					onEnd: null));
 
 			// isLastGame is for the game being opened. When it is true, the Next button of
 			// whichever board was just built fades out.

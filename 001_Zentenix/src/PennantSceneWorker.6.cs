@@ -7,7 +7,7 @@ using Zentenix.ProtocolService.Param;
 using System.Linq;
 using Zentenix;
 using Zentenix.Pennant;
-using ErrorCode = Zentenix.Define.ErrorCode;
+using ErrorCode = AppDefine.ErrorCode;
 
 namespace Zentenix
 {

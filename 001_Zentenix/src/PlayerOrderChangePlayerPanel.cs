@@ -326,7 +326,7 @@ public class PlayerOrderChangePlayerPanel : UIElement, ICueReceiver<TeamOrganiza
         MiniCardDrawer drawer = added.GetComponent<MiniCardDrawer>();
 
         drawer.TeamOrganizationPlayerMode(team.IsSpecialEffectPlayer(info));
-        if (team.CurrentTeam == Define.CommonDefine.GameBattleType.Gvg) {
+        if (team.CurrentTeam == (int)Define.CommonDefine.GameBattleType.Gvg) {
             drawer.SetVisibleRental(team.Gvg.rentalTeamNameTable);
         }
         drawer.SetPlayerInfo(info);
@@ -379,7 +379,7 @@ public class PlayerOrderChangePlayerPanel : UIElement, ICueReceiver<TeamOrganiza
         SelectPlayerList.Callbacks.OnItemCustomize = OnPlayerListItemCustomize;
         SelectPlayerList.Callbacks.OnChangeDisplayMode = OnChangeDisplayMode;
 
-        switch (team.CurrentTeam) {
+        switch ((Define.CommonDefine.GameBattleType)team.CurrentTeam) {
             case Define.CommonDefine.GameBattleType.Pennant:
                 SelectPlayerList.SetSortType(SelectPlayerListPanel.SortType.OrderPennant);
                 break;
@@ -581,7 +581,7 @@ public class PlayerOrderChangePlayerPanel : UIElement, ICueReceiver<TeamOrganiza
         foreach (TeamOrganizationInfo.IdSet set in team.Player) {
             if (set.playerId != 0) {
                 // 他チーム選手が入っている場合スルー（入っていないので新規登録可能）
-                if (team.CurrentTeam == Define.CommonDefine.GameBattleType.Gvg) {
+                if (team.CurrentTeam == (int)Define.CommonDefine.GameBattleType.Gvg) {
                     if (set.IsOtherTeam()) {
                         continue;
                     }

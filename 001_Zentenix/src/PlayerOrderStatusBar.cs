@@ -365,7 +365,7 @@ namespace Zentenix
             }
 
             // 試合・エキシビジョン種別によって計算方法が異なる
-            switch (team.CurrentTeam)
+            switch ((CommonDefine.GameBattleType)team.CurrentTeam)
             {
                 case CommonDefine.GameBattleType.PENNANT:
                     UpdatePennantBar();
@@ -937,7 +937,7 @@ namespace Zentenix
         /// </summary>
         private void ChangeType()
         {
-            switch (team.CurrentTeam)
+            switch ((CommonDefine.GameBattleType)team.CurrentTeam)
             {
                 case CommonDefine.GameBattleType.PENNANT:
                     NGUITools.SetActive(PennantWidgets.Bar, true);

@@ -24,6 +24,38 @@ namespace Zentenix
 			return spec == null ? string.Empty : spec.LastName;
 		}
 
+		public static string GetLastNameShort(this PlayerSpec spec, bool myself)
+		{
+			return spec == null ? string.Empty : spec.LastNameShort;
+		}
+
+		/// <summary>Name printed on the back of the uniform.</summary>
+		public static string GetBackName(this PlayerSpec spec, bool myself)
+		{
+			return spec == null ? string.Empty : spec.BackName;
+		}
+
+		/// <summary>Asset names of the card images.</summary>
+		public static string GetBigCard(this PlayerSpec spec, bool myself)
+		{
+			return spec == null ? string.Empty : spec.BigCard;
+		}
+
+		public static string GetMiddleCard(this PlayerSpec spec, bool myself)
+		{
+			return spec == null ? string.Empty : spec.MiddleCard;
+		}
+
+		public static string GetMiniCard(this PlayerSpec spec, bool myself)
+		{
+			return spec == null ? string.Empty : spec.MiniCard;
+		}
+
+		public static string GetSpecialCard(this PlayerSpec spec, bool myself)
+		{
+			return spec == null ? string.Empty : spec.SpecialCard;
+		}
+
 		public static string GetFullKanaName(this PlayerSpec spec, bool myself)
 		{
 			if (spec == null) return string.Empty;

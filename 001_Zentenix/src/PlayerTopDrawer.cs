@@ -78,7 +78,7 @@ namespace Zentenix {
 			
 			// Any status value outside the four known ones falls back to the setting layout
 			// instead of leaving every panel hidden.
-			switch (data.opdevInfo.status) {
+			switch ((uint)data.opdevInfo.status) {
 				case (uint)DevelopmentStatus.Setting         : createSettingUI();      break;
 				case (uint)DevelopmentStatus.Training        : createTrainingUI();     break;
 				case (uint)DevelopmentStatus.Debut           : createDebutUI();        break;

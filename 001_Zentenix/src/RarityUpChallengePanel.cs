@@ -1,10 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Cue = Zentenix.Cue.TypeDefault;
-using ScoutCue = Zentenix.Cue.TypeScout;
 using CautionPanelStyle = Zentenix.Scout.ScoutCautionPanelType;
-using TopBarCue = Zentenix.Cue.TypeTopBar;
 
 namespace Zentenix
 {
@@ -226,7 +223,7 @@ namespace Zentenix
 			});
 			yield return WaitTask(servicePlayRarityUp);
 			// On a version-up stop the coroutine ends before the animation object is shown.
-			if (servicePlayRarityUp.statusCode == ProtocolStatusCode.StopByVersionUp)
+			if (servicePlayRarityUp.statusCode == ProtocolStatusCode.ErrorVersionInvalid)
             {
                 yield break;
             }
@@ -271,7 +268,7 @@ namespace Zentenix
 			// The top bar is hidden only after the callback that re-shows it has been registered.
 			worker.ChangeVisibleTopBar(false);
 			scoutAnimationManager.ClearScoutAnimation();
-			yield return StartCoroutine(scoutAnimationManager.EvolutionAnimation());
+			yield return StartCoroutine(scoutAnimationManager.EvolutionAnimation(false));
             yield return StartCoroutine(scoutAnimationManager.BonusScoutResult(info));
 
             //スカウト情報を更新して、パネルの残時間を変更する

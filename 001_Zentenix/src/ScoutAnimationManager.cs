@@ -2221,8 +2221,8 @@ public partial class ScoutAnimationManager : MonoBehaviourExtends
 		if (ApplicationModel.Instance.IsTutorial)
 		{
 			yield return new WaitForSeconds(0.5f);
-			TutorialUtility.NotifyGuideReady(Zentenix.Define.TutorialScenario.GuideSequence.TEN_PACK_CARD_LIST);
-			TutorialUtility.NotifyGuideReady(Zentenix.Define.TutorialScenario.GuideSequence.TEN_PACK_RETURN);
+			TutorialUtility.NotifyGuideReady(Zentenix.Define.TutorialScenario.GuideSequence.TEN_PACK_CARD_LIST, null);
+			TutorialUtility.NotifyGuideReady(Zentenix.Define.TutorialScenario.GuideSequence.TEN_PACK_RETURN, null);
 			TutorialUtility.NotifyGuideReady(Zentenix.Define.TutorialScenario.GuideSequence.TEN_PACK_RETURN_BUTTON, tenMiniWindow.presentReturnButton.gameObject);
 		}
 

@@ -1,4 +1,3 @@
-using Zentenix.Master;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix

@@ -1,5 +1,4 @@
 using System;
-using Zentenix.Master;
 using Zentenix.ProtocolService.Param;
 
 

@@ -67,6 +67,30 @@ namespace Zentenix
 			return info;
 		}
 
+		/// <summary>
+		/// Scout hits as the common hit data: each card converted with ToPlayerInfo, the status
+		/// kept, and a new face (status 0) marked new.
+		/// </summary>
+		public static List<HitPlayerInfo> ToHitPlayerInfos(this List<HitScoutPlayerInfo> hits)
+		{
+			var list = new List<HitPlayerInfo>();
+			if (hits == null)
+			{
+				return list;
+			}
+			foreach (var hit in hits)
+			{
+				list.Add(new HitPlayerInfo() {
+					compStatus = hit.compStatus,
+					isNew = hit.compStatus == (int)Scout.ScoutResultType.NewFace,
+					player = hit.player.ToPlayerInfo(),
+					evolutionPlayer = hit.evolutionPlayer.ToPlayerInfo(),
+					hitPlayer = hit.hitPlayer.ToPlayerInfo(),
+				});
+			}
+			return list;
+		}
+
 		static void SetParams(PlayerInfo info, string prefix, List<int> values, int max)
 		{
 			if (values == null) return;

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Linq;
 using UnityEngine;
-using Cue = Zentenix.Cue.TypeDefault;
-using ScoutCue = Zentenix.Cue.TypeScout;
 
 namespace Zentenix
 {

@@ -3,18 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zentenix.Define.Skill;
-using ServerDataDefine = ServerDataDefine;
 using PlayerDefine = Zentenix.Define.Player.PlayerDefines;
-using CommandDefine = Zentenix.Define.CommandDefine;
-using CharacterDataDefine = CharacterDataDefine;
 using CommonDefine = Zentenix.Define.CommonDefine;
 using ItemInfoDefine = Zentenix.Define.ItemInfo;
-using BallDefine = Zentenix.Define.Ball.BallDefines;
-using PlayerListDefine = Zentenix.Define.PlayerList.PlayerListDefines;
-using BigcardDefine = Zentenix.Define.BigCard.BigCardDefines;
-using UIDefine = Zentenix.Define.UI.UIDefines;
-using TimeDefine = Zentenix.Define.Time.TimeDefines;
-using GachaDefine = GachaDefine;
 using Zentenix.ProtocolService.Param;
 using PresentType = Zentenix.Define.CommonDefine.PresentType;
 

@@ -254,22 +254,22 @@ namespace Zentenix
             // The three skill-specific errors open the caution panel of the matching type; any
             // other code goes to the standard error dialog.
             switch (request_res) {
-                case (ProtocolStatusCode)ProtocolStatus.SkillNotHave:
+                case ProtocolStatusCode.ErrorSkillPossession:
                     CoutionPanel.GetComponent<SkillCautionPanel>().SetPanelType(SkillCautionPanel.PanelType.SkillNotHave);
                     CoutionPanel.GetComponent<SkillCautionPanel>().Open();
                     break;
-                case (ProtocolStatusCode)ProtocolStatus.SkillSlotCanNotEquip:
+                case ProtocolStatusCode.ErrorSkillLimitOver:
                     CoutionPanel.GetComponent<SkillCautionPanel>().SetPanelType(SkillCautionPanel.PanelType.SlotNotOpen);
                     CoutionPanel.GetComponent<SkillCautionPanel>().Open();
                     break;
-                case (ProtocolStatusCode)ProtocolStatus.SkillCategoryNotMatch:
+                case ProtocolStatusCode.ErrorSkillPlayerType:
                     CoutionPanel.GetComponent<SkillCautionPanel>().SetPanelType(SkillCautionPanel.PanelType.SkillCategory);
                     CoutionPanel.GetComponent<SkillCautionPanel>().Open();
                     break;
                 default:
                     // 標準エラーダイアログ
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(
-                        request_res,
+                        (Zentenix.Define.ErrorCode.StatusCode)request_res,
                         null
                         );
                     break;

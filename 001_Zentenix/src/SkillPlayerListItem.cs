@@ -1,5 +1,4 @@
 using Define = Zentenix.Define;
-using ProtDefine = Zentenix.ProtocolService.Define;
 using ProtParam = Zentenix.ProtocolService.Param;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Define;
 using Zentenix.Define.Skill;
-using Cue = PPDNM.Support.Cue;
 using ItemInfo = Zentenix.ProtocolService.Param.ItemInfo;
 using Transition = Zentenix.Define.CommonDefine.Transition;
 
@@ -89,7 +88,7 @@ public class SkillSceneWorker : SceneWorker
 
 		//--- 施設情報 ---
 		int usableLevel			= 1;			// 育成所の使用開放レベル
-		ProtocolStatusCode errorCode	= ProtocolStatusCode.None;
+		ProtocolStatusCode errorCode	= ProtocolStatusCode.NONE;
 		
 		bool IsGetPreparationTeamfacilityFinish = false;
 
@@ -107,7 +106,7 @@ public class SkillSceneWorker : SceneWorker
 
 		// A nonzero status is checked against the owner level first; only a user at or above the
 		// unlock level gets the generic error dialog, after which the scene still continues.
-		if ( errorCode != ProtocolStatusCode.None )
+		if ( errorCode != ProtocolStatusCode.NONE )
 		{
 			usableLevel = MonoBehaviourSingleton<ApplicationModel>.Instance.GetBallClubBuildingUsableLevel(6);
 			if ( MonoBehaviourSingleton<ApplicationModel>.Instance.userInfo.ownerLevel < usableLevel )
@@ -122,7 +121,7 @@ public class SkillSceneWorker : SceneWorker
 				yield break;
 			}
 
-			MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(errorCode, null, false);
+			MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((Zentenix.Define.ErrorCode.StatusCode)errorCode, null, false);
 		}
 
 		if( MonoBehaviourSingleton<PrefsManager>.Instance.HomeTownSceneChangeActiveCamera ){
@@ -228,8 +227,8 @@ public class SkillSceneWorker : SceneWorker
 			// [Memo]
 			// このPanelの生成処理が終わった以降で説明文を出さないと、
 			// BackButtonが発生しないので注意.
-			if( CommonDefine.SecretaryDescription.SkillSynthesis.FirstDescriptionCheck() ){
-				CommonDefine.SecretaryDescription.SkillSynthesis.FirstDescriptionStart( () => {
+			if( FirstDescriptionHelper.FirstDescriptionCheck(CommonDefine.SecretaryDescription.SkillSynthesis) ){
+				FirstDescriptionHelper.FirstDescriptionStart(CommonDefine.SecretaryDescription.SkillSynthesis, () => {
 					// Player selection is deferred into the guidance callback so it happens after
 					// the first-time description closes.
 					if( !objs.IsNullOrEmpty() && ( 1 < objs.Length ) && ( objs[1] is PlayerInfo ) ){
@@ -259,8 +258,8 @@ public class SkillSceneWorker : SceneWorker
 				yield return StartCoroutine(WaitGetPitcherList());
 			}
 
-			if( CommonDefine.SecretaryDescription.SkillSetting.FirstDescriptionCheck() ){
-				CommonDefine.SecretaryDescription.SkillSetting.FirstDescriptionStart( () => {
+			if( FirstDescriptionHelper.FirstDescriptionCheck(CommonDefine.SecretaryDescription.SkillSetting) ){
+				FirstDescriptionHelper.FirstDescriptionStart(CommonDefine.SecretaryDescription.SkillSetting, () => {
 					if( !objs.IsNullOrEmpty() && objs[0] is PlayerInfo ){
 						settingPanel.SettingSelectPlayer( objs[0] as PlayerInfo );
 					}

@@ -4,9 +4,6 @@ using Zentenix;
 using Zentenix.Define;
 using Zentenix.Define.Skill;
 using SkillDefines = Zentenix.Define.Skill.SkillDefines;
-using StringTable = Zentenix.Define.StringTable;
-using StringID = Zentenix.Define.StringTable.StringID;
-using AssetBundleObject = Zentenix.Define.AssetBundleObject;
 
 namespace Zentenix {
 public class SkillSynthesisListItem : UIElement {

@@ -169,7 +169,7 @@ namespace Zentenix
             };
             // ポジション帽子アイコン
             //--------------------------------
-            if (this.StudyAbroad.selectPlayer.type == PlayerInfo.PlayerType.FIELDER)
+            if (this.StudyAbroad.selectPlayer.type == Zentenix.Define.OriginalPlayer.PlayerType.BATTER)
             {
                 player.FielderCap.SetActive(true);
                 player.PitcherCap.SetActive(false);
@@ -181,7 +181,7 @@ namespace Zentenix
             }
             // Parameter
             //--------------------------------
-            PlayerParameterProperty property = new PlayerListItemProperty(this.StudyAbroad.selectPlayer);
+            PlayerListItemProperty property = new PlayerListItemProperty(this.StudyAbroad.selectPlayer);
             player.ParamDrawer.SetProperty(property);
             NGUITools.SetActive(player.ParamDrawer.ValueArea, true);
 

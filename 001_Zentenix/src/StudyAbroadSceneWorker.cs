@@ -277,7 +277,7 @@ namespace Zentenix
 				yield break;
 			}
 
-			if (ep.response.player.afterPlayerInfo.type == (int)Zentenix.Define.Player.Type.Batter && !StudyAbroad.BackupBatter.IsNullOrEmpty())
+			if (ep.response.player.afterPlayerInfo.type == Zentenix.Define.OriginalPlayer.PlayerType.BATTER && !StudyAbroad.BackupBatter.IsNullOrEmpty())
 			{
 				// Setting the list to null makes CoGetBatterList fetch again, because it only
 				// fetches when the list is null. It then reopens the change list. This refresh
@@ -285,7 +285,7 @@ namespace Zentenix
 				StudyAbroad.SetBackupBatter(null);
 				yield return StartCoroutine(CoGetBatterList());
 			}
-			else if (ep.response.player.afterPlayerInfo.type == (int)Zentenix.Define.Player.Type.Pitcher && !StudyAbroad.BackupPitcher.IsNullOrEmpty())
+			else if (ep.response.player.afterPlayerInfo.type == Zentenix.Define.OriginalPlayer.PlayerType.PITCHER && !StudyAbroad.BackupPitcher.IsNullOrEmpty())
 			{
 				StudyAbroad.SetBackupPitcher(null);
 				yield return StartCoroutine(CoGetPitcherList());
@@ -361,12 +361,12 @@ namespace Zentenix
 			var ownerLevelUp = PostCue(new TopBarCue(Cue.Category.Data, TopBarCue.Id.CheckOwnerLevelupEvent));
 			yield return WaitTask(ownerLevelUp);
 
-			if (ep.response.player.afterPlayerInfo.type == (int)Zentenix.Define.Player.Type.Batter && !StudyAbroad.BackupBatter.IsNullOrEmpty())
+			if (ep.response.player.afterPlayerInfo.type == Zentenix.Define.OriginalPlayer.PlayerType.BATTER && !StudyAbroad.BackupBatter.IsNullOrEmpty())
 			{
 				StudyAbroad.SetBackupBatter(null);
 				yield return StartCoroutine(CoGetBatterList());
 			}
-			else if (ep.response.player.afterPlayerInfo.type == (int)Zentenix.Define.Player.Type.Pitcher && !StudyAbroad.BackupPitcher.IsNullOrEmpty())
+			else if (ep.response.player.afterPlayerInfo.type == Zentenix.Define.OriginalPlayer.PlayerType.PITCHER && !StudyAbroad.BackupPitcher.IsNullOrEmpty())
 			{
 				StudyAbroad.SetBackupPitcher(null);
 				yield return StartCoroutine(CoGetPitcherList());
@@ -623,7 +623,7 @@ namespace Zentenix
 			yield return WaitTask(task);
 
 			// Any player type other than Batter is treated as a pitcher here.
-			if (param.player.type == (int)Zentenix.Define.Player.Type.Batter)
+			if (param.player.type == Zentenix.Define.OriginalPlayer.PlayerType.BATTER)
 			{
 				StudyAbroad.SetBackupBatter(null);
 				yield return StartCoroutine(CoGetBatterList());

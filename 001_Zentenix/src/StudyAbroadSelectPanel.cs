@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.TopPage;
 using Zentenix.ProtocolService;
 
 namespace Zentenix

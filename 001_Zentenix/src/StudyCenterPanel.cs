@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.TopPage;
 
 namespace Zentenix
 {

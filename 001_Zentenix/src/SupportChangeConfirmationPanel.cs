@@ -173,22 +173,22 @@ namespace Zentenix
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.BEYOND_SOUL_COUNT:
+					case ProtocolStatusCode.ErrorSupportSoulLack:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.SoulLack, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.REMAINING_ZERO:
+					case ProtocolStatusCode.ErrorSupportRemainingLack:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.RemainingLack, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.RARITY_IS_SET:
+					case ProtocolStatusCode.ErrorSupportHigherRarity:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.RarityHigher, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.OUT_OF_YTO3PGMAX:
+					case ProtocolStatusCode.ErrorSupportNotCovered:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.NotCovered, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
@@ -235,22 +235,22 @@ namespace Zentenix
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.BEYOND_SOUL_COUNT:
+					case ProtocolStatusCode.ErrorSupportSoulLack:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.SoulLack, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.REMAINING_ZERO:
+					case ProtocolStatusCode.ErrorSupportRemainingLack:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.RemainingLack, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.RARITY_IS_SET:
+					case ProtocolStatusCode.ErrorSupportHigherRarity:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.RarityHigher, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.OUT_OF_YTO3PGMAX:
+					case ProtocolStatusCode.ErrorSupportNotCovered:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.NotCovered, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
@@ -393,22 +393,22 @@ namespace Zentenix
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.BEYOND_SOUL_COUNT:
+					case ProtocolStatusCode.ErrorSupportSoulLack:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.SoulLack, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.REMAINING_ZERO:
+					case ProtocolStatusCode.ErrorSupportRemainingLack:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.RemainingLack, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.RARITY_IS_SET:
+					case ProtocolStatusCode.ErrorSupportHigherRarity:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.RarityHigher, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();
 						break;
-					case ProtocolStatusCode.OUT_OF_YTO3PGMAX:
+					case ProtocolStatusCode.ErrorSupportNotCovered:
 						this.CautionPanel.SetPanelType(SupportCautionPanel.PanelType.NotCovered, null);
 						this.CautionPanel.onClose = new Action(this.OnCloseCautionPanel);
 						this.CautionPanel.Open();

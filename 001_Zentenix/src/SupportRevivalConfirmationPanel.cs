@@ -202,7 +202,7 @@ namespace Zentenix {
 					break;
 
 				//ソウルが足りない
-				case ProtocolStatusCode.SCOUT_TICKET_LACK_SOUL:
+				case ProtocolStatusCode.ErrorSupportSoulLack:
 					{
 						CautionPanel.SetPanelType(SupportCautionPanel.PanelType.SoulLack, null);
 						CautionPanel.Open();
@@ -210,14 +210,14 @@ namespace Zentenix {
 					break;
 
 				//回復支援リソースが足りない
-				case ProtocolStatusCode.REVIVAL_COST_REMAINING_LACK:
+				case ProtocolStatusCode.ErrorSupportRemainingLack:
 					{
 						CautionPanel.SetPanelType(SupportCautionPanel.PanelType.RemainingLack, null);
 						CautionPanel.Open();
 					}
 					break;
 
-				case ProtocolStatusCode.SELECTABLE_PLAYER_LACK:
+				case ProtocolStatusCode.ErrorSupportSSPlayerLack:
 					{
 						CautionPanel.SetPanelType(SupportCautionPanel.PanelType.SSPlayerLack, null);
 						CautionPanel.Open();

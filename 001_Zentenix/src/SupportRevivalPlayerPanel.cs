@@ -5,10 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using Zentenix.API.Support;
-using Zentenix.API.Scout;
-using Zentenix.Results;
-using Zentenix.Define.Card;
 using Zentenix.Define.BigCard;
 using Zentenix.ProtocolService.Param;
 

@@ -8,7 +8,6 @@ using Zentenix.Define.BigCard;
 using Zentenix.Define.Support;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.ProtocolService.Share.Param;
 using RevivalPlayerInfo = Zentenix.ProtocolService.Param.RevivalPlayerInfo;
 using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 using Position = Zentenix.Define.CommonDefine.Position;

@@ -8,7 +8,7 @@ using Response = ProtocolService.GetColorEffectedPlayerInfo.Response;
 /// <summary>
 /// Cue on the team-colour stream, with payload classes for the colour screens.
 /// </summary>
-public class TeamColorCue : Cue
+public partial class TeamColorCue : Cue
 {
     public TeamColorCue(Category category, Id id)
         : base(Stream.TeamColor, category, (int)id)

@@ -178,7 +178,7 @@ namespace Zentenix
 						status += GetText( TextId.TOURNAMENT_HEADER_CONDITION_ENTRY_ITEM,
 											new Dictionary<TextWildCard,string>
 											{
-												{TextWildCard._836, TextManager.Instance.GetRewardItemName( PresentType.TOURNAMENT_ENTRY_TICKET, tournamentInfo.ticketId )},
+												{TextWildCard._836, TextManager.Instance.GetRewardItemName( PresentType.TOURNAMENT_ENTRY_TICKET, tournamentInfo.ticketId, 0 )},
 												{TextWildCard._837, tournamentInfo.requiredTicketNum.ToString()},
 												{TextWildCard._67, tournamentInfo.ticketNum.ToString()}
 											});
@@ -231,7 +231,7 @@ namespace Zentenix
 						status += GetText( TextId.TOURNAMENT_HEADER_CONDITION_ENTRY_ITEM,
 											new Dictionary<TextWildCard,string>
 											{
-												{TextWildCard._836, TextManager.Instance.GetRewardItemName( PresentType.TOURNAMENT_ENTRY_TICKET, tournamentInfo.ticketId )},
+												{TextWildCard._836, TextManager.Instance.GetRewardItemName( PresentType.TOURNAMENT_ENTRY_TICKET, tournamentInfo.ticketId, 0 )},
 												{TextWildCard._837, tournamentInfo.requiredTicketNum.ToString()},
 												{TextWildCard._67, tournamentInfo.ticketNum.ToString()}
 											});
@@ -395,7 +395,7 @@ namespace Zentenix
 					// Input stays blocked until OnInitializedInfo releases it, so the list cannot
 					// be clicked while the scene loads.
 					WindowManager.InputGuard(true);
-		            InfoTournamentSceneManager infoTournamentScene = InfoTournamentSceneManager.CreateSceneManager();
+		            InfoTournamentSceneManager infoTournamentScene = InfoTournamentSceneManager.CreateSceneManager(null);
 		            appUISystem.AddUIScene( infoTournamentScene );
 					
 		            infoTournamentScene.onInitialized += OnInitializedInfo;

@@ -7,7 +7,6 @@ using Zentenix.HomeTown;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
-using Zentenix.Define.UserData;
 
 namespace Zentenix {
 

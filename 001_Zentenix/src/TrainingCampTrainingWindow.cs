@@ -557,11 +557,11 @@ namespace Zentenix
 						// The ball angle comes from the pocket slot that matches this result's
 						// parameter. A duplicate parameter finds its first slot, and the -1 entry
 						// is never looked up.
-						int pocketIndex = m_targetPocketList.IndexOf(trainingResult.parameterType);
-						if(pocketIndex >= 0){
+						int ballPocketIndex = m_targetPocketList.IndexOf(trainingResult.parameterType);
+						if(ballPocketIndex >= 0){
 							// animIndex is 1-based, while the angle lists are indexed 0..2 for
 							// balls 1..3.
-							float degree = m_dicPocketDegree[(Pocket)pocketIndex][animIndex - 1];
+							float degree = m_dicPocketDegree[(Pocket)ballPocketIndex][animIndex - 1];
 							tr.to = new Vector3(0f, 0f, degree);
 						}else{
 							//パラメータが重複しているため

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Training;
 using Zentenix.Define.Player;
-using Zentenix.ProtocolService.ResultCode;
 using Zentenix.ProtocolService;
 
 namespace Zentenix

@@ -313,7 +313,7 @@ namespace Zentenix
                         yield return StartCoroutine(CoWaitForSecretaryPanelClose());
                     }
 
-                    if (secretaryPanel.State.Equals(SecretaryPanel.PanelState.Close))
+                    if (secretaryPanel.State.Equals(SecretaryPanel.PanelState.Deactive))
                     {
                         if (sequence != null)
                         {
@@ -339,8 +339,8 @@ namespace Zentenix
                 }
 
                 // ガイド表示時は、秘書パネルのコントローラーのデプスを一時的に上げる
-                var secretaryCatcherDepth = secretaryPanel != null && secretaryPanel.State != SecretaryPanel.PanelState.Close ? secretaryPanel.CatcherPanel.depth : 0;
-                if (isShowCurrentGuideNoClick && secretaryPanel != null && secretaryPanel.State != SecretaryPanel.PanelState.Close)
+                var secretaryCatcherDepth = secretaryPanel != null && secretaryPanel.State != SecretaryPanel.PanelState.Deactive ? secretaryPanel.CatcherPanel.depth : 0;
+                if (isShowCurrentGuideNoClick && secretaryPanel != null && secretaryPanel.State != SecretaryPanel.PanelState.Deactive)
                 {
                     // With a no-click guide, the layered window is disabled, so the catcher is
                     // lifted above the main panel; taps still advance the lines.
@@ -358,7 +358,7 @@ namespace Zentenix
                 // 秘書パネルをクローズ
                 if (nextSpec.SecretarySerifId == 0 || spec.GuideSequence > 0)
                 {
-                    if (secretaryPanel != null && secretaryPanel.State != SecretaryPanel.PanelState.Close)
+                    if (secretaryPanel != null && secretaryPanel.State != SecretaryPanel.PanelState.Deactive)
                     {
                         secretaryPanel.Close(false);
                     }
@@ -468,8 +468,8 @@ namespace Zentenix
             yield return WaitTask(RequestPassedTutorialPoint(0));
             ApplicationModel.Instance.tutorialInfo.checkPoint = 0;
 
-            AppAdUtility.SendLtv(AppAdUtility.Ltv.FirstBallClub);
-            AppAdUtility.SendEvent(AppAdUtility.Event.TutorialSuccess);
+            AppAdUtility.SendLtv(AppAdUtility.Ltv.EndTutorial);
+            AppAdUtility.SendEvent(AppAdUtility.Event.EndTutorial);
 
             layeredWindow.DisableLayered();
 
@@ -624,7 +624,7 @@ namespace Zentenix
             PostCue(new MainMenuCue(Cue.Category.Data, MainMenuCue.Id.UpdateCost));
 
             // 初期スタメンを（サーバから）拝聴
-            var service = ProtocolCommon.GetFirstTeamList();
+            var service = ProtocolCommon.GetFirstTeamList((int)CommonDefine.GameBattleType.Pennant, false);
             yield return WaitTask(service);
             if (!service.isSuccess)
             {
@@ -906,7 +906,7 @@ namespace Zentenix
             // arriving later.
             service.onReceiveResponse += s =>
             {
-                if (service.statusCode == ProtocolStatusCode.SUCCESS)
+                if (service.statusCode == ProtocolStatusCode.OK)
                 {
                     onAction.Call(service.response);
                 }

@@ -95,7 +95,7 @@ namespace Zentenix
 
 			// A non-batter hides the whole panel. A null data still shows the panel, with cleared
 			// sprites.
-			if (data != null && data.playerInfo.type != PlayerType.BATTER)
+			if (data != null && data.playerInfo.type != Define.OriginalPlayer.PlayerType.BATTER)
 			{
 				NGUITools.SetActive(this.gameObject, false);
 				return;

@@ -84,7 +84,7 @@ namespace Zentenix
 			actionSpriteSet = _actionSpriteSet != null ? _actionSpriteSet : DefaultSetSprite;
 			// A null player is still shown, with empty slots and speed zero; only a non-pitcher
 			// hides the panel.
-			if (data != null && data.playerInfo.type != PlayerInfo.Type.PITCHER)
+			if (data != null && data.playerInfo.type != Define.OriginalPlayer.PlayerType.PITCHER)
 			{
 				NGUITools.SetActive(this.gameObject, false);
 				return;

@@ -135,11 +135,11 @@ namespace Zentenix
 			{
 				if (BaseballPlaybackEngine.Instance.baseballSceneData.rawData.gameId == param.gameId)
 				{
-					SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(isActivate: false);
-					SceneManager.ChangeActiveWorker<ResultSceneWorker>(isActivate: false);
-					SceneManager.ChangeActiveWorker<PennantSceneWorker>(isActivate: false);
-					SceneManager.ChangeActiveWorker<TournamentSceneWorker>(isActivate: false);
-					SceneManager.ChangeActiveWorker<TopBarSceneWorker>(isActivate: false);
+					SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(active: false);
+					SceneManager.ChangeActiveWorker<ResultSceneWorker>(active: false);
+					SceneManager.ChangeActiveWorker<PennantSceneWorker>(active: false);
+					SceneManager.ChangeActiveWorker<TournamentSceneWorker>(active: false);
+					SceneManager.ChangeActiveWorker<TopBarSceneWorker>(active: false);
 					// This branch assumes sceneInfo still exists from the earlier load; if
 					// ClearScneInfo has run since then, this line throws.
 					sceneInfo.param = param;
@@ -193,12 +193,12 @@ namespace Zentenix
 				SceneManager.TerminateWorker<HomeTownSceneWorker>();
 				SceneManager.TerminateWorker<TopSceneWorker>();
 				DestroyAtlas();
-				SceneManager.ChangeActiveWorker<ResultSceneWorker>(isActivate: false);
-				SceneManager.ChangeActiveWorker<PennantSceneWorker>(isActivate: false);
-				SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(isActivate: false);
-				SceneManager.ChangeActiveWorker<EventPlayerSceneWorker>(isActivate: false);
-				SceneManager.ChangeActiveWorker<TournamentSceneWorker>(isActivate: false);
-				SceneManager.ChangeActiveWorker<TopBarSceneWorker>(isActivate: false);
+				SceneManager.ChangeActiveWorker<ResultSceneWorker>(active: false);
+				SceneManager.ChangeActiveWorker<PennantSceneWorker>(active: false);
+				SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(active: false);
+				SceneManager.ChangeActiveWorker<EventPlayerSceneWorker>(active: false);
+				SceneManager.ChangeActiveWorker<TournamentSceneWorker>(active: false);
+				SceneManager.ChangeActiveWorker<TopBarSceneWorker>(active: false);
 
 				WindowManager.SetActiveRootCamera(false);
 				BGMHandler.FadeOutBGM(BGM_FADEOUT_SPEED);
@@ -288,12 +288,12 @@ namespace Zentenix
 			SceneManager.TerminateWorker<HomeTownSceneWorker>();
 			SceneManager.TerminateWorker<TopSceneWorker>();
 			DestroyAtlas();
-			SceneManager.ChangeActiveWorker<ResultSceneWorker>(isActivate: false);
-			SceneManager.ChangeActiveWorker<PennantSceneWorker>(isActivate: false);
-			SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(isActivate: false);
-			SceneManager.ChangeActiveWorker<EventPlayerSceneWorker>(isActivate: false);
-			SceneManager.ChangeActiveWorker<TournamentSceneWorker>(isActivate: false);
-			SceneManager.ChangeActiveWorker<TopBarSceneWorker>(isActivate: false);
+			SceneManager.ChangeActiveWorker<ResultSceneWorker>(active: false);
+			SceneManager.ChangeActiveWorker<PennantSceneWorker>(active: false);
+			SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(active: false);
+			SceneManager.ChangeActiveWorker<EventPlayerSceneWorker>(active: false);
+			SceneManager.ChangeActiveWorker<TournamentSceneWorker>(active: false);
+			SceneManager.ChangeActiveWorker<TopBarSceneWorker>(active: false);
 
 			WindowManager.SetActiveRootCamera(false);
 			BGMHandler.FadeOutBGM(BGM_FADEOUT_SPEED);
@@ -430,8 +430,8 @@ namespace Zentenix
 				yield return null;
 			}
 			WindowManager.ChangeTopBarDepth(20, true);
-			SceneManager.ChangeActiveWorker<EventPlayerSceneWorker>(isActivate: true);
-			SceneManager.ChangeActiveWorker<ResultSceneWorker>(isActivate: true);
+			SceneManager.ChangeActiveWorker<EventPlayerSceneWorker>(active: true);
+			SceneManager.ChangeActiveWorker<ResultSceneWorker>(active: true);
 			var resultScene = SceneManager.FindWorker<ResultSceneWorker>();
 			if( resultScene != null )
 			{
@@ -440,11 +440,11 @@ namespace Zentenix
 				yield return new WaitForEndOfFrame();
 				yield return new WaitForSeconds(0.1f);
 			}
-			SceneManager.ChangeActiveWorker<EventAllStarsSceneWorker>(isActivate: true);
+			SceneManager.ChangeActiveWorker<EventAllStarsSceneWorker>(active: true);
 
-			SceneManager.ChangeActiveWorker<PennantSceneWorker>(isActivate: true);
-			SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(isActivate: true);
-			SceneManager.ChangeActiveWorker<TournamentSceneWorker>(isActivate: true);
+			SceneManager.ChangeActiveWorker<PennantSceneWorker>(active: true);
+			SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(active: true);
+			SceneManager.ChangeActiveWorker<TournamentSceneWorker>(active: true);
 			var tournamentScene = SceneManager.FindWorker<TournamentSceneWorker>();
 			if (tournamentScene != null)
 			{
@@ -510,7 +510,7 @@ namespace Zentenix
 		public static void OpenScoreBoard()
 		{
 			WindowManager.SetActiveRootCamera(true);
-			SceneManager.ChangeActiveWorker<TopBarSceneWorker>(isActivate: true);
+			SceneManager.ChangeActiveWorker<TopBarSceneWorker>(active: true);
             WindowManager.ChangeTopBarDepth(20, true);
 
 			if (SceneManager.FindWorker<TopBarSceneWorker>() == null)
@@ -535,22 +535,22 @@ namespace Zentenix
 
 			if (pennantScene != null)
 			{
-				SceneManager.ChangeActiveWorker<PennantSceneWorker>(isActivate: true);
+				SceneManager.ChangeActiveWorker<PennantSceneWorker>(active: true);
 				pennantScene.OpenScoreBoardMethod();
 			}
 			else if (resultScene != null)
 			{
-				SceneManager.ChangeActiveWorker<ResultSceneWorker>(isActivate: true);
+				SceneManager.ChangeActiveWorker<ResultSceneWorker>(active: true);
 				resultScene.OpenScoreBoardMethod();
 			}
 			else if (excitescene != null)
 			{
-				SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(isActivate: true);
+				SceneManager.ChangeActiveWorker<ExciteMatchSceneWorker>(active: true);
 				excitescene.OpenScoreBoardGameScene();
 			}
 			else if (ctScene != null )
 			{
-				SceneManager.ChangeActiveWorker<TournamentSceneWorker>(isActivate: true);
+				SceneManager.ChangeActiveWorker<TournamentSceneWorker>(active: true);
 				ctScene.OpenScoreBoardGameScene();
 			}
 

@@ -547,6 +547,16 @@ namespace Zentenix.Baseball
 			UmpireSecondOutSide,
 			UmpireThirdInSide,
 			UmpireThirdOutSide,
+			AfterThird,
+			BaseballBench1,
+			BaseballBench3,
+			SwitchManager_Dug,
+			SwitchManager_First,
+			SwitchManager_Home,
+			SwitchManager_Third,
+			UmpireAway,
+			UmpireHome,
+			Invalid = None,
 		};
 
 		//塁のときの状況
@@ -564,6 +574,7 @@ namespace Zentenix.Baseball
 			FirstAndThird	= 5,		//1,3塁
 			SecondAndThird	= 6,		//2,3塁
 			Full		= 7,			//満塁
+			Bases_Empty	= None,
 		}
 
 		// 投球打撃タイプ
@@ -582,6 +593,7 @@ namespace Zentenix.Baseball
 			Batted,
 			PassedBall,
 			UncaughtThirdStrike,
+			Bunt,
 		}
 
 		/// <summary>
@@ -621,6 +633,7 @@ namespace Zentenix.Baseball
 			None,
 			Bunt,		//バント
 			Swing,		//スイング
+			NoSwing = None,
 		}
 
 		// 盗塁判定結果
@@ -657,6 +670,10 @@ namespace Zentenix.Baseball
 			Batted,		// 打撃
 			Pitbat,		// 投球打撃
 			Switch,		// 交代
+			Top,
+			Fielding = Batted,
+			Hit = Batted,
+			NORMAL = Batted,
 		};
 
 		// 交替の種類
@@ -686,6 +703,8 @@ namespace Zentenix.Baseball
 			RL,
 			RM,
 			Max,
+			Left,
+			Right,
 		}
 
 		// 投手側のキャッチする場所を示す
@@ -706,6 +725,8 @@ namespace Zentenix.Baseball
 			IM,
 			IL,
 			Max,
+			Top,
+			RowE,
 		}
 
 		// ランナーのイベント結果
@@ -775,6 +796,24 @@ namespace Zentenix.Baseball
 			SwitchFielder,			// 交代（守備)
 			BuntSwingMiss,			// 空振り（スイング）
 			SqueezeSwingMiss,		// 空振り（スクイズ）
+			WalkAdvance = WalksRun,
+			Walk = Walks,
+			HitByPitchAdvance = HitByPitchRun,
+			IntentionalWalkAdvance = IntentionalRun,
+			IntentionalWalk = Intentional,
+			PassedBallAdvance = PassedBallRun,
+			WildPitchAdvance = WildpitchRun,
+			WildPitch = Wildpitch,
+			UncaughtThirdStrikeAdvance = UncaughtThirdStrikeRun,
+			HittingOutAdvance = HittingOutRun,
+			HittingOutGrounder = HittingOut,
+			HittingOutDoubleplayAdvance = HittingOutDoubleplayRun,
+			HittingSingleAdvance = HittingHitRun,
+			HittingSingle = HittingHit,
+			HittingErrorAdvance = HittingErrorRun,
+			BuntSacrificeAdvance = SqueezeRun,
+			BuntSacrifice = BuntSuccess,
+			BuntHit = SafetyBunt,
 		}
 
 		// 審判ローカル座標系のどちらの拳を付き出してるか
@@ -868,6 +907,12 @@ namespace Zentenix.Baseball
 			BenchVisitor12,
 			BenchVisitor13,
 			CatcherMask,
+			InField,
+			F7 = Left,
+			ChangingBatterHome1st = BenchHome1,
+			CoachBatterHome_3b = BenchHome13,
+			ChangingBatterVisit1st = BenchVisitor1,
+			CoachBatterVisit_3b = BenchVisitor13,
 		};
 		// カメラアングル.
 		public enum CameraPositionType
@@ -887,5 +932,21 @@ namespace Zentenix.Baseball
 			Debug,
 			Invisible,
 		};
+
+		// アニメーション差し替えクリップの番号（BaseballAnimationOverrideClip.ClipInfo.overrideClipName の添字）
+		public enum UmpireBaseSetType { Define, }
+		public enum UmpireActRun1Type { Define, }
+		public enum UmpireClSafeType { Act_Both_Arms_1, }
+		public enum UmpireClOutType { Act_R_Arm_2, }
+		public enum UmpireScissorSetType { Define, }
+		public enum UmpireSlotSetType { N_Action, }
+		public enum UmpireScissorAct9Type { Load_Scissors, R_Pass_Ball_LA, R_Pass_Ball_RA, }
+		public enum UmpireSlotAct9Type { LeftFoot_R_Action, Pass_Ball_LA, Pass_Ball_RA, }
+		public enum UmpireClType { Ball, Ball_Scissor, Hit, Hit_Scissors, StrikeOut_Front, StrikeOut_Back_RA, StrikeOut_Back_LA, StrikeOut_OutSide_1, StrikeOut_OutSide_2, StrikeOut_RA_Witha, StrikeOut_LA_Witha, }
+		public enum PitcherAfterActType { Hold_4_Throw, Leg_R_Action_1, Leg_R_Action_2, Leg_Out_1_Action_1, Computer, HBP, }
+		public enum RunnerRoundStop2Type { Straight, Curve, }
+		public enum RunnerRoundStop3Type { Straight, }
+		public enum RunnerScissorFootSlidingOutType { N_Attitude, }
+		public enum RunnerHomeInType { Winning_Taekwon_Suction_Center, Winning_Scissor_Jump_Center, Winning_Front_Facing_Center, Winning_Taekwon_Suction_Edge, Winning_Scissor_Jump_Edge, Winning_Front_Facing_Edge, }
 	}
 }

@@ -58,7 +58,7 @@ namespace Zentenix.Result
             strikeout       = br.strikeout; 
             // Each player's average comes straight from hits over at-bats here, while the team
             // total goes through RecordInfo's rounding.
-            batting         = GameScoreUtility.GetDivision (br.hit, br.atBats, false); 
+            batting         = GameScoreUtility.GetDivision (br.hit, br.atBats); 
             homerun         = br.homerun; 
             stealhome       = br.stealhome;
             sacrifice       = br.sacrifice; 

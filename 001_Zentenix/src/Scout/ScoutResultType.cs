@@ -34,5 +34,15 @@ namespace Zentenix.Scout
         /// ルーレット開始
         /// </summary>
         RouletteStart,
+        /// <summary>
+        /// Other spellings callers use for the same values: Normal is a new face, CompleteShown
+        /// a level-up of an owned card, InnerShownJump and rarityUp a rarity up (jump up).
+        /// </summary>
+        Normal = NewFace,
+        CompleteShown = LevelUp,
+        InnerShownJump = LimitRarityUp,
+        rarityUp = LimitRarityUp,
+        rebirthFirst = Rebirth,
+        rebirthMax = RebirthMax,
     }
 }

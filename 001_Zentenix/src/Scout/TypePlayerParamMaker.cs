@@ -126,7 +126,7 @@ namespace Zentenix.Scout
 			StringBuilder msg = new StringBuilder();
 			foreach (var playerInfo in totalHitPlayerInfo)
 			{
-				string typeName = playerInfo.player.type == (int)PositionType.Posisiton.FIELDER ? "打者" : "投手";
+				string typeName = playerInfo.player.type == Zentenix.Define.OriginalPlayer.PlayerType.BATTER ? "打者" : "投手";
 				var playerSpec = playerInfo.player.GetPlayerSpec();
 				if (playerSpec != null)
 				{

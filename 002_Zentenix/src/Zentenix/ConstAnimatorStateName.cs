@@ -186,6 +186,7 @@ namespace Zentenix
         public static readonly int FieldingStop = Animator.StringToHash("Base Layer.Fielding.Stop");
         public static readonly int FieldingStopLoop = Animator.StringToHash("Base Layer.Fielding.StopLoop");
         public static readonly int FieldingStopWall = Animator.StringToHash("Base Layer.Fielding.StopWall");
+        public static readonly int FieldingThrowOT = Animator.StringToHash("Base Layer.Fielding.ThrowOT");
         public static readonly int FieldingThrowStop = Animator.StringToHash("Base Layer.Fielding.ThrowStop");
         public static readonly int FieldingTurn = Animator.StringToHash("Base Layer.Fielding.Turn");
         public static readonly int FieldingWait = Animator.StringToHash("Base Layer.Fielding.Wait");

@@ -7,7 +7,13 @@ namespace Zentenix{
 	{
 		public enum IntegerParam
 		{
-			User
+			User,
+			Position,
+			FieldingId,
+			BattedDetailId1,
+			FielderExactDirection,
+			FlyCatchIndex,
+			HangTime,
 		}
 
 		/// <summary>

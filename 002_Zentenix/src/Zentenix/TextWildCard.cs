@@ -2028,6 +2028,23 @@ namespace Zentenix
         TeamColor = 1865,
         INT = 1866,
         COMPOUND = 1867,
-        Count0 = 1868
+        Count0 = 1868,
+        MISC_PARAMETER = 1869,
+        OwnerLevel = OWNER_LEVEL,
+        FollowNum = FOLLOW_NUM,
+        FollowerNum = FOLLOWER_NUM,
+        PlayedSeason = 1870,
+        WonPennantTitle = 1871,
+        TotalPlayerNum = 1872,
+        TotalManagerNum = 1873,
+        Hour = 1874,
+        Minute = 1875,
+        YELL_USE_POINT = 1876,
+        YELL_MAX_POINT = 1877,
+        COMBO_NUM = 1878,
+        ENTRY_MEMBER_NUM = 1879,
+        MEMBER_NUM = 1880,
+        AI_MEMBER_NUM = 1881,
+        DEFAET_GP_BONUS = 1882
     }
 }

@@ -246,6 +246,12 @@ namespace UnityEngine
 			m_Colors[propertyName] = color;
 		}
 
+		// A property id (as Shader.PropertyToID gives) keeps its colour under the id's text.
+		public void SetColor(int nameID, Color color)
+		{
+			m_Colors[nameID.ToString()] = color;
+		}
+
 		Color GetColor(string propertyName)
 		{
 			Color color;

@@ -3090,6 +3090,128 @@ namespace Zentenix.Define
 			ServerProcessing,
 		}
 
+		/// <summary> 汎用数値 (server flags sent as 0 / 1) </summary>
+		public static class CommNumUtil
+		{
+			public enum Flag
+			{
+				OFF = 0,
+				ON = 1,
+			}
+		}
+
+		/// <summary> ペナントのリーグ種別 (teamInfo.leagueRankType; same numbering as League) </summary>
+		public enum PennantLeaguType
+		{
+			BEGINNER = 0,
+			D,
+			C,
+			B,
+			A,
+			S,
+			SS,
+		}
+
+		/// <summary> ペナントの1カードの最大数 (Num - 1 opponent logos on the main menu) </summary>
+		public static class PennantMaxEntryNum
+		{
+			public const int Num = 4;
+		}
+
+		/// <summary> ペナント状況 (nextGameInfo.pennantStatusType, from 1) </summary>
+		public enum PennantStatus
+		{
+			UNDECIDED = 1,
+			FINAL_GAME,
+			FIRST_PLACE,
+			FORCE_PROMOTION,
+			PROMOTION,
+			STAY,
+			DEMOTION,
+			PLAYOFFS,
+			SEMI_FINAL,
+			TOTAL_GAME,
+		}
+
+		/// <summary> 新人リーグの復帰曜日 (pennantStatusType in the BEGINNER league, from 1) </summary>
+		public enum ReturnStatus
+		{
+			MONDAY = 1,
+			TUESDAY,
+			WEDNESDAY,
+			THURSDAY,
+			FRIDAY,
+			SATURDAY,
+			SUNDAY,
+		}
+
+		/// <summary> カード画像の管理元 (PlayerSpec.Management) </summary>
+		public enum CardManagement
+		{
+			NONE = 0,
+		}
+
+		/// <summary> ボーナススカウトの状態 </summary>
+		public enum Bonus
+		{
+			PROGRESS_NON = 0,
+		}
+
+		/// <summary> フラグ </summary>
+		public enum FlagType
+		{
+			Off = 0,
+			On = 1,
+		}
+
+		/// <summary> 判定フラグ (confirmed) </summary>
+		public enum JudgeFlag
+		{
+			Disabled = 0,
+			Enabled = 1,
+		}
+
+		/// <summary> 大会のエントリー状態 </summary>
+		public enum EntryStatus
+		{
+			NotEntry = 0,
+			Entryed = 1,
+		}
+
+		/// <summary> 大会のエントリー種別 </summary>
+		public enum TournamentEntryType
+		{
+			NOT_ENTRY = 0,
+			ENTRY = 1,
+		}
+
+		/// <summary> プレゼントのアイテム種別 (item type of the item info spec) </summary>
+		public enum PresentItemType
+		{
+			YP_PLAYER_PITCHER = 2,
+			YP_PLAYER_LEGEND_BATTER = 3,
+			YP_PLAYER_LEGEND_PITCHER = 4,
+			YP_MANAGER_NORMAL = 5,
+			YP_MANAGER_LEGEND = 6,
+			YP_PLAYER_SPECIAL_BATTER = 7,
+			YP_PLAYER_SPECIAL_PITCHER = 8,
+			PENNANT_MEDAL_RECEIPT = 23,
+		}
+
+		/// <summary> 初回表示 </summary>
+		public enum FirstView
+		{
+			NotFirst = 0,
+			First = 1,
+		}
+
+		/// <summary> tweenGroup の種別 </summary>
+		public enum TweenKind
+		{
+			In = 0,
+			Open = 1,
+		}
+
 
 	}
 }

@@ -139,6 +139,19 @@ namespace Zentenix.Define
         };
 
         /// <summary>
+        /// ガイド種別のうち画面の一部をブロックするもの (GuideType values past the finger guides).
+        /// BLOCK_BUTTON_PERSON_HISTORY to BLOCK_BUTTON_DOJO block a button and go on without a click;
+        /// BLOCK_PARTS_EVENT_UPPER to BLOCK_PARTS_EVENT_ALL block a part of the event screen and wait for a tap.
+        /// </summary>
+        public enum UILayer
+        {
+            BLOCK_BUTTON_PERSON_HISTORY = 100,
+            BLOCK_BUTTON_DOJO = 199,
+            BLOCK_PARTS_EVENT_UPPER = 200,
+            BLOCK_PARTS_EVENT_ALL = 299,
+        };
+
+        /// <summary>
         /// チュートリアルシナリオ.
         /// </summary>
         public enum GuideSequence
