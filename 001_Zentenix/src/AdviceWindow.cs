@@ -1,3 +1,5 @@
+using ResultType = Zentenix.Define.SecretaryAdviceTotal.Result;
+
 namespace Zentenix
 {
 	/// <summary>

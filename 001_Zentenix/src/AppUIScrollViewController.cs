@@ -69,7 +69,7 @@ public class AppUIScrollViewController : AppUIControl
 	/// <summary>
 	/// コンストラクタ
 	/// </summary>
-	public AppUIScrollViewController(GameObject scrollViewObject, GameObject scrollBarObject,
+	public AppUIScrollViewController(GameObject scrollViewObject, GameObject scrollBarObject = null,
 		bool isUseDefaultPosition = false)
 	{
 		this.m_isUseDefaultPosition = isUseDefaultPosition;
@@ -593,7 +593,7 @@ public class AppUIScrollViewController : AppUIControl
 	/// isPivotCenter Pivotの調整を行うか
 	/// beforeSize 変更前のサイズ 選択していない時のサイズをbeforeSizeに指定する
 	/// </summary>
-	public void AdjustItemSize(GameObject itemObject, float afterSize, bool pivotCenter, float befireSize = 0)
+	public void AdjustItemSize(GameObject itemObject, float afterSize, bool pivotCenter = false, float befireSize = 0)
 	{
 		if (itemObject == null)
 		{

@@ -1031,6 +1031,32 @@ namespace Zentenix
         }
 
         /// <summary>
+        /// デイリークエスト取得
+        /// </summary>
+        public QuestDailySpec GetQuestDailySpec(long id)
+        {
+            QuestDailySpec spec;
+            return questDailySpecDic.TryGetValue(id, out spec) ? spec : null;
+        }
+
+        /// <summary>
+        /// 留学から戻った選手
+        /// </summary>
+        public AbroadFormationManager AbroadFormationManager = new AbroadFormationManager();
+
+        /// <summary>
+        /// Applies the team state the server sends back with the acquisition info (the team after
+        /// the comeback).
+        /// </summary>
+        public void ApplyServerData(ProtocolService.GetItemAcquisitionInfo.Response response)
+        {
+            if (response.comeback != null)
+            {
+                teamInfo = response.comeback;
+            }
+        }
+
+        /// <summary>
         /// 変遷クエスト取得
         /// </summary>
         /// <param name="id">クエストマスター参照ID</param>

@@ -972,6 +972,11 @@ namespace Zentenix
             // the pennant and achievement quest tables below.
             questRookieSpecDic = questRookieSpec.ToDictionary(x => (long)x.QuestId, x => x);
 
+            //デイリークエスト設定値
+            yield return loader.LoadAsync<QuestDailySpecList>(AssetLoader.Type.Spec, "QuestDailySpecList");
+            questDailySpec = loader.GetAsset<QuestDailySpecList>().list;
+            questDailySpecDic = questDailySpec.ToDictionary(x => x.QuestId, x => x);
+
             //ペナントクエスト設定値
             yield return loader.LoadAsync<QuestPennantSpecList>(AssetLoader.Type.Spec, "QuestPennantSpecList");
             questPennantSpec = loader.GetAsset<QuestPennantSpecList>().list;

@@ -859,6 +859,14 @@ public partial class ApplicationModel : MonoBehaviourSingleton<ApplicationModel>
     private Dictionary<long, QuestRookieSpec> questRookieSpecDic;
 
     [SerializeField]
+    private List<QuestDailySpec> questDailySpec = null;
+
+    /// <summary>
+    /// Long key, as for questRookieSpecDic.
+    /// </summary>
+    private Dictionary<long, QuestDailySpec> questDailySpecDic;
+
+    [SerializeField]
     private List<QuestPennantSpec> questPennantSpec = null;
 
     /// <summary>

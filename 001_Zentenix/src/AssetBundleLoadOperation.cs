@@ -42,6 +42,14 @@ public abstract class AssetBundleLoadOperation : IEnumerator
 	{
 		return null;
 	}
+
+	/// <summary>
+	/// The engine's operation behind this one (for its progress), or null when there is none.
+	/// </summary>
+	public virtual AsyncOperation GetAsyncOperation()
+	{
+		return null;
+	}
 }
 
 /// <summary>
@@ -170,6 +178,11 @@ public class AssetBundleLoadLevelOperation : AssetBundleLoadOperation
 			return true;
 		}
 		return m_Request != null && m_Request.isDone;
+	}
+
+	public override AsyncOperation GetAsyncOperation()
+	{
+		return m_Request;
 	}
 
 	public override string DownloadingError()

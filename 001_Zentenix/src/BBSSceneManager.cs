@@ -51,7 +51,7 @@ namespace Zentenix
 			return UnixEpoch.AddSeconds( unixTme ).ToLocalTime();
 		}
 		
-		public static BBSSceneManager CreateSceneManager( GameObject parentObject ) {
+		public static BBSSceneManager CreateSceneManager( GameObject parentObject = null ) {
 			
 			// Prefabs loaded with the scene; the drum-roll list name must be here for
 			// GetPrefabFromName to find it.

@@ -29,7 +29,7 @@ namespace Zentenix
 			{
 				// A single asset is unloaded only in AssetBundle mode; in any other mode this does
 				// nothing.
-				if (Loader.Mode == AssetLoader.LoadMode.AssetBundle)
+				if (Loader.Mode == AssetLoader.LoaderMode.AssetBundle)
 				{
 					Loader.UnLoad(type, assetName);
 				}

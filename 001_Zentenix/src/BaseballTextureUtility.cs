@@ -181,8 +181,8 @@ namespace Zentenix
 			var loaderr = AssetLoader.Create();
 
 			var assetType = (BaseballPlatform.IsMobile ?
-				AssetLoader.Type.BaseballModeScreenPlayerDataForMobile :
-				AssetLoader.Type.BaseballModeScreenPlayerData);
+				AssetLoader.Type.BaseballCharaMobile :
+				AssetLoader.Type.BaseballChara);
 
 			// 腕
 			int faceId = (int)faceType + 1;

@@ -22,6 +22,7 @@ namespace Zentenix
 			End,
 			OK,
 			Cancel,
+			Invalid = None,	// 選択なしで閉じた
 		}
 
 		private	BeginnersLeagueEventType				m_eventType;

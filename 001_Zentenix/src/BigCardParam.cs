@@ -30,13 +30,19 @@ namespace Zentenix {
 		/// 監督権限（養成所、マスターからの支援依頼で指定可能）
 		/// </summary>
 		public bool canAppointLeaeder;
+		/// <summary>
+		/// 選手詳細をサーバから取得して表示する (the card shows the player as BigCardSceneWorker.AddBigCardScene
+		/// fetches it, not only the info the caller holds)
+		/// </summary>
+		public bool isRequestPlayerDetail;
 
 		/// <summary>
 		/// Player-card constructor; the manager and original constructors chain through it with a
 		/// null playerInfo.
 		/// </summary>
-		public BigCardParam(PlayerInfo playerInfo, BigCardDispType dispType = BigCardDispType.Full, int teamLogoId = 0, bool spEffectBoost = false, bool appointLeaeder = false) {
+		public BigCardParam(PlayerInfo playerInfo, BigCardDispType dispType = BigCardDispType.Full, int teamLogoId = 0, bool spEffectBoost = false, bool appointLeaeder = false, bool isRequestPlayerDetail = false) {
 			this.Player = playerInfo;
+			this.isRequestPlayerDetail = isRequestPlayerDetail;
 			this.DispType = dispType;
 			this.TeamLogoId = teamLogoId;
 			this.SpEffectBoost = spEffectBoost;

@@ -66,7 +66,7 @@ namespace Zentenix
 			}
 			// Calling again for an existing key resets the end time and replaces the finish
 			// callback on the same timer.
-			timer.SetEndTime( time , proceed: false , utc: true , isEncode: true );
+			timer.SetEndTime( time , isRepeat: false , useGameTime: true , clearCallback: true );
 			timer.SetFinishCallback( () =>
 			{
 				MonoBehaviourSingleton<CueManager>.Instance.Post( new HomeTownCue( Cue.Category.Data , HomeTownCue.Id.FinishBuildFacility ).With( townItemId ) );
@@ -117,7 +117,7 @@ namespace Zentenix
 			}
 			else
 			{
-				var data = MonoBehaviourSingleton<ApplicationModel>.Instance.followUserFacilityInfo.FindAll(x => x.status != (int)HomeTown.FacilityStatus.Completion);
+				var data = MonoBehaviourSingleton<ApplicationModel>.Instance.followUserFacilityInfo.FindAll(x => x.status != (int)HomeTown.BuildStatus.Builded);
 				t = data.Count;
 			}
 			CriSeHandler.CriPlayerInfo Task = SeHandler.Instance.GetPlayerInfo((int) SystemSeID.UI_SystemConstruction);

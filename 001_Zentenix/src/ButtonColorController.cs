@@ -47,7 +47,7 @@ namespace Zentenix
                 ButtonSet set = new ButtonSet();
 
                 //ゲームオブジェクトを取得
-                var target = gameObject.FindChild(buttonGameObjectName, recursively: true);
+                var target = gameObject.FindChild(buttonGameObjectName, true);
                 if (target == null)
                 {
 #if ERROR_CHECK

@@ -8,7 +8,7 @@ namespace Zentenix
 
 		public MatchData matchData;
 
-		public ChampionSeriesInfo(Response res){
+		public ChampionSeriesInfo(ProtocolService.GetScResultPlayOff.Response res){
 			this.gameResultList = new List<GameResultList> ();
 
 			// With no games, matchData stays null.

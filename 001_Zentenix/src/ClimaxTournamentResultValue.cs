@@ -97,7 +97,7 @@ namespace Zentenix
         // not pile up logo widgets.
         if (this.leftTeam.TeamLogoTexture != null && this.leftTeam.TeamLogoTexture.gameObject != null)
           UnityEngine.Object.DestroyObject(this.leftTeam.TeamLogoTexture.gameObject);
-        this.leftTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.leftTeam.teamLogo, tg.gameResults[0].homeTeamLogo, false, (Action<UITexture>) null);
+        this.leftTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.leftTeam.teamLogo, tg.gameResults[0].homeTeamLogo, false, (Action) null);
         this.leftTeam.leagueRank.Set((object) (LeagueName + " " + this.GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
         {
           {
@@ -111,7 +111,7 @@ namespace Zentenix
         UITeamName.SetShiftOwnerInformation(this.rightTeam.teamName.target.gameObject, tg.gameResults[0].visitorTeamName, tg.gameResults[0].visitorTeamId, false, 0);
         if (this.rightTeam.TeamLogoTexture != null && this.rightTeam.TeamLogoTexture.gameObject != null)
           UnityEngine.Object.DestroyObject(this.rightTeam.TeamLogoTexture.gameObject);
-        this.rightTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.rightTeam.teamLogo, tg.gameResults[0].visitorTeamLogo, false, (Action<UITexture>) null);
+        this.rightTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.rightTeam.teamLogo, tg.gameResults[0].visitorTeamLogo, false, (Action) null);
         this.rightTeam.leagueRank.Set((object) (LeagueName + " " + this.GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
         {
           {

@@ -81,7 +81,7 @@ namespace Zentenix
                 {
                   GameResultList current = enumerator.Current;
                   // Scores are revealed only for games that were played.
-                  if (current.result != GameResult.Notplay)
+                  if (current.result != ProtocolService.Param.GameResult.Notplay)
                     this.gameResultListObjects[index].GetComponent<ResultListValues>().ChangeVisibleScoreNew(current, false);
                   EventDelegate.Add(this.gameResultListObjects[index].GetComponent<UIToggle>().onChange, new EventDelegate.Callback(this.OnChangeGameResultListToggle));
                   ++index;

@@ -68,5 +68,12 @@ namespace Zentenix {
                 return 100;
             }
         }
+
+        /// <summary>
+        /// int で持つ試合種別 (TeamOrganizationInfo.CurrentTeam) が指定の GameBattleType かどうか。
+        /// </summary>
+        public static bool EqualsCheck(this int battleType, Zentenix.Define.CommonDefine.GameBattleType type) {
+            return battleType == (int)type;
+        }
     }
 }

@@ -90,6 +90,7 @@ public class DreamScoutAPRecoverWindow : AppUIWindow
 	{
 		Ticket = 0,
 		TsukuroTama = 1,
+		GachaTicket = Ticket,	// チケット払い (Ticket の別名)
 	}	
 
 	/// <summary>

@@ -1004,7 +1004,7 @@ namespace Zentenix
 			DreamScoutSceneManager dreamScoutSceneManager = (DreamScoutSceneManager)ParentScene;
 			if (dreamScoutSceneManager != null)
 			{
-				dreamScoutSceneManager.AddBigCardScene((long)m_currentTeamItem.m_teamNo, this.m_playerParamType, BigCard.BigCardDispType.Base);
+				dreamScoutSceneManager.AddBigCardScene((long)m_currentTeamItem.m_teamNo, this.m_playerParamType, Define.BigCard.BigCardDispType.Base);
 			}
 		}
 

@@ -75,7 +75,7 @@ namespace Zentenix
 				_makeSerifList(serifList, response.players);
 				for (int i = 0; i < response.players.Count; ++i)
 				{
-				var playerSpec1 = PlayerInfoExtends.GetPlayerSpec(response.players[i].afterPlayerInfo);
+				var playerSpec1 = response.players[i];
 				// A skill adds text only when its groupId differs from the previous non-null
 				// skill's. Runs of the same group give one line, but a group that comes back after
 				// another group is added again.

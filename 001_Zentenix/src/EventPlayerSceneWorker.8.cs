@@ -226,8 +226,8 @@ namespace Zentenix
         private IEnumerator CoCreateLeagueRankEventPanel(int leagueRank, Action<EventPanel> action)
         {
             string eventName;
-            // An unknown rank uses the rank-0 entry, so key 0 must be in LeagueRankEventNameList.
-            eventName = LeagueRankEventNameList.TryGetValue(leagueRank, out eventName) ? eventName : LeagueRankEventNameList[0];
+            // An unknown rank uses the first entry, the D-rank picture (the list has no key 0).
+            eventName = LeagueRankEventNameList.TryGetValue(leagueRank, out eventName) ? eventName : LeagueRankEventNameList[1];
             yield return StartCoroutine(CoLoadEventPanelAsset(eventName, MainPanel.gameObject, action));
         }
 

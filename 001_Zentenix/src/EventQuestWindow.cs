@@ -49,7 +49,7 @@ namespace Zentenix
         object[]        m_openArgs = null;
 		CommonDefine.QuestType m_questType;
 
-		public ScenePattern m_scenePattern = ScenePattern.None;
+		public ScenePattern m_scenePattern = ScenePattern.Unknown;
 		GetEventQuest m_GetEventQuest = null;
 
 		State m_state = State.None;
@@ -359,7 +359,7 @@ namespace Zentenix
 		private UILabel m_label_shortcut = null;
 		private UISprite m_sprite_itemIcon = null;
 		private GameObject m_object_clearIcon = null;
-		private ScenePattern m_scenePattern = ScenePattern.None;
+		private ScenePattern m_scenePattern = ScenePattern.Unknown;
 
 		public QuestInfoListItem(GameObject root, AppUIWindow window, string rootPath, ScenePattern scenePattern)
 		{
@@ -385,7 +385,7 @@ namespace Zentenix
 		{
 			get { return m_button_shortcut; }
 		}
-		public void setupUIFromQuestInfo(EventQuestWindow window, QuestInfo questInfo)
+		public void setupUIFromQuestInfo(AppUIWindow window, QuestInfo questInfo)
 		{
 			// A null quest hides the whole row and leaves its labels as they were.
 			m_rootObject.SetActive(questInfo != null);
@@ -449,7 +449,8 @@ namespace Zentenix
 			}
 			if(m_sprite_itemIcon != null && questInfo.presents != null && questInfo.presents.Count > 0)
 			{
-				string strIconSpriteName = ApplicationModel.GetRewardIconSpriteName(window.m_scenePattern, (CommonDefine.PresentType)questInfo.presents[0].presentType, questInfo.presents[0].presentId);
+				// EventQuestWindow gets its pattern in Open, after the items were made; other windows pass it to the item.
+				string strIconSpriteName = ApplicationModel.GetRewardIconSpriteName(window is EventQuestWindow ? ((EventQuestWindow)window).m_scenePattern : m_scenePattern, (CommonDefine.PresentType)questInfo.presents[0].presentType, questInfo.presents[0].presentId);
 
 				ItemImageUtility.SetSprite(m_sprite_itemIcon, strIconSpriteName);
 			}

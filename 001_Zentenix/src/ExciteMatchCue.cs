@@ -85,6 +85,16 @@ namespace Zentenix {
     };
 
     /// <summary>
+    /// UpdateTeamButton のパラメータ (ExciteMatchSceneWorker.OnReceivedCue_UpdateTeamButton の値):
+    /// -1 はイベントチーム (ボーナスタイム表示), -2 は覚えている BP に戻す.
+    /// </summary>
+    public enum UpdateTeamButtonId
+    {
+      BonusTime_Visible = -1,
+      BonusTime_Invisible = -2,
+    }
+
+    /// <summary>
     /// Fixes the stream to ExciteMatch, so CueManager casts this cue to ExciteMatchCue on delivery.
     /// </summary>
     public ExciteMatchCue(Category category, Id id) : base(Stream.ExciteMatch, category, (int)id) {

@@ -17,7 +17,8 @@ namespace Zentenix
         {
             Normal = 0,
             Gekito,
-            DreamMatch
+            DreamMatch,
+            EventScout = Gekito,    // イベントチームのオーダー (激闘ジャパン)
         }
 
         public enum OrderListMode

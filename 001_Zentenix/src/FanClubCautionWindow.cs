@@ -45,7 +45,7 @@ namespace Zentenix
 			//パネル全消し完了
 
 
-			if(_error == FanClubCue.ErrorType.Default) {
+			if(_error == FanClubCue.ErrorType.Level) {
 				panels[0].SetActive(true);
 				int _lv =  MonoBehaviourSingleton<ApplicationModel>.Instance.GetBallClubBuildingUsableLevel(7);
 				// The wildcard must be set before GetText so the usable-level text picks up the

@@ -132,7 +132,7 @@ namespace Zentenix
 			}
 			// For errors the help button is popped first, and the schedule panel is closed before
 			// the detail view opens.
-			if (type == FanClubCue.ConfirmPanelType.Error ||
+			if (type == FanClubCue.ConfirmPanelType.PlanCancelError ||
 				type == FanClubCue.ConfirmPanelType.SchedulePanelError)
 			{
 				// ヘルプボタンを先に消す

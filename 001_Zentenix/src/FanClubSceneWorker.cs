@@ -120,12 +120,12 @@ namespace Zentenix
 		private void OnReceivedCue_OpenBigPlayerCard( FanClubCue cue )
 		{
 			var param = (FanClubCue.OpenBigCardParam)cue.parameter;
-			BigCardSceneWorker.AddBigCardScene(param.teamId, param.playerId, true, BigCard.BigCardDispType.Full, param.teamLogoId);
+			BigCardSceneWorker.AddBigCardScene(param.teamId, param.playerId, true, Define.BigCard.BigCardDispType.Full, param.teamLogoId);
 		}
 		private void OnReceivedCue_OpenOtherBigPlayerCard( FanClubCue cue )
 		{
 			var param = (FanClubCue.OpenBigCardParam)cue.parameter;
-			BigCardSceneWorker.AddBigCardScene(param.teamId, param.playerId, true, BigCard.BigCardDispType.Other, param.teamLogoId);
+			BigCardSceneWorker.AddBigCardScene(param.teamId, param.playerId, true, Define.BigCard.BigCardDispType.Other, param.teamLogoId);
 		}
 
 		// ============================================================
@@ -373,7 +373,7 @@ namespace Zentenix
 				if( response.status == ProtocolService.GetFanClubFigureInfo.Response.Status.OK )
 				{
 					if( onAction != null ) onAction( response );
-				}else if( response.status == ProtocolGlobal.StatusCode.FAN_NOT_PLANED ){
+				}else if( response.status == (int)ProtocolStatusCode.ErrorFanClubCancel ){
 					if( onAction != null ) onAction( response );
 				}else{
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
@@ -410,7 +410,7 @@ namespace Zentenix
 				if( response.status == ProtocolService.ExecuteFanFestPlan.Response.Status.OK )
 				{
 					if( onAction != null ) onAction( response );
-				} else if ( response.status == ProtocolGlobal.StatusCode.FAN_EXECUTED ) {
+				} else if ( response.status == (int)ProtocolStatusCode.ErrorFanClubLimitOver ) {
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
 				} else if ( response.status == 2605 ) {
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
@@ -472,7 +472,7 @@ namespace Zentenix
 							service.isHold = false;
 							if (onAction != null) onAction(response);
 						});
-				} else if ( response.status == ProtocolGlobal.StatusCode.FAN_EXECUTED ) {
+				} else if ( response.status == (int)ProtocolStatusCode.ErrorFanClubLimitOver ) {
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
 				} else if( response.status == 1603 ) {
 					PostCue( new FanClubCue( Cue.Category.Data , FanClubCue.Id.CautionPanelOpen).With(FanClubCue.ErrorType.UnconfirmedGame) );
@@ -497,9 +497,9 @@ namespace Zentenix
 				if( response.status == ProtocolService.GetFanClubPennantSchedule.Response.Status.OK )
 				{
 					if( onAction != null ) onAction( response );
-				}else if( response.status == ProtocolGlobal.StatusCode.FAN_EXECUTED ){
+				}else if( response.status == (int)ProtocolStatusCode.ErrorFanClubLimitOver ){
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
-				}else if( response.status == ProtocolGlobal.StatusCode.FAN_NOT_PLANED ){
+				}else if( response.status == (int)ProtocolStatusCode.ErrorFanClubCancel ){
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
 				}else if( response.status == 1603 ){
 					PostCue( new FanClubCue( Cue.Category.Data , FanClubCue.Id.CautionPanelOpen).With(FanClubCue.ErrorType.UnconfirmedGame) );
@@ -526,7 +526,7 @@ namespace Zentenix
 				if( response.status == ProtocolService.ExecuteFanClubPlan.Response.Status.OK )
 				{
 					if( onAction != null ) onAction( response );
-				}else if( response.status == ProtocolGlobal.StatusCode.FAN_EXECUTED ){
+				}else if( response.status == (int)ProtocolStatusCode.ErrorFanClubLimitOver ){
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
 				}else if( response.status == 2602 ){
 					// On 2602 the cached schedule is dropped and the execute caution panel opens;

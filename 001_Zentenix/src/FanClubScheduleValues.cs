@@ -24,7 +24,7 @@ namespace Zentenix {
 			Schedule.Schedule.gameObject.SetActive(true);
 
 			//試合終了処理
-			if (res.result >= (int)GameResultConstants.Result.Win) {
+			if (res.result >= (int)Zentenix.Result.GameResultMessageType.Win) {
 				Schedule.GameEnd.SetActive(true);
 				Schedule.Schedule.gameObject.SetActive(false);
 				GetComponent<UIToggle>().enabled = false;

@@ -73,9 +73,9 @@ namespace Zentenix {
 
 		private readonly Dictionary<int, string> resultSpriteNameDic = new Dictionary<int, string>()
 		{
-			{(int)GameResultConstants.Result.Win, "UIparts_result_win"},
-			{(int)GameResultConstants.Result.Lose, "UIparts_result_lose"},
-			{(int)GameResultConstants.Result.Draw, "UIparts_result_draw"},
+			{(int)Zentenix.Result.GameResultMessageType.Win, "UIparts_result_win"},
+			{(int)Zentenix.Result.GameResultMessageType.Lose, "UIparts_result_lose"},
+			{(int)Zentenix.Result.GameResultMessageType.Draw, "UIparts_result_draw"},
 		};
 
 		#region Serialize

@@ -188,7 +188,7 @@ namespace Zentenix
 			// リストの座標にクリッピング領域を追従させ、リストで被っている部分を隠す対応
 			gameResultListWindow.GetComponent<UIPanel> ().clipOffset = new Vector2 (0, nowPosY + baseClipOffset.y - baseScrollWindowPos.y);
 			
-			if (st == Pennant.SetGameListAnimationType.GameList) {
+			if (st == Pennant.SetGameListAnimationType.StandardGameList) {
 				
 				// 他のオブジェクトへ影響しないように
 				// 事前に座標を調整

@@ -184,7 +184,7 @@ namespace Zentenix
                 if (null != m_questInfoObjectList[i])
                 {
                     var path = "Panel_Quest/" + m_questInfoObjectNameList[i];
-                    item = new QuestInfoListItem(m_questInfoObjectList[i], this, path + "/");
+                    item = new QuestInfoListItem(m_questInfoObjectList[i], this, path + "/", ScenePattern.GekitoJapan);
                     if (null != item.ShortCutButton)
                     {
                         item.ShortCutButton.onClick += OnClickShortCutButton;

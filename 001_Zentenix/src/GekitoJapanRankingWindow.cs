@@ -432,8 +432,8 @@ namespace Zentenix
 						? InfoEventGekitoJapanTopWindow.ActiveInfoTab.Middle
 						: InfoEventGekitoJapanTopWindow.ActiveInfoTab.Last;
 
-					var infoEventScene = InfoEventGekitoJapanSceneManager.CreateSceneManager(requestParam: null
-						, activeInfoTab: activeInfoTab);
+					var infoEventScene = InfoEventGekitoJapanSceneManager.CreateSceneManager(parentObject: null
+						, activeTab: activeInfoTab);
 					uiSystem.AddUIScene(infoEventScene);
 
 					// Registered after AddUIScene. The handler looks the scene up again through

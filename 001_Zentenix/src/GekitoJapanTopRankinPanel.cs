@@ -42,7 +42,7 @@ namespace Zentenix
                 GekitoJapanSceneManager sceneManager = (GekitoJapanSceneManager)window.ParentScene;
                 if (sceneManager != null)
                 {
-                    sceneManager.OpenWindow(GekitoJapanSceneManager.Window.Main);
+                    sceneManager.OpenWindow((int)GekitoJapanSceneManager.WindowType.Ranking);
                 }
             }
         }

@@ -1643,7 +1643,7 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 		{
 			if (worker != null)
 			{
-				StartCoroutine(worker.ChangeAlphaFollow(isVisible: true));
+				StartCoroutine(worker.ChangeAlphaFollow(isActiveCampObj: true));
 				yield return null;
 			}
 			PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.PlayFriendListPanel));

@@ -224,7 +224,7 @@ namespace Zentenix
 				// else, so a half-hidden button cannot start its action.
 				if ( !IsOpen )
 				{
-					if ( HomeTownUISetMenuPanel._State != HomeTownUISetMenuPanel.State.NonSelect )
+					if ( HomeTownUISetMenuPanel._State != HomeTownUISetMenuPanel.SetMenuState.None )
 					{
 						PostCue( new HomeTownUICue( Cue.Category.UI, HomeTownUICue.Id.CloseUISetMenu ) );
 					}
@@ -245,7 +245,7 @@ namespace Zentenix
 			{
 				if(!IsOpen)
 				{
-					if(HomeTownUISetMenuPanel._State != HomeTownUISetMenuPanel.State.NonSelect)
+					if(HomeTownUISetMenuPanel._State != HomeTownUISetMenuPanel.SetMenuState.None)
 					{
 						PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.CloseUISetMenu));
 					}
@@ -266,7 +266,7 @@ namespace Zentenix
 			{
 				if ( !IsOpen )
 				{
-					if ( HomeTownUISetMenuPanel._State != HomeTownUISetMenuPanel.State.NonSelect )
+					if ( HomeTownUISetMenuPanel._State != HomeTownUISetMenuPanel.SetMenuState.None )
 					{
 						PostCue( new HomeTownUICue( Cue.Category.UI, HomeTownUICue.Id.CloseUISetMenu ) );
 					}
@@ -280,7 +280,7 @@ namespace Zentenix
 			{
 				if ( !IsOpen )
 				{
-					if ( HomeTownUISetMenuPanel._State != HomeTownUISetMenuPanel.State.NonSelect )
+					if ( HomeTownUISetMenuPanel._State != HomeTownUISetMenuPanel.SetMenuState.None )
 					{
 						PostCue( new HomeTownUICue( Cue.Category.UI, HomeTownUICue.Id.CloseUISetMenu ) );
 					}

@@ -141,7 +141,7 @@ namespace Zentenix
                 // One second is added so a remaining time such as 0.4s still reads as 1s rather
                 // than zero while the timer is shown.
                 var timeSpan = TimeSpan.FromSeconds(time + 1.0f); //+1sec
-                MPRecoveryTime.text = TimeUtility.TimeSpanToStr(timeSpan, showMiliSeconds: true, showHours: true, showMinutes: false);
+                MPRecoveryTime.text = TimeUtility.TimeSpanToStr(timeSpan, forceHour: true);
             }
         }
 

@@ -31,6 +31,10 @@ namespace Zentenix
       AchievedPersonal,
       // 全球観戦イベント - ギルドマラソン報酬
       AchievedGuild,
+      // ランキング画面の報酬ボタンから開くタブ (上の別名)
+      personal_ranking_reward = RankingPersonal,
+      guild_middle_ranking_reward = MiddleRankingGuild,
+      guild_ranking_reward = FinalRankingGuild,
     }
 
     private enum RankingTablePass

@@ -314,7 +314,7 @@ namespace Zentenix
                 }
             }
 
-            m_getDreamScoutInfoResponse = serviceList.GetServiceResponse<GetDreamScoutInfo>();
+            m_getDreamScoutInfoResponse = serviceList.GetServiceResponse<GetDreamScoutInfo>() as GetDreamScoutInfo.Response;
             // Sugorokuventory is accepted alongside Success. Any other status shows the error
             // dialog, and the window closes when that dialog is dismissed. Setup is never reached
             // in that case.
@@ -328,7 +328,7 @@ namespace Zentenix
                     yield break;
             }
 
-            m_getDreamScoutDetailResponse = serviceList.GetServiceResponse<GetDreamScoutDetail>();
+            m_getDreamScoutDetailResponse = serviceList.GetServiceResponse<GetDreamScoutDetail>() as GetDreamScoutDetail.Response;
             switch ((StatusCode)m_getDreamScoutDetailResponse.status)
             {
                 case StatusCode.Success:
@@ -339,7 +339,7 @@ namespace Zentenix
                     yield break;
             }
 
-            m_getDreamScoutRankingResponse = serviceList.GetServiceResponse<GetDreamScoutRanking>();
+            m_getDreamScoutRankingResponse = serviceList.GetServiceResponse<GetDreamScoutRanking>() as GetDreamScoutRanking.Response;
             switch ((StatusCode)m_getDreamScoutRankingResponse.status)
             {
                 case StatusCode.Success:

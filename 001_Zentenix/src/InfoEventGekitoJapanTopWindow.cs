@@ -14,6 +14,8 @@ namespace Zentenix {
 			MiddleRanking,
 			LastRanking,
 			Achieved,
+			Middle = MiddleRanking,
+			Last = LastRanking,
 		};
 		
 		/// <summary>

@@ -315,7 +315,7 @@ namespace Zentenix
             //
             // 大会達成時報酬リスト取得
             //
-            m_getTournamentPickupRewardResponse = serviceList.GetServiceResponse<ProtocolService.GetTournamentPickupReward>();
+            m_getTournamentPickupRewardResponse = serviceList.GetServiceResponse<ProtocolService.GetTournamentPickupReward>() as ProtocolService.GetTournamentPickupReward.Response;
             // Each response is checked on its own. Either one failing shows the error dialog and
             // closes the window once the user dismisses it.
             if (m_getTournamentPickupRewardResponse.status != (int)Define.ErrorCode.StatusCode.Success)
@@ -332,7 +332,7 @@ namespace Zentenix
             //
             // 大会報酬設定一覧取得
             //
-            m_getTournamentRewardResponse = serviceList.GetServiceResponse<ProtocolService.GetTournamentReward>();
+            m_getTournamentRewardResponse = serviceList.GetServiceResponse<ProtocolService.GetTournamentReward>() as ProtocolService.GetTournamentReward.Response;
             if (m_getTournamentRewardResponse.status != (int)Define.ErrorCode.StatusCode.Success)
             {
                 MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(

@@ -122,7 +122,7 @@ namespace Zentenix
                     };
             }
 
-            Debug.LogWarning("LevelUpPanel.OnReceivedCue() : " + cue.cueId);
+            Debug.LogWarning("LevelUpPanel.OnReceivedCue() : " + (HomeTownUICue.Id)cue.id);
             callBackTableUI.Execute(cue);
         }
 

@@ -62,7 +62,7 @@ namespace Zentenix
                 // The menu panel's flag is set before Close so the two static IsOpen flags never
                 // both read open.
                 InstitutionTaskPanel.IsOpen = false;
-                PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.SelectCloseTaskPanel), null);
+                PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.SelectCloseTaskPanel));
                 HomeTownUIMenuPanel.IsOpen = true;
                 SeHandler.Instance.Play((int)Se.SE_COM_NEGATIVE);
 

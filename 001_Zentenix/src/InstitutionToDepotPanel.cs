@@ -49,17 +49,17 @@ namespace Zentenix
             if (UIButton.current == Decide)
             {
                 SeHandler.Instance.Play((int)Se.SE_COM_DECIDE);
-                PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenBottomMenuBar), null);
-                PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenTaskIcon), null);
+                PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenBottomMenuBar));
+                PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenTaskIcon));
                 Close(null);
                 // The panel is closed first, then the menu tween runs, and the storage request is
                 // posted last using the saved detail.
                 this.StartCoroutine(base.CoActionTween(OpenUISetMenuTweens));
-                PostCue(new HomeTownCue(Cue.Category.Data, HomeTownCue.Id.RequestMoveFacilityToWarehouse).With(detail), null);
+                PostCue(new HomeTownCue(Cue.Category.Data, HomeTownCue.Id.RequestMoveFacilityToWarehouse).With(detail));
             }
             else if (UIButton.current == Cancel)
             {
-                PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.CloseToDepotPanel), null);
+                PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.CloseToDepotPanel));
                 SeHandler.Instance.Play((int)Se.SE_COM_NEGATIVE);
                 // Cancel plays both the negative sound and the box sound, one after the other.
                 SeHandler.Instance.Play((int)Se.SE_COM_OTHERBOX);

@@ -5,6 +5,7 @@ using Zentenix;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using ProtocolDefine = Zentenix.network.json.ProtocolDefine;
 
 namespace Zentenix
 {

@@ -675,7 +675,7 @@ namespace Zentenix
 				var spec = specs[0];
 
 				//プラチナ会員のみ利用できる留学先はプラチナ会員の時だけ数える
-				if (spec.Kind == (int)FacilityKind.STUDY_CENTER)
+				if (spec.Kind == (int)Zentenix.Define.AbroadPlace.Kind.Premium)
 				{
 					if (addNumPlatinum == 1 && spec.Level <= current.Level)
 					{
@@ -709,7 +709,7 @@ namespace Zentenix
 				{
 					var spec = specs[0];
 
-					if (spec.Kind == (int)FacilityKind.STUDY_CENTER)
+					if (spec.Kind == (int)Zentenix.Define.AbroadPlace.Kind.Premium)
 					{
 						if (addNumPlatinum == 1 && spec.Level <= next.Level )
 						{

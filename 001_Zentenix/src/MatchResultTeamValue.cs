@@ -60,7 +60,7 @@ namespace Zentenix {
 
 			TeamName.text = info.teamName;
 			// The final false keeps the team name from being used to move to the owner's screen.
-			TeamName.gameObject.SetShiftOwnerInformation(info.teamName, info.teamId, false); // 遷移できないようにする
+			UITeamName.SetShiftOwnerInformation(TeamName.gameObject, info.teamName, info.teamId, false); // 遷移できないようにする
 			if (info.teamId == (ApplicationModel.Instance.teamInfo.teamId)) {
 				NGUITools.SetActive (UserColor, true);
 			} else {

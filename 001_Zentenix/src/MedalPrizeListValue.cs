@@ -97,7 +97,7 @@ namespace Zentenix
 				GameObject minicardObj = NGUITools.AddChild(gameObject, this.minicard);
 				minicardObj.transform.localPosition = prize.itemIcon.transform.localPosition;
 				MiniCardDrawer drawer = minicardObj.GetComponent<MiniCardDrawer>();
-				drawer.SetSimplePlayerInfo(prizeInfo.prizeMasterId, prizeInfo.parameters);
+				drawer.SetSimplePlayerInfo(prizeInfo.prizeMasterId, prizeInfo.parameters, false);
 				prize.itemIcon.gameObject.SetActive(false);
 			}
 			else if(itemType == PresentType.DURABLE_TRAINER)

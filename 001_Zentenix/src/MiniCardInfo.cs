@@ -53,6 +53,14 @@ public class MiniCardInfo{
 		TodayStartingAlready,
 	}
 
+	/// <summary>
+	/// StudyInfo.status: 0 = 特訓中 (海外, 選択不可), 1 = 特訓可能.
+	/// </summary>
+	public enum EnableOrDisableType{
+		InStudy = 0,
+		Enable = 1,
+	}
+
 	public MiniCardInfo(Zentenix.ProtocolService.Param.MiniPlayerInfo info){
 		this.info = info;
 		// A non-positive playerId marks an empty slot; spec then stays null.

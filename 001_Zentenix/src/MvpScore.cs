@@ -8,6 +8,14 @@ namespace Zentenix
 {
     public class MvpScore : MonoBehaviourExtends
     {
+        /// <summary>
+        /// Number of stats in a fielder's or pitcher's MVP result list: six each, as EventPanelMVP.mvpResultMax.
+        /// </summary>
+        public enum SlotCount
+        {
+            Fielder = EventPanelMVP.mvpResultMax,
+            Pitcher = EventPanelMVP.mvpResultMax,
+        }
 
         /// <summary>
         /// Title text ids per fielder stat; the key's int value is also the index into the server's

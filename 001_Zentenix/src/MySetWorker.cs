@@ -168,10 +168,10 @@ namespace Zentenix
 			// stops the save with nothing cached and no UI cue.
 			var task = TeamOrganizationSceneWorker.InterruptIfElapseDailyProcess(orderRequest.response.result, orderRequest.response.status);
 			yield return WaitTask(task);
-			if (task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
+			if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
 			{
 			}
-			else if (task.Result == TeamOrganizationSceneWorker.DailyProcess.LateAtNight)
+			else if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.LateAtNight)
 			{
 				yield break;
 			}
@@ -183,10 +183,10 @@ namespace Zentenix
 
 			task = TeamOrganizationSceneWorker.InterruptIfElapseDailyProcess(mangerInfoRequest.response.result, mangerInfoRequest.response.status);
 			yield return WaitTask(task);
-			if (task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
+			if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
 			{
 			}
-			else if (task.Result == TeamOrganizationSceneWorker.DailyProcess.LateAtNight)
+			else if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.LateAtNight)
 			{
 				yield break;
 			}
@@ -223,10 +223,10 @@ namespace Zentenix
 				var response = managerInfoRequest.response;
 				var task = TeamOrganizationSceneWorker.InterruptIfElapseDailyProcess(response.result, response.status);
 				yield return WaitTask(task);
-				if (task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
+				if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
 				{
 				}
-				else if (task.Result == TeamOrganizationSceneWorker.DailyProcess.LateAtNight)
+				else if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.LateAtNight)
 				{
 					yield break;
 				}
@@ -259,10 +259,10 @@ namespace Zentenix
 				var response2 = firstTeamListRequest.response;
 				task = TeamOrganizationSceneWorker.InterruptIfElapseDailyProcess(response2.result, response2.status);
 				yield return WaitTask(task);
-				if (task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
+				if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
 				{
 				}
-				else if (task.Result == TeamOrganizationSceneWorker.DailyProcess.LateAtNight)
+				else if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.LateAtNight)
 				{
 					yield break;
 				}

@@ -765,14 +765,14 @@ public class NPBTeamMatchPanel : UIElement
         }
 
         var ownResponse = serviceList.GetServiceResponse<ProtocolService.GetExciteMatchOwnOrder>() as ProtocolService.GetExciteMatchOwnOrder.Response;
-        if (ownResponse.status != (int)ErrorCode.Code.SUCCESS)
+        if (ownResponse.status != (int)ErrorCode.StatusCode.SUCCESS)
         {
             MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((ErrorCode.StatusCode)ownResponse.status);
             yield break;
         }
 
         var enemyResponse = serviceList.GetServiceResponse<ProtocolService.GetExciteMatchSeriesOpponentTeamOrder>() as ProtocolService.GetExciteMatchSeriesOpponentTeamOrder.Response;
-        if (enemyResponse.status != (int)ErrorCode.Code.SUCCESS)
+        if (enemyResponse.status != (int)ErrorCode.StatusCode.SUCCESS)
         {
             MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((ErrorCode.StatusCode)enemyResponse.status);
             yield break;

@@ -73,13 +73,13 @@ namespace Zentenix
             {
                 atName = scoutPackImageSpec.AtlasImage;
                 packName = scoutPackImageSpec.PackImage;
-                DebugUtils.Log("OnePackOpenValues packName : " + packName);
+                Debug.Log("OnePackOpenValues packName : " + packName);
             }
             else
             {
                 atName = "UIAtlas_Pack_Normal_Random";
                 packName = "UIParts_pack_normal_random";
-                DebugUtils.Log("OnePackOpenValues packName : default");
+                Debug.Log("OnePackOpenValues packName : default");
             }
 
             // If the requested atlas cannot be loaded, the loader falls back once to the default
@@ -90,17 +90,17 @@ namespace Zentenix
             
             if (at == null)
             {
-                DebugUtils.LogError("OnePackOpenValues atName : " + atName + " is null");
+                Debug.LogError("OnePackOpenValues atName : " + atName + " is null");
                 atName = "UIAtlas_Pack_Normal_Random";
                 packName = "UIParts_pack_normal_random";
-                DebugUtils.Log("OnePackOpenValues packName : default");
+                Debug.Log("OnePackOpenValues packName : default");
                 yield return AtlasManager.Instance.Load(atName);
                 at = AtlasManager.Instance.GetLoadedAtlas(atName);
             }
 
             if (at == null)
             {
-                DebugUtils.LogError("OnePackOpenValues atName : " + atName + " is null");
+                Debug.LogError("OnePackOpenValues atName : " + atName + " is null");
             }
 
             packSprite.atlas = at;

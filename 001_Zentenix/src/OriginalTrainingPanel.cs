@@ -169,7 +169,7 @@ namespace Zentenix
 					bGlassUsed = true;
 
 					SeHandler.Instance.Play(SystemSeID.Click);
-					SeHandler.Instance.Play((long)SoundCueSeType.OS_SE_83);
+					SeHandler.Instance.Play((int)SoundCueSeType.OS_SE_83);
 					
 				}else if(UIButton.current == this.ScoutGlassesCancelButton){
 					ScoutGlassesDialog.SetActive(false);
@@ -436,7 +436,7 @@ namespace Zentenix
 				// once and StopCoroutine is never reached with a null coroutine.
 				if(!bCardAnimeSkip){
 					isFinish = true;
-					SeHandler.Instance.Play((long)SoundCueSeType.OS_SE_73);
+					SeHandler.Instance.Play((int)SoundCueSeType.OS_SE_73);
 					shuffleCoroutine = StartCoroutine(CoActionTween(CardShuffleAnime, ()=>{
 						isFinish = false;
 					}));
@@ -637,7 +637,7 @@ namespace Zentenix
 						StartCoroutine(CoActionTween(LastChanceEffect, ()=>{
 							startAnimeState = (int)StartAnimeState.StartAnimeFinish;
 						}));
-						SeHandler.Instance.Play((long)SoundCueSeType.OS_SE_3F);
+						SeHandler.Instance.Play((int)SoundCueSeType.OS_SE_3F);
 					}
 				}else if(bLastChanceSuccess){
 					TrainingLogList[3].LastBonusLock.SetActive(false);
@@ -647,7 +647,7 @@ namespace Zentenix
 					StartCoroutine(CoActionTween(LastChanceSuccessEffect, ()=>{
 						startAnimeState = (int)StartAnimeState.StartAnimeFinish;
 					}));
-					SeHandler.Instance.Play((long)SoundCueSeType.OS_SE_B4);
+					SeHandler.Instance.Play((int)SoundCueSeType.OS_SE_B4);
 				}
 
 				//収集完了か確認

@@ -25,6 +25,7 @@ namespace Zentenix
             GoToTop,
             GoToMain,
             OpenInformation,
+            Already = Request,  // 加入申請を出して戻った
         }
 
         /// <summary>

@@ -1136,7 +1136,7 @@ public class OwnerGuildInformationWindow : AppUIWindow {
 					
 					if ( url != null ) {
 						
-						WebViewHelper.Open( url, isClosable : true );
+						WebViewHelper.Open( url, useWebView : true );
 					}
 				}
 				
@@ -1227,7 +1227,7 @@ public class OwnerGuildInformationWindow : AppUIWindow {
 		case (int)GvgDefine.OpenStatus.WEB:
 			{
 				if( m_getGvgEventInfoResponse.webUrl != null ){
-					WebViewHelper.Open( m_getGvgEventInfoResponse.webUrl, isClosable : true );
+					WebViewHelper.Open( m_getGvgEventInfoResponse.webUrl, useWebView : true );
 				}				
 			}
 			break;

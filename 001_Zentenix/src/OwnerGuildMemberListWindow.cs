@@ -41,6 +41,13 @@ namespace Zentenix
 			Control,
 		}
 
+		/// <summary>UpdatePrevisionMember の action (GetGuildInfo.MemberUpdateAction と同じ値)</summary>
+		public enum UpdateType
+		{
+			Invite_accept = 1,	// 承諾
+			Invite_deny = 2,	// 拒否
+		}
+
 		private AppUIButton m_closeButton;
 		private UILabel m_memberListLabel;
 		private AppUIScrollViewController m_memberListScrollView;

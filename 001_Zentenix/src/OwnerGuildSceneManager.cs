@@ -540,7 +540,7 @@ namespace Zentenix
 			}
 
 			//TopBar上のUIが見えるように
-			WindowManager.ChangeTopBarDepth(BBS_LOG_COMMENT_LENGTH, isAnim: false);
+			WindowManager.ChangeTopBarDepth(BBS_LOG_COMMENT_LENGTH, force: false);
 
 			m_openGuildId = guildId;
 
@@ -553,7 +553,7 @@ namespace Zentenix
 			request.onReceiveResponse += OnReceiveGetCommonGuildInfo;
 			// The screen opens only after the shared guild settings arrive. SetupGuildInformation
 			// reads maxMember from that response, so no cell may be filled before it is received.
-			ProtocolManager.Request(request, timeoutSec: -1);
+			ProtocolManager.Request(request, timeout: -1);
 		}
 
 		/// <summary>
@@ -693,7 +693,7 @@ namespace Zentenix
 						// that was being viewed.
 						changeClearFlagReq.request.teamId = MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
 						changeClearFlagReq.onReceiveResponse += OnReceiveGetGuildSummaryInfo;
-						ProtocolManager.Request(changeClearFlagReq, timeoutSec: -1);
+						ProtocolManager.Request(changeClearFlagReq, timeout: -1);
 					}
 					break;
 			}
@@ -908,7 +908,7 @@ namespace Zentenix
 						Zentenix.ProtocolService.GetGuildSummaryInfo changeClearFlagReq = new Zentenix.ProtocolService.GetGuildSummaryInfo();
 						changeClearFlagReq.request.teamId = MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
 						changeClearFlagReq.onReceiveResponse += OnReceiveGetGuildSummaryInfo;
-						ProtocolManager.Request(changeClearFlagReq, timeoutSec: -1);
+						ProtocolManager.Request(changeClearFlagReq, timeout: -1);
 					}
 					break;
 			}
@@ -1482,7 +1482,7 @@ namespace Zentenix
 			// same handler.
 			request.request.teamId = teamId;
 			request.onReceiveResponse += OnReceiveGetGuildSubscriptionLimit;
-			ProtocolManager.Request(request, timeoutSec: -1);
+			ProtocolManager.Request(request, timeout: -1);
 		}
 
 		/// <summary>

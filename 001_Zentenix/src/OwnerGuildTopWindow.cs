@@ -20,7 +20,11 @@ namespace Zentenix
 			/// <summary>
 			/// 遷移後にお知らせウィンドウを開く
 			/// </summary>
-			OpenInformation
+			OpenInformation,
+			/// <summary>
+			/// 前のシーンに戻る (SceneFinish の別名)
+			/// </summary>
+			ReturnPrevScene = SceneFinish,
 		}
 
 		// リクエストトグル変更後のステータス

@@ -215,7 +215,7 @@ namespace Zentenix
 			{
 				gametype = (int)GetMiniFirstTeamList.Request.GameType.Official;
 			}
-			if (response.status == StatusCode.Success)
+			if (response.status == (int)StatusCode.Success)
 			{
 				foreach (var dat in response.fieldPlayers)
 				{
@@ -496,7 +496,7 @@ namespace Zentenix
 		{
 			var response = (GetManagerInfo.Response)service.responseObject;
 
-			if (response.status == StatusCode.Success)
+			if (response.status == (int)StatusCode.Success)
 			{
 				// マネージャー
 				{

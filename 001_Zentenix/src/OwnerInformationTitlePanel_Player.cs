@@ -695,7 +695,7 @@ namespace Zentenix
                 if (information.cardId > 0)
                 {
                     var playerSpec = ApplicationModel.Instance.GetPlayerSpec(information.cardId);
-                    var raritystring = PlayerDefines.GetRarityString((Rarity) information.rarity);
+                    var raritystring = PlayerDefines.GetRarityString((CommonDefine.Rarity) information.rarity);
                     // The name is written only when both the player spec and the rarity text
                     // exist. Otherwise the prefab's text stays.
                     if (  playerSpec != null && raritystring != null)
@@ -719,7 +719,7 @@ namespace Zentenix
                 {
                     // Original players always show the ORIGINAL rarity text and the name sent by
                     // the server.
-                    var raritystring = PlayerDefines.GetRarityString(Rarity.ORIGINAL);
+                    var raritystring = PlayerDefines.GetRarityString((CommonDefine.Rarity)Rarity.ORIGINAL);
                     if ( information.originalPlayerName != null && raritystring != null)
                     {
                         var detail = UnityExtention.FindChild(item, "Label_Player_Name", true).GetComponent<UILabel>();

@@ -208,12 +208,12 @@ namespace Zentenix
            this.scrollViewController.Open( false );
 
             // Tweenコンポーネントを一旦閉じた状態にしておく。
-            NGUIExtensions.ResetToEnding(GetComponent<UIPlayTween>(), include_children: false);
+            NGUIExtensions.ResetToEnding(GetComponent<UIPlayTween>(), false);
             // Tweenコンポーネントを一旦開いた状態にしておく。
             NGUIExtensions.ResetToBeginning(GetComponent<UIPlayTween>()); 
             // Ending then beginning forces the tween to replay from its start even if it was
             // mid-animation or already open.
-            GetComponent<UIPlayTween>().Play(isForward: true);
+            GetComponent<UIPlayTween>().Play(true);
         }
 
         /// <summary>

@@ -48,14 +48,14 @@ namespace Zentenix
             SeHandler.Play(SystemSeID.WindowSlideIn);
 
             // Tweenコンポーネントを一旦閉じた状態にしておく。
-            NGUIExtensions.ResetToEnding(GetComponent<UIPlayTween>(), include_children:false);
+            NGUIExtensions.ResetToEnding(GetComponent<UIPlayTween>(), false);
 			
 				// 先にスクロールを初期値位置に戻しておく。
            this.scrollViewController.Open( false );
 
             // Tweenコンポーネントを一旦開いた状態にしておく。
             NGUIExtensions.ResetToBeginning(GetComponent<UIPlayTween>()); 
-            GetComponent<UIPlayTween>().Play(isForward: true);
+            GetComponent<UIPlayTween>().Play(true);
         }
 
         public void Setup(ProtocolService.GetBaseBallTeamTitle.Response response)

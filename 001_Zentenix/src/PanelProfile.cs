@@ -446,15 +446,15 @@ namespace Zentenix
 			}
 			// A logic error means a banned word. The status says which input field to name in the
 			// message.
-			if (setProfileResponse.result == (int)Zentenix.ProtocolService.CommonDefine.ProtocolResult.LOGIC_ERROR) {
+			if (setProfileResponse.result == (int)Zentenix.Define.CommonDefine.ProtocolResult.LOGIC_ERROR) {
 				string message = "「[[*]]」に、禁止語が含まれている為、登録できません。";
-				if (setProfileResponse.status == Zentenix.ProtocolService.CommonDefine.ErrorId.FAILURE_WORD_CHECK_IN_FIRST_NAME) {
+				if (setProfileResponse.status == Zentenix.Define.CommonDefine.ErrorId.FAILURE_WORD_CHECK_IN_FIRST_NAME) {
 					message = message.Replace("[[*]]", "名前");
 				}
-				else if (setProfileResponse.status == Zentenix.ProtocolService.CommonDefine.ErrorId.FAILURE_WORD_CHECK_IN_LAST_NAME) {
+				else if (setProfileResponse.status == Zentenix.Define.CommonDefine.ErrorId.FAILURE_WORD_CHECK_IN_LAST_NAME) {
 					message = message.Replace("[[*]]", "ふりがな");
 				}
-				else if (setProfileResponse.status == Zentenix.ProtocolService.CommonDefine.ErrorId.FAILURE_WORD_CHECK_IN_USER_NAME) {
+				else if (setProfileResponse.status == Zentenix.Define.CommonDefine.ErrorId.FAILURE_WORD_CHECK_IN_USER_NAME) {
 					message = message.Replace("[[*]]", "背ネーム");
 				}
 

@@ -231,16 +231,16 @@ namespace Zentenix
 							OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 							// Both branches send the same request, series 3 and -1, and differ
 							// only in the header label.
-							RequestGetExcellentPlayer(delegate(GetExcellentPlayer.Response response)
+							GetExcellentScore(-1, delegate(GetExcellentPlayer.Response response)
 							{
-							}, selectedSeason, selectedLeagueId, 3, -1);
+							});
 						}
 						else
 						{
 							OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), gameSeriesId.ToString());
-							RequestGetExcellentPlayer(delegate(GetExcellentPlayer.Response response)
+							GetExcellentScore(-1, delegate(GetExcellentPlayer.Response response)
 							{
-							}, selectedSeason, selectedLeagueId, 3, -1);
+							});
 						}
 						break;
 					case PennantSceneType.MvpResult:
@@ -260,14 +260,14 @@ namespace Zentenix
 							switch (mvpScore.MvpInfoType)
 							{
 							case MvpInfoType.Daily:
-								RequestGetDailyMvpPlayer(delegate(GetDailyMvpPlayer.Response response)
+								GetDailyMvpScore(delegate(GetDailyMvpPlayer.Response response)
 								{
-								}, selectedSeason, selectedLeagueId);
+								});
 								break;
 							case MvpInfoType.Title:
-								RequestGetTitlePlayer(delegate(GetExcellentPlayer.Response response)
+								GetTitleMvpScore(selectedSeason, selectedLeagueId, delegate(GetExcellentPlayer.Response response)
 								{
-								}, selectedSeason, selectedLeagueId);
+								});
 								break;
 							case MvpInfoType.Season:
 								RequestGetSeasonMvpPlayer(delegate(GetSeasonMvpPlayer.Response response)

@@ -523,8 +523,8 @@ namespace Zentenix
 					headerCollection.pennantLabel.GetComponent<UIElementID>().ID = gameSeriesId.ToString();
 					OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), gameSeriesId.ToString());
 				}
-				RequestGetExcellentPlayer(response=>{
-				}, selectedSeason, selectedLeagueId, 3, -1);
+				GetExcellentScore(-1, response=>{
+				});
 				break;
 
 			case PennantSceneType.MvpResult :
@@ -535,10 +535,10 @@ namespace Zentenix
 				mvpScore.SetData(selectedSeason, teamLogoList);
 				switch(mvpScore.MvpInfoType){
 				case MvpInfoType.Daily:
-					RequestGetDailyMvpPlayer(response=>{}, selectedSeason, selectedLeagueId);
+					GetDailyMvpScore(response=>{});
 					break;
 				case MvpInfoType.Title:
-					RequestGetTitlePlayer(response=>{}, selectedSeason, selectedLeagueId);
+					GetTitleMvpScore(selectedSeason, selectedLeagueId, response=>{});
 					break;
 				case MvpInfoType.Season:
 					RequestGetSeasonMvpPlayer(response=>{}, selectedSeason, selectedLeagueId);

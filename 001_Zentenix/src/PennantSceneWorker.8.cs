@@ -330,10 +330,10 @@ namespace Zentenix
                     }
                     else
                     {
-                        this.RequestGetExcellentPlayer(delegate (Zentenix.ProtocolService.GetExcellentPlayer.Response response)
+                        this.GetExcellentScore(-1, delegate (Zentenix.ProtocolService.GetExcellentPlayer.Response response)
                         {
                             excellentPlayerList = (this.dataList.ExcellentScoreDataList.infoType == Zentenix.Pennant.PlayerScoreType.Pitcher) ? this.dataList.ExcellentScoreDataList.pitcherList : this.dataList.ExcellentScoreDataList.fielderList;
-                        }, this.selectedSeason, this.selectedLeagueId, 3, -1);
+                        });
                     }
                     this.OnShowHeaderLabel(this.selectedLeagueName, this.selectedTeamName, this.selectedSeason.ToString(), this.selectedDay.ToString());
                     break;
@@ -355,9 +355,9 @@ namespace Zentenix
                                 this.mvpScore.SetDailyMvp(this.dataList.dailyMvpData.dailyReceiverList[num]);
                                 break;
                             }
-                            this.RequestGetDailyMvpPlayer(delegate (Zentenix.ProtocolService.GetDailyMvpPlayer.Response response)
+                            this.GetDailyMvpScore(delegate (Zentenix.ProtocolService.GetDailyMvpPlayer.Response response)
                             {
-                            }, this.selectedSeason, this.selectedLeagueId);
+                            });
                             break;
 
                         case Zentenix.Pennant.MvpInfoType.Title:
@@ -367,9 +367,9 @@ namespace Zentenix
                                 this.mvpScore.SetTitleMvp(this.dataList.titleMvpData.titleReceiver, this.mvpScore.TitleType);
                                 break;
                             }
-                            this.RequestGetTitlePlayer(delegate (Zentenix.ProtocolService.GetExcellentPlayer.Response response)
+                            this.GetTitleMvpScore(this.selectedSeason, this.selectedLeagueId, delegate (Zentenix.ProtocolService.GetExcellentPlayer.Response response)
                             {
-                            }, this.selectedSeason, this.selectedLeagueId);
+                            });
                             break;
                         }
                         case Zentenix.Pennant.MvpInfoType.Season:

@@ -9,6 +9,14 @@ namespace Zentenix
     public class PlayTweenManager : MonoBehaviourSingleton<PlayTweenManager>
     {
         /// <summary>
+        /// tweenGroup of the tweens a borrowed PlayTween plays (0 is the group a fresh one starts with)
+        /// </summary>
+        public enum TweenGroup
+        {
+            Test = 1,
+        }
+
+        /// <summary>
         /// prefab
         /// </summary>
         public GameObject PlayTweenPrefab;

@@ -309,7 +309,7 @@ namespace Zentenix
 					var request1 = ProtocolCommon.GetMiniPitchersList(includeSlump, response =>
 					{
 						defaultTeam.UpdatePitcherList(response);
-					}, allowErrorResult: true);
+					}, errorProcessDialog: false);
 					bridge = new ProtocolServiceBridge(request1);
 				}
 
@@ -357,7 +357,7 @@ namespace Zentenix
 					var request2 = ProtocolCommon.GetMiniFieldPlayersList(includeSlump, response =>
 					{
 						defaultTeam.UpdateFielderList(response);
-					}, allowErrorResult: true);
+					}, errorProcessDialog: false);
 					bridge = new ProtocolServiceBridge(request2);
 				}
 

@@ -959,7 +959,7 @@ namespace Zentenix
 				bool isSuccess = false;
 				if (!isDummy)
 				{
-					isSuccess = UIBaseballHelper.ChangeScene(GameScoreUtility.CreateGameSceneParam(response, ScoreBoardReceiver));
+					isSuccess = UIBaseballHelper.ChangeScene(GameScoreUtility.CreateGameSceneParam(response, ScoreBoardReceiver, UIBaseballHelper.SceneType.Normal));
 				}
 				else
 				{
@@ -1117,13 +1117,13 @@ namespace Zentenix
 			
 			// Index 14 of each player list is taken as the win or loss pitcher. Lists shorter than
 			// 15 throw.
-			ScoreBoardReceiver.WinPitcherCardId = response.homePlayerList[14].cardId;
-			ScoreBoardReceiver.LosePitcherCardId = response.visitorPlayerList[14].cardId;
+			ScoreBoardReceiver.WinPitcherCardId = (int)response.homePlayerList[14].cardId;
+			ScoreBoardReceiver.LosePitcherCardId = (int)response.visitorPlayerList[14].cardId;
 			foreach(var teamPlayer in response.homePlayerList)
 			{
 				if(teamPlayer.order == 4)
 				{
-					ScoreBoardReceiver.TutorialDHBatterCardId = teamPlayer.cardId;
+					ScoreBoardReceiver.TutorialDHBatterCardId = (int)teamPlayer.cardId;
 					break;
 				}
 			}

@@ -1160,7 +1160,7 @@ public partial class ScoutAnimationManager : MonoBehaviourExtends
 		this.hitPlayerList = hitPlayerList;
 		this.resultAction = resultAction;
 
-		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutItemType.IdScoutMedal, 0);
+		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutPackImage.Type.Medal, 0);
 
 		bigPlayerCardAction = playerCardAction;
 		List<object> objects = new List<object>();
@@ -1203,7 +1203,7 @@ public partial class ScoutAnimationManager : MonoBehaviourExtends
 
 		ScoutTicketSpec tickeSpec = ApplicationModel.Instance.GetScoutTicketSpec(ticketId);
 
-		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutItemType.IdScoutTicket, tickeSpec.TicketType);
+		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutPackImage.Type.Ticket, tickeSpec.TicketType);
 		ApplicationModel.Instance.GetScoutTicketSpec(ticketId);
 		this.resultActionBool = resultActionBool;
 		this.topBarAction = topBarAction;
@@ -1225,7 +1225,7 @@ public partial class ScoutAnimationManager : MonoBehaviourExtends
 		List<object> hitInfoObjects = new List<object>();
 		hitInfoObjects.Add(resultPlayer);
 
-		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutItemType.IdScoutHighCost, 0);
+		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutPackImage.Type.Bonus, 0);
 
 		// スカウト演出に進む
 		yield return StartCoroutine(OnePackScout(hitInfoObjects[0], false));
@@ -1321,7 +1321,7 @@ public partial class ScoutAnimationManager : MonoBehaviourExtends
 		this.nextYP = nextYP;
 		this.bonusAction = bonusAction;
 
-		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutItemType.IdScoutNormal, scoutTypeId);
+		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutPackImage.Type.Normal, scoutTypeId);
 
 		yield return StartCoroutine(CoPanelOpen(hitInfoObjects, isSkip));
 	}
@@ -1351,7 +1351,7 @@ public partial class ScoutAnimationManager : MonoBehaviourExtends
 		this.topBarAction = topBarAction;
 		this.nextYP = nextYP;
 
-		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutItemType.IdScoutLimit, (int)specialType);
+		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutPackImage.Type.Special, (int)specialType);
 
 		yield return StartCoroutine(CoPanelOpen(hitInfoObjects));
 	}
@@ -1381,7 +1381,7 @@ public partial class ScoutAnimationManager : MonoBehaviourExtends
 		this.nextYP = nextYP;
 		this.hitPlayerInfoExtendsList = hitPlayerInfoExtendsList;
 
-		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutItemType.IdScoutLimit, (int)specialType);
+		scoutPackImageSpec = ApplicationModel.Instance.GetScoutPackImageSpec((int)ScoutPackImage.Type.Special, (int)specialType);
 
 		bigPlayerCardAction = PlayerBigCardAction;
 		bigManagerCardAction = ManagerBigCardAction;

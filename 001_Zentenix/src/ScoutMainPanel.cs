@@ -193,7 +193,7 @@ namespace Zentenix
         {
             if (callBackTable == null)
             {
-                callBackTable = new Cue.CallBackTable<ScoutCue>(true)
+                callBackTable = new Cue.CallBackTable<ScoutCue>()
                     {
                         { ScoutCue.Id.MainPanelOpen, OnReceivedCue_MainPanelOpen },
                         { ScoutCue.Id.MainPanelUpdate, OnReceivedCue_MainPanelUpdate },

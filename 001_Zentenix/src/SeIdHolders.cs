@@ -397,6 +397,14 @@ namespace Zentenix
 	{
 		public const int CMNSE_SELECT = 0;
 	}
+	public static class SoundEffectDefine
+	{
+		public static class SystemSE
+		{
+			public const int EVENT_GEKITO_JAPAN_BUTTON_1 = 0;
+			public const int EVENT_MATCH_OPEN_GACHA = 1;
+		}
+	}
 }
 namespace Zentenix.Define
 {

@@ -285,6 +285,12 @@ public class SecretaryPanel : MonoBehaviourExtends
 		}
 	}
 
+	/// <summary>Adds a line with the picture now shown.</summary>
+	public void AddEventSerif(string text)
+	{
+		AddEventSerif(text, currentImageId);
+	}
+
 	public void AddEventSerif(string text, int imageId)
 	{
 		if(serifList == null)
@@ -317,7 +323,7 @@ public class SecretaryPanel : MonoBehaviourExtends
 		MessageLabel.text = message;
 	}
 
-	public void SetSerifFinishCallBack(Action action)
+	public void SetSerifFinishCallBack(Action action = null)
 	{
 		onSerifFinishAction = action;
 	}

@@ -9,6 +9,16 @@ namespace Zentenix
 	/// </summary>
 	public class SelectPlayerListItem : MonoBehaviourExtends
 	{
+		/// <summary>
+		/// Kind of list an item is shown in, given to SkillPlayerListItem.SetItemProperty as its
+		/// panel type. 6 is the study-abroad selection, which adds the study-abroad checks; the
+		/// skill setting list is any other number, here 1.
+		/// </summary>
+		public static class STATUS
+		{
+			public const int SKILL = 1;
+		}
+
 		[Serializable]
 		public class WidgetCollection
 		{

@@ -168,7 +168,7 @@ namespace Zentenix
 			PlayerInfo player_info = new PlayerInfo();
 			// Whatever rarity the result carries, the card is built at NORMAL, and then the drawn
 			// parameters are applied on top.
-			player_info = PlayerDefines.CreatePlayerInfo(spec.CardId, Rarity.NORMAL);
+			player_info = PlayerDefines.CreatePlayerInfo(spec.CardId, (CommonDefine.Rarity)Rarity.NORMAL);
 			PlayerDefines.UpdatePlayerInfo(player_info, result.parameters);
 			PlayerInfoExtends playerEx = new PlayerInfoExtends(player_info);
 
@@ -262,14 +262,14 @@ namespace Zentenix
 			}
 
 			// スキル、属性、汎用アイテムの切り替え.
-			Type type = (Type)spec.Type;
+			Zentenix.Define.ItemInfo.Type type = (Zentenix.Define.ItemInfo.Type)spec.Type;
 			// Each branch activates only its own icon object and hides the other two.
 			switch (type)
 			{
-			case Type.SKILL:
+			case Zentenix.Define.ItemInfo.Type.Skill:
 				yield return StartCoroutine( CoSetSkillItem(spec));
 				break;
-			case Type.SKILL_MATERIAL:
+			case Zentenix.Define.ItemInfo.Type.SkillMaterial:
 				yield return StartCoroutine( CoSetSkillMaterialItem(spec));
 				break;
 			default:

@@ -565,7 +565,7 @@ namespace Zentenix
 			else
 			{
 				// 注意事項
-				if (shopItemList.cautionFlag == (int)ShopItemInfo.CautionFlag.YES)
+				if (shopItemList.cautionFlag == (int)CommonDefine.FlagType.On)
 				{
 					string title = GetText(TextId.SHOP_ITEM_TICKET_CAUTION_TITLE);
 					string message = GetText(TextId.SHOP_ITEM_TICKET_CAUTION_TEXT);

@@ -99,7 +99,7 @@ namespace Zentenix
 			// Reused across rebuilds; RemoveAll clears old rows before the sorted list is added
 			// again.
 			if (appScrollView == null)
-				appScrollView = new AppUIScrollViewController(scrollView.gameObject);
+				appScrollView = new AppUIScrollViewController(scrollView.gameObject, null);
 			else
 				appScrollView.RemoveAll();
 

@@ -610,13 +610,13 @@ namespace Zentenix
             {
                 // Only the DAY type shows a count, for example remainingDays 5 fills the wildcard
                 // with "5". LIMIT and any other type show fixed texts.
-                if(shopPlatinumResponse.type == (int)CommonDefine.PlatinumTicketType.DAY)
+                if(shopPlatinumResponse.type == (int)CommonDefine.PlatinumType.Day)
                 {
                     platinumStateLabel.text = GetText(TextId.SHOP_REST_DAY,new Dictionary<TextWildCard,string>(){
                         { TextWildCard.SHOP_REST_DAY, shopPlatinumResponse.remainingDays.ToString()  }
                     });
                 }
-                else if (shopPlatinumResponse.type == (int)CommonDefine.PlatinumTicketType.LIMIT)
+                else if (shopPlatinumResponse.type == (int)CommonDefine.PlatinumType.Continue)
                 {
                     platinumStateLabel.text = GetText(TextId.SHOP_PLATINUM_TYPE_CONTINUE);
                 }

@@ -244,7 +244,7 @@ namespace Zentenix
 						// A placeholder status for display only, with a fixed rarity and no count,
 						// remaining value or contract.
 						var status = new ManagerStatus();
-						status.rare = (int)ManagerMaster.Rare.GOLD;	// レア度表示のサンプル用
+						status.rare = (int)CommonDefine.Rarity.A;	// レア度表示のサンプル用
 						status.orverlapCount = 0;
 						status.remaining = 0;
 						status.contractFlag = 0;

@@ -352,7 +352,7 @@ namespace Zentenix
 					whetherSoldout = true;
 				}
 				// 売り切れでなければ所持状態を表示
-				else if(bonusInfo.isHold == (int)CommonDefine.Flag.TRUE)
+				else if(bonusInfo.isHold == (int)CommonDefine.FlagType.On)
 				{
 					bonusPlayerInfo.possesionIcon.SetActive(true);
 					bonusPlayerInfo.possesionLabel.text = GetText(TextId.PRESENT_HOLD);
@@ -531,7 +531,7 @@ namespace Zentenix
 					whetherSoldout = true;
 				}
 				// 売り切れでなければ所持状態を表示
-				else if(bonusInfo.isHold == (int)CommonDefine.Flag.TRUE)
+				else if(bonusInfo.isHold == (int)CommonDefine.FlagType.On)
 				{
 					bonusPlayerInfo.possesionIcon.SetActive(true);
 					bonusPlayerInfo.possesionLabel.text = GetText(TextId.PRESENT_HOLD);

@@ -10,6 +10,11 @@ namespace Zentenix
 		// ==============================================
 		// Properties
 		// ==============================================
+		/// <summary>
+		/// bonusId while no bonus is chosen; the select and confirm windows reset it to -1.
+		/// </summary>
+		public const int	UnselectedBonusId = -1;
+
 		public int 			bonusId;	// ガチャステップアップ補正ID
 		public GachaInfo	gachaInfo;	// ガチャステップ情報
 	}

@@ -20,7 +20,7 @@ namespace Zentenix
 		public OriginalPlayerItemHolder itemHolder;
 		private void Start()
 		{
-			AddCueReceiver<OriginalPlayerCue>(Cue.Stream.OriginalPlayer, this);
+			AddCueReceiver(Cue.Stream.OriginalPlayer, this);
 
 		}
 

@@ -10,6 +10,15 @@ namespace Zentenix
     /// </summary>
     public class SimpleEventPlayer : MonoBehaviourExtends
     {
+        /// <summary>
+        /// 練習結果イベントの種類 (EventPanelTrainingResult.Receiver.type): 1 = 野手, それ以外は投手.
+        /// </summary>
+        public enum TrainingType
+        {
+            Fielder = 1,
+            Pitcher = 2,
+        }
+
         [Serializable]
         public class WidgetsGroup
         {

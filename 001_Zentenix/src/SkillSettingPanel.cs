@@ -503,7 +503,7 @@ namespace Zentenix {
         private void OnDoubleClickMiniCard(GameObject obj, PlayerInfo playerInfo)
         {
             // The large card scene is opened with the team id of the current application model.
-            int teamID = MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
+            long teamID = MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
             BigCardSceneWorker.AddBigCardScene(teamID, playerInfo);
             SeHandler.Instance.Play(SystemSeID.DialogOpen);
         }

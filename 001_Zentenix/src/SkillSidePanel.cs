@@ -80,7 +80,7 @@ namespace Zentenix
 			// shortcut menu scene is registered only when that object is found.
 			if (this.Buttons.SkillOrder == null)
 			{
-				var buttonObject = UnityExtention.FindChild(this.gameObject, "Button_Team_Organization", recursive: true);
+				var buttonObject = UnityExtention.FindChild(this.gameObject, "Button_Team_Organization", includeInactive: true);
 				if (buttonObject != null)
 				{
 					this.Buttons.SkillOrder = buttonObject.GetComponent<UIButtonCustom>();
@@ -92,7 +92,7 @@ namespace Zentenix
 			// is set here.
 			if (this.Buttons.SkillMaterial == null)
 			{
-				var objButton = UnityExtention.FindChild(gameObject, "Button_Skill_Change", recursive: true);
+				var objButton = UnityExtention.FindChild(gameObject, "Button_Skill_Change", includeInactive: true);
 				if (objButton != null)
 				{
 					this.Buttons.SkillMaterial = objButton.GetComponent<UIButtonCustom>();
@@ -226,7 +226,7 @@ namespace Zentenix
 					StartCoroutine(NGUIExtensions.CoPlayTemporaryAll(
 						 this.m_openSetPanelTweens.ToArray()
 						,null
-						,join: true
+						,waitOneFrame: true
 						));
 					// The creation view slides out only if it was the open one.
 					if (isOpenSkillSynthesisPanel)
@@ -234,7 +234,7 @@ namespace Zentenix
 						StartCoroutine(NGUIExtensions.CoPlayTemporaryAll(
 							 this.m_closeSynthesisPanelTweens.ToArray()
 							, null
-							, join: true
+							, waitOneFrame: true
 							));
 					}
 					if (isOpenSkillMaterialPanel)
@@ -272,7 +272,7 @@ namespace Zentenix
 					StartCoroutine(NGUIExtensions.CoPlayTemporaryAll(
 						 this.m_openSynthesisPanelTweens.ToArray()
 						,null
-						,join: true
+						,waitOneFrame: true
 						));
 					// The setting view slides out only if it was the open one.
 					if (isOpenSkillSettingPanel)
@@ -280,7 +280,7 @@ namespace Zentenix
 						StartCoroutine(NGUIExtensions.CoPlayTemporaryAll(
 							 this.m_closeSetPanelTweens.ToArray()
 							, null
-							, join: true
+							, waitOneFrame: true
 							));
 					}
 					if (isOpenSkillMaterialPanel)
@@ -322,7 +322,7 @@ namespace Zentenix
 						StartCoroutine(NGUIExtensions.CoPlayTemporaryAll(
 							 this.m_closeSetPanelTweens.ToArray()
 							, null
-							, join: true
+							, waitOneFrame: true
 							));
 					}
 					if (isOpenSkillSynthesisPanel)
@@ -330,7 +330,7 @@ namespace Zentenix
 						StartCoroutine(NGUIExtensions.CoPlayTemporaryAll(
 							 this.m_closeSynthesisPanelTweens.ToArray()
 							, null
-							, join: true
+							, waitOneFrame: true
 							));
 					}
 				}

@@ -73,7 +73,7 @@ namespace Zentenix
             bool setting = false;
 
             // プレイヤーリスト取得
-            ProtocolCommon.GetPlayersList(playerIds, delegate (Response response)
+            ProtocolCommon.GetPlayersList(playerIds, delegate (GetPlayersList.Response response)
             {
                 // 選手情報受け取りわえり
                 setting = true;
@@ -94,7 +94,7 @@ namespace Zentenix
                     miniCards[player.playerId].OnDoubleClickAction = (target) =>
                     {
                         // 大きなカード表示
-                        MonoBehaviourSingleton<CueManager>.Instance.Post(new Zentenix.Training.TrainingCue(Cue.Category.Data, Zentenix.Training.TrainingCue.Id.PlayerBigCardInfo).With(player), null);
+                        MonoBehaviourSingleton<CueManager>.Instance.Post(new TrainingCue(Cue.Category.Data, TrainingCue.Id.PlayerBigCardInfo).With(player), null);
                     };
 
                 }               

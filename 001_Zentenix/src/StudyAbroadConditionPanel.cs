@@ -141,7 +141,7 @@ namespace Zentenix
             // two must stay paired.
             if(mainPanel.topBarWorker != null)
             {
-                mainPanel.topBarWorker.HelpButton.Push(Id.STYDYABROAD_LIST_HELP);
+                mainPanel.topBarWorker.HelpButton.Push(Define.UnifiedUrl.Id.ReinforcementStudyingabroadDetailed);
             }
             
             ListSet();

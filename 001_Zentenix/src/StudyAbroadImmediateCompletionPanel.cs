@@ -265,7 +265,7 @@ namespace Zentenix {
             LeagueNameLabel.text = place.LeagueName;
             LeagueLogoSprite.spriteName = "UIParts_league_" + place.Logo;
 
-            NGUITools.SetActive(Bonus1Object, data.Info.isHighestSuccess == ProtocolConsts.StudyAbroadResultFlag.GreatSuccess);
+            NGUITools.SetActive(Bonus1Object, data.Info.isHighestSuccess == (int)Zentenix.Define.CommonDefine.FlagType.On);
             if (isStartingMemberAbroad)
             {
                 Bonus1Label.text = GetText(TextId.ABROAD_STARTER_DEPARTURE_POP);
@@ -276,15 +276,15 @@ namespace Zentenix {
             }            
             NGUITools.SetActive(Bonus2Object, data.Info.uppingExplosionRate > 0);
             Bonus2Label.text = GetText(TextId.ABROAD_FINISH_BONUS_SUCCESS_EXP, new Dictionary<TextWildCard, string> 
-            { { (TextWildCard)TextId.WC_PERCENT, data.Info.uppingExplosionRate.ToString() } });
+            { { TextWildCard.UppingExplosionRate, data.Info.uppingExplosionRate.ToString() } });
 
             BallCountLabel.text = GetText(TextId.ABROAD_FINISH_CONFIRM_DIALOG_YC_NUM, new Dictionary<TextWildCard, string> 
-            { { (TextWildCard)TextId.WC_PIECE, data.BallCount.ToString() } });
+            { { TextWildCard.TUKUBALL_NUM, data.BallCount.ToString() } });
             // The ball count turns red when what is owned is less than what is needed.
             BallCountLabel.color = (data.BallCount >= data.NeedBallCount) ? NormalColor : LackColor;
 
             TicketCountLabel.text = GetText(TextId.ABROAD_FINISH_CONFIRM_DIALOG_TICKET_NUM, new Dictionary<TextWildCard, string> 
-            { { (TextWildCard)TextId.WC_VALUE, data.TicketInfo.itemNum.ToString() } });
+            { { TextWildCard.VALUE, data.TicketInfo.itemNum.ToString() } });
 
             // The old mini card is removed first so that a redraw after a purchase does not add a
             // second one.
@@ -324,7 +324,7 @@ namespace Zentenix {
             // Empty parts are dropped; the joining text appears only when both tickets and balls
             // are needed.
             string ticket = data.NeedTicketCount > 0 ? itemName + data.NeedTicketCount + GetText(TextId.COMM_PIECE) : string.Empty;
-            string ball = data.NeedBallCount > 0 ? GetText(TextId.COMM_TUKUBALL_COUNT, new Dictionary<TextWildCard, string> {{ (TextWildCard) TextId.WC_PIECE , data.NeedBallCount.ToString() }}) : string.Empty;
+            string ball = data.NeedBallCount > 0 ? GetText(TextId.COMM_TUKUBALL_COUNT, new Dictionary<TextWildCard, string> {{ TextWildCard.TUKUBALL_NUM , data.NeedBallCount.ToString() }}) : string.Empty;
             string text = ticket;
             text += (data.NeedBallCount > 0 && data.NeedTicketCount > 0) ? GetText(TextId.ABROAD_FINISH_CONFIRM_DIALOG_MSG_PROGRESS) + ball : ball;
 
@@ -333,14 +333,14 @@ namespace Zentenix {
             {
                 CaptionLabel.text = GetText(TextId.ABROAD_STARTER_SECOND_DEPARTURE, new Dictionary<TextWildCard, string>
             {
-                { (TextWildCard)TextId.WC_VALUE, text },
+                { TextWildCard.VALUE, text },
             });
             }
             else
             {
                 CaptionLabel.text = GetText(TextId.ABROAD_FINISH_CONFIRM_DIALOG_MSG, new Dictionary<TextWildCard, string>
                 {
-                    { (TextWildCard)TextId.WC_VALUE, text },
+                    { TextWildCard.VALUE, text },
                 });
             }
 

@@ -214,6 +214,27 @@ public class StudyAbroadInfo
         return val;
     }
 
+    /// <summary>
+    /// Every study abroad place (the spec rows of one country) with its condition: Premium places
+    /// are for platinum members only (PlatinumEnable for a member, Platinum otherwise), the others
+    /// open once the facility level reaches the place's level (Enable, else Level).
+    /// </summary>
+    public List<StudyAbroadPlaceCondition> PlaceListSet() {
+        var list = new List<StudyAbroadPlaceCondition>();
+        foreach (var place in MonoBehaviourSingleton<ApplicationModel>.Instance.GetAbroadPlaceSpecAll()) {
+            var first = place.Value[0];
+            var condition = new StudyAbroadCondition();
+            condition.level = first.Level;
+            if (first.Kind == (int)Zentenix.Define.AbroadPlace.Kind.Premium) {
+                condition.type = (playerType == 1) ? StudyAbroadSpotType.PlatinumEnable : StudyAbroadSpotType.Platinum;
+            } else {
+                condition.type = (first.Level <= facilityLevel) ? StudyAbroadSpotType.Enable : StudyAbroadSpotType.Level;
+            }
+            list.Add(new StudyAbroadPlaceCondition() { condition = condition, countryId = place.Key, spec = place.Value });
+        }
+        return list;
+    }
+
     public void SetSpecList(List<AbroadPlaceSpec> specs) {
         _selectSpecLists = specs;
     }

@@ -285,7 +285,7 @@ namespace Zentenix
             SetWildCard(TextWildCard.Name1, spec.FullName);
             // The serif set id matches the image id 20008 set just above.
             SecretarySerifSet[] serifs = TextSecretaryTable.GetSerifSet(20008);
-            SeHandler.Instance.Play((int)SoundDefines.SE.SE_116, "Zoom");
+            SeHandler.Instance.Play((int)SoundDefines.SE.SE_116, "Zoom", ZoomController.SliderValue);
 
             yield return eventPlayer.Play(serifs);
 
@@ -341,7 +341,7 @@ namespace Zentenix
             eventPlayer.SetImageId(20007);
             eventPlayer.SetEventTitle(GetText(TextId.EVENT_GAME_STUDY_END_CAPTION));
 
-            yield return eventPlayer.CoPlay(serif);
+            yield return eventPlayer.CoPlay(serif, 20007);
 
             // 帰還イベント開始
             go = AddChild(gameObject, SimpleEventPlayer);
@@ -386,7 +386,7 @@ namespace Zentenix
             SetWildCard(TextWildCard.Name1, spec.FullName);
             SetWildCard(TextWildCard.LeagueName, destination.LeagueName);
 
-            SeHandler.Instance.Play((int)SoundDefines.SE.SE_116, "Zoom");
+            SeHandler.Instance.Play((int)SoundDefines.SE.SE_116, "Zoom", ZoomController.SliderValue);
 
             // Only type 4 uses the over-grown-up text; 3 and every other value use the grown-up
             // text.

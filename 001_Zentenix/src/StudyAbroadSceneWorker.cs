@@ -58,7 +58,7 @@ namespace Zentenix
 			// changing scene.
 			WindowManager.ChangeTopBarDepth(20);
 
-			UsableLevel = MonoBehaviourSingleton<ApplicationModel>.Instance.GetBallClubBuildingUsableLevel((int)Zentenix.Define.Facility.FacilityID.StudyAbroad);
+			UsableLevel = MonoBehaviourSingleton<ApplicationModel>.Instance.GetBallClubBuildingUsableLevel((int)Zentenix.HomeTown.BallClubFacilityType.StudyAbroad);
 
 			// The order matters here. UsableLevel must be set first because the facility error
 			// dialog shows it. The main panel opens only after all three requests have finished.
@@ -496,7 +496,7 @@ namespace Zentenix
 			{
 				bool isFinish = false;
 
-				ProtocolCommon.RequestGetPreparationTeamfacility((int)Zentenix.Define.Facility.FacilityID.StudyAbroad, response =>
+				ProtocolCommon.RequestGetPreparationTeamfacility((int)Zentenix.HomeTown.BallClubFacilityType.StudyAbroad, response =>
 				{
 					StudyAbroad.facilityInfo = response;
 					isFinish = true;

@@ -220,7 +220,7 @@ namespace Zentenix
             if (specList == null)
             {
                 // 選ばれている選手の種別をトグルに反映させ一覧取得
-                if (this.StudyAbroad.selectPlayer.type == ProtocolData.Station.TYPE_FIELDER)
+                if (this.StudyAbroad.selectPlayer.type == Zentenix.Define.OriginalPlayer.PlayerType.BATTER)
                 {
                     PostCue(new StudyAbroadCue(Cue.Category.UI, StudyAbroadCue.Id.PlayerListButton).With(true));
                 }
@@ -333,7 +333,7 @@ namespace Zentenix
                 OnDoubleClickMiniCard(player.CardArea, StudyAbroad.selectPlayer);
             };
 
-            if (StudyAbroad.selectPlayer.type == ProtocolData.Station.TYPE_FIELDER)
+            if (StudyAbroad.selectPlayer.type == Zentenix.Define.OriginalPlayer.PlayerType.BATTER)
             {
                 player.FielderCap.SetActive(true);
                 player.PitcherCap.SetActive(false);
@@ -617,7 +617,7 @@ namespace Zentenix
                             {
                                 return;
                             }
-                        }, shake: false);
+                        });
                     }
                     else
                     {

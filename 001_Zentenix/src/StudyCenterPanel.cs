@@ -128,7 +128,7 @@ namespace Zentenix
             // Old facility children are cleared first so images don't pile up when the panel is
             // reopened.
             centerCollection.centerLogo.gameObject.DestroyChildren();
-            PutFacilityImage(centerCollection.centerLogo.gameObject, ProtocolData.Facility.STUDY_CENTER, responseData.level);
+            PutFacilityImage(centerCollection.centerLogo.gameObject, (int)Zentenix.HomeTown.BallClubFacilityType.StudyAbroad, responseData.level);
             CondetionIconsSet(responseData.conditions);
 
             StartCoroutine(CoOpen());

@@ -669,7 +669,7 @@ public class SupportRarityPanel : UIElement
 
 		// Manager costs come from the scene worker, based on current rarity, target rarity and
 		// ManagerType, rather than from a server request on this panel.
-		RarityUpCostInfo costInfo = worker.GetManagerRarityUpCostInfo(managerInfo.info.rarity, dstRare, (ManagerType)managerInfo.spec.ManagerType );
+		RarityUpCostInfo costInfo = worker.GetManagerRarityUpCostInfo(managerInfo.info.rarity, dstRare, (Define.CommonDefine.ManagerType)managerInfo.spec.ManagerType );
 
 		costSoul = costInfo.baseball_soul;
 		costYp   = costInfo.yp;

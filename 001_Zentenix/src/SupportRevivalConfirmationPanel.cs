@@ -147,7 +147,7 @@ namespace Zentenix {
 			// The player-name wildcard is set to the current player for the caution text, then
 			// replaced with the new player's name before the get text is built; changing this
 			// order mixes up the names.
-			SetWildCard(Zentenix.Define.Text.TextWildCard.PlayerName, prop.Spec.FullName);
+			SetWildCard(TextWildCard.PlayerName, prop.Spec.FullName);
 
 			StringBuilder CautionStr = new StringBuilder();
 			CautionStr.Append(GetText(TextId.SUPPORT_REVIVAL_CAUTION));
@@ -155,7 +155,7 @@ namespace Zentenix {
 
 			//変身プレイヤーの名前を表示
 			PlayerListItemProperty getprop = new PlayerListItemProperty(ScoutExtension.ToPlayerInfo(revivalPlayer.revivalPlayer));
-			SetWildCard(Zentenix.Define.Text.TextWildCard.PlayerName, getprop.Spec.FullName);
+			SetWildCard(TextWildCard.PlayerName, getprop.Spec.FullName);
 
 			StringBuilder getStr = new StringBuilder();
 			getStr.Append(GetText(TextId.SUPPORT_REVIVAL_GET));

@@ -7,6 +7,7 @@ using System.Text;
 
 using Zentenix.Define.BigCard;
 using Zentenix.ProtocolService.Param;
+using RevivalState = Zentenix.Define.Support.RevivalStatus;
 
 namespace Zentenix
 {

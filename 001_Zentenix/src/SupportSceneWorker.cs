@@ -114,7 +114,7 @@ public class SupportSceneWorker : SceneWorker
 		// the error dialog and loading carries on.
 		if(res_code != 0)
 		{			
-			int usableOwnerLevel = MonoBehaviourSingleton<ApplicationModel>.Instance.GetBallClubBuildingUsableLevel((int)Zentenix.Define.BallClubBuilding.Type.SupportCenter);
+			int usableOwnerLevel = MonoBehaviourSingleton<ApplicationModel>.Instance.GetBallClubBuildingUsableLevel((int)Zentenix.HomeTown.BallClubFacilityType.Support);
 			if(MonoBehaviourSingleton<ApplicationModel>.Instance.userInfo.ownerLevel < usableOwnerLevel)
 			{
 				SetWildCard(TextWildCard.OWNER_LEVEL, usableOwnerLevel.ToString());
@@ -516,7 +516,7 @@ public class SupportSceneWorker : SceneWorker
 	private void RequestGetRevivalMainInfo(System.Action<GetRevivalMainInfo.Response> onAction)
 	{
 		GetRevivalMainInfo request = new GetRevivalMainInfo();
-		request.request.type = (int)RevivalPlayerDefine.SceneType.SupportCenter; 
+		request.request.type = (int)Zentenix.Define.RevivalPlayerInfo.Type.Normal; 
 
 		ProtocolManager.Request(request);
 		request.onReceiveResponse += (s) =>
@@ -529,8 +529,8 @@ public class SupportSceneWorker : SceneWorker
 
 				foreach(RevivalPlayerInfo revivalPlayerInfo in revivalList)
 				{
-					// Every revival player is given the Revival rarity, whatever the server sent.
-					revivalPlayerInfo.revivalPlayer.rare = (int)Rarity.Revival;
+					// Every revival player is given the revival rarity RS (the one legend cards show), whatever the server sent.
+					revivalPlayerInfo.revivalPlayer.rare = (int)CommonDefine.Rarity.RS;
 				}
 			}
 			else
@@ -550,7 +550,7 @@ public class SupportSceneWorker : SceneWorker
 	{
 		GetPreparationTeamfacility request = new GetPreparationTeamfacility();
 
-		request.request.type = (int)BallClubBuildingFacility.Type.SupportCenter;
+		request.request.type = (int)Zentenix.HomeTown.BallClubFacilityType.Support;
 		
 		ProtocolManager.Request(request);
 		request.onReceiveResponse += (s) =>

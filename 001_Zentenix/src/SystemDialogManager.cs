@@ -756,6 +756,32 @@ namespace Zentenix
         }
 
         /// <summary>
+        /// 種類別ダイアログのプレハブ (DialogType の順).
+        /// </summary>
+        public GameObject[] DialogPrefabs;
+
+        public enum DialogType
+        {
+            DIALOG_PREFAB_LOGINBONUS_NORMALINFO,
+            DIALOG_PREFAB_LOGINBONUS_EVENTINFO,
+            DIALOG_PREFAB_LOGINBONUS_PLATINUMINFO,
+        }
+
+        /// <summary>
+        /// Opens the dialog of the given DialogType under the dialog root, as ShowErrorDialog does;
+        /// null when there is no root or no prefab for it.
+        /// </summary>
+        public GameObject OpenDialog(int type)
+        {
+            GameObject targetRoot = FindTargetRoot();
+            if (targetRoot == null || DialogPrefabs == null || type < 0 || type >= DialogPrefabs.Length || DialogPrefabs[type] == null)
+            {
+                return null;
+            }
+            return NGUITools.AddChild(targetRoot, DialogPrefabs[type]);
+        }
+
+        /// <summary>
         /// 表示させるキャンバスを探して返す.
         /// </summary>
         private static GameObject FindTargetRoot()
@@ -803,6 +829,11 @@ namespace Zentenix
             // The raw server status is cast directly to a StatusCode, without the close action or
             // foreground options.
             this.ShowStatusErrorDialog((Define.ErrorCode.StatusCode)status);
+        }
+
+        public void ShowServerError(ProtocolStatusCode status)
+        {
+            ShowServerError((int)status);
         }
 
         /// <summary>

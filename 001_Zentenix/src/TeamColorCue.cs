@@ -55,6 +55,7 @@ public partial class TeamColorCue : Cue
         Both,
         Ticket,
         Color,
+        Default = Both,
     }
 
     public class PlayersAndTeamColorInfo

@@ -74,7 +74,7 @@ namespace Zentenix
             foreach (TeamColorCue.EffectPlayerInfo player in (info as TeamColorCue.EffectPlayersAndTeamInfo).players)
             {
                 // Any type other than Fielder goes to the pitcher list.
-                if (player.playerInfo.type == (int)Define.PlayerType.Fielder)
+                if (player.playerInfo.type == Define.OriginalPlayer.PlayerType.BATTER)
                 {
                     fielderPlayers.Add(player);
                 }

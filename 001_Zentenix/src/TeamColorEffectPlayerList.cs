@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService.Param;
+using PlayerType = Zentenix.Define.OriginalPlayer.PlayerType;
 
 
 namespace Zentenix

@@ -234,7 +234,7 @@ namespace Zentenix
             settingColorListItemProperty = new List<TeamColorListItemProperty>();
 
             SetData(info.response);
-            StartCoroutine(NGUIExtensions.CoAnimationPlay(playTween, gameObject));
+            StartCoroutine(NGUIExtensions.CoAnimationPlay(playTween, gameObject, 0));
         }
 
         private void OnReceivedCue_GotoMainSelectedColor(TeamColorCue cue, TeamColorListItemProperty property)
@@ -265,7 +265,7 @@ namespace Zentenix
             widgets.decideButton.isEnabled = true;
             // The remaining-color list is rebuilt so the newly placed color drops out of it.
             SetRandomTeamColorData();
-            StartCoroutine(NGUIExtensions.CoAnimationPlay(playTween, gameObject));
+            StartCoroutine(NGUIExtensions.CoAnimationPlay(playTween, gameObject, 0));
 
         }
 
@@ -273,7 +273,7 @@ namespace Zentenix
         {
             // 未所持状態のテームカラーを選択した時の処理
             SetRandomTeamColorData();
-            StartCoroutine(NGUIExtensions.CoAnimationPlay(playTween, gameObject));
+            StartCoroutine(NGUIExtensions.CoAnimationPlay(playTween, gameObject, 0));
         }
 
         /// <summary>

@@ -138,7 +138,7 @@ namespace Zentenix {
 
         void OnReceivedCue_ReOpenTeamColor(TeamColorCue cue) {
             // 閉じていなければ閉じる
-            if (State != StateType.Closed) {
+            if (State != ElementState.Idle) {
                 Close(null);
             }
         }

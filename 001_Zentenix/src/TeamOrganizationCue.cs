@@ -120,6 +120,7 @@ public class TeamOrganizationCue : Cue
         Manager,
         TeamColor,
         MainMenu,
+        Back,
     }
 
     public enum TicketDialogType

@@ -135,7 +135,7 @@ namespace Zentenix
 			// before loading the roster. The result is not checked.
 			if(Team.CurrentTeam == (int)Define.CommonDefine.GameBattleType.Excite){
 				ProtocolServiceBridge serviceBridgeTransitionScreen = new ProtocolServiceBridge(
-					ProtocolCommon.RequestTransitionScreen (6, (string)null)
+					ProtocolCommon.RequestTransitionScreen (6, null)
 				);
 				yield return WaitTask(serviceBridgeTransitionScreen.service);
 			}
@@ -1716,8 +1716,8 @@ namespace Zentenix
 				if (!serviceEventInfo.isSuccess) {
 					yield break;
 				}
-				ChampionshipEventGroupInfo eventGroupInfo = serviceEventInfo.response.eventGroupInfo;
-				ChampionshipEventInfo eventInfo = serviceEventInfo.response.eventInfo;
+				var eventGroupInfo = serviceEventInfo.response.eventGroupInfo;
+				var eventInfo = serviceEventInfo.response.eventInfo;
 				if (EventPlayerSceneWorker.CheckDecideLeagueEvent (eventGroupInfo, eventInfo)) {
 					cueTask = PostCue (new TeamOrganizationCue (Cue.Category.Data, TeamOrganizationCue.Id.CautionDialog).With(TeamOrganizationCue.CautionDialogType.CostUpLeagueDecision));
 					dailyProcess = DailyProcess.DayChange;
@@ -1819,6 +1819,14 @@ namespace Zentenix
 			None = 0,
 			DayChange = 1,
 			LateAtNight = 2,
+		}
+
+		/// <summary>
+		/// 編成するチーム (Team.CurrentTeam): One is the first team, the one the pennant is played with.
+		/// </summary>
+		public static class TeamNumber
+		{
+			public const int One = (int)CommonDefine.GameBattleType.Pennant;
 		}
 
 		public enum ExciteMatchMode

@@ -168,7 +168,7 @@ namespace Zentenix
 			panels.ResultPanel.OpenPanel(TournamentResultPanel.ResultPanelType.Best16Schedule);
 			panels.ResultPanel.Panels.Schedule.SetGameList( game ,toutenamentList );
 
-			panels.ResultPanel.SetLeftSideMenuButtonState( TournamentResultPanel.af.Best16PanelResultList , -1 , -1 );
+			panels.ResultPanel.SetLeftSideMenuButtonState( TournamentResultPanel.ScreenState.Best16PanelResultList , -1 , -1 );
 		}
 
 		/// <summary>
@@ -426,7 +426,7 @@ namespace Zentenix
 				
 				// Only the player's own team gets the highlight background, and the representative
 				// mark is shown only for MyTeamRepresentative.
-				switch(team.type)
+				switch((CommonDefine.TournamentTeamType)team.type)
 				{
 				case CommonDefine.TournamentTeamType.Other:
 					//ほか

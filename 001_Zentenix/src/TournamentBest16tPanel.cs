@@ -196,7 +196,7 @@ namespace Zentenix
 			Panels.ResultPanel.OpenPanel(TournamentResultPanel.ResultPanelType.Best16Schedule);
 			Panels.ResultPanel.Panels.Schedule.SetGameList( finalRoundGameData ,toutenamentList );
 		
-			Panels.ResultPanel.SetLeftSideMenuButtonState( TournamentResultPanel.af.Best16PanelResultList , -1 , -1 );
+			Panels.ResultPanel.SetLeftSideMenuButtonState( TournamentResultPanel.ScreenState.Best16PanelResultList , -1 , -1 );
 		}
 
 		/// <summary>

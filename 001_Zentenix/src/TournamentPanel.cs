@@ -302,7 +302,7 @@ namespace Zentenix
 
 							// パネルの高さに合わせてサイズを調整する
 							var bounds = NGUIMath.CalculateRelativeWidgetBounds(panel.transform, panel.transform);
-							m_scrollViewController.AdjustItemSize(panel, bounds.size.y);
+							m_scrollViewController.AdjustItemSize(panel, bounds.size.y, false);
 						}
 					}
 				}

@@ -200,11 +200,11 @@ namespace Zentenix
 					// the bench's 2, leaves the position empty.
 					if (type == 0) //Pitcher
 					{
-						position = Zentenix.Define.Player.PlayerDefines.GetPitcherPosition((Define.Player.PitcherPositionPattern)playerInfo.position);
+						position = Zentenix.Define.Player.PlayerDefines.GetPitcherPosition((Define.Player.PitcherPositionPattern)playerInfo.position, Define.Player.PlayerPositionLinePattern.BeeLine);
 					}
 					else if (type == 1) //Fielder
 					{
-						position = Zentenix.Define.Player.PlayerDefines.GetFielderPosition((Define.Player.FielderPositionPattern)playerInfo.position);
+						position = Zentenix.Define.Player.PlayerDefines.GetFielderPosition((Define.Player.FielderPositionPattern)playerInfo.position, Define.Player.PlayerPositionLinePattern.BeeLine);
 					}
 
 					field.text = position;

@@ -247,7 +247,7 @@ namespace Zentenix
 			{
 				TournamentSceneWorker.currentRoundResult = null;
 				TournamentSceneWorker.currentGameId = -1;
-				resultPanel.SetLeftSideMenuButtonState (TournamentResultPanel.af.Initialize, -1, -1);
+				resultPanel.SetLeftSideMenuButtonState (TournamentResultPanel.ScreenState.Initialize, -1, -1);
 			}
 			else
 			{
@@ -277,7 +277,7 @@ namespace Zentenix
 				
 			currentGameResultList = gameResultsList;
 			// Child を削除
-			NGUITools.DestroyChildren (scrollView.transform);
+			NGUITools.DestroyChildren (this.scrollView.transform);
 
 			TournamentInfo info = TournamentSceneWorker.currentTournamentInfo;
 
@@ -310,21 +310,21 @@ namespace Zentenix
 				switch ((CommonDefine.TournamentGameType)result.gameType)
 				{
 				case CommonDefine.TournamentGameType.Qualifying:
-					model = NGUITools.AddChild (scrollView, gameResultPanelQualifying);
+					model = NGUITools.AddChild (this.scrollView, gameResultPanelQualifying);
 					posy = posy-starSize;
 					break;
 
 				case CommonDefine.TournamentGameType.Main:
-					model = NGUITools.AddChild (scrollView, gameResultPanelMain);
+					model = NGUITools.AddChild (this.scrollView, gameResultPanelMain);
 					break;
 
 				case CommonDefine.TournamentGameType.Final:
 					// Only the round numbered as the tournament's final round uses the final
 					// prefab. Earlier final-type rounds use the main prefab.
 					if (result.round == TournamentSceneWorker.currentTournamentFinalRoundNumber) {
-						model = NGUITools.AddChild (scrollView, gameResultPanelFinal);
+						model = NGUITools.AddChild (this.scrollView, gameResultPanelFinal);
 					}else{
-						model = NGUITools.AddChild (scrollView, gameResultPanelMain);
+						model = NGUITools.AddChild (this.scrollView, gameResultPanelMain);
 					}
 					break;
 				}

@@ -699,8 +699,8 @@ namespace Zentenix
                 {
                     TownDrawModeType cancelType =
                         ( InstitutionTaskConfPanel.isOpenTsukutamaWindow ) ?
-                            TownDrawModeType.BUILD
-                            : TownDrawModeType.MOVE;
+                            TownDrawModeType.CreateBuilding
+                            : TownDrawModeType.MoveFacility;
 
                     CancelMoveBuilding(cancelType);
                 }

@@ -371,7 +371,7 @@ namespace Zentenix
                 UILabel label = selectedBuilding.iconObject.transform.FindChild("Icon_Construction/Time_BG/Label_Time").GetComponent<UILabel>();
                 // This sets the label in the hour format. It is overwritten without hours below if
                 // a timer exists and the time is not zero.
-                label.text = TimeUtility.TimeSpanToStr(compTime, hour: true);
+                label.text = TimeUtility.TimeSpanToStr(compTime, forceHour: true);
 
                 // 時間が過ぎたら再表示
                 var id = selectedBuilding.itemId;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Zentenix.ProtocolService;
 using static Zentenix.Define.ErrorCode;
-using Zentenix.evolution;
 using Zentenix.ProtocolService.Param;
 using static Zentenix.Define.CommonDefine;
 using Zentenix.network.json.ProtocolDefine;

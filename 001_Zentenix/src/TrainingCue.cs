@@ -110,6 +110,7 @@ public class TrainingCue : Cue
         ConditionsMaxSpecial,   // 体調取扱注意時にあと何回で体調取扱い注意になるか
         SpecialEncouragementExec,   // 特別激励所実行
         ConditionsSlumpSpecial,   // 不調取扱注意時に特別訓練の残り回数
+        NG_CONDITION = Retry,     // 練習のリトライ (Retry の別名)
     }
 
     /// <summary>

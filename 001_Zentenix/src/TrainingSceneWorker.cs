@@ -46,12 +46,12 @@ namespace Zentenix
             AddCueReceiver(Cue.Stream.Training, this);
             {
                 GameObject root = Root.gameObject.FindChildPath("Panel_Set_Common_Special_Training");
-                m_specialTrainingConfirmWindow = new SpecialTrainingConfirmWindow(root: root);
+                m_specialTrainingConfirmWindow = new SpecialTrainingConfirmWindow(null, root);
             }
             m_specialTrainingConfirmWindow.onClose += OnCloseSpecialTrainingConfirmWindow;
             {
                 GameObject root = Root.gameObject.FindChildPath("Panel_Set_Secretary_Event");
-                m_specialTrainingSecretaryWindow = new SpecialTrainingSecretaryWindow(root: root);
+                m_specialTrainingSecretaryWindow = new SpecialTrainingSecretaryWindow(null, root);
             }
             m_specialTrainingSecretaryWindow.onClose += OnCloseSpecialTrainingSecretaryWindow;
 
@@ -267,7 +267,7 @@ namespace Zentenix
             {
                 Training.SetFirstTeamList(response, (int)param.gameType);
                 isFinish = true;
-            }, showNetworkErrorDialogIfFailed: true);
+            }, showErrorDialog: true);
             while (!isFinish) yield return null;
 
             var managerGet = false;
@@ -362,7 +362,7 @@ namespace Zentenix
 
             // ポイント情報更新
             var isWaitForPointUpd = true;
-            ProtocolCommon.RequestGetPointInfo(showNetworkErrorDialogIfFailed: false, onResponse: (res) =>
+            ProtocolCommon.RequestGetPointInfo(isBackground: true, action: (res) =>
             {
                 // The old point info is read before it is overwritten, so the top bar can animate
                 // from the old ap/vm values to the new ones.
@@ -400,7 +400,7 @@ namespace Zentenix
 
             // ポイント情報更新
             var isWaitForPointUpd = true;
-            ProtocolCommon.RequestGetPointInfo(showNetworkErrorDialogIfFailed: false, onResponse: (res) =>
+            ProtocolCommon.RequestGetPointInfo(isBackground: true, action: (res) =>
             {
                 var prevPointInfo = MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo;
                 MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo = res.pointInfo;
@@ -464,7 +464,7 @@ namespace Zentenix
             var isWaitForPointUpd = type == Zentenix.Training.TrainingType.SPECIAL_ENCOURAGE;
             if (isWaitForPointUpd)
             {
-                ProtocolCommon.RequestGetPointInfo(showNetworkErrorDialogIfFailed: false, onResponse: (res) =>
+                ProtocolCommon.RequestGetPointInfo(isBackground: true, action: (res) =>
                 {
                     var prevPointInfo = MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo;
                     MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo = res.pointInfo;

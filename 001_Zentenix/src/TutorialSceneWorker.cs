@@ -6,7 +6,7 @@ using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
 using Zentenix.Result;
-using SpecificOperation = Zentenix.Define.Event.SpecificOperation;
+using SpecificOperation = Zentenix.Define.ErrorCode.SpecificOperation;
 using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 

@@ -12,7 +12,7 @@ namespace Zentenix
         /// チュートリアル中のみガイドの準備完了を通知する
         /// </summary>
         /// <param name="id"></param>
-        public static void NotifyGuideReady(GuideSequence id, UnityEngine.GameObject clickableObject)
+        public static void NotifyGuideReady(GuideSequence id, UnityEngine.GameObject clickableObject = null)
         {
             //チュートリアルの時のみnotify
             if (MonoBehaviourSingleton<ApplicationModel>.Instance.IsTutorial)

@@ -269,7 +269,7 @@ namespace Zentenix
             linkScrollArray = RankingTeamScoreParent.GetComponents<UILinkScroll>();
             foreach (UILinkScroll linkScroll in linkScrollArray)
             {
-                if (linkScroll.Movement != UILinkScroll.MoveType.Horizontal || !disableLink)
+                if (linkScroll.Movement != UILinkScroll.MovementType.Horizontal || !disableLink)
                 {
                     linkScroll.StartLink();
                 }

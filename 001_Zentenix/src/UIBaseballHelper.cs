@@ -29,6 +29,7 @@ namespace Zentenix
 			Normal,
 			Digest,
 			Inning,
+			Visual,
 		}
 
 		public enum GameType

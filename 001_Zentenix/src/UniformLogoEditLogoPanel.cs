@@ -120,7 +120,7 @@ namespace Zentenix
 			teamLogoCreateRequestCount = 0;
 			listUpdateCount = 0;
 
-			m_rewardScrollView = new AppUIScrollViewController(scrollView.gameObject);
+			m_rewardScrollView = new AppUIScrollViewController(scrollView.gameObject, null);
 		}
 
 		// オブジェクトの破棄

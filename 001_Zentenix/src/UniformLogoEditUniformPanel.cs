@@ -258,7 +258,7 @@ namespace Zentenix
 			m_spinButtonUniformSelect.onSelected += OnSelectedUniformIndex;
 
 			//カラー一覧初期化
-			scrollViewController = new AppUIScrollViewController(scrollView.gameObject);
+			scrollViewController = new AppUIScrollViewController(scrollView.gameObject, null);
 
 			//12テームリストを作成
 			toggle12TeamList = new List<Toggle12Team>();

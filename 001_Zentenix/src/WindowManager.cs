@@ -307,7 +307,7 @@ public class WindowManager : MonoBehaviourSingleton<WindowManager>
 		return topBarDepthOriginal;
 	}
 
-	public static void ChangeTopBarDepth(int depth, bool force = false)
+	public static void ChangeTopBarDepth(int depth = Define.TopBarDepth.In, bool force = false)
 	{
 		if (IsExist)
 		{

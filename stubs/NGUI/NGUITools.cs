@@ -46,7 +46,7 @@ public static class NGUITools
 	}
 
 	/// <summary>Copies the prefab under the parent, with its transform reset (zero position, no rotation, scale one).</summary>
-	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	public static GameObject AddChild(this GameObject parent, GameObject prefab)
 	{
 		if (prefab == null) return AddChild(parent);
 		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
@@ -71,6 +71,17 @@ public static class NGUITools
 		GameObject go = AddChild(parent);
 		go.name = typeof(T).Name;
 		return go.AddComponent<T>();
+	}
+
+	/// <summary>Creates a child object carrying a new widget of type T, drawn above the widgets already under the object.</summary>
+	public static T AddWidget<T>(this GameObject go) where T : UIWidget
+	{
+		int depth = -1;
+		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true))
+			if (w.depth > depth) depth = w.depth;
+		T widget = AddChild<T>(go);
+		widget.depth = depth + 1;
+		return widget;
 	}
 
 	public static void SetLayer(GameObject go, int layer)

@@ -8,6 +8,9 @@ namespace Zentenix.Define
 {
     namespace Manager
     {
+        // The manager card the screens pass (Zentenix.ManagerCard), not the spec enums class Define.ManagerCard.
+        using ManagerCard = global::Zentenix.ManagerCard;
+
         /// <summary>
         /// Per-manager roster counts shown on a roster manager row.
         /// </summary>

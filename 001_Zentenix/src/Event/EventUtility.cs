@@ -489,6 +489,15 @@ namespace Zentenix.Event {
 	}
 
 	/// <summary>
+	/// Secretary lines of the craftsmen (warp) quest end. TextSecretaryTable has no lines of their
+	/// own, so they use the pennant quest result lines.
+	/// </summary>
+	public enum SomewhatGameSerifId {
+		WarpClear = SecretarySerif.PennantQuestResult,
+		WarpNg = SecretarySerif.PennantQuestNoClear,
+	}
+
+	/// <summary>
 	/// These IDs are spread across separate bands: 300 to 1661, 20000s, 24000s, 27000s, and 50000
 	/// to 60023. Several values repeat ones in GamePlayEventId.
 	/// </summary>

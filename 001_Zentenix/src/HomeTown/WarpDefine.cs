@@ -27,6 +27,11 @@ namespace Zentenix.HomeTown {
 		Translating,	// 移設建築中
 		Building,		// 建設中
 		BuildConfWait,	// 施設設置確定待ち
+		/// <summary>
+		/// Newly put on the map and not yet a building of the town; the zoom step leaves its
+		/// icon alone, as it does for BuildConfWait.
+		/// </summary>
+		New,
 	}
 
 	//駐車場に関して利用
@@ -177,6 +182,23 @@ namespace Zentenix.HomeTown {
 	public enum FacilityKind {
 		BallClub = 1,	// 球団
 		Capitalized,	// 資本下
+		/// <summary>
+		/// Other spellings callers use: the ball club's own buildings (stadium and the like) and
+		/// the institutions of the capitalized companies.
+		/// </summary>
+		Baseball = BallClub,
+		BaseballStadium = BallClub,
+		Institution = Capitalized,
+		Position = Capitalized,
+	}
+
+	/// <summary>
+	/// levelUpStatus of a facility's information: 0 nothing going on, 1 a level-up being built
+	/// (建設状態 1:建設中).
+	/// </summary>
+	public enum FacilityStatusLevelUp {
+		NotLevelUp = 0,
+		LevelUpping = 1,
 	}
 
 	/// <summary>

@@ -16,5 +16,6 @@ namespace Zentenix.Quest {
         Fanclub             = 10, // ファンクラブ
         Traning             = 11, // 特訓
         OwnerInfo           = 12, // オーナー情報詳細
+        None                = 13, // ショートカット先なし
     }
 }

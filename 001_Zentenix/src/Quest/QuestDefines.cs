@@ -262,7 +262,7 @@ namespace Zentenix.Quest
 						MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.UI, MainMenuCue.Id.LeaveTopScreen));
 						object[] array = new object[2]
 						{
-							Zentenix.Define.CommonDefine.GameBattleType.EXCITE,
+							Zentenix.Define.CommonDefine.GameBattleType.Team,
 							true
 						};
 						SceneManager.AddScene(ScenePattern.TeamOrganization, array);

@@ -9,5 +9,6 @@ namespace Zentenix.Result
         Win  = 1,
         Lose = 2,
         Draw = 3,
+        None = Yet,
     }
 }

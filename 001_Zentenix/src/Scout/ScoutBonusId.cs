@@ -11,5 +11,12 @@ namespace Zentenix.Scout
         ScoutDiscount,
         HighCost,
         RarityUp,
+        /// <summary>
+        /// Other spellings callers use: None and Non are no bonus, Second the first bonus value
+        /// (the roulette), the one after NoBonus.
+        /// </summary>
+        None          = NoBonus,
+        Non           = NoBonus,
+        Second        = Roulette,
     }
 }

@@ -10,5 +10,9 @@ namespace Zentenix.Scout
         Limiter,          // 限定
         NewComer,         // 新⼈
         HighAndLowContinue, // 高低連コース
+        /// <summary>
+        /// No special scout: the same value as NotBeginning, the default.
+        /// </summary>
+        Non = NotBeginning,
     }
 }

@@ -12,5 +12,9 @@ namespace Zentenix.StudyAbroad
         PlatinumEnable = 1,
         Level = 2,
         Platinum = 3,
+        /// <summary>
+        /// A platinum slot shown locked to a user who is not a platinum member.
+        /// </summary>
+        Lock = 4,
     }
 }

@@ -163,6 +163,16 @@ namespace Zentenix
 		NotLinkingIdG = ErrorLoginUserNotFound,
 		NotLinkingIdDorbetor = ErrorLoginServiceNotRegistered,
 		NotPassword = ErrorLoginIncorrectCodeOrPassword,
+		STATUS_OK = OK,
+		/// <summary>
+		/// Scout: 1506 the scout needs a higher level, 1503 not enough play points (AP)
+		/// (Define.ErrorCode.StatusCode.EScoutPlayLevel / EScoutPlayPoint). Support center: YP (the
+		/// points a support costs) not enough, the next free support code after 2301-2308.
+		/// </summary>
+		PlayScoutErrorNoLevel = 1506,
+		PlayScoutGachaErrorNoAp = 1503,
+		YPLACK = 2309,
+		LACK_OF_POINT = YPLACK,
 		/// <summary>
 		/// OK is 0, which is also default(ProtocolStatusCode), so an unset field or a failed parse
 		/// falling back to default reads as success.

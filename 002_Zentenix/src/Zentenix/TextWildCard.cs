@@ -2045,6 +2045,8 @@ namespace Zentenix
         ENTRY_MEMBER_NUM = 1879,
         MEMBER_NUM = 1880,
         AI_MEMBER_NUM = 1881,
-        DEFAET_GP_BONUS = 1882
+        DEFAET_GP_BONUS = 1882,
+        EventFightingKeyNum = 1883,
+        UseBallNum = 1884
     }
 }

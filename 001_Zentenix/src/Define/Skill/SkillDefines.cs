@@ -21,6 +21,12 @@ namespace Zentenix.Define.Skill
 		public const int SkillSlotMaxNew = 8;
 		public const int LevelMax = 6;
 		/// <summary>
+		/// The same counts under the names the skill lists use: the normal slots and all slots
+		/// (normal plus extended).
+		/// </summary>
+		public const int NormalSkillMax = SkillSlotCommonNum;
+		public const int AllSkillMax = SkillSlotMaxNew;
+		/// <summary>
 		/// Ranks H to F map to literal letters, while E and above map to text ids that are resolved
 		/// through TextManager. Every rank that the defence and pitching conversions can return
 		/// must have an entry here.
@@ -41,6 +47,63 @@ namespace Zentenix.Define.Skill
 		{Rank.SR,TextId.COMM_RANK9},
 		{Rank.SRP,TextId.COMM_RANK10}	
 		};
+
+		/// <summary>
+		/// Systems whose SkillInfoSpec column has another name; every other system reads the
+		/// column of its own name (EmotionalStrength, BattingPower, ..., HighSliderLearn).
+		/// </summary>
+		static readonly Dictionary<CommonDefine.SkillSystem, string> SkillSystemColumn = new Dictionary<CommonDefine.SkillSystem, string>()
+		{
+			{CommonDefine.SkillSystem.BattingControl, "DispBattingControl"},
+			{CommonDefine.SkillSystem.Defense, "DispDefence"},
+			{CommonDefine.SkillSystem.UpperAptitude, "TopBattingOrderAptitude"},
+			{CommonDefine.SkillSystem.CleanupAptitude, "MiddleBattingOrderAptitude"},
+			{CommonDefine.SkillSystem.BottomAptitude, "BottomBattingOrderAptitude"},
+			{CommonDefine.SkillSystem.CathcerAptitude, "CatcherAptitude"},
+			{CommonDefine.SkillSystem.FirstAptitude, "FirstBasemanAptitude"},
+			{CommonDefine.SkillSystem.SecondAptitude, "SecondBasemanAptitude"},
+			{CommonDefine.SkillSystem.ThirdAptitude, "ThirdBasemanAptitude"},
+			{CommonDefine.SkillSystem.BreakingBall, "DispBallBreaking"},
+		};
+
+		/// <summary>
+		/// The display data of a skill from its master row: id, name, level, batter or pitcher
+		/// (Category 1 or 2), the image of the item with the same id, and one raised parameter for
+		/// each of the main and sub systems that is set, valued from the spec's column of that
+		/// system (0 when the spec has no such column). The owned count starts at 0.
+		/// </summary>
+		public static SkillDataProperty CreateSkillDataProperty(SkillInfoSpec spec)
+		{
+			SkillDataProperty data = new SkillDataProperty();
+			data.id = spec.SkillId;
+			data.itemId = spec.SkillId;
+			data.kind = (SkillKind)spec.Category;
+			data.name = spec.Name;
+			data.level = spec.Level;
+			data.mainSystem = spec.MainSystem;
+			ItemSpec item = ApplicationModel.Instance.GetItemSpec(spec.SkillId);
+			if (item != null)
+			{
+				data.icon = item.ImageName;
+			}
+			foreach (int system in new int[] { spec.MainSystem, spec.Sub1System, spec.Sub2System, spec.Sub3System })
+			{
+				if (system == 0)
+				{
+					continue;
+				}
+				CommonDefine.SkillSystem type = (CommonDefine.SkillSystem)system;
+				string column;
+				if (!SkillSystemColumn.TryGetValue(type, out column))
+				{
+					column = type.ToString();
+				}
+				System.Reflection.FieldInfo field = typeof(SkillInfoSpec).GetField(column);
+				int value = (field != null) ? (int)field.GetValue(spec) : 0;
+				data.upParameters.Add(new SkillUpParam(type, value));
+			}
+			return data;
+		}
 
 		public static readonly Dictionary<int, string> StudyIconSpriteTable = new Dictionary<int, string>()
 		{

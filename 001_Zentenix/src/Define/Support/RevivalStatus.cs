@@ -44,5 +44,16 @@ namespace Zentenix.Define.Support {
 		/// キャプテンである
 		/// </summary>
 		Leader,
+
+		/// <summary>
+		/// The names the revival player list uses for the same states.
+		/// </summary>
+		REVIVAL_POSSIBLE = OK,
+		REVIVAL_GOT = HeldRevivalPlayer,
+		RARITY_INSUFFICIENCY = LackRarity,
+		NOT_POSSESON = NotHold,
+		OVERSEA_TRANSFER = Overseas,
+		FIRST_TEAM = FirstTeam,
+		LEADER = Leader,
 	}
 }

@@ -316,6 +316,7 @@ namespace Zentenix.Define
 			TSUKUTAMA = 18,
 			ExtendTeam = 19,
 			CostPlusTickets = 20,
+			OpenExciteMatchEventChanceBonusBox = GekitoJapanBoxKey,	///<激闘ジャパンの宝箱を開ける (GekitoJapanBoxKey の別名)
 		}
 
 		/// <summary>
@@ -1021,7 +1022,7 @@ namespace Zentenix.Define
 			NORMAL = Normal,
 			Max = 15,
 			Excite = EXCITE,
-			Team = 16,
+			Team = Pennant,
 			Tournament_schedule = 17,
 			EXCITE_MATCH = ExciteMatch,
 			SALARY_NEGOTIATION = 18,
@@ -1661,6 +1662,7 @@ namespace Zentenix.Define
 			p_card = 64,
 			card_limit = 65,
 			TOURNAMENT_ENTRY_TICKET = 66,
+			ObtainedCard = 67,
 		}
 
 		public enum ProperType
@@ -2000,6 +2002,14 @@ namespace Zentenix.Define
 			HARD = 11,
 			HONOBONO_SUPER_STAR = 12,
 			BASE = 13,
+		}
+
+		/// <summary>
+		/// state of the scout bonus (ScoutBonusInfo.state); 0 is no bonus running.
+		/// </summary>
+		public enum ScoutBonusState
+		{
+			NONE = 0,
 		}
 
 		public enum ReadState

@@ -57,7 +57,8 @@ namespace Zentenix.Define
             /** 継続 */
             Continue = 3,
             ERROR_CODE_SPEC_SPECIFIC_NONE = 4,
-            ResetScene = 5
+            ResetScene = 5,
+            ReturnToNameEntry = 6
         }
 
         /// <summary>

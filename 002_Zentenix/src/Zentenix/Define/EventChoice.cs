@@ -39,5 +39,15 @@ namespace Zentenix.Define
             NormalOrder = 5,
             ItemIncentive = 6
         }
+
+        /// <summary>
+        /// Kind of payload an item of a SelectPlayer choice carries: Text and PlayerId as in Choice,
+        /// OriginalPlayerId on the next free number.
+        /// </summary>
+        public enum EventSelectType {
+            Text = (int)Choice.Text,
+            PlayerId = (int)Choice.Player,
+            OriginalPlayerId = 5
+        }
     }
 }

@@ -36,5 +36,14 @@ namespace Zentenix.Define
             /** プラチナのみ受け取れる */
             Platinum = 2
         }
+
+        /// <summary>
+        /// 報酬の受取状態 (LoginItemInfo.state; CommonConstant.LoginBonus.State と同じ値).
+        /// </summary>
+        public enum ItemState {
+            NotGot = 0,
+            Got = 1,
+            Expiration = 2
+        }
     }
 }

@@ -27,6 +27,10 @@ namespace Zentenix.ProtocolService {
 		public class Response : ProtocolResponse {
 			public int status;
 			public List<ItemList> itemLists;
+			/// <summary>The team's state after its comeback; null when the team is not coming back.</summary>
+			public TeamInfo comeback;
+			/// <summary>When each of itemLists was acquired, in the same order.</summary>
+			public List<string> times;
 			
 			public Response () {}
 		}

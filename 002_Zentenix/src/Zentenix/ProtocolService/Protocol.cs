@@ -676,6 +676,8 @@ namespace Zentenix.ProtocolService{
             /// <summary>Values of status.</summary>
             public static class Status {
                 public const int OK = (int)ProtocolStatusCode.OK;
+                /// <summary>The plan is not (or no longer) planned: the cancel request differs from the server's plans.</summary>
+                public const int NOT_PLANED = (int)ProtocolStatusCode.ErrorFanClubCancel;
             }
 
             /// <summary>ステータス(OK/NG)</summary>

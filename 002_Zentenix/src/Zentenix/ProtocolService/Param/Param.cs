@@ -93,6 +93,15 @@ namespace Zentenix.ProtocolService.Param
 
     [System.Serializable]
     public class HomeTownCompatibilityEffect {
+        /// <summary>
+        /// Values of type: a plus (good compatibility) effect is 0 and a minus one 1, the same
+        /// numbers as Define.CompatibilityType.
+        /// </summary>
+        public enum FillColorType {
+            Plus = 0,
+            Minus = 1,
+        }
+
         public int type;
         /// <summary>
         /// townItemId is a long here and in HomeTownFacility, so the two can be matched without
@@ -273,6 +282,8 @@ namespace Zentenix.ProtocolService.Param
         public int priority;
         public System.Collections.Generic.List<LoginItemInfo> items;
         public string startPlatinumDateTime;
+        public System.Collections.Generic.List<LoginItemInfo> todayItems;
+        public System.Collections.Generic.List<LoginItemInfo> nextdayItems;
     }
 
     [System.Serializable]

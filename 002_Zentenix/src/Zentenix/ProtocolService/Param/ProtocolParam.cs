@@ -445,6 +445,7 @@ namespace Zentenix.ProtocolService.Param
     [System.Serializable] 
     public class EventInfo 
     {
+        public enum Status { Off = 0, Preparation = 1, Open = 2, Finished = 3 }
         public int				eventId             ;	            // イベントID
         public long				userEventId         ;      // ユーザーが発生させたイベントの識別ID
         public int				type                ;	            // 標準・特殊イベントの別
@@ -560,6 +561,8 @@ namespace Zentenix.ProtocolService.Param
     [System.Serializable] 
     public class ExciteMatchEventChanceBonusBox 
     {
+        public enum IsHit { Miss = 0, Hit = 1 }
+        public enum IsOpenable { NotOpenable = 0, Openable = 1 }
         public int type                     ;  // 宝箱の種別
         public ExciteMatchEventChanceBonus bonus   ;  // ボーナス
         public int	isHit                   ;  // 当たり入ったか
@@ -1363,6 +1366,8 @@ namespace Zentenix.ProtocolService.Param
     [System.Serializable] 
     public class GameResult
     {
+        public const int Notplay = 0;
+        public static class Result { public const int Undecided = 0; public const int Home = 1; public const int Visitor = 2; }
         public int	        day                 ;	// 日
         public int	        gameSeries          ;	// 対戦コード
         public int	        round               ;	// 節

@@ -8,6 +8,9 @@ namespace Zentenix.ProtocolService.Param
 	[Serializable]
 	public class StudyInfo
 	{
+		/// <summary>Status of a finished stay (0 is a player still abroad).</summary>
+		public const int STATUS_DUSE = 1;
+
 		public int placeId;
 		public int status;
 	}

@@ -62,5 +62,9 @@ namespace Zentenix.ProtocolService.Param
 		public int maxLeagueRank;
 		public int isUnconfirmedGame;
 		public int isBeginnerSecretary;
+		/// <summary>
+		/// True while the team is back from a break and its comeback result is still to be shown.
+		/// </summary>
+		public bool comeBack;
 	}
 }

@@ -10,6 +10,12 @@ namespace Zentenix.ProtocolService.Param
 	[Serializable]
 	public class TournamentGameResult
 	{
+		/// <summary>試合結果 (result; NONE while the game has not been played, as CommonDefine.TournamentGameResult.None)</summary>
+		public enum Result
+		{
+			NONE = 0,
+		}
+
 		public int gameType;
 		public int round;
 		public int result;
