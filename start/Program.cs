@@ -19,7 +19,7 @@ namespace Zentenix.Start
 
 		public static int Main(string[] args)
 		{
-			float timeout = 180f;
+			float timeout = 60f;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--timeout" && i + 1 < args.Length)
@@ -44,7 +44,17 @@ namespace Zentenix.Start
 
 			using (var server = new StandInServer(ServerPort, Path.Combine(data, "users.json")))
 			{
-				server.Log = line => Console.WriteLine("[server] " + line);
+				server.Log = line =>
+				{
+					Console.WriteLine("[server] " + line);
+					if (line.StartsWith("POST api/LoginService/", StringComparison.Ordinal))
+					{
+						// What the client sent: create 1 registers a new device key, 0 logs in with a known one.
+						var sent = server.Received("LoginService");
+						var last = sent[sent.Count - 1];
+						Console.WriteLine("[server]   LoginService request: key " + last["key"] + ", create " + last["create"]);
+					}
+				};
 				server.Start();
 				Console.WriteLine("[start] server stand-in on " + server.BaseUrl);
 

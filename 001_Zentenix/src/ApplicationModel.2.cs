@@ -594,7 +594,7 @@ namespace Zentenix
 		{
 			get;
 			private set;
-		}
+		} = new Dictionary<long, ProtocolService.Param.FacilityInfo>();
 
 		/// <summary>
 		/// 施設情報.
@@ -603,7 +603,7 @@ namespace Zentenix
 		{
 			get;
 			private set;
-		}
+		} = new Dictionary<long, ProtocolService.Param.FacilityInfo>();
 
 		#endregion
 
