@@ -707,21 +707,7 @@ namespace Zentenix
 
 		public static ConstBaseballCommon.PositionAreaType GetPositionAreaTypeFromPosId(ConstBaseballCommon.PosId posId)
 		{
-			switch (posId)
-			{
-			case ConstBaseballCommon.PosId.Pitcher:
-			case ConstBaseballCommon.PosId.Catcher:
-			case ConstBaseballCommon.PosId.First:
-			case ConstBaseballCommon.PosId.Second:
-			case ConstBaseballCommon.PosId.Third:
-			case ConstBaseballCommon.PosId.Shortstop:
-				return ConstBaseballCommon.PositionAreaType.Infield;
-			case ConstBaseballCommon.PosId.Left:
-			case ConstBaseballCommon.PosId.Center:
-			case ConstBaseballCommon.PosId.Right:
-				return ConstBaseballCommon.PositionAreaType.Outfield;
-			}
-			return ConstBaseballCommon.PositionAreaType.None;
+			return BaseballSceneQuery.GetPositionAreaType(posId);
 		}
 
 		#endregion

@@ -49,23 +49,7 @@ namespace Zentenix
 				List<long> userEventIds = eventInfo.Select(x => x.userEventId).ToList();
 				while (eventInfo.Count > 0)
 				{
-					secretaryPanel = null;
-					currentEvent = eventInfo[0];
-
-					// スライドリストを準備.
-					SetupSlideList();
-
-					// スライドを順次再生.
-					foreach (SlideDelegate slide in slideList)
-					{
-						yield return StartCoroutine(slide());
-					}
-
-					if (secretaryPanel != null)
-						secretaryPanel.Close(true);
-
-					eventInfo.RemoveAt(0);
-					slideList.Clear();
+					yield return CoPlayFirstEvent();
 					// モニュメント状態を更新.
 					if (!isPreview && !isEventNotConsume
 						&& (currentEvent.specificOperation == (int)SpecificOperation.SERIF_207 || currentEvent.specificOperation == (int)SpecificOperation.SERIF_238))
@@ -89,6 +73,38 @@ namespace Zentenix
 			}
 			CurrentEventGroup = null;
 
+			yield return CoCloseScene();
+		}
+
+		///////////////////////////////////////////////////////////////////////
+		// Plays the first event of eventInfo slide by slide, then removes it from the list.
+		///////////////////////////////////////////////////////////////////////
+		IEnumerator CoPlayFirstEvent()
+		{
+			secretaryPanel = null;
+			currentEvent = eventInfo[0];
+
+			// スライドリストを準備.
+			SetupSlideList();
+
+			// スライドを順次再生.
+			foreach (SlideDelegate slide in slideList)
+			{
+				yield return StartCoroutine(slide());
+			}
+
+			if (secretaryPanel != null)
+				secretaryPanel.Close(true);
+
+			eventInfo.RemoveAt(0);
+			slideList.Clear();
+		}
+
+		///////////////////////////////////////////////////////////////////////
+		// Waits out the conversation, then closes the scene.
+		///////////////////////////////////////////////////////////////////////
+		IEnumerator CoCloseScene()
+		{
 			// 会話中は抜けないようにする
 			while (secretaryPanel && (secretaryPanel.State == SecretaryPanel.PanelState.Playing || secretaryPanel.State == SecretaryPanel.PanelState.Closing))
 			{

@@ -202,23 +202,7 @@ namespace Zentenix
 			isProceed = true;
 			while( eventInfo.Count > 0 )
 			{
-				secretaryPanel = null;
-				currentEvent = eventInfo[0];
-
-				// スライドリストを準備.
-				SetupSlideList();
-
-				// スライドを順次再生.
-				foreach( SlideDelegate slide in slideList )
-				{
-					yield return StartCoroutine(slide());
-				}
-
-				if(secretaryPanel != null)
-					secretaryPanel.Close(true);
-
-				eventInfo.RemoveAt(0);
-				slideList.Clear();
+				yield return CoPlayFirstEvent();
 				if( !isPreview && !isEventNotConsume )
 				{
 					// モニュメント状態を更新.
@@ -239,15 +223,7 @@ namespace Zentenix
 				}
 			}
 
-			// 会話中は抜けないようにソーン迫る
-			while(secretaryPanel && (secretaryPanel.State == SecretaryPanel.PanelState.Playing || secretaryPanel.State == SecretaryPanel.PanelState.Closing)){
-				yield return null;
-			}
-			RemoveCueReceiver(this);
-			Destroy(Root.gameObject);
-			Destroy(gameObject);
-			WindowManager.ForceBlur(false);
-			isProceed = false;
+			yield return CoCloseScene();
 		}
 
 		///////////////////////////////////////////////////////////////////////

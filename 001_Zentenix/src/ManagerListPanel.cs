@@ -400,21 +400,7 @@ namespace Zentenix
             //アニメーションの1フレーム不備でスクロールしない様子が稀に見られるので調整
             yield return 0;
 
-            // The tween is created once and reused; resetOnPlay restarts it from the beginning on
-            // each open.
-            UIPlayTween tween = gameObject.GetComponent<UIPlayTween>();
-            if (tween == null)
-            {
-                tween = gameObject.AddComponent<UIPlayTween>();
-
-                tween.tweenGroup = (int)UIPlayTween.TweenGroup.POPUP_OPEN;
-                tween.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
-                tween.includeChildren = true;
-                tween.resetOnPlay = true;
-            }
-
-            // The input guard coroutine wraps playing the tween.
-            StartCoroutine(NGUIExtensions.CoAnimationPlayInputGuard(tween));
+            SelectPlayerListPanel.PlayOpenTween(this);
         }
         public void AnimateList()
         {

@@ -578,7 +578,7 @@ namespace Zentenix
 					//ギルドIDなし→ギルド未所属
 					if (m_openGuildId == 0)
 					{
-						m_topWindow.Open();
+						m_topWindow.Open(null);
 					}
 					//ギルドIDあり→ギルド情報表示
 					else

@@ -12,7 +12,7 @@ namespace Zentenix
 	/// row's join button opens the entry request window. Closing reports a CloseStatus that the
 	/// search window passes on.
 	/// </summary>
-	public class OwnerGuildSearchResultWindow : AppUIWindow
+	public class OwnerGuildSearchResultWindow : OwnerGuildListWindow
 	{
 		public enum CloseStatus
 		{
@@ -25,36 +25,19 @@ namespace Zentenix
 
 		private AppUIButton m_returnButton;
 		private AppUIButton m_notFoundReturnButton;
-		private AppUILabel m_hitCountLabel;
-		private GameObject m_foundGameObject;
-		private GameObject m_notFoundGameObject;
-		private AppUIScrollViewController m_guildListScrollView;
 
 		private SearchGuild.Response m_searchGuildResponse;
 		private List<OwnerGuildSceneManager.UIGuildInfo> m_uiGuildInfo = new List<OwnerGuildSceneManager.UIGuildInfo>();
 		private AppUIWindow m_entryRequestWindow;
 
 		public OwnerGuildSearchResultWindow(AppUIControl parent, GameObject go)
-			: base(parent, go, AppUIWindow.Type.None, true, true)
+			: base(parent, go)
 		{
 			InitializeUI();
 		}
 
-		public override void Dispose()
-		{
-			if (m_guildListScrollView != null)
-			{
-				m_guildListScrollView.Dispose();
-				m_guildListScrollView = null;
-			}
-			base.Dispose();
-		}
-
 		public void InitializeUI()
 		{
-			m_foundGameObject = GetGameObjectFromPath("Panel_Guild_Search_Result/Result");
-			m_notFoundGameObject = GetGameObjectFromPath("Panel_Guild_Search_Result/Result_Not_Search");
-
 			// 「条件を変更」
 			m_returnButton = GetButton("Panel_Guild_Search_Result/Result/Button_Return");
 			if (m_returnButton != null)
@@ -68,11 +51,7 @@ namespace Zentenix
 				m_notFoundReturnButton.onClick += new AppUIEventHandler(OnClickReturn);
 			}
 
-			m_hitCountLabel = GetLabel("Panel_Guild_Search_Result/Result/Label_Count");
-
-			GameObject scrollView = GetGameObjectFromPath("Panel_Guild_Search_Result/Result/Scroll View");
-			GameObject scrollBar = GetGameObjectFromPath("Panel_Guild_Search_Result/Result/Scroll Bar");
-			m_guildListScrollView = new AppUIScrollViewController(scrollView, scrollBar, false);
+			InitializeList("Panel_Guild_Search_Result");
 
 			onOpen += new AppUIEventHandler(OnOpen);
 		}
@@ -90,22 +69,7 @@ namespace Zentenix
 			{
 				m_entryRequestWindow = sceneManager.GetWindow(OwnerGuildSceneManager.WindowType.EntryRequest);
 			}
-
-			bool found = m_searchGuildResponse.guilds != null && m_searchGuildResponse.guilds.Count > 0;
-			m_foundGameObject.SetActive(found);
-			m_notFoundGameObject.SetActive(!found);
-			m_guildListScrollView.RemoveAll();
-			if (found && m_hitCountLabel != null)
-			{
-				// Number of guilds found and the most the server returns, e.g. "3" and "50".
-				Dictionary<TextWildCard, string> dic = new Dictionary<TextWildCard, string>()
-				{
-					{TextWildCard.NowHitCount, m_searchGuildResponse.guilds.Count.ToString() },
-					{TextWildCard.MaxHitCount, m_searchGuildResponse.maxDispNum.ToString() },
-				};
-				m_hitCountLabel.Text = GetText(TextId.GUILD_INVITE_CHECK_DIALOG_CELL_NUM, dic, false);
-			}
-			base.Open();
+			OpenList(m_searchGuildResponse.guilds, m_searchGuildResponse.maxDispNum);
 		}
 
 		/// <summary>
@@ -113,28 +77,11 @@ namespace Zentenix
 		/// </summary>
 		private void OnOpen(object sender, object args)
 		{
-			OwnerGuildSceneManager sceneManager = ParentScene as OwnerGuildSceneManager;
-			if (sceneManager == null || m_searchGuildResponse.guilds == null)
-			{
-				return;
-			}
-			GameObject prefab = sceneManager.GetPrefabFromName("guildlist");
-			if (prefab == null)
-			{
-				return;
-			}
-
 			m_uiGuildInfo = new List<OwnerGuildSceneManager.UIGuildInfo>();
-			foreach (GuildInfo guildInfo in m_searchGuildResponse.guilds)
+			AddGuildRows(m_searchGuildResponse.guilds, (item, guildInfo) =>
 			{
-				GameObject item = m_guildListScrollView.AddItem(prefab, false);
-				if (item == null)
-				{
-					continue;
-				}
 				OwnerGuildSceneManager.UIGuildInfo uiGuildInfo = new OwnerGuildSceneManager.UIGuildInfo();
 				uiGuildInfo.m_guildInfo = guildInfo;
-				sceneManager.SetupGuildInformation(item, guildInfo, guildInfo.profile);
 
 				// 「加入申請」ボタン
 				GameObject button = item.FindChildPath("Button_Apply");
@@ -146,8 +93,7 @@ namespace Zentenix
 					uiGuildInfo.m_btn1 = controller;
 				}
 				m_uiGuildInfo.Add(uiGuildInfo);
-			}
-			m_guildListScrollView.Open(true);
+			});
 		}
 
 		private void OnClickReturn(object sender, object args)

@@ -12,7 +12,7 @@ namespace Zentenix
 	/// to (GetGuildOffers) and lists them. If the team turns out to be in a guild already, it closes
 	/// with OpenInformation so the top window shows that guild.
 	/// </summary>
-	public class OwnerGuildStatusCheckWindow : AppUIWindow
+	public class OwnerGuildStatusCheckWindow : OwnerGuildListWindow
 	{
 		public enum CloseStatus
 		{
@@ -22,45 +22,24 @@ namespace Zentenix
 		}
 
 		private AppUIButton m_returnButton;
-		private AppUILabel m_hitCountLabel;
-		private GameObject m_foundGameObject;
-		private GameObject m_notFoundGameObject;
-		private AppUIScrollViewController m_guildListScrollView;
 
 		private GetGuildOffers.Response m_getGuildOffersResponse;
 
 		public OwnerGuildStatusCheckWindow(AppUIControl parent, GameObject go)
-			: base(parent, go, AppUIWindow.Type.None, true, true)
+			: base(parent, go)
 		{
 			InitializeUI();
 		}
 
-		public override void Dispose()
-		{
-			if (m_guildListScrollView != null)
-			{
-				m_guildListScrollView.Dispose();
-				m_guildListScrollView = null;
-			}
-			base.Dispose();
-		}
-
 		public void InitializeUI()
 		{
-			m_foundGameObject = GetGameObjectFromPath("Panel_Status_Check/Result");
-			m_notFoundGameObject = GetGameObjectFromPath("Panel_Status_Check/Result_Not_Search");
-
 			m_returnButton = GetButton("Panel_Status_Check/Button_Return");
 			if (m_returnButton != null)
 			{
 				m_returnButton.onClick += new AppUIEventHandler(OnClickReturn);
 			}
 
-			m_hitCountLabel = GetLabel("Panel_Status_Check/Result/Label_Count");
-
-			GameObject scrollView = GetGameObjectFromPath("Panel_Status_Check/Result/Scroll View");
-			GameObject scrollBar = GetGameObjectFromPath("Panel_Status_Check/Result/Scroll Bar");
-			m_guildListScrollView = new AppUIScrollViewController(scrollView, scrollBar, false);
+			InitializeList("Panel_Status_Check");
 
 			onOpen += new AppUIEventHandler(OnOpen);
 		}
@@ -102,51 +81,20 @@ namespace Zentenix
 					}, false);
 				return;
 			}
-
-			bool found = m_getGuildOffersResponse.guilds != null && m_getGuildOffersResponse.guilds.Count > 0;
-			m_foundGameObject.SetActive(found);
-			m_notFoundGameObject.SetActive(!found);
-			m_guildListScrollView.RemoveAll();
-			if (found && m_hitCountLabel != null)
-			{
-				Dictionary<TextWildCard, string> dic = new Dictionary<TextWildCard, string>()
-				{
-					{TextWildCard.NowHitCount, m_getGuildOffersResponse.guilds.Count.ToString() },
-					{TextWildCard.MaxHitCount, m_getGuildOffersResponse.maxDispNum.ToString() },
-				};
-				m_hitCountLabel.Text = GetText(TextId.GUILD_INVITE_CHECK_DIALOG_CELL_NUM, dic, false);
-			}
-			base.Open();
+			OpenList(m_getGuildOffersResponse.guilds, m_getGuildOffersResponse.maxDispNum);
 		}
 
 		private void OnOpen(object sender, object args)
 		{
-			OwnerGuildSceneManager sceneManager = ParentScene as OwnerGuildSceneManager;
-			if (sceneManager == null || m_getGuildOffersResponse == null || m_getGuildOffersResponse.guilds == null)
+			AddGuildRows(m_getGuildOffersResponse == null ? null : m_getGuildOffersResponse.guilds, (item, guildInfo) =>
 			{
-				return;
-			}
-			GameObject prefab = sceneManager.GetPrefabFromName("guildlist");
-			if (prefab == null)
-			{
-				return;
-			}
-			foreach (GuildInfo guildInfo in m_getGuildOffersResponse.guilds)
-			{
-				GameObject item = m_guildListScrollView.AddItem(prefab, false);
-				if (item == null)
-				{
-					continue;
-				}
-				sceneManager.SetupGuildInformation(item, guildInfo, guildInfo.profile);
 				// The row only shows the request; applying again is not offered here.
 				GameObject button = item.FindChildPath("Button_Apply");
 				if (button != null)
 				{
 					button.SetActive(false);
 				}
-			}
-			m_guildListScrollView.Open(true);
+			});
 		}
 
 		private void OnClickReturn(object sender, object args)

@@ -11,23 +11,8 @@ namespace Zentenix
 	/// PlayerScoreValue row per player of the selected team, its columns being the values of the
 	/// player's resultList for the selected info type (batting, pitching, defense) and split.
 	/// </summary>
-	public class PlayerScore : MonoBehaviourExtends
+	public class PlayerScore : PennantScoreBase
 	{
-		public UIToggle BattingToggle;
-		public UIToggle PitchingToggle;
-		public UIToggle DefenseToggle;
-
-		/// <summary>Parent (grid) the rows are added to.</summary>
-		public GameObject ScoreParent;
-		/// <summary>One row; carries a PlayerScoreValue.</summary>
-		public GameObject ScorePrefab;
-		/// <summary>Shown instead of the rows when there is no player.</summary>
-		public GameObject InformationLabel;
-		/// <summary>One caption per InfoSplit (all, vs left, vs right, scoring position).</summary>
-		public List<GameObject> SplitObjects = new List<GameObject>();
-
-		private List<GameObject> listObjects = new List<GameObject>();
-		private InfoType infoType = InfoType.Batting;
 		private long teamId;
 		private Dictionary<long, int> teamLogoList = new Dictionary<long, int>();
 
@@ -55,12 +40,7 @@ namespace Zentenix
 
 			if (isFirst)
 			{
-				var tween = Array.Find(gameObject.GetComponents<TweenAlpha>(), t => t.tweenGroup == 1);
-				if (tween != null)
-				{
-					tween.ResetToBeginning();
-					tween.PlayForward();
-				}
+				PlayFadeIn();
 			}
 		}
 
@@ -83,28 +63,6 @@ namespace Zentenix
 			BuildRows(list);
 		}
 
-		/// <summary>Shows the caption of split (an InfoSplit value) and hides the others.</summary>
-		public void SetSplitLabel(int split)
-		{
-			for (int i = 0; i < SplitObjects.Count; i++)
-			{
-				NGUITools.SetActive(SplitObjects[i], i == split);
-			}
-		}
-
-		/// <summary>Destroys every row.</summary>
-		public void DeleteListObject()
-		{
-			foreach (var obj in listObjects)
-			{
-				if (obj != null)
-				{
-					Destroy(obj);
-				}
-			}
-			listObjects.Clear();
-		}
-
 		private void BuildRows(List<PlayerResultInfo> list)
 		{
 			DeleteListObject();
@@ -121,11 +79,7 @@ namespace Zentenix
 				value.SetData(info, TeamScore.FormatScores(info.resultList), logo, 0, infoType == InfoType.Defense, isMyself);
 				listObjects.Add(row);
 			}
-			var grid = ScoreParent.GetComponent<UIGrid>();
-			if (grid != null)
-			{
-				grid.Reposition();
-			}
+			RepositionRows();
 		}
 
 		private static double ColumnValue(PlayerResultInfo info, int column)

@@ -7,11 +7,10 @@ namespace Zentenix
 	using Zentenix.ProtocolService.Param;
 
 	/// <summary>
-	/// The team record page of the pennant scene (PennantSceneType.TeamResult): one TeamScoreValue
-	/// row per team of the selected league, its columns being the values of the team's resultList
-	/// for the selected info type (batting, pitching, defense) and split.
+	/// What the pennant record pages (TeamScore, PlayerScore) share: the toggles, the rows and the
+	/// split captions.
 	/// </summary>
-	public class TeamScore : MonoBehaviourExtends
+	public class PennantScoreBase : MonoBehaviourExtends
 	{
 		public UIToggle BattingToggle;
 		public UIToggle PitchingToggle;
@@ -19,59 +18,25 @@ namespace Zentenix
 
 		/// <summary>Parent (grid) the rows are added to.</summary>
 		public GameObject ScoreParent;
-		/// <summary>One row; carries a TeamScoreValue.</summary>
+		/// <summary>One row; carries a TeamScoreValue or a PlayerScoreValue.</summary>
 		public GameObject ScorePrefab;
-		/// <summary>Shown instead of the rows when there is no team.</summary>
+		/// <summary>Shown instead of the rows when there is no row.</summary>
 		public GameObject InformationLabel;
 		/// <summary>One caption per InfoSplit (all, vs left, vs right, scoring position).</summary>
 		public List<GameObject> SplitObjects = new List<GameObject>();
 
-		private List<GameObject> listObjects = new List<GameObject>();
-		private InfoType infoType = InfoType.Batting;
+		protected List<GameObject> listObjects = new List<GameObject>();
+		protected InfoType infoType = InfoType.Batting;
 
-		/// <summary>
-		/// Rebuilds the rows from resultList. With isSort the teams are ordered by the value of
-		/// column sort, highest first; otherwise they keep the server's order. isFirst plays the
-		/// page's fade-in (its TweenAlpha of group 1). isData is not read by this page.
-		/// </summary>
-		public void SetData(List<TeamResultInfo> resultList, InfoType type, bool isSort = false, int sort = -1, bool isFirst = false, bool isData = false)
+		/// <summary>Plays the page's fade-in (its TweenAlpha of group 1).</summary>
+		protected void PlayFadeIn()
 		{
-			infoType = type;
-			var list = resultList == null ? new List<TeamResultInfo>() : new List<TeamResultInfo>(resultList);
-			if (isSort && sort >= 0)
+			var tween = Array.Find(gameObject.GetComponents<TweenAlpha>(), t => t.tweenGroup == 1);
+			if (tween != null)
 			{
-				list.Sort((a, b) => ColumnValue(b, sort).CompareTo(ColumnValue(a, sort)));
+				tween.ResetToBeginning();
+				tween.PlayForward();
 			}
-			BuildRows(list);
-
-			if (isFirst)
-			{
-				var tween = Array.Find(gameObject.GetComponents<TweenAlpha>(), t => t.tweenGroup == 1);
-				if (tween != null)
-				{
-					tween.ResetToBeginning();
-					tween.PlayForward();
-				}
-			}
-		}
-
-		/// <summary>Shows resultList in the server's order (the page's default view).</summary>
-		public void SetDefaultData(List<TeamResultInfo> resultList)
-		{
-			SetData(resultList, infoType);
-		}
-
-		/// <summary>
-		/// Orders the teams by the value of column category, ascending or descending by order
-		/// (ScoreOrder), and rebuilds the rows. num is the header column the pick came from.
-		/// </summary>
-		public void UpdateCategory(int category, int num, int order, List<TeamResultInfo> resultList)
-		{
-			var list = resultList == null ? new List<TeamResultInfo>() : new List<TeamResultInfo>(resultList);
-			list.Sort((a, b) => order == (int)ScoreOrder.ASCENDING
-				? ColumnValue(a, category).CompareTo(ColumnValue(b, category))
-				: ColumnValue(b, category).CompareTo(ColumnValue(a, category)));
-			BuildRows(list);
 		}
 
 		/// <summary>Shows the caption of split (an InfoSplit value) and hides the others.</summary>
@@ -96,6 +61,63 @@ namespace Zentenix
 			listObjects.Clear();
 		}
 
+		protected void RepositionRows()
+		{
+			var grid = ScoreParent.GetComponent<UIGrid>();
+			if (grid != null)
+			{
+				grid.Reposition();
+			}
+		}
+	}
+
+	/// <summary>
+	/// The team record page of the pennant scene (PennantSceneType.TeamResult): one TeamScoreValue
+	/// row per team of the selected league, its columns being the values of the team's resultList
+	/// for the selected info type (batting, pitching, defense) and split.
+	/// </summary>
+	public class TeamScore : PennantScoreBase
+	{
+		/// <summary>
+		/// Rebuilds the rows from resultList. With isSort the teams are ordered by the value of
+		/// column sort, highest first; otherwise they keep the server's order. isFirst plays the
+		/// page's fade-in (its TweenAlpha of group 1). isData is not read by this page.
+		/// </summary>
+		public void SetData(List<TeamResultInfo> resultList, InfoType type, bool isSort = false, int sort = -1, bool isFirst = false, bool isData = false)
+		{
+			infoType = type;
+			var list = resultList == null ? new List<TeamResultInfo>() : new List<TeamResultInfo>(resultList);
+			if (isSort && sort >= 0)
+			{
+				list.Sort((a, b) => ColumnValue(b, sort).CompareTo(ColumnValue(a, sort)));
+			}
+			BuildRows(list);
+
+			if (isFirst)
+			{
+				PlayFadeIn();
+			}
+		}
+
+		/// <summary>Shows resultList in the server's order (the page's default view).</summary>
+		public void SetDefaultData(List<TeamResultInfo> resultList)
+		{
+			SetData(resultList, infoType);
+		}
+
+		/// <summary>
+		/// Orders the teams by the value of column category, ascending or descending by order
+		/// (ScoreOrder), and rebuilds the rows. num is the header column the pick came from.
+		/// </summary>
+		public void UpdateCategory(int category, int num, int order, List<TeamResultInfo> resultList)
+		{
+			var list = resultList == null ? new List<TeamResultInfo>() : new List<TeamResultInfo>(resultList);
+			list.Sort((a, b) => order == (int)ScoreOrder.ASCENDING
+				? ColumnValue(a, category).CompareTo(ColumnValue(b, category))
+				: ColumnValue(b, category).CompareTo(ColumnValue(a, category)));
+			BuildRows(list);
+		}
+
 		private void BuildRows(List<TeamResultInfo> list)
 		{
 			DeleteListObject();
@@ -106,11 +128,7 @@ namespace Zentenix
 				row.GetComponent<TeamScoreValue>().SetData(info, FormatScores(info.resultList));
 				listObjects.Add(row);
 			}
-			var grid = ScoreParent.GetComponent<UIGrid>();
-			if (grid != null)
-			{
-				grid.Reposition();
-			}
+			RepositionRows();
 		}
 
 		private static double ColumnValue(TeamResultInfo info, int column)

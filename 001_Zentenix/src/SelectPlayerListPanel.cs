@@ -323,16 +323,25 @@ namespace Zentenix
 		{
 			ResetScrollView();
 			yield return 0;
-			UIPlayTween tween = gameObject.GetComponent<UIPlayTween>();
+			PlayOpenTween(this);
+		}
+
+		/// <summary>
+		/// Plays the open tween of list (created on its object once, then reused) under the input
+		/// guard. ManagerListPanel opens the same way.
+		/// </summary>
+		public static void PlayOpenTween(MonoBehaviour list)
+		{
+			UIPlayTween tween = list.gameObject.GetComponent<UIPlayTween>();
 			if (tween == null)
 			{
-				tween = gameObject.AddComponent<UIPlayTween>();
+				tween = list.gameObject.AddComponent<UIPlayTween>();
 				tween.tweenGroup = (int)UIPlayTween.TweenGroup.POPUP_OPEN;
 				tween.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
 				tween.includeChildren = true;
 				tween.resetOnPlay = true;
 			}
-			StartCoroutine(NGUIExtensions.CoAnimationPlayInputGuard(tween));
+			list.StartCoroutine(NGUIExtensions.CoAnimationPlayInputGuard(tween));
 		}
 
 		public void AnimateList()

@@ -176,31 +176,7 @@ namespace Zentenix {
 
 			yield return StartCoroutine(StartOriginalPlayerTrainingRequest());
 			
-			ui.labelTrainingName.text = GetText(_data.cardData.cardSetSpec.Name);
-
-			int index = 0;
-			// Stops at the shorter of the drawer list and the server card list; an empty card list
-			// would still index element zero and throw.
-			foreach (TrainingStageCardDrawer d in ui.cardDrawers) {
-				d.position = index;
-				yield return StartCoroutine(d.SetData(_data.cardList[index], itemHolder));
-				index++;
-				if (index >= _data.cardList.Count) {
-					break;
-				}
-			}
-
-			SpriteLocation sp = CardImageHelper.GetCardIconImage(
-				_data.cardData.cardSetSpec.Type,
-				_data.cardData.cardSetSpec.PlayerKind,
-				itemHolder.prefabs.cardImageStocker
-				);
-			if (sp != null) {
-				ui.spriteTrainingIcon.atlas = sp.Atlas;
-				ui.spriteTrainingIcon.spriteName = sp.SpriteName;
-			}
-			
-			yield return StartCoroutine(playAnimaion(animations.openTraining, true));
+			yield return _coShowStage();
 
 			// Not awaited, so SetData returns while the session keeps running.
 			StartCoroutine(_coStartTraining());
@@ -415,17 +391,7 @@ namespace Zentenix {
 			itemHolder.sceneData.SelectedDevelpmentData.recoverStaminaTime = OPTrainingDefines.GetTimeStringFromStamina(itemHolder.sceneData.SelectedDevelpmentData.stamina);
 			PostCue( new OriginalPlayerCue(Cue.Category.UI, OriginalPlayerCue.Id.UpdateDevelopInfo)
 				.With(itemHolder.sceneData.SelectedDevelpmentData));
-			_data.cardList = new List<TrainingStageCardData>();
-			// Cards are sorted by position so list index matches the drawer index and the position
-			// sent back when a card is picked.
-			res.cardInfos.Sort((x, y) => x.position.CompareTo(y.position));
-			foreach (TrainingCardInfo ci in res.cardInfos) {
-				TrainingStageCardData d = new TrainingStageCardData();
-				d.cardInfo = ci;
-				d.cardSpec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetOriginalPlayerTrainingCard(ci.id);
-				d.cardSetSpec = _data.cardData.cardSetSpec;
-				_data.cardList.Add(d);
-			}
+			setCardList(res.cardInfos);
 		}
 
 		private IEnumerator SelectTrainingCardRequest(int cardPosition, int selectType) {

@@ -245,11 +245,25 @@ namespace Zentenix.GameServer
 			{
 				AnswerApi(context, path.Substring("/api/".Length).Trim('/'));
 			}
+			else if (request.HttpMethod == "GET" && path.StartsWith("/asset/", StringComparison.Ordinal) && IsManifest(path))
+			{
+				// The asset server has no bundles: its manifest bundle is a blank one (the engine stand-in reads a
+				// downloaded bundle as blank and its manifest as listing nothing); every other bundle is 404.
+				Say("GET " + path + " -> 200 (blank manifest)");
+				Reply(context, 200, "application/octet-stream", new byte[0]);
+			}
 			else
 			{
 				Say(request.HttpMethod + " " + path + " -> 404");
 				Reply(context, 404, "text/plain", Encoding.UTF8.GetBytes("not served by the stand-in"));
 			}
+		}
+
+		/// <summary>The client's manifest bundle names (SystemSetting.SingleManifestNameDefault / ...Encryption).</summary>
+		static bool IsManifest(string path)
+		{
+			string name = path.Substring(path.LastIndexOf('/') + 1);
+			return name == "SingleManifest" || name == "EncryptionManifest";
 		}
 
 		/// <summary>
@@ -399,7 +413,7 @@ namespace Zentenix.GameServer
 			if (given != null)
 			{
 				// A copy (through the packer), so what is set on it below never changes the test's object.
-				return packer.Unpack(given.GetType(), packer.Pack(given));
+				return Fill(packer.Unpack(given.GetType(), packer.Pack(given)), 0);
 			}
 			Type type = ResponseType(name);
 			object answer = type != null ? Empty(type, 0) : new Dictionary<string, object> { { "result", 0 } };
@@ -463,7 +477,13 @@ namespace Zentenix.GameServer
 		/// </summary>
 		static object Empty(Type type, int depth)
 		{
-			object o = Activator.CreateInstance(type);
+			return Fill(Activator.CreateInstance(type), depth);
+		}
+
+		/// <summary>Gives the object's null lists and nested data classes empty values (the test's own stay).</summary>
+		static object Fill(object o, int depth)
+		{
+			Type type = o.GetType();
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
 				Type t = f.FieldType;

@@ -49,6 +49,7 @@ namespace Zentenix.Tests
 			var setting = MonoBehaviourSingleton<SystemSetting>.Instance;
 			setting.DebugServiceServerUrl = Server.ServiceUrl;
 			setting.domain = Server.BaseUrl;
+			setting.AssetBundleDomain = Server.AssetUrl;
 			EngineLoop.Frame();
 			return Boot;
 		}

@@ -140,6 +140,7 @@ namespace UnityEngine
 			s_InFrame = false;
 			s_Dirty = false;
 			Time.Reset();
+			Application.ResetState();
 		}
 
 		/// <summary>Destroys every root object not marked DontDestroyOnLoad (a single-mode scene load).</summary>

@@ -38,6 +38,13 @@ namespace UnityEngine
 		static string s_LoadedLevelName = string.Empty;
 		static bool s_QuitRequested;
 
+		/// <summary>A new run (EngineLoop.Reset): no level loaded, no quit asked for.</summary>
+		internal static void ResetState()
+		{
+			s_LoadedLevelName = string.Empty;
+			s_QuitRequested = false;
+		}
+
 		/// <summary>Folder for saved data: $ZENTENIX_DATA if set, else a Zentenix folder in the user's local data folder.</summary>
 		public static string persistentDataPath
 		{

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.AssetBundle, AssetBundleCreateRequest, AssetBundleManifest, Hash128,
-// Caching): plain .NET code so the client runs without the engine. No asset bundles exist in this build: loads give
-// no bundle, a bundle holds no assets, the cache holds nothing.
+// Caching): plain .NET code so the client runs without the engine. No asset bundles exist in this build: a bundle
+// that was downloaded is a blank one that holds no assets, except that its AssetBundleManifest reads as a blank
+// manifest (no bundles, no dependencies); loads from files or memory give no bundle; the cache holds nothing.
 using System;
 
 namespace UnityEngine
@@ -31,13 +32,19 @@ namespace UnityEngine
 
 		public T LoadAsset<T>(string name) where T : Object
 		{
-			return null;
+			return Blank(typeof(T)) as T;
 		}
 
-		/// <summary>Completes on a later frame with no asset.</summary>
+		/// <summary>Completes on a later frame with no asset (a blank manifest when the manifest is asked for).</summary>
 		public AssetBundleRequest LoadAssetAsync(string name, Type type)
 		{
-			return DeferredOperations.Start(new AssetBundleRequest(), null);
+			return DeferredOperations.Start(new AssetBundleRequest { m_Asset = Blank(type) }, null);
+		}
+
+		/// <summary>The only asset a blank bundle gives: a blank manifest, when one is asked for.</summary>
+		static Object Blank(Type type)
+		{
+			return type == typeof(AssetBundleManifest) ? new AssetBundleManifest() : null;
 		}
 
 		public void Unload(bool unloadAllLoadedObjects)
@@ -55,9 +62,11 @@ namespace UnityEngine
 
 	public sealed class AssetBundleRequest : AsyncOperation
 	{
+		internal Object m_Asset;
+
 		public Object asset
 		{
-			get { return null; }
+			get { return isDone ? m_Asset : null; }
 		}
 	}
 

@@ -29,6 +29,7 @@ namespace UnityEngine
 		string m_Text;
 		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 		Texture2D m_Texture;
+		AssetBundle m_AssetBundle;
 
 		public WWW(string url) : this(url, null, null)
 		{
@@ -83,10 +84,10 @@ namespace UnityEngine
 			m_IsDone = true;
 		}
 
-		/// <summary>Asset bundles are not part of this build: the result is done at once, with no bundle and an error.</summary>
+		/// <summary>The cache holds nothing (see Caching), so the bundle is downloaded from the address.</summary>
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc)
 		{
-			return new WWW(url, "no asset bundles in this stand-in");
+			return new WWW(url);
 		}
 
 		public string url
@@ -156,10 +157,20 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Asset bundles are not part of this build.</summary>
+		/// <summary>Asset bundles are not part of this build: a download that succeeded reads as a blank bundle.</summary>
 		public AssetBundle assetBundle
 		{
-			get { return null; }
+			get
+			{
+				lock (m_Lock)
+				{
+					if (m_AssetBundle == null && m_IsDone && m_Error == null)
+					{
+						m_AssetBundle = new AssetBundle();
+					}
+					return m_AssetBundle;
+				}
+			}
 		}
 
 		public override bool keepWaiting

@@ -685,7 +685,7 @@ namespace Zentenix.Define
             E_GUILD_JOIN_RESTRICTION = EGuildJoinRestriction,
             E_GUILD_JOIN_RESTRICTION_OK = 4141,
             PRESENT_BOX_ALREADY_RECEIVED = 4142,
-            NORMAL = 4143,
+            NORMAL = EOk,
             SC_PLAYER_NOT_FOUND = 4144,
             SC_CLARIFY_DOESNT_BELONG_TEAM = 4145,
             SC_THE_TEAM_OF_IS_NOT_TAKE_THE_RIGHT_ACTION = 4146,

@@ -1,0 +1,382 @@
+// Job tests (issue 14) for jobs 8-10 and 12-16: team organisation, scout, shop, skills, study abroad, support centre,
+// contract extension and free-agent signing, each through its own worker, service and handler.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Zentenix.ProtocolService;
+using Zentenix.ProtocolService.Param;
+
+namespace Zentenix.Tests.Jobs
+{
+	/// <summary>Listens on a cue stream as the job's panels do (CueManager takes MonoBehaviour receivers only).</summary>
+	public class Jobs3Watch<T> : MonoBehaviour, ICueReceiver<T> where T : Cue
+	{
+		public readonly List<T> Got = new List<T>();
+
+		public void OnReceivedCue(T cue)
+		{
+			Got.Add(cue);
+		}
+
+		public T First(int id)
+		{
+			return Got.Find(c => c.id == id);
+		}
+	}
+
+	static class Jobs3
+	{
+		/// <summary>The ApplicationCore scene and a logged-in user fed through the login's own import.</summary>
+		public static void Login(Game game, int yc = 0)
+		{
+			game.Core();
+			LoginSceneWorker.ImportLoginServiceResponce(new LoginService.Response
+			{
+				userInfo = new UserInfo { ownerLevel = 10 },
+				teamInfo = new TeamInfo { teamId = 3, magnification = 1 },
+				pointInfo = new PointInfo { vm = yc },
+				tutorialInfo = new TutorialInfo(),
+				mapInfo = new List<MapInfo>(),
+				roadInfo = new List<RoadInfo>(),
+				facilityInfo = new List<FacilityInfo>(),
+				taskInfo = new List<TaskInfo>(),
+				effectInfo = new List<EffectInfo>(),
+				eventGroupInfo = new List<EventGroup>(),
+				scoutBonusInfo = new ScoutBonusInfo(),
+				nextGameInfo = new NextGameInfo(),
+				mainIconInfo = new MainIconInfo(),
+				shopInfo = new ShopInfo(),
+			});
+		}
+
+		public static Jobs3Watch<T> Listen<T>(Cue.Stream stream) where T : Cue
+		{
+			var watch = new GameObject("Jobs3Watch").AddComponent<Jobs3Watch<T>>();
+			MonoBehaviourSingleton<CueManager>.Instance.AddReceiver(watch, stream);
+			return watch;
+		}
+
+		/// <summary>The scene's root object with the worker, its serialized fields set before it wakes, as a scene load would.</summary>
+		public static T Worker<T>(Action<T> fields) where T : Component
+		{
+			var go = new GameObject(typeof(T).Name);
+			go.SetActive(false);
+			var worker = go.AddComponent<T>();
+			fields(worker);
+			go.SetActive(true);
+			return worker;
+		}
+
+		/// <summary>A UIRoot holding the named children (found by the worker with FindChild).</summary>
+		public static UIRoot Root(params string[] children)
+		{
+			var root = new GameObject("UI Root").AddComponent<UIRoot>();
+			foreach (var name in children)
+			{
+				new GameObject(name).transform.parent = root.transform;
+			}
+			return root;
+		}
+
+		public static long Field(System.Collections.IDictionary request, string name)
+		{
+			return Convert.ToInt64(request[name]);
+		}
+	}
+
+	public class TeamOrganisationJob
+	{
+		[Fact]
+		public void SavingAMySetSendsTheLineupSlotBySlotAndTheStaff()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				var team = new TeamOrganizationInfo();
+				for (int i = 0; i < TeamOrganizationInfo.PlayerCounts; i++)
+				{
+					team.Player[i] = new TeamOrganizationInfo.IdSet(3, 100 + i) { PositionId = i < 9 ? i + 2 : 0 };
+				}
+				var staff = new ManagerInfo { firstManagerDefaultData = new FirstManagerDetail { managerId = 8, batting = 2, bunt = 1 } };
+				staff.firstCoach1Data.spec = new ManagerSpec { CardId = 31 };
+				staff.firstCoach2Data.spec = new ManagerSpec { CardId = 32 };
+				var watch = Jobs3.Listen<MySetCue>(Cue.Stream.MySet);
+				// the TeamOrganization scene: its worker (the my-set worker asks it about the nightly cut-off) and the my-set part
+				SceneManager.AddScene(ScenePattern.TeamOrganization);
+				new GameObject("TeamOrganizationSceneWorker").AddComponent<TeamOrganizationSceneWorker>();
+				new GameObject("MySet").AddComponent<MySetWorker>();
+				game.Run(() => false, 0.1);
+
+				// the organisation screen opens the my-sets with the team being edited, then the user saves it to set 1
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new TeamOrganizationCue(Cue.Category.Data, TeamOrganizationCue.Id.OpenMySet).With(
+					new MySetWorker.OrganizationData(0, team, staff)));
+				game.Run(() => game.Server.Received("GetMySetManagerInfo").Count > 0);
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new MySetCue(Cue.Category.UI, MySetCue.Id.DecideSave));
+
+				Assert.True(game.Run(() => game.Server.Received("SetMySetManagerInfo").Count > 0));
+				var order = game.Server.Received("UpdateMySetOrder")[0];
+				Assert.Equal(1, Jobs3.Field(order, "setNo"));
+				var fielders = (List<object>)order["fieldPlayers"];
+				Assert.Equal(9, fielders.Count);
+				var third = (System.Collections.IDictionary)fielders[2];
+				Assert.Equal(3, Jobs3.Field(third, "order"));
+				Assert.Equal(102, Jobs3.Field(third, "playerId"));
+				Assert.Equal(4, Jobs3.Field(third, "position"));
+				Assert.Equal(new List<object> { 109L, 110L, 111L, 112L, 113L }, ((List<object>)order["benchPlayers"]).ToLongs());
+				var pitchers = (List<object>)order["pitchers"];
+				Assert.Equal(6, pitchers.Count);
+				Assert.Equal(1, Jobs3.Field((System.Collections.IDictionary)pitchers[0], "rotation"));
+				Assert.Equal(114, Jobs3.Field((System.Collections.IDictionary)pitchers[0], "playerId"));
+				Assert.Equal(new List<object> { 120L, 121L, 122L }, ((List<object>)order["middleRelievers"]).ToLongs());
+				Assert.Equal(123, Jobs3.Field(order, "setupper"));
+				Assert.Equal(124, Jobs3.Field(order, "prevention"));
+				var manager = game.Server.Received("SetMySetManagerInfo")[0];
+				Assert.Equal(8, Jobs3.Field(manager, "managerId"));
+				Assert.Equal(31, Jobs3.Field(manager, "coach1Id"));
+				Assert.Equal(32, Jobs3.Field(manager, "coach2Id"));
+				Assert.Equal(2, Jobs3.Field(manager, "batting"));
+				Assert.True(game.Run(() => watch.First((int)MySetCue.Id.FixMySetTeam) != null));
+			}
+		}
+	}
+
+	public class ScoutJob
+	{
+		[Fact]
+		public void OpensWithTheServersScoutsAndTicketsThenDrawsAtTheBonusDiscount()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				game.Server.SetAnswer("GetScoutInfo", new GetScoutInfo.Response
+				{
+					normal = new List<ScoutInfo> { new ScoutInfo { scoutId = 11, name = "spot", onePlay = 300, tenPlay = 3000 } },
+					special = new List<ScoutInfo>(),
+					bonusTime = "00:00",
+					bonusId = (int)Zentenix.Scout.ScoutBonusId.ScoutDiscount,
+				});
+				game.Server.SetAnswer("GetScoutTicketInfo", new GetScoutTicketInfo.Response { tickets = new List<TicketInfo> { new TicketInfo { ticketId = 5, count = 3 } } });
+				var watch = Jobs3.Listen<ScoutCue>(Cue.Stream.Scout);
+
+				SceneManager.AddScene(ScenePattern.Scout_New);
+				var worker = Jobs3.Worker<ScoutSceneWorker>(w =>
+				{
+					w.Root = Jobs3.Root("Normal_Scout_New");
+					w.timer = new GameObject("Timer").AddComponent<CountDownTimer>();
+				});
+
+				Assert.True(game.Run(() => watch.First((int)ScoutCue.Id.MainPanelOpen) != null));
+				var model = (ScoutModel)watch.First((int)ScoutCue.Id.MainPanelOpen).parameter;
+				Assert.Equal(11, model.scoutInfo.normal[0].scoutId);
+				Assert.Equal(3, model.ticketsInfo[0].count);
+				// no dream scout summary in the answer: the worker puts an empty one in the model
+				Assert.NotNull(MonoBehaviourSingleton<ApplicationModel>.Instance.dreamScoutSummary);
+
+				// 1509 is not an error for a draw: the caller gets the answer and no error dialog
+				game.Server.SetAnswer("PlayScout", new PlayScout.Response { status = 1509, hitPlayerInfos = new List<HitScoutPlayerInfo>() });
+				PlayScout.Response drawn = null;
+				worker.RequestGetPlayInfo(11, 10, r => drawn = r);
+
+				Assert.True(game.Run(() => drawn != null));
+				Assert.Equal(1509, drawn.status);
+				var sent = game.Server.Received("PlayScout")[0];
+				Assert.Equal(11, Jobs3.Field(sent, "scoutId"));
+				Assert.Equal(10, Jobs3.Field(sent, "count"));
+				Assert.Equal(1, Jobs3.Field(sent, "discountType"));
+			}
+		}
+	}
+
+	public class ShopJob
+	{
+		static MedalPrize Prize(int id, int sortOrder)
+		{
+			return new MedalPrize { prizeId = id, name = "prize" + id, sortOrder = sortOrder, requiredMedalNum = 10, exchangeableNum = 5, stockResetAt = DateTime.Now.AddDays(3).ToString("yyyy/MM/dd HH:mm:ss") };
+		}
+
+		[Fact]
+		public void MedalExchangeListsPrizesInSortOrderAndExchangesASpecialPrize()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				game.Server.SetAnswer("GetMedalPrizeInfo", new GetMedalPrizeInfo.Response
+				{
+					medalNum = 40,
+					normalMedalPrizes = new List<MedalPrize> { Prize(1, 3), Prize(2, 1), Prize(3, 2) },
+					specialMedalPrizes = new List<MedalPrize> { Prize(9, 1) },
+				});
+				var watch = Jobs3.Listen<MedalCue>(Cue.Stream.Medal);
+				var worker = Jobs3.Worker<MedalExchangeWorker>(w => w.countDownTimer = new GameObject("Timer").AddComponent<CountDownTimer>());
+				game.Run(() => false, 0.1);
+
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new MedalCue(Cue.Category.UI, MedalCue.Id.FirstUpdate));
+
+				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangeOpen) != null));
+				Assert.Equal(new[] { 2, 3, 1 }, worker.Medal.normalMedalPrizes.ConvertAll(p => p.prizeId).ToArray());
+				Assert.Equal(40, worker.Medal.medalNum);
+
+				game.Server.SetAnswer("ExchangeMedalPrize", new ExchangeMedalPrize.Response { medalNum = 30, exchangeableNum = 4, possessionNum = 1 });
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new MedalCue(Cue.Category.UI, MedalCue.Id.ExchangeStart).With(
+					new MedalCue.ExchangeConfirmParam { specialItem = true, prizeId = 9, exchangeNum = 2, medalNum = 10 }));
+
+				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangeResult) != null));
+				var sent = game.Server.Received("ExchangeMedalPrize")[0];
+				Assert.Equal(1, Jobs3.Field(sent, "prizeType"));
+				Assert.Equal(9, Jobs3.Field(sent, "prizeId"));
+				Assert.Equal(2, Jobs3.Field(sent, "exchangeNum"));
+				// the lists were fetched again after the exchange
+				Assert.Equal(2, game.Server.Received("GetMedalPrizeInfo").Count);
+			}
+		}
+
+		[Fact]
+		public void APaidCurrencyPurchaseTheStoreDoesNotPayIsRefusedAndNothingIsCredited()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game, 500);
+				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
+				int before = model.pointInfo.vm;
+				// ApplicationCore adds the purchase helper on a phone
+				new GameObject("IAPHelper").AddComponent<IAPHelper>();
+				Zentenix.Define.IAP.Result? result = null;
+
+				IAPHelper.BuyProduct("tsukutama_100", r => result = r);
+
+				Assert.True(game.Run(() => result != null, 5));
+				Assert.NotEqual(Zentenix.Define.IAP.Result.Purchase, result.Value);
+				Assert.Empty(game.Server.Received("GooglePlayVerify"));
+				Assert.Equal(before, model.pointInfo.vm);
+			}
+		}
+
+		[Fact]
+		public void AGachaResultsBonusPointsAreShownWithThousandsSeparators()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game, 100);
+				var bonus = Jobs3.Worker<ShopGachaYPBonusPanel>(p => p.widgets = new ShopGachaYPBonusPanel.Widgets
+				{
+					labelYP = new GameObject("Label_YP").AddComponent<UILabel>(),
+					buttonTouch = new GameObject("Button_Touch").AddComponent<UIButton>(),
+				});
+				bonus.widgets.buttonTouch.gameObject.AddComponent<BoxCollider>();
+
+				// what ShopGachaSceneWorker does with a PlayGacha answer whose giftYP > 0 once every card was shown
+				// (the worker itself waits for ApplicationCore.dataReady, which only the boot's master-data load sets)
+				bonus.Open(1234567);
+
+				Assert.Equal("1,234,567", bonus.widgets.labelYP.text);
+				Assert.False(bonus.widgets.buttonTouch.isEnabled);
+			}
+		}
+	}
+
+	public class SupportCentreJob
+	{
+		[Fact]
+		public void RevivalListShowsEveryRevivalPlayerAtTheLegendRarity()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				game.Server.SetAnswer("GetRevivalMainInfo", new GetRevivalMainInfo.Response
+				{
+					revivalPlayerInfos = new List<RevivalPlayerInfo>
+					{
+						new RevivalPlayerInfo { revivalPlayer = new ScoutPlayerInfo { playerId = 51, rare = 2 }, yp = 5000 },
+						new RevivalPlayerInfo { revivalPlayer = new ScoutPlayerInfo { playerId = 52, rare = 4 }, yp = 9000 },
+					},
+				});
+				SceneManager.AddScene(ScenePattern.SupportCenter_New);
+				var worker = Jobs3.Worker<SupportSceneWorker>(w =>
+				{
+					w.Root = Jobs3.Root();
+					w.OpenWindowObject = new GameObject("OpenWindow");
+					w.RevivalPlayerPanel = new GameObject("RevivalPlayerPanel");
+					w.RevivalPlayerPanel.AddComponent<SupportRevivalPlayerPanel>();
+				});
+
+				// the revival tab asks for the list again
+				worker.StartCoroutine(worker.RefleshRevivalPlayerList());
+
+				Assert.True(game.Run(() => worker.GetRevivalList() != null));
+				Assert.Equal(new[] { 51L, 52L }, worker.GetRevivalList().ConvertAll(r => r.revivalPlayer.playerId).ToArray());
+				Assert.All(worker.GetRevivalList(), r => Assert.Equal((int)Zentenix.Define.CommonDefine.Rarity.RS, r.revivalPlayer.rare));
+				Assert.Equal((long)Zentenix.Define.RevivalPlayerInfo.Type.Normal, Jobs3.Field(game.Server.Received("GetRevivalMainInfo")[0], "type"));
+			}
+		}
+	}
+
+	public class StudyAbroadJob
+	{
+		[Fact]
+		public void SendingAPlayerAbroadAsksTheServerForThatPlaceAndTerm()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				game.Server.SetAnswer("StudyAbroadAssign", new StudyAbroadAssign.Response { status = 0, pointInfo = new PointInfo { ap = 1200 } });
+				SceneManager.AddScene(ScenePattern.StudyAbroad_New);
+				Jobs3.Worker<StudyAbroadSceneWorker>(w => w.Root = Jobs3.Root("Panel_Abroad_Immediate_Completion"));
+				game.Run(() => false, 0.2);
+
+				var player = new PlayerInfo { playerId = 77, type = Zentenix.Define.OriginalPlayer.PlayerType.BATTER };
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new StudyAbroadCue(Cue.Category.UI, StudyAbroadCue.Id.StudyAbroadStart).With(
+					new StudyAbroadCue.StudyAbroadParam { placeId = 4, player = player, days = 15 }));
+
+				Assert.True(game.Run(() => game.Server.Received("StudyAbroadAssign").Count > 0));
+				var sent = game.Server.Received("StudyAbroadAssign")[0];
+				Assert.Equal(4, Jobs3.Field(sent, "placeId"));
+				Assert.Equal(77, Jobs3.Field(sent, "playerId"));
+				Assert.Equal(15, Jobs3.Field(sent, "days"));
+				// a batter sent abroad: the fielder list is fetched again
+				Assert.True(game.Run(() => game.Server.Received("GetMiniFieldPlayersList").Count > 0));
+			}
+		}
+	}
+
+	public class ContractExtensionJob
+	{
+		[Fact]
+		public void ShowsTheTicketsLeftAndExtendsTheChosenContracts()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				game.Server.SetAnswer("GetContractTicket", new GetContractTicket.Response { fielder = 3, pitcher = 2, common = 7 });
+				SceneManager.AddScene(ScenePattern.Contract_New);
+				var panel = new GameObject("ExtendContractMainPanel");
+				panel.SetActive(false);
+				var worker = Jobs3.Worker<ContractSceneWorker>(w => w.MainPanel = panel.AddComponent<ExtendContractMainPanel>());
+
+				Assert.True(game.Run(() => worker.TicketCount.Common == 7));
+				Assert.Equal(3, worker.TicketCount.Fielder);
+				Assert.Equal(2, worker.TicketCount.Pitcher);
+
+				// a refusal from the server still reaches the caller, after the error dialog
+				game.Server.SetAnswer("ExtensionContract", new ExtensionContract.Response { status = 601 });
+				ExtensionContract.Response answer = null;
+				worker.RequestExtensionContract(new List<long> { 21, 22 }, new List<long> { 5 }, r => answer = r);
+
+				Assert.True(game.Run(() => answer != null));
+				Assert.Equal(601, answer.status);
+				var sent = game.Server.Received("ExtensionContract")[0];
+				Assert.Equal(new List<object> { 21L, 22L }, ((System.Collections.IEnumerable)sent["playerId"]).ToLongs());
+			}
+		}
+	}
+
+	static class Jobs3Lists
+	{
+		public static List<object> ToLongs(this System.Collections.IEnumerable items)
+		{
+			var list = new List<object>();
+			foreach (var item in items) list.Add(Convert.ToInt64(item));
+			return list;
+		}
+	}
+}

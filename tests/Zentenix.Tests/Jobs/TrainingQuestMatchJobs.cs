@@ -1,0 +1,381 @@
+// Job tests (issue 14) for jobs 11, 17-22 and 25: special training, fan club, original players, present box, quests,
+// excite match, friends and tournament, each through its own scene worker, service and handler.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Zentenix.ProtocolService;
+using Zentenix.ProtocolService.Param;
+
+namespace Zentenix.Tests.Jobs
+{
+	public static class Jobs4
+	{
+		/// <summary>
+		/// The ApplicationCore scene pointed at the asset server as the version check points it, and a user logged in
+		/// as the title does it (LoginService's answer imported, then ApplicationCore.OnLogin loads the master data).
+		/// </summary>
+		public static void Login(Game game, TeamInfo team = null)
+		{
+			game.Core();
+			MonoBehaviourSingleton<SystemSetting>.Instance.AssetBundleDomain = game.Server.AssetUrl;
+			LoginSceneWorker.ImportLoginServiceResponce(new LoginService.Response
+			{
+				userInfo = new UserInfo(),
+				teamInfo = team ?? new TeamInfo { magnification = 1 },
+				pointInfo = new PointInfo(),
+				tutorialInfo = new TutorialInfo(),
+				mapInfo = new List<MapInfo>(),
+				roadInfo = new List<RoadInfo>(),
+				facilityInfo = new List<FacilityInfo>(),
+				taskInfo = new List<TaskInfo>(),
+				effectInfo = new List<EffectInfo>(),
+				eventGroupInfo = new List<EventGroup>(),
+				scoutBonusInfo = new ScoutBonusInfo(),
+				nextGameInfo = new NextGameInfo(),
+				mainIconInfo = new MainIconInfo(),
+				shopInfo = new ShopInfo(),
+				ownerLevelUpInfoList = new List<OwnerLevelUpInfo>(),
+			});
+			MonoBehaviourSingleton<ApplicationCore>.Instance.OnLogin();
+			Assert.True(game.Run(() => ApplicationCore.dataReady, 60), "master data");
+		}
+
+		/// <summary>
+		/// Logs in, adds the scene as Top's button does, and creates the scene's root object with the job's worker,
+		/// its serialized fields set before it wakes as a scene load would.
+		/// </summary>
+		public static T Open<T>(Game game, ScenePattern pattern, Action<T> fields = null, TeamInfo team = null, params object[] args) where T : SceneWorker
+		{
+			Login(game, team);
+			SceneManager.AddScene(pattern, args);
+			game.Run(() => false, 0.2);
+			var go = new GameObject(typeof(T).Name);
+			go.SetActive(false);
+			var worker = go.AddComponent<T>();
+			if (fields != null)
+			{
+				fields(worker);
+			}
+			go.SetActive(true);
+			return worker;
+		}
+	}
+
+	/// <summary>Listens on a cue stream as the job's panels do (CueManager takes MonoBehaviour receivers only).</summary>
+	public class CueLog4<T> : MonoBehaviour, ICueReceiver<T> where T : Cue
+	{
+		public readonly List<int> Ids = new List<int>();
+		public readonly List<T> Cues = new List<T>();
+
+		public void OnReceivedCue(T cue)
+		{
+			Ids.Add(cue.id);
+			Cues.Add(cue);
+		}
+
+		public object Parameter(int id)
+		{
+			return Cues.Find(c => c.id == id).parameter;
+		}
+
+		public static CueLog4<T> On(Cue.Stream stream)
+		{
+			var log = new GameObject("CueLog").AddComponent<CueLog4<T>>();
+			MonoBehaviourSingleton<CueManager>.Instance.AddReceiver(log, stream);
+			return log;
+		}
+	}
+
+	public class SpecialTrainingJob
+	{
+		/// <summary>The scene's UI root with the two panels the worker builds its windows on.</summary>
+		static void Scene(TrainingSceneWorker worker)
+		{
+			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+			foreach (var name in new[] { "Panel_Set_Common_Special_Training", "Panel_Set_Secretary_Event" })
+			{
+				new GameObject(name).transform.parent = worker.Root.transform;
+			}
+		}
+
+		[Theory]
+		[InlineData(3)]
+		[InlineData(0)]
+		public void LoadsTheTrainingRoomAndOpensTheSettingOnlyWhenTheRoomHasALevel(int level)
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = level, specialEncourageMax = 5, specialEncourageExecNum = 2 });
+				game.Server.SetAnswer("GetTeamTrainingEffectInfo", new GetTeamTrainingEffectInfo.Response { status = 0, fielderEffectInfos = new List<FielderTrainingEffectInfo>(), pitcherEffectInfos = new List<PitcherTrainingEffectInfo>() });
+				var worker = Jobs4.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
+				var log = CueLog4<TrainingCue>.On(Cue.Stream.Training);
+
+				int expected = (int)(level > 0 ? TrainingCue.Id.OpenTrainingSetting : TrainingCue.Id.TrainingLvCautionPanelOpen);
+				Assert.True(game.Run(() => log.Ids.Contains(expected)));
+				Assert.Equal(level, worker.Training.roomInfo.level);
+				Assert.Equal(5, worker.Training.roomInfo.specialEncourageMax);
+				// A room without a level stops before the effect info: neither it nor the setting window follows.
+				Assert.Equal(level > 0 ? 1 : 0, game.Server.Received("GetTeamTrainingEffectInfo").Count);
+				Assert.Equal(level > 0, worker.Training.effectInfo != null);
+				if (level == 0)
+				{
+					Assert.DoesNotContain((int)TrainingCue.Id.OpenTrainingSetting, log.Ids);
+				}
+			}
+		}
+	}
+
+	public class PresentBoxJob
+	{
+		[Fact]
+		public void ShowsTheFirstPageOfTheItemBox()
+		{
+			using (var game = new Game())
+			{
+				var box = new List<PresentBoxInfo>();
+				for (long id = 1; id <= 23; id++)
+				{
+					box.Add(new PresentBoxInfo { presentId = id, presentType = 1, itemId = 100 + (int)id, presentCount = 1 });
+				}
+				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentItemNum = 23, presentCardNum = 4, presentBox = box, presentItemPeriod = 30 });
+				var worker = Jobs4.Open<PresentSceneWorker>(game, ScenePattern.Present);
+
+				Assert.True(game.Run(() => worker.Present != null && worker.Present.presentBoxInfo != null));
+				// Items are cached whole and paged ten at a time on the client: 23 items, 3 pages, 23 + 4 in all.
+				Assert.Equal(10, worker.Present.presentBoxInfo.Count);
+				Assert.Equal(1, worker.Present.presentBoxInfo[0].presentId);
+				Assert.Equal(3, worker.Present.maxPage);
+				Assert.Equal(27, worker.Present.presentNum);
+				Assert.Equal(30, worker.Present.presentItemPeriod);
+				var sent = game.Server.Received("GetPresentBoxInfo")[0];
+				Assert.Equal(1L, Convert.ToInt64(sent["firstView"]));
+				Assert.Equal(990L, Convert.ToInt64(sent["viewCount"]));
+			}
+		}
+
+		[Fact]
+		public void ReceivesTheWholeScoutBoxInBatchesOfTheCardLimitAndMergesTheAnswers()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentBox = new List<PresentBoxInfo>() });
+				var worker = Jobs4.Open<PresentSceneWorker>(game, ScenePattern.Present);
+				var log = CueLog4<PresentCue>.On(Cue.Stream.Present);
+				Assert.True(game.Run(() => log.Ids.Contains((int)PresentCue.Id.FirstUpdate)));
+
+				// Each batch answers one hit player, one id over the possession limit and its points.
+				game.Server.SetAnswer("RecievePresentBox", new RecievePresentBox.Response
+				{
+					status = 0,
+					pointInfo = new PointInfo { ap = 1234 },
+					hitInfo = new HitInfo { hitPlayerInfo = new List<HitPlayerInfo> { new HitPlayerInfo { isNew = true } }, hitManagerInfo = new List<HitManagerInfo>() },
+					overPossesion = new List<long> { 99 },
+				});
+				// "Receive all" of the panel: 23 presents; with no master row the card limit is 10 a request.
+				var presents = new List<PresentBoxInfo>();
+				for (long id = 1; id <= 23; id++)
+				{
+					presents.Add(new PresentBoxInfo { presentId = id, presentType = (int)Zentenix.Define.CommonDefine.PresentType.Item });
+				}
+				worker.Present.SetRecievePresentBoxListCardAll(presents);
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new PresentCue(Cue.Category.Data, PresentCue.Id.PresentRecieve).With(new Zentenix.Present.PresentRecieveInfo
+				{
+					itemType = Zentenix.Define.CommonDefine.PresentBoxType.SCOUT,
+					itemIds = presents.ConvertAll(p => p.presentId),
+				}));
+
+				Assert.True(game.Run(() => log.Ids.Contains((int)PresentCue.Id.PresentRecievePageAdjust)));
+				var sent = game.Server.Received("RecievePresentBox").ConvertAll(r => ((System.Collections.IList)r["presentIds"]).Count);
+				Assert.Equal(new[] { 10, 10, 3 }, sent);
+				var result = (Zentenix.Present.PresentRecieveResponse)log.Parameter((int)PresentCue.Id.PresentRecieveResult);
+				Assert.Equal(3, result.response.hitInfo.hitPlayerInfo.Count);
+				Assert.Equal(1234, result.response.pointInfo.ap);
+				Assert.Equal(3, (int)log.Parameter((int)PresentCue.Id.PresentRecievePageAdjust));
+			}
+		}
+	}
+
+	public class QuestJob
+	{
+		static List<QuestInfo> Quests(long first, int count)
+		{
+			var list = new List<QuestInfo>();
+			for (int i = 0; i < count; i++)
+			{
+				list.Add(new QuestInfo { questId = first + i, questTitleId = "Q" + (first + i), achievementMax = 10, currentAchievement = i, presents = new List<QuestPresentInfo>() });
+			}
+			return list;
+		}
+
+		[Fact]
+		public void LoadsPennantAndAchievementQuestsAndSkipsRookieQuestsOnceCleared()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetQuestInfo", new GetQuestInfo.Response { status = 0, rookieQuestClear = 1 });
+				game.Server.SetAnswer("GetPennantQuest", new GetPennantQuest.Response { status = 0, pennantQuestInfo = Quests(200, 3) });
+				game.Server.SetAnswer("GetAchievementsQuest", new GetAchievementsQuest.Response { status = 0, achievementsQuestInfo = Quests(300, 2) });
+				var worker = Jobs4.Open<QuestSceneWorker>(game, ScenePattern.Quest);
+
+				Assert.True(game.Run(() => worker.Quest != null && worker.Quest.achievementsQuestInfo != null));
+				Assert.True(worker.Quest.isRookieClear);
+				Assert.Null(worker.Quest.rookieQuestInfo);
+				Assert.Empty(game.Server.Received("GetRookieQuest"));
+				Assert.Equal(new long[] { 200, 201, 202 }, worker.Quest.pennantQuestInfo.ConvertAll(q => q.questId));
+				Assert.Equal(new long[] { 300, 301 }, worker.Quest.achievementsQuestInfo.ConvertAll(q => q.questId));
+			}
+		}
+	}
+
+	public class FanClubJob
+	{
+		[Fact]
+		public void LoadsTheFacilityAndTheFanClubFigureForTheLeagueOfTheDay()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 0, level = 4 });
+				game.Server.SetAnswer("GetFanClubFigureInfo", new GetFanClubFigureInfo.Response { status = 0, planning = 1, fanClubResult = 2, planningMax = 3, memvershipMax = 5000, fanClubPlan = new List<FanClubPlan>() });
+				// Pennant day 3 outside a beginners' season asks for league type 1.
+				var worker = Jobs4.Open<FanClubSceneWorker>(game, ScenePattern.FanClub_New, null, new TeamInfo { magnification = 1, pennantDay = 3, pennantCnt = 5, beginnerSeason = 1 });
+
+				Assert.True(game.Run(() => worker.FanClub.fanClubFigureInfo != null));
+				Assert.Equal(4, worker.FanClub.facilityInfo.level);
+				Assert.Equal(5000, worker.FanClub.fanClubFigureInfo.memvershipMax);
+				Assert.True(worker.FanClub.FanFesta);
+				Assert.Equal(7L, Convert.ToInt64(game.Server.Received("GetPreparationTeamfacility")[0]["type"]));
+				Assert.Equal(1L, Convert.ToInt64(game.Server.Received("GetFanClubFigureInfo")[0]["type"]));
+			}
+		}
+	}
+
+	public class FriendsJob
+	{
+		/// <summary>The friends scene's main panel with the labels and sub-panels the first load and a search touch.</summary>
+		static void Scene(FriendSceneWorker worker)
+		{
+			var main = new GameObject("Panel_Friend_Main").AddComponent<FriendMainPanel>();
+			main.widgets = new FriendMainPanel.Widgets
+			{
+				followLabel = Child<UILabel>(main, "Label_Follow"),
+				followerLabel = Child<UILabel>(main, "Label_Follower"),
+			};
+			var input = Child<FriendSearchInput>(main, "Panel_Search_Input");
+			input.myID = Child<UILabel>(input, "Label_MyID");
+			input.inputID = Child<UIInput>(input, "Input_ID");
+			var result = Child<FriendSearchResult>(main, "Panel_Search_Result");
+			result.searchFailObject = new GameObject("Search_Fail");
+			result.searchFailObject.SetActive(false);
+			main.panels = new FriendMainPanel.Panels
+			{
+				searchInput = input,
+				searchResult = result,
+				searchListPanel = Child<FriendSearchListPanel>(main, "Panel_Search_List"),
+			};
+			worker.friendMainPanel = main;
+		}
+
+		static T Child<T>(Component parent, string name) where T : Component
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go.AddComponent<T>();
+		}
+
+		[Theory]
+		[InlineData(0)]
+		[InlineData(ResultCode.FOLLOW_FAIL_ID_NOT_EXISTS)]
+		public void ShowsTheOwnIdAndSearchesATeamById(int searchStatus)
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("FollowGetInfo", new FollowGetInfo.Response { status = 0, follow_num = 3, follow_max_num = 50, follower_num = 7, follower_max_num = 100, team_info_id = 4321 });
+				var worker = Jobs4.Open<FriendSceneWorker>(game, ScenePattern.Friend, Scene);
+
+				Assert.True(game.Run(() => worker.friendMainPanel.isSetup));
+				Assert.Equal(4321, worker.teamInfoId);
+				Assert.Equal("0000004321", worker.friendMainPanel.panels.searchInput.myID.text);
+
+				game.Server.SetAnswer("FollowSearchID", new FollowSearchID.Response { status = searchStatus, team_id = searchStatus == 0 ? 77 : 0 });
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new FriendCue(Cue.Category.UI, FriendCue.Id.Serach).With((uint)1234567));
+				Assert.True(game.Run(() => game.Server.Received("FollowSearchID").Count == 1));
+				Assert.Equal(1234567L, Convert.ToInt64(game.Server.Received("FollowSearchID")[0]["team_info_id"]));
+				if (searchStatus == 0)
+				{
+					// A team found opens its page as the other-team scene, with its id.
+					object[] page = null;
+					Assert.True(game.Run(() => (page = SceneManager.GetParameter(ScenePattern.OwnerInformationTeamOther)) != null));
+					Assert.Equal(77L, (long)page[0]);
+				}
+				else
+				{
+					// An unknown id is not an error: the result panel shows "not found" and no team page opens.
+					Assert.True(game.Run(() => worker.friendMainPanel.panels.searchResult.searchFailObject.activeSelf));
+					Assert.Null(SceneManager.GetParameter(ScenePattern.OwnerInformationTeamOther));
+				}
+			}
+		}
+	}
+
+	public class TournamentJob
+	{
+		static T Field<T>(object target, string name, T value)
+		{
+			target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+			return value;
+		}
+
+		/// <summary>The tournament scene: its UI root, the camp-style top (hidden here) and the tournament top panel.</summary>
+		static TournamentPanel top;
+
+		static void Scene(TournamentSceneWorker worker)
+		{
+			worker.Root = new GameObject("UI Root : Tournament").AddComponent<UIRoot>();
+			Field<UIElement>(worker, "topWCT", new GameObject("Tournament_WCT").AddComponent<UIElement>());
+			top = Field(worker, "topTournament", new GameObject("Tournament").AddComponent<TournamentPanel>());
+			top.Buttons = new TournamentPanel.ButtonGroup { GoToMain = new GameObject("Button_Back").AddComponent<UIButton>() };
+			top.Panels = new TournamentPanel.PanelGroup();
+			Field(top, "notTournamentCaption", new GameObject("Caption_NoTournament"));
+			Field(top, "scrollBar", new GameObject("ScrollBar"));
+			var view = Field(top, "scrollView", new GameObject("ScrollView"));
+			view.AddComponent<UIPanel>();
+			view.AddComponent<UIScrollView>();
+		}
+
+		[Fact]
+		public void ListsTheTournamentsAndKeepsTheirEntryStatus()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo>
+				{
+					new TournamentInfo { tournamentId = 11, tournamentStatus = 2, entryStatus = 1 },
+					new TournamentInfo { tournamentId = 12, tournamentStatus = 5, entryStatus = 0 },
+				} });
+				// Top passes the banners' tournament ids; with none it passes a single 0.
+				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+
+				Assert.True(game.Run(() => game.Server.Received("GetTournamentList").Count == 1 && TournamentSceneWorker.currentTournamentInfoList != null));
+				Assert.Equal(1L, Convert.ToInt64(game.Server.Received("GetTournamentList")[0]["listType"]));
+				var statuses = MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList;
+				Assert.Equal(new[] { 2, 5 }, statuses.ConvertAll(t => t.status));
+				Assert.Equal(new[] { true, false }, statuses.ConvertAll(t => t.isEntry));
+			}
+		}
+
+		[Fact]
+		public void ShowsTheNoTournamentCaptionWhenNoneIsHeld()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo>() });
+				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+
+				var caption = (GameObject)typeof(TournamentPanel).GetField("notTournamentCaption", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(top);
+				Assert.True(game.Run(() => caption.activeSelf));
+				Assert.Empty(MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList);
+			}
+		}
+	}
+}
