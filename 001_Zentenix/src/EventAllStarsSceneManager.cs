@@ -358,7 +358,7 @@ namespace Zentenix
 	        }
 
             //トップを開く
-            m_topWindow.Open();
+            m_topWindow.Open(null);
 
             // Hides the home town camera and root while this scene is shown, if the prefs ask for
             // it; Dispose posts the same cues with true to restore them.

@@ -13,6 +13,8 @@ namespace Zentenix.Tests
 			using (var game = new Game())
 			{
 				game.Core();
+				// The scene's setting: bodies go gzipped both ways (Ionic.Zlib), packed with ObjectPacker.
+				MonoBehaviourSingleton<SystemSetting>.Instance.AcceptGZip = true;
 				game.Server.SetAnswer("GetGameDateTime", new GetGameDateTime.Response { status = 0, gameDateTime = "2031/04/05 06:07:08" });
 				GetGameDateTime.Response got = null;
 				ProtocolCommon.RequestGetGameDateTime(r => got = r);

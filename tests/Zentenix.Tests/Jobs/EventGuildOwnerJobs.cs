@@ -1,6 +1,5 @@
-// Job tests (issue 14) for jobs 23, 27-31, 35 and 37: owner guild, the Gekito Japan, training camp, dream scout and
-// all stars events, the beginners league, club/owner information and the card viewer, each through its own scene
-// manager or worker, service and handler. The scenes' prefabs are not in the tree, so each test makes the root with
+// Job tests (issue 14) for jobs 23 and 27-31: owner guild, the Gekito Japan, training camp, dream scout and all stars
+// events and the beginners league, each through its own scene manager, service and handler. The scenes' prefabs are not in the tree, so each test makes the root with
 // the panels and widgets the path touches, as the prefab would hold them.
 using System;
 using System.Collections.Generic;
@@ -85,7 +84,7 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				game.Core();
+				game.BootToTop();
 				var root = new GameObject("ui_root_ownerguild");
 				var count = Jobs5.Ui(root, Top + "Confirmation/Button_Confirmation/Count");
 				Jobs5.Ui(root, Top + "Confirmation/Button_Confirmation/Count/Label_Count").GetComponent<UILabel>().text = "-";
@@ -102,6 +101,212 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(notices > 0, count.activeSelf);
 				Assert.Equal(notices > 0 ? "3" : "-", Jobs5.Text(root, Top + "Confirmation/Button_Confirmation/Count/Label_Count"));
 				Assert.Equal(needOffer == 0, toggle.value);
+			}
+		}
+	}
+
+	public class DreamScoutJob
+	{
+		const string Top = "Panel_Set_DreamScout_Top/Panel_DreamScout_Top/";
+
+		/// <summary>
+		/// The dream scout scene (EventDreamScoutSceneWorker makes its manager on the scene root and calls Start): the top
+		/// window asks GetDreamScoutInfo and shows the owner's AP, points and ranking. AP above the maximum is shown
+		/// in the "over" colour; a rank at or past the ranking limit counts as not ranked.
+		/// </summary>
+		[Theory]
+		[InlineData(7, 10, 5, true)]
+		[InlineData(12, 10, 100, false)]
+		public void TheTopShowsTheOwnersApAndRank(int ap, int maxAp, int rank, bool ranked)
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				var root = new GameObject("Root : EventDreamScout");
+				var numerator = Jobs5.Ui(root, Top + "Header/AP/Label_AP_Numerator").GetComponent<UILabel>();
+				Jobs5.Ui(root, Top + "Header/AP/Label_AP_Denominator");
+				Jobs5.Ui(root, Top + "Event_Point/Ranking/Ranking/Label_Ranking");
+				var noRanking = Jobs5.Ui(root, Top + "Event_Point/Ranking/No_Ranking");
+				foreach (string path in new[] { "Button/Toggle_Max", "Button_Quest", "Footer/Button_Decice", "Header/AP/Button_Plus", "Event_End", "Default", "Panel_Bonus_Count" })
+				{
+					Jobs5.Ui(root, Top + path);
+				}
+				foreach (string path in new[] { "Event_Point/Banner", "Button_Shop/Banner_Shop", "Button_Quest/Banner_Quest" })
+				{
+					Jobs5.Ui(root, Top + path).AddComponent<UITexture>();
+				}
+				new GameObject("BannerManager").AddComponent<BannerManager>();
+				// Master data of the asset step: the twelve teams' order (one here) and their specs (none).
+				Jobs5.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo> { (Zentenix.Define.Player.TeamNo)1 });
+				Jobs5.Master("baseballTeamSpecDic", new Dictionary<int, BaseballTeamSpec>());
+				game.Server.SetAnswer("GetDreamScoutInfo", new GetDreamScoutInfo.Response
+				{
+					status = 0, startAt = "2031/04/01 10:00:00", endAt = "2031/04/08 10:00:00", lastUpdateAt = "2031/04/03 12:00:00",
+					summary = new DreamScoutSummary { ap = ap, maxAp = maxAp }, npbResults = new List<DreamScoutNpbResult>(),
+					rankingLimit = 100, currentRank = rank, specialEffectTotalValue = "0", apRecovarySec = 60,
+					rewardBannerImageURL = game.Server.BaseUrl + "banner/reward.png", shopBannerImageURL = game.Server.BaseUrl + "banner/shop.png",
+					questBannerImageURL = game.Server.BaseUrl + "banner/quest.png",
+				});
+				var scene = new DreamScoutSceneManager(root);
+				Jobs5.UISystem.AddUIScene(scene);
+				scene.Start();
+
+				Assert.True(game.Run(() => scene.m_getDreamScoutInfoResponse != null && scene.GetWindow(DreamScoutSceneManager.WindowType.Top).Visible));
+				Assert.Equal(ap.ToString(), numerator.text);
+				Assert.Equal(maxAp.ToString(), Jobs5.Text(root, Top + "Header/AP/Label_AP_Denominator"));
+				Assert.Equal((Color)(ap > maxAp ? DreamScoutSceneManager.m_colorApOver : DreamScoutSceneManager.m_colorApDefault), numerator.color);
+				Assert.Equal(ranked, Jobs5.Ui(root, Top + "Event_Point/Ranking/Ranking").activeSelf);
+				Assert.Equal(!ranked, noRanking.activeSelf);
+				if (ranked) Assert.Equal(rank.ToString(), Jobs5.Text(root, Top + "Event_Point/Ranking/Ranking/Label_Ranking"));
+			}
+		}
+	}
+
+	public class BeginnersLeagueJob
+	{
+		/// <summary>
+		/// MainMenuPanel's beginners league: the scene's top window asks GetBeginnersLeagueProgress and opens only on a
+		/// good answer. (Its ranking and quest rows need the "list_ranking" prefab of the scene's asset bundle, which is
+		/// not in the tree: Setup stops there, as the code does when the prefab is missing.)
+		/// </summary>
+		[Fact]
+		public void TheTopOpensOnTheLeagueProgress()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				var root = new GameObject("ui_root_beginnersleague");
+				const string Top = "Panel_Set_BeginnersLeague/Panel_BeginnersLeague/";
+				Jobs5.Ui(root, Top + "Scroll View").AddComponent<UIScrollView>();
+				Jobs5.Ui(root, Top + "Ranking_Pennant/Scroll View").AddComponent<UIScrollView>();
+				game.Server.SetAnswer("GetBeginnersLeagueProgress", new GetBeginnersLeagueProgress.Response
+				{
+					status = 0, progress = 2, questInfo = new BeginnersLeagueQuest(), rankings = new List<PennantRanking>(), matchSets = new List<BeginnersLeagueMatchSet>(),
+				});
+				var scene = new BeginnersLeagueSceneManager(root);
+				Jobs5.UISystem.AddUIScene(scene);
+				scene.onInitialized += (s, a) => { };
+				scene.InitializeUI();
+				var top = Jobs5.Ui(root, "Panel_Set_BeginnersLeague/Panel_BeginnersLeague");
+				Assert.False(top.activeSelf);
+				scene.Start();
+
+				Assert.True(game.Run(() => game.Server.Received("GetBeginnersLeagueProgress").Count == 1 && top.activeSelf));
+			}
+		}
+	}
+
+	public class GekitoJapanJob
+	{
+		/// <summary>
+		/// EventGekitoJapanSceneWorker.OpenTop: the top window's state machine asks GetExciteMatchEventInfo through the
+		/// scene manager, which keeps the event's answer for the windows. (The window's next step, setUIAllInfo, throws
+		/// KeyNotFoundException in TeamLogoManager.LoadNpbTeamLogoMiddleAsync: BaseballTeamType.Babystars (12) is
+		/// TeamNo.Legend, which the logo table lacks; so the header is not checked here.)
+		/// </summary>
+		[Fact]
+		public void TheTopShowsTheEventInfo()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				var root = new GameObject("Root : EventGekitoJapan");
+				Jobs5.Ui(root, "Panel_Set_EventGekitoJapan_Top/Panel_EventGekitoJapan_Top");
+				game.Server.SetAnswer("GetExciteMatchEventInfo", new GetExciteMatchEventInfo.Response
+				{
+					status = 0, eventInfo = new ExciteMatchEventInfo { eventId = 31 }, teamPower = 4321, eventNpbTeamId = -1,
+					ticketInfo = new SimpleItemInfo(), conditions = new List<ExciteMatchCondition>(), clearNpbTeamIds = new List<int>(),
+					difficulties = new List<ExciteMatchEventDifficulty>(), rankInfo = new ExciteMatchEventRankInfo(), middleRankInfo = new ExciteMatchEventRankInfo(),
+				});
+				var scene = new GekitoJapanSceneManager(root);
+				Jobs5.UISystem.AddUIScene(scene);
+				scene.GetWindow(GekitoJapanSceneManager.WindowType.Top).Open();
+
+				Assert.True(game.Run(() => scene.EventInfo != null));
+				Assert.Equal(31, scene.EventInfo.response.eventInfo.eventId);
+				Assert.Equal(4321, scene.EventInfo.response.teamPower);
+			}
+		}
+	}
+
+	public class EventAllStarsJob
+	{
+		/// <summary>
+		/// Top/OwnerGuild open the all stars scene and Start it: the top window's first frame asks the event and the
+		/// owner's guild (GetGvgEventInfo, GetGuildInfo of ApplicationModel.guildInfo) in one multi call.
+		/// </summary>
+		[Fact]
+		public void StartAsksTheEventAndTheOwnersGuild()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 77 };
+				var root = new GameObject("ui_root_eventallstars");
+				// The buttons the top window wires up without a check.
+				foreach (string path in "Top/Header/Button_EventDetail,Top/Battle_On/Button_Battle,Select/Footer/Button_Back,Top/Footer/Button_Back,Top/Banner/Button_Shop,Select/Aurora_Vision/Button_BBS,Select/Aurora_Vision/Button_Log,Top/Order/Button_Order,Top/Ranking/Button_Ranking,Top/Ranking/Button_Reward,Top/Banner/Button_Quest,Select/Footer/Button_Boost,Select/Footer/Button_Yell,Select/Footer/Button_Organization,Score/Footer/Button_Back,Score/Footer/Button_Score,Score/Footer/Button_View,Select/Button_Reload,Top/Header/GP/Button_Plus,Select/GP/Button_Plus".Split(','))
+				{
+					Jobs5.Ui(root, "Panel_Set_Battle/Panel_Battle/Panel_Battle_" + path);
+				}
+				Jobs5.Ui(root, "Panel_Set_Battle/Panel_Battle/Panel_Battle_Select/Toggle_Auto_Update").AddComponent<UIToggle>();
+				foreach (string label in new[] { "Label_Combo_Count", "Label_Effect", "Label_Effect_Max" })
+				{
+					Jobs5.Ui(root, "Panel_Set_Battle/Panel_Battle/Panel_Battle_Event/Combo/" + label);
+				}
+				foreach (string list in new[] { "Own", "Enemy" })
+				{
+					Jobs5.Ui(root, "Panel_Set_Battle/Panel_Battle/Panel_Battle_Select/Team_List_" + list + "_Guild/Scroll View").AddComponent<UIScrollView>();
+				}
+				var scene = new EventAllStarsSceneManager(root);
+				Jobs5.UISystem.AddUIScene(scene);
+				scene.Start();
+
+				Assert.True(game.Run(() => game.Server.Received("GetGuildInfo").Count == 1));
+				Assert.Single(game.Server.Received("GetGvgEventInfo"));
+				Assert.Equal(77L, game.Server.Received("GetGuildInfo")[0]["guildId"]);
+			}
+		}
+	}
+
+	public class TrainingCampJob
+	{
+		/// <summary>
+		/// The training camp scene's Start opens its top window, which asks GetTrainingCampInfo and hands the camp's
+		/// times to ApplicationModel (hometown camp info, camp end time and whether the camp runs).
+		/// </summary>
+		[Fact]
+		public void TheTopHandsTheCampTimesToTheModel()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				// Top's update holds the hometown (GetHomeTownInfo).
+				MonoBehaviourSingleton<ApplicationModel>.Instance.hometownInfo = new GetHomeTownInfo.Response();
+				var root = new GameObject("Root : EventTrainingCamp");
+				const string Top = "Panel_Set_EventTrainingCamp/Panel_EventTrainingCamp/Panel_EventTrainingCamp_Top/";
+				foreach (string path in ("Footer/Button_Main,Footer/Button_Close,Header/Button_Stamp,Reward/Button_Reward,Button_Quest,Coach_Area/Coach_Off/Button_Invitation,"
+					+ "Footer/Invitation/Button_Invitation,Coach_Area/Coach_Off/Button_Search,Coach_Area/Coach_On/Button_Start,Strengthening_Point/Button_Strengthening,"
+					+ "Button_Gacha,Header/Button_EventDetail,Coach_Area/Coach_On/Button_Start_Fielder,Coach_Area/Coach_On/Button_Start_Pitcher,"
+					+ "Coach_Area/Coach_Off/Button_Start_Fielder,Coach_Area/Coach_Off/Button_Start_Pitcher,Coach_Area/Coach_On/Set_Check_Bundle/Button_Check,"
+					+ "Coach_Area/Coach_Off/Set_Check_Bundle/Button_Check").Split(','))
+				{
+					Jobs5.Ui(root, Top + path);
+				}
+				game.Server.SetAnswer("GetTrainingCampInfo", new GetTrainingCampInfo.Response
+				{
+					status = 0, eventId = 8, startAt = "2031/04/01 10:00:00", endAt = "2031/04/08 10:00:00", invitationTicketNum = 2, needInvitationTicketNum = 1,
+					campEventInfo = new CampEventInfo { trainingCampEndTime = 3600, trainerNum = 3, maxTrainerNum = 5, trainerInterval = 10 },
+					fielderExpList = new List<int>(), pitcherExpList = new List<int>(),
+				});
+				var scene = new TrainingCampSceneManager(root);
+				Jobs5.UISystem.AddUIScene(scene);
+				scene.Start();
+
+				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
+				Assert.True(game.Run(() => model.hometownInfo.campEventInfo != null));
+				Assert.Equal(3, model.hometownInfo.campEventInfo.trainerNum);
+				Assert.Equal(3600, model.trainingCampEndTime);
+				Assert.True(model.trainingCamp);
 			}
 		}
 	}

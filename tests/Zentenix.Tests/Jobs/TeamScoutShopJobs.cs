@@ -1,5 +1,6 @@
-// Job tests (issue 14) for jobs 8-10 and 12-16: team organisation, scout, shop, skills, study abroad, support centre,
-// contract extension and free-agent signing, each through its own worker, service and handler.
+// Job tests (issue 14) for jobs 8-10 and 13-15: team organisation (my-sets), scout, shop, study abroad, support centre
+// and contract extension, each through its own worker, service and handler. Skills (12) and free-agent signing (16)
+// have none yet: both workers wait for ApplicationCore.dataReady and the master data before any request.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

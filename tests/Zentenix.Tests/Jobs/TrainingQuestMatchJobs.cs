@@ -9,36 +9,36 @@ using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.Tests.Jobs
 {
-	public static class Jobs4
+	static class Jobs4
 	{
 		/// <summary>
-		/// The ApplicationCore scene pointed at the asset server as the version check points it, and a user logged in
-		/// as the title does it (LoginService's answer imported, then ApplicationCore.OnLogin loads the master data).
+		/// The program's boot to Top (title, login, master data). A test that needs its own team gives the server's
+		/// LoginService answer first.
 		/// </summary>
 		public static void Login(Game game, TeamInfo team = null)
 		{
-			game.Core();
-			MonoBehaviourSingleton<SystemSetting>.Instance.AssetBundleDomain = game.Server.AssetUrl;
-			LoginSceneWorker.ImportLoginServiceResponce(new LoginService.Response
+			if (team != null)
 			{
-				userInfo = new UserInfo(),
-				teamInfo = team ?? new TeamInfo { magnification = 1 },
-				pointInfo = new PointInfo(),
-				tutorialInfo = new TutorialInfo(),
-				mapInfo = new List<MapInfo>(),
-				roadInfo = new List<RoadInfo>(),
-				facilityInfo = new List<FacilityInfo>(),
-				taskInfo = new List<TaskInfo>(),
-				effectInfo = new List<EffectInfo>(),
-				eventGroupInfo = new List<EventGroup>(),
-				scoutBonusInfo = new ScoutBonusInfo(),
-				nextGameInfo = new NextGameInfo(),
-				mainIconInfo = new MainIconInfo(),
-				shopInfo = new ShopInfo(),
-				ownerLevelUpInfoList = new List<OwnerLevelUpInfo>(),
-			});
-			MonoBehaviourSingleton<ApplicationCore>.Instance.OnLogin();
-			Assert.True(game.Run(() => ApplicationCore.dataReady, 60), "master data");
+				game.Server.SetAnswer("LoginService", new LoginService.Response
+				{
+					userInfo = new UserInfo(),
+					teamInfo = team,
+					pointInfo = new PointInfo(),
+					tutorialInfo = new TutorialInfo(),
+					mapInfo = new List<MapInfo>(),
+					roadInfo = new List<RoadInfo>(),
+					facilityInfo = new List<FacilityInfo>(),
+					taskInfo = new List<TaskInfo>(),
+					effectInfo = new List<EffectInfo>(),
+					eventGroupInfo = new List<EventGroup>(),
+					scoutBonusInfo = new ScoutBonusInfo(),
+					nextGameInfo = new NextGameInfo(),
+					mainIconInfo = new MainIconInfo(),
+					shopInfo = new ShopInfo(),
+					ownerLevelUpInfoList = new List<OwnerLevelUpInfo>(),
+				});
+			}
+			game.BootToTop();
 		}
 
 		/// <summary>
@@ -123,6 +123,41 @@ namespace Zentenix.Tests.Jobs
 					Assert.DoesNotContain((int)TrainingCue.Id.OpenTrainingSetting, log.Ids);
 				}
 			}
+		}
+
+		[Fact]
+		public void RegistersThePitchesAndReportsTheScoreTheServerGives()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = 2 });
+				var worker = Jobs4.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
+				var log = CueLog4<TrainingCue>.On(Cue.Stream.Training);
+				Assert.True(game.Run(() => log.Ids.Contains((int)TrainingCue.Id.OpenTrainingSetting)));
+
+				// The pitcher mini-game hands over the frame of each pitch; the score comes from the server.
+				game.Server.SetAnswer("RegisterPitcherTrainingResult", new RegisterPitcherTrainingResult.Response { status = 0, score = 870, itemIds = new List<int> { 5 } });
+				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = 3 });
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new TrainingCue(Cue.Category.Data, TrainingCue.Id.PitcherTrainingRegist).With(new List<PitcherTrainingResult>
+				{
+					new PitcherTrainingResult { position = 1, index = 0, frameNum = 12 },
+					new PitcherTrainingResult { position = 1, index = 1, frameNum = 30 },
+				}));
+
+				Assert.True(game.Run(() => log.Ids.Contains((int)TrainingCue.Id.PitcherTrainingResultEvent)));
+				var result = (RegisterPitcherTrainingResult.Response)log.Parameter((int)TrainingCue.Id.PitcherTrainingResultEvent);
+				Assert.Equal(870, result.score);
+				var sent = (System.Collections.IList)game.Server.Received("RegisterPitcherTrainingResult")[0]["results"];
+				Assert.Equal(new long[] { 12, 30 }, new[] { Frame(sent[0]), Frame(sent[1]) });
+				// The room is read again after the result, and the refreshed room replaces the old one.
+				Assert.Equal(3, worker.Training.roomInfo.level);
+				Assert.Contains((int)TrainingCue.Id.MainPanelUpdate, log.Ids);
+			}
+		}
+
+		static long Frame(object pitch)
+		{
+			return Convert.ToInt64(((System.Collections.IDictionary)pitch)["frameNum"]);
 		}
 	}
 
@@ -326,9 +361,9 @@ namespace Zentenix.Tests.Jobs
 			return value;
 		}
 
-		/// <summary>The tournament scene: its UI root, the camp-style top (hidden here) and the tournament top panel.</summary>
 		static TournamentPanel top;
 
+		/// <summary>The tournament scene: its UI root, the camp-style top (hidden here) and the tournament top panel.</summary>
 		static void Scene(TournamentSceneWorker worker)
 		{
 			worker.Root = new GameObject("UI Root : Tournament").AddComponent<UIRoot>();
@@ -356,7 +391,8 @@ namespace Zentenix.Tests.Jobs
 				// Top passes the banners' tournament ids; with none it passes a single 0.
 				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 
-				Assert.True(game.Run(() => game.Server.Received("GetTournamentList").Count == 1 && TournamentSceneWorker.currentTournamentInfoList != null));
+				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList.Count == 2));
+				Assert.Equal(new[] { 11, 12 }, TournamentSceneWorker.currentTournamentInfoList.ConvertAll(t => t.tournamentId));
 				Assert.Equal(1L, Convert.ToInt64(game.Server.Received("GetTournamentList")[0]["listType"]));
 				var statuses = MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList;
 				Assert.Equal(new[] { 2, 5 }, statuses.ConvertAll(t => t.status));
@@ -375,6 +411,61 @@ namespace Zentenix.Tests.Jobs
 				var caption = (GameObject)typeof(TournamentPanel).GetField("notTournamentCaption", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(top);
 				Assert.True(game.Run(() => caption.activeSelf));
 				Assert.Empty(MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList);
+			}
+		}
+	}
+
+	public class ExciteMatchJob
+	{
+		/// <summary>The excite match scene: its UI root with the BP panel the worker builds on, and the scene panel.</summary>
+		static void Scene(ExciteMatchSceneWorker worker)
+		{
+			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+			new GameObject("Panel_Set_Event_Exite_Match_BP_Use").transform.parent = worker.Root.transform;
+			worker.ExcitePanel = new GameObject("Panel_Excite_Match").AddComponent<ExciteMatchScenePanel>();
+			worker.ExcitePanel.CameraObject = new GameObject("Camera");
+		}
+
+		[Theory]
+		[InlineData(0)]
+		[InlineData(2201)]
+		public void LoadsTheBattlePointsAndMarksAMissingTeamOrder(int status)
+		{
+			using (var game = new Game())
+			{
+				NPBTeamMatchWorker.LackTeamOrder = status == 0;
+				ExciteMatchSceneWorker.MaxTicket = 0;
+				game.Server.SetAnswer("GetExciteMatchCommonInfo", new GetExciteMatchCommonInfo.Response
+				{
+					status = status, battlePoint = 4, maxBattlePoint = 6, teamPower = 51234, clearNpcTeamIds = new List<int> { 1, 2 },
+					battlePointRecovaryRemainingTime = "00:10:00", conditions = new List<ExciteMatchCondition>(),
+				});
+				Jobs4.Open<ExciteMatchSceneWorker>(game, ScenePattern.ExciteMatch, Scene);
+
+				// 2201 (no team order set for NPB matches) is not an error: the top opens with the order marked missing.
+				Assert.True(game.Run(() => NPBTeamMatchWorker.LackTeamOrder == (status == 2201) && ExciteMatchSceneWorker.MaxTicket == 6));
+				Assert.Single(game.Server.Received("GetExciteMatchCommonInfo"));
+			}
+		}
+	}
+
+	public class OriginalPlayersJob
+	{
+		[Fact(Skip = "Blocked: OriginalSceneWorker.Start clones the prefabs Panel_Common_Original_Player_Stamina/_Training from the OriginalPlayer asset bundle, which the asset server stand-in does not serve (404), so Start stops at StaminaRecoverDialog.GetComponent<UIPanel>() before its first request.")]
+		public void LoadsTheDevelopmentStateInTheOrderThePanelsNeedIt()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetOriginalPlayerCadets", new GetOriginalPlayerCadets.Response { status = 0, cadets = new List<OriginalPlayerInfo> { new OriginalPlayerInfo(), new OriginalPlayerInfo() } });
+				Jobs4.Open<OriginalSceneWorker>(game, ScenePattern.OriginalPlayer_New, worker =>
+				{
+					worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+					worker.OpenWindowObject = new GameObject("Panel_Original_Open");
+				});
+
+				Assert.True(game.Run(() => game.Server.Received("GetRetireOriginalPlayers").Count == 1));
+				var order = game.Server.ReceivedNames().FindAll(n => n != "GetGameDateTime");
+				Assert.Equal(new[] { "GetPreparationTeamfacility", "GetHomeTownInfo", "GetOriginalPlayerDevelopmentInfo", "GetOriginalPlayerCadets", "GetActiveOriginalPlayers", "GetRetireOriginalPlayers" }, order.GetRange(order.IndexOf("GetPreparationTeamfacility"), 6));
 			}
 		}
 	}

@@ -16,6 +16,7 @@ namespace Zentenix.Define.Option
 			{ 4, TextId.OPTION_BUTTON_LICENSE },
 			{ 5, TextId.OPTION_BUTTON_ACCEPTANCE },
 			{ 6, TextId.OPTION_BUTTON_GRAPHICS },
+			{ 7, TextId.OPTION_CUSTOMERCODE_CODE },
 		};
 	}
 

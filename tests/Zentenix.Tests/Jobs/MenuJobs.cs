@@ -1,0 +1,417 @@
+// Job tests (issue 14) for jobs 24, 26, 32, 38, 39 and 41: login bonus and passport, options, information, item
+// inventory, shortcut menu and logout, each through its own worker or window. (Jobs 3 and 34 have no test here yet.)
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Zentenix.Define;
+using Zentenix.ProtocolService;
+using Zentenix.ProtocolService.Param;
+
+namespace Zentenix.Tests.Jobs
+{
+	static class Menu
+	{
+		/// <summary>
+		/// The core scene with a user logged in as the title does it (LoginService's answer imported, then
+		/// ApplicationCore.OnLogin runs the master-data load; the spec assets are not in this build, so it loads none).
+		/// </summary>
+		public static void LogIn(Game game)
+		{
+			game.Core();
+			LoginSceneWorker.ImportLoginServiceResponce(new LoginService.Response
+			{
+				userInfo = new UserInfo { ownerName = "Owner", ownerLevel = 5 },
+				teamInfo = new TeamInfo { magnification = 1 },
+				pointInfo = new PointInfo(),
+				tutorialInfo = new TutorialInfo(),
+				mapInfo = new List<MapInfo>(),
+				roadInfo = new List<RoadInfo>(),
+				facilityInfo = new List<FacilityInfo>(),
+				taskInfo = new List<TaskInfo>(),
+				effectInfo = new List<EffectInfo>(),
+				eventGroupInfo = new List<EventGroup>(),
+				scoutBonusInfo = new ScoutBonusInfo(),
+				nextGameInfo = new NextGameInfo(),
+				mainIconInfo = new MainIconInfo(),
+				shopInfo = new ShopInfo(),
+				ownerLevelUpInfoList = new List<OwnerLevelUpInfo>(),
+			});
+			MonoBehaviourSingleton<ApplicationCore>.Instance.OnLogin();
+			Assert.True(game.Run(() => ApplicationCore.dataReady, 15), "master data");
+		}
+
+		/// <summary>Logs in, then adds the scene as the program does and creates its root object with the worker.</summary>
+		public static T Open<T>(Game game, ScenePattern pattern, params object[] args) where T : SceneWorker
+		{
+			LogIn(game);
+			SceneManager.AddScene(pattern, args);
+			game.Run(() => false, 0.2);
+			return new GameObject(typeof(T).Name).AddComponent<T>();
+		}
+
+		/// <summary>The object at a slash-joined path under the parent, made as the prefab holds it.</summary>
+		public static GameObject Path(GameObject parent, string path)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				Transform found = parent.transform.Find(name);
+				if (found == null)
+				{
+					var go = new GameObject(name);
+					go.transform.parent = parent.transform;
+					found = go.transform;
+				}
+				parent = found.gameObject;
+			}
+			return parent;
+		}
+
+		public static T Add<T>(GameObject parent, string path) where T : Component
+		{
+			return Path(parent, path).AddComponent<T>();
+		}
+
+		/// <summary>
+		/// An AppUIWindow's panel set as its prefab holds it: the panel, and the "Control" buttons whose OnClick
+		/// play tweens open (group 1) and close (group 2) the panel.
+		/// </summary>
+		public static GameObject Window(GameObject root, string set, string panel)
+		{
+			var setObject = Path(root, set);
+			var panelObject = Path(setObject, panel);
+			panelObject.AddComponent<UIWidget>();
+			for (int group = 1; group <= 2; group++)
+			{
+				var fade = panelObject.AddComponent<TweenAlpha>();
+				fade.tweenGroup = group;
+				fade.duration = 0.1f;
+				fade.enabled = false;
+				var button = Path(setObject, group == 1 ? "Control/Button_Open" : "Control/Button_Close");
+				button.AddComponent<UIButton>();
+				var play = button.AddComponent<UIPlayTween>();
+				play.trigger = AnimationOrTween.Trigger.OnClick;
+				play.tweenTarget = panelObject;
+				play.tweenGroup = group;
+			}
+			return setObject;
+		}
+
+		/// <summary>A button of the scene whose onClick calls the handler, tapped as UICamera delivers a tap.</summary>
+		public static void Tap(GameObject parent, string name, EventDelegate.Callback handler)
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			var button = go.AddComponent<UIButton>();
+			EventDelegate.Add(button.onClick, handler);
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	public class LogoutJob
+	{
+		[Fact]
+		public void YesSignsOutAndReturnsToLogin()
+		{
+			using (var game = new Game())
+			{
+				var worker = Menu.Open<LogoutSceneWorker>(game, ScenePattern.Logout);
+				worker.Widgets = new LogoutSceneWorker.WidgetsGroup { MainPanel = new GameObject("MainPanel").AddComponent<UIPanel>() };
+				// The farewell event's player (its secretary is art, not in this build): the user skips it.
+				var player = new GameObject("SimpleEventPlayer").AddComponent<SimpleEventPlayer>();
+				player.SkipMode = true;
+				worker.Prefabs = new LogoutSceneWorker.PrefabGroup { SimpleEventPlayer = player.gameObject };
+				game.Server.SetAnswer("LogoutService", new LogoutService.Response { status = 0 });
+
+				Menu.Tap(worker.gameObject, "Button_Yes", worker.OnClick);
+
+				// ResetScene(Login): every worker goes and the "ApplicationCore" scene is loaded again (Login is added to it).
+				Assert.True(game.Run(() => !worker && Application.loadedLevelName == SceneName.GetName(ScenePattern.ApplicationCore)));
+				Assert.Single(game.Server.Received("LogoutService"));
+				Assert.Empty(SceneManager.GetWorkerList());
+			}
+		}
+	}
+
+	public class PassportJob
+	{
+		[Fact]
+		public void StampsTheDaysTakenAndGreysTheDaysThePassCannotReach()
+		{
+			using (var game = new Game())
+			{
+				Menu.LogIn(game);
+				game.Server.SetAnswer("GetTsukudamaPassportData", new GetTsukudamaPassportData.Response { status = 0, dayCount = 5, getCount = 3, endCount = 30, startAt = "2031/04/01", endAt = "2031/04/30" });
+				var root = new GameObject("ui_root_loginbonustsukutamapass");
+				var set = Menu.Window(root, "Panel_Set_TsukutamaPass", "Panel_TsukutamaPass");
+				var pass = set.FindChildPath("Panel_TsukutamaPass");
+				Menu.Add<UILabel>(pass, "Label_Limit");
+				for (int day = 1; day <= 30; day++)
+				{
+					string panel = "Panel_Set_Bonus/Panel_Bonus_Day" + day;
+					Menu.Path(pass, panel + "/Icon_Get");
+					Menu.Add<UISprite>(pass, panel + "/Bonus_BG");
+					Menu.Add<UILabel>(pass, panel + "/Label_Num_Day");
+				}
+				var service = new GetTsukudamaPassportData();
+				ProtocolManager.Request(service);
+				Assert.True(game.Run(() => service.isDone));
+				var manager = new TsukudamaPassportSceneManager(root);
+				bool initialized = false;
+				manager.onInitialized += (s, a) => initialized = true;
+				MonoBehaviourSingleton<ApplicationCore>.Instance.GetAppUISystem().AddUIScene(manager);
+				manager.InitializeUI();
+				manager.Start(service.response);
+				game.Run(() => false, 0.5);
+
+				Assert.True(initialized);
+				Func<int, GameObject> icon = day => pass.FindChildPath("Panel_Set_Bonus/Panel_Bonus_Day" + day + "/Icon_Get");
+				Func<int, Color> bg = day => pass.FindChildPath("Panel_Set_Bonus/Panel_Bonus_Day" + day + "/Bonus_BG").GetComponent<UISprite>().color;
+				// Days before today's (the 3rd) are stamped; later days are not.
+				Assert.True(icon(1).activeSelf);
+				Assert.True(icon(2).activeSelf);
+				Assert.False(icon(4).activeSelf);
+				// 5 days gone with 3 taken: 2 days missed, so the last 2 of the 30 cannot be reached and are greyed.
+				Assert.NotEqual(bg(28), bg(29));
+				Assert.Equal(bg(29), bg(30));
+				Assert.Equal(bg(4), bg(28));
+			}
+		}
+	}
+
+	public class OptionJob
+	{
+		static OptionSceneWorker Open(Game game)
+		{
+			Menu.LogIn(game);
+			SceneManager.AddScene(ScenePattern.Option);
+			game.Run(() => false, 0.2);
+			var go = new GameObject("OptionSceneWorker");
+			go.SetActive(false);
+			var worker = go.AddComponent<OptionSceneWorker>();
+			worker.Root = Menu.Add<UIRoot>(go, "UI_Root_Option");
+			worker.OpenWindowObject = Menu.Path(worker.Root.gameObject, "Option");
+			worker.CustomerCodeRoot = Menu.Path(worker.OpenWindowObject, "CustomerCode");
+			worker.CustomerCode = Menu.Add<UILabel>(worker.CustomerCodeRoot, "Label_Code");
+			worker.ScrollView = Menu.Add<UIScrollView>(worker.OpenWindowObject, "Scroll View");
+			worker.ScrollView.gameObject.AddComponent<UIPanel>();
+			worker.ListItemRoot = Menu.Path(worker.ScrollView.gameObject, "Grid");
+			worker.ListItemRoot.AddComponent<UIGrid>();
+			var row = new GameObject("OptionListItem");
+			var item = row.AddComponent<OptionListItem>();
+			item.Title = Menu.Add<UILabel>(row, "Label_Title");
+			item.Button = Menu.Add<UIButtonCustom>(row, "Button");
+			row.AddComponent<TweenPosition>();
+			worker.OptionListItem = row;
+			worker.SettingDialogs = new List<GameObject>();
+			worker.CloseButton = Menu.Add<UIButtonCustom>(worker.OpenWindowObject, "Button_Close");
+			go.SetActive(true);
+			return worker;
+		}
+
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		public void ListsOneRowPerOptionTheServerEnables(int campaign)
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetOptionSetting", new GetOptionSetting.Response { status = 0, customerCode = 123456789012L, push = new List<int>(), isEnableCampaignButton = campaign });
+				var worker = Open(game);
+
+				Assert.True(game.Run(() => worker.ListItemRoot.transform.childCount > 0));
+				// DataPassword, CustomerCode, License, Support, Sound; the campaign row only when the server enables it.
+				Assert.Equal(5 + campaign, worker.ListItemRoot.transform.childCount);
+				Assert.Single(game.Server.Received("GetOptionSetting"));
+			}
+		}
+	}
+
+	public class InformationJob
+	{
+		[Fact]
+		public void TheBoardButtonAsksForASessionAndAnErrorClosesTheWindow()
+		{
+			using (var game = new Game())
+			{
+				Menu.LogIn(game);
+				MonoBehaviourSingleton<SystemSetting>.Instance.isBulletinBoardActive = true;
+				// The page's address comes from the master data's UnifiedUrlSpec (not in this build), so the error
+				// branch is taken: the window shows the server error and closes, which sends the user back.
+				game.Server.SetAnswer("GetWebSessionId", new GetWebSessionId.Response { status = 9, sessionId = string.Empty });
+				// The root the worker instantiates from "UI_Root_Information" (art: not in this build).
+				var root = new GameObject("UI_Root_Information");
+				root.AddComponent<UIRoot>();
+				var set = Menu.Window(root, "Panel_Set_Information", "Panel_Information");
+				var board = Menu.Add<UIButton>(set, "Panel_Information/Button_Bulletin_Board");
+				Menu.Add<UIButton>(set, "Panel_Information/Button_Close");
+				var manager = new InformationSceneManager(root);
+				bool back = false;
+				manager.onBackToMain += (s, a) => back = true;
+				MonoBehaviourSingleton<ApplicationCore>.Instance.GetAppUISystem().AddUIScene(manager);
+				manager.Start();
+				game.Run(() => false, 1);
+				board.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+
+				Assert.True(game.Run(() => back));
+				Assert.Single(game.Server.Received("GetWebSessionId"));
+			}
+		}
+	}
+
+	public class ItemInventoryJob
+	{
+		static GameObject Root()
+		{
+			var root = new GameObject("ui_root_iteminventory");
+			var set = Menu.Window(root, "Panel_Set_ItemInventory", "Panel_ItemInventory");
+			string list = "Panel_ItemInventory/Item_List/";
+			Menu.Add<UIButton>(set, list + "Button_Page/Button_Next");
+			Menu.Add<UIButton>(set, list + "Button_Page/Button_Back");
+			for (int i = 1; i <= 5; i++) Menu.Add<UIButton>(set, list + "Tab/Button_Tab_" + i);
+			Menu.Add<UIButton>(set, "Panel_ItemInventory/Sidebar/Button_Main");
+			Menu.Add<UILabel>(set, list + "Label_No_Item");
+			Menu.Add<UILabel>(set, list + "Button_Page/Label_Page");
+			var view = Menu.Add<UIScrollView>(set, list + "Scroll View");
+			view.gameObject.AddComponent<UIPanel>();
+			Menu.Add<UIGrid>(view.gameObject, "Grid");
+			Menu.Add<UIScrollBar>(set, list + "Scroll Bar");
+			return root;
+		}
+
+		[Fact]
+		public void OpensOnTheFirstEquipmentPageAndEachTabAsksForItsCategory()
+		{
+			using (var game = new Game())
+			{
+				Menu.LogIn(game);
+				// Rows are named from the item master data (not in this build): the pages the test gives are empty.
+				game.Server.SetAnswer("GetItemListInfo", new GetItemListInfo.Response { status = 0, itemInfoLists = new List<ItemInfoList>(), totalPageCount = 1 });
+				var root = Root();
+				var manager = new ItemInventorySceneManager(root);
+				MonoBehaviourSingleton<ApplicationCore>.Instance.GetAppUISystem().AddUIScene(manager);
+				manager.InitializeUI();
+				var none = root.FindChildPath("Panel_Set_ItemInventory/Panel_ItemInventory/Item_List/Label_No_Item");
+
+				Assert.True(game.Run(() => none.activeSelf));
+				var asked = game.Server.Received("GetItemListInfo")[0];
+				Assert.Equal((long)CommonDefine.ItemScreenCategory.EQUIP, asked["itemCategory"]);
+				Assert.Equal(0L, asked["page"]);
+
+				// A tab asks for its own category from the first page.
+				root.FindChildPath("Panel_Set_ItemInventory/Panel_ItemInventory/Item_List/Tab/Button_Tab_3").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				Assert.True(game.Run(() => game.Server.Received("GetItemListInfo").Count == 2));
+				asked = game.Server.Received("GetItemListInfo")[1];
+				Assert.Equal((long)CommonDefine.ItemScreenCategory.COLLECTION, asked["itemCategory"]);
+				Assert.Equal(0L, asked["page"]);
+
+				// A page already fetched is drawn from the cache: back on the first tab, nothing is asked.
+				root.FindChildPath("Panel_Set_ItemInventory/Panel_ItemInventory/Item_List/Tab/Button_Tab_1").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				game.Run(() => false, 1);
+				Assert.Equal(2, game.Server.Received("GetItemListInfo").Count);
+			}
+		}
+	}
+
+	public class ShortcutMenuJob
+	{
+		[Fact]
+		public void TheLineUpMenuTakesTheUserToTeamOrganization()
+		{
+			using (var game = new Game())
+			{
+				Menu.LogIn(game);
+				// The root the worker instantiates from "ui_root_shortcutmenu" (art: not in this build); no player given,
+				// so OpenMenuScene opens the line-up (organization) menu.
+				var root = new GameObject("Root : ShortCutMenu");
+				root.AddComponent<UIRoot>();
+				string panel = "Panel_Shortcut_Team_Organization";
+				var set = Menu.Window(root, "Panel_Set_Shortcut_Team_Organization", panel);
+				set.FindChildPath(panel).AddComponent<UIPanel>();
+				Menu.Path(set, panel + "/Wrap_Content");
+				var pennant = Menu.Add<UIButton>(set, panel + "/Menu/Button_Pennant");
+				Menu.Add<UIButton>(set, panel + "/Menu/Button_Close");
+				var manager = new ShortCutMenuSceneManager(root);
+				manager.SetPlayerInfo(null);
+				manager.Start();
+				MonoBehaviourSingleton<ApplicationCore>.Instance.GetAppUISystem().AddUIScene(manager);
+				manager.OpenOrganizationWindow(null, null);
+				game.Run(() => false, 0.5);
+
+				pennant.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+
+				Assert.True(game.Run(() => Application.loadedLevelName == SceneName.GetName(ScenePattern.TeamOrganization)));
+			}
+		}
+	}
+
+	public class LoginBonusJob
+	{
+		static List<LoginBonusRewardInfoPanel.RewardInfo> Rewards(GameObject panel, string name)
+		{
+			var list = new List<LoginBonusRewardInfoPanel.RewardInfo>();
+			for (int i = 0; i < 2; i++)
+			{
+				var caption = Menu.Path(panel, name + "_" + i);
+				var items = new List<LoginBonusRewardInfoPanel.RewardItem>();
+				for (int j = 0; j < 2; j++)
+				{
+					var item = Menu.Path(caption, "Item_" + j);
+					items.Add(new LoginBonusRewardInfoPanel.RewardItem { icon = Menu.Add<UISprite>(item, "Icon"), num = Menu.Add<UILabel>(item, "Label_Num"), itemName = Menu.Add<UILabel>(item, "Label_Name"), itemNum = Menu.Add<UILabel>(item, "Label_ItemNum") });
+				}
+				list.Add(new LoginBonusRewardInfoPanel.RewardInfo { caption = caption, rewards = items });
+			}
+			return list;
+		}
+
+		/// <summary>The normal bonus panel prefab the scene holds; its secretary event is skipped (art, not in this build).</summary>
+		static GameObject NormalPanel()
+		{
+			var go = new GameObject("NormalBonusPanel");
+			var panel = go.AddComponent<LoginBonusRewardInfoPanel>();
+			panel.NormalRewardCaption = Menu.Path(go, "Normal");
+			panel.PlatinumRewardCaption = Menu.Path(go, "Platinum");
+			panel.BeginnerRewardCaption = Menu.Path(go, "Beginner");
+			panel.ComeBackRewardCaption = Menu.Path(go, "ComeBack");
+			panel.EventRewardCaption = Menu.Path(go, "Event");
+			panel.NormalTitle = Menu.Add<UILabel>(go, "Normal/Label_Title");
+			panel.NormalTodayRewards = Rewards(panel.NormalRewardCaption, "Today");
+			panel.NormalNextdayRewards = Rewards(panel.NormalRewardCaption, "Nextday");
+			panel.OpenPanelAnime = Menu.Path(go, "OpenAnime");
+			panel.ClosePanelAnime = Menu.Path(go, "CloseAnime");
+			var player = new GameObject("SimpleEventPlayer").AddComponent<SimpleEventPlayer>();
+			player.SkipMode = true;
+			panel.EventPlayer = player.gameObject;
+			return go;
+		}
+
+		[Fact]
+		public void ShowsTodaysAndTomorrowsNormalBonusThenAsksForThePresents()
+		{
+			using (var game = new Game())
+			{
+				Menu.LogIn(game);
+				var item = new LoginItemInfo { itemType = 1, itemId = 1, itemCount = 100 };
+				var normal = new LoginBonusinfo { titleId = "LOGINBONUS_TITLE", todayItems = new List<LoginItemInfo> { item }, nextdayItems = new List<LoginItemInfo> { item, item } };
+				game.Server.SetAnswer("GetLoginBonusList", new GetLoginBonusList.Response { status = 0, normalLoginList = new List<LoginBonusinfo> { normal }, otherLoginList = new List<LoginBonusinfo>() });
+				game.Server.SetAnswer("PresentLoginBonus", new PresentLoginBonus.Response { status = 0 });
+				SceneManager.AddScene(ScenePattern.LoginBonus);
+				game.Run(() => false, 0.2);
+				var go = new GameObject("LoginBonusSceneWorker");
+				go.SetActive(false);
+				var worker = go.AddComponent<LoginBonusSceneWorker>();
+				worker.NormalBonusPanel = NormalPanel();
+				go.SetActive(true);
+
+				Assert.True(game.Run(() => game.Server.Received("PresentLoginBonus").Count == 1));
+				var shown = go.GetComponentInChildren<LoginBonusRewardInfoPanel>(true);
+				// One reward today: the single-reward caption; two tomorrow: the several-rewards caption.
+				Assert.True(shown.NormalTodayRewards[0].caption.activeSelf);
+				Assert.False(shown.NormalTodayRewards[1].caption.activeSelf);
+				Assert.False(shown.NormalNextdayRewards[0].caption.activeSelf);
+				Assert.True(shown.NormalNextdayRewards[1].caption.activeSelf);
+				Assert.Single(game.Server.Received("GetLoginBonusList"));
+			}
+		}
+	}
+}
