@@ -446,7 +446,7 @@ namespace Zentenix.Define
 			HanshinTigers,
 			HiroshimaToyoCarp,
 			DenaBaystars,
-			Babystars = 12,
+			Babystars = DenaBaystars,
 			Seibu = 13,
 			Softbank = 14,
 			Nippon = 15,

@@ -1,0 +1,227 @@
+// Job tests (issue 14) for jobs 35 and 37: another owner's team profile and the big card viewer's leader appointment,
+// each through its own panel or scene worker, service and handler. The scenes' prefabs are not in the tree, so each test
+// makes the objects the path touches, as the prefab would hold them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Zentenix.ProtocolService;
+using Zentenix.ProtocolService.Param;
+
+namespace Zentenix.Tests.Jobs
+{
+	static class Jobs7
+	{
+		public static T Add<T>(GameObject parent, string name) where T : Component
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go.AddComponent<T>();
+		}
+
+		/// <summary>
+		/// The dialog UI root (layer 9 at the origin) and the error dialog prefab SystemDialogManager clones there,
+		/// with the labels and buttons of its one/two/three button areas.
+		/// </summary>
+		public static void DialogRoot()
+		{
+			var root = new GameObject("UI Root : Dialog");
+			root.layer = 9;
+			root.AddComponent<UIRoot>();
+			var prefab = new GameObject("Dialog_Error");
+			var dialog = prefab.AddComponent<SystemErrorDialog>();
+			var w = new SystemErrorDialog.WidgetsGroup();
+			w.Title = Add<UILabel>(prefab, "Label_Title");
+			w.Explanation = Add<UILabel>(prefab, "Label_Explanation");
+			w.OneButtonArea = new GameObject("One"); w.OneButtonArea.transform.parent = prefab.transform;
+			w.TwoButtonArea = new GameObject("Two"); w.TwoButtonArea.transform.parent = prefab.transform;
+			w.ThreeButtonArea = new GameObject("Three"); w.ThreeButtonArea.transform.parent = prefab.transform;
+			w.OneButtonRed = Add<UILabel>(w.OneButtonArea, "Label_Red");
+			w.TwoButtonRed = Add<UILabel>(w.TwoButtonArea, "Label_Red");
+			w.TwoButtonBlue = Add<UILabel>(w.TwoButtonArea, "Label_Blue");
+			w.ThreeButtonLeft = Add<UILabel>(w.ThreeButtonArea, "Label_Left");
+			w.ThreeButtonCenter = Add<UILabel>(w.ThreeButtonArea, "Label_Center");
+			w.ThreeButtonRight = Add<UILabel>(w.ThreeButtonArea, "Label_Right");
+			dialog.Widgets = w;
+			var b = new SystemErrorDialog.ButtonGroup();
+			b.OneRed = Add<UIButton>(w.OneButtonArea, "Button_Red");
+			b.TwoRed = Add<UIButton>(w.TwoButtonArea, "Button_Red");
+			b.TwoBlue = Add<UIButton>(w.TwoButtonArea, "Button_Blue");
+			b.ThreeLeft = Add<UIButton>(w.ThreeButtonArea, "Button_Left");
+			b.ThreeCenter = Add<UIButton>(w.ThreeButtonArea, "Button_Center");
+			b.ThreeRight = Add<UIButton>(w.ThreeButtonArea, "Button_Right");
+			dialog.Buttons = b;
+			MonoBehaviourSingleton<SystemDialogManager>.Instance.ErrorDialog = prefab;
+		}
+
+		/// <summary>
+		/// The prefab's serialized widgets of a panel's field groups: every unset label, button, sprite, texture, game
+		/// object, camera, light or play tween field (engine and NGUI kinds only) gets a plain object of that kind under the panel.
+		/// </summary>
+		public static void Widgets(Component panel, params string[] groups)
+		{
+			foreach (var name in groups)
+			{
+				var f = panel.GetType().GetField(name);
+				var group = f.GetValue(panel) ?? Activator.CreateInstance(f.FieldType);
+				f.SetValue(panel, group);
+				foreach (var w in f.FieldType.GetFields())
+				{
+					if (w.GetValue(group) != null) continue;
+					var go = new GameObject(name + "." + w.Name);
+					go.transform.parent = panel.transform;
+					if (w.FieldType == typeof(GameObject)) w.SetValue(group, go);
+					else if (typeof(Component).IsAssignableFrom(w.FieldType) && w.FieldType.Assembly != typeof(ApplicationModel).Assembly) w.SetValue(group, go.AddComponent(w.FieldType));
+				}
+			}
+		}
+
+		/// <summary>The open dialog (the clone under the dialog root, not the prefab), or null.</summary>
+		public static SystemErrorDialog OpenDialog()
+		{
+			foreach (var d in UnityEngine.Object.FindObjectsOfType<SystemErrorDialog>())
+			{
+				if (d.gameObject.activeInHierarchy && d.transform.parent != null) return d;
+			}
+			return null;
+		}
+	}
+
+	public class OwnerInformationJob
+	{
+		/// <summary>
+		/// Another team's page (OwnerInformationTeamOther, the team id as scene parameter): the side panel asks
+		/// GetBaseBallTeamProfile (with the guild summary) for that team, and the profile panel shows the answer; the
+		/// team id is shown zero-padded to ten digits.
+		/// </summary>
+		[Fact]
+		public void AnotherTeamsProfileIsShown()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				// Master data of the asset step: the hometowns and the twelve teams' order (none here).
+				Jobs5.Master("hometownInfoSpec", new List<HometownInfoSpec>());
+				Jobs5.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>());
+				// Top's update holds the owner's guild (GetGuildSummaryInfo): none.
+				MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 0 };
+				// The fan team's name comes from the NPC team specs (keyed by team number + 1).
+				Jobs5.Master("exciteMatchNpcTeamSpecDic", new Dictionary<int, ExciteMatchNpcTeamSpec> { { 3, new ExciteMatchNpcTeamSpec { TeamName = "Mountain Hawks" } } });
+				Jobs5.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo>());
+				SceneManager.AddScene(ScenePattern.OwnerInformationTeamOther, new object[] { 42L });
+				game.Run(() => false, 0.2);
+				game.Server.SetAnswer("GetBaseBallTeamProfile", new GetBaseBallTeamProfile.Response
+				{
+					status = 0, ownerName = "Rival", teamName = "Harbour Gulls", ownerLevel = 17, teamInfoID = 4242, fanTeamID = 2, leagueRank = 1,
+					uniform = new List<UniformInfo> { new UniformInfo(), new UniformInfo() }, facilityInfoList = new List<FacilityInfo>(),
+				});
+				game.Server.SetAnswer("GetGuildSummaryInfo", new GetGuildSummaryInfo.Response { status = 0, guildId = 0 });
+				var go = new GameObject("OwnerInformationTeamOtherSceneWorker");
+				go.SetActive(false);
+				var worker = go.AddComponent<OwnerInformationTeamOtherSceneWorker>();
+				var sideGo = new GameObject("Panel_Side");
+				sideGo.transform.parent = go.transform;
+				var side = sideGo.AddComponent<OwnerInformationTeamOtherSidePanel>();
+				foreach (var f in typeof(OwnerInformationTeamOtherSidePanel).GetFields())
+				{
+					if (f.FieldType == typeof(UIButton) || f.FieldType == typeof(UIPlayTween))
+					{
+						var b = new GameObject(f.Name);
+						b.transform.parent = sideGo.transform;
+						f.SetValue(side, b.AddComponent(f.FieldType));
+					}
+				}
+				var profileGo = new GameObject("Panel_Profile");
+				profileGo.transform.parent = sideGo.transform;
+				var profile = profileGo.AddComponent<OwnerInformationOwnerPanel_Profile>();
+				side.ProfilePanel = profile;
+				side.tweenProfile.tweenTarget = profileGo;
+				foreach (var path in new[] { "Profile_1/Input_Owner_Name", "Profile_1/Input_Team_Name", "Profile_2/Comment/Input_Comment" })
+				{
+					Jobs5.Ui(profileGo, path).AddComponent<UIInput>();
+				}
+				Jobs5.Ui(profileGo, "Owner_Grade");
+				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
+				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
+				Jobs7.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
+				go.SetActive(true);
+
+				Assert.True(game.Run(() => game.Server.Received("GetBaseBallTeamProfile").Count == 1 && profile.parameter != null && profile.parameter.teamName == "Harbour Gulls"));
+				Assert.Equal(42L, Convert.ToInt64(game.Server.Received("GetBaseBallTeamProfile")[0]["teamID"]));
+				Assert.False(profile.parameter.is_own);
+				Assert.EndsWith("0000004242", profile.disps.labelTeamInfoID.text);
+				Assert.Equal("Mountain Hawks", profile.widgets.labelFanTeam.text);
+				// With the profile shown, the side panel goes on to the team's titles.
+				Assert.True(game.Run(() => game.Server.Received("GetBaseBallTeamTitle").Count == 1));
+				Assert.Equal(42L, Convert.ToInt64(game.Server.Received("GetBaseBallTeamTitle")[0]["teamID"]));
+			}
+		}
+	}
+
+	public class CardViewerJob
+	{
+		/// <summary>
+		/// The team screen opens the big card of one of its players (BigCardParam, display Other, may appoint): the
+		/// leader button asks to confirm, and once the dialog's OK is taken AppointLeader goes out with the player's id;
+		/// a good answer leaves the button disabled and shows the leader icon in place of the remaining count.
+		/// </summary>
+		[Fact]
+		public void TakingOkOnTheLeaderDialogAppointsThePlayer()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				Jobs7.DialogRoot();
+				var player = new PlayerInfo { playerId = 4711, cardId = 1001, remaining = 5, isLeader = 0 };
+				// Master data of the asset step: the card's spec.
+				Jobs5.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001 } } });
+				SceneManager.AddScene(ScenePattern.BigCard, new object[] { new BigCardParam(player, Zentenix.Define.BigCard.BigCardDispType.Other, 0, false, true) });
+				game.Run(() => false, 0.2);
+				var go = new GameObject("BigCardSceneWorker");
+				go.SetActive(false);
+				var worker = go.AddComponent<BigCardSceneWorker>();
+				var values = go.AddComponent<BigCardSceneValues>();
+				values.capabilityValues = new BigCardSceneValues.CapabilityValues { SpEffect = new BigCardSceneValues.CapabilityValues.SpEffectGroup { InfoButton = Jobs7.Add<UIButton>(go, "Button_Info") } };
+				var root = new GameObject("UI Root : BigCard").AddComponent<UIRoot>();
+				worker.Root = root;
+				new GameObject("Button_Shortcut").transform.parent = root.transform;
+				var button = Jobs7.Add<UIButton>(root.gameObject, "Button_Leader2");
+				Jobs7.Add<UILabel>(button.gameObject, "Label");
+				// Its [SerializeField] total power label.
+				typeof(BigCardSceneValues).GetField("totalPowerLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(values, Jobs7.Add<UILabel>(go, "Label_TotalPower"));
+				worker.cardAnimationObj = new GameObject("Big_Card_Animation");
+				// The card the loader builds from the asset bundle (not served here): its remaining label and leader icon.
+				var cardObject = new GameObject("BigCard");
+				cardObject.SetActive(false);
+				var card = cardObject.AddComponent<BigCardValues>();
+				var remainingArea = new GameObject("Remaining");
+				remainingArea.transform.parent = card.transform;
+				var remaining = Jobs7.Add<UILabel>(remainingArea, "Label_Remaining");
+				Jobs7.Add<UILabel>(remainingArea, "Label_Caption");
+				var leaderIcon = Jobs7.Add<UISprite>(remainingArea, "Icon_Leader").gameObject;
+				leaderIcon.SetActive(false);
+				card.frontData = new BigCardValues.FrontData { remaining = remaining };
+				game.Server.SetAnswer("AppointLeader", new AppointLeader.Response { status = 0, remain_day = 30 });
+				go.SetActive(true);
+				game.Run(() => false, 0.2);
+				Assert.True(button.gameObject.activeSelf);
+
+				// CoOpenPlayerScene takes cardValues from the card once its assets load (they stop here at the card frame
+				// spec, master data not in the tree), so the test hands the worker the card as that step would.
+				typeof(BigCardSceneWorker).GetField("cardValues", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(worker, card);
+				Assert.True(button.isEnabled);
+				button.SendMessage("OnClick");
+				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.Empty(game.Server.Received("AppointLeader"));
+				var dialog = Jobs7.OpenDialog();
+				game.Run(() => false, 0.3);
+				dialog.Buttons.TwoRed.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => game.Server.Received("AppointLeader").Count == 1 && leaderIcon.activeSelf), string.Join(",", game.Server.ReceivedNames()));
+				Assert.Equal(4711L, Convert.ToInt64(game.Server.Received("AppointLeader")[0]["player_id"]));
+				Assert.False(button.isEnabled);
+				Assert.False(remaining.gameObject.activeSelf);
+			}
+		}
+	}
+}
