@@ -178,9 +178,9 @@ namespace Zentenix
 				// Items without a player are drawn as managers, so each item needs either a player
 				// or a manager.
 				if (item.player != null) {
-					itemObj.GetComponentInChildren<MiniCardDrawer>().SetPlayerInfo(item.player);
+					itemObj.GetComponentInChildren<MiniCardDrawer>(true).SetPlayerInfo(item.player);
 				} else {
-					itemObj.GetComponentInChildren<MiniCardDrawer>().SetManagerInfo(item.manager, false);
+					itemObj.GetComponentInChildren<MiniCardDrawer>(true).SetManagerInfo(item.manager, false);
 				}
 
 				GameObject soulLabelObject = itemObj.FindChild("Label_Count_Soul", true);

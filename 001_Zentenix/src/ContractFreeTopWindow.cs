@@ -187,9 +187,9 @@ namespace Zentenix
 			var selectSlider = GetGameObjectFromPath("Panel_ContractFree/ContractFree/Player_Drop_Area/Drop_Area_Parts/Drop_Area/Scroll Bar");
 			var selectScroll = GetGameObjectFromPath("Panel_ContractFree/ContractFree/Player_Drop_Area/Drop_Area_Parts/Drop_Area/Scroll View");
 			m_selectedListScrollView = new AppUIScrollViewController(selectScroll, selectSlider, false);
-			m_totalSpecialMaterialNumLabel = GetGameObjectFromPath("Panel_ContractFree/ContractFree/Player_Drop_Area/Drop_Area_Parts/Label_Count_Hiden").GetComponentInChildren<UILabel>();
-			m_totalSoulNumLabel = GetGameObjectFromPath("Panel_ContractFree/ContractFree/Player_Drop_Area/Drop_Area_Parts/Label_Count_Soul").GetComponentInChildren<UILabel>();
-			m_totalSpSoulNumLabel = GetGameObjectFromPath("Panel_ContractFree/ContractFree/Player_Drop_Area/Drop_Area_Parts/Label_Count_SPSoul").GetComponentInChildren<UILabel>();
+			m_totalSpecialMaterialNumLabel = GetGameObjectFromPath("Panel_ContractFree/ContractFree/Player_Drop_Area/Drop_Area_Parts/Label_Count_Hiden").GetComponentInChildren<UILabel>(true);
+			m_totalSoulNumLabel = GetGameObjectFromPath("Panel_ContractFree/ContractFree/Player_Drop_Area/Drop_Area_Parts/Label_Count_Soul").GetComponentInChildren<UILabel>(true);
+			m_totalSpSoulNumLabel = GetGameObjectFromPath("Panel_ContractFree/ContractFree/Player_Drop_Area/Drop_Area_Parts/Label_Count_SPSoul").GetComponentInChildren<UILabel>(true);
 			m_totalSpecialMaterialNumLabel.text = "0";
 			m_totalSoulNumLabel.text = "0";
 			m_totalSpSoulNumLabel.text = "0";

@@ -104,7 +104,7 @@ namespace Zentenix
 			var service = RequestFinishPreparationTeamfacility(conditionId);
 			yield return WaitTask( service );
 
-			if( service.isSuccess )
+			if( service.isSuccess && service.response.status == 0 )
 			{
 				var Send = new HomeTownUITopBarPanel.SendUpdatePoint( TopBarSceneWorker.PointType.MP , mp, service.response.pointInfo.mp );
 				PostCue( new HomeTownUICue( Cue.Category.Data, HomeTownUICue.Id.FixUITopBarPoint ).With( Send ) );
@@ -115,7 +115,7 @@ namespace Zentenix
 			// The item panel is closed whether or not the request succeeded.
 			PostCue( new LevelUpCue( Cue.Category.Data, LevelUpCue.Id.LevelUpItemPanelClose ) );
 
-			if( service.isSuccess )
+			if( service.isSuccess && service.response.status == 0 )
 			{
 				// The delay lets the panel close before the sound and the owner level-up check
 				// run.

@@ -122,6 +122,7 @@ namespace Zentenix
                 {
                     string title = GetText(TextId.COMM_CONFIRM);
                     string message = string.Empty;
+                    int count = pennantMedalTradeWindow.ExchangeItemNum;
 
                     // Required type 0 is pennant medals and 2 is SP souls; any other value leaves
                     // the message empty.
@@ -145,29 +146,26 @@ namespace Zentenix
                             {
                                 // The new YP total is sent in the cue without writing it back to
                                 // pointInfo, unlike the soul branches.
-                                int ap = MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.ap + selectedMedalPrize.prizeNum;
-                                // Example: ap 500 and prizeNum 100 post 600 to the top bar.
+                                int ap = MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.ap + selectedMedalPrize.prizeNum * count;
+                                // Example: ap 500 and two of prizeNum 100 post 700 to the top bar.
                                 MonoBehaviourSingleton<CueManager>.Instance.Post(new TopBarCue(Cue.Category.Data, TopBarCue.Id.UpdateYP).With(ap));
                             }
                             else if (selectedMedalPrize.prizeType == (int)CommonDefine.PresentType.Soul)
                             {
-                                // prizeNum is added once, whatever quantity was picked in the
-                                // popup.
-                                MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.baseballsoul += selectedMedalPrize.prizeNum;
+                                MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.baseballsoul += selectedMedalPrize.prizeNum * count;
                                 MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.Data, MainMenuCue.Id.UpdatePointInfo).With(MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo));
                             }
                             else if (selectedMedalPrize.prizeType == (int)CommonDefine.PresentType.SPSoul)
                             {
-                                MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.spbaseballsoul += selectedMedalPrize.prizeNum;
+                                MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.spbaseballsoul += selectedMedalPrize.prizeNum * count;
                                 MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.Data, MainMenuCue.Id.UpdatePointInfo).With(MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo));
                             }
 
-                            // Only SP soul costs are deducted locally, and only requiredMedalNum
-                            // once, not multiplied by the traded count; medal costs show up only
+                            // Only SP soul costs are deducted locally; medal costs show up only
                             // through the refresh.
                             if (selectedMedalPrize.requiredMedalType == 2)
                             {
-                                MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.spbaseballsoul -= (int) selectedMedalPrize.requiredMedalNum;
+                                MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.spbaseballsoul -= (int) selectedMedalPrize.requiredMedalNum * count;
                                 MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.Data, MainMenuCue.Id.UpdatePointInfo).With(MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo));
                             }
                         }

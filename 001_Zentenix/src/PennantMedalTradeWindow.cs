@@ -49,6 +49,8 @@ namespace Zentenix
         private int exchangeItemNum;
         private int exchangeItemMaxNum;
 
+        public int ExchangeItemNum { get { return exchangeItemNum; } }
+
         /// <summary>
         /// The type argument is ignored; the base always gets Type.None.
         /// </summary>

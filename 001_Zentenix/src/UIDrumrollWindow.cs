@@ -165,7 +165,7 @@ namespace Zentenix
 				if (element == null) element = go.AddComponent<UIDrumrollElement>();
 				element.id = info.id;
 				element.label = info.label;
-				element.uiLabel = go.GetComponentInChildren<UILabel>();
+				element.uiLabel = go.GetComponentInChildren<UILabel>(true);
 				if (element.uiLabel != null)
 				{
 					element.uiLabel.text = info.label;

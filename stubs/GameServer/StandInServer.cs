@@ -1,7 +1,8 @@
 // Stand-in for the game's server (the version API and the "api/<Name>/" MsgPack services): a plain
 // HTTP server on 127.0.0.1 that lets the client's code run. It is not the game's server: every service
 // gets its own Response class back, empty (result 0, userId and session set, lists empty), unless a
-// test handed it an answer first. LoginService keeps the device keys it registered; nothing else is kept.
+// test handed it an answer first. LoginService keeps the device keys it registered; nothing else is kept. Its asset
+// folder serves a blank manifest and the bundles a test hands it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,6 +43,7 @@ namespace Zentenix.GameServer
 		readonly Dictionary<string, string> users = new Dictionary<string, string>();
 		readonly Dictionary<string, object> answers = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, int> results = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+		readonly Dictionary<string, byte[]> assets = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, int> statuses = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 		readonly List<KeyValuePair<string, Dictionary<string, object>>> received = new List<KeyValuePair<string, Dictionary<string, object>>>();
 		readonly ObjectPacker packer = new ObjectPacker();
@@ -126,6 +128,15 @@ namespace Zentenix.GameServer
 			lock (gate)
 			{
 				if (answer == null) answers.Remove(name); else answers[name] = answer;
+			}
+		}
+
+		/// <summary>Serves these bytes (say, AssetBundle.Build's) for the asset at this path below the asset folder, e.g. "operation/spec/errorcode".</summary>
+		public void SetAsset(string path, byte[] bytes)
+		{
+			lock (assets)
+			{
+				assets[path.Trim('/')] = bytes;
 			}
 		}
 
@@ -247,16 +258,37 @@ namespace Zentenix.GameServer
 			}
 			else if (request.HttpMethod == "GET" && path.StartsWith("/asset/", StringComparison.Ordinal) && IsManifest(path))
 			{
-				// The asset server has no bundles: its manifest bundle is a blank one (the engine stand-in reads a
-				// downloaded bundle as blank and its manifest as listing nothing); every other bundle is 404.
+				// The manifest bundle is a blank one (the engine stand-in reads it as listing nothing); other bundles are
+				// those a test set (SetAsset), and 404 for the rest.
 				Say("GET " + path + " -> 200 (blank manifest)");
 				Reply(context, 200, "application/octet-stream", new byte[0]);
+			}
+			else if (request.HttpMethod == "GET" && path.StartsWith("/asset/", StringComparison.Ordinal) && Asset(path) != null)
+			{
+				Say("GET " + path + " -> 200");
+				Reply(context, 200, "application/octet-stream", Asset(path));
 			}
 			else
 			{
 				Say(request.HttpMethod + " " + path + " -> 404");
 				Reply(context, 404, "text/plain", Encoding.UTF8.GetBytes("not served by the stand-in"));
 			}
+		}
+
+		/// <summary>The bytes set for the asset whose path (below the asset folder, without case) ends the request's, or null.</summary>
+		byte[] Asset(string path)
+		{
+			lock (assets)
+			{
+				foreach (var asset in assets)
+				{
+					if (path.EndsWith("/" + asset.Key, StringComparison.OrdinalIgnoreCase))
+					{
+						return asset.Value;
+					}
+				}
+			}
+			return null;
 		}
 
 		/// <summary>The client's manifest bundle names (SystemSetting.SingleManifestNameDefault / ...Encryption).</summary>

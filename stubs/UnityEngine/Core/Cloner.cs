@@ -334,7 +334,8 @@ namespace UnityEngine
 					copy = RuntimeHelpers.GetUninitializedObject(t);
 				}
 				map[value] = copy;
-				CopyNested(value, copy, map, scriptRules);
+				// An engine class (an AnimationCurve, say) keeps all its fields, its private keys too.
+				CopyNested(value, copy, map, scriptRules && !IsNative(t));
 				return copy;
 			}
 			return value;

@@ -60,8 +60,10 @@ namespace UnityEngine
 		static readonly Dictionary<string, int> s_Layers = new Dictionary<string, int>
 		{
 			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
+			// The NGUI layers at the numbers WindowManager's constants (and code comparing with 9 and 10) give them.
+			{ "NGUI : Town", 8 }, { "NGUI : UI", 9 }, { "NGUI : UITop", 10 },
 		};
-		static int s_NextUserLayer = 8;
+		static int s_NextUserLayer = 11;
 
 		int m_Mask;
 

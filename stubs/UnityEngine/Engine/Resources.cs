@@ -17,6 +17,11 @@ namespace UnityEngine
 		byte[] m_Bytes = new byte[0];
 		string m_Text;
 
+		/// <summary>A text asset made in code (the engine's TextAsset(string)), for a bundle that AssetBundle.Build makes.</summary>
+		public TextAsset(string text) : this(string.Empty, System.Text.Encoding.UTF8.GetBytes(text))
+		{
+		}
+
 		internal TextAsset(string name, byte[] bytes)
 		{
 			this.name = name;

@@ -157,7 +157,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Asset bundles are not part of this build: a download that succeeded reads as a blank bundle.</summary>
+		/// <summary>A download that succeeded reads as the bundle its bytes hold (AssetBundle.Build), else as a blank bundle.</summary>
 		public AssetBundle assetBundle
 		{
 			get
@@ -166,7 +166,7 @@ namespace UnityEngine
 				{
 					if (m_AssetBundle == null && m_IsDone && m_Error == null)
 					{
-						m_AssetBundle = new AssetBundle();
+						m_AssetBundle = AssetBundle.FromBytes(m_Bytes);
 					}
 					return m_AssetBundle;
 				}

@@ -144,6 +144,7 @@ namespace Zentenix.Tests.Jobs
 				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
 				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
 				Jobs7.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
+				profile.disps.cameraModel.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
 				go.SetActive(true);
 
 				Assert.True(game.Run(() => game.Server.Received("GetBaseBallTeamProfile").Count == 1 && profile.parameter != null && profile.parameter.teamName == "Harbour Gulls"));

@@ -1,37 +1,51 @@
-// Job test (issue 14) for job 3: the main menu (Top) opening after login: TopSceneWorker asks for the user status
-// (UpdateUserStatus) before it shows the hometown, applies the answer to ApplicationModel, then sets itself up.
+// Job tests (issue 14) for job 3: the main menu (Top) opening after login: TopSceneWorker asks for the user status
+// (UpdateUserStatus) before it shows the hometown, applies the answer to ApplicationModel, then sets itself up; once the
+// top bar is there it asks the news (GetMainNoticeInfo) and hands flow texts and banners to the top bar.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using Zentenix.ProtocolService;
+using Zentenix.Define;
 using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.Tests.Jobs
 {
 	public class TopJob
 	{
+		/// <summary>The user status answer and the Top scene's root object with its worker (the level load creates nothing).</summary>
+		static TopSceneWorker Open(Game game)
+		{
+			game.Server.SetAnswer("UpdateUserStatus", new UpdateUserStatus.Response
+			{
+				status = 0, userInfo = new UserInfo(), teamInfo = new TeamInfo { teamName = "Harbor Gulls", magnification = 1, pennantDay = 9 },
+				pointInfo = new PointInfo(), mapInfo = new List<MapInfo>(), roadInfo = new List<RoadInfo>(), facilityInfo = new List<FacilityInfo>(),
+				taskInfo = new List<TaskInfo>(), effectInfo = new List<EffectInfo>(), eventGroupInfo = new List<EventGroup>(),
+				scoutBonusInfo = new ScoutBonusInfo(), nextGameInfo = new NextGameInfo(), mainIconInfo = new MainIconInfo(), shopInfo = new ShopInfo(),
+				updateBannerTime = "2026-12-13 12:00:00", monument = 1, scheduleUpdating = UpdateUserStatus.Response.SCHEDULEUPDATING_ON,
+			});
+			var go = new GameObject("TopSceneWorker");
+			go.SetActive(false);
+			var worker = go.AddComponent<TopSceneWorker>();
+			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+			// The prefab's event effect panel (the list of effects in force, none here).
+			var effects = worker.EffectPanel = Jobs7.Add<EventEffectPanel>(go, "Panel_Event_Effect");
+			var scroll = Jobs7.Add<UIScrollView>(effects.gameObject, "Scroll View");
+			scroll.verticalScrollBar = Jobs7.Add<UIScrollBar>(effects.gameObject, "Scroll Bar");
+			effects.ScrollView = scroll.gameObject;
+			effects.NoEffectCaption = Jobs5.Ui(effects.gameObject, "Label_NoEffect");
+			effects.CloseButton = Jobs7.Add<UIButton>(effects.gameObject, "Button_Close");
+			go.SetActive(true);
+			return worker;
+		}
+
 		[Fact]
 		public void OpensAfterApplyingTheUserStatusTheServerGives()
 		{
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				game.Server.SetAnswer("UpdateUserStatus", new UpdateUserStatus.Response
-				{
-					status = 0, userInfo = new UserInfo(), teamInfo = new TeamInfo { teamName = "Harbor Gulls", magnification = 1, pennantDay = 9 },
-					pointInfo = new PointInfo(), mapInfo = new List<MapInfo>(), roadInfo = new List<RoadInfo>(), facilityInfo = new List<FacilityInfo>(),
-					taskInfo = new List<TaskInfo>(), effectInfo = new List<EffectInfo>(), eventGroupInfo = new List<EventGroup>(),
-					scoutBonusInfo = new ScoutBonusInfo(), nextGameInfo = new NextGameInfo(), mainIconInfo = new MainIconInfo(), shopInfo = new ShopInfo(),
-					updateBannerTime = "2026-12-13 12:00:00", monument = 1, scheduleUpdating = UpdateUserStatus.Response.SCHEDULEUPDATING_ON,
-				});
-
-				// The Top scene's root object with its worker (the level load creates nothing).
-				var go = new GameObject("TopSceneWorker");
-				go.SetActive(false);
-				var worker = go.AddComponent<TopSceneWorker>();
-				worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
-				go.SetActive(true);
+				var worker = Open(game);
 
 				// Top holds its opening until the hometown it adds is ready; the test stands in for that scene once
 				// the status has been applied (the hometown's worker is job 4's).
@@ -56,6 +70,118 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal("2026-12-13 12:00:00", model.updateBannerTime);
 				Assert.Equal(1, model.monumentStatus);
 				Assert.True(model.scheduleUpdating);
+			}
+		}
+
+		/// <summary>
+		/// The TopBar scene's root with its worker as the prefab holds it: the help button, owner grade, the labels its
+		/// references write, the shop button, the news controller and the banner controller with its two strips (the
+		/// banner prefab under an inactive object, as assets are not in the scene).
+		/// </summary>
+		static TopBarSceneWorker TopBar()
+		{
+			var go = new GameObject("TopBarSceneWorker");
+			go.SetActive(false);
+			var bar = go.AddComponent<TopBarSceneWorker>();
+			bar.Root = new GameObject("UI Root : TopBar").AddComponent<UIRoot>();
+			Jobs5.Ui(bar.Root.gameObject, "Top_Bar_New/Button_Help");
+			Jobs5.Ui(bar.Root.gameObject, "Owner_Grade");
+			bar.TopBarArea = Jobs5.Ui(bar.Root.gameObject, "Top_Bar_New");
+			Jobs7.Widgets(bar, "Widget", "Widgets", "References");
+			bar.References.TukuButton.gameObject.AddComponent<BoxCollider>();
+			bar.References.OwnerLevelRemaining = new List<GameObject>();
+			bar.Prefabs = new TopBarSceneWorker.PrefabGroup();
+			foreach (var f in typeof(TopBarSceneWorker.ReferenceCollection).GetFields())
+			{
+				if (f.FieldType == typeof(PropertyReference)) f.SetValue(bar.References, new PropertyReference(Jobs7.Add<UILabel>(go, "Label_" + f.Name), "text"));
+			}
+			Jobs7.Add<TopNewsController>(go, "News");
+
+			var assets = new GameObject("Assets");
+			assets.SetActive(false);
+			var banner = new GameObject("Banner");
+			banner.transform.parent = assets.transform;
+			banner.AddComponent<UITexture>();
+			banner.AddComponent<BoxCollider>();
+			banner.AddComponent<UIDragScrollView>();
+			banner.AddComponent<BannerPanel>();
+			var banners = Jobs7.Add<BannerController>(go, "Banners");
+			banners.PlayTweener = banners.gameObject.AddComponent<UIPlayTween>();
+			banners.goContain = Jobs5.Ui(banners.gameObject, "Contain");
+			var h = banners.panelH = Jobs7.Add<BannerHorizonalPanel>(banners.goContain, "Panel_H");
+			// Its own Awake hides UIElement's, so its serialized settings are what the prefab holds.
+			h.Basic = new UIElement.BasicField();
+			h.scrollView = Jobs7.Add<UIScrollView>(h.gameObject, "Scroll View");
+			h.goBannerContain = Jobs7.Add<UIWrapContent>(h.scrollView.gameObject, "Grid").gameObject;
+			h.prefabBanner = banner;
+			h.goButtonOpen = Jobs5.Ui(h.gameObject, "Button_Open");
+			h.goButtonOpen.AddComponent<BoxCollider>();
+			h.labelBannerNum = Jobs7.Add<UILabel>(h.gameObject, "Label_Num");
+			var v = banners.panelV = Jobs7.Add<BannerVerticalPanel>(banners.goContain, "Panel_V");
+			v.scrollView = Jobs7.Add<UIScrollView>(v.gameObject, "Scroll View");
+			v.prefabBanner = banner;
+			v.goButtonClose = Jobs5.Ui(v.gameObject, "Button_Close");
+			v.goButtonClose.AddComponent<BoxCollider>();
+			v.goPanel = Jobs5.Ui(v.gameObject, "Panel");
+			v.labelBannerNum = Jobs7.Add<UILabel>(v.gameObject, "Label_Num");
+			bar.Widgets.bannerController = banners;
+			new GameObject("BannerManager").AddComponent<BannerManager>();
+			go.SetActive(true);
+			return bar;
+		}
+
+		static BannerInfo Banner(Game game, string name, CommonDefine.Transition transition)
+		{
+			return new BannerInfo { path = game.Server.BaseUrl + "banner/" + name + ".png", transition1 = (int)transition, startTime = "2026-12-01 00:00:00", endTime = "2031-12-31 00:00:00", url = "" };
+		}
+
+		/// <summary>
+		/// Right after login, once the top bar is there, Top asks its first calls (GetMainNoticeInfo among them) and hands
+		/// the news on: the flow texts to the model and, through the top bar's news controller, the first one to the main
+		/// menu's telop; tournament banners are kept apart for the tournament button and only the others fill the top
+		/// bar's banner strips; the tournaments' statuses are paired up to the shorter of the two lists.
+		/// </summary>
+		[Fact]
+		public void TheNewsAndBannersTheServerGivesReachTheTopBar()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				game.Server.SetAnswer("GetMainNoticeInfo", new GetMainNoticeInfo.Response
+				{
+					status = 0, flowTextInfoList = new List<FlowTextInfo> { new FlowTextInfo { text = "Opening day is near" }, new FlowTextInfo { text = "Scout fair" } },
+					bannerInfoList = new List<BannerInfo> { Banner(game, "cup", CommonDefine.Transition.TOURNAMENT), Banner(game, "scout", CommonDefine.Transition.ShopGacha), Banner(game, "shop", CommonDefine.Transition.ShopShop) },
+				});
+				game.Server.SetAnswer("GetTournamentMainStatus", new GetTournamentMainStatus.Response { status = 0, tournamentStatus = new List<int> { 1, 0, 1 }, entryStatus = new List<int> { 1, 0 } });
+				var telop = Jobs3.Listen<MainMenuCue>(Cue.Stream.MainMenu);
+				TutorialJob.Logos();
+				// Master data of the asset step: the owner levels (none here).
+				Jobs5.Master("ownerLevelSpec", new List<OwnerLevelSpec>());
+				var worker = Open(game);
+				HomeTownSceneWorker.isHomeTownReady = true;
+				try
+				{
+					Assert.True(game.Run(() => worker.GetInitComplete()));
+					var bar = TopBar();
+					var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
+					Assert.True(game.Run(() => model.tournamentStatusList.Count > 0 && bar.Widgets.bannerController.panelH.labelBannerNum.text == "2"));
+					Assert.Single(game.Server.Received("GetMainNoticeInfo"));
+					Assert.Equal(new[] { "Opening day is near", "Scout fair" }, model.flowTextInfoList.ConvertAll(t => t.text));
+					var news = telop.Got.FindLast(c => c.id == (int)MainMenuCue.Id.UpdateNews);
+					Assert.Equal("Opening day is near", ((FlowTextInfo)news.parameter).text);
+					Assert.Equal(new[] { game.Server.BaseUrl + "banner/cup.png" }, model.tournamentBannarInfoList.ConvertAll(b => b.path));
+					// Two banners: the vertical list shows both; the wide strip repeats them to fill its wrap (four items).
+					Assert.Equal("2", bar.Widgets.bannerController.panelV.labelBannerNum.text);
+					Assert.Equal(4, bar.Widgets.bannerController.panelH.goBannerContain.transform.childCount);
+					Assert.Equal(2, model.tournamentStatusList.Count);
+					Assert.True(model.tournamentStatusList[0].isEntry);
+					Assert.Equal(1, model.tournamentStatusList[0].status);
+					Assert.False(model.tournamentStatusList[1].isEntry);
+				}
+				finally
+				{
+					HomeTownSceneWorker.isHomeTownReady = false;
+				}
 			}
 		}
 	}

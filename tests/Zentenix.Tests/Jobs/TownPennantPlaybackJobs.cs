@@ -8,7 +8,7 @@ using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.Tests
 {
-	/// <summary>Job 40: the match recording GetBaseballSceneInfo brings is decoded (BaseballSceneDataUtility) and asked about (BaseballSceneQuery).</summary>
+	/// <summary>Job 40: the match recording GetBaseballSceneInfo brings is decoded as the match scene opens (UIBaseballHelper) and asked about (BaseballSceneQuery).</summary>
 	public class MatchPlaybackJob
 	{
 		static uint Tag(string s)
@@ -80,12 +80,12 @@ namespace Zentenix.Tests
 			return bytes;
 		}
 
-		/// <summary>The recording comes with GetBaseballSceneInfo and is decoded as UIBaseballHelper does before the match scene.</summary>
+		/// <summary>The recording comes with GetBaseballSceneInfo and goes to UIBaseballHelper.ChangeScene, which decodes it before the match scene.</summary>
 		static BaseballSceneData Play(byte[] recording)
 		{
 			using (var game = new Game())
 			{
-				game.Core();
+				game.BootToTop();
 				game.Server.SetAnswer("GetBaseballSceneInfo", new GetBaseballSceneInfo.Response
 				{
 					status = 0, staduimType = 2, sceneData = recording,
@@ -97,9 +97,9 @@ namespace Zentenix.Tests
 				service.onReceiveResponse += s => got = s.responseObject as GetBaseballSceneInfo.Response;
 				ProtocolManager.Request(service);
 				Assert.True(game.Run(() => got != null));
-				return BaseballSceneDataUtility.LoadFromBinary(got.sceneData, service.request.gameId, got.staduimType,
-					UIBaseballHelper.GetTeamData(got.visitorPlayerList, ConstBaseballCommon.TeamSide.Visitor),
-					UIBaseballHelper.GetTeamData(got.homePlayerList, ConstBaseballCommon.TeamSide.Home));
+				bool played = UIBaseballHelper.ChangeScene(new UIBaseballHelper.Param { data = got, gameId = service.request.gameId, type = UIBaseballHelper.SceneType.Normal });
+				Assert.Equal(played, UIBaseballHelper.sceneInfo.sceneData != null);
+				return UIBaseballHelper.sceneInfo.sceneData;
 			}
 		}
 

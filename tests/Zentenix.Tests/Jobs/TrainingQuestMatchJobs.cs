@@ -1,4 +1,4 @@
-// Job tests (issue 14) for jobs 11, 17-22 and 25: special training, fan club, original players, present box, quests,
+// Job tests (issue 14) for jobs 11, 17, 19-22 and 25: special training, fan club, present box, quests,
 // excite match, friends and tournament, each through its own scene worker, service and handler.
 using System;
 using System.Collections.Generic;
@@ -445,27 +445,6 @@ namespace Zentenix.Tests.Jobs
 				// 2201 (no team order set for NPB matches) is not an error: the top opens with the order marked missing.
 				Assert.True(game.Run(() => NPBTeamMatchWorker.LackTeamOrder == (status == 2201) && ExciteMatchSceneWorker.MaxTicket == 6));
 				Assert.Single(game.Server.Received("GetExciteMatchCommonInfo"));
-			}
-		}
-	}
-
-	public class OriginalPlayersJob
-	{
-		[Fact(Skip = "Blocked: OriginalSceneWorker.Start clones the prefabs Panel_Common_Original_Player_Stamina/_Training from the OriginalPlayer asset bundle, which the asset server stand-in does not serve (404), so Start stops at StaminaRecoverDialog.GetComponent<UIPanel>() before its first request.")]
-		public void LoadsTheDevelopmentStateInTheOrderThePanelsNeedIt()
-		{
-			using (var game = new Game())
-			{
-				game.Server.SetAnswer("GetOriginalPlayerCadets", new GetOriginalPlayerCadets.Response { status = 0, cadets = new List<OriginalPlayerInfo> { new OriginalPlayerInfo(), new OriginalPlayerInfo() } });
-				Jobs4.Open<OriginalSceneWorker>(game, ScenePattern.OriginalPlayer_New, worker =>
-				{
-					worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
-					worker.OpenWindowObject = new GameObject("Panel_Original_Open");
-				});
-
-				Assert.True(game.Run(() => game.Server.Received("GetRetireOriginalPlayers").Count == 1));
-				var order = game.Server.ReceivedNames().FindAll(n => n != "GetGameDateTime");
-				Assert.Equal(new[] { "GetPreparationTeamfacility", "GetHomeTownInfo", "GetOriginalPlayerDevelopmentInfo", "GetOriginalPlayerCadets", "GetActiveOriginalPlayers", "GetRetireOriginalPlayers" }, order.GetRange(order.IndexOf("GetPreparationTeamfacility"), 6));
 			}
 		}
 	}

@@ -36,10 +36,10 @@ namespace Zentenix.Define
             /** CONFIRM */
             Confirm = 30,
             NONE = None,
-            COMMON = 31,
-            FUNCTION_CAUTION = 32,
-            FUNCTION_ERROR = 33,
-            FUNCTION_WARNING = 34,
+            COMMON = CommonError,
+            FUNCTION_CAUTION = FuncCaution,
+            FUNCTION_ERROR = FuncError,
+            FUNCTION_WARNING = FuncWarning,
             PERMISSION_CAUTION = 35,
             Notice = 36
         }

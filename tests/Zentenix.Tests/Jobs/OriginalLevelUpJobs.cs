@@ -1,0 +1,286 @@
+// Job tests (issue 14) for jobs 18 and 5: original players (the scene's first load, with the recovery dialog prefabs
+// served from the OriginalPlayer bundles) and facility level-up preparation, each through its own scene worker,
+// service and handler.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Zentenix.ProtocolService;
+using Zentenix.ProtocolService.Param;
+
+namespace Zentenix.Tests.Jobs
+{
+	static class Jobs18
+	{
+		/// <summary>
+		/// The prefab's serialized widgets of a panel: every unset engine/NGUI field (and button of the project's
+		/// UIButtonCustom kind) gets a plain object of that kind under the panel.
+		/// </summary>
+		public static T Fill<T>(T panel) where T : Component
+		{
+			foreach (var f in panel.GetType().GetFields())
+			{
+				if (f.IsStatic || f.IsInitOnly || f.GetValue(panel) != null) continue;
+				var go = new GameObject(f.Name);
+				go.transform.parent = panel.transform;
+				if (f.FieldType == typeof(GameObject)) f.SetValue(panel, go);
+				else if (typeof(Component).IsAssignableFrom(f.FieldType) && (f.FieldType.Assembly != typeof(ApplicationModel).Assembly || f.FieldType == typeof(UIButtonCustom))) f.SetValue(panel, go.AddComponent(f.FieldType));
+				else UnityEngine.Object.Destroy(go);
+			}
+			return panel;
+		}
+
+		/// <summary>A panel of the scene as its prefab holds it: made inactive, its widgets set, then woken.</summary>
+		public static T Panel<T>(Component parent, string name, Action<T> fields = null) where T : Component
+		{
+			var go = new GameObject(name);
+			go.SetActive(false);
+			go.transform.parent = parent.transform;
+			var panel = go.AddComponent<T>();
+			if (fields != null) fields(panel);
+			Fill(panel);
+			go.SetActive(true);
+			return panel;
+		}
+
+		/// <summary>A scroll view as the prefab holds it: its panel, grid and scroll bar.</summary>
+		public static UIScrollView Scroll(Component parent, string name)
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			go.AddComponent<UIPanel>();
+			go.AddComponent<UIGrid>();
+			var view = go.AddComponent<UIScrollView>();
+			var bar = new GameObject("ScrollBar");
+			bar.transform.parent = parent.transform;
+			view.verticalScrollBar = bar.AddComponent<UIScrollBar>();
+			return view;
+		}
+	}
+
+	public class OriginalPlayersJob
+	{
+		static OriginalTopPanel top;
+		static OriginalTrainingListPanel training;
+		static OriginalSidePanel side;
+
+		/// <summary>
+		/// The original-player scene (Top's button adds OriginalPlayer_New): its UI root, the side, top, training,
+		/// candidate and record panels with the widgets their first fill touches, two training slots.
+		/// </summary>
+		static void Scene(OriginalSceneWorker worker)
+		{
+			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+			worker.OpenWindowObject = new GameObject("Panel_Original_Open");
+			side = Jobs18.Panel<OriginalSidePanel>(worker.Root, "Panel_Original_Side", p =>
+			{
+				p.CandidateScrollView = Jobs18.Scroll(p, "ScrollView_Candidate");
+				p.RecordScrollView = Jobs18.Scroll(p, "ScrollView_Record");
+			});
+			worker.SidePanel = side.gameObject;
+			top = Jobs18.Panel<OriginalTopPanel>(worker.Root, "Panel_Original_Top", p =>
+			{
+				p.HomeTown = new OriginalTopPanel.HomeTownInfo { detailButton = Jobs7.Add<UIButtonCustom>(p.gameObject, "Button_Detail") };
+				Jobs7.Widgets(p, "HomeTown");
+				p.StaminaGauges = new List<OriginalTopPanel.StaminaGauge>();
+				for (int i = 0; i < 2; i++)
+				{
+					var g = new OriginalTopPanel.StaminaGauge { gaugeSprite = new List<UISprite>() };
+					for (int c = 0; c < 3; c++) g.gaugeSprite.Add(Jobs7.Add<UISprite>(p.gameObject, "Gauge" + i + c));
+					g.overflowGauge = Jobs7.Add<UILabel>(p.gameObject, "Label_Overflow" + i);
+					g.recoveryTime = Jobs7.Add<UILabel>(p.gameObject, "Label_Recovery" + i);
+					g.miniCardRoot = Jobs7.Add<Transform>(p.gameObject, "MiniCardRoot" + i).gameObject;
+					g.platinaLock = Jobs7.Add<Transform>(p.gameObject, "PlatinaLock" + i).gameObject;
+					g.platinaLock.SetActive(false);
+					p.StaminaGauges.Add(g);
+				}
+			});
+			worker.TopPanel = top.gameObject;
+			training = Jobs18.Panel<OriginalTrainingListPanel>(worker.Root, "Panel_Original_Training", p =>
+			{
+				p.TrainingPlayerList = new List<OriginalTrainingListItem>();
+				for (int i = 0; i < 2; i++)
+				{
+					p.TrainingPlayerList.Add(Jobs18.Panel<OriginalTrainingListItem>(p, "Item_Training" + i));
+				}
+			});
+			worker.TrainingPlayerListPanel = training.gameObject;
+			worker.CandidatesPanel = Jobs18.Panel<OriginalPlayerListPanel>(worker.Root, "Panel_Original_Candidate", p => p.ScrollView = Jobs18.Scroll(p, "ScrollView")).gameObject;
+			worker.RecordPanel = Jobs18.Panel<OriginalDebutPlayerListPanel>(worker.Root, "Panel_Original_Record", p => p.ScrollView = Jobs18.Scroll(p, "ScrollView")).gameObject;
+		}
+
+		/// <summary>The two recovery dialogs of the OriginalPlayer bundles, as their prefabs hold them (made after the boot's scene changes).</summary>
+		static void Bundles(Game game)
+		{
+			var stamina = new GameObject("Panel_Common_Original_Player_Stamina");
+			stamina.AddComponent<UIPanel>();
+			stamina.AddComponent<OriginalStaminaTicketDialog>();
+			Jobs7.Add<Transform>(stamina, "Open");
+			game.Server.SetAsset("operation/originalplayer/panel_common_original_player_stamina", AssetBundle.Build(stamina));
+			var training = new GameObject("Panel_Common_Original_Player_Training");
+			training.AddComponent<UIPanel>();
+			training.AddComponent<OriginalTrainingTicketDialog>();
+			Jobs7.Add<Transform>(training, "Open");
+			game.Server.SetAsset("operation/originalplayer/panel_common_original_player_training", AssetBundle.Build(training));
+		}
+
+		[Fact]
+		public void LoadsTheDevelopmentStateInTheOrderThePanelsNeedIt()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 0, level = 3, conditions = new List<PreparationCondition>() });
+				game.Server.SetAnswer("GetHomeTownInfo", new GetHomeTownInfo.Response { status = 0, population = 12345, life = 40, traffic = 7, economy = 1500, amusement = 0 });
+				game.Server.SetAnswer("GetOriginalPlayerDevelopmentInfo", new GetOriginalPlayerDevelopmentInfo.Response
+				{
+					status = 0, recruitmentTargetPosition = 4, recoverStaminaTicketNum = 1, recoverTrainingCountTicketNum = 2,
+					isUpdateDevelopmentInfo = 0, isUpdateCadetInfo = 1, isUpdateRetireInfo = 0,
+					developments = new List<OriginalPlayerDevelopmentInfo>
+					{
+						new OriginalPlayerDevelopmentInfo { developmentId = 31, playerInfo = new OriginalPlayerInfo(), chanceTimeRemaining = 600, recoverStaminaTime = "00:16:40" },
+						new OriginalPlayerDevelopmentInfo { developmentId = 32, playerInfo = new OriginalPlayerInfo(), recoverStaminaTime = "00:00:00" },
+					},
+				});
+				game.Server.SetAnswer("GetOriginalPlayerCadets", new GetOriginalPlayerCadets.Response { status = 0, cadets = new List<OriginalPlayerInfo>() });
+				game.Server.SetAnswer("GetActiveOriginalPlayers", new GetActiveOriginalPlayers.Response { status = 0, players = new List<DebutedOriginalPlayerInfo>() });
+				game.Server.SetAnswer("GetRetireOriginalPlayers", new GetRetireOriginalPlayers.Response { status = 0, players = new List<DebutedOriginalPlayerInfo>() });
+				var worker = Jobs4.Open<OriginalSceneWorker>(game, ScenePattern.OriginalPlayer_New, w =>
+				{
+					// Master data of the asset step: the support centre's level 3 and the misc parameters.
+					Jobs5.Master("supportCenterLevelSpecDic", new Dictionary<int, SupportCenterLevelSpec> { { 3, new SupportCenterLevelSpec { Level = 3, OriginalPlayerTrainingCount = 2 } } });
+					var misc = new Dictionary<int, OriginalPlayerMiscParameterSpec>();
+					foreach (var m in new[] { new[] { 1, 5 }, new[] { 2, 1 }, new[] { 4, 3 }, new[] { 5, 300 }, new[] { 6, 1 }, new[] { 16, 3 }, new[] { 17, 10 }, new[] { 18, 4 } })
+					{
+						misc[m[0]] = new OriginalPlayerMiscParameterSpec { Type = m[0], Value = m[1] };
+					}
+					Jobs5.Master("originalPlayerMiscParameterSpecDic", misc);
+					Bundles(game);
+					Scene(w);
+				});
+
+				Assert.True(game.Run(() => top.HomeTown.population.text == "12,345", 30));
+				var order = game.Server.ReceivedNames().FindAll(n => n != "GetGameDateTime");
+				Assert.Equal(new[] { "GetPreparationTeamfacility", "GetHomeTownInfo", "GetOriginalPlayerDevelopmentInfo", "GetOriginalPlayerCadets", "GetActiveOriginalPlayers", "GetRetireOriginalPlayers" }, order.GetRange(order.IndexOf("GetPreparationTeamfacility"), 6));
+				Assert.Equal(2L, Convert.ToInt64(game.Server.Received("GetPreparationTeamfacility")[0]["type"]));
+				// The recovery dialogs are the bundle's prefabs cloned under the scene's root, hidden.
+				Assert.Equal(worker.Root.transform, worker.StaminaRecoverDialog.transform.parent);
+				Assert.NotNull(worker.StaminaRecoverDialog.GetComponent<OriginalStaminaTicketDialog>());
+				Assert.Equal(0f, worker.TrainigRecoverDialog.GetComponent<UIPanel>().alpha);
+				// Training count: misc parameter 1 plus the support centre bonus of the facility's level.
+				Assert.Equal(7, Zentenix.Define.Original.OriginalDefines.TrainingDefaultMax);
+				// The next single stamina point of slot 1: 1000 s to full recovery modulo 300 s a point.
+				double one = worker.GetCountDownTimeSpan(OriginalSceneWorker.TimerType.StaminaOneRecovery_1).TotalSeconds;
+				Assert.InRange(one, 90, 100);
+				Assert.InRange(worker.GetCountDownTimeSpan(OriginalSceneWorker.TimerType.ChanceTime_1).TotalSeconds, 590, 600);
+				Assert.Equal("1,500", top.HomeTown.economy.text);
+				Assert.True(side.CandidateUpdateIcon.activeSelf);
+				Assert.False(side.TrainingUpdateIcon.activeSelf);
+				// Both slots are empty: the master slot waits for a player, the scout slot is locked without platinum.
+				Assert.True(training.TrainingPlayerList[0].DispSelect.activeSelf);
+				Assert.True(training.TrainingPlayerList[1].DispPlatinum.activeSelf);
+				Assert.True(top.StaminaGauges[1].platinaLock.activeSelf);
+			}
+		}
+	}
+
+	public class FacilityLevelUpJob
+	{
+		static int levelUps, cancels;
+		static CueLog4<LevelUpCue> log;
+
+		/// <summary>
+		/// A facility of the town tapped in HomeTown_UI: LevelUp_New is added with the facility's building id and the
+		/// cancel and level-up actions, and the scene's worker starts. The building specs are master data.
+		/// </summary>
+		static LevelUpSceneWorker Open(Game game)
+		{
+			levelUps = cancels = 0;
+			return Jobs4.Open<LevelUpSceneWorker>(game, ScenePattern.LevelUp_New, w =>
+			{
+				var support3 = new BaseballBuildingSpec { BuildingId = 203, Type = 2, Level = 3, BuildTime = 3600 };
+				var support4 = new BaseballBuildingSpec { BuildingId = 204, Type = 2, Level = 4, BuildTime = 5400 };
+				Jobs5.Master("baseballBuildingSpecDictionary", new Dictionary<int, BaseballBuildingSpec> { { 203, support3 }, { 204, support4 } });
+				var table = new MultipleDictionary<int, int, BaseballBuildingSpec>();
+				table[2, 3] = support3;
+				table[2, 4] = support4;
+				Jobs5.Master("baseballBuildingSpecLevelTable", table);
+				log = CueLog4<LevelUpCue>.On(Cue.Stream.LevelUp);
+			}, null, 203, (Action)(() => cancels++), (Action)(() => levelUps++));
+		}
+
+		[Fact]
+		public void LoadsTheConditionsOfTheNextLevelAndRunsTheLevelUpOnTheEnd()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 0, level = 3, conditions = new List<PreparationCondition>
+				{
+					new PreparationCondition { conditionId = "mp_500", isComplete = 1 },
+					new PreparationCondition { conditionId = "population_2000", isComplete = 0 },
+				} });
+				var worker = Open(game);
+
+				Assert.True(game.Run(() => log.Ids.Contains((int)LevelUpCue.Id.FirstUpdate)));
+				Assert.Equal(2L, Convert.ToInt64(game.Server.Received("GetPreparationTeamfacility")[0]["type"]));
+				var info = (LevelUpInfo)log.Parameter((int)LevelUpCue.Id.FirstUpdate);
+				Assert.Equal(203, info.param.facilityId);
+				Assert.Equal(3, info.param.level);
+				// The time shown is the build time of the next level (4), not of the current one.
+				Assert.Equal(5400, info.param.time);
+				Assert.Equal(new[] { "mp_500", "population_2000" }, info.conditions.ConvertAll(c => c.conditionId));
+
+				// The main panel's "level up" ends the scene with true: the caller's level-up action runs, not the cancel.
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new LevelUpCue(Cue.Category.UI, LevelUpCue.Id.LevelUpEnd).With(true));
+				Assert.True(game.Run(() => levelUps == 1 && worker == null));
+				Assert.Equal(0, cancels);
+				Assert.True(game.Run(() => game.Server.Received("UpdateUserStatus").Count > 0));
+			}
+		}
+
+		/// <summary>
+		/// Finishing a condition (FinishPreparationTeamfacility): the item panel closes either way; only an answer
+		/// without an error status moves the top bar's MP from the owner's amount to the server's.
+		/// </summary>
+		[Theory]
+		[InlineData(0)]
+		[InlineData((int)Zentenix.Define.ErrorCode.StatusCode.EBuildMpLack)]
+		public void FinishingAConditionUpdatesTheMpOnlyWhenTheServerAcceptsIt(int status)
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 0, level = 3, conditions = new List<PreparationCondition>
+				{
+					new PreparationCondition { conditionId = "mp_500", isComplete = 0 },
+				} });
+				Open(game);
+				Jobs7.DialogRoot();
+				var town = CueLog4<HomeTownUICue>.On(Cue.Stream.HomeTownUI);
+				var bar = CueLog4<TopBarCue>.On(Cue.Stream.TopBar);
+				Assert.True(game.Run(() => log.Ids.Contains((int)LevelUpCue.Id.FirstUpdate)));
+				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.mp = 1000;
+				game.Server.SetAnswer("FinishPreparationTeamfacility", status == 0
+					? new FinishPreparationTeamfacility.Response { status = 0, pointInfo = new PointInfo { mp = 500 } }
+					: new FinishPreparationTeamfacility.Response { status = status });
+
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new LevelUpCue(Cue.Category.UI, LevelUpCue.Id.LevelUpItemStart).With("mp_500"));
+
+				Assert.True(game.Run(() => log.Ids.Contains((int)LevelUpCue.Id.LevelUpItemPanelClose)));
+				var sent = game.Server.Received("FinishPreparationTeamfacility")[0];
+				Assert.Equal("mp_500", sent["condition"]);
+				Assert.Equal(0L, Convert.ToInt64(sent["type"]));
+				if (status == 0)
+				{
+					var send = (HomeTownUITopBarPanel.SendUpdatePoint)town.Parameter((int)HomeTownUICue.Id.FixUITopBarPoint);
+					Assert.Equal(new[] { 1000, 500 }, new[] { send.pointStart, send.pointEnd });
+					Assert.Equal(500, ((PointInfo)bar.Parameter((int)TopBarCue.Id.UpdatePoint)).mp);
+				}
+				else
+				{
+					Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+					Assert.DoesNotContain((int)HomeTownUICue.Id.FixUITopBarPoint, town.Ids);
+					Assert.DoesNotContain((int)TopBarCue.Id.UpdatePoint, bar.Ids);
+				}
+			}
+		}
+	}
+}
