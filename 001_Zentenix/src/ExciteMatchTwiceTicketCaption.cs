@@ -344,7 +344,7 @@ namespace Zentenix
 			int value = skillEffectMaxMinutes;
 
 			// The integer codes here are 1 for skill, 0 for medal and 2 for YP, matching
-			// UpdateItemCount, not the ExciteMatchTicketType values passed by the decide buttons.
+			// UpdateItemCount and the ExciteMatchTicketType values passed by the decide buttons.
 			// Any other code returns before any caption is shown.
 			switch(type)
 			{

@@ -56,9 +56,9 @@ namespace Zentenix.Define
             GotoMain = 2,
             /** 継続 */
             Continue = 3,
-            ERROR_CODE_SPEC_SPECIFIC_NONE = 4,
-            ResetScene = 5,
-            ReturnToNameEntry = 6
+            ERROR_CODE_SPEC_SPECIFIC_NONE = None,
+            ResetScene = GotoTitle,
+            ReturnToNameEntry = Continue
         }
 
         /// <summary>
@@ -706,10 +706,10 @@ namespace Zentenix.Define
             E2413 = EBaseballTeamLimitOwnerName,
             E2414 = EBaseballTeamLimitTeamName,
             Ignore = 4161,
-            PointOrEpisodeInsufficiency_111 = 4162,
-            NoBuildBulkTarget_1220 = 4163,
-            BreakAwayVisitTownTimeOut_3301 = 4164,
-            BreakAwaySomethingMode_3302 = 4165,
+            PointOrEpisodeInsufficiency_111 = EVmLack,
+            NoBuildBulkTarget_1220 = EHometownBulk,
+            BreakAwayVisitTownTimeOut_3301 = EBootcampEventEnd,
+            BreakAwaySomethingMode_3302 = EBootcampEventClose,
             Sugorokuventory = 4166,
             Player_Already_Scratched = 4167,
             GUILD_NOT_FOUND = 4168,
@@ -727,7 +727,7 @@ namespace Zentenix.Define
             TournamentNotOpen = 4180,
             TouramentGetErrorBest16RoundTournamentTree = 4181,
             TouramentGetErrorFinalRoundTournamentTree = 4182,
-            None = 4183,
+            None = EOk,
             PLAYER_ALREADY_RETIRE = 4184,
             EVENT_CLOSE = 4185,
             ErrorTrainingCampPlayerIsNotExist = 4186

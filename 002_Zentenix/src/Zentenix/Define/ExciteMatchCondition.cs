@@ -35,9 +35,9 @@ namespace Zentenix.Define
             Relief = 7,
             ALL = All,
             INFIELDER = Infielder,
-            OUTFIELLDER = 8,
-            BENCH = 9,
-            STARTING = 10,
+            OUTFIELLDER = Outfielder,
+            BENCH = Benchplayer,
+            STARTING = Forerunner,
             RELIEF = Relief,
             FIELDER = Fielder,
             PITCHER = Pitcher
@@ -78,11 +78,11 @@ namespace Zentenix.Define
             Totalcost = 3,
             /** 合計選手数 */
             Totalplayernum = 4,
-            BELONG_TEAM = 5,
-            COST = 6,
-            COST_TOTAL = 7,
-            EACH_TEAM_NUM = 8,
-            TOTAL_NUM = 9
+            BELONG_TEAM = Teamnum,
+            COST = Playercost,
+            COST_TOTAL = Totalcost,
+            EACH_TEAM_NUM = Teamplayernum,
+            TOTAL_NUM = Totalplayernum
         }
     }
 }

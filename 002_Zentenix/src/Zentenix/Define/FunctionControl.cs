@@ -36,9 +36,9 @@ namespace Zentenix.Define
             Guild = 1,
             /** ギルド間交流戦 */
             Gvg = 2,
-            CLUB_MEMBER_GUILD = 3,
+            CLUB_MEMBER_GUILD = Guild,
             CLUB_MEMBER_EVENT = 4,
-            EVENT_GVG = 5
+            EVENT_GVG = Gvg
         }
     }
 }

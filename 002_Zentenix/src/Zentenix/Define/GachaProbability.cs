@@ -25,9 +25,9 @@ namespace Zentenix.Define
             NORMAL = Normal,
             RARE = Rare,
             S_RARE = SRare,
-            C = 4,
-            R = 5,
-            SR = 6,
+            C = Normal,
+            R = Rare,
+            SR = SRare,
             SP = 7
         }
     }

@@ -22,7 +22,7 @@ namespace Zentenix.Define
             Beginner = 1,
             /** 遷移中にカムバックの方のみ受け取れる */
             ReturnPerson = 2,
-            ComeBack = 3
+            ComeBack = ReturnPerson
         }
 
         /// <summary>

@@ -51,10 +51,10 @@ namespace Zentenix.Define
             Starterpitcher = 21,
             /** 中継ぎ投手 */
             Reliefpitcher = 22,
-            StartingPitcher = 23,
-            TopOrder = 24,
-            CleanUp = 25,
-            LowerOrder = 26,
+            StartingPitcher = Starterpitcher,
+            TopOrder = Battingordertop,
+            CleanUp = Battingordercenter,
+            LowerOrder = Battingorderbottom,
             ReliefPitcher = Reliefpitcher
         }
 

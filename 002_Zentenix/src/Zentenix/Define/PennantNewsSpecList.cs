@@ -80,10 +80,10 @@ namespace Zentenix.Define
 			PennantRanking = 2,				//ペナントレースランキング画面
 			PennantSchedule = 3,			//ペナントレース日程画面
 			PennantPitcherResult = 4,		//ペナントレース投手成績画面
-			PO_PLAYER = 5,
-			PO_PITCHER = 6,
-			PO_RANKING = 7,
-			PO_SCHEDULE = 8,
+			PO_PLAYER = PennantFielderResult,
+			PO_PITCHER = PennantPitcherResult,
+			PO_RANKING = PennantRanking,
+			PO_SCHEDULE = PennantSchedule,
 		}
 		
 	}

@@ -25,9 +25,9 @@ namespace Zentenix.Define
             LeagueRank = 3,
             /** 経過日数 */
             ElapsedDays = 4,
-            LEVEL = 5,
-            LEAGUE = 6,
-            DAYS = 7
+            LEVEL = OwnerLevel,
+            LEAGUE = LeagueRank,
+            DAYS = ElapsedDays
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Zentenix.Define.Player
 		Standard,		//標準
 		Fat,			//太め
 		Kumazou = 3,
-		Skinny = 4,
+		Skinny = Slim,
 		Weight = 5,
 	}
 }

@@ -11,7 +11,7 @@ namespace Zentenix.Define.Player
 		None,	//なし
 		High,	//上用（Elbow_Protecter_01）
 		Low,	//下用（Elbow_Protecter_02）
-		BRG1 = 3,
-		WRIST = 4,
+		BRG1 = High,
+		WRIST = Low,
 	}
 }

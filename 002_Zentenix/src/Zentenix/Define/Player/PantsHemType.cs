@@ -11,7 +11,7 @@ namespace Zentenix.Define.Player
 		ShortHem,		//短い丈（標準）
 		LongHem,		//長い丈
 		Vertical = 2,
-		Long = 3,
+		Long = LongHem,
 		None = 4,
 	}
 }

@@ -12,12 +12,12 @@ namespace Zentenix.Define.Player
 		Left,	//左
 		Switch,	//両打ち
 		RIGHT = Right,
-		RHP = 3,
-		RightThrows = 4,
-		L = 5,
-		R = 6,
+		RHP = Right,
+		RightThrows = Right,
+		L = Left,
+		R = Right,
 		LEFT = Left,
-		BOTH = 7,
-		Swtich = 8,
+		BOTH = Switch,
+		Swtich = Switch,
 	}
 }

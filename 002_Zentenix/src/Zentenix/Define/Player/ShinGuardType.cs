@@ -10,6 +10,6 @@ namespace Zentenix.Define.Player
 		/// </summary>
 		None,	//なし
 		Exist,	//あり
-		SHIN = 2,
+		SHIN = Exist,
 	}
 }
