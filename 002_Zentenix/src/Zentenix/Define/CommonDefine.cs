@@ -2957,13 +2957,13 @@ namespace Zentenix.Define
 			FIRST_REACTION = Defense,
 			RUNNING = Running,
 			BUNT = Bunt,
-			EMOTIONAL_STRENGTH = EmotionalStrength,
+			EMOTIONAL_STRENGTH = Emotional,
 			BALL_SPEED = BallSpeed,
 			POWER = BallPower,
 			PHYSICAL_STRENGTH = Physical,
 			PITCHES_VARIETY = BreakingBall,
 			CONTROL = BallControl,
-			PITCHER_EMOTIONAL_STRENGTH = 19,
+			PITCHER_EMOTIONAL_STRENGTH = EmotionalStrength,
 			NORMAL = 20,
 		}
 
