@@ -248,6 +248,7 @@ namespace Zentenix.GameServer
 		{
 			HttpListenerRequest request = context.Request;
 			string path = request.Url.AbsolutePath;
+			byte[] asset;
 			if (request.HttpMethod == "GET" && path.StartsWith("/service", StringComparison.Ordinal))
 			{
 				AnswerVersion(context);
@@ -263,10 +264,10 @@ namespace Zentenix.GameServer
 				Say("GET " + path + " -> 200 (blank manifest)");
 				Reply(context, 200, "application/octet-stream", new byte[0]);
 			}
-			else if (request.HttpMethod == "GET" && path.StartsWith("/asset/", StringComparison.Ordinal) && Asset(path) != null)
+			else if (request.HttpMethod == "GET" && path.StartsWith("/asset/", StringComparison.Ordinal) && (asset = Asset(path)) != null)
 			{
 				Say("GET " + path + " -> 200");
-				Reply(context, 200, "application/octet-stream", Asset(path));
+				Reply(context, 200, "application/octet-stream", asset);
 			}
 			else
 			{

@@ -19,24 +19,7 @@ namespace Zentenix.Tests.Jobs
 		public static void LogIn(Game game)
 		{
 			game.Core();
-			LoginSceneWorker.ImportLoginServiceResponce(new LoginService.Response
-			{
-				userInfo = new UserInfo { ownerName = "Owner", ownerLevel = 5 },
-				teamInfo = new TeamInfo { magnification = 1 },
-				pointInfo = new PointInfo(),
-				tutorialInfo = new TutorialInfo(),
-				mapInfo = new List<MapInfo>(),
-				roadInfo = new List<RoadInfo>(),
-				facilityInfo = new List<FacilityInfo>(),
-				taskInfo = new List<TaskInfo>(),
-				effectInfo = new List<EffectInfo>(),
-				eventGroupInfo = new List<EventGroup>(),
-				scoutBonusInfo = new ScoutBonusInfo(),
-				nextGameInfo = new NextGameInfo(),
-				mainIconInfo = new MainIconInfo(),
-				shopInfo = new ShopInfo(),
-				ownerLevelUpInfoList = new List<OwnerLevelUpInfo>(),
-			});
+			LoginSceneWorker.ImportLoginServiceResponce(Jobs4.LoginAnswer(new UserInfo { ownerName = "Owner", ownerLevel = 5 }, new TeamInfo { magnification = 1 }, new PointInfo()));
 			MonoBehaviourSingleton<ApplicationCore>.Instance.OnLogin();
 			Assert.True(game.Run(() => ApplicationCore.dataReady, 15), "master data");
 		}

@@ -12,24 +12,6 @@ namespace Zentenix.Tests.Jobs
 {
 	static class Jobs18
 	{
-		/// <summary>
-		/// The prefab's serialized widgets of a panel: every unset engine/NGUI field (and button of the project's
-		/// UIButtonCustom kind) gets a plain object of that kind under the panel.
-		/// </summary>
-		public static T Fill<T>(T panel) where T : Component
-		{
-			foreach (var f in panel.GetType().GetFields())
-			{
-				if (f.IsStatic || f.IsInitOnly || f.GetValue(panel) != null) continue;
-				var go = new GameObject(f.Name);
-				go.transform.parent = panel.transform;
-				if (f.FieldType == typeof(GameObject)) f.SetValue(panel, go);
-				else if (typeof(Component).IsAssignableFrom(f.FieldType) && (f.FieldType.Assembly != typeof(ApplicationModel).Assembly || f.FieldType == typeof(UIButtonCustom))) f.SetValue(panel, go.AddComponent(f.FieldType));
-				else UnityEngine.Object.Destroy(go);
-			}
-			return panel;
-		}
-
 		/// <summary>A panel of the scene as its prefab holds it: made inactive, its widgets set, then woken.</summary>
 		public static T Panel<T>(Component parent, string name, Action<T> fields = null) where T : Component
 		{
@@ -38,7 +20,7 @@ namespace Zentenix.Tests.Jobs
 			go.transform.parent = parent.transform;
 			var panel = go.AddComponent<T>();
 			if (fields != null) fields(panel);
-			Fill(panel);
+			Jobs12.Widgets(panel);
 			go.SetActive(true);
 			return panel;
 		}

@@ -71,13 +71,6 @@ namespace Zentenix.Tests.Jobs
 			go.transform.parent = panel.transform;
 			return t == typeof(GameObject) ? (object)go : go.AddComponent(t);
 		}
-
-		public static T Panel<T>(GameObject parent, string name) where T : Component
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go.AddComponent<T>();
-		}
 	}
 
 	public class SkillJob
@@ -120,7 +113,7 @@ namespace Zentenix.Tests.Jobs
 			var go = new GameObject("SkillSceneWorker");
 			go.SetActive(false);
 			var worker = go.AddComponent<SkillSceneWorker>();
-			worker.Root = Jobs12.Panel<UIRoot>(go, "UI Root : Skill");
+			worker.Root = Jobs7.Add<UIRoot>(go, "UI Root : Skill");
 			for (int i = 1; i <= 5; i++)
 			{
 				foreach (string widget in new[] { "Button_Minus", "Button_Plus", "Label_Num_NumChangeMaterials", "Set_Materials/Label_NumMaterials1", "Set_Materials/Label_NumMaterials2", "Set_OwnMaterial/Label_OwnMaterials", "Set_YP/Label_NumYP" })
@@ -128,17 +121,17 @@ namespace Zentenix.Tests.Jobs
 					Jobs5.Ui(worker.Root.gameObject, "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Material" + i + "/" + widget);
 				}
 			}
-			var side = Jobs12.Panel<SkillSidePanel>(go, "Panel_Side");
-			side.CenterPanel = Jobs12.Panel<SkillCenterDetailPanel>(go, "Panel_Center");
-			side.CenterPanel.ScrollView = Jobs12.Panel<UIScrollView>(side.CenterPanel.gameObject, "Scroll View");
+			var side = Jobs7.Add<SkillSidePanel>(go, "Panel_Side");
+			side.CenterPanel = Jobs7.Add<SkillCenterDetailPanel>(go, "Panel_Center");
+			side.CenterPanel.ScrollView = Jobs7.Add<UIScrollView>(side.CenterPanel.gameObject, "Scroll View");
 			side.CenterPanel.ScrollView.gameObject.AddComponent<UIGrid>();
 			typeof(SkillSceneWorker).GetField("sidePanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(worker, side);
-			var setting = worker.settingPanel = Jobs12.Panel<SkillSettingPanel>(go, "Panel_Setting");
-			setting.PlayerListPanel = Jobs12.Panel<SelectPlayerListPanel>(setting.gameObject, "PlayerList");
-			setting.SkillListPanel = Jobs12.Panel<SkillSelectListPanel>(setting.gameObject, "SkillList");
-			var list = worker.synthesisPanel = Jobs12.Panel<SkillSynthesisListPanel>(go, "Skill_Synthesis");
+			var setting = worker.settingPanel = Jobs7.Add<SkillSettingPanel>(go, "Panel_Setting");
+			setting.PlayerListPanel = Jobs7.Add<SelectPlayerListPanel>(setting.gameObject, "PlayerList");
+			setting.SkillListPanel = Jobs7.Add<SkillSelectListPanel>(setting.gameObject, "SkillList");
+			var list = worker.synthesisPanel = Jobs7.Add<SkillSynthesisListPanel>(go, "Skill_Synthesis");
 			Jobs5.Ui(list.gameObject, "Tab_Lv/Tab_Lv6").AddComponent<UIButtonCustom>();
-			detail = Jobs12.Panel<SkillSynthesisDetailPanel>(go, "Panel_Detail");
+			detail = Jobs7.Add<SkillSynthesisDetailPanel>(go, "Panel_Detail");
 			detail.SynthesisListPanel = list;
 			detail.SettingPanel = setting;
 			detail.MaterialList = new List<SkillSynthesisDetailPanel.MaterialParamGroup>();
@@ -219,10 +212,10 @@ namespace Zentenix.Tests.Jobs
 			var slot = new GameObject("Setting_" + (i + 1));
 			return new SkillSlotUtility.SkillItem
 			{
-				LockObj = Jobs12.Panel<UISprite>(slot, "Lock").gameObject,
-				EmptyObj = Jobs12.Panel<UISprite>(slot, "Empty").gameObject,
-				SkillIcon = Jobs12.Panel<UISprite>(slot, "Icon"),
-				LevelIcon = Jobs12.Panel<UISprite>(slot, "Level"),
+				LockObj = Jobs7.Add<UISprite>(slot, "Lock").gameObject,
+				EmptyObj = Jobs7.Add<UISprite>(slot, "Empty").gameObject,
+				SkillIcon = Jobs7.Add<UISprite>(slot, "Icon"),
+				LevelIcon = Jobs7.Add<UISprite>(slot, "Level"),
 			};
 		}
 

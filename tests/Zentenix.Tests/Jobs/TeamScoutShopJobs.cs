@@ -32,23 +32,7 @@ namespace Zentenix.Tests.Jobs
 		public static void Login(Game game, int yc = 0)
 		{
 			game.Core();
-			LoginSceneWorker.ImportLoginServiceResponce(new LoginService.Response
-			{
-				userInfo = new UserInfo { ownerLevel = 10 },
-				teamInfo = new TeamInfo { teamId = 3, magnification = 1 },
-				pointInfo = new PointInfo { vm = yc },
-				tutorialInfo = new TutorialInfo(),
-				mapInfo = new List<MapInfo>(),
-				roadInfo = new List<RoadInfo>(),
-				facilityInfo = new List<FacilityInfo>(),
-				taskInfo = new List<TaskInfo>(),
-				effectInfo = new List<EffectInfo>(),
-				eventGroupInfo = new List<EventGroup>(),
-				scoutBonusInfo = new ScoutBonusInfo(),
-				nextGameInfo = new NextGameInfo(),
-				mainIconInfo = new MainIconInfo(),
-				shopInfo = new ShopInfo(),
-			});
+			LoginSceneWorker.ImportLoginServiceResponce(Jobs4.LoginAnswer(new UserInfo { ownerLevel = 10 }, new TeamInfo { teamId = 3, magnification = 1 }, new PointInfo { vm = yc }));
 		}
 
 		public static Jobs3Watch<T> Listen<T>(Cue.Stream stream) where T : Cue

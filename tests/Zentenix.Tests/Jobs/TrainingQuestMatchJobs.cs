@@ -19,26 +19,32 @@ namespace Zentenix.Tests.Jobs
 		{
 			if (team != null)
 			{
-				game.Server.SetAnswer("LoginService", new LoginService.Response
-				{
-					userInfo = new UserInfo(),
-					teamInfo = team,
-					pointInfo = new PointInfo(),
-					tutorialInfo = new TutorialInfo(),
-					mapInfo = new List<MapInfo>(),
-					roadInfo = new List<RoadInfo>(),
-					facilityInfo = new List<FacilityInfo>(),
-					taskInfo = new List<TaskInfo>(),
-					effectInfo = new List<EffectInfo>(),
-					eventGroupInfo = new List<EventGroup>(),
-					scoutBonusInfo = new ScoutBonusInfo(),
-					nextGameInfo = new NextGameInfo(),
-					mainIconInfo = new MainIconInfo(),
-					shopInfo = new ShopInfo(),
-					ownerLevelUpInfoList = new List<OwnerLevelUpInfo>(),
-				});
+				game.Server.SetAnswer("LoginService", LoginAnswer(new UserInfo(), team, new PointInfo()));
 			}
 			game.BootToTop();
+		}
+
+		/// <summary>A LoginService answer for this owner, team and points, its other parts empty.</summary>
+		public static LoginService.Response LoginAnswer(UserInfo user, TeamInfo team, PointInfo points)
+		{
+			return new LoginService.Response
+			{
+				userInfo = user,
+				teamInfo = team,
+				pointInfo = points,
+				tutorialInfo = new TutorialInfo(),
+				mapInfo = new List<MapInfo>(),
+				roadInfo = new List<RoadInfo>(),
+				facilityInfo = new List<FacilityInfo>(),
+				taskInfo = new List<TaskInfo>(),
+				effectInfo = new List<EffectInfo>(),
+				eventGroupInfo = new List<EventGroup>(),
+				scoutBonusInfo = new ScoutBonusInfo(),
+				nextGameInfo = new NextGameInfo(),
+				mainIconInfo = new MainIconInfo(),
+				shopInfo = new ShopInfo(),
+				ownerLevelUpInfoList = new List<OwnerLevelUpInfo>(),
+			};
 		}
 
 		/// <summary>

@@ -24,21 +24,31 @@ namespace Zentenix.Tests.Rules
 		readonly string before = Environment.GetEnvironmentVariable("ZENTENIX_RESOURCES");
 		readonly string folder = Path.Combine(Path.GetTempPath(), "zentenix-text-" + Guid.NewGuid().ToString("N"));
 
-		public FirstTexts(params string[] keysAndTexts)
+		public FirstTexts(params string[] keysAndTexts) : this(Japanese(keysAndTexts))
+		{
+		}
+
+		/// <summary>The table written out whole, its header naming the languages (e.g. "KEY\tjapanese\tenglish\n...").</summary>
+		public FirstTexts(string table)
 		{
 			string resources = before ?? Path.Combine(FindProject(), "Resources");
 			Directory.CreateDirectory(Path.Combine(folder, "Config"));
 			File.Copy(Path.Combine(resources, "Config", "config.txt"), Path.Combine(folder, "Config", "config.txt"));
 			Directory.CreateDirectory(Path.Combine(folder, "Text"));
+			File.WriteAllText(Path.Combine(folder, "Text", DefaultLoadText.FirstText[0] + ".tsv"), table);
+			// The text table is static: drop what earlier tests loaded, so only this file's texts are there.
+			CustomLocalization.LoadTSV("KEY\tjapanese\n", false);
+			Environment.SetEnvironmentVariable("ZENTENIX_RESOURCES", folder);
+		}
+
+		static string Japanese(string[] keysAndTexts)
+		{
 			var tsv = new System.Text.StringBuilder("KEY\tjapanese\n");
 			for (int i = 0; i < keysAndTexts.Length; i += 2)
 			{
 				tsv.Append(keysAndTexts[i]).Append('\t').Append(keysAndTexts[i + 1]).Append('\n');
 			}
-			File.WriteAllText(Path.Combine(folder, "Text", DefaultLoadText.FirstText[0] + ".tsv"), tsv.ToString());
-			// The text table is static: drop what earlier tests loaded, so only this file's texts are there.
-			CustomLocalization.LoadTSV("KEY\tjapanese\n", false);
-			Environment.SetEnvironmentVariable("ZENTENIX_RESOURCES", folder);
+			return tsv.ToString();
 		}
 
 		/// <summary>The repository (the tests build elsewhere, so the way up starts at this source file).</summary>
