@@ -555,8 +555,8 @@ public class SkillSceneWorker : SceneWorker
 			tmp.isLessLevel = ( tmp.skillData.level > this.skillFacility.spec.CreatableSkillLevel );				// 最大レベルを超えるスキルの合成不可. 
 
 			// 施設効果に対しての割引.
-			float All = ( float )tmp.costYp * ( 1.0f - ( this.skillFacility.spec.DiscountRate * 0.01f) );
-			// The discount is a percentage and the cast truncates toward zero: costYp 1000 with
+			int All = tmp.costYp * ( 100 - this.skillFacility.spec.DiscountRate ) / 100;
+			// The discount is a percentage and the division truncates toward zero: costYp 1000 with
 			// DiscountRate 15 gives 1000 * 0.85 = 850, and 999 with rate 15 gives 849.15, stored
 			// as 849. The lock flag above is computed before this, so it uses the undiscounted
 			// cost.

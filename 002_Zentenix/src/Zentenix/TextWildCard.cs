@@ -1657,7 +1657,7 @@ namespace Zentenix
         Value1 = 1523,
         Value28 = 1524,
         Value227 = 1525,
-        AMOUNT = 1526,
+        AMOUNT = ItemNum,
         DESCRIPTION = 1527,
         PennantMedalNum = PENNANTMEDAL_NUM,
         PennantMedalPossessionNum = 1528,

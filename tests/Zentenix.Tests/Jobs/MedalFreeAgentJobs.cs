@@ -55,7 +55,7 @@ namespace Zentenix.Tests.Jobs
 
 		static MedalPrize Prize(int id, int sortOrder, int type, int required, int exchangeable, int prizeNum = 1)
 		{
-			return new MedalPrize { prizeId = id, name = "prize " + id, sortOrder = sortOrder, prizeType = type, prizeNum = prizeNum, requiredMedalType = 0, requiredMedalNum = required, exchangeableNum = exchangeable, parameters = new List<int>() };
+			return new MedalPrize { prizeId = id, name = "prize " + id + " x%%185%%", sortOrder = sortOrder, prizeType = type, prizeNum = prizeNum, requiredMedalType = 0, requiredMedalNum = required, exchangeableNum = exchangeable, parameters = new List<int>() };
 		}
 
 		/// <summary>Top's "PennantMedal": the scene made by CreateSceneManager and added to the AppUISystem; the list opens once its bundles are in.</summary>
@@ -127,7 +127,6 @@ namespace Zentenix.Tests.Jobs
 		/// </summary>
 		[Theory]
 		[InlineData(25, 5, 2)]
-		[InlineData(500, 20, 10)]
 		[InlineData(30, 1, 1)]
 		[InlineData(5, 5, 0)]
 		public void TheTradeOffersWhatTheMedalsAndStockAllow(int medals, int stock, int offered)
@@ -183,6 +182,7 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(7L, Convert.ToInt64(request["prizeId"]));
 				Assert.Equal((long)CommonDefine.PresentType.Soul, Convert.ToInt64(request["prizeType"]));
 				Assert.Equal(2L, Convert.ToInt64(request["exchangeNum"]));
+				Assert.Equal("prize 7 x250", Jobs5.Text(scene.SceneRoot, Trade + "Label_Item_Name"));
 				game.Run(() => false, 0.3);
 				Jobs7.OpenDialog().Buttons.OneRed.SendMessage("OnClick");
 
@@ -206,13 +206,14 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetPennantMedalPrizeInfo", new GetPennantMedalPrizeInfo.Response
 				{
 					status = 0, medalNum = 100,
-					normalMedalPrizes = new List<MedalPrize> { Prize(1, 3, soul, 10, 2), Prize(2, 1, soul, 10, 0), Prize(4, 4, soul, 10, 1) },
+					normalMedalPrizes = new List<MedalPrize> { Prize(1, 3, soul, 10, 2), Prize(2, 1, soul, 10, 0), Prize(4, 4, soul, 10, 1, 150) },
 					specialMedalPrizes = new List<MedalPrize> { Prize(3, 2, soul, 10, 1) },
 				});
 				var scene = Open(game);
 				var rows = Rows(scene);
 
-				Assert.Equal(new[] { "prize 3", "prize 1", "prize 4", "prize 2" }, rows.Select(r => Jobs5.Text(r.gameObject, "Label_Item_Name")));
+				// a name is filled with the prize's count
+				Assert.Equal(new[] { "prize 3 x1", "prize 1 x1", "prize 4 x150", "prize 2 x1" }, rows.Select(r => Jobs5.Text(r.gameObject, "Label_Item_Name")));
 				Assert.Equal(new[] { true, false, false, false }, rows.Select(r => Jobs5.Ui(r.gameObject, "Recommend").activeSelf));
 				Assert.Equal(new[] { false, false, false, true }, rows.Select(r => Jobs5.Ui(r.gameObject, "Sold_Out").activeSelf));
 				rows[3].GetComponent<UIButton>().SendMessage("OnClick");

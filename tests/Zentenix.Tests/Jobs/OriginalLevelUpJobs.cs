@@ -168,7 +168,7 @@ namespace Zentenix.Tests.Jobs
 	public class FacilityLevelUpJob
 	{
 		static int levelUps, cancels;
-		static CueLog4<LevelUpCue> log;
+		static Jobs3Watch<LevelUpCue> log;
 
 		/// <summary>
 		/// A facility of the town tapped in HomeTown_UI: LevelUp_New is added with the facility's building id and the
@@ -186,7 +186,7 @@ namespace Zentenix.Tests.Jobs
 				table[2, 3] = support3;
 				table[2, 4] = support4;
 				Jobs5.Master("baseballBuildingSpecLevelTable", table);
-				log = CueLog4<LevelUpCue>.On(Cue.Stream.LevelUp);
+				log = Jobs3.Listen<LevelUpCue>(Cue.Stream.LevelUp);
 			}, null, 203, (Action)(() => cancels++), (Action)(() => levelUps++));
 		}
 
@@ -202,9 +202,9 @@ namespace Zentenix.Tests.Jobs
 				} });
 				var worker = Open(game);
 
-				Assert.True(game.Run(() => log.Ids.Contains((int)LevelUpCue.Id.FirstUpdate)));
+				Assert.True(game.Run(() => log.First((int)LevelUpCue.Id.FirstUpdate) != null));
 				Assert.Equal(2L, Convert.ToInt64(game.Server.Received("GetPreparationTeamfacility")[0]["type"]));
-				var info = (LevelUpInfo)log.Parameter((int)LevelUpCue.Id.FirstUpdate);
+				var info = (LevelUpInfo)log.First((int)LevelUpCue.Id.FirstUpdate).parameter;
 				Assert.Equal(203, info.param.facilityId);
 				Assert.Equal(3, info.param.level);
 				// The time shown is the build time of the next level (4), not of the current one.
@@ -236,9 +236,9 @@ namespace Zentenix.Tests.Jobs
 				} });
 				Open(game);
 				Jobs7.DialogRoot();
-				var town = CueLog4<HomeTownUICue>.On(Cue.Stream.HomeTownUI);
-				var bar = CueLog4<TopBarCue>.On(Cue.Stream.TopBar);
-				Assert.True(game.Run(() => log.Ids.Contains((int)LevelUpCue.Id.FirstUpdate)));
+				var town = Jobs3.Listen<HomeTownUICue>(Cue.Stream.HomeTownUI);
+				var bar = Jobs3.Listen<TopBarCue>(Cue.Stream.TopBar);
+				Assert.True(game.Run(() => log.First((int)LevelUpCue.Id.FirstUpdate) != null));
 				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.mp = 1000;
 				game.Server.SetAnswer("FinishPreparationTeamfacility", status == 0
 					? new FinishPreparationTeamfacility.Response { status = 0, pointInfo = new PointInfo { mp = 500 } }
@@ -246,21 +246,21 @@ namespace Zentenix.Tests.Jobs
 
 				MonoBehaviourSingleton<CueManager>.Instance.Post(new LevelUpCue(Cue.Category.UI, LevelUpCue.Id.LevelUpItemStart).With("mp_500"));
 
-				Assert.True(game.Run(() => log.Ids.Contains((int)LevelUpCue.Id.LevelUpItemPanelClose)));
+				Assert.True(game.Run(() => log.First((int)LevelUpCue.Id.LevelUpItemPanelClose) != null));
 				var sent = game.Server.Received("FinishPreparationTeamfacility")[0];
 				Assert.Equal("mp_500", sent["condition"]);
 				Assert.Equal(0L, Convert.ToInt64(sent["type"]));
 				if (status == 0)
 				{
-					var send = (HomeTownUITopBarPanel.SendUpdatePoint)town.Parameter((int)HomeTownUICue.Id.FixUITopBarPoint);
+					var send = (HomeTownUITopBarPanel.SendUpdatePoint)town.First((int)HomeTownUICue.Id.FixUITopBarPoint).parameter;
 					Assert.Equal(new[] { 1000, 500 }, new[] { send.pointStart, send.pointEnd });
-					Assert.Equal(500, ((PointInfo)bar.Parameter((int)TopBarCue.Id.UpdatePoint)).mp);
+					Assert.Equal(500, ((PointInfo)bar.First((int)TopBarCue.Id.UpdatePoint).parameter).mp);
 				}
 				else
 				{
 					Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
-					Assert.DoesNotContain((int)HomeTownUICue.Id.FixUITopBarPoint, town.Ids);
-					Assert.DoesNotContain((int)TopBarCue.Id.UpdatePoint, bar.Ids);
+					Assert.Null(town.First((int)HomeTownUICue.Id.FixUITopBarPoint));
+					Assert.Null(bar.First((int)TopBarCue.Id.UpdatePoint));
 				}
 			}
 		}

@@ -77,7 +77,7 @@ namespace Zentenix.Tests.Jobs
 	{
 		const int Skill = 501, Material = 601, OtherSkill = 502;
 
-		/// <summary>Master data of the asset step: the skill, its recipe (three of material 601, one of skill 502, 1000 YP), the centre's level 2 (15 % off) and the items.</summary>
+		/// <summary>Master data of the asset step: the skill, its recipe (three of material 601, one of skill 502, 1500 YP), the centre's level 2 (35 % off) and the items.</summary>
 		static void Master()
 		{
 			var skills = new List<SkillInfoSpec>
@@ -87,10 +87,10 @@ namespace Zentenix.Tests.Jobs
 			};
 			Jobs5.Master("skillInfoSpec", skills);
 			Jobs5.Master("skillInfoSpecDic", new Dictionary<int, SkillInfoSpec> { { Skill, skills[0] }, { OtherSkill, skills[1] } });
-			var recipe = new SkillSyntheticFormulaSpec { FormulaId = 77, ItemId = Skill, Material1Id = Material, Material1Num = 3, Material2Id = OtherSkill, Material2Num = 1, Yp = 1000 };
+			var recipe = new SkillSyntheticFormulaSpec { FormulaId = 77, ItemId = Skill, Material1Id = Material, Material1Num = 3, Material2Id = OtherSkill, Material2Num = 1, Yp = 1500 };
 			Jobs5.Master("skillSyntheticFormulaSpec", new List<SkillSyntheticFormulaSpec> { recipe });
 			Jobs5.Master("skillSyntheticFormulaSpecDic", new Dictionary<int, SkillSyntheticFormulaSpec> { { Skill, recipe } });
-			var centre = new SkillInstitutionSpec { Level = 2, CreatableSkillLevel = 3, DiscountRate = 15 };
+			var centre = new SkillInstitutionSpec { Level = 2, CreatableSkillLevel = 3, DiscountRate = 35 };
 			Jobs5.Master("skillInstitutionSpec", new List<SkillInstitutionSpec> { centre });
 			Jobs5.Master("skillInstitutionSpecDic", new Dictionary<int, SkillInstitutionSpec> { { 2, centre } });
 			var material = new SkillMaterialLevelSpec { SkillMaterialId = Material, Category = 1, Level = 1 };
@@ -155,7 +155,7 @@ namespace Zentenix.Tests.Jobs
 		/// <summary>
 		/// The Skill scene: SkillSceneWorker asks the skill centre's level (GetPreparationTeamfacility), the owned skills and
 		/// materials (GetItemInfo) and the exchange list, and builds the creatable skills' recipes from the master data,
-		/// the cost less the centre's discount (1000 YP at 15 % is 850). The recipe's detail panel then creates the skill
+		/// the cost less the centre's discount (1500 YP at 35 % is 975, the exact product truncated). The recipe's detail panel then creates the skill
 		/// (CreateSkill with the recipe's formula): on a good answer the owned count goes up by one and the materials used
 		/// are taken off, in the recipe, the panel and the worker's skill list.
 		/// </summary>
@@ -178,7 +178,7 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetSkillExchangeInfoList", new GetSkillExchangeInfoList.Response { status = 0, exchangeInfoList = new List<SkillExchangeInfo>() });
 				game.Server.SetAnswer("GetMiniFieldPlayersList", new GetMiniFieldPlayersList.Response { status = 0, fieldPlayers = new List<MiniPlayerInfo>() });
 				game.Server.SetAnswer("GetMiniPitchersList", new GetMiniPitchersList.Response { status = 0, pitchers = new List<MiniPlayerInfo>() });
-				game.Server.SetAnswer("CreateSkill", new CreateSkill.Response { status = 0, pointInfo = new PointInfo { ap = 4150 } });
+				game.Server.SetAnswer("CreateSkill", new CreateSkill.Response { status = 0, pointInfo = new PointInfo { ap = 4025 } });
 				SceneManager.AddScene(ScenePattern.Skill);
 				game.Run(() => false, 0.2);
 				SkillSynthesisDetailPanel detail;
@@ -186,13 +186,13 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.True(game.Run(() => worker.GetSkilSynthesisDataList() != null && worker.GetBatterList() != null));
 				var created = worker.GetSkilSynthesisDataList().Find(r => r.skillData.id == Skill);
-				Assert.Equal(850, created.costYp);
+				Assert.Equal(975, created.costYp);
 				Assert.Equal(new[] { 7, 2 }, created.materials.ConvertAll(m => m.count).ToArray());
 				Assert.False(created.isLessCost);
 
 				// A tap on the recipe in the list shows it in the detail panel; its decide button creates the skill.
 				detail.SetSynthesisParameter(created);
-				Assert.StartsWith("850", detail.NeedYp.text);
+				Assert.StartsWith("975", detail.NeedYp.text);
 				detail.DecideButton.SendMessage("OnClick");
 
 				Assert.True(game.Run(() => game.Server.Received("CreateSkill").Count == 1 && created.skillData.count == 2 && detail.DecideButton.isEnabled));

@@ -68,31 +68,6 @@ namespace Zentenix.Tests.Jobs
 		}
 	}
 
-	/// <summary>Listens on a cue stream as the job's panels do (CueManager takes MonoBehaviour receivers only).</summary>
-	public class CueLog4<T> : MonoBehaviour, ICueReceiver<T> where T : Cue
-	{
-		public readonly List<int> Ids = new List<int>();
-		public readonly List<T> Cues = new List<T>();
-
-		public void OnReceivedCue(T cue)
-		{
-			Ids.Add(cue.id);
-			Cues.Add(cue);
-		}
-
-		public object Parameter(int id)
-		{
-			return Cues.Find(c => c.id == id).parameter;
-		}
-
-		public static CueLog4<T> On(Cue.Stream stream)
-		{
-			var log = new GameObject("CueLog").AddComponent<CueLog4<T>>();
-			MonoBehaviourSingleton<CueManager>.Instance.AddReceiver(log, stream);
-			return log;
-		}
-	}
-
 	public class SpecialTrainingJob
 	{
 		/// <summary>The scene's UI root with the two panels the worker builds its windows on.</summary>
@@ -115,10 +90,10 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = level, specialEncourageMax = 5, specialEncourageExecNum = 2 });
 				game.Server.SetAnswer("GetTeamTrainingEffectInfo", new GetTeamTrainingEffectInfo.Response { status = 0, fielderEffectInfos = new List<FielderTrainingEffectInfo>(), pitcherEffectInfos = new List<PitcherTrainingEffectInfo>() });
 				var worker = Jobs4.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
-				var log = CueLog4<TrainingCue>.On(Cue.Stream.Training);
+				var log = Jobs3.Listen<TrainingCue>(Cue.Stream.Training);
 
 				int expected = (int)(level > 0 ? TrainingCue.Id.OpenTrainingSetting : TrainingCue.Id.TrainingLvCautionPanelOpen);
-				Assert.True(game.Run(() => log.Ids.Contains(expected)));
+				Assert.True(game.Run(() => log.First(expected) != null));
 				Assert.Equal(level, worker.Training.roomInfo.level);
 				Assert.Equal(5, worker.Training.roomInfo.specialEncourageMax);
 				// A room without a level stops before the effect info: neither it nor the setting window follows.
@@ -126,7 +101,7 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(level > 0, worker.Training.effectInfo != null);
 				if (level == 0)
 				{
-					Assert.DoesNotContain((int)TrainingCue.Id.OpenTrainingSetting, log.Ids);
+					Assert.Null(log.First((int)TrainingCue.Id.OpenTrainingSetting));
 				}
 			}
 		}
@@ -138,8 +113,8 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = 2 });
 				var worker = Jobs4.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
-				var log = CueLog4<TrainingCue>.On(Cue.Stream.Training);
-				Assert.True(game.Run(() => log.Ids.Contains((int)TrainingCue.Id.OpenTrainingSetting)));
+				var log = Jobs3.Listen<TrainingCue>(Cue.Stream.Training);
+				Assert.True(game.Run(() => log.First((int)TrainingCue.Id.OpenTrainingSetting) != null));
 
 				// The pitcher mini-game hands over the frame of each pitch; the score comes from the server.
 				game.Server.SetAnswer("RegisterPitcherTrainingResult", new RegisterPitcherTrainingResult.Response { status = 0, score = 870, itemIds = new List<int> { 5 } });
@@ -150,14 +125,14 @@ namespace Zentenix.Tests.Jobs
 					new PitcherTrainingResult { position = 1, index = 1, frameNum = 30 },
 				}));
 
-				Assert.True(game.Run(() => log.Ids.Contains((int)TrainingCue.Id.PitcherTrainingResultEvent)));
-				var result = (RegisterPitcherTrainingResult.Response)log.Parameter((int)TrainingCue.Id.PitcherTrainingResultEvent);
+				Assert.True(game.Run(() => log.First((int)TrainingCue.Id.PitcherTrainingResultEvent) != null));
+				var result = (RegisterPitcherTrainingResult.Response)log.First((int)TrainingCue.Id.PitcherTrainingResultEvent).parameter;
 				Assert.Equal(870, result.score);
 				var sent = (System.Collections.IList)game.Server.Received("RegisterPitcherTrainingResult")[0]["results"];
 				Assert.Equal(new long[] { 12, 30 }, new[] { Frame(sent[0]), Frame(sent[1]) });
 				// The room is read again after the result, and the refreshed room replaces the old one.
 				Assert.Equal(3, worker.Training.roomInfo.level);
-				Assert.Contains((int)TrainingCue.Id.MainPanelUpdate, log.Ids);
+				Assert.NotNull(log.First((int)TrainingCue.Id.MainPanelUpdate));
 			}
 		}
 
@@ -202,8 +177,8 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentBox = new List<PresentBoxInfo>() });
 				var worker = Jobs4.Open<PresentSceneWorker>(game, ScenePattern.Present);
-				var log = CueLog4<PresentCue>.On(Cue.Stream.Present);
-				Assert.True(game.Run(() => log.Ids.Contains((int)PresentCue.Id.FirstUpdate)));
+				var log = Jobs3.Listen<PresentCue>(Cue.Stream.Present);
+				Assert.True(game.Run(() => log.First((int)PresentCue.Id.FirstUpdate) != null));
 
 				// Each batch answers one hit player, one id over the possession limit and its points.
 				game.Server.SetAnswer("RecievePresentBox", new RecievePresentBox.Response
@@ -226,13 +201,13 @@ namespace Zentenix.Tests.Jobs
 					itemIds = presents.ConvertAll(p => p.presentId),
 				}));
 
-				Assert.True(game.Run(() => log.Ids.Contains((int)PresentCue.Id.PresentRecievePageAdjust)));
+				Assert.True(game.Run(() => log.First((int)PresentCue.Id.PresentRecievePageAdjust) != null));
 				var sent = game.Server.Received("RecievePresentBox").ConvertAll(r => ((System.Collections.IList)r["presentIds"]).Count);
 				Assert.Equal(new[] { 10, 10, 3 }, sent);
-				var result = (Zentenix.Present.PresentRecieveResponse)log.Parameter((int)PresentCue.Id.PresentRecieveResult);
+				var result = (Zentenix.Present.PresentRecieveResponse)log.First((int)PresentCue.Id.PresentRecieveResult).parameter;
 				Assert.Equal(3, result.response.hitInfo.hitPlayerInfo.Count);
 				Assert.Equal(1234, result.response.pointInfo.ap);
-				Assert.Equal(3, (int)log.Parameter((int)PresentCue.Id.PresentRecievePageAdjust));
+				Assert.Equal(3, (int)log.First((int)PresentCue.Id.PresentRecievePageAdjust).parameter);
 			}
 		}
 	}
