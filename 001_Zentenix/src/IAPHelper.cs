@@ -53,7 +53,7 @@ namespace Zentenix
 			}
 		}
 
-		/// <summary>Buys a product; onEnd gets the store result once the server has delivered it (Purchase) or the purchase failed.</summary>
+		/// <summary>Buys a product; onEnd gets Success once the server has delivered it, else the store's result or Error.</summary>
 		public static void BuyProduct(string productId, Action<IAP.Result> onEnd)
 		{
 			if (instance == null)
@@ -176,7 +176,7 @@ namespace Zentenix
 				}
 				AppAdUtility.SendLtv(AppAdUtility.Ltv.PurchaseTsukutama, buyItemPrice);
 				AppAdUtility.SendEventPurchase(AppAdUtility.EventPurchase.PurchaseTsukutama, buyItemPrice);
-				if (onEnd != null) onEnd(IAP.Result.Purchase);
+				if (onEnd != null) onEnd(IAP.Result.Success);
 			}
 			else
 			{

@@ -1,6 +1,6 @@
-// Stand-in for the game's server, run on its own: serves StandInServer on 127.0.0.1 until killed.
+// Stand-in for the game's server, run on its own: serves StandInServer on 127.0.0.1 until stopped (Ctrl+C).
 //   dotnet run --project stubs/GameServer -- --port 8790 [--users users.json]
-// Without --port it takes a free port. Resources/Config/config.txt points the client at port 8790.
+// Without --port it takes a free port; --users keeps the registered device keys in that file across runs.
 using System;
 using System.Threading;
 

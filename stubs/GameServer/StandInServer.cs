@@ -1,8 +1,9 @@
-// Stand-in for the game's server (the version API and the "api/<Name>/" MsgPack services): a plain
-// HTTP server on 127.0.0.1 that lets the client's code run. It is not the game's server: every service
-// gets its own Response class back, empty (result 0, userId and session set, lists empty), unless a
-// test handed it an answer first. LoginService keeps the device keys it registered; nothing else is kept. Its asset
-// folder serves a blank manifest and the bundles a test hands it.
+// Stand-in for the game's server: a plain HTTP server on 127.0.0.1. It answers the version check (GET service/?ver=)
+// with its own address as API and asset host, and each "api/<Name>/" MsgPack service with the answer a test handed it,
+// else with that service's own Response class, empty (result 0, userId and session set, lists empty). LoginService
+// registers new device keys and logs known ones in. The store receipt services (GooglePlayVerify, iTunesRegistReceipt)
+// are refused (status ErrorShopSC) unless a test answers them itself. The asset folder serves a blank manifest and the
+// bundles a test hands it. It records what each service was sent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,17 +23,6 @@ namespace Zentenix.GameServer
 	public class StandInServer : IDisposable
 	{
 		/// <summary>
-		/// LoginService status for an unknown device key sent with create=0, used while the client's
-		/// ProtocolStatusCode has no LOGIN_NOT_REGIST: 1125 is its ErrorLoginServiceNotRegistered.
-		/// </summary>
-		public const int LoginNotRegistDefault = 1125;
-
-		/// <summary>
-		/// Values a test puts here replace those of the version check's JSON answer (e.g. "maintenance").
-		/// </summary>
-		public readonly Dictionary<string, object> VersionAnswer = new Dictionary<string, object>();
-
-		/// <summary>
 		/// One line per request, when set.
 		/// </summary>
 		public Action<string> Log;
@@ -44,7 +34,6 @@ namespace Zentenix.GameServer
 		readonly Dictionary<string, object> answers = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, int> results = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 		readonly Dictionary<string, byte[]> assets = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
-		readonly Dictionary<string, int> statuses = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 		readonly List<KeyValuePair<string, Dictionary<string, object>>> received = new List<KeyValuePair<string, Dictionary<string, object>>>();
 		readonly ObjectPacker packer = new ObjectPacker();
 		Dictionary<string, Type> responseTypes;
@@ -144,12 +133,6 @@ namespace Zentenix.GameServer
 		public void SetResult(string name, int result)
 		{
 			lock (gate) { results[name] = result; }
-		}
-
-		/// <summary>The "status" the named service answers with (what the callers check).</summary>
-		public void SetStatus(string name, int status)
-		{
-			lock (gate) { statuses[name] = status; }
 		}
 
 		/// <summary>
@@ -318,10 +301,6 @@ namespace Zentenix.GameServer
 				{ "localnotification_mode", 1 }, { "eventskip_mode", 1 }, { "matchpreview_mode", 1 },
 				{ "charge_mode", 1 }, { "service_mode", 0 },
 			};
-			lock (gate)
-			{
-				foreach (var v in VersionAnswer) info[v.Key] = v.Value;
-			}
 			Say("GET service/?ver=" + ver);
 			Reply(context, 200, "application/json", Encoding.UTF8.GetBytes(JsonSerializer.Serialize(info)));
 		}
@@ -401,7 +380,15 @@ namespace Zentenix.GameServer
 				session = userId == null ? null : Guid.NewGuid().ToString("N");
 				if (userId == null)
 				{
-					status = LoginNotRegist();
+					status = (int)ProtocolStatusCode.LOGIN_NOT_REGIST;
+				}
+			}
+			else if (IsReceipt(name))
+			{
+				// No store takes payment here: a receipt is refused unless the test answers it itself.
+				lock (gate)
+				{
+					if (!answers.ContainsKey(name)) status = (int)ProtocolStatusCode.ErrorShopSC;
 				}
 			}
 
@@ -420,7 +407,6 @@ namespace Zentenix.GameServer
 			{
 				int code;
 				if (results.TryGetValue(name, out code)) Set(answer, "result", code);
-				if (statuses.TryGetValue(name, out code)) Set(answer, "status", code);
 			}
 			return answer;
 		}
@@ -494,14 +480,11 @@ namespace Zentenix.GameServer
 			Set(answer, "apiResponse", list);
 		}
 
-		int LoginNotRegist()
+		/// <summary>The services that have the server check a store receipt and credit the purchase (IAPHelper.CoDeliver).</summary>
+		static bool IsReceipt(string name)
 		{
-			Type codes = FindType("Zentenix.ProtocolStatusCode");
-			if (codes != null && Enum.IsDefined(codes, "LOGIN_NOT_REGIST"))
-			{
-				return Convert.ToInt32(Enum.Parse(codes, "LOGIN_NOT_REGIST"));
-			}
-			return LoginNotRegistDefault;
+			return string.Equals(name, "GooglePlayVerify", StringComparison.OrdinalIgnoreCase)
+				|| string.Equals(name, "iTunesRegistReceipt", StringComparison.OrdinalIgnoreCase);
 		}
 
 		/// <summary>
@@ -584,16 +567,6 @@ namespace Zentenix.GameServer
 				}
 			}
 			return map;
-		}
-
-		static Type FindType(string fullName)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.IsDynamic ? null : a.GetType(fullName);
-				if (t != null) return t;
-			}
-			return null;
 		}
 
 		static object Field(Dictionary<string, object> fields, string name)

@@ -1,6 +1,5 @@
 // Job tests (issue 14) for jobs 8-10 and 13-15: team organisation (my-sets), scout, shop, study abroad, support centre
-// and contract extension, each through its own worker, service and handler. Skills (12) and free-agent signing (16)
-// have none yet: both workers wait for ApplicationCore.dataReady and the master data before any request.
+// and contract extension, each through its own worker, service and handler.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -158,13 +157,14 @@ namespace Zentenix.Tests.Jobs
 				// no dream scout summary in the answer: the worker puts an empty one in the model
 				Assert.NotNull(MonoBehaviourSingleton<ApplicationModel>.Instance.dreamScoutSummary);
 
-				// 1509 is not an error for a draw: the caller gets the answer and no error dialog
+				// 1509 (the discount has ended) is not an error for a draw: the caller gets the answer and no error dialog
+				Jobs7.DialogRoot();
 				game.Server.SetAnswer("PlayScout", new PlayScout.Response { status = 1509, hitPlayerInfos = new List<HitScoutPlayerInfo>() });
 				PlayScout.Response drawn = null;
 				worker.RequestGetPlayInfo(11, 10, r => drawn = r);
 
 				Assert.True(game.Run(() => drawn != null));
-				Assert.Equal(1509, drawn.status);
+				Assert.False(game.Run(() => Jobs7.OpenDialog() != null, 0.5));
 				var sent = game.Server.Received("PlayScout")[0];
 				Assert.Equal(11, Jobs3.Field(sent, "scoutId"));
 				Assert.Equal(10, Jobs3.Field(sent, "count"));
@@ -216,46 +216,124 @@ namespace Zentenix.Tests.Jobs
 			}
 		}
 
+		/// <summary>
+		/// A paid-currency offer bought on a phone, as the offer's row does it there (its CoBuyTukutama takes this
+		/// branch when Application.isMobilePlatform; the engine stand-in is a desktop player): IAPHelper first delivers
+		/// what is pending, sending the receipt an earlier purchase stored to GooglePlayVerify, then buys the offer's
+		/// product. No store pays here: the receipt is refused and stays stored for the next retry, the store refuses
+		/// the purchase, so no receipt of it is sent and no success is shown. Once the store pays and the server
+		/// credits (the test's own answers), both receipts are delivered and dropped and the success is shown.
+		/// </summary>
 		[Fact]
-		public void APaidCurrencyPurchaseTheStoreDoesNotPayIsRefusedAndNothingIsCredited()
+		public void APaidCurrencyPurchaseIsDeliveredOnlyWhenTheStorePaysAndTheServerCredits()
 		{
 			using (var game = new Game())
 			{
 				Jobs3.Login(game, 500);
-				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
-				int before = model.pointInfo.vm;
-				// ApplicationCore adds the purchase helper on a phone
+				Jobs7.DialogRoot();
+				const string stored = "userId,{\"productId\":\"tsukutama_100\"},sig1";
+				PlayerPrefs.SetString("receipt", stored);
+				// ApplicationCore adds the purchase helper on a phone; the row belongs to the open shop
 				new GameObject("IAPHelper").AddComponent<IAPHelper>();
-				Zentenix.Define.IAP.Result? result = null;
+				new GameObject("ShopTsukutamaHelper").AddComponent<ShopTsukutamaHelper>();
+				var row = new GameObject("Row");
+				row.SetActive(false);
+				var item = row.AddComponent<ShopTsukutamaListItem>();
+				var offer = new ScItem { productId = "tsukutama_500", price = 480 };
+				bool done = false;
+				System.Collections.IEnumerator Step(string name, params object[] args)
+				{
+					return (System.Collections.IEnumerator)typeof(ShopTsukutamaListItem).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(item, args);
+				}
+				System.Collections.IEnumerator OnAPhone()
+				{
+					yield return Step("CoRetryBuyTsukutamaMobile");
+					yield return Step("CoBuyTsukutamaMobile", offer);
+					done = true;
+				}
 
-				IAPHelper.BuyProduct("tsukutama_100", r => result = r);
+				MonoBehaviourSingleton<ApplicationCore>.Instance.StartCoroutine(OnAPhone());
 
-				Assert.True(game.Run(() => result != null, 5));
-				Assert.NotEqual(Zentenix.Define.IAP.Result.Purchase, result.Value);
-				Assert.Empty(game.Server.Received("GooglePlayVerify"));
-				Assert.Equal(before, model.pointInfo.vm);
+				Assert.True(game.Run(() => done));
+				var sent = Assert.Single(game.Server.Received("GooglePlayVerify"));
+				Assert.Equal("{\"productId\":\"tsukutama_100\"}", sent["signeddata"]);
+				Assert.Equal("sig1", sent["signature"]);
+				Assert.Equal("tsukutama_100", sent["productid"]);
+				Assert.Equal(stored, PlayerPrefs.GetString("receipt", ""));
+				Assert.False(game.Run(() => Jobs7.OpenDialog() != null, 0.5));
+
+				Binding.Instance.paidReceipt = "{\"productId\":\"tsukutama_500\"},sig2";
+				try
+				{
+					game.Server.SetAnswer("GooglePlayVerify", new GooglePlayVerify.Response());
+					done = false;
+					MonoBehaviourSingleton<ApplicationCore>.Instance.StartCoroutine(OnAPhone());
+
+					Assert.True(game.Run(() => done && Jobs7.OpenDialog() != null));
+					var bought = game.Server.Received("GooglePlayVerify")[2];
+					Assert.Equal("tsukutama_500", bought["productid"]);
+					Assert.Equal("sig2", bought["signature"]);
+					Assert.Equal("", PlayerPrefs.GetString("receipt", ""));
+				}
+				finally
+				{
+					Binding.Instance.paidReceipt = null;
+				}
 			}
 		}
 
+		/// <summary>
+		/// A currency gacha drawn from its row in the shop list: after the confirmation the row asks PlayGacha for that
+		/// gacha and button, and the result scene plays the draw from the answer; with no card in it, the bonus panel
+		/// comes next and shows the answer's bonus points with thousands separators.
+		/// </summary>
 		[Fact]
-		public void AGachaResultsBonusPointsAreShownWithThousandsSeparators()
+		public void AGachaDrawnFromTheShopShowsTheBonusPointsOfTheAnswer()
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game, 100);
-				var bonus = Jobs3.Worker<ShopGachaYPBonusPanel>(p => p.widgets = new ShopGachaYPBonusPanel.Widgets
+				Menu.LogIn(game);
+				Jobs7.DialogRoot();
+				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.vm = 500;
+				game.Server.SetAnswer("PlayGacha", new PlayGacha.Response { giftYP = 1234567, resultList = new List<GachaResult>(), pointInfo = new PointInfo { vm = 200 } });
+				var shop = new GameObject("Shop").transform;
+				var item = Jobs18.Panel<ShopGachaListItem>(shop, "Item", w =>
 				{
-					labelYP = new GameObject("Label_YP").AddComponent<UILabel>(),
-					buttonTouch = new GameObject("Button_Touch").AddComponent<UIButton>(),
+					Jobs7.Add<UISprite>(w.gameObject, "Icon_New");
+					Jobs7.Add<UILabel>(w.gameObject, "Label_Text_Time");
 				});
-				bonus.widgets.buttonTouch.gameObject.AddComponent<BoxCollider>();
+				var play = new GachaPlayInfo { buttonId = 2, gachaType = 1, price = 300, playCount = 5, selectBonusInfo = new List<GachaSelectBonusInfo>() };
+				var list = new GameObject("ShopGachaPanel");
+				list.SetActive(false);
+				item.UpdateWidgets(new GachaInfo { gachaId = 40, playInfo = new List<GachaPlayInfo> { play } }, list.AddComponent<ShopGachaPanel>());
+				game.Run(() => false, 0.1);
 
-				// what ShopGachaSceneWorker does with a PlayGacha answer whose giftYP > 0 once every card was shown
-				// (the worker itself waits for ApplicationCore.dataReady, which only the boot's master-data load sets)
-				bonus.Open(1234567);
+				item.Buttons.BuyOne.SendMessage("OnClick");
+				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				game.Run(() => false, 0.3);
+				Jobs7.OpenDialog().Buttons.TwoRed.SendMessage("OnClick");
+				// the answer counts the play off the row, then the row adds the result scene
+				Assert.True(game.Run(() => play.playCount == 4));
+				var sent = game.Server.Received("PlayGacha")[0];
+				Assert.Equal(40, Jobs3.Field(sent, "gachaId"));
+				Assert.Equal(2, Jobs3.Field(sent, "buttonId"));
+				game.Run(() => false, 0.2);
 
-				Assert.Equal("1,234,567", bonus.widgets.labelYP.text);
-				Assert.False(bonus.widgets.buttonTouch.isEnabled);
+				// the ShopGacha scene's worker and panels; a touch starts the draw, which then runs on the clock
+				var worker = Jobs3.Worker<ShopGachaSceneWorker>(w =>
+				{
+					w.panelEvent = Jobs18.Panel<ShopGachaEventPanel>(w, "Event");
+					w.panelResult = Jobs18.Panel<ShopGachaResultPanel>(w, "Result");
+					w.panelYPBonus = Jobs18.Panel<ShopGachaYPBonusPanel>(w, "Bonus");
+					Jobs12.Widgets(w);
+				});
+				worker.panelEvent.effect1.buttonTouch.gameObject.AddComponent<BoxCollider>();
+				worker.panelYPBonus.widgets.buttonTouch.gameObject.AddComponent<BoxCollider>();
+				game.Run(() => false, 0.2);
+				worker.panelEvent.effect1.buttonTouch.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => worker.panelYPBonus.widgets.labelYP.text != "", 10));
+				Assert.Equal("1,234,567", worker.panelYPBonus.widgets.labelYP.text);
 			}
 		}
 	}
@@ -329,6 +407,7 @@ namespace Zentenix.Tests.Jobs
 		[Fact]
 		public void ShowsTheTicketsLeftAndExtendsTheChosenContracts()
 		{
+			using (new Rules.FirstTexts(TextId.ERROR_SERVER_WITH_CODE, "Server error %%3%%"))
 			using (var game = new Game())
 			{
 				Jobs3.Login(game);
@@ -342,13 +421,14 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(3, worker.TicketCount.Fielder);
 				Assert.Equal(2, worker.TicketCount.Pitcher);
 
-				// a refusal from the server still reaches the caller, after the error dialog
+				// a refusal from the server shows the error dialog with its status and still reaches the caller
+				Jobs7.DialogRoot();
 				game.Server.SetAnswer("ExtensionContract", new ExtensionContract.Response { status = 601 });
 				ExtensionContract.Response answer = null;
 				worker.RequestExtensionContract(new List<long> { 21, 22 }, new List<long> { 5 }, r => answer = r);
 
-				Assert.True(game.Run(() => answer != null));
-				Assert.Equal(601, answer.status);
+				Assert.True(game.Run(() => answer != null && Jobs7.OpenDialog() != null));
+				Assert.Equal("Server error 601", Jobs7.OpenDialog().Explanation);
 				var sent = game.Server.Received("ExtensionContract")[0];
 				Assert.Equal(new List<object> { 21L, 22L }, ((System.Collections.IEnumerable)sent["playerId"]).ToLongs());
 			}
