@@ -75,44 +75,44 @@ namespace Zentenix
 				_makeSerifList(serifList, response.players);
 				for (int i = 0; i < response.players.Count; ++i)
 				{
-				var playerSpec1 = response.players[i];
-				// A skill adds text only when its groupId differs from the previous non-null
-				// skill's. Runs of the same group give one line, but a group that comes back after
-				// another group is added again.
-				long type = 0;
-				foreach (var Skill in playerSpec1.GetSkillSpecs())
-				{
-					if (Skill == null)
+					var playerSpec1 = response.players[i];
+					// A skill adds text only when its groupId differs from the previous non-null
+					// skill's. Runs of the same group give one line, but a group that comes back after
+					// another group is added again.
+					long type = 0;
+					foreach (var Skill in playerSpec1.GetSkillSpecs())
 					{
-						continue;
-					}
+						if (Skill == null)
+						{
+							continue;
+						}
 
-					if (type != Skill.groupId)
-					{
-						// The wildcard must be set before GetText, because the text fills its
-						// placeholder from the current wildcard value.
-						SetWildCard(TextWildCard.SkillInfoName, Skill.name);
-						serifList[i] += GetText(TextId.ABROAD_SHAKERESULTSECRETARY_SERIF_PLUS_WC);
-						type = Skill.groupId;
+						if (type != Skill.groupId)
+						{
+							// The wildcard must be set before GetText, because the text fills its
+							// placeholder from the current wildcard value.
+							SetWildCard(TextWildCard.SkillInfoName, Skill.name);
+							serifList[i] += GetText(TextId.ABROAD_SHAKERESULTSECRETARY_SERIF_PLUS_WC);
+							type = Skill.groupId;
+						}
 					}
-				}
-				// Reset so the first filtered skill always differs from the start value, unless
-				// its groupId is 0.
-				type = 0;
-				foreach (var filterdSkill in playerSpec1.GetFilterdSkillSpecs())
-				{
-					if (filterdSkill == null)
+					// Reset so the first filtered skill always differs from the start value, unless
+					// its groupId is 0.
+					type = 0;
+					foreach (var filterdSkill in playerSpec1.GetFilterdSkillSpecs())
 					{
-						continue;
-					}
+						if (filterdSkill == null)
+						{
+							continue;
+						}
 
-					if (type != filterdSkill.groupId)
-					{
-						SetWildCard(TextWildCard.SkillInfoName, filterdSkill.name);
-						serifList[i] += GetText(TextId.ABROAD_SHAKERESULTSECRETARY_SERIF_MINUS_WC);
-						type = filterdSkill.groupId;
+						if (type != filterdSkill.groupId)
+						{
+							SetWildCard(TextWildCard.SkillInfoName, filterdSkill.name);
+							serifList[i] += GetText(TextId.ABROAD_SHAKERESULTSECRETARY_SERIF_MINUS_WC);
+							type = filterdSkill.groupId;
+						}
 					}
-				}
 				}
 
 				// The returning players are registered before the callback, so the caller sees the

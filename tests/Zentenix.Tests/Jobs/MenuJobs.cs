@@ -1,5 +1,6 @@
 // Job tests (issue 14) for jobs 24, 26, 32, 38, 39 and 41: login bonus and passport, options, information, item
-// inventory, shortcut menu and logout, each through its own worker or window. (Jobs 3 and 34 have no test here yet.)
+// inventory, shortcut menu and logout, each through its own worker or window. (Jobs 3 and 34 are tested in TopJobs.cs
+// and TutorialJobs.cs.)
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,6 +8,7 @@ using Xunit;
 using Zentenix.Define;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using Zentenix.Tests.Rules;
 
 namespace Zentenix.Tests.Jobs
 {
@@ -118,6 +120,11 @@ namespace Zentenix.Tests.Jobs
 
 	public class PassportJob
 	{
+		/// <summary>
+		/// The login's passport event (HOMETOWN_TSUKUDAMA) in the event player: it asks GetTsukudamaPassportData and
+		/// PresentTsukudamaPassport in one batch, loads the passport scene from its bundle and opens the window with the
+		/// answer; the player goes on when the window is closed.
+		/// </summary>
 		[Fact]
 		public void StampsTheDaysTakenAndGreysTheDaysThePassCannotReach()
 		{
@@ -125,39 +132,52 @@ namespace Zentenix.Tests.Jobs
 			{
 				Menu.LogIn(game);
 				game.Server.SetAnswer("GetTsukudamaPassportData", new GetTsukudamaPassportData.Response { status = 0, dayCount = 5, getCount = 3, endCount = 30, startAt = "2031/04/01", endAt = "2031/04/30" });
-				var root = new GameObject("ui_root_loginbonustsukutamapass");
-				var set = Menu.Window(root, "Panel_Set_TsukutamaPass", "Panel_TsukutamaPass");
-				var pass = set.FindChildPath("Panel_TsukutamaPass");
-				Menu.Add<UILabel>(pass, "Label_Limit");
+				game.Server.SetAnswer("GetUnknownGames", new GetUnknownGames.Response { status = 0, gameResults = new List<GameResult>() });
+				var prefab = new GameObject(TsukudamaPassportSceneManager.m_uiRootTsukudamaPassportPrefabName);
+				prefab.SetActive(false);
+				var set = Menu.Window(prefab, "Panel_Set_TsukutamaPass", "Panel_TsukutamaPass");
+				Menu.Add<UILabel>(set, "Panel_TsukutamaPass/Label_Limit");
+				Menu.Add<UIButton>(set, "Panel_TsukutamaPass/Button_Close");
 				for (int day = 1; day <= 30; day++)
 				{
-					string panel = "Panel_Set_Bonus/Panel_Bonus_Day" + day;
-					Menu.Path(pass, panel + "/Icon_Get");
-					Menu.Add<UISprite>(pass, panel + "/Bonus_BG");
-					Menu.Add<UILabel>(pass, panel + "/Label_Num_Day");
+					string panel = "Panel_TsukutamaPass/Panel_Set_Bonus/Panel_Bonus_Day" + day;
+					Menu.Path(set, panel + "/Icon_Get").SetActive(false); // the stamp, hidden until a day is taken
+					Menu.Add<UISprite>(set, panel + "/Bonus_BG");
+					Menu.Add<UILabel>(set, panel + "/Label_Num_Day");
 				}
-				var service = new GetTsukudamaPassportData();
-				ProtocolManager.Request(service);
-				Assert.True(game.Run(() => service.isDone));
-				var manager = new TsukudamaPassportSceneManager(root);
-				bool initialized = false;
-				manager.onInitialized += (s, a) => initialized = true;
-				MonoBehaviourSingleton<ApplicationCore>.Instance.GetAppUISystem().AddUIScene(manager);
-				manager.InitializeUI();
-				manager.Start(service.response);
-				game.Run(() => false, 0.5);
-
-				Assert.True(initialized);
+				game.Server.SetAsset("operation/loginbonustsukutamapass", AssetBundle.Build(prefab));
+				var passport = new EventInfo { eventId = 1, userEventId = 31, specificOperation = (int)Zentenix.Define.Event.SpecificOperation.HOMETOWN_TSUKUDAMA, effectSet = new EventEffectSet() };
+				// A layered window of the screen the player starts over (WindowManager darkens behind the newest one).
+				var screen = new GameObject("Panel_Main");
+				screen.transform.parent = MonoBehaviourSingleton<WindowManager>.Instance.Root.transform;
+				screen.AddComponent<UIPanel>();
+				screen.AddComponent<UILayeredWindow>().EnableLayered();
+				var worker = Menu.Open<EventPlayerSceneWorker>(game, ScenePattern.EventPlayer);
+				worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+				// The login's event groups (the worker reads them when it starts, on the next frame).
+				MonoBehaviourSingleton<ApplicationModel>.Instance.eventGroupInfo = new List<EventGroup> { new EventGroup { eventInfoList = new List<EventInfo> { passport } } };
+				GameObject pass = null;
 				Func<int, GameObject> icon = day => pass.FindChildPath("Panel_Set_Bonus/Panel_Bonus_Day" + day + "/Icon_Get");
 				Func<int, Color> bg = day => pass.FindChildPath("Panel_Set_Bonus/Panel_Bonus_Day" + day + "/Bonus_BG").GetComponent<UISprite>().color;
+
+				Assert.True(game.Run(() =>
+				{
+					var scene = MonoBehaviourSingleton<ApplicationCore>.Instance.GetAppUISystem().GetUIScene<TsukudamaPassportSceneManager>();
+					pass = scene == null || scene.SceneRoot == null ? null : scene.SceneRoot.FindChildPath("Panel_Set_TsukutamaPass/Panel_TsukutamaPass");
+					return pass != null && icon(1).activeSelf;
+				}));
+				Assert.Single(game.Server.Received("PresentTsukudamaPassport"));
 				// Days before today's (the 3rd) are stamped; later days are not.
-				Assert.True(icon(1).activeSelf);
 				Assert.True(icon(2).activeSelf);
 				Assert.False(icon(4).activeSelf);
 				// 5 days gone with 3 taken: 2 days missed, so the last 2 of the 30 cannot be reached and are greyed.
 				Assert.NotEqual(bg(28), bg(29));
 				Assert.Equal(bg(29), bg(30));
 				Assert.Equal(bg(4), bg(28));
+
+				// The pass is not expired (day 5 of 30): the close button closes the window and the player ends.
+				pass.FindChildPath("Button_Close").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				Assert.True(game.Run(() => worker == null));
 			}
 		}
 	}
@@ -212,31 +232,35 @@ namespace Zentenix.Tests.Jobs
 
 	public class InformationJob
 	{
+		/// <summary>
+		/// The information scene's board button asks GetWebSessionId; an error answer shows the server error dialog for
+		/// its status instead of the page, and the window's close ends the scene.
+		/// </summary>
 		[Fact]
-		public void TheBoardButtonAsksForASessionAndAnErrorClosesTheWindow()
+		public void AnErrorAnswerToTheBoardButtonShowsTheServerErrorAndEndsTheScene()
 		{
+			using (new FirstTexts(TextId.ERROR_SERVER_WITH_CODE, "Server error %%3%%"))
 			using (var game = new Game())
 			{
-				Menu.LogIn(game);
-				MonoBehaviourSingleton<SystemSetting>.Instance.isBulletinBoardActive = true;
-				// The page's address comes from the master data's UnifiedUrlSpec (not in this build), so the error
-				// branch is taken: the window shows the server error and closes, which sends the user back.
-				game.Server.SetAnswer("GetWebSessionId", new GetWebSessionId.Response { status = 9, sessionId = string.Empty });
-				// The root the worker instantiates from "UI_Root_Information" (art: not in this build).
-				var root = new GameObject("UI_Root_Information");
-				root.AddComponent<UIRoot>();
-				var set = Menu.Window(root, "Panel_Set_Information", "Panel_Information");
-				var board = Menu.Add<UIButton>(set, "Panel_Information/Button_Bulletin_Board");
+				game.Server.SetAnswer("GetWebSessionId", new GetWebSessionId.Response { status = 9001, sessionId = string.Empty });
+				// The root the worker loads from the information bundle.
+				var prefab = new GameObject("UI_Root_Information");
+				prefab.SetActive(false);
+				prefab.AddComponent<UIRoot>();
+				var set = Menu.Window(prefab, "Panel_Set_Information", "Panel_Information");
+				Menu.Add<UIButton>(set, "Panel_Information/Button_Bulletin_Board");
 				Menu.Add<UIButton>(set, "Panel_Information/Button_Close");
-				var manager = new InformationSceneManager(root);
-				bool back = false;
-				manager.onBackToMain += (s, a) => back = true;
-				MonoBehaviourSingleton<ApplicationCore>.Instance.GetAppUISystem().AddUIScene(manager);
-				manager.Start();
-				game.Run(() => false, 1);
-				board.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				game.Server.SetAsset("operation/information/ui_root_information", AssetBundle.Build(prefab));
+				var worker = Menu.Open<InformationSceneWorker>(game, ScenePattern.Information);
+				MonoBehaviourSingleton<SystemSetting>.Instance.isBulletinBoardActive = true;
+				Jobs7.DialogRoot();
 
-				Assert.True(game.Run(() => back));
+				Assert.True(game.Run(() => worker.Root != null));
+				game.Run(() => false, 0.5);
+				worker.Root.gameObject.FindChildPath("Panel_Set_Information/Panel_Information/Button_Bulletin_Board").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+
+				Assert.True(game.Run(() => worker == null && Jobs7.OpenDialog() != null));
+				Assert.Equal("Server error 9001", Jobs7.OpenDialog().Explanation);
 				Assert.Single(game.Server.Received("GetWebSessionId"));
 			}
 		}
@@ -298,30 +322,35 @@ namespace Zentenix.Tests.Jobs
 
 	public class ShortcutMenuJob
 	{
+		/// <summary>
+		/// The shortcut menu scene with no player given (the training and support screens' order button): the worker
+		/// loads its root from the bundle and opens the line-up menu, whose pennant button goes to team organisation.
+		/// </summary>
 		[Fact]
 		public void TheLineUpMenuTakesTheUserToTeamOrganization()
 		{
 			using (var game = new Game())
 			{
-				Menu.LogIn(game);
-				// The root the worker instantiates from "ui_root_shortcutmenu" (art: not in this build); no player given,
-				// so OpenMenuScene opens the line-up (organization) menu.
-				var root = new GameObject("Root : ShortCutMenu");
-				root.AddComponent<UIRoot>();
+				var prefab = new GameObject("ui_root_shortcutmenu");
+				prefab.SetActive(false);
+				prefab.AddComponent<UIRoot>();
 				string panel = "Panel_Shortcut_Team_Organization";
-				var set = Menu.Window(root, "Panel_Set_Shortcut_Team_Organization", panel);
+				var set = Menu.Window(prefab, "Panel_Set_Shortcut_Team_Organization", panel);
 				set.FindChildPath(panel).AddComponent<UIPanel>();
 				Menu.Path(set, panel + "/Wrap_Content");
-				var pennant = Menu.Add<UIButton>(set, panel + "/Menu/Button_Pennant");
+				Menu.Add<UIButton>(set, panel + "/Menu/Button_Pennant");
 				Menu.Add<UIButton>(set, panel + "/Menu/Button_Close");
-				var manager = new ShortCutMenuSceneManager(root);
-				manager.SetPlayerInfo(null);
-				manager.Start();
-				MonoBehaviourSingleton<ApplicationCore>.Instance.GetAppUISystem().AddUIScene(manager);
-				manager.OpenOrganizationWindow(null, null);
-				game.Run(() => false, 0.5);
+				game.Server.SetAsset("operation/shortcutmenu/ui_root_shortcutmenu", AssetBundle.Build(prefab));
+				var worker = Menu.Open<ShortcutMenuSceneWorker>(game, ScenePattern.ShortCutMenu);
+				Assert.True(game.Run(() => worker.GetSceneManager() != null));
 
-				pennant.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				// The order button's tap.
+				ShortcutMenuSceneWorker.OpenShortCutMenu();
+				var menu = worker.Root.gameObject.FindChildPath("Panel_Set_Shortcut_Team_Organization/" + panel);
+				// The line-up menu (set to alpha 0 when the scene was built) is shown.
+				Assert.Equal(1f, menu.GetComponent<UIPanel>().alpha);
+				game.Run(() => false, 0.5);
+				menu.FindChildPath("Menu/Button_Pennant").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 
 				Assert.True(game.Run(() => Application.loadedLevelName == SceneName.GetName(ScenePattern.TeamOrganization)));
 			}
