@@ -423,6 +423,29 @@ namespace Zentenix
 			}
 		}
 
+		// ScoreBoardValues.SetViewData binds each side's record button by name to the one of these for the board's
+		// battle type, with the side. What they do (ask the side's record of the game and open the record window,
+		// RecordValues) is not in this tree: the buttons do nothing.
+		public void RequestGetFirstLastResults(Zentenix.Result.BattingType side)
+		{
+		}
+
+		public void RequestGetExciteMatchRecord(Zentenix.Result.BattingType side)
+		{
+		}
+
+		public void RequestGetDreamMatchRecord(Zentenix.Result.BattingType side)
+		{
+		}
+
+		public void RequestGetTournamentRecord(Zentenix.Result.BattingType side)
+		{
+		}
+
+		public void RequestGetGvgGameRecord(Zentenix.Result.BattingType side)
+		{
+		}
+
 		/// <summary>Plays the chosen part of the game (from the inning detail of the board).</summary>
 		public void ViewInningScene(GetBaseballSceneInfo.Response response, UIBaseballHelper.Inning inning)
 		{

@@ -1,10 +1,15 @@
+// Job tests for jobs 40, 36 and 6: the match recording decoded for the playback, the event log, and the pennant season
+// (a game's score board, the team record page), each through its own code as the program joins it. The scenes' prefabs
+// are not in the tree, so each test makes the objects the path touches. (The hometown test moves to HomeTownJobs.cs.)
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Zentenix.Baseball;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using Zentenix.Tests.Jobs;
 
 namespace Zentenix.Tests
 {
@@ -271,19 +276,66 @@ namespace Zentenix.Tests
 		}
 	}
 
-	/// <summary>Job 6: a pennant game's score board, loaded by ScoreBoardWorker from GetScoreboardInfo and split by side.</summary>
+	/// <summary>Job 6: a pennant game's score board, loaded by ScoreBoardWorker from GetScoreboardInfo and shown on its ScoreBoardValues.</summary>
 	public class PennantScoreBoardJob
 	{
-		static GetScoreboardInfo.Response Board(int status)
+		/// <summary>
+		/// The score board prefab: the worker and below it ScoreBoardValues with its widgets (every text a label); the
+		/// nine-inning layout's inning labels fade in one after another (children of ScoresParent, the visitor's first
+		/// inning first), each row with its end mark. The winner's total takes winColor, the loser's nomalColor.
+		/// </summary>
+		internal static ScoreBoardValues Board(out ScoreBoardWorker worker)
+		{
+			var go = new GameObject("ScoreBoard");
+			go.SetActive(false);
+			worker = go.AddComponent<ScoreBoardWorker>();
+			var values = Jobs7.Add<ScoreBoardValues>(go, "ScoreBoardValues");
+			Jobs12.Widgets(values);
+			values.commonTargetValues.InningDetails = Jobs7.Add<InningDetailsValues>(values.gameObject, "InningDetails");
+			Jobs12.Widgets(values.commonTargetValues.InningDetails);
+			Texts(values, values);
+			var nine = values.scoreboardPatternOne;
+			foreach (var row in new[] { nine.FirstScoreValues, nine.SecondScoreValues })
+			{
+				row.Scores = new List<PropertyReference>();
+				for (int i = 1; i <= 9; i++)
+				{
+					row.Scores.Add(new PropertyReference(Jobs7.Add<UILabel>(nine.ScoresParent, "Inning" + i), "text"));
+					row.Scores[i - 1].target.gameObject.AddComponent<TweenAlpha>().enabled = false;
+				}
+				row.EndMark.AddComponent<TweenAlpha>().enabled = false;
+			}
+			values.winColor = new Color(1f, 0.8f, 0f);
+			values.nomalColor = new Color(0.5f, 0.5f, 0.5f);
+			go.SetActive(true);
+			return values;
+		}
+
+		static void Texts(ScoreBoardValues board, object owner)
+		{
+			foreach (var f in owner.GetType().GetFields())
+			{
+				if (f.FieldType == typeof(PropertyReference)) f.SetValue(owner, new PropertyReference(Jobs7.Add<UILabel>(board.gameObject, f.Name), "text"));
+				else if (f.FieldType.DeclaringType == typeof(ScoreBoardValues) && f.GetValue(owner) != null) Texts(board, f.GetValue(owner));
+			}
+		}
+
+		/// <summary>The innings a row of the board shows.</summary>
+		internal static string[] Innings(ScoreBoardValues.ScoreValues row)
+		{
+			return row.Scores.ConvertAll(s => (string)s.Get()).ToArray();
+		}
+
+		static GetScoreboardInfo.Response Answer(int status)
 		{
 			var none = new List<InningInfo>();
 			var names = new List<PlayerNames>();
 			return new GetScoreboardInfo.Response
 			{
-				status = status, visitorTeamId = 55, homeTeamId = 66, visitorOwnerId = 505, homeOwnerId = 606, stadiumLevel = 3, medal = 4, medalPlatinum = 1,
-				// per inning: num1 the visitor, num2 the home side
-				scores = new List<Scores> { new Scores { inningNo = 1, num1 = 1, num2 = 0 }, new Scores { inningNo = 2, num1 = 0, num2 = 2 }, new Scores { inningNo = 3, num1 = 0, num2 = 1 } },
-				results = new List<ResultInfo> { new ResultInfo { no = 1, num1 = 1, num2 = 3 }, new ResultInfo { no = 2, num1 = 4, num2 = 7 } },
+				status = status, visitorTeamId = 55, homeTeamId = 66, visitorOwnerId = 505, homeOwnerId = 606, visitorTeamName = "Harbour Gulls", homeTeamName = "Mountain Hawks",
+				// per inning: num1 the visitor, num2 the home side; results: 1 the runs, 2 the hits
+				scores = new List<Scores>(),
+				results = new List<ResultInfo> { new ResultInfo { no = 1, num1 = 4, num2 = 3 }, new ResultInfo { no = 2, num1 = 9, num2 = 7 } },
 				visitorHits = none, visitorErrors = none, homeHits = none, homeErrors = none,
 				visitorHomerunPlayers = names, homeHomerunPlayers = names, visitorPitcherRelay = names, homePitcherRelay = names,
 				winPitcherName = "W", losePitcherName = "L", savePitcherName = "S",
@@ -291,46 +343,150 @@ namespace Zentenix.Tests
 		}
 
 		[Fact]
-		public void LoadsTheBoardAndSplitsItBySide()
+		public void LoadsTheBoardAndShowsEachSideOnItsRow()
 		{
 			using (var game = new Game())
 			{
 				game.Core();
-				// the user's owner and team are the visitor (what LoginSceneWorker.ImportLoginServiceResponce stores)
-				ApplicationModel.Instance.userInfo = new UserInfo { ownerId = 505 };
+				// the user's owner and team are the visitor, past the tutorial (what LoginSceneWorker.ImportLoginServiceResponce stores)
+				ApplicationModel.Instance.userInfo = new UserInfo { ownerId = 505, teamId = 55 };
 				ApplicationModel.Instance.teamInfo = new TeamInfo { teamId = 55 };
-				game.Server.SetAnswer("GetScoreboardInfo", Board(0));
-				var worker = new GameObject("ScoreBoard").AddComponent<ScoreBoardWorker>();
+				ApplicationModel.Instance.tutorialInfo = new TutorialInfo();
+				GetScoreboardInfo.Response answer = Answer(0);
+				int[] visitorRuns = { 1, 0, 0, 0, 2, 0, 0, 0, 1 }, homeRuns = { 0, 0, 3, 0, 0, 0, 0, 0, 0 };
+				for (int i = 0; i < 9; i++) answer.scores.Add(new Scores { inningNo = i + 1, num1 = visitorRuns[i], num2 = homeRuns[i] });
+				game.Server.SetAnswer("GetScoreboardInfo", answer);
+				ScoreBoardValues board = Board(out ScoreBoardWorker worker);
 				bool shown = false;
-				worker.StartCoroutine(ScoreBoardWorker.SetScoreBoard(new ScoreBoardWorker.ScoreBoardReceiver { GameId = 7001 }, worker.gameObject, false, () => shown = true));
+				worker.StartCoroutine(ScoreBoardWorker.SetScoreBoard(new ScoreBoardWorker.ScoreBoardReceiver { GameId = 7001, PennantDay = 5 }, worker.gameObject, false, () => shown = true));
 
 				Assert.True(game.Run(() => shown));
-				Assert.Equal(7001, ScoreBoardWorker.OpenGameId);
-				GetScoreboardInfo.Response board = ScoreBoardWorker.cacheCollection.ScoreBoardCache[7001];
-				var visitor = new ScoreBoardTeamInfo("1", "2", "", 7001);
-				visitor.SetVisitorData(board);
-				var home = new ScoreBoardTeamInfo("1", "2", "", 7001);
-				home.SetHomeData(board);
-				Assert.Equal(new[] { 1, 0, 0 }, visitor.scores);
-				Assert.Equal(new[] { 0, 2, 1 }, home.scores);
-				Assert.Equal(3, home.runsScore);
-				Assert.Equal(7, home.allHits);
-				Assert.Equal(Zentenix.Result.GameResultMessageType.Win, home.message);
-				Assert.Equal(Zentenix.Result.GameResultMessageType.Lose, visitor.message);
-				// medals go to the user's own side only
-				Assert.Equal(4, visitor.pennantMedalNum);
-				Assert.Equal(0, home.pennantMedalNum);
-				Assert.Equal(Zentenix.Result.ResultMatchType.Visitor, home.commonData.matchType);
-				Assert.NotEqual("3", home.commonData.stadiumLevel); // the stadium is shown to its home owner only
+				var nine = board.scoreboardPatternOne;
+				Assert.Equal(new[] { "1", "0", "0", "0", "2", "0", "0", "0", "1" }, Innings(nine.FirstScoreValues));
+				Assert.Equal(new[] { "0", "0", "3", "0", "0", "0", "0", "0", "0" }, Innings(nine.SecondScoreValues));
+				Assert.Equal("4", nine.FirstScoreValues.ResultScore.Get());
+				Assert.Equal("3", nine.SecondScoreValues.ResultScore.Get());
+				Assert.Equal("Harbour Gulls", board.firstTargetValues.TeamName.Get());
+				Assert.Equal("Mountain Hawks", board.secondTargetValues.TeamName.Get());
+				Assert.Equal("5", nine.Pennant.Get());
+				// the user's side is lit and has won; the innings fade in one after another, the last colours the winner's total
+				Assert.True(nine.FirstScoreValues.TeamLogoHighlight.target.gameObject.activeSelf);
+				Assert.False(nine.SecondScoreValues.TeamLogoHighlight.target.gameObject.activeSelf);
+				Assert.True(nine.FirstScoreValues.ResultMessageWin.activeSelf);
+				Assert.True(game.Run(() => nine.FirstScoreValues.RunsScore.color == board.winColor));
+				Assert.Equal(board.nomalColor, nine.SecondScoreValues.RunsScore.color);
 
 				// a board the server refuses is neither kept nor shown
-				game.Server.SetAnswer("GetScoreboardInfo", Board(1));
+				game.Server.SetAnswer("GetScoreboardInfo", Answer(1));
 				bool shownAgain = false;
 				worker.StartCoroutine(ScoreBoardWorker.SetScoreBoard(new ScoreBoardWorker.ScoreBoardReceiver { GameId = 7002 }, worker.gameObject, false, () => shownAgain = true));
 				game.Run(() => false, 1);
 				Assert.False(shownAgain);
 				Assert.False(ScoreBoardWorker.cacheCollection.ScoreBoardCache.ContainsKey(7002));
 				Assert.Equal(7001, ScoreBoardWorker.OpenGameId);
+			}
+		}
+	}
+
+	/// <summary>Job 6: the pennant scene's team record page (PennantSceneWorker, TeamResult), filled from GetTeamResult.</summary>
+	public class PennantTeamRecordJob
+	{
+		static TeamResultInfo Team(long teamId, string name, int rank, params double[] figures)
+		{
+			return new TeamResultInfo { teamId = teamId, teamName = name, rank = rank, leagueId = 3, resultList = new List<double>(figures) };
+		}
+
+		/// <summary>
+		/// Opened on its team record page as Top opens it (OpenPennantScene): the page's menu toggle asks the league's
+		/// team records (GetTeamResult, batting, all splits) with the team list (GetPennantTeam), and the page lists the
+		/// teams in the server's order, each figure formatted (whole numbers as they are, rates to three places, -1 as a
+		/// hyphen), the user's team marked.
+		/// </summary>
+		[Fact]
+		public void TheTeamRecordPageListsTheLeaguesTeamsWithTheirFigures()
+		{
+			using (new Rules.FirstTexts(TextId.COMM_HYPHEN, "-"))
+			using (var game = new Game())
+			{
+				game.Core();
+				var model = ApplicationModel.Instance;
+				model.userInfo = new UserInfo { ownerId = 505, teamId = 55 };
+				model.teamInfo = new TeamInfo { teamId = 55, teamName = "Harbour Gulls", leagueId = 3, leagueName = "Central", pennantCnt = 4, pennantDay = 2, beginnerSeason = -1 };
+				model.tutorialInfo = new TutorialInfo();
+				TutorialJob.Logos();
+				game.Server.SetAnswer("GetPennantTeam", new GetPennantTeam.Response
+				{
+					status = 0,
+					pennantTeam = new List<PennantTeam>
+					{
+						new PennantTeam { teamId = 55, teamName = "Harbour Gulls", leagueId = 3, leagueName = "Central" },
+						new PennantTeam { teamId = 66, teamName = "Mountain Hawks", leagueId = 3, leagueName = "Central" },
+					},
+				});
+				game.Server.SetAnswer("GetTeamResult", new GetTeamResult.Response
+				{
+					status = 0,
+					teamResultList = new List<TeamResultInfo> { Team(66, "Mountain Hawks", 1, 0.2857, 12, -1), Team(55, "Harbour Gulls", 4, 0.25, 9, 3) },
+				});
+
+				// The scene as its prefab holds it: the worker, its widgets, the header labels, the menu toggle of the
+				// page (calling OnChangeMenuToggle) and the team record page with its row; prefabs are held apart, inactive.
+				var assets = new GameObject("Assets");
+				assets.SetActive(false);
+				var go = new GameObject("PennantSceneWorker");
+				go.SetActive(false);
+				var worker = go.AddComponent<PennantSceneWorker>();
+				Jobs12.Widgets(worker);
+				worker.PennantUIroot.AddComponent<UIRoot>();
+				worker.ScrollViewNew.gameObject.AddComponent<UIPanel>();
+				worker.MenuButton.AddComponent<UIButton>();
+				worker.PlayTweenPrefab.AddComponent<UIPlayTween>();
+				worker.scoreBoardCollection.ScoreBoardButton.AddComponent<UIButton>();
+				worker.scoreBoardCollection.GameWatchButton.AddComponent<UIButton>();
+				foreach (var f in typeof(PennantSceneWorker.HeaderCollection).GetFields())
+				{
+					if (f.FieldType != typeof(GameObject)) continue;
+					((GameObject)f.GetValue(worker.headerCollection)).AddComponent<UILabel>();
+					((GameObject)f.GetValue(worker.headerCollection)).AddComponent<UIElementID>();
+				}
+				var rank = Jobs7.Add<BoxCollider>(assets, "RankingData").gameObject;
+				worker.UnknownCollection.PennantRank = Jobs7.Add<UnknownGamePennantRank>(go, "PennantRank");
+				worker.UnknownCollection.InterLeagueRank = Jobs7.Add<UnknownGamePennantRank>(go, "InterLeagueRank");
+				foreach (var r in new[] { worker.UnknownCollection.PennantRank, worker.UnknownCollection.InterLeagueRank })
+				{
+					r.RankingDataPrefab = rank;
+					Jobs12.Widgets(r);
+				}
+				worker.menuToggleCollection.teamToggle.name = "Toggle_Team_Record";
+				worker.menuToggleCollection.teamToggle.onChange.Add(new EventDelegate(worker, "OnChangeMenuToggle"));
+				worker.teamScore = Jobs7.Add<TeamScore>(go, "TeamScore");
+				Jobs12.Widgets(worker.teamScore);
+				worker.teamScore.gameObject.AddComponent<TweenAlpha>().tweenGroup = 1;
+				var value = Jobs7.Add<TeamScoreValue>(assets, "TeamScoreValue");
+				GameObject row = value.gameObject;
+				Jobs12.Widgets(value);
+				value.teamLogoPlace.AddComponent<UISprite>();
+				value.scoreLabels = new List<UILabel> { Jobs7.Add<UILabel>(row, "Score1"), Jobs7.Add<UILabel>(row, "Score2"), Jobs7.Add<UILabel>(row, "Score3") };
+				worker.teamScore.ScorePrefab = row;
+				go.SetActive(true);
+				game.Run(() => false, 0.1);
+
+				worker.StartCoroutine(worker.OpenPennantScene(Zentenix.Pennant.PennantSceneType.TeamResult));
+
+				Transform rows = worker.teamScore.ScoreParent.transform;
+				Assert.True(game.Run(() => game.Server.Received("GetTeamResult").Count == 1 && rows.childCount == 2));
+				game.Run(() => false, 0.2);
+				Assert.Equal(2, rows.childCount);
+				var shown = new List<string>();
+				foreach (Transform r in rows)
+				{
+					var v = r.GetComponent<TeamScoreValue>();
+					shown.Add(v.teamNameLabel.text + " " + v.rankingLabel.text + " " + string.Join("/", v.scoreLabels.ConvertAll(l => l.text)) + (v.UserColor.activeSelf ? " (own)" : ""));
+				}
+				Assert.Equal(new[] { "Mountain Hawks 1 0.286/12/-", "Harbour Gulls 4 0.25/9/3 (own)" }, shown);
+				var asked = game.Server.Received("GetTeamResult")[0];
+				Assert.Equal(4, Convert.ToInt32(asked["season"]));
+				Assert.Equal(3, Convert.ToInt32(asked["leagueId"]));
 			}
 		}
 	}
