@@ -7,6 +7,7 @@ using UnityEngine;
 using Xunit;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using Zentenix.Tests.Rules;
 
 namespace Zentenix.Tests.Jobs
 {
@@ -165,33 +166,51 @@ namespace Zentenix.Tests.Jobs
 	public class BeginnersLeagueJob
 	{
 		/// <summary>
-		/// MainMenuPanel's beginners league: the scene's top window asks GetBeginnersLeagueProgress and opens only on a
-		/// good answer. (Its ranking and quest rows need the "list_ranking" prefab of the scene's asset bundle, which is
-		/// not in the tree: Setup stops there, as the code does when the prefab is missing.)
+		/// MainMenuPanel's beginners league: the scene made by CreateSceneManager loads its bundle, and once initialized
+		/// its top window asks GetBeginnersLeagueProgress and shows the league's progress: the quest number, and the
+		/// steps up to it lit, the current one marked, the rest off.
 		/// </summary>
 		[Fact]
-		public void TheTopOpensOnTheLeagueProgress()
+		public void TheTopShowsTheQuestStepsOfTheProgress()
 		{
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				var root = new GameObject("ui_root_beginnersleague");
+				var prefab = new GameObject(BeginnersLeagueSceneManager.m_uiRootBeginnersLeaguePrefabName);
 				const string Top = "Panel_Set_BeginnersLeague/Panel_BeginnersLeague/";
-				Jobs5.Ui(root, Top + "Scroll View").AddComponent<UIScrollView>();
-				Jobs5.Ui(root, Top + "Ranking_Pennant/Scroll View").AddComponent<UIScrollView>();
+				Jobs5.Ui(prefab, Top + "Scroll View").AddComponent<UIScrollView>();
+				Jobs5.Ui(prefab, Top + "Ranking_Pennant/Scroll View").AddComponent<UIScrollView>();
+				Jobs5.Ui(prefab, Top + "Window/Header/Text_Quest/Text_Quest_Number").AddComponent<UISprite>();
+				for (int step = 1; step <= 5; step++)
+				{
+					foreach (string state in new[] { "Off", "On", "Now_Position" })
+					{
+						Jobs5.Ui(prefab, Top + "Window/Quest/Quest_" + step + "/" + state);
+					}
+				}
+				foreach (var bundle in new[] { prefab, new GameObject(BeginnersLeagueSceneManager.m_listRankingPrefabName), new GameObject(BeginnersLeagueSceneManager.m_listPennantPrefabName) })
+				{
+					game.Server.SetAsset("operation/beginnersleague/" + bundle.name, AssetBundle.Build(bundle));
+				}
 				game.Server.SetAnswer("GetBeginnersLeagueProgress", new GetBeginnersLeagueProgress.Response
 				{
-					status = 0, progress = 2, questInfo = new BeginnersLeagueQuest(), rankings = new List<PennantRanking>(), matchSets = new List<BeginnersLeagueMatchSet>(),
+					status = 0, progress = 3, questInfo = new BeginnersLeagueQuest(), rankings = new List<PennantRanking>(), matchSets = new List<BeginnersLeagueMatchSet>(),
 				});
-				var scene = new BeginnersLeagueSceneManager(root);
+				var scene = BeginnersLeagueSceneManager.CreateSceneManager(null);
 				Jobs5.UISystem.AddUIScene(scene);
-				scene.onInitialized += (s, a) => { };
-				scene.InitializeUI();
-				var top = Jobs5.Ui(root, "Panel_Set_BeginnersLeague/Panel_BeginnersLeague");
-				Assert.False(top.activeSelf);
-				scene.Start();
+				scene.onInitialized += (s, a) => scene.Start();
 
-				Assert.True(game.Run(() => game.Server.Received("GetBeginnersLeagueProgress").Count == 1 && top.activeSelf));
+				Assert.True(game.Run(() => scene.GetWindow(BeginnersLeagueSceneManager.WindowType.Top) != null && scene.GetWindow(BeginnersLeagueSceneManager.WindowType.Top).Visible));
+				Assert.Equal("UIParts_text_quest_number_3", Jobs5.Ui(scene.SceneRoot, Top + "Window/Header/Text_Quest/Text_Quest_Number").GetComponent<UISprite>().spriteName);
+				var steps = new List<string>();
+				for (int step = 1; step <= 5; step++)
+				{
+					foreach (string state in new[] { "Off", "On", "Now_Position" })
+					{
+						if (Jobs5.Ui(scene.SceneRoot, Top + "Window/Quest/Quest_" + step + "/" + state).activeSelf) steps.Add(step + state);
+					}
+				}
+				Assert.Equal(new[] { "1On", "2On", "3On", "3Now_Position", "4Off", "5Off" }, steps);
 			}
 		}
 	}
@@ -199,32 +218,57 @@ namespace Zentenix.Tests.Jobs
 	public class GekitoJapanJob
 	{
 		/// <summary>
-		/// EventGekitoJapanSceneWorker.OpenTop: the top window's state machine asks GetExciteMatchEventInfo through the
-		/// scene manager, which keeps the event's answer for the windows. (The window's next step, setUIAllInfo, throws
-		/// KeyNotFoundException in TeamLogoManager.LoadNpbTeamLogoMiddleAsync: BaseballTeamType.Babystars (12) is
-		/// TeamNo.Legend, which the logo table lacks; so the header is not checked here.)
+		/// The excite match adds the Gekito Japan scene (its EventGekitoJapanSceneWorker loads the scene's bundle and makes
+		/// the manager) and opens its top: the top window asks GetExciteMatchEventInfo through the manager and fills its
+		/// header from the answer: the team power as plain digits, the ticket count in its text, and the victory road's
+		/// own header colour.
 		/// </summary>
-		[Fact]
-		public void TheTopShowsTheEventInfo()
+		[Theory]
+		[InlineData(0, 78, 59, 175)]
+		[InlineData(1, 210, 0, 25)]
+		public void TheTopFillsItsHeaderFromTheEventInfo(int victoryRoad, byte red, byte green, byte blue)
 		{
+			using (new FirstTexts(TextId.EVENT_FIGHTING_TOP_TICKECT_NUM, "x%%" + (int)TextWildCard.CarriedTicket + "%%"))
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				var root = new GameObject("Root : EventGekitoJapan");
-				Jobs5.Ui(root, "Panel_Set_EventGekitoJapan_Top/Panel_EventGekitoJapan_Top");
+				var prefab = new GameObject("ui_root_eventgekitojapan");
+				prefab.AddComponent<UIRoot>();
+				const string Top = "Panel_Set_EventGekitoJapan_Top/Panel_EventGekitoJapan_Top/";
+				Jobs5.Ui(prefab, Top + "Header/Team_Power/Label_Power");
+				Jobs5.Ui(prefab, Top + "Header/Icon_Ticket/Label_Count");
+				// The header's sprites and the qualification slots: the window looks paths up with FindChildPath, which
+				// answers a missing path with its nearest parent.
+				foreach (string sprite in new[] { "Header", "Header/Qualification", "Header/Qualification/Text" })
+				{
+					Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/" + sprite).AddComponent<UISprite>();
+				}
+				Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/Panel_Bonus_Count/Panel");
+				foreach (string level in new[] { "Beginner", "Medium", "High" })
+				{
+					Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/Qualification/" + level);
+				}
+				foreach (var bundle in new[] { prefab, new GameObject("label_item_name"), new GameObject("ranking_list") })
+				{
+					game.Server.SetAsset("operation/eventgekitojapan/" + bundle.name, AssetBundle.Build(bundle));
+				}
 				game.Server.SetAnswer("GetExciteMatchEventInfo", new GetExciteMatchEventInfo.Response
 				{
-					status = 0, eventInfo = new ExciteMatchEventInfo { eventId = 31 }, teamPower = 4321, eventNpbTeamId = -1,
-					ticketInfo = new SimpleItemInfo(), conditions = new List<ExciteMatchCondition>(), clearNpbTeamIds = new List<int>(),
+					status = 0, teamPower = 43210, eventNpbTeamId = -1, isVictoryRoad = victoryRoad,
+					// No banners.
+					eventInfo = new ExciteMatchEventInfo { eventId = 31, achievedRewardBannerUrl = "", rankingBannerUrl = "", questBannerUrl = "", shopBannerUrl = "" },
+					ticketInfo = new SimpleItemInfo { itemNum = 8 }, conditions = new List<ExciteMatchCondition>(), clearNpbTeamIds = new List<int>(),
 					difficulties = new List<ExciteMatchEventDifficulty>(), rankInfo = new ExciteMatchEventRankInfo(), middleRankInfo = new ExciteMatchEventRankInfo(),
 				});
-				var scene = new GekitoJapanSceneManager(root);
-				Jobs5.UISystem.AddUIScene(scene);
-				scene.GetWindow(GekitoJapanSceneManager.WindowType.Top).Open();
+				var worker = new GameObject("EventGekitoJapanSceneWorker").AddComponent<EventGekitoJapanSceneWorker>();
+				Assert.True(game.Run(() => worker.IsReady));
+				worker.OpenTop();
 
-				Assert.True(game.Run(() => scene.EventInfo != null));
-				Assert.Equal(31, scene.EventInfo.response.eventInfo.eventId);
-				Assert.Equal(4321, scene.EventInfo.response.teamPower);
+				var root = worker.GetSceneManager().SceneRoot;
+				Assert.True(game.Run(() => worker.GetSceneManager().GetWindow(GekitoJapanSceneManager.WindowType.Top).Visible));
+				Assert.Equal("43210", Jobs5.Text(root, Top + "Header/Team_Power/Label_Power"));
+				Assert.Equal("x8", Jobs5.Text(root, Top + "Header/Icon_Ticket/Label_Count"));
+				Assert.Equal(new Color32(red, green, blue, 255), (Color32)Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Header").GetComponent<UISprite>().color);
 			}
 		}
 	}
@@ -232,38 +276,73 @@ namespace Zentenix.Tests.Jobs
 	public class EventAllStarsJob
 	{
 		/// <summary>
-		/// Top/OwnerGuild open the all stars scene and Start it: the top window's first frame asks the event and the
-		/// owner's guild (GetGvgEventInfo, GetGuildInfo of ApplicationModel.guildInfo) in one multi call.
+		/// Top/OwnerGuild's all stars: the scene made by CreateSceneManager loads its bundles and Starts once initialized;
+		/// the top window asks the event and the owner's guild (GetGvgEventInfo, GetGuildInfo of ApplicationModel.guildInfo),
+		/// then the details of that event, and opens on them. An event not yet begun (status 1) shows its start date, leaves
+		/// out the game details and opens the team organisation.
 		/// </summary>
 		[Fact]
-		public void StartAsksTheEventAndTheOwnersGuild()
+		public void TheTopOfAnEventNotYetBegunShowsItsStartDate()
 		{
+			using (new FirstTexts(TextId.EVENT_GVG_TRAILER_DIALOG, "From %%" + (int)TextWildCard.EVENT_GVG_EVENT_DATE + "%%"))
 			using (var game = new Game())
 			{
 				game.BootToTop();
 				MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 77 };
-				var root = new GameObject("ui_root_eventallstars");
+				var prefab = new GameObject(EventAllStarsSceneManager.m_uiRootEventAllStarsPrefabName);
+				const string Battle = "Panel_Set_Battle/Panel_Battle/Panel_Battle_";
 				// The buttons the top window wires up without a check.
 				foreach (string path in "Top/Header/Button_EventDetail,Top/Battle_On/Button_Battle,Select/Footer/Button_Back,Top/Footer/Button_Back,Top/Banner/Button_Shop,Select/Aurora_Vision/Button_BBS,Select/Aurora_Vision/Button_Log,Top/Order/Button_Order,Top/Ranking/Button_Ranking,Top/Ranking/Button_Reward,Top/Banner/Button_Quest,Select/Footer/Button_Boost,Select/Footer/Button_Yell,Select/Footer/Button_Organization,Score/Footer/Button_Back,Score/Footer/Button_Score,Score/Footer/Button_View,Select/Button_Reload,Top/Header/GP/Button_Plus,Select/GP/Button_Plus".Split(','))
 				{
-					Jobs5.Ui(root, "Panel_Set_Battle/Panel_Battle/Panel_Battle_" + path);
+					Jobs5.Ui(prefab, Battle + path);
 				}
-				Jobs5.Ui(root, "Panel_Set_Battle/Panel_Battle/Panel_Battle_Select/Toggle_Auto_Update").AddComponent<UIToggle>();
-				foreach (string label in new[] { "Label_Combo_Count", "Label_Effect", "Label_Effect_Max" })
+				// The debug tween buttons, hidden in the prefab.
+				Jobs5.Ui(prefab, "Panel_Set_Battle/Control/Button_Top_Open");
+				Jobs5.Ui(prefab, "Panel_Set_Battle/Control").SetActive(false);
+				Jobs5.Ui(prefab, Battle + "Select/Toggle_Auto_Update").AddComponent<UIToggle>();
+				// The labels and objects the top's setup fills or switches.
+				foreach (string path in ("Event/Combo/Label_Combo_Count,Event/Combo/Label_Effect,Event/Combo/Label_Effect_Max,Top/Header/Label_Term,Top/Battle_On,Top/Battle_Off/End/Label,"
+					+ "Top/Battle_Off/Cost_Over,Top/Battle_Off/Totaling,Top/Header/GP/Label_GP_Numerator,Top/Header/GP/Label_GP_Denominator,Top/Header/GP/Label_Time,Select/GP/Label_GP_Numerator,"
+					+ "Select/GP/Label_GP_Denominator,Select/GP/Label_Time,Top/Footer/Boost_Time,Top/Footer/Bonus_Time,Select/Footer/Boost_Time,Select/Footer/Bonus_Time,"
+					+ "Event/Guild_Own_Infromation/Label_Guild_Name,Event/Guild_Own_Infromation/Label_Team_Count,Top/Order/Label_Team_Name,Top/Order/Label_Strength_Value,"
+					+ "Top/Order/Label_Effect_Ability,Top/Order/Label_Effect_Point,Top/Ranking/Label_Time,Top/Ranking/Label_Ranking_Personal,Top/Ranking/Label_Point_Personal,"
+					+ "Top/Ranking/Label_Ranking_Guild,Top/Ranking/Label_Point_Guild,BG/Header/Label_Point_Individual,BG/Header/Label_Point_Guild,Top/Banner/Banner_Reward").Split(','))
 				{
-					Jobs5.Ui(root, "Panel_Set_Battle/Panel_Battle/Panel_Battle_Event/Combo/" + label);
+					Jobs5.Ui(prefab, Battle + path);
 				}
+				foreach (string path in new[] { "Top/Order/Team_Logo", "Top/Banner/Button_Shop/Banner_Shop", "Top/Banner/Button_Quest/Banner_Quest" })
+				{
+					Jobs5.Ui(prefab, Battle + path).AddComponent<UITexture>();
+				}
+				new GameObject("BannerManager").AddComponent<BannerManager>();
+				TutorialJob.Logos();
 				foreach (string list in new[] { "Own", "Enemy" })
 				{
-					Jobs5.Ui(root, "Panel_Set_Battle/Panel_Battle/Panel_Battle_Select/Team_List_" + list + "_Guild/Scroll View").AddComponent<UIScrollView>();
+					Jobs5.Ui(prefab, Battle + "Select/Team_List_" + list + "_Guild/Scroll View").AddComponent<UIScrollView>();
 				}
-				var scene = new EventAllStarsSceneManager(root);
+				game.Server.SetAsset("operation/eventallstars/" + prefab.name, AssetBundle.Build(prefab));
+				foreach (string name in new[] { EventAllStarsSceneManager.m_ownGuildTeamListPrefabName, EventAllStarsSceneManager.m_enemyGuildTeamListPrefabName, EventAllStarsSceneManager.m_logListPrefabName,
+					EventAllStarsSceneManager.m_rankingtListPrefabName, EventAllStarsSceneManager.m_rewardListPrefabName, EventAllStarsSceneManager.m_labelPrefabName, EventAllStarsSceneManager.m_dragAreaPrefabName,
+					EventAllStarsSceneManager.m_labelTimeNamePrefabName, EventAllStarsSceneManager.m_teamOrderPrefabName })
+				{
+					game.Server.SetAsset("operation/eventallstars/" + name, AssetBundle.Build(new GameObject(name)));
+				}
+				game.Server.SetAnswer("GetGvgEventInfo", new GetGvgEventInfo.Response
+				{
+					status = 0, eventId = 41, eventStatus = 1, startAt = "2031/04/01 10:00:00", endAt = "2031/04/08 10:00:00", shopBannerUrl = game.Server.BaseUrl + "banner/shop.png",
+				});
+				// The guild score's tally time, which the ranking splits without a check.
+				game.Server.SetAnswer("GetGvgGuildScore", new GetGvgGuildScore.Response { status = 0, rank = 3, point = 1200, lastUpdateAt = "2031/04/01 12:34:56" });
+				var scene = EventAllStarsSceneManager.CreateSceneManager(null);
 				Jobs5.UISystem.AddUIScene(scene);
-				scene.Start();
+				scene.onInitialized += (s, a) => scene.Start();
 
-				Assert.True(game.Run(() => game.Server.Received("GetGuildInfo").Count == 1));
-				Assert.Single(game.Server.Received("GetGvgEventInfo"));
-				Assert.Equal(77L, game.Server.Received("GetGuildInfo")[0]["guildId"]);
+				Assert.True(game.Run(() => scene.GetWindow(EventAllStarsSceneManager.WindowType.Top) != null && scene.GetWindow(EventAllStarsSceneManager.WindowType.Top).Visible), string.Join(",", game.Server.ReceivedNames()));
+				Assert.Equal(41L, game.Server.Received("GetGvgOwnGuildInfo")[0]["eventId"]);
+				Assert.Empty(game.Server.Received("GetGvgGameResult"));
+				Assert.Equal("From 2031/04/01 10:00:00", Jobs5.Text(scene.SceneRoot, Battle + "Top/Battle_Off/End/Label"));
+				Assert.False(Jobs5.Ui(scene.SceneRoot, Battle + "Top/Battle_On").activeSelf);
+				Assert.True(Jobs5.Ui(scene.SceneRoot, Battle + "Top/Order/Button_Order").GetComponent<UIButton>().isEnabled);
 			}
 		}
 	}
