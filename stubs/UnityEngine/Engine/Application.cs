@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Application, RuntimePlatform, NetworkReachability, SystemLanguage):
 // plain .NET code so the client runs without the engine. Folders come from the environment (ZENTENIX_DATA,
-// ZENTENIX_RESOURCES), the platform is the desktop player of this machine, Quit does not end the process.
+// ZENTENIX_RESOURCES), the platform is the desktop player of this machine (a test may make it a phone through
+// isMobilePlatform), Quit does not end the process.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -110,7 +111,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool isMobilePlatform { get { return false; } }
+		/// <summary>False (a desktop player) unless a test sets it to play a phone; nothing else sets it.</summary>
+		public static bool isMobilePlatform { get; set; }
 		public static bool isConsolePlatform { get { return false; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isWebPlayer { get { return false; } }

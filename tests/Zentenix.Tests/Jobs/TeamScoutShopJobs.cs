@@ -217,59 +217,64 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
-		/// A paid-currency offer bought on a phone, as the offer's row does it there (its CoBuyTukutama takes this
-		/// branch when Application.isMobilePlatform; the engine stand-in is a desktop player): IAPHelper first delivers
-		/// what is pending, sending the receipt an earlier purchase stored to GooglePlayVerify, then buys the offer's
-		/// product. No store pays here: the receipt is refused and stays stored for the next retry, the store refuses
-		/// the purchase, so no receipt of it is sent and no success is shown. Once the store pays and the server
-		/// credits (the test's own answers), both receipts are delivered and dropped and the success is shown.
+		/// A paid-currency offer bought on a phone from its row in the shop list: the row as its prefab holds it, filled
+		/// as the shop panel fills it for an adult (no birth date asked), is tapped. IAPHelper, which ApplicationCore adds
+		/// on a phone, first delivers what is pending, sending the receipt an earlier purchase stored to GooglePlayVerify,
+		/// then buys the offer's product. No store pays here: the receipt is refused and stays stored for the next retry,
+		/// the store refuses the purchase, so no receipt of it is sent, no success is shown and the shop takes input
+		/// again. Once the store pays and the server credits (the test's own answers), both receipts are delivered and
+		/// dropped and the success is shown.
 		/// </summary>
 		[Fact]
 		public void APaidCurrencyPurchaseIsDeliveredOnlyWhenTheStorePaysAndTheServerCredits()
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game, 500);
-				Jobs7.DialogRoot();
-				const string stored = "userId,{\"productId\":\"tsukutama_100\"},sig1";
-				PlayerPrefs.SetString("receipt", stored);
-				// ApplicationCore adds the purchase helper on a phone; the row belongs to the open shop
-				new GameObject("IAPHelper").AddComponent<IAPHelper>();
-				new GameObject("ShopTsukutamaHelper").AddComponent<ShopTsukutamaHelper>();
-				var row = new GameObject("Row");
-				row.SetActive(false);
-				var item = row.AddComponent<ShopTsukutamaListItem>();
-				var offer = new ScItem { productId = "tsukutama_500", price = 480 };
-				bool done = false;
-				System.Collections.IEnumerator Step(string name, params object[] args)
-				{
-					return (System.Collections.IEnumerator)typeof(ShopTsukutamaListItem).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(item, args);
-				}
-				System.Collections.IEnumerator OnAPhone()
-				{
-					yield return Step("CoRetryBuyTsukutamaMobile");
-					yield return Step("CoBuyTsukutamaMobile", offer);
-					done = true;
-				}
-
-				MonoBehaviourSingleton<ApplicationCore>.Instance.StartCoroutine(OnAPhone());
-
-				Assert.True(game.Run(() => done));
-				var sent = Assert.Single(game.Server.Received("GooglePlayVerify"));
-				Assert.Equal("{\"productId\":\"tsukutama_100\"}", sent["signeddata"]);
-				Assert.Equal("sig1", sent["signature"]);
-				Assert.Equal("tsukutama_100", sent["productid"]);
-				Assert.Equal(stored, PlayerPrefs.GetString("receipt", ""));
-				Assert.False(game.Run(() => Jobs7.OpenDialog() != null, 0.5));
-
-				Binding.Instance.paidReceipt = "{\"productId\":\"tsukutama_500\"},sig2";
+				Application.isMobilePlatform = true;
 				try
 				{
-					game.Server.SetAnswer("GooglePlayVerify", new GooglePlayVerify.Response());
-					done = false;
-					MonoBehaviourSingleton<ApplicationCore>.Instance.StartCoroutine(OnAPhone());
+					Jobs3.Login(game, 500);
+					Jobs7.DialogRoot();
+					const string stored = "userId,{\"productId\":\"tsukutama_100\"},sig1";
+					PlayerPrefs.SetString("receipt", stored);
+					var shop = new GameObject("ShopTsukutamaHelper").AddComponent<ShopTsukutamaHelper>();
+					var buttons = new UIButtonCustom[2];
+					var item = Jobs18.Panel<ShopTsukutamaListItem>(shop, "listitem_tsukutama", row =>
+					{
+						var roots = new GameObject[2];
+						var infos = new ShopTsukutamaListItem.TukutamaInfo[2];
+						for (int i = 0; i < 2; i++)
+						{
+							roots[i] = new GameObject("Item" + (i + 1));
+							roots[i].transform.parent = row.transform;
+							buttons[i] = Jobs7.Add<UIButtonCustom>(roots[i], "Button_Price");
+							buttons[i].onClick.Add(new EventDelegate(row, "OnClick" + (i + 1)));
+							infos[i] = Jobs12.Group(row, new ShopTsukutamaListItem.TukutamaInfo { button = buttons[i] });
+						}
+						var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+						typeof(ShopTsukutamaListItem).GetField("tukutamaInfo", fields).SetValue(row, infos);
+						typeof(ShopTsukutamaListItem).GetField("itemRoot", fields).SetValue(row, roots);
+						typeof(ShopTsukutamaListItem).GetField("bgColor", fields).SetValue(row, new[] { Color.white, Color.yellow, Color.red });
+						row.Panels = new ShopTsukutamaListItem.PanelGroup { Confirm = Jobs7.Add<UIElement>(row.gameObject, "Confirm"), Birth = Jobs7.Add<UIElement>(row.gameObject, "Birth"), PurchaseLimit = Jobs7.Add<UIElement>(row.gameObject, "PurchaseLimit") };
+					});
+					item.UpdateWidgets(new ScItem { productId = "tsukutama_500", price = 480, type = 1 }, null, 2);
+					game.Run(() => false, 0.1);
 
-					Assert.True(game.Run(() => done && Jobs7.OpenDialog() != null));
+					buttons[0].SendMessage("OnClick");
+
+					Assert.True(game.Run(() => !IAPHelper.isBusy));
+					var sent = Assert.Single(game.Server.Received("GooglePlayVerify"));
+					Assert.Equal("{\"productId\":\"tsukutama_100\"}", sent["signeddata"]);
+					Assert.Equal("sig1", sent["signature"]);
+					Assert.Equal("tsukutama_100", sent["productid"]);
+					Assert.Equal(stored, PlayerPrefs.GetString("receipt", ""));
+					Assert.False(game.Run(() => Jobs7.OpenDialog() != null, 0.5));
+
+					Binding.Instance.paidReceipt = "{\"productId\":\"tsukutama_500\"},sig2";
+					game.Server.SetAnswer("GooglePlayVerify", new GooglePlayVerify.Response());
+					buttons[0].SendMessage("OnClick");
+
+					Assert.True(game.Run(() => !IAPHelper.isBusy && Jobs7.OpenDialog() != null));
 					var bought = game.Server.Received("GooglePlayVerify")[2];
 					Assert.Equal("tsukutama_500", bought["productid"]);
 					Assert.Equal("sig2", bought["signature"]);
@@ -277,6 +282,7 @@ namespace Zentenix.Tests.Jobs
 				}
 				finally
 				{
+					Application.isMobilePlatform = false;
 					Binding.Instance.paidReceipt = null;
 				}
 			}
