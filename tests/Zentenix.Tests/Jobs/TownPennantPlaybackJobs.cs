@@ -222,55 +222,6 @@ namespace Zentenix.Tests
 		}
 	}
 
-	/// <summary>
-	/// Job 4: the town's grid (TownDrawSceneWorker.Grid) and the map a facility is placed on (BuildingGridMap).
-	/// The hometown scene itself (HomeTownSceneWorker, TownDrawSceneWorker) is not created here: see the report.
-	/// </summary>
-	public class HomeTownJob
-	{
-		[Fact]
-		public void AGridCellAndThePointsInItsDiamondGoBothWays()
-		{
-			for (int x = -3; x <= 3; x++)
-			{
-				for (int y = -3; y <= 3; y++)
-				{
-					Vector3 bottom = TownDrawSceneWorker.GridToWorldPoint3(new GridPoint(x, y));
-					Assert.Equal(new Vector3(32f * (x - y), -21f * (x + y), 0f), bottom);
-					// the centre, and just inside the left, right, top and bottom corners of the diamond
-					var inside = new[] { new Vector3(0, 21), new Vector3(-31, 21), new Vector3(31, 21), new Vector3(0, 41), new Vector3(0, 1) };
-					foreach (Vector3 offset in inside)
-					{
-						GridPoint back = TownDrawSceneWorker.WorldToGridPoint(bottom + offset);
-						Assert.Equal(x + "," + y, back.x + "," + back.y);
-					}
-				}
-			}
-			// just outside the bottom corner is the cell in front (x+1, y+1)
-			GridPoint front = TownDrawSceneWorker.WorldToGridPoint(TownDrawSceneWorker.GridToWorldPoint3(new GridPoint(2, 1)) + new Vector3(0, -1));
-			Assert.Equal("3,2", front.x + "," + front.y);
-		}
-
-		[Fact]
-		public void APlacedFacilityTakesItsCellsUntilItIsCleared()
-		{
-			var map = new BuildingGridMap();
-			var building = new GameObject("Facility").AddComponent<DrawnBuilding>();
-			building.position = new GridPoint(4, 5);
-			building.width = 2;
-			building.height = 3;
-			map.PutBuilding(building);
-
-			Assert.Same(building, map[5, 7]);
-			Assert.True(map.IsExist(new GridPoint(5, 7), new GridPoint(1, 1)));
-			Assert.True(map.IsExist(new GridPoint(3, 4), new GridPoint(2, 2)));   // overlaps its top-left cell
-			Assert.False(map.IsExist(new GridPoint(6, 5), new GridPoint(2, 3)));  // right beside it
-			Assert.False(map.IsExist(new GridPoint(4, 8), new GridPoint(1, 1)));  // just below it
-			map.ClearBuilding(building);
-			Assert.False(map.IsExist(new GridPoint(4, 5), new GridPoint(2, 3)));
-		}
-	}
-
 	/// <summary>Job 6: a pennant game's score board, loaded by ScoreBoardWorker from GetScoreboardInfo and split by side.</summary>
 	public class PennantScoreBoardJob
 	{

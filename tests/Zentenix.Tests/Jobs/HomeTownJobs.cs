@@ -1,0 +1,303 @@
+// Job test (issue 19) for job 4, the hometown: the town Top adds (HomeTownSceneWorker, which adds TownDrawSceneWorker)
+// drawn from the server's answer, and a facility built on it from the build list's mini panel. The scenes' prefabs are
+// not in the tree, so the test makes the objects the path touches, as the scenes and prefabs would hold them.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Zentenix.Moving;
+using Zentenix.ProtocolService;
+using Zentenix.ProtocolService.Param;
+
+namespace Zentenix.Tests.Jobs
+{
+	public class HomeTownJob
+	{
+		/// <summary>The Top scene's root object with its worker (as TopJob makes it).</summary>
+		static TopSceneWorker Top()
+		{
+			var go = new GameObject("TopSceneWorker");
+			go.SetActive(false);
+			var worker = go.AddComponent<TopSceneWorker>();
+			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+			var effects = worker.EffectPanel = Jobs7.Add<EventEffectPanel>(go, "Panel_Event_Effect");
+			var scroll = Jobs7.Add<UIScrollView>(effects.gameObject, "Scroll View");
+			scroll.verticalScrollBar = Jobs7.Add<UIScrollBar>(effects.gameObject, "Scroll Bar");
+			effects.ScrollView = scroll.gameObject;
+			effects.NoEffectCaption = Jobs5.Ui(effects.gameObject, "Label_NoEffect");
+			effects.CloseButton = Jobs7.Add<UIButton>(effects.gameObject, "Button_Close");
+			go.SetActive(true);
+			return worker;
+		}
+
+		/// <summary>The HomeTown scene's root object: the worker, its UI root and the construction timers' keeper.</summary>
+		static HomeTownSceneWorker HomeTown()
+		{
+			var go = new GameObject("HomeTownSceneWorker");
+			go.SetActive(false);
+			var worker = go.AddComponent<HomeTownSceneWorker>();
+			worker.Root = Jobs7.Add<UIRoot>(go, "UI Root : HomeTown");
+			Jobs7.Add<BuildingCountDownTask>(go, "BuildingCountDownTask")._Parent = go;
+			go.SetActive(true);
+			return worker;
+		}
+
+		/// <summary>
+		/// The TownDraw scene's root object as the scene and its prefabs hold it: the worker with its camera (dragged
+		/// through the collider under it), groups and prefabs (a building holds its model under "BuildingPrefab", a road
+		/// its sprite, the road sheet a sprite per road pattern, the construction icon its time label), the car manager
+		/// under it, and the facility prefab manager with the model it falls back to and the atlas cache it clears.
+		/// </summary>
+		static TownDrawSceneWorker TownDraw()
+		{
+			var manager = new GameObject("FacilityPrefabManager");
+			manager.SetActive(false);
+			var prefabs = manager.AddComponent<FacilityPrefabManager>();
+			prefabs.Prefabs = new List<GameObject>();
+			prefabs.Specs = new List<FacilityPrefabManager.Spec>();
+			prefabs.DummyFacilityPrefab = new GameObject("ht_01");
+			Jobs7.Add<UISprite>(prefabs.DummyFacilityPrefab, "Sprite").spriteName = "ht_01_a";
+			manager.AddComponent<UIAtlasCacheManager>();
+			manager.SetActive(true);
+
+			var go = new GameObject("TownDrawSceneWorker");
+			go.SetActive(false);
+			var town = go.AddComponent<TownDrawSceneWorker>();
+			town.Root = Jobs7.Add<UIRoot>(go, "UI Root : TownDraw");
+			var assets = new GameObject("Assets");
+			assets.SetActive(false);
+			town.Prefabs = new TownDrawSceneWorker.PrefabCollection();
+			town.Prefabs.Building = Jobs7.Add<DrawnBuilding>(assets, "Building").gameObject;
+			town.Prefabs.Building.AddComponent<UIWidget>();
+			Jobs5.Ui(town.Prefabs.Building, "BuildingPrefab");
+			town.Prefabs.Path = Jobs7.Add<DrawnPath>(assets, "Path").gameObject;
+			Jobs7.Add<UISprite>(town.Prefabs.Path, "PathSprite");
+			// The road sprites, named by the number of the road pattern they draw.
+			town.Prefabs.PathAll = new GameObject("PathAll");
+			for (int i = 1; i <= 45; i++) Jobs7.Add<UISprite>(town.Prefabs.PathAll, "road_" + i).spriteName = "road_" + i;
+			town.Prefabs.Gimmick = Jobs7.Add<DrawnGimmick>(assets, "Gimmick").gameObject;
+			town.Prefabs.BuildIcon = Jobs5.Ui(assets, "BuildIcon");
+			Jobs5.Ui(town.Prefabs.BuildIcon, "Icon_Construction/Time_BG/Label_Time");
+			town.InformationIcon = Jobs7.Add<TownInformationIcon>(assets, "InformationIcon").gameObject;
+			town.movePath = Jobs7.Add<DrawnPath>(go, "movePath").gameObject;
+			town.removePath = Jobs7.Add<DrawnPath>(go, "removePath").gameObject;
+			town.gameCamera = Jobs7.Add<Camera>(go, "Camera");
+			town.gameCamera.gameObject.AddComponent<UIDraggableCamera>();
+			town.gameCamera.gameObject.AddComponent<UIZoomControl>();
+			town.dragger = Jobs7.Add<UIDragCameraForTown>(town.gameCamera.gameObject, "Dragger");
+			town.editPathIcon = Jobs7.Add<EditPathIcon>(go, "EditPathIcon");
+			Jobs12.Widgets(town.editPathIcon);
+			town.fillColorMaterial = new Material((Shader)null);
+			Jobs12.Group(town, town.Prefabs);
+			Jobs12.Widgets(town);
+			Jobs7.Add<CarManager>(go, "CarManager");
+			go.SetActive(true);
+			return town;
+		}
+
+		/// <summary>
+		/// The HomeTown_UI scene's root object: the worker with its zoom slider, the helper holding the
+		/// model for the build checks (BuildingUtility), the build list's mini panel and the set
+		/// menu whose OK button confirms a placement.
+		/// </summary>
+		static HomeTownUISceneWorker HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu)
+		{
+			var go = new GameObject("HomeTownUISceneWorker");
+			go.SetActive(false);
+			var worker = go.AddComponent<HomeTownUISceneWorker>();
+			worker.Root = Jobs7.Add<UIRoot>(go, "UI Root : HomeTown_UI");
+			Jobs7.Add<BuildingUtility>(worker.Root.gameObject, "BuildingUtility");
+			worker.zoomControl = Jobs7.Add<ZoomController>(worker.Root.gameObject, "Zoom");
+			Jobs12.Widgets(worker.zoomControl);
+			mini = Jobs7.Add<InstitutionMiniPanel>(worker.Root.gameObject, "Panel_MiniInfo");
+			mini.gameObject.AddComponent<TweenPosition>();
+			foreach (string name in new[] { "Label_Allstar_Count", "Label_Allstar_Possessions", "Icon_1", "Icon_2" }) Jobs5.Ui(mini.gameObject, name);
+			Jobs12.Widgets(mini);
+			menu = Jobs7.Add<HomeTownUISetMenuPanel>(worker.Root.gameObject, "Panel_SetMenu");
+			Jobs12.Widgets(menu);
+			go.SetActive(true);
+			return worker;
+		}
+
+		/// <summary>The world point at the centre of a cell's diamond (64 x 42, +x right-down, +y left-down).</summary>
+		static Vector3 Centre(int x, int y)
+		{
+			return new Vector3(32f * (x - y), -21f * (x + y) + 21f, 0f);
+		}
+
+		/// <summary>The user drags the town until the cell is under the screen's centre.</summary>
+		static void DragTo(TownDrawSceneWorker town, int x, int y)
+		{
+			Vector3 delta = town.gameCamera.transform.localPosition - Centre(x, y);
+			town.dragger.SendMessage("OnPress", true);
+			town.dragger.SendMessage("OnDrag", new Vector2(delta.x, delta.y));
+			town.dragger.SendMessage("OnPress", false);
+		}
+
+		static DrawnBuilding At(TownDrawSceneWorker town, int x, int y)
+		{
+			return town.getBuildingGridMap()[x, y] as DrawnBuilding;
+		}
+
+		/// <summary>
+		/// Top asks the user status and waits until the hometown it adds is drawn: the server's two facilities and road
+		/// take their cells. In the town, the user picks the bakery from the build list with the shop's corner under the
+		/// screen's centre: the bakery is put there and the OK button refuses it. Turned about its far corner it fits
+		/// between the shop, the bank and the road; OK sends BuildFacility with it, its cell and direction, and the
+		/// facility of the answer takes its cells.
+		/// </summary>
+		[Fact]
+		public void TheServersTownStandsOnTheGridAndAFacilityIsBuiltOnAFreeCell()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				// Master data of the asset step: the facilities (Length x Width cells), none compatible, no flight objects or
+				// monuments, one owner level, the team logos.
+				var shop = new TownInstitutionSpec { InstitutionId = 3001, CompanyId = 41, CompanyName = "Corner shop", Level = 1, Model = "ht_shop", Length = 2, Width = 2 };
+				var bank = new TownInstitutionSpec { InstitutionId = 3002, CompanyId = 42, CompanyName = "Bank", Level = 1, Model = "ht_bank", Length = 3, Width = 2 };
+				var bakery = new TownInstitutionSpec { InstitutionId = 3003, CompanyId = 43, CompanyName = "Bakery", Level = 1, Model = "ht_bakery", Length = 3, Width = 1 };
+				Jobs5.Master("capitalizedBuildingSpec", new List<TownInstitutionSpec> { shop, bank, bakery });
+				Jobs5.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec> { { 3001, shop }, { 3002, bank }, { 3003, bakery } });
+				Jobs5.Master("townInstitutionCompatibilitySpec", new List<TownInstitutionCompatibilitySpec>());
+				Jobs5.Master("flightObjectSpec", new List<FlightObjectSpec>());
+				Jobs5.Master("monumentInfoSpec", new List<MonumentInfoSpec>());
+				var level = new OwnerLevelSpec { Level = 1, Exp = 0 };
+				Jobs5.Master("ownerLevelSpec", new List<OwnerLevelSpec> { level });
+				Jobs5.Master("ownerLevelSpecDic", new Dictionary<int, OwnerLevelSpec> { { 1, level } });
+				TutorialJob.Logos();
+				// The facilities' models, in the facility bundle.
+				var models = new List<UnityEngine.Object>();
+				foreach (var spec in new[] { shop, bank, bakery })
+				{
+					var model = new GameObject(spec.Model);
+					var sprite = Jobs7.Add<UISprite>(model, "Sprite");
+					sprite.spriteName = spec.Model + "_a";
+					sprite.width = (spec.Length + spec.Width) * 32;
+					models.Add(model);
+				}
+				game.Server.SetAsset("operation/hometown/facility", AssetBundle.Build(models.ToArray()));
+				var facilities = new List<FacilityInfo>
+				{
+					new FacilityInfo { townItemId = 71, facilityId = 3001, facilityKind = 2, startX = 3, startY = 0, eventStatus = new EventStatus(), earnMiniEvent = new EarnMiniEvent() },
+					new FacilityInfo { townItemId = 72, facilityId = 3002, facilityKind = 2, startX = 6, startY = -3, direction = 1, eventStatus = new EventStatus(), earnMiniEvent = new EarnMiniEvent() },
+				};
+				game.Server.SetAnswer("UpdateUserStatus", new UpdateUserStatus.Response
+				{
+					status = 0, userInfo = new UserInfo(), teamInfo = new TeamInfo { teamName = "Harbor Gulls", magnification = 1 }, pointInfo = new PointInfo { mp = 500 },
+					// cells -15..15 both ways; the ball club's stadium on x -7..2, y -7..7
+					mapInfo = new List<MapInfo> { new MapInfo { startX = 15, endX = 15, startY = 15, endY = 15, stadiumStartX = 1, stadiumEndX = 6, stadiumStartY = 6, stadiumEndY = 6 } },
+					roadInfo = new List<RoadInfo> { new RoadInfo { startX = 3, startY = -2, endX = 5, endY = -2 } },
+					facilityInfo = facilities, taskInfo = new List<TaskInfo>(), effectInfo = new List<EffectInfo>(), eventGroupInfo = new List<EventGroup>(),
+					scoutBonusInfo = new ScoutBonusInfo(), nextGameInfo = new NextGameInfo(), mainIconInfo = new MainIconInfo(), shopInfo = new ShopInfo(),
+				});
+				game.Server.SetAnswer("GetHomeTownInfo", new GetHomeTownInfo.Response { status = 0, population = 12000, maxTaskCount = 2 });
+				game.Server.SetAnswer("GetPointInfo", new GetPointInfo.Response { status = 0, pointInfo = new PointInfo { mp = 500 } });
+				game.Server.SetAnswer("BuildFacility", new BuildFacility.Response { status = 0, townItemId = 73, pointInfo = new PointInfo { mp = 400 } });
+
+				// Top applies the status and adds the HomeTown scene, which adds the TownDraw scene (the test makes their
+				// objects as the scene loads would); Top opens once the town is drawn.
+				var top = Top();
+				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamName == "Harbor Gulls"));
+				HomeTown();
+				var town = TownDraw();
+				Assert.False(top.GetInitComplete());
+				Assert.True(game.Run(() => top.GetInitComplete()));
+				Assert.Single(game.Server.Received("GetHomeTownInfo"));
+				// The shop stands on its 2 x 2 cells with its model, the turned bank on 2 x 3, the road on its three cells.
+				Assert.Equal(71, At(town, 3, 0).itemId);
+				Assert.Same(At(town, 3, 0), At(town, 4, 1));
+				Assert.Equal("ht_shop", At(town, 3, 0).transform.Find("BuildingPrefab").GetChild(0).name);
+				Assert.Equal(72, At(town, 6, -3).itemId);
+				Assert.Same(At(town, 6, -3), At(town, 7, -1));
+				Assert.Null(At(town, 8, -1));
+				Assert.Null(At(town, 5, 0));
+				foreach (int x in new[] { 3, 4, 5 }) Assert.IsType<DrawnPath>(town.getBuildingGridMap()[x, -2]);
+				Assert.Null(town.getBuildingGridMap()[2, -2]);
+
+				// TopJob's top bar (its builder is private to that test) is there; the user taps Top's hometown button and
+				// Top adds the HomeTown_UI scene. Entering the town refreshes the status, which gives the map its bounds, and
+				// the camera moves to the town's centre.
+				typeof(TopJob).GetMethod("TopBar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+				game.Run(() => false, 0.5);
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.UI, MainMenuCue.Id.FuncButton).With(MainMenuCue.FuncButtonId.HomeTown));
+				game.Run(() => false, 0.2);
+				HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu);
+				Assert.True(game.Run(() => HomeTownSceneWorker.isHomeTown && town.IsPositionInMap(new GridPoint(5, -1)) && town.Mode == TownDrawModeType.Normal
+					&& town.gameCamera.GetComponent<TweenPosition>() != null && !town.gameCamera.GetComponent<TweenPosition>().enabled));
+
+				// The shop's corner cell (3, 1) under the screen's centre, the user picks the bakery (3 x 1) in the build
+				// list's mini panel: it is put on that cell and OK is refused.
+				DragTo(town, 3, 1);
+				var bakeryItem = new FacilityList { facilityId = 3003, mp = 100, countMax = 3, compTime = "00:30:00", effects = new List<Effects>(), levelupCost = new LevelupCost { conditions = new List<Conditions>() } };
+				// the build list opens the mini panel on the tapped item
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenMiniPanel).With(new InstitutionMiniPanel.SendData(bakeryItem, Vector3.zero)));
+				mini.ToBuild.SendMessage("OnClick");
+				Assert.True(game.Run(() => town.Mode == TownDrawModeType.CreateBuildingWait && !UIButtonCustom.IsWaiting()));
+				Assert.False(menu.BuildingItem.Ok.isEnabled);
+				menu.BuildingItem.Ok.SendMessage("OnClick");
+				game.Run(() => false, 0.5);
+				Assert.Empty(game.Server.Received("BuildFacility"));
+
+				// Turned about its far corner (5, 1), the bakery (1 x 3) stands on (5, -1)..(5, 1): free. OK builds it.
+				menu.BuildingItem.Rotation.SendMessage("OnClick");
+				Assert.True(game.Run(() => menu.BuildingItem.Ok.isEnabled && !UIButtonCustom.IsWaiting()));
+				menu.BuildingItem.Ok.SendMessage("OnClick");
+				Assert.True(game.Run(() => At(town, 5, 0) != null));
+				var sent = Assert.Single(game.Server.Received("BuildFacility"));
+				Assert.Equal(new long[] { 3003, 5, -1, 1 }, new[] { "facilityId", "startX", "startY", "direction" }.Select(f => Jobs3.Field(sent, f)));
+				Assert.Equal(73, At(town, 5, -1).itemId);
+				Assert.Same(At(town, 5, -1), At(town, 5, 1));
+				Assert.Null(At(town, 5, 2));
+				Assert.Equal(Zentenix.HomeTown.BuildStatus.Building, At(town, 5, 0).status);
+			}
+		}
+
+		/// <summary>
+		/// The grid's arithmetic where the job test does not reach it: the world point each cell is drawn at, and the
+		/// cell of points near the corners of its diamond (the job test finds cells from their centres only).
+		/// </summary>
+		[Fact]
+		public void AGridCellAndThePointsInItsDiamondGoBothWays()
+		{
+			for (int x = -3; x <= 3; x++)
+			{
+				for (int y = -3; y <= 3; y++)
+				{
+					Vector3 bottom = TownDrawSceneWorker.GridToWorldPoint3(new GridPoint(x, y));
+					Assert.Equal(new Vector3(32f * (x - y), -21f * (x + y), 0f), bottom);
+					// the centre, and just inside the left, right, top and bottom corners of the diamond
+					var inside = new[] { new Vector3(0, 21), new Vector3(-31, 21), new Vector3(31, 21), new Vector3(0, 41), new Vector3(0, 1) };
+					foreach (Vector3 offset in inside)
+					{
+						GridPoint back = TownDrawSceneWorker.WorldToGridPoint(bottom + offset);
+						Assert.Equal(x + "," + y, back.x + "," + back.y);
+					}
+				}
+			}
+			// just outside the bottom corner is the cell in front (x+1, y+1)
+			GridPoint front = TownDrawSceneWorker.WorldToGridPoint(TownDrawSceneWorker.GridToWorldPoint3(new GridPoint(2, 1)) + new Vector3(0, -1));
+			Assert.Equal("3,2", front.x + "," + front.y);
+		}
+
+		/// <summary>
+		/// The map facilities are placed on (BuildingGridMap) where the job test does not reach it: a facility is found
+		/// by a check whose own first cell is free (only its far cell lands on the facility), and clearing the facility
+		/// (a move, a cancelled construction) frees its cells.
+		/// </summary>
+		[Fact]
+		public void APlacedFacilityTakesItsCellsUntilItIsCleared()
+		{
+			var map = new BuildingGridMap();
+			var building = new GameObject("Facility").AddComponent<DrawnBuilding>();
+			building.position = new GridPoint(4, 5);
+			building.width = 2;
+			building.height = 3;
+			map.PutBuilding(building);
+
+			Assert.True(map.IsExist(new GridPoint(3, 4), new GridPoint(2, 2)));   // (4, 5) is the facility's
+			map.ClearBuilding(building);
+			Assert.False(map.IsExist(new GridPoint(4, 5), new GridPoint(2, 3)));
+		}
+	}
+}
