@@ -7,6 +7,7 @@ using Zentenix.Define;
 using Zentenix.Define.Player;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using Zentenix.Result;
 
 namespace Zentenix
 {
@@ -424,26 +425,111 @@ namespace Zentenix
 		}
 
 		// ScoreBoardValues.SetViewData binds each side's record button by name to the one of these for the board's
-		// battle type, with the side. What they do (ask the side's record of the game and open the record window,
-		// RecordValues) is not in this tree: the buttons do nothing.
-		public void RequestGetFirstLastResults(Zentenix.Result.BattingType side)
+		// battle type, with the side. Each asks the record of that side in the game shown, the side (1 first, 2 second)
+		// as the request's type (GetFirstLastResults: its inning, the half) and as the second key of its cache in
+		// cacheCollection, and shows the answer in the record window (RecordValues below the board).
+		public void RequestGetFirstLastResults(BattingType side)
 		{
+			var service = new GetFirstLastResults();
+			service.request.gameId = OpenGameId;
+			service.request.inning = (int)side;
+			service.request.teamId = side == BattingType.First ? visitorTeamId : homeTeamId;
+			RequestRecord(service, cacheCollection.FirstLastResultCache, side, r => r.status, r => {
+				var record = CreateRecordInfo(side, r.logo, r.name, r.blowResults, r.pitcherResults, r.defenseResults);
+				record.TeamColorInfoSet(r);
+				return record;
+			});
 		}
 
-		public void RequestGetExciteMatchRecord(Zentenix.Result.BattingType side)
+		public void RequestGetExciteMatchRecord(BattingType side)
 		{
+			var service = new GetExciteMatchRecord();
+			service.request.gameId = OpenGameId;
+			service.request.type = (int)side;
+			RequestRecord(service, cacheCollection.ExciteMatchRecordCache, side, r => r.status, r => {
+				var record = CreateRecordInfo(side, r.logo, r.name, r.battingRecords, r.pitcherRecords, r.defenseRecords);
+				record.TeamColorInfoSet(r);
+				return record;
+			});
 		}
 
-		public void RequestGetDreamMatchRecord(Zentenix.Result.BattingType side)
+		public void RequestGetDreamMatchRecord(BattingType side)
 		{
+			var service = new GetExciteMatchSeriesRecord();
+			service.request.gameId = OpenGameId;
+			service.request.type = (int)side;
+			// RecordInfo has no TeamColorInfoSet for GetExciteMatchSeriesRecord: its team colours and manager are not set.
+			RequestRecord(service, cacheCollection.DreamMatchRecordCache, side, r => r.status, r => {
+				var record = CreateRecordInfo(side, r.logo, r.name, r.battingRecords, r.pitcherRecords, r.defenseRecords);
+				record.isDreamMatchNpb = side == BattingType.First ? NpcVisitor : NpcHome;
+				return record;
+			});
 		}
 
-		public void RequestGetTournamentRecord(Zentenix.Result.BattingType side)
+		public void RequestGetTournamentRecord(BattingType side)
 		{
+			var service = new GetTournamentRecord();
+			service.request.tournamentId = tournamentId;
+			service.request.gameId = OpenGameId;
+			service.request.type = (int)side;
+			RequestRecord(service, cacheCollection.TournamentRecordCache, side, r => r.status, r => {
+				var record = CreateRecordInfo(side, r.logo, r.name, r.battingRecords, r.pitcherRecords, r.defenseRecords);
+				record.TeamColorInfoSet(r);
+				return record;
+			});
 		}
 
-		public void RequestGetGvgGameRecord(Zentenix.Result.BattingType side)
+		public void RequestGetGvgGameRecord(BattingType side)
 		{
+			var service = new GetGvgGameRecord();
+			service.request.gameId = OpenGameId;
+			service.request.type = (int)side;
+			RequestRecord(service, cacheCollection.GvgRecordCache, side, r => r.status, r => {
+				var record = CreateRecordInfo(side, r.logo, r.name, r.battingRecords, r.pitcherRecords, r.defenseRecords);
+				record.TeamColorInfoSet(r);
+				return record;
+			});
+		}
+
+		/// <summary>The side's record, from the cache or the server; an answer refused shows the server's error.</summary>
+		void RequestRecord<T>(ProtocolServiceBase service, MultipleDictionary<long, int, T> cache, BattingType side, Func<T, int> status, Func<T, RecordInfo> toRecord) where T : ProtocolResponse
+		{
+			long gameId = OpenGameId;
+			service.onReceiveResponse += s => {
+				var response = s.responseObject as T;
+				if (status(response) != 0)
+				{
+					SystemDialogManager.Instance.ShowServerError(status(response));
+					return;
+				}
+				cache[gameId, (int)side] = response;
+				var window = GetComponentInChildren<RecordValues>(true);
+				if (window != null) window.SetViewData(toRecord(response));
+			};
+			T cached;
+			if (cache.TryGetValue(gameId, (int)side, out cached))
+			{
+				service.responseObject = cached;
+				service.ReceiveResponse();
+			}
+			else
+			{
+				ProtocolManager.Request(service);
+			}
+		}
+
+		/// <summary>The record window's data of a side: its team (id from the board, logo and name from the answer) and its players' lines.</summary>
+		RecordInfo CreateRecordInfo(BattingType side, int logo, string name, List<BlowResult> batting, List<PitcherResult> pitching, List<DefenseResult> defense)
+		{
+			return new RecordInfo() {
+				battinType = side,
+				TeamId = side == BattingType.First ? visitorTeamId : homeTeamId,
+				teamLogo = logo,
+				teamName = name,
+				blowResults = batting.ConvertAll<RecordInfoBattingPlayer>(r => r),
+				pitcherResults = pitching.ConvertAll<RecordInfoPitchingPlayer>(r => r),
+				defenseResults = defense.ConvertAll<RecordInfoDefensePlayer>(r => r),
+			};
 		}
 
 		/// <summary>Plays the chosen part of the game (from the inning detail of the board).</summary>

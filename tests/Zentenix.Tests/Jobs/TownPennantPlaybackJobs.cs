@@ -311,12 +311,12 @@ namespace Zentenix.Tests
 			return values;
 		}
 
-		static void Texts(ScoreBoardValues board, object owner)
+		static void Texts(Component panel, object owner)
 		{
 			foreach (var f in owner.GetType().GetFields())
 			{
-				if (f.FieldType == typeof(PropertyReference)) f.SetValue(owner, new PropertyReference(Jobs7.Add<UILabel>(board.gameObject, f.Name), "text"));
-				else if (f.FieldType.DeclaringType == typeof(ScoreBoardValues) && f.GetValue(owner) != null) Texts(board, f.GetValue(owner));
+				if (f.FieldType == typeof(PropertyReference)) f.SetValue(owner, new PropertyReference(Jobs7.Add<UILabel>(panel.gameObject, f.Name), "text"));
+				else if (f.FieldType.DeclaringType == panel.GetType() && f.GetValue(owner) != null) Texts(panel, f.GetValue(owner));
 			}
 		}
 
@@ -384,6 +384,71 @@ namespace Zentenix.Tests
 				Assert.False(shownAgain);
 				Assert.False(ScoreBoardWorker.cacheCollection.ScoreBoardCache.ContainsKey(7002));
 				Assert.Equal(7001, ScoreBoardWorker.OpenGameId);
+			}
+		}
+
+		/// <summary>
+		/// A side's record button on the board asks the record of that side in the game shown (GetFirstLastResults: the
+		/// game, the half as inning, the side's team) and the record window below the board shows what the answer carried:
+		/// the side's title, the team's name, a row per batter (the prefab's row cloned) and the totals of their lines. An
+		/// answer refused shows the server's error and leaves the window as it was.
+		/// </summary>
+		[Fact]
+		public void ARecordButtonShowsThatSidesRecordOfTheGame()
+		{
+			using (new Rules.FirstTexts(TextId.PENNANT_SECOND_RESULT, "Home batting"))
+			using (var game = new Game())
+			{
+				game.Core();
+				Jobs7.DialogRoot();
+				ApplicationModel.Instance.userInfo = new UserInfo { ownerId = 505, teamId = 55 };
+				ApplicationModel.Instance.teamInfo = new TeamInfo { teamId = 55 };
+				ApplicationModel.Instance.tutorialInfo = new TutorialInfo();
+				Jobs5.Master("managerSpecDictionary", new Dictionary<int, ManagerSpec>());
+				game.Server.SetAnswer("GetScoreboardInfo", Answer(0));
+				ScoreBoardValues board = Board(out ScoreBoardWorker worker);
+				var window = Jobs7.Add<RecordValues>(worker.gameObject, "Record");
+				Jobs12.Widgets(window);
+				Texts(window, window);
+				window.topLabel = new List<PropertyReference>();
+				window.changeRecordTypeToggle.ForEach(tab => tab.gameObject.AddComponent<UIButton>());
+				var row = window.recordListPrefab.AddComponent<RecordList>();
+				Texts(row, row);
+				window.recordListParent.AddComponent<UIScrollView>();
+				window.recordListParent.AddComponent<UIScrollContent>();
+				bool shown = false;
+				worker.StartCoroutine(ScoreBoardWorker.SetScoreBoard(new ScoreBoardWorker.ScoreBoardReceiver { GameId = 7003 }, worker.gameObject, false, () => shown = true));
+				Assert.True(game.Run(() => shown));
+
+				game.Server.SetAnswer("GetFirstLastResults", new GetFirstLastResults.Response
+				{
+					status = 0, logo = 6, name = "Mountain Hawks",
+					blowResults = new List<BlowResult>
+					{
+						new BlowResult { position = 2, name = "Ueda", bats = 4, atBats = 4, hit = 2, homerun = 1 },
+						new BlowResult { position = 6, name = "Kondo", bats = 4, atBats = 3, hit = 1, walk = 1 },
+					},
+					pitcherResults = new List<PitcherResult>(), defenseResults = new List<DefenseResult>(),
+				});
+				board.secondTargetValues.FirstLastResultButton.SendMessage("OnClick");
+				Assert.True(game.Run(() => window.recordListParent.transform.childCount == 2));
+				var asked = game.Server.Received("GetFirstLastResults")[0];
+				Assert.Equal(7003L, Convert.ToInt64(asked["gameId"]));
+				Assert.Equal(2L, Convert.ToInt64(asked["inning"]));
+				Assert.Equal(66L, Convert.ToInt64(asked["teamId"]));
+				Assert.Equal("Home batting", window.title.Get());
+				Assert.Equal("Mountain Hawks", window.teamName.Get());
+				Func<int, string, string> cell = (i, param) => window.recordListParent.transform.GetChild(i).Find(param).GetComponent<UILabel>().text;
+				Assert.Equal(new[] { "Ueda", "2" }, new[] { cell(0, "param11"), cell(0, "param8") });
+				Assert.Equal(new[] { "Kondo", "1" }, new[] { cell(1, "param11"), cell(1, "param8") });
+				Assert.Equal(new[] { "8", "3", "1", "1" }, new[] { window.totalLabel.Param10.Get(), window.totalLabel.Param8.Get(), window.totalLabel.Param6.Get(), window.totalLabel.Param3.Get() });
+
+				game.Server.SetAnswer("GetFirstLastResults", new GetFirstLastResults.Response { status = 1 });
+				board.firstTargetValues.FirstLastResultButton.SendMessage("OnClick");
+				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.Equal(55L, Convert.ToInt64(game.Server.Received("GetFirstLastResults")[1]["teamId"]));
+				Assert.Equal("Mountain Hawks", window.teamName.Get());
+				Assert.False(ScoreBoardWorker.cacheCollection.FirstLastResultCache.ContainsKey(7003, 1));
 			}
 		}
 	}
