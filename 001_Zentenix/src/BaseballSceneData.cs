@@ -653,11 +653,6 @@ namespace Zentenix
 			return (playerData != null) ? playerData.getName() : string.Empty;
 		}
 
-		public long GetTeamPlayerId(BaseballScenePlayerData playerData)
-		{
-			return (playerData != null) ? playerData.getPlayerId() : ConstBaseballCommon.InvalidPlayerId;
-		}
-
 		public List<int> visitorTeamColor
 		{
 			get

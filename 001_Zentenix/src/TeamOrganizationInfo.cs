@@ -26,8 +26,6 @@ namespace Zentenix
 		public const int FielderCounts = BatterCounts + BenchCounts;
 		public const int PitcherCounts = StarterCounts + MiddleCounts + 2;
 		public const int PlayerCounts = FielderCounts + PitcherCounts;
-		public const int RentalFielderIndex = PlayerCounts;
-		public const int RentalPitcherIndex = PlayerCounts + 1;
 		public const int TotalPowerCounts = 15;
 
 		public enum PositionIndex
@@ -215,11 +213,6 @@ namespace Zentenix
 		//--------------------------------------------------------------
 		// positions
 		//--------------------------------------------------------------
-
-		public static bool IsFielderIndex(int index)
-		{
-			return index >= 0 && index < FielderCounts;
-		}
 
 		public static bool IsPitcherIndex(int index)
 		{

@@ -12,7 +12,6 @@ public class ByteReader
 
 	public ByteReader(byte[] bytes) { mBuffer = bytes; }
 	public ByteReader(TextAsset asset) { mBuffer = asset != null ? asset.bytes : null; }
-	public ByteReader(string text) { mBuffer = text != null ? Encoding.UTF8.GetBytes(text) : null; }
 
 	public bool canRead { get { return mBuffer != null && mOffset < mBuffer.Length; } }
 

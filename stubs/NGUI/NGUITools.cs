@@ -162,8 +162,6 @@ public static class NGUITools
 		return box;
 	}
 
-	public static void UpdateWidgetCollider(GameObject go) { UpdateWidgetCollider(go, false); }
-
 	public static void UpdateWidgetCollider(GameObject go, bool considerInactive)
 	{
 		if (go == null) return;

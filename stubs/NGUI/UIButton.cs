@@ -15,14 +15,11 @@ public class UIButtonColor : UIWidgetContainer
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
 	public Color disabledColor = Color.grey;
-	public float duration = 0.2f;
 
 	protected Color mDefaultColor;
 	protected bool mInitDone = false;
 	protected UIWidget mWidget;
 	protected State mState = State.Normal;
-
-	public State state { get { return mState; } set { SetState(value, false); } }
 
 	/// <summary>Colour of the target in the normal state.</summary>
 	public Color defaultColor
@@ -65,18 +62,6 @@ public class UIButtonColor : UIWidgetContainer
 		{
 			SetState(State.Normal, true);
 		}
-	}
-
-	protected virtual void OnHover(bool isOver)
-	{
-		if (isEnabled) SetState(isOver ? State.Hover : State.Normal, false);
-	}
-
-	protected virtual void OnPress(bool isPressed)
-	{
-		if (!isEnabled || UICamera.currentTouch == null) return;
-		if (isPressed) SetState(State.Pressed, false);
-		else SetState(UICamera.currentTouch.current == gameObject ? State.Hover : State.Normal, false);
 	}
 
 	protected virtual void OnDragOver()
@@ -236,13 +221,11 @@ public class UIButton : UIButtonColor
 	}
 }
 
-/// <summary>Scales the target while the button is hovered or pressed.</summary>
+/// <summary>Scales the target while the button is hovered.</summary>
 public class UIButtonScale : MonoBehaviour
 {
 	public Transform tweenTarget;
 	public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
-	public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
-	public float duration = 0.2f;
 
 	Vector3 mScale;
 	bool mStarted = false;
@@ -258,13 +241,6 @@ public class UIButtonScale : MonoBehaviour
 	void OnEnable() { if (mStarted) OnHover(false); }
 	void OnDisable() { if (mStarted && tweenTarget != null) tweenTarget.localScale = mScale; }
 
-	void OnPress(bool isPressed)
-	{
-		if (!enabled) return;
-		if (!mStarted) Start();
-		tweenTarget.localScale = isPressed ? Vector3.Scale(mScale, pressed) : mScale;
-	}
-
 	void OnHover(bool isOver)
 	{
 		if (!enabled) return;
@@ -273,13 +249,11 @@ public class UIButtonScale : MonoBehaviour
 	}
 }
 
-/// <summary>Moves the target while the button is hovered or pressed.</summary>
+/// <summary>Moves the target while the button is hovered.</summary>
 public class UIButtonOffset : MonoBehaviour
 {
 	public Transform tweenTarget;
 	public Vector3 hover = Vector3.zero;
-	public Vector3 pressed = new Vector3(2f, -2f);
-	public float duration = 0.2f;
 
 	Vector3 mPos;
 	bool mStarted = false;
@@ -295,13 +269,6 @@ public class UIButtonOffset : MonoBehaviour
 	void OnEnable() { if (mStarted) OnHover(false); }
 	void OnDisable() { if (mStarted && tweenTarget != null) tweenTarget.localPosition = mPos; }
 
-	void OnPress(bool isPressed)
-	{
-		if (!enabled) return;
-		if (!mStarted) Start();
-		tweenTarget.localPosition = isPressed ? mPos + pressed : mPos;
-	}
-
 	void OnHover(bool isOver)
 	{
 		if (!enabled) return;
@@ -310,13 +277,11 @@ public class UIButtonOffset : MonoBehaviour
 	}
 }
 
-/// <summary>Turns the target while the button is hovered or pressed.</summary>
+/// <summary>Turns the target while the button is hovered.</summary>
 public class UIButtonRotation : MonoBehaviour
 {
 	public Transform tweenTarget;
 	public Vector3 hover = Vector3.zero;
-	public Vector3 pressed = Vector3.zero;
-	public float duration = 0.2f;
 
 	Quaternion mRot;
 	bool mStarted = false;
@@ -331,13 +296,6 @@ public class UIButtonRotation : MonoBehaviour
 
 	void OnEnable() { if (mStarted) OnHover(false); }
 	void OnDisable() { if (mStarted && tweenTarget != null) tweenTarget.localRotation = mRot; }
-
-	void OnPress(bool isPressed)
-	{
-		if (!enabled) return;
-		if (!mStarted) Start();
-		tweenTarget.localRotation = isPressed ? mRot * Quaternion.Euler(pressed) : mRot;
-	}
 
 	void OnHover(bool isOver)
 	{

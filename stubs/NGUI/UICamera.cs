@@ -1,27 +1,24 @@
 // Stand-in for the NGUI UI library (UICamera, UIEventListener, UIEventTrigger): plain .NET code so the client runs without NGUI.
-// There is no ray casting here: events reach objects through UICamera.Notify (or SendMessage), as NGUI's event camera would send them.
+// No input is read and no rays are cast: a UI event reaches an object only through SendMessage (OnClick...)
+// or, for OnSelect, a change of UICamera.selectedObject.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Sends UI events (OnClick, OnPress, OnDrag...) to objects and keeps the state of the current touch.</summary>
+/// <summary>Keeps the selected object (sending OnSelect when it changes), the control scheme and the current touch.</summary>
 public class UICamera : MonoBehaviour
 {
-	public enum ControlScheme { Mouse, Touch, Controller }
+	public enum ControlScheme { Touch, Controller }
 
 	public delegate void OnSchemeChange();
 
 	/// <summary>State of one mouse button or finger.</summary>
 	public class MouseOrTouch
 	{
-		public Vector2 pos;
-		public Vector2 delta;
 		/// <summary>Object under the touch now.</summary>
 		public GameObject current;
 		/// <summary>Object the touch went down on.</summary>
 		public GameObject pressed;
-		public float clickTime = 0f;
-		public bool dragStarted = false;
 	}
 
 	public static UICamera current;
@@ -66,8 +63,6 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	public static bool isDragging { get { return currentTouch != null && currentTouch.dragStarted; } }
-
 	public static bool IsHighlighted(GameObject go) { return go != null && hoveredObject == go; }
 
 	/// <summary>True when the pointer (the mouse, or else the last touch) is outside the screen.</summary>
@@ -86,24 +81,6 @@ public class UICamera : MonoBehaviour
 		else go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
-	/// <summary>A whole tap on the object: press, release and click, with currentTouch set during it.</summary>
-	public static void Click(GameObject go)
-	{
-		MouseOrTouch saved = currentTouch;
-		int savedId = currentTouchID;
-		MouseOrTouch touch = new MouseOrTouch();
-		touch.current = go;
-		touch.pressed = go;
-		touch.clickTime = Time.realtimeSinceStartup;
-		currentTouch = touch;
-		currentTouchID = 0;
-		Notify(go, "OnPress", true);
-		Notify(go, "OnPress", false);
-		Notify(go, "OnClick", null);
-		currentTouch = saved;
-		currentTouchID = savedId;
-	}
-
 	protected virtual void OnEnable() { if (current == null) current = this; }
 
 	protected virtual void OnDisable() { if (current == this) current = null; }
@@ -116,7 +93,6 @@ public class UIEventListener : MonoBehaviour
 	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-	public object parameter;
 	public VoidDelegate onClick;
 	public VoidDelegate onDoubleClick;
 	public BoolDelegate onPress;
@@ -124,10 +100,6 @@ public class UIEventListener : MonoBehaviour
 	public VoidDelegate onDragEnd;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
-	void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
 
 	/// <summary>The object's listener, added when it has none.</summary>
 	public static UIEventListener Get(GameObject go)
@@ -144,7 +116,6 @@ public class UIEventTrigger : MonoBehaviour
 	public static UIEventTrigger current;
 
 	public List<EventDelegate> onPress = new List<EventDelegate>();
-	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onSelect = new List<EventDelegate>();
 	public List<EventDelegate> onDeselect = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
@@ -158,8 +129,6 @@ public class UIEventTrigger : MonoBehaviour
 		finally { current = null; }
 	}
 
-	void OnPress(bool pressed) { Run(pressed ? onPress : onRelease); }
 	void OnSelect(bool selected) { Run(selected ? onSelect : onDeselect); }
 	void OnClick() { Run(onClick); }
-	void OnDoubleClick() { Run(onDoubleClick); }
 }

@@ -25,12 +25,8 @@ public class UIGrid : UIWidgetContainer
 	/// <summary>Set to lay the grid out again on the next frame.</summary>
 	public bool repositionNow = false;
 
-	protected bool mReposition = false;
-	protected bool mInitDone = false;
-
 	protected virtual void Start()
 	{
-		mInitDone = true;
 		Reposition();
 		enabled = false;
 	}
@@ -80,8 +76,6 @@ public class UIGrid : UIWidgetContainer
 	/// <summary>Puts every child that takes a cell at its cell's position.</summary>
 	public virtual void Reposition()
 	{
-		mInitDone = true;
-		mReposition = false;
 		List<Transform> list = GetChildList();
 		ResetPosition(list);
 		if (onReposition != null) onReposition();

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI UI library (UIInput, UIPopupList, UITextList): plain .NET code so the client runs without NGUI. No keyboard is shown: text arrives through value, Insert and Submit.
+// Stand-in for the NGUI UI library (UIInput, UIPopupList, UITextList): plain .NET code so the client runs without NGUI. No keyboard is shown: text arrives only through value.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -6,20 +6,19 @@ using UnityEngine;
 
 /// <summary>
 /// A text field: keeps its value (filtered by validation, onValidate and characterLimit), shows it
-/// (or defaultText when empty) on its label, and runs onChange / onSubmit (UIInput.current is the
-/// field meanwhile).
+/// (or defaultText when empty) on its label, and runs onChange (UIInput.current is the field meanwhile).
 /// </summary>
 public class UIInput : MonoBehaviour
 {
-	public enum InputType { Standard, AutoCorrect, Password }
+	public enum InputType { Standard, Password }
 	public enum Validation { None, Integer, Float, Alphanumeric, Username, Name, Filename }
-	public enum KeyboardType { Default = 0, ASCIICapable = 1, NumbersAndPunctuation = 2, URL = 3, NumberPad = 4, PhonePad = 5, NamePhonePad = 6, EmailAddress = 7 }
-	public enum OnReturnKey { Default, Submit, NewLine }
+	public enum KeyboardType { Default = 0, NumberPad = 4 }
+	public enum OnReturnKey { Default, NewLine }
 
 	/// <summary>Checks one typed character: returns it (possibly changed) or 0 to drop it.</summary>
 	public delegate char OnValidate(string text, int charIndex, char addedChar);
 
-	/// <summary>The field whose onChange or onSubmit is running.</summary>
+	/// <summary>The field whose onChange is running.</summary>
 	public static UIInput current;
 	/// <summary>The field being typed in.</summary>
 	public static UIInput selection;
@@ -110,44 +109,6 @@ public class UIInput : MonoBehaviour
 
 	protected virtual void Start() { if (!mStarted) Init(); }
 
-	/// <summary>Types the text at the end, one character at a time through the checks.</summary>
-	public void Insert(string text)
-	{
-		if (!mStarted) Init();
-		StringBuilder sb = new StringBuilder(mValue ?? "");
-		foreach (char c0 in text)
-		{
-			char c = c0;
-			if (c == '\n' || c == '\r')
-			{
-				if (onReturnKey == OnReturnKey.NewLine || (onReturnKey == OnReturnKey.Default && label != null && label.multiLine && inputType != InputType.Password)) c = '\n';
-				else continue;
-			}
-			if (characterLimit > 0 && sb.Length >= characterLimit) break;
-			if (onValidate != null) c = onValidate(sb.ToString(), sb.Length, c);
-			else if (validation != Validation.None) c = Validate(sb.ToString(), sb.Length, c);
-			if (c != 0) sb.Append(c);
-		}
-		string v = sb.ToString();
-		if (mValue != v)
-		{
-			mValue = v;
-			UpdateLabel();
-			ExecuteOnChange();
-		}
-	}
-
-	/// <summary>Runs onSubmit (the return key).</summary>
-	public void Submit()
-	{
-		if (current == null && NGUITools.GetActive(this))
-		{
-			current = this;
-			try { EventDelegate.Execute(onSubmit); }
-			finally { current = null; }
-		}
-	}
-
 	protected void ExecuteOnChange()
 	{
 		if (current == null && EventDelegate.IsValid(onChange))
@@ -230,7 +191,6 @@ public class UIPopupList : UIWidgetContainer
 	public static UIPopupList current;
 
 	public List<string> items = new List<string>();
-	public List<object> itemData = new List<object>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected string mSelectedItem;
@@ -250,16 +210,6 @@ public class UIPopupList : UIWidgetContainer
 		}
 	}
 
-	/// <summary>Data of the chosen item, or null.</summary>
-	public object data
-	{
-		get
-		{
-			int index = items.IndexOf(mSelectedItem);
-			return index > -1 && index < itemData.Count ? itemData[index] : null;
-		}
-	}
-
 	protected void TriggerCallbacks()
 	{
 		if (current != this)
@@ -271,32 +221,9 @@ public class UIPopupList : UIWidgetContainer
 		}
 	}
 
-	public void Clear()
-	{
-		items.Clear();
-		itemData.Clear();
-	}
-
 	public void AddItem(string text)
 	{
 		items.Add(text);
-		itemData.Add(null);
-	}
-
-	public void AddItem(string text, object data)
-	{
-		items.Add(text);
-		itemData.Add(data);
-	}
-
-	public void RemoveItem(string text)
-	{
-		int index = items.IndexOf(text);
-		if (index != -1)
-		{
-			items.RemoveAt(index);
-			if (index < itemData.Count) itemData.RemoveAt(index);
-		}
 	}
 }
 
@@ -307,14 +234,6 @@ public class UITextList : MonoBehaviour
 	public int paragraphHistory = 100;
 
 	protected List<string> mParagraphs = new List<string>();
-
-	public bool isValid { get { return textLabel != null; } }
-
-	public void Clear()
-	{
-		mParagraphs.Clear();
-		UpdateVisibleText();
-	}
 
 	public void Add(string text)
 	{

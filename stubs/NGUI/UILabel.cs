@@ -8,7 +8,7 @@ using UnityEngine;
 /// <summary>A text widget: holds its text, colour and font settings; sizes are estimated from the text.</summary>
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline, Outline8 }
+	public enum Effect { None, Outline }
 	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
 
 	[SerializeField] string mText = "";
@@ -18,7 +18,6 @@ public class UILabel : UIWidget
 	[SerializeField] int mMaxLineCount = 0;
 	[SerializeField] int mSpacingX = 0;
 	[SerializeField] int mSpacingY = 0;
-	[SerializeField] UIFont mFont;
 
 	public bool supportEncoding = true;
 
@@ -50,8 +49,6 @@ public class UILabel : UIWidget
 			}
 		}
 	}
-
-	public UIFont bitmapFont { get { return mFont; } set { mFont = value; MarkAsChanged(); } }
 
 	public Overflow overflowMethod
 	{
@@ -85,9 +82,6 @@ public class UILabel : UIWidget
 	}
 
 	public int spacingX { get { return mSpacingX; } set { if (mSpacingX != value) { mSpacingX = value; MarkAsChanged(); ProcessText(); } } }
-	public int spacingY { get { return mSpacingY; } set { if (mSpacingY != value) { mSpacingY = value; MarkAsChanged(); ProcessText(); } } }
-
-	public bool multiLine { get { return mMaxLineCount != 1; } set { mMaxLineCount = value ? 0 : 1; } }
 
 	/// <summary>Size the text takes, estimated from its characters and the font size, wrapped at the label's width.</summary>
 	public Vector2 printedSize
@@ -131,7 +125,6 @@ public class UILabel : UIWidget
 
 	/// <summary>Links ([url=...]) are not laid out here, so no position finds one.</summary>
 	public string GetUrlAtPosition(Vector3 worldPos) { return null; }
-	public string GetUrlAtPosition(Vector2 localPos) { return null; }
 
 	public override void MakePixelPerfect()
 	{
@@ -273,8 +266,6 @@ public class BMFont
 	[SerializeField] List<BMGlyph> mSaved = new List<BMGlyph>();
 	Dictionary<int, BMGlyph> mDict = new Dictionary<int, BMGlyph>();
 
-	public List<BMGlyph> glyphs { get { return mSaved; } }
-
 	/// <summary>The glyph of a character; with createIfMissing a new empty glyph is added.</summary>
 	public BMGlyph GetGlyph(int index, bool createIfMissing)
 	{
@@ -304,7 +295,5 @@ public class BMGlyph
 	public int width;
 	public int height;
 	public int offsetX;
-	public int offsetY;
 	public int advance;
-	public int channel;
 }

@@ -43,17 +43,6 @@ public class UIPanel : UIRect
 		}
 	}
 
-	/// <summary>Alpha multiplied by the alpha of the panels above.</summary>
-	public float finalAlpha
-	{
-		get
-		{
-			Transform p = transform.parent;
-			UIPanel parent = p != null ? NGUITools.FindInParents<UIPanel>(p.gameObject) : null;
-			return parent != null ? mAlpha * parent.finalAlpha : mAlpha;
-		}
-	}
-
 	public int depth
 	{
 		get { return mDepth; }
@@ -151,15 +140,6 @@ public class UIPanel : UIRect
 		}
 	}
 
-	/// <summary>True when the local-space point lies inside the clip rectangle (always when nothing is clipped).</summary>
-	public bool IsVisible(Vector3 worldPos)
-	{
-		if (!hasClipping) return true;
-		Vector3 p = transform.InverseTransformPoint(worldPos);
-		Vector4 r = finalClipRegion;
-		return Mathf.Abs(p.x - r.x) <= r.z * 0.5f && Mathf.Abs(p.y - r.y) <= r.w * 0.5f;
-	}
-
 	/// <summary>Offset that brings the bounds inside the clip rectangle (zero when they are inside).</summary>
 	public Vector3 CalculateConstrainOffset(Vector2 min, Vector2 max)
 	{
@@ -198,8 +178,6 @@ public class UIRoot : MonoBehaviour { }
 public class UISpriteData
 {
 	public string name = "Sprite";
-	public int x = 0;
-	public int y = 0;
 	public int width = 0;
 	public int height = 0;
 	public int paddingLeft = 0;
@@ -225,8 +203,6 @@ public class UIAtlas : MonoBehaviour
 			else material = value;
 		}
 	}
-
-	public Texture texture { get { Material m = spriteMaterial; return m != null ? m.mainTexture : null; } }
 
 	public List<UISpriteData> spriteList
 	{

@@ -31,11 +31,10 @@ public class UIPlayTween : MonoBehaviour
 	public bool includeChildren = false;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	// Read by the game's NGUIExtensions through reflection (names and types must stay).
+	// mTweens and mActive are read by the game's NGUIExtensions through reflection (names and types must stay).
 	UITweener[] mTweens;
 	bool mStarted = false;
 	int mActive = 0;
-	bool mActivated = false;
 
 	void Start()
 	{
@@ -46,13 +45,6 @@ public class UIPlayTween : MonoBehaviour
 	void OnEnable()
 	{
 		if (mStarted) OnHover(UICamera.IsHighlighted(gameObject));
-		if (UICamera.currentTouch != null)
-		{
-			if (trigger == Trigger.OnPress || trigger == Trigger.OnPressTrue)
-				mActivated = (UICamera.currentTouch.pressed == gameObject);
-			if (trigger == Trigger.OnHover || trigger == Trigger.OnHoverTrue)
-				mActivated = (UICamera.currentTouch.current == gameObject);
-		}
 		UIToggle toggle = GetComponent<UIToggle>();
 		if (toggle != null) EventDelegate.Add(toggle.onChange, OnToggle);
 	}
@@ -63,29 +55,13 @@ public class UIPlayTween : MonoBehaviour
 		if (toggle != null) EventDelegate.Remove(toggle.onChange, OnToggle);
 	}
 
-	void OnDragOver() { if (trigger == Trigger.OnHover) OnHover(true); }
-	void OnDragOut() { if (trigger == Trigger.OnHover) OnHover(false); }
-
 	void OnHover(bool isOver)
 	{
 		if (enabled)
 		{
 			if (trigger == Trigger.OnHover || (trigger == Trigger.OnHoverTrue && isOver) || (trigger == Trigger.OnHoverFalse && !isOver))
 			{
-				mActivated = isOver && (trigger == Trigger.OnHover);
 				Play(isOver);
-			}
-		}
-	}
-
-	void OnPress(bool isPressed)
-	{
-		if (enabled)
-		{
-			if (trigger == Trigger.OnPress || (trigger == Trigger.OnPressTrue && isPressed) || (trigger == Trigger.OnPressFalse && !isPressed))
-			{
-				mActivated = isPressed && (trigger == Trigger.OnPress);
-				Play(isPressed);
 			}
 		}
 	}
@@ -95,18 +71,12 @@ public class UIPlayTween : MonoBehaviour
 		if (enabled && trigger == Trigger.OnClick) Play(true);
 	}
 
-	void OnDoubleClick()
-	{
-		if (enabled && trigger == Trigger.OnDoubleClick) Play(true);
-	}
-
 	void OnSelect(bool isSelected)
 	{
 		if (enabled)
 		{
 			if (trigger == Trigger.OnSelect || (trigger == Trigger.OnSelectTrue && isSelected) || (trigger == Trigger.OnSelectFalse && !isSelected))
 			{
-				mActivated = isSelected && (trigger == Trigger.OnSelect);
 				Play(isSelected);
 			}
 		}
@@ -278,7 +248,7 @@ public class UIPlayAnimation : MonoBehaviour
 	}
 }
 
-/// <summary>Flips a sprite through the atlas sprites whose names start with namePrefix, framesPerSecond times a second.</summary>
+/// <summary>Flips a sprite through the atlas sprites whose names start with its prefix, mFPS times a second, until paused.</summary>
 public class UISpriteAnimation : MonoBehaviour
 {
 	[SerializeField] protected int mFPS = 30;
@@ -291,12 +261,6 @@ public class UISpriteAnimation : MonoBehaviour
 	protected int mIndex = 0;
 	protected bool mActive = true;
 	protected List<string> mSpriteNames = new List<string>();
-
-	public int frames { get { return mSpriteNames.Count; } }
-	public int framesPerSecond { get { return mFPS; } set { mFPS = value; } }
-	public string namePrefix { get { return mPrefix; } set { if (mPrefix != value) { mPrefix = value; RebuildSpriteList(); } } }
-	public bool loop { get { return mLoop; } set { mLoop = value; } }
-	public bool isPlaying { get { return mActive; } }
 
 	protected virtual void Start() { RebuildSpriteList(); }
 
@@ -339,17 +303,5 @@ public class UISpriteAnimation : MonoBehaviour
 		}
 	}
 
-	public void Play() { mActive = true; }
 	public void Pause() { mActive = false; }
-
-	public void ResetToBeginning()
-	{
-		mActive = true;
-		mIndex = 0;
-		if (mSprite != null && mSpriteNames.Count > 0)
-		{
-			mSprite.spriteName = mSpriteNames[mIndex];
-			if (mSnap) mSprite.MakePixelPerfect();
-		}
-	}
 }

@@ -26,7 +26,6 @@ public class UIProgressBar : UIWidgetContainer
 
 	public UIWidget foregroundWidget { get { return mFG; } set { if (mFG != value) { mFG = value; ForceUpdate(); } } }
 	public UIWidget backgroundWidget { get { return mBG; } set { if (mBG != value) { mBG = value; ForceUpdate(); } } }
-	public FillDirection fillDirection { get { return mFill; } set { if (mFill != value) { mFill = value; ForceUpdate(); } } }
 
 	public float value
 	{
@@ -88,12 +87,6 @@ public class UIProgressBar : UIWidgetContainer
 			case FillDirection.BottomToTop: mFG.drawRegion = new Vector4(0f, 0f, 1f, v); break;
 			default: mFG.drawRegion = new Vector4(0f, 1f - v, 1f, 1f); break;
 		}
-	}
-
-	/// <summary>End of a drag on the bar.</summary>
-	protected virtual void OnDragEnd()
-	{
-		if (onDragFinished != null) onDragFinished();
 	}
 }
 

@@ -4,14 +4,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Content under a clipping panel that can be dragged or scrolled. The position is kept in the
+/// Content under a clipping panel that can be scrolled. The position is kept in the
 /// object's local position and the panel's clip offset (moving one moves the other back).
 /// </summary>
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-	public enum DragEffect { None, Momentum, MomentumAndSpring }
-	public enum ShowCondition { Always, OnlyIfNeeded, WhenDragging }
+	public enum DragEffect { None, MomentumAndSpring }
+	public enum ShowCondition { OnlyIfNeeded }
 
 	public delegate void OnDragNotification();
 
@@ -32,7 +32,6 @@ public class UIScrollView : MonoBehaviour
 	public UICenterOnChild centerOnChild = null;
 
 	public OnDragNotification onDragStarted;
-	public OnDragNotification onDragFinished;
 	public OnDragNotification onMomentumMove;
 	public OnDragNotification onStoppedMoving;
 
@@ -42,9 +41,7 @@ public class UIScrollView : MonoBehaviour
 	protected float mScroll = 0f;
 	protected Bounds mBounds;
 	protected bool mCalculatedBounds = false;
-	protected bool mShouldMove = false;
 	protected bool mIgnoreCallbacks = false;
-	protected bool mDragStarted = false;
 
 	public UIPanel panel
 	{
@@ -54,8 +51,6 @@ public class UIScrollView : MonoBehaviour
 			return mPanel;
 		}
 	}
-
-	public bool isDragging { get { return mPressed && mDragStarted; } }
 
 	/// <summary>Bounds of the content in this object's local space.</summary>
 	public virtual Bounds bounds
@@ -173,7 +168,6 @@ public class UIScrollView : MonoBehaviour
 			if (recalculateBounds)
 			{
 				mCalculatedBounds = false;
-				mShouldMove = shouldMove;
 			}
 			Bounds b = bounds;
 			Vector2 bmin = b.min;
@@ -314,53 +308,6 @@ public class UIScrollView : MonoBehaviour
 		UpdateScrollbars(false);
 	}
 
-	/// <summary>A press on the content (or on a UIDragScrollView above it) starts or ends a drag.</summary>
-	public void Press(bool pressed)
-	{
-		if (!enabled || !NGUITools.GetActive(gameObject)) return;
-		if (pressed)
-		{
-			if (!shouldMove) return;
-			mPressed = true;
-			mDragStarted = false;
-			mMomentum = Vector3.zero;
-			mScroll = 0f;
-			DisableSpring();
-		}
-		else if (mPressed)
-		{
-			mPressed = false;
-			if (restrictWithinPanel && panel != null && dragEffect == DragEffect.MomentumAndSpring) RestrictWithinBounds(dragEffect == DragEffect.None, canMoveHorizontally, canMoveVertically);
-			if (mDragStarted)
-			{
-				mDragStarted = false;
-				if (onDragFinished != null) onDragFinished();
-			}
-		}
-	}
-
-	/// <summary>Drags the content by the delta, along the directions it can move in.</summary>
-	public void Drag(Vector2 delta)
-	{
-		if (!enabled || !mPressed || !NGUITools.GetActive(gameObject)) return;
-		if (!mDragStarted)
-		{
-			mDragStarted = true;
-			if (onDragStarted != null) onDragStarted();
-		}
-		Vector3 offset = new Vector3(delta.x, delta.y, 0f);
-		if (movement == Movement.Horizontal) offset.y = 0f;
-		else if (movement == Movement.Vertical) offset.x = 0f;
-		else if (movement == Movement.Custom)
-		{
-			offset.x *= customMovement.x;
-			offset.y *= customMovement.y;
-		}
-		mMomentum = Vector3.Lerp(mMomentum, mMomentum + offset * (0.01f * momentumAmount), 0.67f);
-		MoveRelative(offset);
-		if (restrictWithinPanel && dragEffect != DragEffect.MomentumAndSpring) RestrictWithinBounds(true, canMoveHorizontally, canMoveVertically);
-	}
-
 	/// <summary>Mouse wheel: adds momentum along the movement.</summary>
 	public void Scroll(float delta)
 	{
@@ -368,7 +315,6 @@ public class UIScrollView : MonoBehaviour
 		{
 			if (DontWheelMoveIfDragFit && !shouldMove) return;
 			DisableSpring();
-			mShouldMove = shouldMove;
 			if (Mathf.Sign(mScroll) != Mathf.Sign(delta)) mScroll = 0f;
 			mScroll += delta * scrollWheelFactor;
 		}
@@ -402,7 +348,7 @@ public class UIScrollView : MonoBehaviour
 	}
 }
 
-/// <summary>Passes presses, drags and the wheel on the object to a scroll view (the one above it when none is set).</summary>
+/// <summary>Names the scroll view the object's drags would move (the one above it when none is set); no drag reaches it here.</summary>
 public class UIDragScrollView : MonoBehaviour
 {
 	public UIScrollView scrollView;
@@ -411,29 +357,12 @@ public class UIDragScrollView : MonoBehaviour
 	{
 		if (scrollView == null) scrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
 	}
-
-	void OnPress(bool pressed)
-	{
-		if (scrollView != null && enabled && NGUITools.GetActive(gameObject)) scrollView.Press(pressed);
-	}
-
-	void OnDrag(Vector2 delta)
-	{
-		if (scrollView != null && NGUITools.GetActive(this)) scrollView.Drag(delta);
-	}
-
-	void OnScroll(float delta)
-	{
-		if (scrollView != null && NGUITools.GetActive(this)) scrollView.Scroll(delta);
-	}
 }
 
 /// <summary>Moves a panel's content by a spring until it reaches target, then runs onFinished.</summary>
 public class SpringPanel : MonoBehaviour
 {
 	public delegate void OnFinished();
-
-	public static SpringPanel current;
 
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
@@ -474,12 +403,7 @@ public class SpringPanel : MonoBehaviour
 			mPanel.clipOffset = cr;
 		}
 		if (mDrag != null) mDrag.UpdateScrollbars(false);
-		if (trigger && onFinished != null)
-		{
-			current = this;
-			try { onFinished(); }
-			finally { current = null; }
-		}
+		if (trigger && onFinished != null) onFinished();
 	}
 
 	/// <summary>Starts (or redirects) the spring on the object toward pos.</summary>
@@ -495,7 +419,7 @@ public class SpringPanel : MonoBehaviour
 	}
 }
 
-/// <summary>Centres the scroll view on one of the children of this object (the nearest one after a drag).</summary>
+/// <summary>Centres the scroll view on one of the children of this object (the nearest one to the middle, or the one asked for).</summary>
 public class UICenterOnChild : MonoBehaviour
 {
 	public delegate void OnCenterCallback(GameObject centeredObject);
@@ -522,8 +446,6 @@ public class UICenterOnChild : MonoBehaviour
 
 	void OnDisable() { if (mScrollView != null) mScrollView.centerOnChild = null; }
 
-	void OnDragFinished() { if (enabled) Recenter(); }
-
 	bool FindScrollView()
 	{
 		if (mScrollView == null)
@@ -531,7 +453,6 @@ public class UICenterOnChild : MonoBehaviour
 			mScrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
 			if (mScrollView == null) return false;
 			mScrollView.centerOnChild = this;
-			mScrollView.onDragFinished = OnDragFinished;
 		}
 		return mScrollView.panel != null;
 	}
@@ -612,35 +533,11 @@ public class UIDraggableCamera : MonoBehaviour
 	}
 }
 
-/// <summary>An item that can be dragged and dropped; subclasses react in OnDragDropStart/Move/Release.</summary>
+/// <summary>Base of a drag-and-drop item: the OnDragDropStart/Move/Release steps its subclasses override (no drag starts here).</summary>
 public class UIDragDropItem : MonoBehaviour
 {
-	protected Transform mParent;
-	protected bool mDragging = false;
-
-	void OnDragStart()
-	{
-		if (!enabled) return;
-		mDragging = true;
-		OnDragDropStart();
-	}
-
-	void OnDrag(Vector2 delta)
-	{
-		if (!mDragging || !enabled) return;
-		OnDragDropMove(delta);
-	}
-
-	void OnDragEnd()
-	{
-		if (!mDragging) return;
-		mDragging = false;
-		OnDragDropRelease(UICamera.hoveredObject);
-	}
-
 	protected virtual void OnDragDropStart()
 	{
-		mParent = transform.parent;
 	}
 
 	protected virtual void OnDragDropMove(Vector2 delta)
@@ -650,7 +547,6 @@ public class UIDragDropItem : MonoBehaviour
 
 	protected virtual void OnDragDropRelease(GameObject surface)
 	{
-		mDragging = false;
 	}
 }
 

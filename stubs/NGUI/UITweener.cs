@@ -127,9 +127,7 @@ public abstract class UITweener : MonoBehaviour
 	protected virtual void OnDisable() { mStarted = false; }
 
 	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
 	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
 
 	/// <summary>Applies the easing method to the factor and hands the result to OnUpdate.</summary>
 	public void Sample(float factor, bool isFinished)
@@ -179,7 +177,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void Play() { Play(true); }
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	/// <summary>Plays forward or in reverse from the current factor.</summary>
 	public virtual void Play(bool forward)

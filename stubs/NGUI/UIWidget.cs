@@ -9,20 +9,15 @@ public abstract class UIRect : MonoBehaviour
 	[Serializable]
 	public class AnchorPoint
 	{
-		public Transform target;
-		public float relative = 0f;
 		public int absolute = 0;
 
 		public AnchorPoint() { }
-		public AnchorPoint(float relative) { this.relative = relative; }
 	}
 
 	public AnchorPoint leftAnchor = new AnchorPoint();
-	public AnchorPoint rightAnchor = new AnchorPoint(1f);
+	public AnchorPoint rightAnchor = new AnchorPoint();
 	public AnchorPoint bottomAnchor = new AnchorPoint();
-	public AnchorPoint topAnchor = new AnchorPoint(1f);
-
-	protected bool mChanged = true;
+	public AnchorPoint topAnchor = new AnchorPoint();
 
 	/// <summary>The UIRoot above this rectangle, or null.</summary>
 	public UIRoot root { get { return NGUITools.FindInParents<UIRoot>(gameObject); } }
@@ -33,15 +28,14 @@ public abstract class UIRect : MonoBehaviour
 	public abstract Vector3[] localCorners { get; }
 	public abstract Vector3[] worldCorners { get; }
 
-	public virtual void Invalidate(bool includeChildren) { mChanged = true; }
+	public virtual void Invalidate(bool includeChildren) { }
 
-	public virtual void MarkAsChanged() { mChanged = true; }
+	public virtual void MarkAsChanged() { }
 
 	/// <summary>Per-frame refresh (also called directly by the game).</summary>
 	public void Update()
 	{
 		OnUpdate();
-		mChanged = false;
 	}
 
 	protected virtual void OnUpdate() { }
@@ -121,16 +115,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	/// <summary>Alpha multiplied by the alpha of the panels above.</summary>
-	public float finalAlpha
-	{
-		get
-		{
-			UIPanel p = panel != null ? panel : NGUITools.FindInParents<UIPanel>(gameObject);
-			return p != null ? mColor.a * p.finalAlpha : mColor.a;
-		}
-	}
-
 	public int depth
 	{
 		get { return mDepth; }
@@ -195,8 +179,6 @@ public class UIWidget : UIRect
 
 	public virtual Material material { get; set; }
 	public virtual Texture mainTexture { get { Material m = material; return m != null ? m.mainTexture : null; } set { } }
-
-	public bool isVisible { get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; } }
 
 	/// <summary>Rectangle in local space as (left, bottom, right, top), after the draw region.</summary>
 	public virtual Vector4 drawingDimensions

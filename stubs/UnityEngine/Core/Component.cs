@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Component, UnityEngine.Behaviour): plain .NET code so the client runs
 // without the engine. A component belongs to one GameObject and forwards the component and message calls to it.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,16 +23,6 @@ namespace UnityEngine
 			return m_GameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return m_GameObject.GetComponent(type);
-		}
-
-		public Component GetComponent(string type)
-		{
-			return m_GameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return m_GameObject.GetComponents<T>();
@@ -44,11 +33,6 @@ namespace UnityEngine
 			m_GameObject.GetComponents(results);
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return m_GameObject.GetComponents(type);
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return m_GameObject.GetComponentInChildren<T>(false);
@@ -57,11 +41,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			return m_GameObject.GetComponentInChildren<T>(includeInactive);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return m_GameObject.GetComponentInChildren(type, false);
 		}
 
 		public T[] GetComponentsInChildren<T>()
@@ -79,29 +58,14 @@ namespace UnityEngine
 			m_GameObject.GetComponentsInChildren(includeInactive, results);
 		}
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return m_GameObject.GetComponentsInChildren(type, includeInactive);
-		}
-
 		public T GetComponentInParent<T>()
 		{
 			return m_GameObject.GetComponentInParent<T>();
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			return m_GameObject.GetComponentInParent(type);
-		}
-
 		public void SendMessage(string methodName)
 		{
 			m_GameObject.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			m_GameObject.SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
@@ -112,21 +76,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			m_GameObject.SendMessage(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			m_GameObject.BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			m_GameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			m_GameObject.BroadcastMessage(methodName, null, options);
 		}
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
@@ -163,11 +112,6 @@ namespace UnityEngine
 					}
 				}
 			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; }
 		}
 	}
 }

@@ -105,16 +105,6 @@ namespace UnityEngine
 			get { return m_IsDone ? 1f : m_Progress; }
 		}
 
-		public int priority { get; set; }
-
-		public bool allowSceneActivation { get; set; } = true;
-
-		/// <summary>Not an engine member: how far the operation has come (0..1) while it runs.</summary>
-		internal void SetProgress(float value)
-		{
-			m_Progress = Mathf.Clamp01(value);
-		}
-
 		/// <summary>Not an engine member: marks the operation finished (isDone, progress 1).</summary>
 		internal void Complete()
 		{

@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Threading;
 
 namespace UnityEngine
 {
@@ -96,24 +95,6 @@ namespace UnityEngine
 			{
 				s_InFrame = false;
 			}
-		}
-
-		/// <summary>Runs frames until the condition holds (checked before each frame); false if maxFrames ran out first.</summary>
-		public static bool RunUntil(Func<bool> condition, int maxFrames = 100000, int sleepMsPerFrame = 0)
-		{
-			for (int i = 0; i < maxFrames; i++)
-			{
-				if (condition())
-				{
-					return true;
-				}
-				Frame();
-				if (sleepMsPerFrame > 0)
-				{
-					Thread.Sleep(sleepMsPerFrame);
-				}
-			}
-			return condition();
 		}
 
 		/// <summary>Destroys every object and clears all state (time, coroutines, pending calls).</summary>

@@ -22,17 +22,6 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			if (components != null)
-			{
-				foreach (Type type in components)
-				{
-					AddComponent(type);
-				}
-			}
-		}
-
 		/// <summary>A new object with only its Transform; activeSelf as given, nothing run yet (Instantiate fills it in).</summary>
 		internal GameObject(string name, bool activeSelf)
 		{
@@ -219,19 +208,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			var result = new List<Component>();
-			foreach (Component c in m_Components)
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					result.Add(c);
-				}
-			}
-			return result.ToArray();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return GetComponentInChildren<T>(false);
@@ -240,11 +216,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentInChildren(type, false);
 		}
 
 		public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -284,18 +255,6 @@ namespace UnityEngine
 		{
 			results.Clear();
 			CollectInChildren(typeof(T), includeInactive, results);
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			var result = new List<Component>();
-			CollectInChildren(type, includeInactive, result);
-			return result.ToArray();
 		}
 
 		void CollectInChildren<T>(Type type, bool includeInactive, List<T> results)
@@ -363,21 +322,6 @@ namespace UnityEngine
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
 		}
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)

@@ -47,16 +47,6 @@ namespace UnityEngine
 
 		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
 
-		public static Matrix4x4 identity
-		{
-			get
-			{
-				Matrix4x4 m = new Matrix4x4();
-				m.m00 = 1f; m.m11 = 1f; m.m22 = 1f; m.m33 = 1f;
-				return m;
-			}
-		}
-
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
 			float x2 = q.x * 2f, y2 = q.y * 2f, z2 = q.z * 2f;
@@ -69,38 +59,6 @@ namespace UnityEngine
 			m.m20 = (xz - wy) * s.x; m.m21 = (yz + wx) * s.y; m.m22 = (1f - (xx + yy)) * s.z; m.m23 = pos.z;
 			m.m30 = 0f; m.m31 = 0f; m.m32 = 0f; m.m33 = 1f;
 			return m;
-		}
-
-		public static Matrix4x4 Scale(Vector3 v)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = v.x; m.m11 = v.y; m.m22 = v.z;
-			return m;
-		}
-
-		public Vector4 GetColumn(int index)
-		{
-			return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
-		}
-
-		public Vector4 GetRow(int index)
-		{
-			return new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]);
-		}
-
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			Vector3 r;
-			r.x = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-			r.y = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-			r.z = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			if (w != 0f && w != 1f)
-			{
-				w = 1f / w;
-				r.x *= w; r.y *= w; r.z *= w;
-			}
-			return r;
 		}
 
 		public Vector3 MultiplyPoint3x4(Vector3 v)
@@ -134,30 +92,9 @@ namespace UnityEngine
 			return r;
 		}
 
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-		{
-			return new Vector4(
-				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
-		}
-
 		public Matrix4x4 inverse
 		{
 			get { return Inverse(this); }
-		}
-
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 r = new Matrix4x4();
-				for (int i = 0; i < 4; i++)
-					for (int j = 0; j < 4; j++)
-						r[i, j] = this[j, i];
-				return r;
-			}
 		}
 
 		// General inverse by Gauss-Jordan elimination; a singular matrix gives Matrix4x4.zero, as in the engine.
@@ -197,16 +134,6 @@ namespace UnityEngine
 				for (int j = 0; j < 4; j++)
 					result[i, j] = (float)a[i, j + 4];
 			return result;
-		}
-
-		public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)
-		{
-			return lhs.Equals(rhs);
-		}
-
-		public static bool operator !=(Matrix4x4 lhs, Matrix4x4 rhs)
-		{
-			return !lhs.Equals(rhs);
 		}
 
 		public override bool Equals(object other)

@@ -80,14 +80,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			if (methodName != null)
-			{
-				EngineLoop.StopCoroutines(this, null, methodName);
-			}
-		}
-
 		public void StopAllCoroutines()
 		{
 			EngineLoop.StopCoroutines(this, null, null);
@@ -102,11 +94,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			EngineLoop.CancelInvoke(this, null);
 		}
 
 		public void CancelInvoke(string methodName)

@@ -10,14 +10,6 @@ namespace UnityEngine
 		public static bool enableBinaryLog { get; set; }
 		public static bool enabled { get; set; }
 
-		public static void BeginSample(string name)
-		{
-		}
-
-		public static void EndSample()
-		{
-		}
-
 		public static uint GetMonoUsedSize()
 		{
 			return (uint)Math.Min(uint.MaxValue, GC.GetTotalMemory(false));

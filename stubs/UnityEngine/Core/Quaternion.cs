@@ -23,14 +23,6 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-		public void Set(float newX, float newY, float newZ, float newW)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-			w = newW;
-		}
-
 		public Vector3 eulerAngles
 		{
 			get { return ToEuler(this); }
@@ -67,25 +59,9 @@ namespace UnityEngine
 			return result;
 		}
 
-		public static bool operator ==(Quaternion lhs, Quaternion rhs)
-		{
-			return Dot(lhs, rhs) > 0.999999f;
-		}
-
-		public static bool operator !=(Quaternion lhs, Quaternion rhs)
-		{
-			return !(lhs == rhs);
-		}
-
 		public static float Dot(Quaternion a, Quaternion b)
 		{
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		}
-
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float dot = Math.Abs(Dot(a, b));
-			return (float)Math.Acos(Math.Min(dot, 1f)) * 2f * Mathf.Rad2Deg;
 		}
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -227,11 +203,6 @@ namespace UnityEngine
 			return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
 		}
 
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			return LerpUnclamped(a, b, Mathf.Clamp01(t));
-		}
-
 		public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
 			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
@@ -260,13 +231,6 @@ namespace UnityEngine
 			float wa = (float)(Math.Sin((1 - t) * theta) / sinTheta);
 			float wb = (float)(Math.Sin(t * theta) / sinTheta);
 			return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public override bool Equals(object other)

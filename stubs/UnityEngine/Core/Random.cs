@@ -65,26 +65,6 @@ namespace UnityEngine
 		};
 		static int s_NextUserLayer = 11;
 
-		int m_Mask;
-
-		public int value
-		{
-			get { return m_Mask; }
-			set { m_Mask = value; }
-		}
-
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.m_Mask;
-		}
-
-		public static implicit operator LayerMask(int intVal)
-		{
-			LayerMask mask;
-			mask.m_Mask = intVal;
-			return mask;
-		}
-
 		public static int NameToLayer(string layerName)
 		{
 			if (string.IsNullOrEmpty(layerName)) return -1;
@@ -97,18 +77,6 @@ namespace UnityEngine
 				s_Layers[layerName] = layer;
 				return layer;
 			}
-		}
-
-		public static string LayerToName(int layer)
-		{
-			lock (s_Layers)
-			{
-				foreach (var pair in s_Layers)
-				{
-					if (pair.Value == layer) return pair.Key;
-				}
-			}
-			return string.Empty;
 		}
 
 		public static int GetMask(params string[] layerNames)
@@ -135,14 +103,6 @@ namespace UnityEngine
 			m_Direction = direction.normalized;
 		}
 
-		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-		public Vector3 GetPoint(float distance)
-		{
-			return m_Origin + m_Direction * distance;
-		}
-
 		public override string ToString()
 		{
 			return string.Format("Origin: {0}, Dir: {1}", m_Origin, m_Direction);
@@ -153,14 +113,9 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		Vector3 m_Point;
-		Vector3 m_Normal;
-		float m_Distance;
 		Collider m_Collider;
 
 		public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 		public Collider collider { get { return m_Collider; } internal set { m_Collider = value; } }
-		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 	}
 }

@@ -18,16 +18,6 @@ namespace UnityEngine
 		internal static int s_FrameCount;
 		internal static bool s_InFixedStep;
 
-		public static float time
-		{
-			get { return s_InFixedStep ? s_FixedTime : s_Time; }
-		}
-
-		public static float unscaledTime
-		{
-			get { return s_UnscaledTime; }
-		}
-
 		public static float deltaTime
 		{
 			get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; }
@@ -38,12 +28,6 @@ namespace UnityEngine
 			get { return s_UnscaledDeltaTime; }
 		}
 
-		public static float fixedDeltaTime
-		{
-			get { return s_FixedDeltaTime; }
-			set { s_FixedDeltaTime = Math.Max(value, 0.0001f); }
-		}
-
 		public static float timeScale
 		{
 			get { return s_TimeScale; }
@@ -52,11 +36,6 @@ namespace UnityEngine
 				if (value < 0f) throw new ArgumentException("Time.timeScale can't be negative");
 				s_TimeScale = value;
 			}
-		}
-
-		public static int frameCount
-		{
-			get { return s_FrameCount; }
 		}
 
 		public static float realtimeSinceStartup

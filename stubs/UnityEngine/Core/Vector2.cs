@@ -16,34 +16,8 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-				}
-			}
-		}
-
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-		public static Vector2 up { get { return new Vector2(0f, 1f); } }
-		public static Vector2 down { get { return new Vector2(0f, -1f); } }
-		public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-		public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
@@ -58,12 +32,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Set(float newX, float newY)
-		{
-			x = newX;
-			y = newY;
-		}
-
 		public void Normalize()
 		{
 			float mag = magnitude;
@@ -76,38 +44,9 @@ namespace UnityEngine
 			return (a - b).magnitude;
 		}
 
-		public static float Dot(Vector2 lhs, Vector2 rhs)
-		{
-			return lhs.x * rhs.x + lhs.y * rhs.y;
-		}
-
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public static Vector2 Scale(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x * b.x, a.y * b.y);
-		}
-
-		public static Vector2 Min(Vector2 lhs, Vector2 rhs)
-		{
-			return new Vector2(Math.Min(lhs.x, rhs.x), Math.Min(lhs.y, rhs.y));
-		}
-
-		public static Vector2 Max(Vector2 lhs, Vector2 rhs)
-		{
-			return new Vector2(Math.Max(lhs.x, rhs.x), Math.Max(lhs.y, rhs.y));
-		}
-
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		public static bool operator ==(Vector2 lhs, Vector2 rhs)
