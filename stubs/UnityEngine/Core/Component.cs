@@ -68,6 +68,11 @@ namespace UnityEngine
 			m_GameObject.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
+		public void SendMessage(string methodName, object value)
+		{
+			m_GameObject.SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+		}
+
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			m_GameObject.SendMessage(methodName, null, options);
