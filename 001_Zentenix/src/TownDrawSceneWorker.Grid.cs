@@ -613,6 +613,28 @@ namespace Zentenix
         }
 
         /// <summary>
+        /// 町(dragger)を押した・離した, heard whether or not the town may be dragged: a press in a road
+        /// mode starts the road's edit on the cell under the finger (StartEditPath) and is told to the
+        /// listeners (Press); the release goes to OnRelease.
+        /// </summary>
+        void OnPressing(GameObject go, bool isPressed)
+        {
+            if (!isPressed)
+            {
+                OnRelease();
+                return;
+            }
+            if (Mode == TownDrawModeType.CreatePath || Mode == TownDrawModeType.RemovePath)
+            {
+                StartEditPath();
+            }
+            if (townDrawEvent != null)
+            {
+                townDrawEvent(this, new TownDrawEventArgs(TownDrawEventType.Press));
+            }
+        }
+
+        /// <summary>
         /// 指を離した: a building being dragged onto the map stays where it was let go and waits
         /// for the decision (CreateBuildingWait). A road drag (StartEditPath) ends: the cells from
         /// its start to GetPathEndGridPoint that can take the edit are highlighted, their ends go

@@ -199,6 +199,7 @@ namespace Zentenix
 
             // ドラッグ制御
             dragger.DragAction = OnDragging;
+            UIEventListener.Get(dragger.gameObject).onPress = OnPressing;
 
             buildingList        = new List<DrawnBuilding>();
             pathList            = new List<GameObject>();

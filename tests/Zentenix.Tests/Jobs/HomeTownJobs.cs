@@ -1,6 +1,7 @@
 // Job test (issue 19) for job 4, the hometown: the town Top adds (HomeTownSceneWorker, which adds TownDrawSceneWorker)
-// drawn from the server's answer, and a facility built on it from the build list's mini panel. The scenes' prefabs are
-// not in the tree, so the test makes the objects the path touches, as the scenes and prefabs would hold them.
+// drawn from the server's answer, a facility built on it from the build list's mini panel, a road drawn on it and a
+// facility's level-up. The scenes' prefabs are not in the tree, so the test makes the objects the path touches, as the
+// scenes and prefabs would hold them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -97,10 +98,11 @@ namespace Zentenix.Tests.Jobs
 
 		/// <summary>
 		/// The HomeTown_UI scene's root object: the worker with its zoom slider, the helper holding the
-		/// model for the build checks (BuildingUtility), the build list's mini panel and the set
-		/// menu whose OK button confirms a placement.
+		/// model for the build checks (BuildingUtility), the build list's mini panel, the set
+		/// menu whose OK button confirms a placement, a road or a selected facility's level-up, the bottom menu (its road
+		/// button) and the level-up panel (their tween lists empty).
 		/// </summary>
-		static HomeTownUISceneWorker HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu)
+		static HomeTownUISceneWorker HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out InstitutionLevelUpPanel levelUp)
 		{
 			var go = new GameObject("HomeTownUISceneWorker");
 			go.SetActive(false);
@@ -115,6 +117,15 @@ namespace Zentenix.Tests.Jobs
 			Jobs12.Widgets(mini);
 			menu = Jobs7.Add<HomeTownUISetMenuPanel>(worker.Root.gameObject, "Panel_SetMenu");
 			Jobs12.Widgets(menu);
+			bar = Jobs7.Add<HomeTownUIMenuPanel>(worker.Root.gameObject, "Panel_Menu");
+			bar.gameObject.AddComponent<UIPanel>();
+			Jobs12.Widgets(bar);
+			Jobs5.Ui(bar.Buttons.FollowTown.gameObject, "Invitation_Icon");
+			levelUp = Jobs7.Add<InstitutionLevelUpPanel>(worker.Root.gameObject, "Panel_LevelUp");
+			foreach (string name in new[] { "Label_Allstar_Count", "Label_Allstar_Possessions", "Label_Time", "Icon_Allstar" }) Jobs5.Ui(levelUp.gameObject, name);
+			Jobs12.Widgets(levelUp);
+			foreach (Component panel in new Component[] { bar, levelUp })
+				foreach (var f in panel.GetType().GetFields().Where(f => f.FieldType == typeof(List<UIElement.Tween>))) f.SetValue(panel, new List<UIElement.Tween>());
 			go.SetActive(true);
 			return worker;
 		}
@@ -144,24 +155,28 @@ namespace Zentenix.Tests.Jobs
 		/// take their cells. In the town, the user picks the bakery from the build list with the shop's corner under the
 		/// screen's centre: the bakery is put there and the OK button refuses it. Turned about its far corner it fits
 		/// between the shop, the bank and the road; OK sends BuildFacility with it, its cell and direction, and the
-		/// facility of the answer takes its cells.
+		/// facility of the answer takes its cells. A road drawn on the town from the road button sends BuildRoad with the
+		/// ends of its free cells and takes them; the shop's level-up from its menu sends LevelupFacility for it and the
+		/// shop shows as levelling up.
 		/// </summary>
 		[Fact]
-		public void TheServersTownStandsOnTheGridAndAFacilityIsBuiltOnAFreeCell()
+		public void TheServersTownStandsOnTheGridAndAFacilityARoadAndALevelUpAreBuilt()
 		{
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				// Master data of the asset step: the facilities (Length x Width cells), none compatible, no flight objects or
-				// monuments, one owner level, the team logos.
+				// Master data of the asset step: the facilities (Length x Width cells), none compatible, no flight objects,
+				// monuments or first-time guides, one owner level, the team logos.
 				var shop = new TownInstitutionSpec { InstitutionId = 3001, CompanyId = 41, CompanyName = "Corner shop", Level = 1, Model = "ht_shop", Length = 2, Width = 2 };
 				var bank = new TownInstitutionSpec { InstitutionId = 3002, CompanyId = 42, CompanyName = "Bank", Level = 1, Model = "ht_bank", Length = 3, Width = 2 };
 				var bakery = new TownInstitutionSpec { InstitutionId = 3003, CompanyId = 43, CompanyName = "Bakery", Level = 1, Model = "ht_bakery", Length = 3, Width = 1 };
 				Jobs5.Master("capitalizedBuildingSpec", new List<TownInstitutionSpec> { shop, bank, bakery });
 				Jobs5.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec> { { 3001, shop }, { 3002, bank }, { 3003, bakery } });
+				Jobs5.Master("capitalizedCompanySpecLevelTable", new MultipleDictionary<int, int, TownInstitutionSpec> { [41, 1] = shop, [42, 1] = bank, [43, 1] = bakery });
 				Jobs5.Master("townInstitutionCompatibilitySpec", new List<TownInstitutionCompatibilitySpec>());
 				Jobs5.Master("flightObjectSpec", new List<FlightObjectSpec>());
 				Jobs5.Master("monumentInfoSpec", new List<MonumentInfoSpec>());
+				Jobs5.Master("firstSecretaryDescriptionSpecDic", new Dictionary<int, FirstSecretaryDescriptionSpec>());
 				var level = new OwnerLevelSpec { Level = 1, Exp = 0 };
 				Jobs5.Master("ownerLevelSpec", new List<OwnerLevelSpec> { level });
 				Jobs5.Master("ownerLevelSpecDic", new Dictionary<int, OwnerLevelSpec> { { 1, level } });
@@ -222,7 +237,7 @@ namespace Zentenix.Tests.Jobs
 				game.Run(() => false, 0.5);
 				MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.UI, MainMenuCue.Id.FuncButton).With(MainMenuCue.FuncButtonId.HomeTown));
 				game.Run(() => false, 0.2);
-				HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu);
+				HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out InstitutionLevelUpPanel levelUp);
 				Assert.True(game.Run(() => HomeTownSceneWorker.isHomeTown && town.IsPositionInMap(new GridPoint(5, -1)) && town.Mode == TownDrawModeType.Normal
 					&& town.gameCamera.GetComponent<TweenPosition>() != null && !town.gameCamera.GetComponent<TweenPosition>().enabled));
 
@@ -250,6 +265,41 @@ namespace Zentenix.Tests.Jobs
 				Assert.Same(At(town, 5, -1), At(town, 5, 1));
 				Assert.Null(At(town, 5, 2));
 				Assert.Equal(Zentenix.HomeTown.BuildStatus.Building, At(town, 5, 0).status);
+
+				// The road: with (9, 0) under the screen's centre the user taps the road button, presses the town and moves the
+				// finger onto the bakery's (5, 0) (the stand-in's pointer is the screen's centre, so the finger's move is the
+				// camera's) and lets go: the free cells (9, 0)..(6, 0) are marked, and OK sends BuildRoad from the last of them
+				// to the first; the road takes them.
+				game.Server.SetAnswer("BuildRoad", new BuildRoad.Response { status = 0, pointInfo = new PointInfo { mp = 400 } });
+				Assert.True(game.Run(() => town.Mode == TownDrawModeType.Normal && !UIButtonCustom.IsWaiting()));
+				DragTo(town, 9, 0);
+				bar.Buttons.Road.SendMessage("OnClick");
+				Assert.True(game.Run(() => town.Mode == TownDrawModeType.CreatePath && !UIButtonCustom.IsWaiting()));
+				town.dragger.SendMessage("OnPress", true);
+				town.gameCamera.transform.localPosition = Centre(5, 0);
+				town.dragger.SendMessage("OnPress", false);
+				Assert.True(game.Run(() => menu.BuildRoadItem.Ok.isEnabled && !UIButtonCustom.IsWaiting()));
+				menu.BuildRoadItem.Ok.SendMessage("OnClick");
+				Assert.True(game.Run(() => town.getBuildingGridMap()[6, 0] is DrawnPath));
+				sent = Assert.Single(game.Server.Received("BuildRoad"));
+				Assert.Equal(new long[] { 6, 0, 9, 0 }, new[] { "startX", "startY", "endX", "endY" }.Select(f => Jobs3.Field(sent, f)));
+				foreach (int x in new[] { 7, 8, 9 }) Assert.IsType<DrawnPath>(town.getBuildingGridMap()[x, 0]);
+				Assert.Same(At(town, 5, -1), At(town, 5, 0));   // the bakery keeps its cell
+
+				// The level-up: the finished-facilities list (its panel is not in the tree) goes to the shop; the town selects
+				// it, asks its detail and the set menu offers the level-up; the level-up panel's OK sends LevelupFacility for the
+				// shop, which shows as levelling up.
+				game.Server.SetAnswer("GetFacilityDetail", new GetFacilityDetail.Response { status = 0, facilityId = 3001, level = 1, effects = new List<Effects>(),
+					levelCost = new LevelupCost { level = 2, mp = 50, compTime = "01:00:00", conditions = new List<Conditions>(), effects = new List<Effects>() } });
+				game.Server.SetAnswer("LevelupFacility", new LevelupFacility.Response { status = 0, pointInfo = new PointInfo { mp = 350 } });
+				MonoBehaviourSingleton<ApplicationModel>.Instance.currentLevelInfo = new OwnerLevelUpInfo();   // as the login's answer sets it
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.SelectGotoFacility).With(71L));
+				Assert.True(game.Run(() => menu.MenuState == HomeTownUISetMenuPanel.SetMenuState.SelectBuilding && !UIButtonCustom.IsWaiting()));
+				menu.BuildingSelect.LevelUp.SendMessage("OnClick");
+				Assert.True(game.Run(() => levelUp.State == UIElement.ElementState.Opened && !UIButtonCustom.IsWaiting()));
+				levelUp.Decide.SendMessage("OnClick");
+				Assert.True(game.Run(() => At(town, 3, 0).status == Zentenix.HomeTown.BuildStatus.LevelUpping));
+				Assert.Equal(71, Jobs3.Field(Assert.Single(game.Server.Received("LevelupFacility")), "townItemId"));
 			}
 		}
 
