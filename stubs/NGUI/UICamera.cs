@@ -100,6 +100,10 @@ public class UIEventListener : MonoBehaviour
 	public VoidDelegate onDragEnd;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
+	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+	void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
 
 	/// <summary>The object's listener, added when it has none.</summary>
 	public static UIEventListener Get(GameObject go)
@@ -129,6 +133,8 @@ public class UIEventTrigger : MonoBehaviour
 		finally { current = null; }
 	}
 
+	void OnPress(bool pressed) { if (pressed) Run(onPress); }
 	void OnSelect(bool selected) { Run(selected ? onSelect : onDeselect); }
 	void OnClick() { Run(onClick); }
+	void OnDoubleClick() { Run(onDoubleClick); }
 }

@@ -14,23 +14,6 @@ namespace Zentenix.Tests.Jobs
 {
 	public class HomeTownJob
 	{
-		/// <summary>The Top scene's root object with its worker (as TopJob makes it).</summary>
-		static TopSceneWorker Top()
-		{
-			var go = new GameObject("TopSceneWorker");
-			go.SetActive(false);
-			var worker = go.AddComponent<TopSceneWorker>();
-			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
-			var effects = worker.EffectPanel = Jobs7.Add<EventEffectPanel>(go, "Panel_Event_Effect");
-			var scroll = Jobs7.Add<UIScrollView>(effects.gameObject, "Scroll View");
-			scroll.verticalScrollBar = Jobs7.Add<UIScrollBar>(effects.gameObject, "Scroll Bar");
-			effects.ScrollView = scroll.gameObject;
-			effects.NoEffectCaption = Jobs5.Ui(effects.gameObject, "Label_NoEffect");
-			effects.CloseButton = Jobs7.Add<UIButton>(effects.gameObject, "Button_Close");
-			go.SetActive(true);
-			return worker;
-		}
-
 		/// <summary>The HomeTown scene's root object: the worker, its UI root and the construction timers' keeper.</summary>
 		static HomeTownSceneWorker HomeTown()
 		{
@@ -212,7 +195,7 @@ namespace Zentenix.Tests.Jobs
 
 				// Top applies the status and adds the HomeTown scene, which adds the TownDraw scene (the test makes their
 				// objects as the scene loads would); Top opens once the town is drawn.
-				var top = Top();
+				var top = TopJob.Scene();
 				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamName == "Harbor Gulls"));
 				HomeTown();
 				var town = TownDraw();
@@ -230,10 +213,10 @@ namespace Zentenix.Tests.Jobs
 				foreach (int x in new[] { 3, 4, 5 }) Assert.IsType<DrawnPath>(town.getBuildingGridMap()[x, -2]);
 				Assert.Null(town.getBuildingGridMap()[2, -2]);
 
-				// TopJob's top bar (its builder is private to that test) is there; the user taps Top's hometown button and
+				// The top bar (TopJob's) is there; the user taps Top's hometown button and
 				// Top adds the HomeTown_UI scene. Entering the town refreshes the status, which gives the map its bounds, and
 				// the camera moves to the town's centre.
-				typeof(TopJob).GetMethod("TopBar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+				TopJob.TopBar();
 				game.Run(() => false, 0.5);
 				MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.UI, MainMenuCue.Id.FuncButton).With(MainMenuCue.FuncButtonId.HomeTown));
 				game.Run(() => false, 0.2);

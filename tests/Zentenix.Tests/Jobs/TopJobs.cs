@@ -24,6 +24,12 @@ namespace Zentenix.Tests.Jobs
 				scoutBonusInfo = new ScoutBonusInfo(), nextGameInfo = new NextGameInfo(), mainIconInfo = new MainIconInfo(), shopInfo = new ShopInfo(),
 				updateBannerTime = "2026-12-13 12:00:00", monument = 1, scheduleUpdating = UpdateUserStatus.Response.SCHEDULEUPDATING_ON,
 			});
+			return Scene();
+		}
+
+		/// <summary>The Top scene's root object with its worker and the prefab's event effect panel.</summary>
+		internal static TopSceneWorker Scene()
+		{
 			var go = new GameObject("TopSceneWorker");
 			go.SetActive(false);
 			var worker = go.AddComponent<TopSceneWorker>();
@@ -78,7 +84,7 @@ namespace Zentenix.Tests.Jobs
 		/// references write, the shop button, the news controller and the banner controller with its two strips (the
 		/// banner prefab under an inactive object, as assets are not in the scene).
 		/// </summary>
-		static TopBarSceneWorker TopBar()
+		internal static TopBarSceneWorker TopBar()
 		{
 			var go = new GameObject("TopBarSceneWorker");
 			go.SetActive(false);
