@@ -1,6 +1,6 @@
 // Job tests for jobs 40, 36 and 6: the match recording decoded for the playback, the event log, and the pennant season
 // (a game's score board, the team record page), each through its own code as the program joins it. The scenes' prefabs
-// are not in the tree, so each test makes the objects the path touches. (The hometown test moves to HomeTownJobs.cs.)
+// are not in the tree, so each test makes the objects the path touches. The hometown (job 4) is in HomeTownJobs.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
