@@ -12,6 +12,13 @@ namespace Zentenix.Tests.Jobs
 {
 	static class Jobs7
 	{
+		/// <summary>Sets a field of the object (a prefab's serialized private one, say) and gives the value back.</summary>
+		public static T Field<T>(object target, string name, T value)
+		{
+			target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+			return value;
+		}
+
 		public static T Add<T>(GameObject parent, string name) where T : Component
 		{
 			var go = new GameObject(name);
@@ -189,7 +196,7 @@ namespace Zentenix.Tests.Jobs
 				var button = Jobs7.Add<UIButton>(root.gameObject, "Button_Leader2");
 				Jobs7.Add<UILabel>(button.gameObject, "Label");
 				// Its [SerializeField] total power label.
-				typeof(BigCardSceneValues).GetField("totalPowerLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(values, Jobs7.Add<UILabel>(go, "Label_TotalPower"));
+				Jobs7.Field(values, "totalPowerLabel", Jobs7.Add<UILabel>(go, "Label_TotalPower"));
 				worker.cardAnimationObj = new GameObject("Big_Card_Animation");
 				// The card the loader builds from the asset bundle (not served here): its remaining label and leader icon.
 				var cardObject = new GameObject("BigCard");
@@ -209,7 +216,7 @@ namespace Zentenix.Tests.Jobs
 
 				// CoOpenPlayerScene takes cardValues from the card once its assets load (they stop here at the card frame
 				// spec, master data not in the tree), so the test hands the worker the card as that step would.
-				typeof(BigCardSceneWorker).GetField("cardValues", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(worker, card);
+				Jobs7.Field(worker, "cardValues", card);
 				Assert.True(button.isEnabled);
 				button.SendMessage("OnClick");
 				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));

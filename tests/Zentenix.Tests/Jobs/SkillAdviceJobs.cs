@@ -125,7 +125,7 @@ namespace Zentenix.Tests.Jobs
 			side.CenterPanel = Jobs7.Add<SkillCenterDetailPanel>(go, "Panel_Center");
 			side.CenterPanel.ScrollView = Jobs7.Add<UIScrollView>(side.CenterPanel.gameObject, "Scroll View");
 			side.CenterPanel.ScrollView.gameObject.AddComponent<UIGrid>();
-			typeof(SkillSceneWorker).GetField("sidePanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(worker, side);
+			Jobs7.Field(worker, "sidePanel", side);
 			var setting = worker.settingPanel = Jobs7.Add<SkillSettingPanel>(go, "Panel_Setting");
 			setting.PlayerListPanel = Jobs7.Add<SelectPlayerListPanel>(setting.gameObject, "PlayerList");
 			setting.SkillListPanel = Jobs7.Add<SkillSelectListPanel>(setting.gameObject, "SkillList");

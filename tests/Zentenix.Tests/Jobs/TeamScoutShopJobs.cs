@@ -251,10 +251,9 @@ namespace Zentenix.Tests.Jobs
 							buttons[i].onClick.Add(new EventDelegate(row, "OnClick" + (i + 1)));
 							infos[i] = Jobs12.Group(row, new ShopTsukutamaListItem.TukutamaInfo { button = buttons[i] });
 						}
-						var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-						typeof(ShopTsukutamaListItem).GetField("tukutamaInfo", fields).SetValue(row, infos);
-						typeof(ShopTsukutamaListItem).GetField("itemRoot", fields).SetValue(row, roots);
-						typeof(ShopTsukutamaListItem).GetField("bgColor", fields).SetValue(row, new[] { Color.white, Color.yellow, Color.red });
+						Jobs7.Field(row, "tukutamaInfo", infos);
+						Jobs7.Field(row, "itemRoot", roots);
+						Jobs7.Field(row, "bgColor", new[] { Color.white, Color.yellow, Color.red });
 						row.Panels = new ShopTsukutamaListItem.PanelGroup { Confirm = Jobs7.Add<UIElement>(row.gameObject, "Confirm"), Birth = Jobs7.Add<UIElement>(row.gameObject, "Birth"), PurchaseLimit = Jobs7.Add<UIElement>(row.gameObject, "PurchaseLimit") };
 					});
 					item.UpdateWidgets(new ScItem { productId = "tsukutama_500", price = 480, type = 1 }, null, 2);

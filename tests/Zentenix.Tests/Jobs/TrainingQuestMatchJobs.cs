@@ -336,25 +336,19 @@ namespace Zentenix.Tests.Jobs
 
 	public class TournamentJob
 	{
-		static T Field<T>(object target, string name, T value)
-		{
-			target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
-			return value;
-		}
-
 		static TournamentPanel top;
 
 		/// <summary>The tournament scene: its UI root, the camp-style top (hidden here) and the tournament top panel.</summary>
 		static void Scene(TournamentSceneWorker worker)
 		{
 			worker.Root = new GameObject("UI Root : Tournament").AddComponent<UIRoot>();
-			Field<UIElement>(worker, "topWCT", new GameObject("Tournament_WCT").AddComponent<UIElement>());
-			top = Field(worker, "topTournament", new GameObject("Tournament").AddComponent<TournamentPanel>());
+			Jobs7.Field<UIElement>(worker, "topWCT", new GameObject("Tournament_WCT").AddComponent<UIElement>());
+			top = Jobs7.Field(worker, "topTournament", new GameObject("Tournament").AddComponent<TournamentPanel>());
 			top.Buttons = new TournamentPanel.ButtonGroup { GoToMain = new GameObject("Button_Back").AddComponent<UIButton>() };
 			top.Panels = new TournamentPanel.PanelGroup();
-			Field(top, "notTournamentCaption", new GameObject("Caption_NoTournament"));
-			Field(top, "scrollBar", new GameObject("ScrollBar"));
-			var view = Field(top, "scrollView", new GameObject("ScrollView"));
+			Jobs7.Field(top, "notTournamentCaption", new GameObject("Caption_NoTournament"));
+			Jobs7.Field(top, "scrollBar", new GameObject("ScrollBar"));
+			var view = Jobs7.Field(top, "scrollView", new GameObject("ScrollView"));
 			view.AddComponent<UIPanel>();
 			view.AddComponent<UIScrollView>();
 		}

@@ -33,8 +33,7 @@ namespace Zentenix.Tests.Jobs
 			panel.Panel = prefab.AddComponent<UIPanel>();
 			panel.CatcherPanel = Jobs7.Add<UIPanel>(prefab, "Catcher");
 			panel.Catcher = panel.CatcherPanel.gameObject.AddComponent<NGUIFallThroughCatcher>();
-			typeof(SecretaryPanel).GetField("secretaryAtlasName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-				.SetValue(panel, new[] { "secretary_0", "secretary_1", "secretary_2", "secretary_3", "secretary_4" });
+			Jobs7.Field(panel, "secretaryAtlasName", new[] { "secretary_0", "secretary_1", "secretary_2", "secretary_3", "secretary_4" });
 			var atlas = new GameObject("UIAtlas_Secretary_1");
 			atlas.transform.parent = assets.transform;
 			atlas.AddComponent<UIAtlas>();

@@ -296,8 +296,8 @@ namespace Zentenix.Tests.Rules
 				var list = new List<GameResultList> { won, notPlayed };
 				var rows = new List<GameObject> { Row(1), Row(2) };
 				if (aFinishedGameHasNoRow) list.Add(rowless);
-				Set(worker, "gameResultList", list);
-				Set(worker, "gameResultListObjects", rows);
+				Jobs7.Field(worker, "gameResultList", list);
+				Jobs7.Field(worker, "gameResultListObjects", rows);
 				UIButton.current = collective;
 				worker.OnClickButton();
 
@@ -313,11 +313,6 @@ namespace Zentenix.Tests.Rules
 				Assert.False(rowless.IsChecked);
 				Assert.Equal(!aFinishedGameHasNoRow, close.isEnabled);
 			}
-		}
-
-		static void Set(object target, string field, object value)
-		{
-			target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 		}
 	}
 
@@ -356,7 +351,7 @@ namespace Zentenix.Tests.Rules
 				top.enabled = false;
 				go.SetActive(true);
 				var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-				typeof(TopSceneWorker).GetField("eventInfoList", flags).SetValue(top, new List<TournamentEventInfo>
+				Jobs7.Field(top, "eventInfoList", new List<TournamentEventInfo>
 				{
 					new TournamentEventInfo { eventId = 99999, tournamentName = "Autumn Cup" },
 					new TournamentEventInfo { eventId = 22100, tournamentName = "Spring Cup" },
