@@ -75,10 +75,10 @@ namespace Zentenix.Tests.Jobs
 
 	public class SkillJob
 	{
-		const int Skill = 501, Material = 601, OtherSkill = 502;
+		const int Skill = 501, Material = 601, OtherSkill = 502, OtherMaterial = 602;
 
-		/// <summary>Master data of the asset step: the skill, its recipe (three of material 601, one of skill 502, 1500 YP), the centre's level 2 (35 % off) and the items.</summary>
-		static void Master()
+		/// <summary>Master data of the asset step: the skill, its recipe (three of material 601, one of the second item, skill 502 unless said, 1500 YP), the centre's level 2 (35 % off) and the items.</summary>
+		static void Master(int second = OtherSkill)
 		{
 			var skills = new List<SkillInfoSpec>
 			{
@@ -87,17 +87,18 @@ namespace Zentenix.Tests.Jobs
 			};
 			Jobs5.Master("skillInfoSpec", skills);
 			Jobs5.Master("skillInfoSpecDic", new Dictionary<int, SkillInfoSpec> { { Skill, skills[0] }, { OtherSkill, skills[1] } });
-			var recipe = new SkillSyntheticFormulaSpec { FormulaId = 77, ItemId = Skill, Material1Id = Material, Material1Num = 3, Material2Id = OtherSkill, Material2Num = 1, Yp = 1500 };
+			var recipe = new SkillSyntheticFormulaSpec { FormulaId = 77, ItemId = Skill, Material1Id = Material, Material1Num = 3, Material2Id = second, Material2Num = 1, Yp = 1500 };
 			Jobs5.Master("skillSyntheticFormulaSpec", new List<SkillSyntheticFormulaSpec> { recipe });
 			Jobs5.Master("skillSyntheticFormulaSpecDic", new Dictionary<int, SkillSyntheticFormulaSpec> { { Skill, recipe } });
 			var centre = new SkillInstitutionSpec { Level = 2, CreatableSkillLevel = 3, DiscountRate = 35 };
 			Jobs5.Master("skillInstitutionSpec", new List<SkillInstitutionSpec> { centre });
 			Jobs5.Master("skillInstitutionSpecDic", new Dictionary<int, SkillInstitutionSpec> { { 2, centre } });
 			var material = new SkillMaterialLevelSpec { SkillMaterialId = Material, Category = 1, Level = 1 };
-			Jobs5.Master("skillMaterialLevelSpec", new List<SkillMaterialLevelSpec> { material });
-			Jobs5.Master("skillMaterialLevelSpecDic", new Dictionary<int, SkillMaterialLevelSpec> { { Material, material } });
+			var otherMaterial = new SkillMaterialLevelSpec { SkillMaterialId = OtherMaterial, Category = 1, Level = 1 };
+			Jobs5.Master("skillMaterialLevelSpec", new List<SkillMaterialLevelSpec> { material, otherMaterial });
+			Jobs5.Master("skillMaterialLevelSpecDic", new Dictionary<int, SkillMaterialLevelSpec> { { Material, material }, { OtherMaterial, otherMaterial } });
 			var items = new Dictionary<int, ItemSpec>();
-			foreach (int id in new[] { Skill, OtherSkill, Material }) items[id] = new ItemSpec { Id = id, Name = "item" + id, ImageName = "icon" + id };
+			foreach (int id in new[] { Skill, OtherSkill, Material, OtherMaterial }) items[id] = new ItemSpec { Id = id, Name = "item" + id, ImageName = "icon" + id };
 			Jobs5.Master("itemSpecDic", items);
 			Jobs5.Master("skillLevelIconNameSpecDic", new Dictionary<int, SkillLevelIconNameSpec> { { 1, new SkillLevelIconNameSpec { Level = 1, IconName = "lv1" } }, { 2, new SkillLevelIconNameSpec { Level = 2, IconName = "lv2" } } });
 			Jobs5.Master("firstSecretaryDescriptionSpecDic", new Dictionary<int, FirstSecretaryDescriptionSpec>());
@@ -105,8 +106,8 @@ namespace Zentenix.Tests.Jobs
 
 		/// <summary>
 		/// The Skill scene's root as its prefab holds it: the worker with its side (and centre), setting, recipe list
-		/// and recipe detail panels, and the UI root with the material exchange window; the hometown under it holds
-		/// the facility images.
+		/// and recipe detail panels (a material row with its exchange button), and the UI root with the material exchange
+		/// window and its effect; the hometown under it holds the facility images.
 		/// </summary>
 		static SkillSceneWorker Scene(out SkillSynthesisDetailPanel detail)
 		{
@@ -114,12 +115,17 @@ namespace Zentenix.Tests.Jobs
 			go.SetActive(false);
 			var worker = go.AddComponent<SkillSceneWorker>();
 			worker.Root = Jobs7.Add<UIRoot>(go, "UI Root : Skill");
+			Menu.Window(worker.Root.gameObject, "Panel_Set_CahngeMaterial", "Panel_ChangeMaterial");
 			for (int i = 1; i <= 5; i++)
 			{
 				foreach (string widget in new[] { "Button_Minus", "Button_Plus", "Label_Num_NumChangeMaterials", "Set_Materials/Label_NumMaterials1", "Set_Materials/Label_NumMaterials2", "Set_OwnMaterial/Label_OwnMaterials", "Set_YP/Label_NumYP" })
 				{
 					Jobs5.Ui(worker.Root.gameObject, "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Material" + i + "/" + widget);
 				}
+			}
+			foreach (string widget in new[] { "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Button/Button_OK", "Panel_Set_Event_Material_Get/Control/Button_Effect", "Panel_Set_Event_Material_Get/Control/Button_Get" })
+			{
+				Jobs5.Ui(worker.Root.gameObject, widget);
 			}
 			var side = Jobs7.Add<SkillSidePanel>(go, "Panel_Side");
 			side.CenterPanel = Jobs7.Add<SkillCenterDetailPanel>(go, "Panel_Center");
@@ -136,6 +142,7 @@ namespace Zentenix.Tests.Jobs
 			detail.SettingPanel = setting;
 			detail.MaterialList = new List<SkillSynthesisDetailPanel.MaterialParamGroup>();
 			for (int i = 0; i < 4; i++) detail.MaterialList.Add(Jobs12.Group(detail, new SkillSynthesisDetailPanel.MaterialParamGroup()));
+			Jobs5.Ui(detail.MaterialList[0].parentObj, "Button_Change");
 			foreach (Component panel in new Component[] { worker, side, side.CenterPanel, setting, setting.SkillListPanel, list, detail })
 			{
 				Jobs12.Widgets(panel);
@@ -153,6 +160,27 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
+		/// The Skill scene opened as the user has it (5000 YP): the server answers the centre's level, the owned skills and
+		/// materials and the exchange list, and the worker has built the recipes.
+		/// </summary>
+		static SkillSceneWorker Open(Game game, List<SkillExchangeInfo> exchanges, out SkillSynthesisDetailPanel detail, params ItemInfo[] owned)
+		{
+			// The owner's YP, as the login's pointInfo holds it.
+			MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.ap = 5000;
+			game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 0, level = 2, conditions = new List<PreparationCondition>() });
+			// One answer serves both lists (skills: type 1, materials: type 2): the worker tells them apart by the specs.
+			game.Server.SetAnswer("GetItemInfo", new GetItemInfo.Response { status = 0, syntheticSkillList = new List<int> { Skill }, itemInfoList = new List<ItemInfo>(owned) });
+			game.Server.SetAnswer("GetSkillExchangeInfoList", new GetSkillExchangeInfoList.Response { status = 0, exchangeInfoList = exchanges });
+			game.Server.SetAnswer("GetMiniFieldPlayersList", new GetMiniFieldPlayersList.Response { status = 0, fieldPlayers = new List<MiniPlayerInfo>() });
+			game.Server.SetAnswer("GetMiniPitchersList", new GetMiniPitchersList.Response { status = 0, pitchers = new List<MiniPlayerInfo>() });
+			SceneManager.AddScene(ScenePattern.Skill);
+			game.Run(() => false, 0.2);
+			var worker = Scene(out detail);
+			Assert.True(game.Run(() => worker.GetSkilSynthesisDataList() != null && worker.GetBatterList() != null));
+			return worker;
+		}
+
+		/// <summary>
 		/// The Skill scene: SkillSceneWorker asks the skill centre's level (GetPreparationTeamfacility), the owned skills and
 		/// materials (GetItemInfo) and the exchange list, and builds the creatable skills' recipes from the master data,
 		/// the cost less the centre's discount (1500 YP at 35 % is 975, the exact product truncated). The recipe's detail panel then creates the skill
@@ -166,25 +194,9 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.BootToTop();
 				Master();
-				// The owner's YP, as the login's pointInfo holds it.
-				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.ap = 5000;
-				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 0, level = 2, conditions = new List<PreparationCondition>() });
-				// One answer serves both lists (skills: type 1, materials: type 2): the worker tells them apart by the specs.
-				game.Server.SetAnswer("GetItemInfo", new GetItemInfo.Response
-				{
-					status = 0, syntheticSkillList = new List<int> { Skill },
-					itemInfoList = new List<ItemInfo> { new ItemInfo { mid = Skill, num = 1 }, new ItemInfo { mid = OtherSkill, num = 2 }, new ItemInfo { mid = Material, num = 7 } },
-				});
-				game.Server.SetAnswer("GetSkillExchangeInfoList", new GetSkillExchangeInfoList.Response { status = 0, exchangeInfoList = new List<SkillExchangeInfo>() });
-				game.Server.SetAnswer("GetMiniFieldPlayersList", new GetMiniFieldPlayersList.Response { status = 0, fieldPlayers = new List<MiniPlayerInfo>() });
-				game.Server.SetAnswer("GetMiniPitchersList", new GetMiniPitchersList.Response { status = 0, pitchers = new List<MiniPlayerInfo>() });
 				game.Server.SetAnswer("CreateSkill", new CreateSkill.Response { status = 0, pointInfo = new PointInfo { ap = 4025 } });
-				SceneManager.AddScene(ScenePattern.Skill);
-				game.Run(() => false, 0.2);
 				SkillSynthesisDetailPanel detail;
-				var worker = Scene(out detail);
-
-				Assert.True(game.Run(() => worker.GetSkilSynthesisDataList() != null && worker.GetBatterList() != null));
+				var worker = Open(game, new List<SkillExchangeInfo>(), out detail, new ItemInfo { mid = Skill, num = 1 }, new ItemInfo { mid = OtherSkill, num = 2 }, new ItemInfo { mid = Material, num = 7 });
 				var created = worker.GetSkilSynthesisDataList().Find(r => r.skillData.id == Skill);
 				Assert.Equal(975, created.costYp);
 				Assert.Equal(new[] { 7, 2 }, created.materials.ConvertAll(m => m.count).ToArray());
@@ -201,6 +213,42 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal("4", detail.MaterialList[0].beforeNum.text);
 				Assert.Equal(2, worker.GetBatterSkillList().Find(s => s.id == Skill).count);
 				Assert.Equal(1, worker.GetBatterSkillList().Find(s => s.id == OtherSkill).count);
+			}
+		}
+
+		/// <summary>
+		/// A batter recipe short of a fielder material (one of three 601) shows its exchange button; the exchange window
+		/// it opens lists the server's fielder exchange (two 602 for one 601, 100 YP), and the plus and OK buttons send
+		/// ExchangeSkillMaterial with that exchange; the answer adds the 601 and takes the 602 off in the recipe.
+		/// </summary>
+		[Fact]
+		public void ABatterRecipesExchangeWindowListsTheFielderMaterialsAndExchangesThem()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				Master(OtherMaterial);
+				game.Server.SetAnswer("ExchangeSkillMaterial", new ExchangeSkillMaterial.Response { status = 0, pointInfo = new PointInfo { ap = 4900 } });
+				var exchange = new SkillExchangeInfo { exchangeId = 9, category = 1, itemId = Material, materialId = OtherMaterial, materialNum = 2, itemNum = 1, yp = 100 };
+				SkillSynthesisDetailPanel detail;
+				var worker = Open(game, new List<SkillExchangeInfo> { exchange }, out detail, new ItemInfo { mid = Material, num = 1 }, new ItemInfo { mid = OtherMaterial, num = 5 });
+				var recipe = worker.GetSkilSynthesisDataList().Find(r => r.skillData.id == Skill);
+				detail.SetSynthesisParameter(recipe);
+
+				Assert.True(detail.MaterialList[0].exchangeButton.gameObject.activeSelf);
+				detail.MaterialList[0].exchangeButton.SendMessage("OnClick");
+				game.Run(() => false, 0.3);
+				const string Row = "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Material1";
+				Assert.True(Jobs5.Ui(worker.Root.gameObject, Row).activeSelf);
+				Assert.False(Jobs5.Ui(worker.Root.gameObject, Row.Replace('1', '2')).activeSelf);
+				Jobs5.Ui(worker.Root.gameObject, Row + "/Button_Plus").SendMessage("OnClick");
+				Jobs5.Ui(worker.Root.gameObject, "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Button/Button_OK").SendMessage("OnClick");
+
+				Assert.True(game.Run(() => recipe.materials[0].count == 2));
+				var sent = (System.Collections.IDictionary)((System.Collections.IList)game.Server.Received("ExchangeSkillMaterial")[0]["exchangeInfoList"])[0];
+				Assert.Equal(9, Convert.ToInt32(sent["exchangeId"]));
+				Assert.Equal(1, Convert.ToInt32(sent["itemNum"]));
+				Assert.Equal(3, recipe.materials[1].count);
 			}
 		}
 	}

@@ -2244,7 +2244,7 @@ namespace Zentenix.Define
 			None = 0,
 			Fielder,
 			Pitcher,
-			Batter = 3,
+			Batter = Fielder,
 		}
 
 		public enum SkillMaterialRarity
