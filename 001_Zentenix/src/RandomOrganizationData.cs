@@ -255,7 +255,7 @@ namespace Zentenix
                 EnableDefensePositinos.Add(RandomOrganizationBase.DefensePosition.Starter_6);
             }
             //中継ぎ
-            else if (mainPosition == MainPositionType.SET_UP)
+            else if (mainPosition == MainPositionType.Middle)
             {
                 // The three relief types may all fill the same five slots and differ only in the
                 // order added, with their own slot first.
