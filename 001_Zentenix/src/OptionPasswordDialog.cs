@@ -280,7 +280,7 @@ namespace Zentenix
 				                           TextId.OPTION_TAKEOVER_DIALOG_ATTENTION_TEXT,
 				                           (int button) =>
 				                           {
-												if(button == (int)SystemDialogManager.Button.Center) {
+												if(button == (int)SystemDialogManager.Button.Left) {
 													OnResetDecide();
 												}
 												else {

@@ -204,6 +204,7 @@ namespace Zentenix.Tests.Jobs
 			var item = row.AddComponent<OptionListItem>();
 			item.Title = Menu.Add<UILabel>(row, "Label_Title");
 			item.Button = Menu.Add<UIButtonCustom>(row, "Button");
+			item.Button.gameObject.AddComponent<UIPlayTween>();
 			row.AddComponent<TweenPosition>();
 			worker.OptionListItem = row;
 			worker.SettingDialogs = new List<GameObject>();
@@ -226,6 +227,38 @@ namespace Zentenix.Tests.Jobs
 				// DataPassword, CustomerCode, License, Support, Sound; the campaign row only when the server enables it.
 				Assert.Equal(5 + campaign, worker.ListItemRoot.transform.childCount);
 				Assert.Single(game.Server.Received("GetOptionSetting"));
+			}
+		}
+
+		/// <summary>
+		/// The takeover password row opens OptionPasswordDialog with the password the settings hold; Re-get asks in the
+		/// two-button dialog, whose OK (its left button) sends GetOptionNewPassword and shows the new password.
+		/// </summary>
+		[Fact]
+		public void ReissuingThePasswordSendsGetOptionNewPasswordAndShowsTheNewOne()
+		{
+			using (new FirstTexts(TextId.OPTION_TAKEOVER_CUSTOMERPASS_CODE, "%%" + (int)TextWildCard.CUSTOMER_PASSWORD + "%%"))
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetOptionSetting", new GetOptionSetting.Response { status = 0, password = "OLD-PASS", push = new List<int>() });
+				game.Server.SetAnswer("GetOptionNewPassword", new GetOptionNewPassword.Response { status = 0, password = "NEW-PASS" });
+				var worker = Open(game);
+				Jobs7.DialogRoot();
+				var dialog = Jobs18.Panel<OptionPasswordDialog>(worker.Root, "Panel_DataPassword", d => d.IntroDialogAnime = Menu.Add<UIPlayTween>(d.gameObject, "Anime").gameObject);
+				worker.SettingDialogs = new List<GameObject> { null, null, null, dialog.gameObject };
+				Assert.True(game.Run(() => worker.ListItemRoot.transform.childCount > 0));
+
+				// The first row is the takeover password's.
+				worker.ListItemRoot.transform.GetChild(0).GetComponent<OptionListItem>().Button.SendMessage("OnClick");
+				Assert.Equal("OLD-PASS", dialog.DataPassword.text);
+				game.Run(() => false, 0.4); // a button of the project takes no click for 0.35 s after one
+				dialog.ReGetButton.SendMessage("OnClick");
+				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				game.Run(() => false, 0.3);
+				Jobs7.OpenDialog().Buttons.TwoRed.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => dialog.DataPassword.text == "NEW-PASS"));
+				Assert.Single(game.Server.Received("GetOptionNewPassword"));
 			}
 		}
 	}
