@@ -1,6 +1,6 @@
 // Job tests (issue 14) for jobs 24, 26, 32, 38, 39 and 41: login bonus and passport, options, information, item
 // inventory, shortcut menu and logout, each through its own worker or window. (Jobs 3 and 34 are tested in TopJobs.cs
-// and TutorialJobs.cs.)
+// and TutorialJobs.cs.) The event player's quest-clear events (jobs 20 and 36) are tested beside the passport's.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -82,6 +82,22 @@ namespace Zentenix.Tests.Jobs
 			return setObject;
 		}
 
+		/// <summary>
+		/// The event player Top starts for the login's event groups (one group of these events), over a layered window of
+		/// the screen (WindowManager darkens behind the newest one); the worker reads the groups when it starts, on the next frame.
+		/// </summary>
+		public static EventPlayerSceneWorker EventPlayer(Game game, params EventInfo[] events)
+		{
+			var worker = Open<EventPlayerSceneWorker>(game, ScenePattern.EventPlayer);
+			var screen = new GameObject("Panel_Main");
+			screen.transform.parent = MonoBehaviourSingleton<WindowManager>.Instance.Root.transform;
+			screen.AddComponent<UIPanel>();
+			screen.AddComponent<UILayeredWindow>().EnableLayered();
+			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+			MonoBehaviourSingleton<ApplicationModel>.Instance.eventGroupInfo = new List<EventGroup> { new EventGroup { eventInfoList = new List<EventInfo>(events) } };
+			return worker;
+		}
+
 		/// <summary>A button of the scene whose onClick calls the handler, tapped as UICamera delivers a tap.</summary>
 		public static void Tap(GameObject parent, string name, EventDelegate.Callback handler)
 		{
@@ -147,15 +163,7 @@ namespace Zentenix.Tests.Jobs
 				}
 				game.Server.SetAsset("operation/loginbonustsukutamapass", AssetBundle.Build(prefab));
 				var passport = new EventInfo { eventId = 1, userEventId = 31, specificOperation = (int)Zentenix.Define.Event.SpecificOperation.HOMETOWN_TSUKUDAMA, effectSet = new EventEffectSet() };
-				// A layered window of the screen the player starts over (WindowManager darkens behind the newest one).
-				var screen = new GameObject("Panel_Main");
-				screen.transform.parent = MonoBehaviourSingleton<WindowManager>.Instance.Root.transform;
-				screen.AddComponent<UIPanel>();
-				screen.AddComponent<UILayeredWindow>().EnableLayered();
-				var worker = Menu.Open<EventPlayerSceneWorker>(game, ScenePattern.EventPlayer);
-				worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
-				// The login's event groups (the worker reads them when it starts, on the next frame).
-				MonoBehaviourSingleton<ApplicationModel>.Instance.eventGroupInfo = new List<EventGroup> { new EventGroup { eventInfoList = new List<EventInfo> { passport } } };
+				var worker = Menu.EventPlayer(game, passport);
 				GameObject pass = null;
 				Func<int, GameObject> icon = day => pass.FindChildPath("Panel_Set_Bonus/Panel_Bonus_Day" + day + "/Icon_Get");
 				Func<int, Color> bg = day => pass.FindChildPath("Panel_Set_Bonus/Panel_Bonus_Day" + day + "/Bonus_BG").GetComponent<UISprite>().color;
@@ -178,6 +186,61 @@ namespace Zentenix.Tests.Jobs
 				// The pass is not expired (day 5 of 30): the close button closes the window and the player ends.
 				pass.FindChildPath("Button_Close").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				Assert.True(game.Run(() => worker == null));
+			}
+		}
+	}
+
+	public class QuestClearEventJob
+	{
+		/// <summary>
+		/// A quest-clear event of the login's groups in the event player (jobs 20 and 36), its secretary line tapped
+		/// through: a rookie quest cleared (701) takes that quest's present (GetQuestPresent of the quest); the daily
+		/// quests completed (702) and all rookie quests cleared (703) take the all-clear present (GetQuestPresent,
+		/// clearType 1, of the daily or rookie quests). The player then ends.
+		/// </summary>
+		[Theory]
+		[InlineData(Zentenix.Define.Event.SpecificOperation.RookieQuestClear, Zentenix.Event.QuestEventType.RookieQuest, 7, 0)]
+		[InlineData(Zentenix.Define.Event.SpecificOperation.DailyQuestClear, Zentenix.Event.QuestEventType.DailyQuest, 0, 1)]
+		[InlineData(Zentenix.Define.Event.SpecificOperation.AllQuestClear, Zentenix.Event.QuestEventType.RookieQuest, 0, 1)]
+		public void TakesThePresentOfTheQuestsClearedAndEnds(Zentenix.Define.Event.SpecificOperation operation, Zentenix.Event.QuestEventType quests, int questId, int clearType)
+		{
+			using (var game = new Game())
+			{
+				// serifs1: a line set of the secretary's serif table.
+				var worker = Menu.EventPlayer(game, new EventInfo { eventId = 1, userEventId = 41, specificOperation = (int)operation, serifs1 = 110001, effectSet = new EventEffectSet() });
+				worker.MainPanel = Jobs7.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
+				worker.SecretaryOpenAnimeDelay = 0f;
+				var yp = new List<QuestPresentInfo> { new QuestPresentInfo { presentType = (int)CommonDefine.PresentType.YellPoint, presentCount = 500 } };
+				Jobs5.Master("questRookieSpecDic", new Dictionary<long, QuestRookieSpec> { { 7, new QuestRookieSpec { QuestId = 7, QuestTitle = "QUEST_7" } } });
+				game.Server.SetAnswer("GetRookieQuest", new GetRookieQuest.Response { status = 0, rookieQuestInfo = new List<QuestInfo> { new QuestInfo { questId = 7, questLv = 1, clear = 1, presents = yp } } });
+				game.Server.SetAnswer("GetQuestAllClearInfo", new GetQuestAllClearInfo.Response { status = 0, presentInfo = yp });
+				var assets = new GameObject("Assets");
+				assets.SetActive(false);
+				TutorialJob.ServeSecretary(game, assets);
+				foreach (string name in new[] { "EV_GAME_ROOKIEQUEST_CLEARED", "EV_GAME_DAILYQUEST_COMPLETE", "EV_GAME_ROOKIEQUEST_ALL_CLEARED" })
+				{
+					var panel = Jobs7.Add<EventPanelQuestClear>(assets, name);
+					Jobs12.Widgets(panel);
+					// The caption the daily all-clear fills.
+					Menu.Add<UILabel>(panel.gameObject, "EventWindow/Panel/Caption/Label/Label_YP");
+					Menu.Add<UISprite>(panel.gameObject, "EventWindow/Panel/Caption/Label/Icon");
+					game.Server.SetAsset("operation/eventpanel/" + name.ToLowerInvariant(), AssetBundle.Build(panel.gameObject));
+				}
+
+				// The user taps the secretary's line on.
+				Assert.True(game.Run(() =>
+				{
+					if (worker == null) return true;
+					foreach (var secretary in worker.MainPanel.GetComponentsInChildren<SecretaryPanel>())
+					{
+						if (secretary.State == SecretaryPanel.PanelState.Playing) secretary.Buttons.NextText.SendMessage("OnClick");
+					}
+					return false;
+				}), string.Join(",", game.Server.ReceivedNames()));
+				var present = Assert.Single(game.Server.Received("GetQuestPresent"));
+				Assert.Equal((long)quests, Jobs3.Field(present, "type"));
+				Assert.Equal(questId, Jobs3.Field(present, "id"));
+				Assert.Equal(clearType, Jobs3.Field(present, "clearType"));
 			}
 		}
 	}
