@@ -69,7 +69,7 @@ namespace Zentenix
 			{
 				m_topWindow = new QuestDailyTopWindow(this, go);
 				m_topWindow.onClose += new AppUIEventHandler(OnCloseTop);
-				m_topWindow.Open();
+				m_topWindow.Open(null);
 			}
 
 			PushHelp(Define.UnifiedUrl.Id.QUESTDAILY);
@@ -577,8 +577,8 @@ namespace Zentenix
 		/// </summary>
 		public override void Open(System.Object args = null)
 		{
-			// Inside the lambda, Open() resolves to this override because args is optional.
-			// Opening therefore calls SetupSequence again and sends the request once more.
+			// Inside the lambda, Open() binds to the base's parameterless Open, which opens the
+			// window without sending the request again.
 			SetupSequence(() => {
 				Open();
 			});

@@ -6,6 +6,7 @@ using UnityEngine;
 using Xunit;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using Zentenix.Tests.Rules;
 
 namespace Zentenix.Tests.Jobs
 {
@@ -240,6 +241,41 @@ namespace Zentenix.Tests.Jobs
 				Assert.Empty(game.Server.Received("GetRookieQuest"));
 				Assert.Equal(new long[] { 200, 201, 202 }, worker.Quest.pennantQuestInfo.ConvertAll(q => q.questId));
 				Assert.Equal(new long[] { 300, 301 }, worker.Quest.achievementsQuestInfo.ConvertAll(q => q.questId));
+			}
+		}
+
+		/// <summary>
+		/// Top's daily quest button: the scene made by CreateSceneManager and added to the AppUISystem; its window asks
+		/// GetDailyQuest once and opens with the answer's progress in the quest rows.
+		/// </summary>
+		[Fact]
+		public void TheDailyQuestWindowAsksOnceAndShowsTheProgress()
+		{
+			string count = "%%" + (int)TextWildCard.CURRENT_VALUE + "%%/%%" + (int)TextWildCard.MAX_VALUE + "%%";
+			using (new FirstTexts(TextId.QUEST_PROGRESS_WC, count))
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				// Master data of the asset step: the quests' shortcut links (none here).
+				Jobs5.Master("questLinkInfoSpecDic", new Dictionary<int, QuestLinkInfoSpec>());
+				var root = new GameObject(QuestDailySceneManager.m_uiRootQuestDailyPrefabName);
+				Menu.Window(root, "Panel_Set_QuestDaily", "Panel_QuestDaily");
+				for (int i = 1; i <= 5; i++)
+				{
+					foreach (string path in new[] { "Icon_Reward", "Label_Reward", "Progress Bar/Label_Count", "Label_Shortcut", "Label_Title", "Button_Shortcut", "Clear" })
+					{
+						Jobs5.Ui(root, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_" + i + "/" + path);
+					}
+				}
+				game.Server.SetAsset("operation/questdaily/" + root.name, AssetBundle.Build(root));
+				game.Server.SetAnswer("GetDailyQuest", new GetDailyQuest.Response { status = 0, dailyQuestInfo = Quests(400, 2), allClearInfoList = new List<QuestPresentInfo>(), endTime = "" });
+				var scene = QuestDailySceneManager.CreateSceneManager(null);
+				Jobs5.UISystem.AddUIScene(scene);
+
+				Assert.True(game.Run(() => scene.GetWindow() != null && scene.GetWindow().Visible), string.Join(",", game.Server.ReceivedNames()));
+				game.Run(() => false, 0.5);
+				Assert.Single(game.Server.Received("GetDailyQuest"));
+				Assert.Equal("1/10", Jobs5.Text(scene.SceneRoot, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_2/Progress Bar/Label_Count"));
 			}
 		}
 	}
