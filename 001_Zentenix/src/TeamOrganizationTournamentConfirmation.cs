@@ -257,9 +257,10 @@ namespace Zentenix
                 {
                     response = service.response;
 
-                    // Success leaves the confirmation screen as it is and shows nothing new.
+                    // Success shows the finished entry page; its OK marks the tournament entered.
                     if (response.status == (int)Define.ErrorCode.StatusCode.SUCCESS)
                     {
+                        SetCautionData(ErrorType.Entry);
                     }
                     else if (response.status == (int)ErroCode.EntryCoutnOver ||
                              response.status == (int)ErroCode.EntryDuplicate)

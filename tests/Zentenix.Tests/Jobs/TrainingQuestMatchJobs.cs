@@ -424,6 +424,39 @@ namespace Zentenix.Tests.Jobs
 				Assert.Empty(MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList);
 			}
 		}
+
+		/// <summary>
+		/// The team order's entry (PlayerOrderMainPanel.TryEntry opens the confirmation popup as RunEntry): its OK sends
+		/// SetTournamentEntry; on success the popup shows the finished entry page, whose OK asks the list again, now with
+		/// the tournament entered.
+		/// </summary>
+		[Fact]
+		public void ASuccessfulEntryShowsTheEntryPageAndMarksTheTournamentEntered()
+		{
+			using (new FirstTexts(TextId.TOURNAMENT_ENTRY_RUN, "Enter?", TextId.TOURNAMENT_ENTRY_FINISH, "Entered"))
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo> { new TournamentInfo { tournamentId = 11, tournamentStatus = 2 } } });
+				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
+				Assert.True(game.Run(() => model.tournamentStatusList.Count == 1));
+				var popup = new GameObject("TournamentConfirmation").AddComponent<TeamOrganizationTournamentConfirmation>();
+				Jobs7.Widgets(popup, "Buttons", "Labels");
+				Jobs7.Field(popup, "BackGround", new GameObject("BackGround"));
+				game.Run(() => false, 0.2);
+				popup.Open(new TeamOrganizationTournamentConfirmation.EntryInfo { tournamentId = 11, info = new TeamOrganizationInfo(), type = TeamOrganizationTournamentConfirmation.ErrorType.RunEntry });
+				Assert.True(game.Run(() => popup.Labels.Window_Explantory.text == "Enter?"));
+				game.Server.SetAnswer("SetTournamentEntry", new SetTournamentEntry.Response { status = 0 });
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo> { new TournamentInfo { tournamentId = 11, tournamentStatus = 2, entryStatus = 1 } } });
+				popup.Buttons.OC_OK.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => popup.Labels.Window_Explantory.text == "Entered"));
+				Assert.Equal(11L, Convert.ToInt64(game.Server.Received("SetTournamentEntry")[0]["tournamentId"]));
+				popup.Buttons.OK.SendMessage("OnClick");
+				Assert.True(game.Run(() => model.tournamentStatusList[0].isEntry));
+				Assert.Single(game.Server.Received("SetTournamentEntry"));
+			}
+		}
 	}
 
 	public class ExciteMatchJob
