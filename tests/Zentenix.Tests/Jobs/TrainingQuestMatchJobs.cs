@@ -6,6 +6,7 @@ using UnityEngine;
 using Xunit;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using Zentenix.Tests.Rules;
 
 namespace Zentenix.Tests.Jobs
 {
@@ -242,6 +243,41 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(new long[] { 300, 301 }, worker.Quest.achievementsQuestInfo.ConvertAll(q => q.questId));
 			}
 		}
+
+		/// <summary>
+		/// Top's daily quest button: the scene made by CreateSceneManager and added to the AppUISystem; its window asks
+		/// GetDailyQuest once and opens with the answer's progress in the quest rows.
+		/// </summary>
+		[Fact]
+		public void TheDailyQuestWindowAsksOnceAndShowsTheProgress()
+		{
+			string count = "%%" + (int)TextWildCard.CURRENT_VALUE + "%%/%%" + (int)TextWildCard.MAX_VALUE + "%%";
+			using (new FirstTexts(TextId.QUEST_PROGRESS_WC, count))
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				// Master data of the asset step: the quests' shortcut links (none here).
+				Jobs5.Master("questLinkInfoSpecDic", new Dictionary<int, QuestLinkInfoSpec>());
+				var root = new GameObject(QuestDailySceneManager.m_uiRootQuestDailyPrefabName);
+				Menu.Window(root, "Panel_Set_QuestDaily", "Panel_QuestDaily");
+				for (int i = 1; i <= 5; i++)
+				{
+					foreach (string path in new[] { "Icon_Reward", "Label_Reward", "Progress Bar/Label_Count", "Label_Shortcut", "Label_Title", "Button_Shortcut", "Clear" })
+					{
+						Jobs5.Ui(root, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_" + i + "/" + path);
+					}
+				}
+				game.Server.SetAsset("operation/questdaily/" + root.name, AssetBundle.Build(root));
+				game.Server.SetAnswer("GetDailyQuest", new GetDailyQuest.Response { status = 0, dailyQuestInfo = Quests(400, 2), allClearInfoList = new List<QuestPresentInfo>(), endTime = "" });
+				var scene = QuestDailySceneManager.CreateSceneManager(null);
+				Jobs5.UISystem.AddUIScene(scene);
+
+				Assert.True(game.Run(() => scene.GetWindow() != null && scene.GetWindow().Visible), string.Join(",", game.Server.ReceivedNames()));
+				game.Run(() => false, 0.5);
+				Assert.Single(game.Server.Received("GetDailyQuest"));
+				Assert.Equal("1/10", Jobs5.Text(scene.SceneRoot, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_2/Progress Bar/Label_Count"));
+			}
+		}
 	}
 
 	public class FanClubJob
@@ -386,6 +422,39 @@ namespace Zentenix.Tests.Jobs
 				var caption = (GameObject)typeof(TournamentPanel).GetField("notTournamentCaption", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(top);
 				Assert.True(game.Run(() => caption.activeSelf));
 				Assert.Empty(MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList);
+			}
+		}
+
+		/// <summary>
+		/// The team order's entry (PlayerOrderMainPanel.TryEntry opens the confirmation popup as RunEntry): its OK sends
+		/// SetTournamentEntry; on success the popup shows the finished entry page, whose OK asks the list again, now with
+		/// the tournament entered.
+		/// </summary>
+		[Fact]
+		public void ASuccessfulEntryShowsTheEntryPageAndMarksTheTournamentEntered()
+		{
+			using (new FirstTexts(TextId.TOURNAMENT_ENTRY_RUN, "Enter?", TextId.TOURNAMENT_ENTRY_FINISH, "Entered"))
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo> { new TournamentInfo { tournamentId = 11, tournamentStatus = 2 } } });
+				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
+				Assert.True(game.Run(() => model.tournamentStatusList.Count == 1));
+				var popup = new GameObject("TournamentConfirmation").AddComponent<TeamOrganizationTournamentConfirmation>();
+				Jobs7.Widgets(popup, "Buttons", "Labels");
+				Jobs7.Field(popup, "BackGround", new GameObject("BackGround"));
+				game.Run(() => false, 0.2);
+				popup.Open(new TeamOrganizationTournamentConfirmation.EntryInfo { tournamentId = 11, info = new TeamOrganizationInfo(), type = TeamOrganizationTournamentConfirmation.ErrorType.RunEntry });
+				Assert.True(game.Run(() => popup.Labels.Window_Explantory.text == "Enter?"));
+				game.Server.SetAnswer("SetTournamentEntry", new SetTournamentEntry.Response { status = 0 });
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo> { new TournamentInfo { tournamentId = 11, tournamentStatus = 2, entryStatus = 1 } } });
+				popup.Buttons.OC_OK.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => popup.Labels.Window_Explantory.text == "Entered"));
+				Assert.Equal(11L, Convert.ToInt64(game.Server.Received("SetTournamentEntry")[0]["tournamentId"]));
+				popup.Buttons.OK.SendMessage("OnClick");
+				Assert.True(game.Run(() => model.tournamentStatusList[0].isEntry));
+				Assert.Single(game.Server.Received("SetTournamentEntry"));
 			}
 		}
 	}
