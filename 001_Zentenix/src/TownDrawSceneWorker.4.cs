@@ -427,6 +427,7 @@ namespace Zentenix {
 					{ HomeTownUICue.Id.SelectLevelUpBallClub, OnReceivedCue_SelectLevelUpBallClub },
 					{ HomeTownUICue.Id.CompleteBuildCancel, OnReceivedCue_CompleteBuildCancel },
 					{ HomeTownUICue.Id.CloseFinishedListPanel, c => ChangeEnableDragZoom(true) },
+					{ HomeTownUICue.Id.CloseDepotListPanel, c => ChangeEnableDragZoom(true) },
 					{ HomeTownUICue.Id.SelectGotoFacility, x => StartCoroutine(OnReceivedCue_SelectGotoFacility(x)) },
 					{ HomeTownUICue.Id.SelectCloseTaskPanel, OnReceivedCue_SelectCloseTaskPanel },
 					{ HomeTownUICue.Id.ChangeEnableZoom, OnReceivedCue_ChangeEnableZoom },
