@@ -614,8 +614,9 @@ namespace Zentenix
 
         /// <summary>
         /// 町(dragger)を押した・離した, heard whether or not the town may be dragged: a press in a road
-        /// mode starts the road's edit on the cell under the finger (StartEditPath) and is told to the
-        /// listeners (Press); the release goes to OnRelease.
+        /// mode starts the road's edit on the cell under the finger (StartEditPath), a press on the
+        /// building waiting for its decision picks it up to follow the finger (MoveFacility), and the
+        /// press is told to the listeners (Press); the release goes to OnRelease.
         /// </summary>
         void OnPressing(GameObject go, bool isPressed)
         {
@@ -627,6 +628,11 @@ namespace Zentenix
             if (Mode == TownDrawModeType.CreatePath || Mode == TownDrawModeType.RemovePath)
             {
                 StartEditPath();
+            }
+            else if (Mode == TownDrawModeType.CreateBuildingWait && IsSelectedMoveObj())
+            {
+                movingPhase = MovingPhase.Execute;
+                ChangeType(TownDrawModeType.MoveFacility);
             }
             if (townDrawEvent != null)
             {

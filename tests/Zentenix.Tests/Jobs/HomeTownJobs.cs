@@ -83,9 +83,10 @@ namespace Zentenix.Tests.Jobs
 		/// The HomeTown_UI scene's root object: the worker with its zoom slider, the helper holding the
 		/// model for the build checks (BuildingUtility), the build list's mini panel, the set
 		/// menu whose OK button confirms a placement, a road or a selected facility's level-up, the bottom menu (its road
-		/// button) and the level-up panel (their tween lists empty).
+		/// button) and the level-up panel (their tween lists empty), and the finished-facilities/depot list with its row
+		/// prefab (a name label and a button).
 		/// </summary>
-		static HomeTownUISceneWorker HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out InstitutionLevelUpPanel levelUp)
+		static HomeTownUISceneWorker HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out InstitutionLevelUpPanel levelUp, out InstitutionFinishedListPanel list)
 		{
 			var go = new GameObject("HomeTownUISceneWorker");
 			go.SetActive(false);
@@ -107,6 +108,13 @@ namespace Zentenix.Tests.Jobs
 			levelUp = Jobs7.Add<InstitutionLevelUpPanel>(worker.Root.gameObject, "Panel_LevelUp");
 			foreach (string name in new[] { "Label_Allstar_Count", "Label_Allstar_Possessions", "Label_Time", "Icon_Allstar" }) Jobs5.Ui(levelUp.gameObject, name);
 			Jobs12.Widgets(levelUp);
+			list = Jobs7.Add<InstitutionFinishedListPanel>(worker.Root.gameObject, "Panel_FinishedList");
+			var assets = new GameObject("Assets");
+			assets.SetActive(false);
+			var row = Jobs7.Add<InstitutionFinishedListItem>(assets, "ListItem");
+			Jobs12.Widgets(row);
+			list.ListObj = row.gameObject;
+			Jobs12.Widgets(list);
 			foreach (Component panel in new Component[] { bar, levelUp })
 				foreach (var f in panel.GetType().GetFields().Where(f => f.FieldType == typeof(List<UIElement.Tween>))) f.SetValue(panel, new List<UIElement.Tween>());
 			go.SetActive(true);
@@ -134,6 +142,87 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
+		/// The town as the user enters it (the job test's start): the boot to Top, the master data of the asset step and
+		/// the server's status (the shop, the bank and a road on cells -15..15); Top applies it and adds the HomeTown and
+		/// TownDraw scenes, then the HomeTown_UI scene from its hometown button, and the camera ends at the town's centre.
+		/// </summary>
+		static TownDrawSceneWorker Enter(Game game, out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out InstitutionLevelUpPanel levelUp, out InstitutionFinishedListPanel list)
+		{
+			game.BootToTop();
+			// Master data of the asset step: the facilities (Length x Width cells), none compatible, no flight objects,
+			// monuments or first-time guides, one owner level, the team logos.
+			var shop = new TownInstitutionSpec { InstitutionId = 3001, CompanyId = 41, CompanyName = "Corner shop", Level = 1, Model = "ht_shop", Length = 2, Width = 2 };
+			var bank = new TownInstitutionSpec { InstitutionId = 3002, CompanyId = 42, CompanyName = "Bank", Level = 1, Model = "ht_bank", Length = 3, Width = 2 };
+			var bakery = new TownInstitutionSpec { InstitutionId = 3003, CompanyId = 43, CompanyName = "Bakery", Level = 1, Model = "ht_bakery", Length = 3, Width = 1 };
+			Jobs5.Master("capitalizedBuildingSpec", new List<TownInstitutionSpec> { shop, bank, bakery });
+			Jobs5.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec> { { 3001, shop }, { 3002, bank }, { 3003, bakery } });
+			Jobs5.Master("capitalizedCompanySpecLevelTable", new MultipleDictionary<int, int, TownInstitutionSpec> { [41, 1] = shop, [42, 1] = bank, [43, 1] = bakery });
+			Jobs5.Master("townInstitutionCompatibilitySpec", new List<TownInstitutionCompatibilitySpec>());
+			Jobs5.Master("flightObjectSpec", new List<FlightObjectSpec>());
+			Jobs5.Master("monumentInfoSpec", new List<MonumentInfoSpec>());
+			Jobs5.Master("firstSecretaryDescriptionSpecDic", new Dictionary<int, FirstSecretaryDescriptionSpec>());
+			var level = new OwnerLevelSpec { Level = 1, Exp = 0 };
+			Jobs5.Master("ownerLevelSpec", new List<OwnerLevelSpec> { level });
+			Jobs5.Master("ownerLevelSpecDic", new Dictionary<int, OwnerLevelSpec> { { 1, level } });
+			TutorialJob.Logos();
+			// The facilities' models, in the facility bundle (their sprites on the town's atlas).
+			var models = new List<UnityEngine.Object>();
+			var atlas = new GameObject("HomeTownAtlas").AddComponent<UIAtlas>();
+			foreach (var spec in new[] { shop, bank, bakery })
+			{
+				var model = new GameObject(spec.Model);
+				var sprite = Jobs7.Add<UISprite>(model, "Sprite");
+				sprite.atlas = atlas;
+				sprite.spriteName = spec.Model + "_a";
+				sprite.width = (spec.Length + spec.Width) * 32;
+				models.Add(model);
+			}
+			game.Server.SetAsset("operation/hometown/facility", AssetBundle.Build(models.ToArray()));
+			var facilities = new List<FacilityInfo>
+			{
+				new FacilityInfo { townItemId = 71, facilityId = 3001, facilityKind = 2, startX = 3, startY = 0, eventStatus = new EventStatus(), earnMiniEvent = new EarnMiniEvent() },
+				new FacilityInfo { townItemId = 72, facilityId = 3002, facilityKind = 2, startX = 6, startY = -3, direction = 1, eventStatus = new EventStatus(), earnMiniEvent = new EarnMiniEvent() },
+			};
+			game.Server.SetAnswer("UpdateUserStatus", new UpdateUserStatus.Response
+			{
+				status = 0, userInfo = new UserInfo(), teamInfo = new TeamInfo { teamName = "Harbor Gulls", magnification = 1 }, pointInfo = new PointInfo { mp = 500 },
+				// cells -15..15 both ways; the ball club's stadium on x -7..2, y -7..7
+				mapInfo = new List<MapInfo> { new MapInfo { startX = 15, endX = 15, startY = 15, endY = 15, stadiumStartX = 1, stadiumEndX = 6, stadiumStartY = 6, stadiumEndY = 6 } },
+				roadInfo = new List<RoadInfo> { new RoadInfo { startX = 3, startY = -2, endX = 5, endY = -2 } },
+				facilityInfo = facilities, taskInfo = new List<TaskInfo>(), effectInfo = new List<EffectInfo>(), eventGroupInfo = new List<EventGroup>(),
+				scoutBonusInfo = new ScoutBonusInfo(), nextGameInfo = new NextGameInfo(), mainIconInfo = new MainIconInfo(), shopInfo = new ShopInfo(),
+			});
+			game.Server.SetAnswer("GetHomeTownInfo", new GetHomeTownInfo.Response { status = 0, population = 12000, maxTaskCount = 2 });
+			game.Server.SetAnswer("GetPointInfo", new GetPointInfo.Response { status = 0, pointInfo = new PointInfo { mp = 500 } });
+			// the shop's detail when it is selected: a level-up for 50 MP, a move at once
+			game.Server.SetAnswer("GetFacilityDetail", new GetFacilityDetail.Response { status = 0, facilityId = 3001, level = 1, effects = new List<Effects>(),
+				levelCost = new LevelupCost { level = 2, mp = 50, compTime = "01:00:00", conditions = new List<Conditions>(), effects = new List<Effects>() }, moveCost = new MoveCost { compTime = "00:00:00" } });
+			MonoBehaviourSingleton<ApplicationModel>.Instance.currentLevelInfo = new OwnerLevelUpInfo();   // as the login's answer sets it
+
+			// Top applies the status and adds the HomeTown scene, which adds the TownDraw scene (the test makes their
+			// objects as the scene loads would); Top opens once the town is drawn.
+			var top = TopJob.Scene();
+			Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamName == "Harbor Gulls"));
+			HomeTown();
+			var town = TownDraw();
+			Assert.False(top.GetInitComplete());
+			Assert.True(game.Run(() => top.GetInitComplete()));
+			Assert.Single(game.Server.Received("GetHomeTownInfo"));
+
+			// The top bar (TopJob's) is there; the user taps Top's hometown button and
+			// Top adds the HomeTown_UI scene. Entering the town refreshes the status, which gives the map its bounds, and
+			// the camera moves to the town's centre.
+			TopJob.TopBar();
+			game.Run(() => false, 0.5);
+			MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.UI, MainMenuCue.Id.FuncButton).With(MainMenuCue.FuncButtonId.HomeTown));
+			game.Run(() => false, 0.2);
+			HomeTownUI(out mini, out menu, out bar, out levelUp, out list);
+			Assert.True(game.Run(() => HomeTownSceneWorker.isHomeTown && town.IsPositionInMap(new GridPoint(5, -1)) && town.Mode == TownDrawModeType.Normal
+				&& town.gameCamera.GetComponent<TweenPosition>() != null && !town.gameCamera.GetComponent<TweenPosition>().enabled));
+			return town;
+		}
+
+		/// <summary>
 		/// Top asks the user status and waits until the hometown it adds is drawn: the server's two facilities and road
 		/// take their cells. In the town, the user picks the bakery from the build list with the shop's corner under the
 		/// screen's centre: the bakery is put there and the OK button refuses it. Turned about its far corner it fits
@@ -147,61 +236,7 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				game.BootToTop();
-				// Master data of the asset step: the facilities (Length x Width cells), none compatible, no flight objects,
-				// monuments or first-time guides, one owner level, the team logos.
-				var shop = new TownInstitutionSpec { InstitutionId = 3001, CompanyId = 41, CompanyName = "Corner shop", Level = 1, Model = "ht_shop", Length = 2, Width = 2 };
-				var bank = new TownInstitutionSpec { InstitutionId = 3002, CompanyId = 42, CompanyName = "Bank", Level = 1, Model = "ht_bank", Length = 3, Width = 2 };
-				var bakery = new TownInstitutionSpec { InstitutionId = 3003, CompanyId = 43, CompanyName = "Bakery", Level = 1, Model = "ht_bakery", Length = 3, Width = 1 };
-				Jobs5.Master("capitalizedBuildingSpec", new List<TownInstitutionSpec> { shop, bank, bakery });
-				Jobs5.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec> { { 3001, shop }, { 3002, bank }, { 3003, bakery } });
-				Jobs5.Master("capitalizedCompanySpecLevelTable", new MultipleDictionary<int, int, TownInstitutionSpec> { [41, 1] = shop, [42, 1] = bank, [43, 1] = bakery });
-				Jobs5.Master("townInstitutionCompatibilitySpec", new List<TownInstitutionCompatibilitySpec>());
-				Jobs5.Master("flightObjectSpec", new List<FlightObjectSpec>());
-				Jobs5.Master("monumentInfoSpec", new List<MonumentInfoSpec>());
-				Jobs5.Master("firstSecretaryDescriptionSpecDic", new Dictionary<int, FirstSecretaryDescriptionSpec>());
-				var level = new OwnerLevelSpec { Level = 1, Exp = 0 };
-				Jobs5.Master("ownerLevelSpec", new List<OwnerLevelSpec> { level });
-				Jobs5.Master("ownerLevelSpecDic", new Dictionary<int, OwnerLevelSpec> { { 1, level } });
-				TutorialJob.Logos();
-				// The facilities' models, in the facility bundle.
-				var models = new List<UnityEngine.Object>();
-				foreach (var spec in new[] { shop, bank, bakery })
-				{
-					var model = new GameObject(spec.Model);
-					var sprite = Jobs7.Add<UISprite>(model, "Sprite");
-					sprite.spriteName = spec.Model + "_a";
-					sprite.width = (spec.Length + spec.Width) * 32;
-					models.Add(model);
-				}
-				game.Server.SetAsset("operation/hometown/facility", AssetBundle.Build(models.ToArray()));
-				var facilities = new List<FacilityInfo>
-				{
-					new FacilityInfo { townItemId = 71, facilityId = 3001, facilityKind = 2, startX = 3, startY = 0, eventStatus = new EventStatus(), earnMiniEvent = new EarnMiniEvent() },
-					new FacilityInfo { townItemId = 72, facilityId = 3002, facilityKind = 2, startX = 6, startY = -3, direction = 1, eventStatus = new EventStatus(), earnMiniEvent = new EarnMiniEvent() },
-				};
-				game.Server.SetAnswer("UpdateUserStatus", new UpdateUserStatus.Response
-				{
-					status = 0, userInfo = new UserInfo(), teamInfo = new TeamInfo { teamName = "Harbor Gulls", magnification = 1 }, pointInfo = new PointInfo { mp = 500 },
-					// cells -15..15 both ways; the ball club's stadium on x -7..2, y -7..7
-					mapInfo = new List<MapInfo> { new MapInfo { startX = 15, endX = 15, startY = 15, endY = 15, stadiumStartX = 1, stadiumEndX = 6, stadiumStartY = 6, stadiumEndY = 6 } },
-					roadInfo = new List<RoadInfo> { new RoadInfo { startX = 3, startY = -2, endX = 5, endY = -2 } },
-					facilityInfo = facilities, taskInfo = new List<TaskInfo>(), effectInfo = new List<EffectInfo>(), eventGroupInfo = new List<EventGroup>(),
-					scoutBonusInfo = new ScoutBonusInfo(), nextGameInfo = new NextGameInfo(), mainIconInfo = new MainIconInfo(), shopInfo = new ShopInfo(),
-				});
-				game.Server.SetAnswer("GetHomeTownInfo", new GetHomeTownInfo.Response { status = 0, population = 12000, maxTaskCount = 2 });
-				game.Server.SetAnswer("GetPointInfo", new GetPointInfo.Response { status = 0, pointInfo = new PointInfo { mp = 500 } });
-				game.Server.SetAnswer("BuildFacility", new BuildFacility.Response { status = 0, townItemId = 73, pointInfo = new PointInfo { mp = 400 } });
-
-				// Top applies the status and adds the HomeTown scene, which adds the TownDraw scene (the test makes their
-				// objects as the scene loads would); Top opens once the town is drawn.
-				var top = TopJob.Scene();
-				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamName == "Harbor Gulls"));
-				HomeTown();
-				var town = TownDraw();
-				Assert.False(top.GetInitComplete());
-				Assert.True(game.Run(() => top.GetInitComplete()));
-				Assert.Single(game.Server.Received("GetHomeTownInfo"));
+				var town = Enter(game, out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out InstitutionLevelUpPanel levelUp, out _);
 				// The shop stands on its 2 x 2 cells with its model, the turned bank on 2 x 3, the road on its three cells.
 				Assert.Equal(71, At(town, 3, 0).itemId);
 				Assert.Same(At(town, 3, 0), At(town, 4, 1));
@@ -212,17 +247,7 @@ namespace Zentenix.Tests.Jobs
 				Assert.Null(At(town, 5, 0));
 				foreach (int x in new[] { 3, 4, 5 }) Assert.IsType<DrawnPath>(town.getBuildingGridMap()[x, -2]);
 				Assert.Null(town.getBuildingGridMap()[2, -2]);
-
-				// The top bar (TopJob's) is there; the user taps Top's hometown button and
-				// Top adds the HomeTown_UI scene. Entering the town refreshes the status, which gives the map its bounds, and
-				// the camera moves to the town's centre.
-				TopJob.TopBar();
-				game.Run(() => false, 0.5);
-				MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.UI, MainMenuCue.Id.FuncButton).With(MainMenuCue.FuncButtonId.HomeTown));
-				game.Run(() => false, 0.2);
-				HomeTownUI(out InstitutionMiniPanel mini, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out InstitutionLevelUpPanel levelUp);
-				Assert.True(game.Run(() => HomeTownSceneWorker.isHomeTown && town.IsPositionInMap(new GridPoint(5, -1)) && town.Mode == TownDrawModeType.Normal
-					&& town.gameCamera.GetComponent<TweenPosition>() != null && !town.gameCamera.GetComponent<TweenPosition>().enabled));
+				game.Server.SetAnswer("BuildFacility", new BuildFacility.Response { status = 0, townItemId = 73, pointInfo = new PointInfo { mp = 400 } });
 
 				// The shop's corner cell (3, 1) under the screen's centre, the user picks the bakery (3 x 1) in the build
 				// list's mini panel: it is put on that cell and OK is refused.
@@ -269,13 +294,10 @@ namespace Zentenix.Tests.Jobs
 				foreach (int x in new[] { 7, 8, 9 }) Assert.IsType<DrawnPath>(town.getBuildingGridMap()[x, 0]);
 				Assert.Same(At(town, 5, -1), At(town, 5, 0));   // the bakery keeps its cell
 
-				// The level-up: the finished-facilities list (its panel is not in the tree) goes to the shop; the town selects
+				// The level-up: the finished-facilities list goes to the shop (its row's tap: the next test); the town selects
 				// it, asks its detail and the set menu offers the level-up; the level-up panel's OK sends LevelupFacility for the
 				// shop, which shows as levelling up.
-				game.Server.SetAnswer("GetFacilityDetail", new GetFacilityDetail.Response { status = 0, facilityId = 3001, level = 1, effects = new List<Effects>(),
-					levelCost = new LevelupCost { level = 2, mp = 50, compTime = "01:00:00", conditions = new List<Conditions>(), effects = new List<Effects>() } });
 				game.Server.SetAnswer("LevelupFacility", new LevelupFacility.Response { status = 0, pointInfo = new PointInfo { mp = 350 } });
-				MonoBehaviourSingleton<ApplicationModel>.Instance.currentLevelInfo = new OwnerLevelUpInfo();   // as the login's answer sets it
 				MonoBehaviourSingleton<CueManager>.Instance.Post(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.SelectGotoFacility).With(71L));
 				Assert.True(game.Run(() => menu.MenuState == HomeTownUISetMenuPanel.SetMenuState.SelectBuilding && !UIButtonCustom.IsWaiting()));
 				menu.BuildingSelect.LevelUp.SendMessage("OnClick");
@@ -283,6 +305,92 @@ namespace Zentenix.Tests.Jobs
 				levelUp.Decide.SendMessage("OnClick");
 				Assert.True(game.Run(() => At(town, 3, 0).status == Zentenix.HomeTown.BuildStatus.LevelUpping));
 				Assert.Equal(71, Jobs3.Field(Assert.Single(game.Server.Received("LevelupFacility")), "townItemId"));
+			}
+		}
+
+		/// <summary>
+		/// The menu's Finished button lists the facilities of the GetHomeTownFacilities answer, a row each, and the town
+		/// takes input again once the list is open. The shop's row goes to the shop: its set menu comes up and the town can
+		/// be dragged. Move picks the shop up; pressed under the screen's centre and dragged to (8, 1), OK sends MoveFacility
+		/// with it, that cell and its direction, and it stands on (8, 1)..(9, 2), its old cells free.
+		/// </summary>
+		[Fact]
+		public void TheFinishedListGoesToAFacilityThatIsMovedOntoFreeCells()
+		{
+			using (var game = new Game())
+			{
+				var town = Enter(game, out _, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out _, out InstitutionFinishedListPanel list);
+				game.Server.SetAnswer("GetHomeTownFacilities", new GetHomeTownFacilities.Response { status = 0, homeTownFacilityLists = new List<HomeTownFacilityLists>
+				{
+					new HomeTownFacilityLists { homeTownFacility = new List<HomeTownFacility> { new HomeTownFacility { townItemId = 71, facilityId = 3001 }, new HomeTownFacility { townItemId = 72, facilityId = 3002 } } },
+				} });
+				game.Server.SetAnswer("MoveFacility", new MoveFacility.Response { status = 0, pointInfo = new PointInfo { mp = 500 } });
+				bar.Buttons.FinishedInst.SendMessage("OnClick");
+				Assert.True(game.Run(() => list.State == UIElement.ElementState.Opened && GameObject.Find("InputGuardDefault") == null && !UIButtonCustom.IsWaiting()));
+				var rows = list.Grid.GetComponentsInChildren<InstitutionFinishedListItem>();
+				Assert.Equal(new long[] { 71, 72 }, rows.Select(r => r.facility.townItemId));
+				Assert.Contains("Corner shop", rows[0].Name.text);
+
+				rows[0].Selecter.SendMessage("OnClick");
+				Assert.True(game.Run(() => menu.MenuState == HomeTownUISetMenuPanel.SetMenuState.SelectBuilding && town.dragger.IsEnable && !UIButtonCustom.IsWaiting()));
+				Assert.Null(GameObject.Find("InputGuardDefault"));
+
+				// The camera is on the shop: the finger presses it, moves to (8, 1) and lets go within a frame (the
+				// stand-in's pointer lies in the screen's corner for the edge scroll, so a longer hold scrolls the town).
+				menu.BuildingSelect.Move.SendMessage("OnClick");
+				Assert.True(game.Run(() => town.Mode == TownDrawModeType.CreateBuildingWait && !UIButtonCustom.IsWaiting()));
+				town.dragger.SendMessage("OnPress", true);
+				town.gameCamera.transform.localPosition = Centre(8, 1);
+				EngineLoop.Frame(1 / 60f);
+				town.dragger.SendMessage("OnPress", false);
+				Assert.True(game.Run(() => menu.BuildingItem.Ok.isEnabled));
+				menu.BuildingItem.Ok.SendMessage("OnClick");
+				Assert.True(game.Run(() => At(town, 8, 1) != null));
+				var sent = Assert.Single(game.Server.Received("MoveFacility"));
+				Assert.Equal(new long[] { 71, 8, 1, 0 }, new[] { "townItemId", "startX", "startY", "direction" }.Select(f => Jobs3.Field(sent, f)));
+				Assert.Equal(71, At(town, 8, 1).itemId);
+				Assert.Same(At(town, 8, 1), At(town, 9, 2));
+				Assert.Null(At(town, 3, 0));
+				Assert.Null(At(town, 4, 1));
+			}
+		}
+
+		/// <summary>
+		/// The menu's Warehouse button lists the facilities of the GetWarehouseInfomation answer; closed, the town can be
+		/// dragged again. Listed again with (10, 3) under the screen's centre, the bakery's row puts it there: OK sends
+		/// MoveFacilityFromWarehouse with it, its cell and direction, and it stands on (10, 3)..(12, 3).
+		/// </summary>
+		[Fact]
+		public void TheDepotListPutsAFacilityBackOnFreeCells()
+		{
+			using (var game = new Game())
+			{
+				var town = Enter(game, out _, out HomeTownUISetMenuPanel menu, out HomeTownUIMenuPanel bar, out _, out InstitutionFinishedListPanel list);
+				game.Server.SetAnswer("GetWarehouseInfomation", new GetWarehouseInfomation.Response { status = 0, warehouseFacilityLists = new List<WarehouseFacilityLists>
+				{
+					new WarehouseFacilityLists { warehouseFacility = new List<WarehouseFacility> { new WarehouseFacility { townItemId = 74, facilityId = 3003, facilityType = 2 } } },
+				} });
+				game.Server.SetAnswer("MoveFacilityFromWarehouse", new MoveFacilityFromWarehouse.Response { status = 0 });
+				bar.Buttons.Warehouse.SendMessage("OnClick");
+				Assert.True(game.Run(() => list.State == UIElement.ElementState.Opened && !UIButtonCustom.IsWaiting()));
+				Assert.False(town.dragger.IsEnable);
+				list.CloseButton.SendMessage("OnClick");
+				Assert.True(game.Run(() => town.dragger.IsEnable && !UIButtonCustom.IsWaiting()));
+
+				DragTo(town, 10, 3);
+				game.Run(() => false, 1);   // the button's cooldown
+				bar.Buttons.Warehouse.SendMessage("OnClick");
+				Assert.True(game.Run(() => list.State == UIElement.ElementState.Opened && !UIButtonCustom.IsWaiting()));
+				var row = Assert.Single(list.Grid.GetComponentsInChildren<InstitutionFinishedListItem>());
+				Assert.Contains("Bakery", row.Name.text);
+				row.Selecter.SendMessage("OnClick");
+				Assert.True(game.Run(() => town.Mode == TownDrawModeType.CreateBuildingWait && menu.BuildingItem.Ok.isEnabled && !UIButtonCustom.IsWaiting()));
+				menu.BuildingItem.Ok.SendMessage("OnClick");
+				Assert.True(game.Run(() => game.Server.Received("MoveFacilityFromWarehouse").Count > 0));
+				var sent = Assert.Single(game.Server.Received("MoveFacilityFromWarehouse"));
+				Assert.Equal(new long[] { 74, 10, 3, 0 }, new[] { "townItemId", "startX", "startY", "direction" }.Select(f => Jobs3.Field(sent, f)));
+				Assert.Equal(74, At(town, 10, 3).itemId);
+				Assert.Same(At(town, 10, 3), At(town, 12, 3));
 			}
 		}
 
