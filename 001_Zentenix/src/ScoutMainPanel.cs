@@ -199,6 +199,8 @@ namespace Zentenix
                         { ScoutCue.Id.MainPanelUpdate, OnReceivedCue_MainPanelUpdate },
                         { ScoutCue.Id.BuyButtonClick, OnReceivedCue_BuyButtonClick },
                         { ScoutCue.Id.ScoutPlayStart, OnReceivedCue_ScoutPlayStart },
+                        { ScoutCue.Id.TicketButtonClick, OnReceivedCue_TicketButtonClick },
+                        { ScoutCue.Id.ScoutTicketPlayStart, OnReceivedCue_ScoutTicketPlayStart },
                         { ScoutCue.Id.PlayerBigCardInfo, c => OnReceivedCue_PlayerBigCard(c)},
                         { ScoutCue.Id.ManagerBigCardInfo, c => OnReceivedCue_PlayerBigCard(c)},
                         { ScoutCue.Id.PlayerBigCardInfoReturn, OnReceivedCue_PlayerBigCardReturn },
@@ -585,6 +587,46 @@ namespace Zentenix
             
             scoutAnimationManager.gameObject.SetActive(false);
             yield return null;
+        }
+
+        private void OnReceivedCue_TicketButtonClick(ScoutCue cue)
+        {
+            PostCue(new ScoutCue(Cue.Category.UI, ScoutCue.Id.ScoutTicketConfirmPanelOpen).With(cue.parameter));
+        }
+
+        private void OnReceivedCue_ScoutTicketPlayStart(ScoutCue cue)
+        {
+            StartCoroutine(StartTicketScoutCoroutine((ScoutCue.ScoutTicketParam)cue.parameter));
+        }
+
+        private IEnumerator StartTicketScoutCoroutine(ScoutCue.ScoutTicketParam param)
+        {
+            // As in StartScoutCoroutine: each pass plays one draw, and the result's "draw again" sets Onemore.
+            resultWindowState = Zentenix.Scout.ScoutResultState.Onemore;
+            scoutSceneCamera.gameObject.SetActive(true);
+            scoutAnimationManager.gameObject.SetActive(true);
+            while (resultWindowState == Zentenix.Scout.ScoutResultState.Onemore)
+            {
+                resultWindowState = Zentenix.Scout.ScoutResultState.Finish;
+                ProtocolService.PlayTicketScout.Response played = null;
+                var service = scoutScene.RequestPlayTicketScout(param.ticketId, (int)param.packType, param.position, (res) => played = res);
+                yield return WaitTask(service);
+                if (played != null)
+                {
+                    // The tickets left are asked again: the ticket panel lists them and the result's one-more counts them.
+                    yield return StartCoroutine(scoutScene.CoRequestGetScoutTicketInfo());
+                    PostCue(new ScoutCue(Cue.Category.Data, ScoutCue.Id.TicketPanelOpen));
+                    int ticketNum = (Scout.ticketsInfo ?? new List<ProtocolService.Param.TicketInfo>()).Where(t => t.ticketId == param.ticketId).Sum(t => t.count);
+                    scoutScene.ChangeVisibleTopBar(false);
+                    List<object> cardList = Zentenix.Scout.TypePlayerParamMaker.CardInfomationSet(played.hitPlayers, played.hitManagers);
+                    yield return StartCoroutine(scoutAnimationManager.ScoutTicketStart(cardList, (b) =>
+                        {
+                            resultWindowState = b ? Zentenix.Scout.ScoutResultState.Onemore : Zentenix.Scout.ScoutResultState.Back;
+                        }, scoutScene.ChangeVisibleTopBar, param.ticketId, ticketNum, false));
+                    scoutAnimationManager.ClearScoutAnimation();
+                }
+            }
+            scoutAnimationManager.gameObject.SetActive(false);
         }
 
         public Zentenix.Scout.BounusReachType BonusReachAnimationCheck(bool animation)

@@ -393,7 +393,7 @@ namespace Zentenix
         /// 通信処理(スカウト権情報取得)
         /// </summary>
         /// <returns></returns>
-        private IEnumerator CoRequestGetScoutTicketInfo(bool first = false)
+        public IEnumerator CoRequestGetScoutTicketInfo(bool first = false)
         {
             BigCardSceneWorker.ClearCachePlayers();
             // くじ券
@@ -685,7 +685,7 @@ namespace Zentenix
         /// </summary>
         /// <param name="ticketId"></param>
         /// <param name="onAction"></param>
-        public void RequestPlayTicketScout(int ticketId, int count, int position, Action<PlayTicketScout.Response> onAction)
+        public PlayTicketScout RequestPlayTicketScout(int ticketId, int count, int position, Action<PlayTicketScout.Response> onAction)
         {
             BigCardSceneWorker.ClearCachePlayers();
             PlayTicketScout service = new PlayTicketScout();
@@ -711,6 +711,8 @@ namespace Zentenix
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError((ProtocolStatusCode)response.status);
                 }
             };
+
+            return service;
         }
 
         /// <summary>

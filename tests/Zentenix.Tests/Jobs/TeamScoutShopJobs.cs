@@ -171,6 +171,68 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(1, Jobs3.Field(sent, "discountType"));
 			}
 		}
+
+		/// <summary>
+		/// The Ticket tab (issue 27): the main, ticket and ticket confirmation panels as the scene holds them; the tab lists
+		/// the tickets GetScoutTicketInfo gave, a ticket's button leads to the confirmation, using one sends PlayTicketScout,
+		/// the answer's cards go to the ticket animation and the tickets are asked again, so the panel shows one fewer.
+		/// </summary>
+		[Fact]
+		public void TheTicketTabListsTheTicketsAndUsingOneDrawsWithIt()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				Jobs5.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec>());
+				Jobs5.Master("scoutTicketSpecDic", new Dictionary<int, ScoutTicketSpec> { { 5, new ScoutTicketSpec { ItemId = 5, Name = "star7" } }, { 6, new ScoutTicketSpec { ItemId = 6, Name = "legend" } } });
+				game.Server.SetAnswer("GetScoutInfo", new GetScoutInfo.Response { normal = new List<ScoutInfo>(), bonusTime = "00:00" });
+				// the scout centre's details are not this job's: with no centre level the worker takes level 1 and the detail panel is left alone
+				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 1 });
+				game.Server.SetAnswer("GetScoutTicketInfo", new GetScoutTicketInfo.Response { tickets = new List<TicketInfo> { new TicketInfo { ticketId = 5, count = 3 }, new TicketInfo { ticketId = 6, count = 12 } } });
+				TopJob.TopBar();
+				SceneManager.AddScene(ScenePattern.Scout_New);
+				var assets = new GameObject("Assets");
+				assets.SetActive(false);
+				var ticket = Jobs7.Add<ScoutTicketValue>(assets, "Ticket");
+				Jobs12.Widgets(ticket);
+				ScoutMainPanel main = null;
+				ScoutTicketPanel tickets = null;
+				ScoutTicketConfirmPanel confirm = null;
+				Jobs3.Worker<ScoutSceneWorker>(w =>
+				{
+					w.Root = Jobs3.Root();
+					w.timer = new GameObject("Timer").AddComponent<CountDownTimer>();
+					Jobs18.Panel<ScoutDetailPanel>(w.Root, "Scout_Detail");
+					Jobs18.Panel<SpecialScoutConfirmationPanel>(w.Root, "Special_Confirm");
+					main = Jobs18.Panel<ScoutMainPanel>(w.Root, "Normal_Scout_New", p => p.scoutAnimationManager = new GameObject("ScoutAnimation").AddComponent<ScoutAnimationManager>());
+					tickets = Jobs18.Panel<ScoutTicketPanel>(w.Root, "Ticket_Scout", p => p.ticketPrefab = ticket.gameObject);
+					confirm = Jobs18.Panel<ScoutTicketConfirmPanel>(w.Root, "Ticket_Confirm");
+				});
+				main.Widget.Wrap.AddComponent<WrapContentCenterOn>();
+				main.Widget.Wrap.AddComponent<UICenterOnChild>();
+				main.Widget.Wrap.AddComponent<UIWrapContent>();
+				Func<string> shown = () => string.Join(",", Array.ConvertAll(tickets.Widget.Grid.GetComponentsInChildren<ScoutTicketValue>(), v => v.Ticket.Name.text + ":" + v.Ticket.Count.text));
+				var watch = Jobs3.Listen<ScoutCue>(Cue.Stream.Scout);
+				Assert.True(game.Run(() => watch.First((int)ScoutCue.Id.MainPanelOpen) != null));
+
+				main.Buttons.Ticket.SendMessage("OnClick");
+				Assert.True(game.Run(() => shown() == "star7:3,legend:12"));
+				tickets.Widget.Grid.GetComponentsInChildren<ScoutTicketValue>()[0].Ticket.Button.SendMessage("OnClick");
+				Assert.True(game.Run(() => confirm.Widget.Name.text == "star7"));
+				game.Server.SetAnswer("PlayTicketScout", new PlayTicketScout.Response { hitPlayers = new List<HitPlayerInfo> { new HitPlayerInfo { player = new PlayerInfo { playerId = 77, cardId = 900 } } }, hitManagers = new List<HitManagerInfo>() });
+				game.Server.SetAnswer("GetScoutTicketInfo", new GetScoutTicketInfo.Response { tickets = new List<TicketInfo> { new TicketInfo { ticketId = 5, count = 2 }, new TicketInfo { ticketId = 6, count = 12 } } });
+				confirm.Widget.OnePack.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => shown() == "star7:2,legend:12"));
+				var sent = game.Server.Received("PlayTicketScout")[0];
+				Assert.Equal(5, Jobs3.Field(sent, "ticketId"));
+				Assert.Equal(1, Jobs3.Field(sent, "count"));
+				Assert.Equal(0, Jobs3.Field(sent, "position"));
+				Assert.True(game.Run(() => main.scoutAnimationManager.sceneType == ScoutAnimationManager.SceneType.ScoutTicket));
+				var cards = (List<object>)typeof(ScoutAnimationManager).GetField("hitInfoObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main.scoutAnimationManager);
+				Assert.Equal(77, ((HitPlayerInfo)Assert.Single(cards)).player.playerId);
+			}
+		}
 	}
 
 	public class ShopJob
