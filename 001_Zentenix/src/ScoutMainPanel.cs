@@ -601,7 +601,8 @@ namespace Zentenix
 
         private IEnumerator StartTicketScoutCoroutine(ScoutCue.ScoutTicketParam param)
         {
-            // As in StartScoutCoroutine: each pass plays one draw, and the result's "draw again" sets Onemore.
+            // As in StartScoutCoroutine, each pass plays one draw; but the state is Finish until the result's callback
+            // says "draw again", so a draw whose result never answers does not use another ticket.
             resultWindowState = Zentenix.Scout.ScoutResultState.Onemore;
             scoutSceneCamera.gameObject.SetActive(true);
             scoutAnimationManager.gameObject.SetActive(true);

@@ -231,6 +231,8 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => main.scoutAnimationManager.sceneType == ScoutAnimationManager.SceneType.ScoutTicket));
 				var cards = (List<object>)typeof(ScoutAnimationManager).GetField("hitInfoObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main.scoutAnimationManager);
 				Assert.Equal(77, ((HitPlayerInfo)Assert.Single(cards)).player.playerId);
+				// the animation stops here (no pack images in the master data): its result never asks again, so one ticket is used once
+				Assert.False(game.Run(() => game.Server.Received("PlayTicketScout").Count > 1, 0.5));
 			}
 		}
 	}
