@@ -52,10 +52,7 @@ namespace Zentenix
 		void OnReceivedCue_PanelOpen(ScoutCue cue)
 		{
 			// The list is built again on each open, so the counts are those last asked of the server.
-			foreach (Transform child in Widget.Grid.transform)
-			{
-				Destroy(child.gameObject);
-			}
+			Widget.Grid.gameObject.DestroyChildren();
 			// GetScoutTicketInfo may leave the list null when no tickets are held.
 			if (Scout.ticketsInfo != null)
 			{

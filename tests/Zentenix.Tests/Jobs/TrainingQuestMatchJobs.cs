@@ -451,7 +451,7 @@ namespace Zentenix.Tests.Jobs
 				popup.Buttons.OC_OK.SendMessage("OnClick");
 
 				Assert.True(game.Run(() => popup.Labels.Window_Explantory.text == "Entered"));
-				Assert.Equal(11L, Convert.ToInt64(game.Server.Received("SetTournamentEntry")[0]["tournamentId"]));
+				Assert.Equal(11, Jobs3.Field(game.Server.Received("SetTournamentEntry")[0], "tournamentId"));
 				popup.Buttons.OK.SendMessage("OnClick");
 				Assert.True(game.Run(() => model.tournamentStatusList[0].isEntry));
 				Assert.Single(game.Server.Received("SetTournamentEntry"));
