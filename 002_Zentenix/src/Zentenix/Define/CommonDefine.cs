@@ -934,9 +934,9 @@ namespace Zentenix.Define
 			NoticeTime,
 			OpenTime,
 			GraceTime,
-			Active = 4,
+			Active = OpenTime,
 			DuringPreliminaryTime = 5,
-			EventEnded = 6,
+			EventEnded = GraceTime,
 			FINISHED = 7,
 		}
 
@@ -970,10 +970,10 @@ namespace Zentenix.Define
 			Able,
 			Noexecute,
 			NONE = None,
-			FANSREPORT = 5,
-			STARTSUPPORTING = 6,
-			OPEN = 7,
-			PREPARATION = 8,
+			FANSREPORT = Result,
+			STARTSUPPORTING = Wait,
+			OPEN = Able,
+			PREPARATION = Noexecute,
 		}
 
 		public enum FollowStatus
@@ -1081,15 +1081,15 @@ namespace Zentenix.Define
 			BeginnerRank,
 			InterLeague = Interleague,
 			Pennant = 7,
-			ChampionShip = 8,
+			ChampionShip = KnockOut,
 			KnockOut = 9,
 			REGULAR = 10,
 			INTERLEAGUE = Interleague,
 			CLIMAX = Climax,
 			FINAL = Final,
-			LEAGUE = 11,
-			CHALLENGE_MATCH = 12,
-			CONTINUITY_POINT = 13,
+			LEAGUE = Pennant,
+			CHALLENGE_MATCH = Climax,
+			CONTINUITY_POINT = KnockOut,
 		}
 
 		public enum GekitoJapanBoxKeyAdd
@@ -1483,12 +1483,12 @@ namespace Zentenix.Define
 			Chancetime,
 			TrainingNow,
 			NONE = None,
-			EXIST = 7,
-			OPEN = 8,
-			CLOSE = 9,
+			EXIST = Noset,
+			OPEN = Able,
+			CLOSE = Full,
 			PRO = Pro,
 			CHANCETIME = Chancetime,
-			TRAINING = 10,
+			TRAINING = TrainingNow,
 		}
 
 		public enum OutputLogBit
@@ -1567,8 +1567,8 @@ namespace Zentenix.Define
 			Able,
 			Full,
 			NONE = None,
-			BEERU = 3,
-			PERU = 4,
+			BEERU = Able,
+			PERU = Full,
 		}
 
 		public enum PresentBoxType
@@ -1624,7 +1624,7 @@ namespace Zentenix.Define
 			MINI_CARD = 36,
 			ENHANCED_MINI_CARD = 37,
 			RARITY = 38,
-			DURABLE_PLAYER = 39,
+			DURABLE_PLAYER = 1,
 			DURABLE_TRAINER = 40,
 			ITEM = Item,
 			BONUS_POINT = 41,
@@ -1692,8 +1692,8 @@ namespace Zentenix.Define
 			None = 0,
 			Clear,
 			Aleady,
-			UNCLEAR = 3,
-			COMPLETE = 4,
+			UNCLEAR = None,
+			COMPLETE = Aleady,
 		}
 
 		public enum QuestCondLarge
@@ -2657,8 +2657,8 @@ namespace Zentenix.Define
 			Able,
 			Full,
 			NONE = None,
-			OPEN = 3,
-			CLOSE = 4,
+			OPEN = Able,
+			CLOSE = Full,
 		}
 
 		public enum SupportRoomState
@@ -2667,7 +2667,7 @@ namespace Zentenix.Define
 			Able,
 			Full,
 			NONE = None,
-			ENABLED = 3,
+			ENABLED = Able,
 		}
 
 		public enum TakeOverStatus
