@@ -649,10 +649,10 @@ namespace Zentenix.Define
             NOT_EXIST_EVENT = 4111,
             USE_MONEY_POINT_SHORT = 4112,
             SUCCEED = EOk,
-            EVENT_3402_RANKING_SEASON_ALREADY_OVER = 4113,
+            EVENT_3402_RANKING_SEASON_ALREADY_OVER = EDreamScoutEventClose,
             SUCCESS = Success,
             EVENT_END = 4114,
-            DREAM_SCOUT_TERM_IS_NOT_IN = 4115,
+            DREAM_SCOUT_TERM_IS_NOT_IN = EDreamScoutEventEnd,
             DREAM_SCOUT_EVENT_END = EDreamScoutEventEnd,
             FollowSetLimitOver = 4116,
             FollowSetSelfError = 4117,
@@ -728,8 +728,8 @@ namespace Zentenix.Define
             TouramentGetErrorBest16RoundTournamentTree = 4181,
             TouramentGetErrorFinalRoundTournamentTree = 4182,
             None = EOk,
-            PLAYER_ALREADY_RETIRE = 4184,
-            EVENT_CLOSE = 4185,
+            PLAYER_ALREADY_RETIRE = EBootcampPlayerAlreadyRetire,
+            EVENT_CLOSE = EBootcampEventClose,
             ErrorTrainingCampPlayerIsNotExist = 4186
         }
     }
