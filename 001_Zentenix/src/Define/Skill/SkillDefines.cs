@@ -49,7 +49,8 @@ namespace Zentenix.Define.Skill
 		};
 
 		/// <summary>
-		/// Systems whose SkillInfoSpec column has another name; every other system reads the
+		/// Systems whose SkillInfoSpec column has another name, or whose value a later name of the
+		/// enum shares (so ToString would not give the column); every other system reads the
 		/// column of its own name (EmotionalStrength, BattingPower, ..., HighSliderLearn).
 		/// </summary>
 		static readonly Dictionary<CommonDefine.SkillSystem, string> SkillSystemColumn = new Dictionary<CommonDefine.SkillSystem, string>()
@@ -64,6 +65,14 @@ namespace Zentenix.Define.Skill
 			{CommonDefine.SkillSystem.SecondAptitude, "SecondBasemanAptitude"},
 			{CommonDefine.SkillSystem.ThirdAptitude, "ThirdBasemanAptitude"},
 			{CommonDefine.SkillSystem.BreakingBall, "DispBallBreaking"},
+			{CommonDefine.SkillSystem.ShortstopAptitude, "ShortstopAptitude"},
+			{CommonDefine.SkillSystem.OutfielderAptitude, "OutfielderAptitude"},
+			{CommonDefine.SkillSystem.PreventionAptitude, "PreventionAptitude"},
+			{CommonDefine.SkillSystem.ChangeupLearn, "ChangeupLearn"},
+			{CommonDefine.SkillSystem.SliderLearn, "SliderLearn"},
+			{CommonDefine.SkillSystem.ShootLearn, "ShootLearn"},
+			{CommonDefine.SkillSystem.SffLearn, "SffLearn"},
+			{CommonDefine.SkillSystem.TwoSeamLearn, "TwoSeamLearn"},
 		};
 
 		/// <summary>
