@@ -1,6 +1,7 @@
 // Job tests (issue 14) for jobs 24, 26, 32, 38, 39 and 41: login bonus and passport, options, information, item
 // inventory, shortcut menu and logout, each through its own worker or window. (Jobs 3 and 34 are tested in TopJobs.cs
-// and TutorialJobs.cs.) The event player's quest-clear events (jobs 20 and 36) are tested beside the passport's.
+// and TutorialJobs.cs.) The event player's quest-clear events (jobs 20 and 36), its operations' scenes and the pennant
+// trophy (job 36) are tested beside the passport's.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -241,6 +242,93 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal((long)quests, Jobs3.Field(present, "type"));
 				Assert.Equal(questId, Jobs3.Field(present, "id"));
 				Assert.Equal(clearType, Jobs3.Field(present, "clearType"));
+			}
+		}
+	}
+
+	public class EventSceneJob
+	{
+		/// <summary>The event player with one event of the login's groups, the secretary and these event panels served from their bundles.</summary>
+		static EventPlayerSceneWorker Player(Game game, Zentenix.Define.Event.SpecificOperation operation, params Component[] panels)
+		{
+			var worker = Menu.EventPlayer(game, new EventInfo { eventId = 1, userEventId = 42, specificOperation = (int)operation, serifs1 = 110001, serifs2 = 110001, effectSet = new EventEffectSet() });
+			worker.MainPanel = Jobs7.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
+			worker.SecretaryOpenAnimeDelay = 0f;
+			var assets = new GameObject("Assets");
+			assets.SetActive(false);
+			TutorialJob.ServeSecretary(game, assets);
+			foreach (var panel in panels)
+			{
+				panel.transform.parent = assets.transform;
+				game.Server.SetAsset("operation/eventpanel/" + panel.name.ToLowerInvariant(), AssetBundle.Build(panel.gameObject));
+			}
+			return worker;
+		}
+
+		/// <summary>Taps every secretary line on until the scene is reached.</summary>
+		static bool Reaches(Game game, EventPlayerSceneWorker worker, Func<bool> scene)
+		{
+			return game.Run(() =>
+			{
+				foreach (var secretary in worker.MainPanel.GetComponentsInChildren<SecretaryPanel>())
+				{
+					if (secretary.State == SecretaryPanel.PanelState.Playing) secretary.Buttons.NextText.SendMessage("OnClick");
+				}
+				return scene();
+			});
+		}
+
+		/// <summary>
+		/// Job 36: an event's operation leads the event player to its own scene: today's unseen results (100) open the
+		/// result list for today's games, the login (1) greets and then updates the top bar's points, the season summary
+		/// (214) asks for the standings table (GetSeasonSumResult, type 1).
+		/// </summary>
+		[Theory]
+		[InlineData(Zentenix.Define.Event.SpecificOperation.UnseenGameToday)]
+		[InlineData(Zentenix.Define.Event.SpecificOperation.Login)]
+		[InlineData(Zentenix.Define.Event.SpecificOperation.SeasonSummary)]
+		public void EachOperationReachesItsScene(Zentenix.Define.Event.SpecificOperation operation)
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetUnknownGames", new GetUnknownGames.Response { status = 0, gameResults = new List<GameResult> { new GameResult { gameId = 1 } } });
+				game.Server.SetAnswer("GetGameDateTime", new GetGameDateTime.Response { status = 0, gameDateTime = "2031/04/01 12:00:00" });
+				var worker = Player(game, operation);
+				var bar = Jobs3.Listen<TopBarCue>(Cue.Stream.TopBar);
+				var scenes = new Dictionary<Zentenix.Define.Event.SpecificOperation, Func<bool>>
+				{
+					{ Zentenix.Define.Event.SpecificOperation.UnseenGameToday, () => SceneManager.GetParameter(ScenePattern.Result) is object[] day && (Zentenix.Result.ResultListDataType)day[0] == Zentenix.Result.ResultListDataType.Today },
+					{ Zentenix.Define.Event.SpecificOperation.Login, () => bar.First((int)TopBarCue.Id.UpdatePoint) != null },
+					{ Zentenix.Define.Event.SpecificOperation.SeasonSummary, () => game.Server.Received("GetSeasonSumResult").Exists(r => Jobs3.Field(r, "type") == 1) },
+				};
+
+				Assert.True(Reaches(game, worker, scenes[operation]), string.Join(",", game.Server.ReceivedNames()));
+			}
+		}
+
+		/// <summary>
+		/// Job 36 (issue 31 item 4): the pennant's end (PennantEnd) with the user's team first in league B shows the
+		/// pennant result, the titles and the season reward, then the trophy scene with the B-league pennant trophy.
+		/// </summary>
+		[Fact]
+		public void APennantWonInLeagueBShowsItsTrophy()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetEventTeamResult", new GetEventTeamResult.Response { status = 0, region = new PennantTeamRegion { season = 3, leagueRank = (int)CommonDefine.League.B }, resultList = new List<TeamResult> { new TeamResult { rank = 1 } } });
+				var trophies = new GameObject("EV_SEASON_TROPHIES").AddComponent<EventPanelTrophies>();
+				Jobs12.Widgets(trophies);
+				var panels = new List<Component> { trophies };
+				foreach (string name in new[] { "EventPanel_dummy", "EV_SEASON_INFO_SUMMARY_CURRENT_PENNANT", "EV_SEASON_INFO_MEDALS_BATTER", "EV_SEASON_INFO_MEDALS_PITCHER" })
+				{
+					panels.Add(new GameObject(name).AddComponent<EventPanel>());
+				}
+				var worker = Player(game, Zentenix.Define.Event.SpecificOperation.PennantEnd, panels.ToArray());
+				EventPanelTrophies shown = null;
+
+				// The trophy panel opens once it holds its trophy.
+				Assert.True(Reaches(game, worker, () => (shown = worker.MainPanel.GetComponentInChildren<EventPanelTrophies>()) != null && shown.State != EventPanel.PanelState.Deactive), string.Join(",", game.Server.ReceivedNames()));
+				Assert.All(shown.TorophySprite, sprite => Assert.Equal("TROPHY_SEASON_REGULAR_B", sprite.spriteName));
 			}
 		}
 	}
