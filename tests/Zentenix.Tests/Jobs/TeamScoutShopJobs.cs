@@ -281,6 +281,54 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
+		/// A player prize (prizeType 1, as MedalExchangeInfo reads it) in the medal list: its row, filled as the main
+		/// panel's list fills it, shows the player's mini card in place of the icon and the rarity owned in place of the
+		/// count; tapped and exchanged, the worker has the main panel show the player's big card.
+		/// </summary>
+		[Fact]
+		public void AMedalPlayerPrizeShowsItsMiniCardAndAfterTheExchangeItsBigCard()
+		{
+			using (new Rules.FirstTexts(TextId.EXCITE_MEDAL_POSSESSION_CARD_WC, "own %%" + (int)TextWildCard.COMMON_VALUE_2 + "%%", TextId.COMM_RARITY_A, "A"))
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				Jobs5.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001 } } });
+				var player = Prize(4, 1);
+				player.prizeType = 1;
+				player.prizeMasterId = 1001;
+				player.possessionNum = 3;
+				player.parameters = new List<int>();
+				game.Server.SetAnswer("GetMedalPrizeInfo", new GetMedalPrizeInfo.Response { medalNum = 40, normalMedalPrizes = new List<MedalPrize> { player }, specialMedalPrizes = new List<MedalPrize>() });
+				var watch = Jobs3.Listen<MedalCue>(Cue.Stream.Medal);
+				var worker = Jobs3.Worker<MedalExchangeWorker>(w => w.countDownTimer = new GameObject("Timer").AddComponent<CountDownTimer>());
+				game.Run(() => false, 0.1);
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new MedalCue(Cue.Category.UI, MedalCue.Id.FirstUpdate));
+				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangeOpen) != null));
+
+				// The list's row and the mini card, as their prefabs hold them.
+				var row = Jobs7.Add<MedalPrizeListValue>(new GameObject("Scroll View"), "Row");
+				Jobs7.Widgets(row, "prize");
+				var card = new GameObject(MiniCardUtility.MiniCardPrefabName).AddComponent<MiniCardDrawer>();
+				Jobs7.Widgets(card, "Widgets");
+				row.ItemSetting(false, worker.Medal.normalMedalPrizes[0], card.gameObject);
+				var mini = row.GetComponentInChildren<MiniCardDrawer>();
+				Assert.NotNull(mini);
+				Assert.Equal(1001, mini.Spec.CardId);
+				Assert.False(row.prize.itemIcon.gameObject.activeSelf);
+				Assert.Equal("own A", row.prize.possessionsNum.text);
+
+				game.Server.SetAnswer("ExchangeMedalPrize", new ExchangeMedalPrize.Response { medalNum = 30, exchangeableNum = 4, possessionNum = 4 });
+				row.prize.confirmButton.SendMessage("OnClick");
+				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangeConfirm) != null));
+				// The confirmation's OK passes the row's exchange on.
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new MedalCue(Cue.Category.Data, MedalCue.Id.ExchangeStart).With(watch.First((int)MedalCue.Id.ExchangeConfirm).parameter));
+
+				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangePlayerCard) != null));
+				Assert.Equal(4, Jobs3.Field(game.Server.Received("ExchangeMedalPrize")[0], "prizeId"));
+			}
+		}
+
+		/// <summary>
 		/// A paid-currency offer bought on a phone from its row in the shop list: the row as its prefab holds it, filled
 		/// as the shop panel fills it for an adult (no birth date asked), is tapped. IAPHelper, which ApplicationCore adds
 		/// on a phone, first delivers what is pending, sending the receipt an earlier purchase stored to GooglePlayVerify,

@@ -190,5 +190,65 @@ namespace Zentenix.Tests.Jobs
 				}
 			}
 		}
+
+		/// <summary>
+		/// Once the top bar is there, Top asks GetStrengtheningMenuInfo and hands its states (0 none, then the usable
+		/// ones: practice and study abroad 1 able, 2 full; support 1 able; original player 2 able; fan club 3 able) to
+		/// the main menu: each power-up button shows its status text, and the power-up button its info badge.
+		/// </summary>
+		[Fact]
+		public void TheStrengtheningStatesTheServerGivesShowOnTheMainMenu()
+		{
+			using (new Rules.FirstTexts(TextId.MAIN_MAINMENU_STATUS_TRANING_OK, "practice", TextId.MAIN_MAINMENU_STATUS_STUDY_ABROAD_FULL, "abroad full",
+				TextId.MAIN_MAINMENU_STATUS_SUPPORT, "soul %%" + (int)TextWildCard.POWERUP_MENU_SUPPORT_STATUS_BASEBALLSOUL + "%%",
+				TextId.MAIN_MAINMENU_STATUS_ORIGINAL_OK, "original", TextId.MAIN_MAINMENU_STATUS_FANCLUB_OK, "fans"))
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				game.Server.SetAnswer("GetStrengtheningMenuInfo", new GetStrengtheningMenuInfo.Response
+				{
+					status = 0, practiceState = 1, studyAbroadState = 2, supportRoomState = 1, trainOriginalState = 2, fanClubState = 3, baseballSoul = 500,
+				});
+				var cues = Jobs3.Listen<MainMenuCue>(Cue.Stream.MainMenu);
+				var worker = Open(game);
+				HomeTownSceneWorker.isHomeTownReady = true;
+				try
+				{
+					Assert.True(game.Run(() => worker.GetInitComplete()));
+					TopBar();
+					Assert.True(game.Run(() => cues.First((int)MainMenuCue.Id.UpdatePowerUpMenu) != null));
+				}
+				finally
+				{
+					HomeTownSceneWorker.isHomeTownReady = false;
+				}
+
+				// The main menu's function widgets (the rest of its prefab is not needed) take Top's cue.
+				var go = new GameObject("MainMenuPanel");
+				go.SetActive(false);
+				var menu = go.AddComponent<MainMenuPanel>();
+				var widgets = menu.FunctionWidgets = new MainMenuPanel.FunctionWidgetGroup();
+				foreach (var g in typeof(MainMenuPanel.FunctionWidgetGroup).GetFields())
+				{
+					if (!g.FieldType.IsNested) continue;
+					var group = Activator.CreateInstance(g.FieldType);
+					g.SetValue(widgets, group);
+					foreach (var w in g.FieldType.GetFields())
+					{
+						var part = Jobs5.Ui(go, g.Name + "/" + w.Name);
+						w.SetValue(group, w.FieldType == typeof(GameObject) ? (object)part : part.AddComponent(w.FieldType));
+					}
+				}
+				widgets.PowerUp.InfoIcon.gameObject.SetActive(false);
+				menu.OnReceivedCue(cues.First((int)MainMenuCue.Id.UpdatePowerUpMenu));
+
+				Assert.Equal("practice", widgets.Traning.Status.text);
+				Assert.Equal("abroad full", widgets.StudyAbroad.Status.text);
+				Assert.Equal("soul 500", widgets.Support.Status.text);
+				Assert.Equal("original", widgets.Original.Status.text);
+				Assert.Equal("fans", widgets.FanClub.Status.text);
+				Assert.True(widgets.PowerUp.InfoIcon.gameObject.activeSelf);
+			}
+		}
 	}
 }

@@ -246,7 +246,9 @@ namespace Zentenix.Tests.Jobs
 
 		/// <summary>
 		/// Top's daily quest button: the scene made by CreateSceneManager and added to the AppUISystem; its window asks
-		/// GetDailyQuest once and opens with the answer's progress in the quest rows.
+		/// GetDailyQuest once and opens with the answer's progress in the quest rows. A row's clear (0 not cleared,
+		/// 1 cleared, 2 received) puts the Clear mark on for 1 and 2; only the row not cleared keeps its shortcut to its
+		/// quest link, and tapping it leaves for the link (Top's scout button).
 		/// </summary>
 		[Fact]
 		public void TheDailyQuestWindowAsksOnceAndShowsTheProgress()
@@ -256,19 +258,26 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				// Master data of the asset step: the quests' shortcut links (none here).
-				Jobs5.Master("questLinkInfoSpecDic", new Dictionary<int, QuestLinkInfoSpec>());
+				// Master data of the asset step: the quests' shortcut links.
+				Jobs5.Master("questLinkInfoSpecDic", new Dictionary<int, QuestLinkInfoSpec> { { (int)Zentenix.Define.CommonDefine.QuestLink.Scout, new QuestLinkInfoSpec { QuestLink = (int)Zentenix.Define.CommonDefine.QuestLink.Scout, Caption = "Scout" } } });
 				var root = new GameObject(QuestDailySceneManager.m_uiRootQuestDailyPrefabName);
 				Menu.Window(root, "Panel_Set_QuestDaily", "Panel_QuestDaily");
 				for (int i = 1; i <= 5; i++)
 				{
-					foreach (string path in new[] { "Icon_Reward", "Label_Reward", "Progress Bar/Label_Count", "Label_Shortcut", "Label_Title", "Button_Shortcut", "Clear" })
+					foreach (string path in new[] { "Icon_Reward", "Label_Reward", "Progress Bar/Label_Count", "Label_Shortcut", "Label_Title", "Button_Shortcut" })
 					{
 						Jobs5.Ui(root, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_" + i + "/" + path);
 					}
+					Jobs5.Ui(root, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_" + i + "/Clear").AddComponent<UISprite>();
 				}
 				game.Server.SetAsset("operation/questdaily/" + root.name, AssetBundle.Build(root));
-				game.Server.SetAnswer("GetDailyQuest", new GetDailyQuest.Response { status = 0, dailyQuestInfo = Quests(400, 2), allClearInfoList = new List<QuestPresentInfo>(), endTime = "" });
+				var quests = Quests(400, 3);
+				for (int i = 0; i < quests.Count; i++)
+				{
+					quests[i].clear = i;
+					quests[i].questLink = (int)Zentenix.Define.CommonDefine.QuestLink.Scout;
+				}
+				game.Server.SetAnswer("GetDailyQuest", new GetDailyQuest.Response { status = 0, dailyQuestInfo = quests, allClearInfoList = new List<QuestPresentInfo>(), endTime = "" });
 				var scene = QuestDailySceneManager.CreateSceneManager(null);
 				Jobs5.UISystem.AddUIScene(scene);
 
@@ -276,6 +285,16 @@ namespace Zentenix.Tests.Jobs
 				game.Run(() => false, 0.5);
 				Assert.Single(game.Server.Received("GetDailyQuest"));
 				Assert.Equal("1/10", Jobs5.Text(scene.SceneRoot, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_2/Progress Bar/Label_Count"));
+				const string Row = "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_";
+				Assert.Equal(new[] { false, true, true }, Array.ConvertAll(new[] { 1, 2, 3 }, i => scene.SceneRoot.FindChildPath(Row + i + "/Clear").activeSelf));
+				Assert.Equal(new[] { true, false, false }, Array.ConvertAll(new[] { 1, 2, 3 }, i => UnityExtention.FindChild(scene.SceneRoot.FindChildPath(Row + i), "Button_Shortcut", true) != null));
+
+				// The window is Top's: the shortcut's jump goes through Top's own buttons.
+				TopJob.Scene();
+				var menu = Jobs3.Listen<MainMenuCue>(Cue.Stream.MainMenu);
+				scene.SceneRoot.FindChildPath(Row + "1/Button_Shortcut").SendMessage("OnClick");
+				Assert.True(game.Run(() => menu.First((int)MainMenuCue.Id.FuncButton) != null && !scene.GetWindow().Visible));
+				Assert.Equal(MainMenuCue.FuncButtonId.Scout, menu.First((int)MainMenuCue.Id.FuncButton).parameter);
 			}
 		}
 	}
