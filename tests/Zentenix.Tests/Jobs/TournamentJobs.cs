@@ -1,0 +1,143 @@
+// Job tests (issue 30) for job 25, the tournament: the list's rows and the results screen read the server's tournament
+// status (0-10) and game results (0 unplayed, 1 left won, 2 right won, 3 decided) through the first commit's enum members.
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Zentenix.ProtocolService;
+using Zentenix.ProtocolService.Param;
+
+namespace Zentenix.Tests.Jobs
+{
+	public class TournamentListJob
+	{
+		/// <summary>
+		/// The tournament scene's list (TournamentPanel, one TournamentListPanel row per tournament from its prefab): a
+		/// tournament open for entry (status 2) offers Entry, one in its qualifying (status 4) does not; Entry's tap
+		/// passes the entry checks (TournamentCautionWindow.CheckEntry) and opens the team order for that tournament,
+		/// whose entry confirmation TournamentJob drives.
+		/// </summary>
+		[Fact]
+		public void OnlyATournamentOpenForEntryOffersEntryAndItsTapOpensTheTeamOrder()
+		{
+			using (var game = new Game())
+			{
+				// Each row loads its banner (a miss on the server here).
+				var open = new TournamentInfo { tournamentId = 11, tournamentStatus = 2, bannerUrl = game.Server.AssetUrl + "banner11.png" };
+				foreach (var f in typeof(TournamentInfo).GetFields())
+				{
+					if (f.Name.EndsWith("CanClear")) f.SetValue(open, 1);
+				}
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo>
+				{
+					new TournamentInfo { tournamentId = 12, tournamentStatus = 4, bannerUrl = game.Server.AssetUrl + "banner12.png" }, open,
+				} });
+				GameObject view = null;
+				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, worker =>
+				{
+					worker.Root = new GameObject("UI Root : Tournament").AddComponent<UIRoot>();
+					new GameObject("BannerManager").AddComponent<BannerManager>();
+					Jobs7.Field<UIElement>(worker, "topWCT", new GameObject("Tournament_WCT").AddComponent<UIElement>());
+					var top = Jobs7.Field(worker, "topTournament", new GameObject("Tournament").AddComponent<TournamentPanel>());
+					top.Buttons = new TournamentPanel.ButtonGroup { GoToMain = new GameObject("Button_Back").AddComponent<UIButton>() };
+					var caution = new GameObject("Caution").AddComponent<TournamentCautionWindow>();
+					Jobs7.Widgets(caution, "Buttons", "Labels");
+					top.Panels = new TournamentPanel.PanelGroup { Caution = caution };
+					Jobs7.Field(top, "notTournamentCaption", new GameObject("Caption_NoTournament"));
+					Jobs7.Field(top, "scrollBar", new GameObject("ScrollBar"));
+					view = Jobs7.Field(top, "scrollView", new GameObject("ScrollView"));
+					view.AddComponent<UIPanel>();
+					view.AddComponent<UIScrollView>();
+					var row = new GameObject("TournamentList");
+					row.SetActive(false);
+					var rowPanel = row.AddComponent<TournamentListPanel>();
+					Jobs7.Widgets(rowPanel, "Buttons", "Panels");
+					Jobs7.Field(rowPanel, "Banner", Jobs7.Add<UITexture>(row, "Banner"));
+					Jobs7.Field(top, "tournamentListPanel", row);
+				}, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+
+				Assert.True(game.Run(() => view.GetComponentsInChildren<TournamentListPanel>().Length == 2));
+				var rows = view.GetComponentsInChildren<TournamentListPanel>();
+				var entry = System.Array.Find(rows, r => r.tournamentInfo.tournamentId == 11);
+				Assert.True(entry.Buttons.Entry.gameObject.activeSelf);
+				Assert.False(System.Array.Find(rows, r => r.tournamentInfo.tournamentId == 12).Buttons.Entry.gameObject.activeSelf);
+				game.Run(() => false, 0.1);
+				entry.Buttons.Entry.SendMessage("OnClick");
+
+				var order = SceneManager.GetParameter(ScenePattern.TeamOrganization);
+				Assert.Equal(Zentenix.Define.CommonDefine.GameBattleType.Tournament_schedule, order[0]);
+				Assert.Equal(11, ((TournamentInfo)order[2]).tournamentId);
+			}
+		}
+	}
+
+	public class TournamentResultRules
+	{
+		/// <summary>
+		/// The results screen (TournamentResultPanel) of a tournament in its final (status 8, FinalStart) asks for the
+		/// best-16 tree and the final; the final's tab shows the final game in the schedule, where the tree's winner
+		/// becomes game result 1 (TournamentSchedule) and that marks the left team's win (TournamentGameResultPanel).
+		/// </summary>
+		[Fact]
+		public void AtFinalStartTheTreeIsLoadedAndTheFinalMarksItsLeftWinner()
+		{
+			using (var game = new Game())
+			{
+				Menu.LogIn(game);
+				var teams = new List<TournamentTreeTeam> { new TournamentTreeTeam { id = 501, name = "Left", logo = -1 }, new TournamentTreeTeam { id = 502, name = "Right", logo = -1 } };
+				var final = new List<TournamentTreeGame> { new TournamentTreeGame { round = 4, leftTeamId = 501, rightTeamId = 502, winTeamId = 501, tournamentGamePartResults = new List<TournamentGamePartResult>() } };
+				game.Server.SetAnswer("GetTournamentTreeResult", new GetTournamentTreeResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
+				game.Server.SetAnswer("GetTournamentFinalResult", new GetTournamentFinalResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
+
+				var go = new GameObject("Tournament_Result");
+				go.SetActive(false);
+				var panel = go.AddComponent<TournamentResultPanel>();
+				// the prefab's parts: the common parts' sidebar holds Skip; the block sprite sits in a frame a non-entrant's
+				// screen hides; the schedule clones the final's game panel into its scroll view
+				var sidebar = new GameObject("Sidebar_Left");
+				sidebar.transform.parent = Jobs7.Add<TournamentResultCommonParts>(go, "CommonParts").transform;
+				panel.Buttons = new TournamentResultPanel.ButtonGroup();
+				foreach (var f in typeof(TournamentResultPanel.ButtonGroup).GetFields())
+				{
+					f.SetValue(panel.Buttons, Jobs7.Add<UIButtonCustom>(f.Name == "Skip" ? sidebar : go, "Button_" + f.Name));
+				}
+				Jobs7.Widgets(panel, "resultObjects", "Panels");
+				panel.resultObjects.TournamentBlock.transform.parent = Jobs7.Add<UIWidget>(go, "Block").transform;
+				panel.Panels.GameBrowse = Jobs7.Add<UIElement>(go, "GameBrowse");
+				var schedule = panel.Panels.Schedule = Jobs7.Add<TournamentSchedule>(go, "Schedule");
+				Jobs7.Field(schedule, "scrollView", Jobs7.Add<UIScrollView>(schedule.gameObject, "ScrollView").gameObject);
+				var prefab = new GameObject("GameResult_Final");
+				prefab.SetActive(false);
+				var result = prefab.AddComponent<TournamentGameResultPanel>();
+				Jobs7.Widgets(result, "objects");
+				result.objects.teamObject = new List<TournamentGameResultPanel.TeamObject> { Team(prefab, "Left"), Team(prefab, "Right") };
+				Jobs7.Field(schedule, "gameResultPanelFinal", prefab);
+				go.SetActive(true);
+				var info = new TournamentInfo { tournamentId = 7, tournamentStatus = 8 };
+				TournamentSceneWorker.currentTournamentInfo = info;
+				panel.Open(info);
+
+				Assert.True(game.Run(() => game.Server.Received("GetTournamentFinalResult").Count == 1 && game.Server.Received("GetTournamentTreeResult").Count == 1));
+				Assert.Equal(7, Jobs3.Field(game.Server.Received("GetTournamentTreeResult")[0], "tournamentId"));
+				game.Run(() => false, 0.2);
+				panel.Buttons.FinalRound.SendMessage("OnClick");
+
+				var shown = schedule.GetComponentInChildren<TournamentGameResultPanel>();
+				Assert.Equal(1, shown.gameResult.result);
+				Assert.True(shown.objects.teamObject[0].Winner.activeSelf);
+				Assert.False(shown.objects.teamObject[1].Winner.activeSelf);
+			}
+		}
+
+		static TournamentGameResultPanel.TeamObject Team(GameObject prefab, string side)
+		{
+			return new TournamentGameResultPanel.TeamObject
+			{
+				Winner = Jobs7.Add<UISprite>(prefab, side + "_Winner").gameObject,
+				BlockRepresentative = Jobs7.Add<UISprite>(prefab, side + "_Representative").gameObject,
+				teamLogo = Jobs7.Add<UITexture>(prefab, side + "_Logo"),
+				TeamName = Jobs7.Add<UILabel>(prefab, side + "_Name"),
+				teamPower = Jobs7.Add<UILabel>(prefab, side + "_Power"),
+			};
+		}
+	}
+}
