@@ -221,12 +221,13 @@ namespace Zentenix.Tests.Jobs
 		/// The excite match adds the Gekito Japan scene (its EventGekitoJapanSceneWorker loads the scene's bundle and makes
 		/// the manager) and opens its top: the top window asks GetExciteMatchEventInfo through the manager and fills its
 		/// header from the answer: the team power as plain digits, the ticket count in its text, and the victory road's
-		/// own header colour.
+		/// own header colour. While the event runs (status 2) the opponent shows with the power of its High difficulty;
+		/// once it is over (3) the opponent panel is off and the order button too.
 		/// </summary>
 		[Theory]
-		[InlineData(0, 78, 59, 175)]
-		[InlineData(1, 210, 0, 25)]
-		public void TheTopFillsItsHeaderFromTheEventInfo(int victoryRoad, byte red, byte green, byte blue)
+		[InlineData(0, 78, 59, 175, 2)]
+		[InlineData(1, 210, 0, 25, 3)]
+		public void TheTopFillsItsHeaderAndOpponentFromTheEventInfo(int victoryRoad, byte red, byte green, byte blue, int status)
 		{
 			using (new FirstTexts(TextId.EVENT_FIGHTING_TOP_TICKECT_NUM, "x%%" + (int)TextWildCard.CarriedTicket + "%%"))
 			using (var game = new Game())
@@ -244,6 +245,14 @@ namespace Zentenix.Tests.Jobs
 					Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/" + sprite).AddComponent<UISprite>();
 				}
 				Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/Panel_Bonus_Count/Panel");
+				foreach (string path in new[] { "Enemy_Team/Enemy_On/Label_Power", "Enemy_Team/Enemy_Off", "VictoryRoad", "Header/Button_Order" })
+				{
+					Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/" + path);
+				}
+				Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Team_Logo").AddComponent<UITexture>();
+				// The opponent's (team 4) logo, which the top loads before it opens.
+				var logo = new Texture2D(1, 1) { name = "12TeamLogo_Buffaloes" };
+				game.Server.SetAsset("operation/12teamlogo/12teamlogo_buffaloes", AssetBundle.Build(logo));
 				foreach (string level in new[] { "Beginner", "Medium", "High" })
 				{
 					Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/Qualification/" + level);
@@ -254,11 +263,12 @@ namespace Zentenix.Tests.Jobs
 				}
 				game.Server.SetAnswer("GetExciteMatchEventInfo", new GetExciteMatchEventInfo.Response
 				{
-					status = 0, teamPower = 43210, eventNpbTeamId = -1, isVictoryRoad = victoryRoad,
+					status = 0, teamPower = 43210, eventNpbTeamId = 4, isVictoryRoad = victoryRoad,
 					// No banners.
-					eventInfo = new ExciteMatchEventInfo { eventId = 31, achievedRewardBannerUrl = "", rankingBannerUrl = "", questBannerUrl = "", shopBannerUrl = "" },
+					eventInfo = new ExciteMatchEventInfo { eventId = 31, status = status, achievedRewardBannerUrl = "", rankingBannerUrl = "", questBannerUrl = "", shopBannerUrl = "" },
 					ticketInfo = new SimpleItemInfo { itemNum = 8 }, conditions = new List<ExciteMatchCondition>(), clearNpbTeamIds = new List<int>(),
-					difficulties = new List<ExciteMatchEventDifficulty>(), rankInfo = new ExciteMatchEventRankInfo(), middleRankInfo = new ExciteMatchEventRankInfo(),
+					difficulties = new List<ExciteMatchEventDifficulty> { new ExciteMatchEventDifficulty { teamPower = 100 }, new ExciteMatchEventDifficulty { teamPower = 200 }, new ExciteMatchEventDifficulty { teamPower = 300 } },
+					rankInfo = new ExciteMatchEventRankInfo(), middleRankInfo = new ExciteMatchEventRankInfo(),
 				});
 				var worker = new GameObject("EventGekitoJapanSceneWorker").AddComponent<EventGekitoJapanSceneWorker>();
 				Assert.True(game.Run(() => worker.IsReady));
@@ -269,6 +279,11 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal("43210", Jobs5.Text(root, Top + "Header/Team_Power/Label_Power"));
 				Assert.Equal("x8", Jobs5.Text(root, Top + "Header/Icon_Ticket/Label_Count"));
 				Assert.Equal(new Color32(red, green, blue, 255), (Color32)Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Header").GetComponent<UISprite>().color);
+				Assert.Equal(status == 2, Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On").activeSelf);
+				Assert.Equal(status != 2, Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_Off").activeSelf);
+				if (status == 2) Assert.Equal("300", Jobs5.Text(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Label_Power"));
+				if (status == 2) Assert.Equal(logo.name, Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Team_Logo").GetComponent<UITexture>().mainTexture.name);
+				Assert.Equal(status == 2, Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Header/Button_Order").GetComponent<UIButton>().isEnabled);
 			}
 		}
 	}
@@ -349,6 +364,23 @@ namespace Zentenix.Tests.Jobs
 
 	public class TrainingCampJob
 	{
+		/// <summary>The training camp scene made on root, with the buttons its top window wires up added to it.</summary>
+		static TrainingCampSceneManager Scene(GameObject root)
+		{
+			const string Top = "Panel_Set_EventTrainingCamp/Panel_EventTrainingCamp/Panel_EventTrainingCamp_Top/";
+			foreach (string path in ("Footer/Button_Main,Footer/Button_Close,Header/Button_Stamp,Reward/Button_Reward,Button_Quest,Coach_Area/Coach_Off/Button_Invitation,"
+				+ "Footer/Invitation/Button_Invitation,Coach_Area/Coach_Off/Button_Search,Coach_Area/Coach_On/Button_Start,Strengthening_Point/Button_Strengthening,"
+				+ "Button_Gacha,Header/Button_EventDetail,Coach_Area/Coach_On/Button_Start_Fielder,Coach_Area/Coach_On/Button_Start_Pitcher,"
+				+ "Coach_Area/Coach_Off/Button_Start_Fielder,Coach_Area/Coach_Off/Button_Start_Pitcher,Coach_Area/Coach_On/Set_Check_Bundle/Button_Check,"
+				+ "Coach_Area/Coach_Off/Set_Check_Bundle/Button_Check").Split(','))
+			{
+				Jobs5.Ui(root, Top + path);
+			}
+			var scene = new TrainingCampSceneManager(root);
+			Jobs5.UISystem.AddUIScene(scene);
+			return scene;
+		}
+
 		/// <summary>
 		/// The training camp scene's Start opens its top window, which asks GetTrainingCampInfo and hands the camp's
 		/// times to ApplicationModel (hometown camp info, camp end time and whether the camp runs).
@@ -361,31 +393,59 @@ namespace Zentenix.Tests.Jobs
 				game.BootToTop();
 				// Top's update holds the hometown (GetHomeTownInfo).
 				MonoBehaviourSingleton<ApplicationModel>.Instance.hometownInfo = new GetHomeTownInfo.Response();
-				var root = new GameObject("Root : EventTrainingCamp");
-				const string Top = "Panel_Set_EventTrainingCamp/Panel_EventTrainingCamp/Panel_EventTrainingCamp_Top/";
-				foreach (string path in ("Footer/Button_Main,Footer/Button_Close,Header/Button_Stamp,Reward/Button_Reward,Button_Quest,Coach_Area/Coach_Off/Button_Invitation,"
-					+ "Footer/Invitation/Button_Invitation,Coach_Area/Coach_Off/Button_Search,Coach_Area/Coach_On/Button_Start,Strengthening_Point/Button_Strengthening,"
-					+ "Button_Gacha,Header/Button_EventDetail,Coach_Area/Coach_On/Button_Start_Fielder,Coach_Area/Coach_On/Button_Start_Pitcher,"
-					+ "Coach_Area/Coach_Off/Button_Start_Fielder,Coach_Area/Coach_Off/Button_Start_Pitcher,Coach_Area/Coach_On/Set_Check_Bundle/Button_Check,"
-					+ "Coach_Area/Coach_Off/Set_Check_Bundle/Button_Check").Split(','))
-				{
-					Jobs5.Ui(root, Top + path);
-				}
 				game.Server.SetAnswer("GetTrainingCampInfo", new GetTrainingCampInfo.Response
 				{
 					status = 0, eventId = 8, startAt = "2031/04/01 10:00:00", endAt = "2031/04/08 10:00:00", invitationTicketNum = 2, needInvitationTicketNum = 1,
 					campEventInfo = new CampEventInfo { trainingCampEndTime = 3600, trainerNum = 3, maxTrainerNum = 5, trainerInterval = 10 },
 					fielderExpList = new List<int>(), pitcherExpList = new List<int>(),
 				});
-				var scene = new TrainingCampSceneManager(root);
-				Jobs5.UISystem.AddUIScene(scene);
-				scene.Start();
+				Scene(new GameObject("Root : EventTrainingCamp")).Start();
 
 				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
 				Assert.True(game.Run(() => model.hometownInfo.campEventInfo != null));
 				Assert.Equal(3, model.hometownInfo.campEventInfo.trainerNum);
 				Assert.Equal(3600, model.trainingCampEndTime);
 				Assert.True(model.trainingCamp);
+			}
+		}
+
+		/// <summary>
+		/// The EXP allocation, opened on a player as the player select opens it, asks GetTrainingCampParameterUpInfo; its
+		/// answer 3302 (the event is over) opens the top's end-of-event dialog, which leads to the main screen.
+		/// </summary>
+		[Fact]
+		public void AnEventClosedAnswerToTheExpAllocationOpensTheEventEndDialog()
+		{
+			using (new FirstTexts(TextId.EVENT_TRAINING_EVENT_END, "The camp is over"))
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				Jobs7.DialogRoot();
+				var root = new GameObject("Root : EventTrainingCamp");
+				const string Exp = "Panel_Set_Exp_Allocation/Panel_Exp_Allocation/";
+				foreach (string path in new[] { "Button_Cancel", "Button_Decide", "Big_Card_Containa", "Parameter_Up/Caption_Fielder", "Parameter_Up/Caption_Pitcher" })
+				{
+					Jobs5.Ui(root, Exp + path);
+				}
+				// The six ability rows, which the window wires up without a check.
+				for (int i = 1; i <= 6; i++)
+				{
+					var row = Jobs5.Ui(root, Exp + "Parameter_Up/Parameter_" + i);
+					foreach (string sprite in new[] { "Rank", "Parameter_Gauge/Gauge_Norml", "Parameter_Gauge/Gauge_Training" })
+					{
+						Jobs5.Ui(row, sprite).AddComponent<UISprite>();
+					}
+					Jobs7.Add<UIButtonRepeat>(row, "Button_Up");
+					Jobs7.Add<UIButtonRepeat>(row, "Button_Down");
+					Jobs5.Ui(root, Exp + "Parameter_Up_Effect/Effect_" + i);
+				}
+				var scene = Scene(root);
+				game.Server.SetAnswer("GetTrainingCampParameterUpInfo", new GetTrainingCampParameterUpInfo.Response { status = 3302 });
+				scene.GetWindow(TrainingCampSceneManager.WindowType.ExpAllocation).Open(new TrainingCampExpAllocationWindow.ExpAllocationParam { selectPlayer = new PlayerInfo { playerId = 7 } });
+
+				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.Equal(7L, game.Server.Received("GetTrainingCampParameterUpInfo")[0]["playerId"]);
+				Assert.Equal("The camp is over", Jobs7.OpenDialog().Explanation);
 			}
 		}
 	}
