@@ -74,7 +74,8 @@ namespace Zentenix.Tests.Jobs
 	{
 		/// <summary>
 		/// The results screen (TournamentResultPanel) of a tournament in its final (status 8, FinalStart) asks for the
-		/// best-16 tree and the final; the final's tab shows the final game in the schedule, where the tree's winner
+		/// best-16 tree and the final; a non-entrant's browse status at the final (NotEntryFinal) opens it on the final's tab,
+		/// which shows the final game in the schedule, where the tree's winner
 		/// becomes game result 1 (TournamentSchedule) and that marks the left team's win (TournamentGameResultPanel).
 		/// </summary>
 		[Fact]
@@ -87,6 +88,8 @@ namespace Zentenix.Tests.Jobs
 				var final = new List<TournamentTreeGame> { new TournamentTreeGame { round = 4, leftTeamId = 501, rightTeamId = 502, winTeamId = 501, tournamentGamePartResults = new List<TournamentGamePartResult>() } };
 				game.Server.SetAnswer("GetTournamentTreeResult", new GetTournamentTreeResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
 				game.Server.SetAnswer("GetTournamentFinalResult", new GetTournamentFinalResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
+				// a non-entrant browsing at the final (first-commit NotEntryFinal, 13)
+				game.Server.SetAnswer("GetTournamentBrowseInfo", new GetTournamentBrowseInfo.Response { status = 0, browseStatus = 13 });
 
 				var go = new GameObject("Tournament_Result");
 				go.SetActive(false);
@@ -119,7 +122,6 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => game.Server.Received("GetTournamentFinalResult").Count == 1 && game.Server.Received("GetTournamentTreeResult").Count == 1));
 				Assert.Equal(7, Jobs3.Field(game.Server.Received("GetTournamentTreeResult")[0], "tournamentId"));
 				game.Run(() => false, 0.2);
-				panel.Buttons.FinalRound.SendMessage("OnClick");
 
 				var shown = schedule.GetComponentInChildren<TournamentGameResultPanel>();
 				Assert.Equal(1, shown.gameResult.result);
