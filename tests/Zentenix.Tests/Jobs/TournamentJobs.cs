@@ -31,32 +31,23 @@ namespace Zentenix.Tests.Jobs
 				{
 					new TournamentInfo { tournamentId = 12, tournamentStatus = 4, bannerUrl = game.Server.AssetUrl + "banner12.png" }, open,
 				} });
-				GameObject view = null;
 				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, worker =>
 				{
-					worker.Root = new GameObject("UI Root : Tournament").AddComponent<UIRoot>();
+					TournamentJob.Scene(worker);
 					new GameObject("BannerManager").AddComponent<BannerManager>();
-					Jobs7.Field<UIElement>(worker, "topWCT", new GameObject("Tournament_WCT").AddComponent<UIElement>());
-					var top = Jobs7.Field(worker, "topTournament", new GameObject("Tournament").AddComponent<TournamentPanel>());
-					top.Buttons = new TournamentPanel.ButtonGroup { GoToMain = new GameObject("Button_Back").AddComponent<UIButton>() };
 					var caution = new GameObject("Caution").AddComponent<TournamentCautionWindow>();
 					Jobs7.Widgets(caution, "Buttons", "Labels");
-					top.Panels = new TournamentPanel.PanelGroup { Caution = caution };
-					Jobs7.Field(top, "notTournamentCaption", new GameObject("Caption_NoTournament"));
-					Jobs7.Field(top, "scrollBar", new GameObject("ScrollBar"));
-					view = Jobs7.Field(top, "scrollView", new GameObject("ScrollView"));
-					view.AddComponent<UIPanel>();
-					view.AddComponent<UIScrollView>();
+					TournamentJob.top.Panels.Caution = caution;
 					var row = new GameObject("TournamentList");
 					row.SetActive(false);
 					var rowPanel = row.AddComponent<TournamentListPanel>();
 					Jobs7.Widgets(rowPanel, "Buttons", "Panels");
 					Jobs7.Field(rowPanel, "Banner", Jobs7.Add<UITexture>(row, "Banner"));
-					Jobs7.Field(top, "tournamentListPanel", row);
+					Jobs7.Field(TournamentJob.top, "tournamentListPanel", row);
 				}, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 
-				Assert.True(game.Run(() => view.GetComponentsInChildren<TournamentListPanel>().Length == 2));
-				var rows = view.GetComponentsInChildren<TournamentListPanel>();
+				Assert.True(game.Run(() => Object.FindObjectsOfType<TournamentListPanel>().Length == 2));
+				var rows = Object.FindObjectsOfType<TournamentListPanel>();
 				var entry = System.Array.Find(rows, r => r.tournamentInfo.tournamentId == 11);
 				Assert.True(entry.Buttons.Entry.gameObject.activeSelf);
 				Assert.False(System.Array.Find(rows, r => r.tournamentInfo.tournamentId == 12).Buttons.Entry.gameObject.activeSelf);

@@ -391,10 +391,10 @@ namespace Zentenix.Tests.Jobs
 
 	public class TournamentJob
 	{
-		static TournamentPanel top;
+		internal static TournamentPanel top;
 
 		/// <summary>The tournament scene: its UI root, the camp-style top (hidden here) and the tournament top panel.</summary>
-		static void Scene(TournamentSceneWorker worker)
+		internal static void Scene(TournamentSceneWorker worker)
 		{
 			worker.Root = new GameObject("UI Root : Tournament").AddComponent<UIRoot>();
 			Jobs7.Field<UIElement>(worker, "topWCT", new GameObject("Tournament_WCT").AddComponent<UIElement>());
