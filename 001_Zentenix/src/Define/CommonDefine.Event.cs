@@ -17,7 +17,7 @@ namespace Zentenix.Define
 		/// <summary>UpdateBeginnersLeagueProgress の request.type</summary>
 		public enum BeginnersLeagueProgressType
 		{
-			NextProgress = 1,		// 次へ進める
+			NextProgress = (int)BeginnersLeagueSceneManager.UpdateProgressType.Play,		// 次へ進める
 			ResumeToCheckPoint = 2,	// チェックポイントまで戻す
 		}
 

@@ -12,9 +12,9 @@ namespace Zentenix.Define
 			Enable		= 1,	//使用する
 			Referlist	= 2,	//リストを参照する
 			disable = Disable,
-			MODEL = 3,
-			ON = 4,
-			OFF = 5,
+			MODEL = Referlist,
+			ON = Enable,
+			OFF = Disable,
 		}
 	}
 }

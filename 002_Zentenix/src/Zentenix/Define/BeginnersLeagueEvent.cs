@@ -11,9 +11,9 @@ namespace Zentenix.Define
             Begin = 0,      // アタックレベル開始
             Select = 1,     // セレクト・イベントセレクト
             End = 2,        // 上記でのしめメッセージ
-            Goal = 3,
-            Entry = 4,
-            Succeed = 5,
+            Goal = Begin,
+            Entry = Select,
+            Succeed = End,
             MessageOn = 6,
             MessageOff = 7,
         }

@@ -22,7 +22,7 @@ namespace Zentenix.Define
             Text = 2,
             /** 選手（友達）id */
             Player = 3,
-            Item = 4
+            Item = Yp
         }
 
         /// <summary>

@@ -57,8 +57,8 @@ namespace Zentenix.Define
             Westernleague = 3,
             /** 東地区 */
             Easternleague = 4,
-            SamuraiLeague = 5,
-            NinjaLeague = 6,
+            SamuraiLeague = Centralleague,
+            NinjaLeague = Pasificleague,
             Undefined = 7,
             FeatureTeam1 = 8,
             FeatureTeam2 = 9

@@ -20,8 +20,8 @@ namespace Zentenix.Define
             Open = 0,
             /** クローズ */
             Close = 1,
-            ON = 2,
-            CONTROL = 3,
+            ON = Open,
+            CONTROL = Close,
             ENABLED = 4,
             ENABLE = 5,
             DISABLE = 6,
@@ -37,7 +37,7 @@ namespace Zentenix.Define
             /** ギルド間交流戦 */
             Gvg = 2,
             CLUB_MEMBER_GUILD = Guild,
-            CLUB_MEMBER_EVENT = 4,
+            CLUB_MEMBER_EVENT = Gvg,
             EVENT_GVG = Gvg
         }
     }

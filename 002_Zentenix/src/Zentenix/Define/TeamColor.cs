@@ -27,7 +27,7 @@ namespace Zentenix.Define {
 			/// 監督配色.
 			/// </summary>
 			Manager,
-			Staff = 4
+			Staff = Manager
 		}
 	}
 }

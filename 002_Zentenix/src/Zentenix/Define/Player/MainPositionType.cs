@@ -54,7 +54,7 @@ namespace Zentenix.Define.Player
 		Second = SecondBaseman,
 		Third = ThirdBaseman,
 		Short = ShortBaseman,
-		Cleanup = 37,
+		Cleanup = SetUpper,
 		OUTFIELDER = Outfielder,
 		FIRSTBASE = FirstBase,
 		SECONDBASE = SecondBase,

@@ -27,7 +27,7 @@ namespace Zentenix.Define.Player
 		NormalTypeCapable = 12,
 		Empathy = 13,
 		Super = 14,
-		SECOND = 15,
+		SECOND = 2,
 		BATTER = 16,
 		ORIGINAL = 17,
 		BIG_STAR = 18,
