@@ -207,39 +207,26 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				// serifs1: a line set of the secretary's serif table.
-				var worker = Menu.EventPlayer(game, new EventInfo { eventId = 1, userEventId = 41, specificOperation = (int)operation, serifs1 = 110001, effectSet = new EventEffectSet() });
-				worker.MainPanel = Jobs7.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
-				worker.SecretaryOpenAnimeDelay = 0f;
+				var panels = new List<Component>();
+				foreach (string name in new[] { "EV_GAME_ROOKIEQUEST_CLEARED", "EV_GAME_DAILYQUEST_COMPLETE", "EV_GAME_ROOKIEQUEST_ALL_CLEARED" })
+				{
+					var panel = new GameObject(name).AddComponent<EventPanelQuestClear>();
+					Jobs12.Widgets(panel);
+					// The caption the daily all-clear fills.
+					Menu.Add<UILabel>(panel.gameObject, "EventWindow/Panel/Caption/Label/Label_YP");
+					Menu.Add<UISprite>(panel.gameObject, "EventWindow/Panel/Caption/Label/Icon");
+					panels.Add(panel);
+				}
+				var worker = EventSceneJob.Player(game, operation, panels.ToArray());
 				var yp = new List<QuestPresentInfo> { new QuestPresentInfo { presentType = (int)CommonDefine.PresentType.YellPoint, presentCount = 500 } };
 				Jobs5.Master("questRookieSpecDic", new Dictionary<long, QuestRookieSpec> { { 7, new QuestRookieSpec { QuestId = 7, QuestTitle = "QUEST_7" } } });
 				// The YP present's icon comes from the special-item master.
 				Jobs5.Master("specialItemInfoSpecDic", new Dictionary<int, SpecialItemInfoSpec>());
 				game.Server.SetAnswer("GetRookieQuest", new GetRookieQuest.Response { status = 0, rookieQuestInfo = new List<QuestInfo> { new QuestInfo { questId = 7, questLv = 1, clear = 1, presents = yp } } });
 				game.Server.SetAnswer("GetQuestAllClearInfo", new GetQuestAllClearInfo.Response { status = 0, presentInfo = yp });
-				var assets = new GameObject("Assets");
-				assets.SetActive(false);
-				TutorialJob.ServeSecretary(game, assets);
-				foreach (string name in new[] { "EV_GAME_ROOKIEQUEST_CLEARED", "EV_GAME_DAILYQUEST_COMPLETE", "EV_GAME_ROOKIEQUEST_ALL_CLEARED" })
-				{
-					var panel = Jobs7.Add<EventPanelQuestClear>(assets, name);
-					Jobs12.Widgets(panel);
-					// The caption the daily all-clear fills.
-					Menu.Add<UILabel>(panel.gameObject, "EventWindow/Panel/Caption/Label/Label_YP");
-					Menu.Add<UISprite>(panel.gameObject, "EventWindow/Panel/Caption/Label/Icon");
-					game.Server.SetAsset("operation/eventpanel/" + name.ToLowerInvariant(), AssetBundle.Build(panel.gameObject));
-				}
 
-				// The user taps the secretary's line on.
-				Assert.True(game.Run(() =>
-				{
-					if (worker == null) return true;
-					foreach (var secretary in worker.MainPanel.GetComponentsInChildren<SecretaryPanel>())
-					{
-						if (secretary.State == SecretaryPanel.PanelState.Playing) secretary.Buttons.NextText.SendMessage("OnClick");
-					}
-					return false;
-				}), string.Join(",", game.Server.ReceivedNames()));
+				// The user taps the secretary's line on until the player ends.
+				Assert.True(EventSceneJob.Reaches(game, worker, () => worker == null), string.Join(",", game.Server.ReceivedNames()));
 				var present = Assert.Single(game.Server.Received("GetQuestPresent"));
 				Assert.Equal((long)quests, Jobs3.Field(present, "type"));
 				Assert.Equal(questId, Jobs3.Field(present, "id"));
@@ -251,7 +238,7 @@ namespace Zentenix.Tests.Jobs
 	public class EventSceneJob
 	{
 		/// <summary>The event player with one event of the login's groups, the secretary and these event panels served from their bundles.</summary>
-		static EventPlayerSceneWorker Player(Game game, Zentenix.Define.Event.SpecificOperation operation, params Component[] panels)
+		internal static EventPlayerSceneWorker Player(Game game, Zentenix.Define.Event.SpecificOperation operation, params Component[] panels)
 		{
 			var worker = Menu.EventPlayer(game, new EventInfo { eventId = 1, userEventId = 42, specificOperation = (int)operation, serifs1 = 110001, serifs2 = 110001, effectSet = new EventEffectSet() });
 			worker.MainPanel = Jobs7.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
@@ -268,7 +255,7 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>Taps every secretary line on until the scene is reached.</summary>
-		static bool Reaches(Game game, EventPlayerSceneWorker worker, Func<bool> scene)
+		internal static bool Reaches(Game game, EventPlayerSceneWorker worker, Func<bool> scene)
 		{
 			return game.Run(() =>
 			{

@@ -223,22 +223,12 @@ namespace Zentenix.Tests.Jobs
 					HomeTownSceneWorker.isHomeTownReady = false;
 				}
 
-				// The main menu's function widgets (the rest of its prefab is not needed) take Top's cue.
+				// The main menu, its widgets as its prefab holds them, takes Top's cue.
 				var go = new GameObject("MainMenuPanel");
 				go.SetActive(false);
 				var menu = go.AddComponent<MainMenuPanel>();
-				var widgets = menu.FunctionWidgets = new MainMenuPanel.FunctionWidgetGroup();
-				foreach (var g in typeof(MainMenuPanel.FunctionWidgetGroup).GetFields())
-				{
-					if (!g.FieldType.IsNested) continue;
-					var group = Activator.CreateInstance(g.FieldType);
-					g.SetValue(widgets, group);
-					foreach (var w in g.FieldType.GetFields())
-					{
-						var part = Jobs5.Ui(go, g.Name + "/" + w.Name);
-						w.SetValue(group, w.FieldType == typeof(GameObject) ? (object)part : part.AddComponent(w.FieldType));
-					}
-				}
+				Jobs12.Widgets(menu);
+				var widgets = menu.FunctionWidgets;
 				widgets.PowerUp.InfoIcon.gameObject.SetActive(false);
 				menu.OnReceivedCue(cues.First((int)MainMenuCue.Id.UpdatePowerUpMenu));
 
