@@ -69,13 +69,13 @@ namespace Zentenix
 		public int RowCount { get { return m_datas.Count; } }
 
 		/// <summary>
-		/// Width comes from the header row alone; shorter rows can still throw in GetCell.
+		/// Width comes from the header row alone; GetCell checks each row's own width.
 		/// </summary>
 		public int ColumnCount { get { if (RowCount > 0) { return m_datas[0].Count; } return 0; } }
 
 		public string GetCell(int rowIndex, int columnIndex)
 		{
-			if (rowIndex >= 0 && rowIndex < RowCount && columnIndex >= 0 && columnIndex < ColumnCount)
+			if (rowIndex >= 0 && rowIndex < RowCount && columnIndex >= 0 && columnIndex < m_datas[rowIndex].Count)
 			{
 				string s = m_datas[rowIndex][columnIndex];
 				return s;
