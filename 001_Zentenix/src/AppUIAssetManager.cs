@@ -129,12 +129,20 @@ namespace Zentenix
 				case State.Idle:
 					break;
 				case State.LoadRequest:
-					// An empty name list leaves the manager in LoadRequest with nothing to load,
-					// so it never returns to Idle and every later request is ignored.
+					// An empty name list has nothing to load, so the batch completes at once and
+					// the manager returns to Idle.
 					if (m_loadingAssetInfoList.Count > 0 && m_currentAssetIndex < m_loadingAssetInfoList.Count)
 					{
 						m_loader.LoadAsync<GameObject>(m_loadingAssetInfoList[m_currentAssetIndex].m_type, m_loadingAssetInfoList[m_currentAssetIndex].m_name);
 						m_state = State.Loading;
+					}
+					else
+					{
+						if (onLoadCompletedAll != null)
+						{
+							onLoadCompletedAll(this, null);
+						}
+						m_state = State.Idle;
 					}
 					break;
 				case State.Loading:
