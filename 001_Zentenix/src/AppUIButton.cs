@@ -163,7 +163,15 @@ namespace Zentenix
 		public void Finalize()
 		{
 			// コールバック処理を解除する。
-			EventDelegate.Remove(m_uiButton.onClick, OnClickUIButton);
+			if (m_uiButtonRepeat != null)
+			{
+				EventDelegate.Remove(m_uiButtonRepeat.onPress, OnPressUIButtonRepeat);
+				EventDelegate.Remove(m_uiButtonRepeat.onRepeat, OnClickUIButton);
+			}
+			else if (m_uiButton != null)
+			{
+				EventDelegate.Remove(m_uiButton.onClick, OnClickUIButton);
+			}
 
 			// 渡されたオブジェクトは破棄しない
 		}
