@@ -307,7 +307,10 @@ namespace Zentenix {
 			if( m_limitLength > 0 &&
 				GetLength(true) > m_limitLength ) {
 				string[] lineStrs = m_uiInput.value.Split('\n');
-				int breakNum = lineStrs.Length - 1;
+				int breakNum = 0;
+				for(int visible = 0; visible < m_limitLength; ) {
+					if(m_uiInput.value[visible + breakNum] == '\n') { breakNum++; } else { visible++; }
+				}
 				m_uiInput.value = m_uiInput.value.Substring(0, m_limitLength + breakNum);
 			}
 		}
