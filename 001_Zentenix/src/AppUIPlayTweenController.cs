@@ -161,6 +161,7 @@ namespace Zentenix {
 		// STOP
 		//============================================================
 		public void Stop() {
+			m_TweenTimer = 0f;
 			if(m_uiTweenerList != null) {
 				foreach(UITweener uiT in m_uiTweenerList) {
 					uiT.enabled = false;
@@ -228,7 +229,7 @@ namespace Zentenix {
 			if(uiT != null) {
 				m_playFinisedTweenerList.Add(uiT);
 			}
-			if(onPlayTweenEnd != null) { onPlayTweenEnd(this, uiT); }
+			if(onPlayTweenerEnd != null) { onPlayTweenerEnd(this, uiT); }
 			// The end event fires only when the last key is removed, and Skip clears the keys, so
 			// both paths do not fire for one play.
 			if(m_FinishKeyTweenerList.IndexOf(uiT) >= 0) {
