@@ -169,12 +169,17 @@ public class AppUIScrollViewController : AppUIControl
 	{
 		if (this.m_uiScrollBar != null)
 		{
+			// A list that fits the panel has nothing to scroll, so the bar stays at its start.
+			if (GetScrollSize() <= 0.0f)
+			{
+				this.m_uiScrollBar.value = 0.0f;
+				return;
+			}
 			ScrollBarType scrollBarType = GetScrollBarType();
 			if (scrollBarType == ScrollBarType.Vertical)
 			{
 				// Converts the item's distance from the origin into a 0-1 bar value by dividing by
-				// the scrollable length; a list that fits the panel gives a scroll size of zero,
-				// so the division yields infinity or NaN.
+				// the scrollable length.
 				this.m_uiScrollBar.value = Mathf.FloorToInt(Mathf.Abs(this.m_itemList[index].transform.localPosition.y)) / GetScrollSize();
 			}
 			else
@@ -213,7 +218,7 @@ public class AppUIScrollViewController : AppUIControl
 		}
 
 		// スクロールバーに入る値を算出(0-1)
-		float srcValue = (float)index / (float)maxIndex;
+		float srcValue = (maxIndex == 0) ? 0.0f : (float)index / (float)maxIndex;
 
 		// 範囲指定
 		if (srcValue > 1.0f)
@@ -254,6 +259,10 @@ public class AppUIScrollViewController : AppUIControl
 	/// </summary>
 	public float GetScrollOffset()
 	{
+		if (this.m_uiScrollBar == null)
+		{
+			return 0.0f;
+		}
 		return this.m_uiScrollBar.value;
 	}
 
@@ -446,9 +455,9 @@ public class AppUIScrollViewController : AppUIControl
 		AppUIButton button = new AppUIButton(childObject, AppUIButton.Type.Ok);
 		if (button != null)
 		{
-			// Controls are keyed by the child's instance ID, while DisposeControl looks them up by
-			// the item's own ID; a control is released there only when the two objects coincide.
-			int instanceId = childObject.GetInstanceID();
+			// Controls are keyed by the item's own instance ID, the same key DisposeControl looks
+			// them up by.
+			int instanceId = item.GetInstanceID();
 			if (this.m_dicUIControl.ContainsKey(instanceId))
 			{
 				this.m_dicUIControl[instanceId].Add(button);
@@ -481,7 +490,7 @@ public class AppUIScrollViewController : AppUIControl
 		AppUIToggle toggle = new AppUIToggle(childObject);
 		if (toggle != null)
 		{
-			int instanceId = childObject.GetInstanceID();
+			int instanceId = item.GetInstanceID();
 			if (this.m_dicUIControl.ContainsKey(instanceId))
 			{
 				this.m_dicUIControl[instanceId].Add(toggle);
