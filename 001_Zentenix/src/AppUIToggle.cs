@@ -99,7 +99,7 @@ namespace Zentenix
             // Changes are dropped while the parent control is disabled or the button is disabled,
             // yet the start-up flag below is still set.
             if ( Parent == null || Parent.Enabled ) {
-                if( m_uiButton.isEnabled ) {
+                if( m_uiButton == null || m_uiButton.isEnabled ) {
                     // Only a switch to on, after the start-up set, plays the sound; switching off
                     // is silent.
                     if(m_uiToggle.value == true && m_isEndStartSet == true)
