@@ -243,8 +243,8 @@ namespace Zentenix
         }
         
         /// <summary>
-        /// onOpenStart fires here and again when the open animation starts, so listeners can see it
-        /// twice per open.
+        /// onOpenStart fires here only when there is no open animation control; otherwise it fires
+        /// when the open animation starts.
         /// </summary>
         private void _Open( object args ) {
             m_openArgs = args;
@@ -253,7 +253,7 @@ namespace Zentenix
                 Visible = true;
             }
             
-            if( onOpenStart != null ) {
+            if( onOpenStart != null && GetAnimationControlButton( CONTROL_BUTTON_NAME_OPEN ) == null ) {
                 onOpenStart( this, args );
             }
 
@@ -292,7 +292,7 @@ namespace Zentenix
             
             m_closeArgs = args;
             
-            if( onCloseStart != null ) {
+            if( onCloseStart != null && GetAnimationControlButton( CONTROL_BUTTON_NAME_CLOSE ) == null ) {
                 onCloseStart( this, args );
             }
             
