@@ -41,6 +41,11 @@ namespace Zentenix
         /// 終了確認ダイアログを開いているかどうか
         /// </summary>
         private bool applicationQuitDialogOpened;
+
+        /// <summary>
+        /// データ準備フラグを管理するインスタンス
+        /// </summary>
+        private static ApplicationCore dataFlagOwner = null;
         #endregion
 
         #region public methord
@@ -171,8 +176,12 @@ namespace Zentenix
             // has created a mutex.
             applicationMutex.Create();
 
-            dataReady = false;
-            assetbundleURLReady = false;
+            if (dataFlagOwner == null)
+            {
+                dataFlagOwner = this;
+                dataReady = false;
+                assetbundleURLReady = false;
+            }
 
             isOpenQuitDialog = false;
 
@@ -293,8 +302,12 @@ namespace Zentenix
             }
 
             UIButtonCustom.ClearClickWait();
-            dataReady = false;
-            assetbundleURLReady = false;
+            if (dataFlagOwner == this)
+            {
+                dataFlagOwner = null;
+                dataReady = false;
+                assetbundleURLReady = false;
+            }
 
             // MinValue stops UpdateSinceStartUp, and the static counter is reset so a later
             // instance starts again from zero.
