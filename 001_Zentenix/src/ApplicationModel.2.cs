@@ -60,7 +60,7 @@ namespace Zentenix
 		/// <summary>
 		/// イクサイトイベント中かどうか
 		/// </summary>
-		public bool exciteEvent = true;
+		public bool exciteEvent = false;
 
 		private Dictionary<long,OriginalPlayerSet> originalPlayerInfoDictionary = new Dictionary<long, OriginalPlayerSet>(); 
 
@@ -772,7 +772,7 @@ namespace Zentenix
 			}
 			foreach(UpdateDifferenceSpec spec in updateDifferenceSpec)
 			{
-				DateTime updateDate = DateTime.ParseExact(spec.UpdateDate, "yyyy/MM/dd HH:mm:ss", null);
+				DateTime updateDate = DateTime.ParseExact(spec.UpdateDate, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 				// True as soon as any update date is earlier than checkDate.
 				if(checkDate.CompareTo(updateDate) > 0)
 				{
@@ -832,7 +832,7 @@ namespace Zentenix
 				foreach (UpdateDifferenceSpec spec in specList) {
 					// type and date keep what the matching CheckUpdate wrote. If none matched, the
 					// last call leaves Spec and an empty date.
-					if (assetChange == false && CheckUpdate (DateTime.ParseExact (spec.UpdateDate, "yyyy/MM/dd HH:mm:ss", null), out type, out date)) {
+					if (assetChange == false && CheckUpdate (DateTime.ParseExact (spec.UpdateDate, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), out type, out date)) {
 						assetName = spec.AssetbundleName;
 						updateDifferenceSpec.Remove (spec);
 						assetChange = true;
@@ -851,8 +851,8 @@ namespace Zentenix
 		/// <param name="b">比較対象B.</param>
 		private int SortUpdateData(UpdateDifferenceSpec a, UpdateDifferenceSpec b)
 		{
-			DateTime dateA = DateTime.ParseExact(a.UpdateDate, "yyyy/MM/dd HH:mm:ss", null);
-			DateTime dateB = DateTime.ParseExact (b.UpdateDate, "yyyy/MM/dd HH:mm:ss", null);
+			DateTime dateA = DateTime.ParseExact(a.UpdateDate, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			DateTime dateB = DateTime.ParseExact (b.UpdateDate, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 			// 新しい日付を先頭にする
 			if (dateA.CompareTo (dateB) < 0) {
 				return 1; 
@@ -1211,10 +1211,10 @@ namespace Zentenix
 				return CalcCompletePrice (remain_sec, buildCompletePriceSpec [0].Price, buildCompletePriceSpec [0],
 					buildCompletePriceSpec [1]);
 			} else if (index < max) {
-				return CalcCompletePrice (remain_sec, buildCompletePriceSpec [index].Price, buildCompletePriceSpec [index - 1],
+				return CalcCompletePrice (remain_sec, buildCompletePriceSpec [index].Price, buildCompletePriceSpec [index],
 					buildCompletePriceSpec [index + 1]);
 			}
-			return CalcCompletePrice (remain_sec, buildCompletePriceSpec [max].Price, buildCompletePriceSpec [max - 1],
+			return CalcCompletePrice (remain_sec, buildCompletePriceSpec [max - 1].Price, buildCompletePriceSpec [max - 1],
 				buildCompletePriceSpec [max]);
 		}
 
