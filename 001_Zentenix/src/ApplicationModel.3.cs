@@ -163,7 +163,7 @@ namespace Zentenix
                 if (s.facilityKind == (int)Zentenix.HomeTown.FacilityKind.Capitalized)
                 {
                     TownInstitutionSpec spec = GetCapitalizedBuildingSpec(s.facilityId);
-                    if (spec.CompanyId == companyId)
+                    if (spec != null && spec.CompanyId == companyId)
                     {
                         level = System.Math.Max(s.level, level);
                     }
