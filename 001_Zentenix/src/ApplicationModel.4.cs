@@ -382,8 +382,8 @@ namespace Zentenix
             List<long> VisitorPlayerOriginalIds = VisitorTeam.Where(i => (i.originalPlayerId > 0)).Select(i => i.originalPlayerId).ToList();
             List<long> HomePlayerOriginalIds = HomeTeam.Where(i => (i.originalPlayerId > 0)).Select(i => i.originalPlayerId).ToList();
 
-            ids.AddRange(HomePlayerOriginalIds);
             ids.AddRange(VisitorPlayerOriginalIds);
+            ids.AddRange(HomePlayerOriginalIds);
 
             List<long> ts = new List<long>();
             for (int i = 0;i < VisitorPlayerOriginalIds.Count;i++) {
@@ -927,7 +927,7 @@ namespace Zentenix
 		/// </summary>
 		public PlayerCardBackgroundSpec GetManagerCardBackgroundSpec(ManagerCardInfo info)
 		{
-			return this.playerCardBackgroundSpecTable[info.rarity];
+			return this.managerCardBackgroundSpecTable[info.rarity];
 		}
         
 
