@@ -347,10 +347,10 @@ public class AssetBundleManager : MonoBehaviourSingleton<AssetBundleManager>
             assetBundleName = RemapVariantName(assetBundleName);
         }
 
-        LoadAssetBundleInternal(assetBundleName, isLoadingAssetBundleManifest);
+        bool alreadyRequested = LoadAssetBundleInternal(assetBundleName, isLoadingAssetBundleManifest);
 
         // Load dependencies.
-        if (!IsAlreadyLoadedAssetBundle(assetBundleName) && !isLoadingAssetBundleManifest)
+        if (!alreadyRequested && !isLoadingAssetBundleManifest)
         {
             LoadDependencies(assetBundleName);
         }
@@ -501,7 +501,10 @@ public class AssetBundleManager : MonoBehaviourSingleton<AssetBundleManager>
     void unloadAssetBundle(string assetBundleName)
     {
         UnloadAssetBundleInternal(assetBundleName);
-        UnloadDependencies(assetBundleName);
+        if (!IsAlreadyLoadedAssetBundle(assetBundleName))
+        {
+            UnloadDependencies(assetBundleName);
+        }
     }
 
     protected void UnloadDependencies(string assetBundleName)
