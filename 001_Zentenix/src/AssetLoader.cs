@@ -547,8 +547,11 @@ namespace Zentenix
                             else
                             {
                                 // Cache hit: the already decrypted bundle is shared, and the count
-                                // records one more user.
-                                reference.Count++;
+                                // records one more user unless this loader already holds the asset.
+                                if (!assetTable.ContainsKey(type, assetName))
+                                {
+                                    reference.Count++;
+                                }
                                 assetBundle = reference.Asset;
                             }
 
@@ -724,7 +727,7 @@ namespace Zentenix
                             string path;
                             if (dualPath.AssetBundleType == ABType.OneOnOne)
                             {
-                                path = dualPath.AssetBundlePath + assetName;
+                                path = reference.Path;
                             }
                             else
                             {
@@ -786,7 +789,10 @@ namespace Zentenix
             var keys = this.assetTable.Keys;
             foreach (var kvp in keys)
             {
-                UnLoad(kvp.Key, kvp.Value);
+                while (this.assetTable.ContainsKey(kvp.Key, kvp.Value))
+                {
+                    UnLoad(kvp.Key, kvp.Value);
+                }
             }
 
             // Bundles are unloaded only after the loop has finished walking memoryAssetBundleKey.
