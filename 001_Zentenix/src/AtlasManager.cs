@@ -204,6 +204,15 @@ namespace Zentenix
                 yield break;
             }
 
+            LoadedAtlas entry;
+            if (!loadedTable.TryGetValue(atlas, out entry))
+            {
+                loader.UnLoadAll();
+
+                loadingCount--;
+                yield break;
+            }
+
             var go = NGUITools.AddChild(gameObject, prefab);
             var loadedAtlas = go.GetComponent<UIAtlas>();
             atlas.replacement = loadedAtlas;
@@ -211,8 +220,8 @@ namespace Zentenix
             {
                 Debug.Log(string.Format("ReplacementAtlas: From={0}, To={1}", atlas.name, loadedAtlas.name));
             }
-            // Throws if UnLoad dropped the entry to zero while the load was still running.
-            loadedTable[atlas].Atlas = loadedAtlas;
+            // The entry was looked up above, before the atlas was instantiated.
+            entry.Atlas = loadedAtlas;
 
             loader.UnLoadAll();
 
@@ -290,10 +299,17 @@ namespace Zentenix
                 yield break;
             }
 
+            LoadedAtlas loaded;
+            if (!nonRefLoadedTable.TryGetValue(atlasName, out loaded))
+            {
+                loader.UnLoadAll();
+                yield break;
+            }
+
             var go = NGUITools.AddChild(gameObject, prefab);
             var atlas = go.GetComponent<UIAtlas>();
-            // Throws if the entry was unloaded to zero before the load finished.
-            nonRefLoadedTable[atlasName].Atlas = atlas;
+            // The entry was looked up above, before the atlas was instantiated.
+            loaded.Atlas = atlas;
 
             loader.UnLoadAll();
         }
