@@ -58,8 +58,12 @@ namespace Zentenix
         {
             UnLoadAll();
 
-            // Removes the entry by Type, even if another proxy has since taken that slot.
-            table.Remove( Type );
+            // Removes the entry by Type only while it still points at this proxy.
+            AtlasProxy current;
+            if ( table.TryGetValue( Type, out current ) && current == this )
+            {
+                table.Remove( Type );
+            }
         }
 
         #endregion
