@@ -110,8 +110,8 @@ namespace Zentenix
             foreach( GuildChatStampSpec spec in stampSpec )
             {
                 //もし、発売前、終了後のスタンプだったら、表示しない
-                DateTime enabledTime = System.DateTime.ParseExact( spec.EnableAt, "yyyy/MM/dd HH:mm:ss", null );
-                DateTime disableTime = System.DateTime.ParseExact( spec.DisableAt, "yyyy/MM/dd HH:mm:ss", null );
+                DateTime enabledTime = System.DateTime.ParseExact( spec.EnableAt, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture );
+                DateTime disableTime = System.DateTime.ParseExact( spec.DisableAt, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture );
                 DateTime nowTime = RealServerTime.GetCurrentRealTime();
                 // A stamp is shown only while EnableAt <= now <= DisableAt; both bounds count as
                 // on sale.
