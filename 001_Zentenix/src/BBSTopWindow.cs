@@ -238,7 +238,7 @@ public class BBSTopWindow : AppUIWindow
 					// Fires a refresh each time the integer part of the timer crosses a multiple
 					// of ttl: with ttl 10, going from 9.9 to 10.1 gives 9 % 10 = 9 > 10 % 10 = 0,
 					// so a request is sent. Returning here skips the button timers for this frame.
-					if (((int)prevTimer) % m_getGuildChatLogResponse.ttl > ((int)m_autoUpdateTimer) % m_getGuildChatLogResponse.ttl)
+					if (m_getGuildChatLogResponse.ttl > 0 && ((int)prevTimer) % m_getGuildChatLogResponse.ttl > ((int)m_autoUpdateTimer) % m_getGuildChatLogResponse.ttl)
 					{
 						RequestGetGuildChatLog(false, false);
 						return;
@@ -590,7 +590,7 @@ public class BBSTopWindow : AppUIWindow
 			}
 
 			// 通常のメッセージ
-			if (guildChatLog.stampId == 0 || guildChatLog.deletedFlag == 1)
+			if (guildChatLog.stampId == 0 || guildChatLog.deletedFlag != (int)BBSTopWindow.DeleteStatus.None)
 			{
 				AddComment(guildChatLog);
 			}
