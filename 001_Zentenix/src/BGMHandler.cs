@@ -17,9 +17,9 @@ namespace Zentenix
                CriBgmHandler[] array = FindObjectsOfType<CriBgmHandler>();
                if (!array.IsNullOrEmpty())
                {
-                  // Excludes the main-theme handler, which is also a CriBgmHandler. First throws
+                  // Excludes the main-theme handler, which is also a CriBgmHandler. Yields null
                   // when every handler found is a main one.
-                  instance = array.First(inst => !(inst is CriMainBgmHandler));
+                  instance = array.FirstOrDefault(inst => !(inst is CriMainBgmHandler));
                }
             }
             return instance;
