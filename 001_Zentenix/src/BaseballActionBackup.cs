@@ -11,6 +11,9 @@ namespace Zentenix
         /// <summary>最初の送球予定先ベースの位置.</summary>
         private Vector3 throwBasePositionFirst;
 
+        /// <summary>ストップに遷移済みか.</summary>
+        private bool isStopping;
+
         /// <summary>
         /// コンストラクタ.
         /// </summary>
@@ -31,6 +34,8 @@ namespace Zentenix
                 this.throwBasePositionFirst = this.GetCurrentBasePosition(throwlist.m_targetBaseId.ToBaseId());
             }
 
+            this.isStopping = false;
+
             // 送球予定先を向く。
             this.Context.transform.LookAt(this.throwBasePositionFirst);
 
@@ -47,9 +52,10 @@ namespace Zentenix
             // 送球予定先に近づいたらストップに遷移
             float distance = Vector3Utility.FlattenMagnitude(this.Context.transform.position, this.throwBasePositionFirst);
             // Within 1 m on the ground, the fielder blends into the stop motion.
-            if (distance < 1.0f)
+            if (distance < 1.0f && !this.isStopping)
             {
                 // 目的地に到着。停止へ。
+                this.isStopping = true;
                 this.animator.CrossFade(ConstAnimatorStateName.FieldingStop, 0.2f);
             }
         }
