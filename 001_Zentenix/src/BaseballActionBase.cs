@@ -639,6 +639,7 @@ namespace Zentenix
         private Vector3 targetPos;
         private bool soundFlag;
         private int nameHash;
+        private bool isSendMassage;
 
         public override void OnEnter()
         {
@@ -660,6 +661,7 @@ namespace Zentenix
             });
 
             soundFlag = false;
+            isSendMassage = false;
             SetAnimationSpeed(Context.property.runningSpeed);
         }
 
@@ -669,6 +671,11 @@ namespace Zentenix
             if (currentState.fullPathHash == nameHash && currentState.normalizedTime > targetMatchEndTime)
             {
                 ResetAnimationSpeed();
+                if (!isSendMassage)
+                {
+                    SendRunFinish(Context.property.runnerActionInfo.CurrentBaseId);
+                    isSendMassage = true;
+                }
             }
 
             if (CheckRangeInTargetPosition(targetPos))
