@@ -164,7 +164,7 @@ namespace Zentenix
                         if (CurrentAtBatData.BattedResultInfo.BattedBallType == ConstBaseballCommon.BattedBallType.Liner)
                         {
                             // ライナー時は塁へ向かう時点でrunnerの挙動を解決させる
-                            SignalRunnerResult(Context.property.ActionList.CurrentThrowingData.m_targetBaseId, Context.property.ActionList.HasNext,
+                            SignalRunnerResult(Context.property.ActionList.CurrentThrowingData.m_targetBaseId, !Context.property.ActionList.HasNext,
                                 BaseballActionProperty.FildingActionCondition.None, 0f);
                             BaseballMessageManager.Instance.SendEventMessage(BaseballMessageManager.Layer.FieldPlayer,
                                 new BaseballNotifyCallUmpireEventMessage(Context.property.ActionList.CurrentThrowingData.m_targetBaseId.ToBaseId(),
