@@ -27,7 +27,7 @@ namespace Zentenix
 			ConstBaseballCommon.ThrowingResult throwingResult = Context.property.ActionList.CurrentThrowingData.m_throwingResult;
 			
 			if (throwingResult != ConstBaseballCommon.ThrowingResult.ErrorOver 
-				|| throwingResult != ConstBaseballCommon.ThrowingResult.OkSide) {
+				&& throwingResult != ConstBaseballCommon.ThrowingResult.OkSide) {
 				if (throwingResult == ConstBaseballCommon.ThrowingResult.ErrorSide) {
 					// look at error ball.
 					Vector3 toErrorBallDir = Vector3Utility.FlattenDirection(Context.transform.position, BaseballPlaybackEngine.Instance.persistentData.SideErrorPosition);
