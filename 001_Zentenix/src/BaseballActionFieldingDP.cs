@@ -25,8 +25,8 @@ namespace Zentenix
 
                 int animNameHash = isCover ? ConstAnimatorStateName.FieldingDPR : ConstAnimatorStateName.FieldingDPS;
                 
-                Vector3 startPosition = Vector3.zero;
-                Quaternion startRotation = Quaternion.identity;
+                Vector3 startPosition = Context.transform.position;
+                Quaternion startRotation = Context.transform.rotation;
                 
                 float normalizeTime = 0;
 
@@ -36,7 +36,7 @@ namespace Zentenix
                 if (eventInfo != null)
                 {
                     // With world-space event data the stored start is used as it is; otherwise the
-                    // start stays at the world origin with no rotation.
+                    // start stays at the fielder's current position and rotation.
                     if (eventInfo.worldSpace)
                     {
                         //ワールド座標系だったらモーションデータの値をそのまま採用してマッチモーション以上の処理をしない
