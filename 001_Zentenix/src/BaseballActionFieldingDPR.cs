@@ -45,7 +45,7 @@ namespace Zentenix
                 finishNormalizeTime = eventFireSeconds / eventInfo.length;
             }
 
-            SetMatchTarget(Context.property.fieldingSetting.moveStopAnimationNameHash, () =>
+            SetMatchTarget(nameHash, () =>
             {
                 // Only the left foot's horizontal position is drawn to second base, with no
                 // rotation, so it ends on the bag by the grab time.
