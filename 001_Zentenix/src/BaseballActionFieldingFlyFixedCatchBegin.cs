@@ -177,9 +177,10 @@ namespace Zentenix
 						needsAction = false;
 					}
 
-					// When this is not a tag-up play, isChangeState never becomes true here, so
-					// the state stays put until another path changes it.
+					// When this is not a tag-up play, isChangeState becomes true here at once;
+					// a tag-up play waits in OnUpdate first.
 					isTagup = CurrentAtBatData.IsTagUpPlay;
+					isChangeState = !isTagup;
 					tagupWaitSeconds = 0f;
 					// 全員に対してフライキャッチを通知（各役割側でどの動作を行うか決定）.
 					SignalCatchingFlyToAllPlayers();
