@@ -57,6 +57,7 @@ namespace Zentenix
             animator.CrossFade(ConstAnimatorStateName.PitcherAfterAct, 0.1f);
 
             homeBasePosition = GetCurrentBasePosition(ConstBaseballCommon.BaseId.Home);
+            currentState = State.Idle;
         }
 
         /// <summary>
