@@ -99,7 +99,7 @@ namespace Zentenix
             if (infoAnimation.runBaseNum > 1 &&
                 infoAnimation.runResult == ConstBaseballCommon.RunnerResultType.FlyOut)
             {
-                if (BaseballSceneQuery.CheckThrowBallToBase( atBatData, (ConstBaseballCommon.TargetBaseId)targetBaseId))
+                if (BaseballSceneQuery.CheckThrowBallToBase( atBatData, targetBaseId.ToTargetBaseId()))
                 {
                     if (this.nextStateName.Equals(BaseballActionState.Sliding) || this.nextStateName.Equals(BaseballActionState.StopOnBase))
                     {
