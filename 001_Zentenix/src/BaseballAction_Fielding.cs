@@ -201,7 +201,7 @@ namespace Zentenix
 							// (暫定でバントのランナー無し時の処理をこちらに回した)
 							float waitTimeRatio = moveSeconds / battingToGrabSeconds;
 							// アニメーション速度は1.7倍が上限なので、超える場合は即立ち状態にする
-							if (waitTimeRatio < 1.7f)
+							if (battingToGrabSeconds > Mathf.Epsilon && waitTimeRatio < 1.7f)
 							{
 								nomalMoveAnimationSpeed = waitTimeRatio;
 							}
