@@ -77,8 +77,7 @@ namespace Zentenix
                     Sign(dict, atbatData);
 
                     // On a wasted squeeze the batted ball also gets the intentional C_POST.
-                    // Intentional uses dict.Add, so Catch must not already have set C_POST for
-                    // this pitch.
+                    // Intentional replaces any C_POST that Catch already set for this pitch.
                     if ((BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_WASTED_SQUEEZE_MASK) != 0)
                     {
                         Intentional(dict, atbatData);
@@ -574,6 +573,7 @@ namespace Zentenix
 
             {
                 BaseballAnimationOverrideClip.ClipInfo clipInfo = animationOverrideClip[ConstAnimationClipName.C_POST];
+                dict.Remove(clipInfo.originalClipName);
                 dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(0));
             }
         }
@@ -599,6 +599,7 @@ namespace Zentenix
                 case ConstBaseballScene.CatchingCourse.RM:
                     {
                         BaseballAnimationOverrideClip.ClipInfo clipInfo = animationOverrideClip[ConstAnimationClipName.C_POST];
+                        dict.Remove(clipInfo.originalClipName);
                         if (catcherSpec.ThrowsType == Define.Player.RightAndLeft.L)
                         {
                             dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(5));
@@ -616,6 +617,7 @@ namespace Zentenix
                 case ConstBaseballScene.CatchingCourse.LM:
                     {
                         BaseballAnimationOverrideClip.ClipInfo clipInfo = animationOverrideClip[ConstAnimationClipName.C_POST];
+                        dict.Remove(clipInfo.originalClipName);
                         if (catcherSpec.ThrowsType == Define.Player.RightAndLeft.L)
                         {
                             dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(3));
@@ -650,8 +652,8 @@ namespace Zentenix
         }
 
         /// <summary>
-        /// Batter and catcher on the same side give 19, opposite sides give 18. The clip is added
-        /// with dict.Add.
+        /// Batter and catcher on the same side give 19, opposite sides give 18. The clip replaces
+        /// any earlier C_POST.
         /// </summary>
         private void Intentional(Dictionary<string, string> dict, BaseballSceneAtBatData atbatData)
         {
@@ -660,6 +662,7 @@ namespace Zentenix
             global::PlayerSpec catcherSpec = BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Catcher.PersonalInfo);
 
             BaseballAnimationOverrideClip.ClipInfo clipInfo = animationOverrideClip[ConstAnimationClipName.C_POST];
+            dict.Remove(clipInfo.originalClipName);
             if (batterSpec.GetConcreteStrikesType() == Define.Player.RightAndLeft.L)
             {
                 if (catcherSpec.ThrowsType == Define.Player.RightAndLeft.L)
