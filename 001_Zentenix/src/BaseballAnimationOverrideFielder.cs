@@ -1031,11 +1031,11 @@ namespace Zentenix
 
 					if (behavior == null || behavior.appearanceData.ThrowsType == Define.Player.RightAndLeft.RIGHT)
 					{
-						dict.Add(targetClipInfoErrTrw.originalClipName, targetClipInfoErrTrw.GetAssetPath(12));
+						dict[targetClipInfoErrTrw.originalClipName] = targetClipInfoErrTrw.GetAssetPath(12);
 					}
 					else
 					{
-						dict.Add(targetClipInfoErrTrw.originalClipName, targetClipInfoErrTrw.GetAssetPath(2));
+						dict[targetClipInfoErrTrw.originalClipName] = targetClipInfoErrTrw.GetAssetPath(2);
 					}
 				}
 				else
