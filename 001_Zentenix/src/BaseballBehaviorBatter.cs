@@ -266,13 +266,17 @@ namespace Zentenix
 		{
 			if (BaseballSceneQuery.IsHRSwing(data))
 			{
-				// BatterSwingDest is written only for home-run and opposite-side swings; for any
-				// other batted ball the integer keeps whatever value it last held.
+				// BatterSwingDest is set to the home-run or opposite-side swing when those apply,
+				// and to the normal swing for any other batted ball.
 				animator.SetInteger(ConstAnimatorParameter.BatterSwingDest, SWINGDEST_HR);
 			}
 			else if (BaseballSceneQuery.getOppositeSideSwing(data) >= 0)
 			{
 				animator.SetInteger(ConstAnimatorParameter.BatterSwingDest, SWINGDEST_OS);
+			}
+			else
+			{
+				animator.SetInteger(ConstAnimatorParameter.BatterSwingDest, SWINGDEST_FT);
 			}
 
 			animator.SetTrigger(ConstAnimatorParameter.BatterSwing);
