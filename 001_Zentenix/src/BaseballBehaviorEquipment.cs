@@ -68,7 +68,7 @@ namespace Zentenix {
 			// alone.
 			if(message.message == BaseballEventMessage.MessageType.TerminateProps && transform.parent == null) {
 				// バットを片付ける処理
-				if(BaseballPlaybackEngine.Instance.assetCache.BatInstance != null) {
+				if(BaseballPlaybackEngine.Instance.assetCache.BatInstance != null && BaseballPlaybackEngine.Instance.assetCache.BatInstance != this.gameObject) {
 					// The old cached bat is destroyed before this one becomes the cache, so only
 					// one stays kept.
 					GameObject.Destroy(BaseballPlaybackEngine.Instance.assetCache.BatInstance);
