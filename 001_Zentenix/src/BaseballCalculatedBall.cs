@@ -341,9 +341,9 @@ namespace Zentenix
 
             if (data.isHomerun())
             {
-                // Multiplies the current scale, so repeated overview messages on home runs
-                // compound the scale.
-                gameObject.transform.localScale = gameObject.transform.localScale * BaseballPlaybackEngine.Instance.fieldingParameter.homerunData.battedBallScale;
+                // Scales from the unit scale, so repeated overview messages on home runs
+                // give the same scale.
+                gameObject.transform.localScale = Vector3.one * BaseballPlaybackEngine.Instance.fieldingParameter.homerunData.battedBallScale;
             }
             else
             {
