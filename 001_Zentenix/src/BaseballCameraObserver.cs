@@ -356,7 +356,8 @@ namespace Zentenix
 				name = CameraStateName.RotationLookAt;
 				break;
 			case Situation.Fielding:
-				SetCamera(BaseballSceneQuery.GetCamera(atbatData), CameraStateName.LookAt);
+				camera = BaseballSceneQuery.GetCamera(atbatData);
+				name = CameraStateName.LookAt;
 				break;
 			case Situation.FieldingGrounder:
 				// Only grounders to third or shortstop switch to the first-base side camera.
