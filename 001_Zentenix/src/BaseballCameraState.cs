@@ -79,7 +79,7 @@ namespace Zentenix
 		public override void Update(float deltaTime)
 		{
 			// Spins the camera about its own up axis at followSpeed degrees per second.
-			Context.transform.rotation *= Quaternion.AngleAxis(cameraState.followSpeed * deltaTime, Context.transform.up);
+			Context.transform.rotation *= Quaternion.AngleAxis(cameraState.followSpeed * deltaTime, Vector3.up);
 		}
 		
 		public override void Leave()
@@ -198,8 +198,8 @@ namespace Zentenix
 			// Depth of field is turned off on entry to this state.
 			CameraObserver.SetEnabledDepthOfField(CameraObserver.CurrentCamera.camera, false);
 
-			// Reads CurrentAtBatData without the null check above, so entering without at-bat data
-			// throws here.
+			// Without at-bat data there is no batted ball to choose the next camera state from.
+			if (CurrentAtBatData == null) { return; }
 			if (CurrentAtBatData.BattedResultInfo.BattedBallType == ConstBaseballCommon.BattedBallType.Fly)
 			{
                 // A tag-up play goes to TagUp ahead of the infield/outfield fly split.
