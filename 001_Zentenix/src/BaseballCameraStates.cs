@@ -181,9 +181,9 @@ namespace Zentenix
 		}
 		override public void Update(float deltaTime)
 		{
-			// The arguments are in the opposite order to the third-to-second camera; each class
-			// pans in its own direction.
-			lookAt = FollowTarget(lookAt, nextBase);
+			// Eases lookAt toward the next base each frame; the direction comes from the bases
+			// set in Enter.
+			lookAt = FollowTarget(nextBase, lookAt);
 			UpdateLookAt(lookAt, cameraState.aperture);
 		}
 		override public void Leave()
