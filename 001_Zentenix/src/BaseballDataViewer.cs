@@ -216,9 +216,8 @@ namespace Zentenix
 				this.previewCharacter.transform.position = Vector3.zero;
 				this.previewCharacter.SetHelmet(this.helmetEnable);
 
-				// Takes the first Animator found in the scene, not necessarily the one on the new
-				// character.
-				this.animator = UnityEngine.Object.FindObjectOfType<Animator>() as Animator;
+				// Takes the Animator on the new character.
+				this.animator = this.previewCharacter.GetComponentInChildren<Animator>();
 				if(this.animator != null)
 				{
 					this.animationController = new AnimatorOverrideController();
