@@ -284,12 +284,12 @@ namespace Zentenix {
 			List<int> selectScene = new List<int>();
 
 			// 勝ったチームと負けたチーム設定
-			ConstBaseballCommon.TeamSide winTeam = ConstBaseballCommon.TeamSide.Home;
+			ConstBaseballCommon.TeamSide winTeam = ConstBaseballCommon.TeamSide.Visitor;
 			int nWinScore = nScoreV;
 			int nLoseScore = nScoreH;
 			if(nScoreV < nScoreH) 
 			{
-				winTeam = ConstBaseballCommon.TeamSide.Visitor;
+				winTeam = ConstBaseballCommon.TeamSide.Home;
 				nWinScore = nScoreH;
 				nLoseScore = nScoreV;
 			}
