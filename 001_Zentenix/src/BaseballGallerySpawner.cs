@@ -317,7 +317,7 @@ namespace Zentenix
                 GameObject gallery = null;
 
                 // 観客アニメーションセットの取得
-                int type = 0;
+                int type = rangeMin;
 
                 // 種類の登録
                 if (restIndex == 0)
@@ -327,7 +327,7 @@ namespace Zentenix
                         pickupRangePrefabs.Add(j);
                     }
 
-                    // The person who triggers a refill keeps type 0 rather than drawing one.
+                    // The person who triggers a refill keeps type rangeMin rather than drawing one.
                     restIndex = restPrefabs; // 登録上限
                 }
                 else
