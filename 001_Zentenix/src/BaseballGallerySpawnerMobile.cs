@@ -84,14 +84,14 @@ namespace Zentenix
             for (; order <= this.gallerys.Length / 2; order++)
             {
                 Material material = this.gallerys[order].GetComponent<Renderer>().sharedMaterial;
-                material.SetColor(0, teamColor[0]);
+                material.color = teamColor[0];
                 material.renderQueue -= order;
             }
 
             for (; order < this.gallerys.Length; order++)
             {
                 Material material = this.gallerys[order].GetComponent<Renderer>().sharedMaterial;
-                material.SetColor(0, teamColor[1]);
+                material.color = teamColor[1];
                 material.renderQueue -= order;
             }
 
