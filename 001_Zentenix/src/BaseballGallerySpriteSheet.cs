@@ -288,7 +288,7 @@ namespace Zentenix
             // column 2, row 1. V is measured from the top.
             int uv_x = frame % (_uvTieX);
             int uv_y = frame / (_uvTieX);
-            Vector2 texture_offset = new Vector2((uv_x * offsetSizeUV.x), (1.0f - uv_y * offsetSizeUV.y));
+            Vector2 texture_offset = new Vector2((uv_x * offsetSizeUV.x), (1.0f - offsetSizeUV.y - uv_y * offsetSizeUV.y));
 
             // テクスチャオフセット
             myMaterial.SetTextureOffset("_MainTex", texture_offset);
