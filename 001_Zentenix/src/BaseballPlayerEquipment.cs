@@ -433,9 +433,10 @@ namespace Zentenix
 		/// <param name="data">Data.</param>
 		public void SwapBat(IBaseballPersonalAppearanceData data)
 		{
-			// The indexer throws KeyNotFoundException when no bat has been equipped or after
-			// TossBat or RemoveEquipments, so the null check below does not cover that case.
-			GameObject obj = equipmentItem [EquipmentType.Bat];
+			// When no bat has been equipped, or after TossBat or RemoveEquipments, obj is null
+			// and nothing is done.
+			GameObject obj;
+			equipmentItem.TryGetValue(EquipmentType.Bat, out obj);
 			if (obj == null) {
 				return;
 			}
@@ -682,7 +683,7 @@ namespace Zentenix
 		{
 			EquipmentType equip = EquipmentType.Bat;
 			// The bat is unregistered whether or not it has the toss behaviour, so after this
-			// SwapBat throws and SetupBat can equip a new one.
+			// SwapBat does nothing and SetupBat can equip a new one.
 			if (equipmentItem.ContainsKey(equip) == true) {
 				var behaviorEquipment = equipmentItem[equip].GetComponent<BaseballBehaviorEquipment>();
 				if (behaviorEquipment != null) {
