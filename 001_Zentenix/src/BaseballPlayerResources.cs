@@ -1313,7 +1313,7 @@ public class BaseballPlayerResources : MonoBehaviour
 			var instantiateObj = new InstantiateObjectData ();
 
 			// Each umpire gets a fresh data object, so every one is a separate model.
-			yield return StartCoroutine(CoInstantiateInternalAsync(data.Value, instantiateObj, true));
+			yield return StartCoroutine(CoInstantiateInternalAsync(data.Value, instantiateObj, false));
 
 			instantiateObj.behavior.SetPersonality(new BaseballUmpireAppearanceData(data.Key), data.Key);
 			instantiateObj.behavior.transform.position = standbyPosition.transform.position;
@@ -1342,7 +1342,7 @@ public class BaseballPlayerResources : MonoBehaviour
 		{
 			var instantiateObj = new InstantiateObjectData ();
 
-			yield return StartCoroutine(CoInstantiateInternalAsync(data.Value, instantiateObj, true));
+			yield return StartCoroutine(CoInstantiateInternalAsync(data.Value, instantiateObj, false));
 
 			// Every coach starts with the home first-base appearance. CoSetupCoach assigns the
 			// real ones.
@@ -1580,7 +1580,7 @@ public class BaseballPlayerResources : MonoBehaviour
 
 		current.visual = visual;
 		current.behavior = obj.GetComponent<BaseballBehavior>();
-		// Umpires and coaches pass true.
+		// Umpires and coaches pass false and add their shadow after their personality is set.
 		if (needsShadow) SetupShadow(current.behavior);
 
 		BaseballAssetBundleManager.UnloadCharacterAssetBundle(this.characterAssetType, characterPrefabList[visual]);
