@@ -24,6 +24,7 @@ namespace Zentenix
 				// Reads the at-bat currently being replayed, so the result depends on playback
 				// state and not only on the spec passed in.
 				BaseballSceneAtBatData cData = BaseballPlaybackEngine.Instance.baseballSceneData.CurrentAtBatData;
+				if (cData == null || cData.Pitcher == null) { return spec.StrikesType; }
 				global::PlayerSpec pitcherSpec = BaseballPlayerSpecProxy.GetPlayerSpec (cData.Pitcher.PersonalInfo);
 				if (pitcherSpec != null) {
 					if (pitcherSpec.ThrowsType == Define.Player.RightAndLeft.RIGHT) {
