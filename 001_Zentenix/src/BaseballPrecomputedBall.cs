@@ -34,7 +34,7 @@ namespace Zentenix
         private int grabbedStep = 0;
         private float grabbedSeconds = 0.0f;
 
-        private bool dontSendMessage = false;
+        private bool dontSendMessage = true;
 
         private List<IntervalMovement> intervalMovementList = new List<IntervalMovement>();
 
@@ -83,7 +83,7 @@ namespace Zentenix
 
             // Sends exactly once per move: dontSendMessage is cleared by each new hit or throw and
             // set after sending.
-            if (isBatted == true && isUpdating == false && dontSendMessage == false)
+            if (isUpdating == false && dontSendMessage == false)
             {
                 this.SendEventMessage();
                 dontSendMessage = true;
