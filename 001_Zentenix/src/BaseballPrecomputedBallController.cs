@@ -269,6 +269,7 @@ namespace Zentenix
             var grounderRatio = GROUNDER_RATIO;
             this.verticalTotalSeconds = totalSeconds * grounderRatio;
             this.verticalMovementParamIndex = 0;
+            this.verticalElapsedSeconds = 0.0f;
             this.verticalMovementParamList.Clear();
             var s2 = start.y;
             var target2 = FLOOR_HEIGHT;
