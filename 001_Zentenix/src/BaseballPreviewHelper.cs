@@ -82,7 +82,7 @@ public class BaseballPreviewHelper {
 		}
 		GameObject asset = BaseballAssetBundleManager.Loader.GetAsset<GameObject>();
 
-		obj = (GameObject)GameObject.Instantiate (asset);
+		obj = (asset != null) ? (GameObject)GameObject.Instantiate (asset) : null;
 
 		bool error = true;
 		if (obj != null) {
