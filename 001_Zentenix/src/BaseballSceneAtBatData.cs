@@ -623,9 +623,8 @@ namespace Zentenix {
 		
 		public bool isSqueezePlay () {
 			if (IsBatterBunt ()) {
-				// A bunt is a squeeze when the runner from third goes home or has no action
-				// recorded at all.
-				if (runnerActionInfoList [(int)ConstBaseballCommon.BaseId.Third].TargetBaseId == ConstBaseballCommon.BaseId.Num || runnerActionInfoList [(int)ConstBaseballCommon.BaseId.Third].m_actionType == ConstBaseballCommon.RunnerActionType.None) {
+				// A bunt is a squeeze when the runner from third goes home.
+				if (runnerActionInfoList [(int)ConstBaseballCommon.BaseId.Third].TargetBaseId == ConstBaseballCommon.BaseId.Num) {
 					return true;
 				}
 			}
