@@ -399,9 +399,10 @@ namespace Zentenix
                 if (runnerStartData[i] == 1)
                 {
                     // スタートがある場合はセーフ／アウトを判定する
-                    if (runnerResultData[i] == ConstBaseballScene.RunnerResultType.Safe)
+                    if (runnerResultData[i] == ConstBaseballScene.RunnerResultType.Safe ||
+                        runnerResultData[i] == ConstBaseballScene.RunnerResultType.Homein)
                     {
-                        // Any runner result other than Safe, including Homein, counts as a failed
+                        // Any runner result other than Safe or Homein counts as a failed
                         // steal.
                         stealResultData[i] = ConstBaseballScene.StealResultType.Success;
                     }
