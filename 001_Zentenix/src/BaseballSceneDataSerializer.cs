@@ -54,7 +54,7 @@ namespace Zentenix
 
         /// <summary>
         /// Values are word offsets inside one 23-word ability record and follow the ability offsets
-        /// 1 to 15. Left reuses offset 18, so it gets the same value as First.
+        /// 1 to 15. Left is at offset 22, the last word of the record.
         /// </summary>
         private static Dictionary<ConstBaseballCommon.PosId, int> m_posIdToBinOffsetTblOfFieldingReaction = new Dictionary<ConstBaseballCommon.PosId, int>() {
             { ConstBaseballCommon.PosId.Pitcher, 16 },
@@ -63,7 +63,7 @@ namespace Zentenix
             { ConstBaseballCommon.PosId.Second, 19 },
             { ConstBaseballCommon.PosId.Third, 20 },
             { ConstBaseballCommon.PosId.Shortstop, 21 },
-            { ConstBaseballCommon.PosId.Left, 18 },
+            { ConstBaseballCommon.PosId.Left, 22 },
         };
 
         public enum ErrorType
@@ -428,7 +428,7 @@ namespace Zentenix
 
         /// <summary>
         /// Ability records are 23 words: roster type at offset 0, abilities at 1 to 15, fielding
-        /// reactions at 16 to 21.
+        /// reactions at 16 to 22.
         /// </summary>
         private BaseballScenePlayerAbilityData[] getTeamPlayerAbilityDataListFromBinary(List<uint> srcData, int curIndex)
         {
