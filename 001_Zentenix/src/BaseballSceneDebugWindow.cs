@@ -129,9 +129,9 @@ namespace Zentenix
 
         public void Update()
         {
-            // Both GetKeyDown calls must be true in the same frame, so both shift keys have to go
-            // down within one frame.
-            if (Input.GetKeyDown(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.RightShift))
+            // The shortcut fires when one shift key goes down while the other is held.
+            if ((Input.GetKey(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.RightShift))
+                || (Input.GetKeyDown(KeyCode.LeftShift) && Input.GetKey(KeyCode.RightShift)))
             {
                 if (showFlag)
                 {
@@ -497,9 +497,11 @@ namespace Zentenix
             }
             else
             {
-                // This restores the snapshot even if none was taken; the fields then hold their
-                // defaults, and a null throw list leaves fielderThrowingInfoList empty.
-                UnDoAtBatData();
+                // This restores the snapshot only when one was taken.
+                if (isSaveAtbatData)
+                {
+                    UnDoAtBatData();
+                }
 
             }
             // A replay is sent in both branches, so Apply always replays with whatever data is
