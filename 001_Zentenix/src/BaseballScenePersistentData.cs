@@ -766,7 +766,10 @@ namespace Zentenix
               if (this.fieldingInformation.animationClip != null)
               {
                 var grabBallEvent = AnimationClipUtility.GetAnimationEvent(this.fieldingInformation.animationClip, BaseballEventMessage.MessageType.GrabBall);
-                t.catchToThrowSecond += (this.fieldingInformation.animationClip.length - grabBallEvent.time);
+                if (grabBallEvent != null)
+                {
+                  t.catchToThrowSecond += (this.fieldingInformation.animationClip.length - grabBallEvent.time);
+                }
               }
             }
 
