@@ -1164,7 +1164,7 @@ namespace Zentenix
                     toDistance.y = 0f;
                     var movementParam = engine.throwingBallParameter.GetMovementParameter(toDistance.magnitude);
                     var touches = BaseballPlaybackEngine.Instance.persistentData.touchInformatinoList;
-                    if ((null != touches))
+                    if ((null != touches) && (0 < touches.Count))
                     {
                         for (int count2 = 0; count2 < touches.Count; count2++)
                         {
@@ -1173,6 +1173,10 @@ namespace Zentenix
                             // and 0.4 gives 1.2+0.3+1.2+0.4 = 3.1.
                             seconds += (movementParam.totalSeconds + touches[count2].catchToTouchSecond);
                         }
+                    }
+                    else
+                    {
+                        seconds += movementParam.totalSeconds;
                     }
 
                     return true;
