@@ -20,7 +20,11 @@ namespace Zentenix
                     // home stay null.
                     var data = ScriptableObject.CreateInstance<BaseballTeamDataScriptableObject>();
                     data.LoadFromCSVString(textAsset.text);
-                    return Create(teamSide, (teamSide == ConstBaseballCommon.TeamSide.Visitor) ? data.visitor : data.home);
+                    var sideData = (teamSide == ConstBaseballCommon.TeamSide.Visitor) ? data.visitor : data.home;
+                    if (sideData != null)
+                    {
+                        return Create(teamSide, sideData);
+                    }
                 }
                 else
                 {
