@@ -37,6 +37,9 @@ namespace Zentenix
 		// 表示演出用コンポーネント
 		private UIPlayTween tween;
 
+		// 趣向ブロック表示中に保持している待機ハンドル
+		private IDisposable digestHandle;
+
 		/// <summary>
 		/// オーバーライドする初期化処理.
 		/// </summary>
@@ -58,6 +61,11 @@ namespace Zentenix
 		private void ResponseDigestFade(BaseballEventMessage message)
 		{
 			base.StopAllCoroutines();
+			if (this.digestHandle != null)
+			{
+				this.digestHandle.Dispose();
+				this.digestHandle = null;
+			}
 			StartCoroutine(CoResponseDigestFade(message));
 		}
 
@@ -69,7 +77,7 @@ namespace Zentenix
 		{
 			// The handle stays held while the panel opens and shows; it is released before the
 			// closing 1-second wait.
-			using (BaseballPlaybackEngine.Instance.waitManager.GetHandle("Open Digest UI")) 
+			using (this.digestHandle = BaseballPlaybackEngine.Instance.waitManager.GetHandle("Open Digest UI")) 
 			{
 				this.SetupInformations();
 				this.SetChildActive(this.gameObject, true);
@@ -91,6 +99,7 @@ namespace Zentenix
 				this.tween.tweenGroup = 1;
 				this.tween.Play(true);
 			}
+			this.digestHandle = null;
 
 			yield return new WaitForSeconds(1.0f);	// 表示演出秒数: 1.0f
 			
