@@ -325,7 +325,7 @@ namespace Zentenix
 				batterRootObject.SetActive (true);
 				return true;
 			}
-			else
+			else if (batterRootObject != null)
 			{
 				batterRootObject.SetActive (false);
 			}
@@ -348,7 +348,7 @@ namespace Zentenix
 				pitcherRootObject.SetActive (true);
 				return true;
 			}
-			else
+			else if (pitcherRootObject != null)
 			{
 				pitcherRootObject.SetActive (false);
 			}
