@@ -590,6 +590,7 @@ namespace Zentenix
             batterPositionLabel.gameObject.SetActive(true);
             batterPositionLabel.text = MonoBehaviourSingleton<TextManager>.Instance.GetPositionName(rosterType);
             orderLabel.text = orderNo + MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PENNANT_ORDER_NUMBER);
+            runnerSteal.text = data.getStats(BaseballSceneStatsData.StatsId.STATS_ID_BATTING_SB).ToString();
         }
 
         private void SetFielderTotalStatsData(BaseballSceneStatsData data, ConstBaseballCommon.RosterType rosterType, string orderNo)
