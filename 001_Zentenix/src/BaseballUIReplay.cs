@@ -24,6 +24,7 @@ namespace Zentenix
         private UISprite[] numberDoubleImage;
 
         private UIPlayTween tween = null;
+        private System.IDisposable replayHandle = null;
 
         //--------------------------------------------------------------------------------
         // 開始処理
@@ -43,6 +44,11 @@ namespace Zentenix
         void ResponseReplayFade(BaseballEventMessage message)
         {
             StopAllCoroutines();
+            if (replayHandle != null)
+            {
+                replayHandle.Dispose();
+                replayHandle = null;
+            }
             StartCoroutine(CoResponseReplayFade(message));
         }
 
@@ -52,7 +58,7 @@ namespace Zentenix
         /// </summary>
         private IEnumerator CoResponseReplayFade(BaseballEventMessage message)
         {
-            using (BaseballPlaybackEngine.Instance.waitManager.GetHandle("Open Replay UI"))
+            using (replayHandle = BaseballPlaybackEngine.Instance.waitManager.GetHandle("Open Replay UI"))
             {
                 SetChildActive(this.gameObject, true);
 
@@ -101,6 +107,7 @@ namespace Zentenix
 
 				tween.tweenGroup = 1;
 				tween.Play( true );
+				replayHandle = null;
 
             }
 
