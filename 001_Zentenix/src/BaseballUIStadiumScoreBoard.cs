@@ -327,10 +327,10 @@ namespace Zentenix{
 				//10回以降は先頭の枠から表示
 				score[ConstBaseballCommon.TeamSide.Visitor][loopPosition].gameObject.SetActive(true);
 				score[ConstBaseballCommon.TeamSide.Home][loopPosition].gameObject.SetActive(true);
-				// The score is looked up by the column slot, not the real inning, so a wrapped
-				// column shows the score stored under that slot.
-				score[ConstBaseballCommon.TeamSide.Visitor][loopPosition].text = sceneData.GetInningScore(loopPosition,0).ToString();
-				score[ConstBaseballCommon.TeamSide.Home][loopPosition].text = sceneData.GetInningScore(loopPosition,1).ToString();
+				// The score is looked up by the real inning, so a wrapped column shows the score
+				// of the inning it is relabelled with.
+				score[ConstBaseballCommon.TeamSide.Visitor][loopPosition].text = sceneData.GetInningScore(index,0).ToString();
+				score[ConstBaseballCommon.TeamSide.Home][loopPosition].text = sceneData.GetInningScore(index,1).ToString();
 			}
 
 			//現在回数
@@ -366,7 +366,7 @@ namespace Zentenix{
 				score[ConstBaseballCommon.TeamSide.Home][nowInning].gameObject.SetActive(true);
 				// In the bottom half the visitor's inning is finished, so its stored inning score
 				// is used directly.
-				score[ConstBaseballCommon.TeamSide.Visitor][nowInning].text = sceneData.GetInningScore(nowInning,0).ToString();
+				score[ConstBaseballCommon.TeamSide.Visitor][nowInning].text = sceneData.GetInningScore(atBatData.InningNo,0).ToString();
 				int inningTotal = 0;
 				for (int i = 0; i < atBatData.InningNo; i++)
 				{
