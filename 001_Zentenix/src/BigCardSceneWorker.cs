@@ -1118,7 +1118,7 @@ namespace Zentenix
             else
             {
                 var title = GetText(TextId.COMM_CONFIRM);
-                var message = GetText(GetText(TextId.BIG_CARD_LEADER_GUIDE_TEXT));
+                var message = GetText(TextId.BIG_CARD_LEADER_GUIDE_TEXT);
                 var ok = GetText(TextId.COMM_OK);
                 MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowDialog_OneButton(title, message, ok);
             }
