@@ -372,6 +372,7 @@ namespace Zentenix
 			}
 
 			// オリジナルの場合 OriginalInfoをセットする
+			originalInfo = null;
 			if (playerInfoExtends.playerInfo.originalPlayerId > 0)
 			{
 				originalInfo = ApplicationModel.Instance.GetOriginalPlayerInfo(playerInfoExtends.playerInfo.originalPlayerId, true);
