@@ -91,8 +91,16 @@ namespace Zentenix
 		}
 		public static void DeleteAllTask()
 		{
-			// Only the dictionary is replaced; the timer objects stay under Parent, so
-			// GetTaskCount still counts them.
+			// The timer objects under Parent are destroyed and the dictionary is replaced.
+			if( Parent != null )
+			{
+				for( int i = Parent.transform.childCount - 1; i >= 0; i-- )
+				{
+					Transform child = Parent.transform.GetChild( i );
+					child.parent = null;
+					Destroy( child.gameObject );
+				}
+			}
 			TaskDicMuilti = new MultipleDictionary<long , HomeTown.FacilityKind , GameObject>();
 			SeHandler.Instance.Stop( ( int )SystemSeID.UI_SystemConstruction );
 		}
