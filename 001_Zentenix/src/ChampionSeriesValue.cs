@@ -405,8 +405,8 @@ namespace Zentenix
             // list before InitStar runs, so the panel keeps whatever it showed before.
             if (!gameResultList.FindAll(x => x.gameSeries == BattleGame.Series.Championship).IsNullOrEmpty())
             {
-                // The copy still holds any entries from other series. The loop below skips them,
-                // but the win counts further down are taken over the whole copy.
+                // The copy still holds any entries from other series. The loop below and the win
+                // counts further down skip them.
                 trueSeriesList = new System.Collections.Generic.List<GameResultList>(gameResultList);
             }
             else
@@ -453,7 +453,7 @@ namespace Zentenix
             this.currentGameResultList = new System.Collections.Generic.List<GameResultList>();
             if (!trueSeriesList.IsNullOrEmpty())
             {
-                GameResultList checkGame = trueSeriesList[0];
+                GameResultList checkGame = trueSeriesList.Find(x => x.gameSeries == BattleGame.Series.Championship);
 
                 int currentGameMedal = 0;
                 foreach (GameResultList gR in trueSeriesList)
@@ -471,7 +471,7 @@ namespace Zentenix
                     }
 
                     // This writes to the shared GameResultList instance, so callers holding the
-                    // same list see mainTeamId changed to the first game's home team.
+                    // same list see mainTeamId changed to the first Championship game's home team.
                     gR.mainTeamId = checkGame.homeTeamId;
                     GameObject obj = NGUITools.AddChild(this.gameListView, this.tournamentResultPrefab);
                     obj.GetComponent<UnknownChampionResultValues>().SetResultListDataNew(gR);
@@ -496,11 +496,11 @@ namespace Zentenix
                 // The shown stars count only wins the player has already checked.
                 // newHomeWinnerCount and newVisitorWinnerCount count every win and are used only
                 // to decide whether the series is over.
-                this.homeWinNum = trueSeriesList.FindAll(x => x.winTeamId == checkGame.homeTeamId && x.IsChecked == true).Count;
-                this.visitorWinNum = trueSeriesList.FindAll(x => x.winTeamId == checkGame.visitorTeamId && x.IsChecked == true).Count;
+                this.homeWinNum = trueSeriesList.FindAll(x => x.gameSeries == BattleGame.Series.Championship && x.winTeamId == checkGame.homeTeamId && x.IsChecked == true).Count;
+                this.visitorWinNum = trueSeriesList.FindAll(x => x.gameSeries == BattleGame.Series.Championship && x.winTeamId == checkGame.visitorTeamId && x.IsChecked == true).Count;
 
-                newHomeWinnerCount = trueSeriesList.FindAll(x => x.winTeamId == checkGame.homeTeamId).Count;
-                newVisitorWinnerCount = trueSeriesList.FindAll(x => x.winTeamId == checkGame.visitorTeamId).Count;
+                newHomeWinnerCount = trueSeriesList.FindAll(x => x.gameSeries == BattleGame.Series.Championship && x.winTeamId == checkGame.homeTeamId).Count;
+                newVisitorWinnerCount = trueSeriesList.FindAll(x => x.gameSeries == BattleGame.Series.Championship && x.winTeamId == checkGame.visitorTeamId).Count;
 
                 // Whether my team, show Highlight background
                 if (checkGame.homeTeamLeagueId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.leagueId || checkGame.homeTeamLeagueNameId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.leagueNameId || checkGame.homeTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
