@@ -80,11 +80,10 @@ namespace Zentenix
       {
         NGUITools.SetActive(this.LeftAdvantage, false);
         NGUITools.SetActive(this.RightAdvantage, false);
-        // Reads gameResults[0] before the Count check below, so a series with no games throws here
-        // when both advantage objects are set.
-        if ((long) tg.advantageId == (long) tg.gameResults[0].homeTeamId)
+        // A series with no games yet shows neither advantage marker.
+        if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].homeTeamId)
           NGUITools.SetActive(this.LeftAdvantage, true);
-        else if ((long) tg.advantageId == (long) tg.gameResults[0].visitorTeamId)
+        else if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].visitorTeamId)
           NGUITools.SetActive(this.RightAdvantage, true);
       }
       // Left always shows the first game's home team and right its visitor, matching MatchData's
@@ -161,10 +160,10 @@ namespace Zentenix
       // Home advantage counts as one extra win star. For example, 2 wins plus advantage fills 3
       // stars.
       int num1 = md.higherTeamWinNum;
-      if ((long) tg.advantageId == (long) tg.gameResults[0].homeTeamId)
+      if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].homeTeamId)
         ++num1;
       int num2 = md.lowerTeamWinNum;
-      if ((long) tg.advantageId == (long) tg.gameResults[0].visitorTeamId)
+      if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].visitorTeamId)
         ++num2;
       // The final shows 4 stars, round 1 with three teams shows 2, and every other series 3. Loops
       // stop at the array size so extra wins do not index past the end.
@@ -182,9 +181,9 @@ namespace Zentenix
           this.rightTeam.stars4[index].SetActive(true);
         // The winner icon is shown only in the final and only when winTeamId matches one of the
         // two sides; InitStar has already hidden both icons.
-        if ((long) tg.winTeamId == (long) tg.gameResults[0].homeTeamId)
+        if (tg.gameResults.Count != 0 && (long) tg.winTeamId == (long) tg.gameResults[0].homeTeamId)
           this.leftTeam.winnerIcon.SetActive(true);
-        else if ((long) tg.winTeamId == (long) tg.gameResults[0].visitorTeamId)
+        else if (tg.gameResults.Count != 0 && (long) tg.winTeamId == (long) tg.gameResults[0].visitorTeamId)
           this.rightTeam.winnerIcon.SetActive(true);
       }
       else if (tg.round == 1 && ttl.Count == 3)
