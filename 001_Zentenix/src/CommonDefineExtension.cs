@@ -34,8 +34,8 @@ namespace Zentenix {
             case GameSummaryType.PITCHING1F:
                 return 0;
             case GameSummaryType.PITCHING1P:
-                // PITCHING1P maps to -1, the same value as unknown types.
-                return -1;
+                // PITCHING1P maps to 0, the Player value.
+                return 0;
             default:
                 return -1;
             }
