@@ -125,13 +125,13 @@ namespace Zentenix
 			// arrives.
 			ProtocolCommon.GetMiniFieldPlayersList(0, response => { 
 				batterList = MiniCardInfo.ToPlayerInfos(response.fieldPlayers); 
-				m_sceneManager.OnBatterList(true);
+				if (m_sceneManager != null) m_sceneManager.OnBatterList(true);
 			});
 
 			pitcherList = null;
 			ProtocolCommon.GetMiniPitchersList(0, response => { 
 				pitcherList = MiniCardInfo.ToPlayerInfos(response.pitchers); 
-				m_sceneManager.OnPitcherList();
+				if (m_sceneManager != null) m_sceneManager.OnPitcherList();
 			});
 
 			managerList = null;
@@ -141,7 +141,7 @@ namespace Zentenix
 			{
 				RequestGetManagerCardInfo(response =>
 				{
-					m_sceneManager.OnManagerList();
+					if (m_sceneManager != null) m_sceneManager.OnManagerList();
 				});
 			});
 
