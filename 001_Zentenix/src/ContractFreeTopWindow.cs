@@ -474,7 +474,7 @@ namespace Zentenix
 
 			// The item is added only after the server answers with status 0; the duplicate check
 			// above runs before the request, so two quick clicks on the same card can both pass
-			// it.
+			// it, and CoAddPlayer checks again before adding.
 			RequestGetFreeAgentPlayerInfo(playerInfo.playerId,response=>
 			{
 				if(response.status == 0)
@@ -486,6 +486,14 @@ namespace Zentenix
 
 		IEnumerator CoAddPlayer(ProtocolService.Param.PlayerInfo playerInfo,ProtocolService.GetFreeAgentPlayerInfo.Response response)
 		{
+			foreach( var selected in contractFreeSelectList )
+			{
+				if( selected.player != null && (selected.player.cardId == playerInfo.cardId ||
+					(selected.player.IsOriginal() && selected.player.originalPlayerId == playerInfo.originalPlayerId)))
+				{
+					yield break;
+				}
+			}
 			var item = new ContractFreeItem(playerInfo,response);
 			contractFreeSelectList.Add(item);
 			UpdateTotalNum();
@@ -566,6 +574,13 @@ namespace Zentenix
 
 		IEnumerator CoAddManager(ManagerCard managerInfo,ProtocolService.GetFreeAgentManagerInfo.Response response)
 		{
+			foreach( var selected in contractFreeSelectList )
+			{
+				if( selected.manager != null && selected.manager.info.planLineId == managerInfo.info.planLineId )
+				{
+					yield break;
+				}
+			}
 			var item = new ContractFreeItem(managerInfo,response);
 			contractFreeSelectList.Add(item);
 
