@@ -126,6 +126,7 @@ namespace Zentenix
                     // callback, so a callback may call SetEndTime to restart.
                     span = TimeSpan.Zero;
                     startTime = 0;
+                    _isRunning = false;
 
                     if (labelCountDown != null)
                     {
@@ -303,7 +304,7 @@ namespace Zentenix
         {
             if (labelCountDown != null)
             {
-                return GetCountDownWildCard(labelCountDown.text);
+                return labelCountDown.text;
             }
             // A default TimeSpan equals TimeSpan.Zero, so a stopped or expired timer with no main
             // label returns an empty string.
@@ -375,6 +376,7 @@ namespace Zentenix
             // Ends the count like a natural time-up, including the finish callback and the
             // isRepeat rule.
             startTime = 0;
+            _isRunning = false;
             span = TimeSpan.Zero;
             if (labelCountDown != null)
             {
