@@ -617,9 +617,9 @@ namespace Zentenix
             {
                 return false;
             }
-            // The limit itself is excluded. With a limit of 100, ranks 1 to 99 are in and rank 100
+            // The limit itself is included. With a limit of 100, ranks 1 to 100 are in and rank 101
             // is out.
-            if (rank >= m_getDreamScoutInfoResponse.rankingLimit)
+            if (rank > m_getDreamScoutInfoResponse.rankingLimit)
             {
                 return false;
             }
