@@ -75,7 +75,7 @@ namespace Zentenix
 		private void OnReceiveResponse(ProtocolServiceBase res)
 		{
 			// The response is stored before the status check. The error callback reads the status
-			// back from this field.
+			// from a local copy, and the field is cleared on error.
 			m_getDreamScoutSpecialEffectPlayersResponse = (res.responseObject as GetDreamScoutSpecialEffectPlayers.Response);
 			if (m_getDreamScoutSpecialEffectPlayersResponse.status == (int)StatusCode.Success)
 			{
@@ -85,14 +85,16 @@ namespace Zentenix
 			}
 			else
 			{
+				GetDreamScoutSpecialEffectPlayers.Response errorResponse = m_getDreamScoutSpecialEffectPlayersResponse;
+				m_getDreamScoutSpecialEffectPlayersResponse = null;
 				// エラー表示
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(
-					(StatusCode)m_getDreamScoutSpecialEffectPlayersResponse.status,
+					(StatusCode)errorResponse.status,
 					(s) =>
 					{
 						// The Ignore status leaves the event for the main screen. Any other error
 						// only closes this window.
-						if (m_getDreamScoutSpecialEffectPlayersResponse.status == (int)StatusCode.Ignore)
+						if (errorResponse.status == (int)StatusCode.Ignore)
 						{
 							DreamScoutSceneManager sceneManager = (DreamScoutSceneManager)ParentScene;
 							if (sceneManager != null)
