@@ -604,8 +604,8 @@ namespace Zentenix
 			m_dicProgressTeamLabelList.Clear();
 			List<TeamNo> npbSortingOrder = MonoBehaviourSingleton<ApplicationModel>.Instance.GetNPBSortingOrder();
 			int index = 1;
-			// index only advances for teams that have both a spec and a result. A team skipped
-			// here makes the later teams shift onto earlier Toggle_N slots.
+			// index advances for every team in sort order, so each team keeps the same Toggle_N
+			// slot as in InitializeUI even when an earlier team is skipped here.
 			foreach (TeamNo teamNo in npbSortingOrder)
 			{
 				if (NPB_TEAM_LOGO_BUTTON_NUM < index)
@@ -614,12 +614,14 @@ namespace Zentenix
 				BaseballTeamSpec baseballTeamSpec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetBaseballTeamSpec((int)teamNo);
 				if(null == baseballTeamSpec)
 				{
+					index++;
 					continue;
 				}
 
 				DreamScoutNpbResult dreamScoutAchievements = this.m_getDreamScoutInfoResponse.npbResults.Find(a => a.npbTeamId == (int)teamNo);
 				if(dreamScoutAchievements == null)
 				{
+					index++;
 					continue;
 				}
 
