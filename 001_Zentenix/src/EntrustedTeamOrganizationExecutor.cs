@@ -1383,8 +1383,8 @@ namespace Zentenix
         /// </summary>
         private IEnumerator CoGetNewOrderWithFilter(Dictionary<DefensePosition, CalculatedData> resultList, List<CalculatedData> players, EntrustedTeamOrganizationDefines.Filter filter, bool starterSelectable, EntrustedTeamOrganizationDefines.EntrustedSetting setting)
         {
-            int minTargetNum = filter.ToValue;
-            int maxTargetNum = filter.FromValue;
+            int minTargetNum = filter.FromValue;
+            int maxTargetNum = filter.ToValue;
 
             //下限の制限
             if ((minTargetNum > 0))
@@ -1565,6 +1565,7 @@ namespace Zentenix
                 DefensePosition.Starter_3,          //!<先発
                 DefensePosition.Starter_4,          //!<先発
                 DefensePosition.Starter_5,          //!<先発
+                DefensePosition.Starter_6,          //!<先発
                 DefensePosition.Middle_1,           //!<中継(1)
                 DefensePosition.Middle_2,           //!<中継(2)
                 DefensePosition.Middle_3,           //!<中継(3)
