@@ -276,6 +276,9 @@ namespace Zentenix
 				m_getGvgEventInfoResponse = topWindow.GetEventInfo();                       // 所属ギルド情報
 				m_getGuilddPointInfoResponse = topWindow.GetGuildPointInfo();               // ギルドポイント情報
 				SetupExecYellObject();
+				if (m_getGuilddPointInfoResponse.isYell != 1) {
+					return;
+				}
 				break;
 			case OpenStatus.GPRecoverSuccess:	// GPリカバー実行完了
 			case OpenStatus.ExecYellSuccess:	// Yell実行完了
