@@ -696,7 +696,7 @@ namespace Zentenix
 			int homeTeamIcon;
 			// isHomeGame of 1 means the player's team is home, batting second. Otherwise the enemy
 			// team is home.
-			if (result.isHomeGame == 1)
+			if (result != null && result.isHomeGame == 1)
 			{
 				homeTeamId = ownerTeamId;
 				homeTeamIcon = ownerTeamIcon;
