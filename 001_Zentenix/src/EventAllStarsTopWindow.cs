@@ -62,7 +62,7 @@ namespace Zentenix
         /// <summary>
         /// 最終更新時間文字列形式
         /// </summary>
-        private const string LAST_UPDATE_TIME_FORMAT = "yyyy-mm-dd HH:mm:ss";
+        private const string LAST_UPDATE_TIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
         #endregion
 
         #region ローカル変数
