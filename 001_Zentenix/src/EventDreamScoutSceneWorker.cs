@@ -177,7 +177,8 @@ namespace Zentenix
 
     private void OnBack(object sender, object args)
     {
-      // Only ends this scene, with no scene change and no top bar depth restore.
+      // Restores the top bar depth and ends this scene, with no scene change.
+      WindowManager.UndoTopBarDepth();
       TerminateScene();
     }
 
