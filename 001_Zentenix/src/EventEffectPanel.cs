@@ -89,7 +89,7 @@ namespace Zentenix
                     if (!string.IsNullOrEmpty(data.effectSet.endTime))
                     {
                         //終了時刻までの残り時間を計算
-                        var endTime = DateTime.ParseExact(data.effectSet.endTime, "yyyy/MM/dd HH:mm", null);
+                        var endTime = DateTime.ParseExact(data.effectSet.endTime, "yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
                         // The expected format is like "2024/01/02 13:30", and a time in another
                         // format throws.
                         var timeSpan = endTime - currentTime;
