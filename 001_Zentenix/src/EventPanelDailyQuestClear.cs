@@ -41,6 +41,7 @@ namespace Zentenix
 			SetWildCard(TextWildCard.NUM_1, receiver.info.achievementMax.ToString());
 
 			string questTitle = GetText(spec.QuestTitle);
+			title.text = questTitle;
 
 			// The reward text comes only from the quest's presents, not from the looked-up spec.
 			yp.text = QuestDefines.GetQuestPresentText(receiver.info.presents);
