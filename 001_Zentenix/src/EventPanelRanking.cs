@@ -65,6 +65,8 @@ namespace Zentenix
 			if (rank != 1){
 				// For example, rank 3 gives the caption "2位との差" together with the behind value.
 				gapCaptionLabel.text = (rank-1).ToString()+ "位との差";
+				NGUITools.SetActive(gapCaptionLabel.gameObject,true);
+				NGUITools.SetActive(gapLabel.gameObject,true);
 
 				gapLabel.text = item.ToString();
 	        }else{
