@@ -542,6 +542,10 @@ namespace Zentenix
 							SpecificLabel.text = TextManager.Instance.GetText(TextId.PENNANT_LOSE_CLIMAX_FIRST);
 							break;
 						}
+						else if (resultList.Count < 2)
+						{
+							SpecificLabel.text = " ";
+						}
 						else if (resultList[1].rank == 1)
 						{
 							SpecificLabel.text = TextManager.Instance.GetText(TextId.PENNANT_WINNING);
