@@ -40,10 +40,9 @@ namespace Zentenix
                 });
                 yield return WaitTask(request);
 
-                // The first season result's league rank is read before any null or count check on
-                // seasonResults, so an empty or null list fails here, ahead of the two-league test
-                // below.
-                int rank = request.response.seasonResults[0].region.leagueRank;
+                // The first season result's league rank is used when seasonResults has entries;
+                // otherwise the rank falls back to -1.
+                int rank = (request.response.seasonResults != null && request.response.seasonResults.Count > 0) ? request.response.seasonResults[0].region.leagueRank : -1;
                 yield return StartCoroutine(CoCreateLeagueRankEventPanel(rank, panel => eventPanel = panel));
                 eventPanel.Open();
 
@@ -353,7 +352,7 @@ namespace Zentenix
 
             // The season MVP is skipped only when both players lack card info; one valid player is
             // enough to show the panel.
-            if (seasonMvpReceiver.fielder.cardInfo.IsNullOrEmpty() && seasonMvpReceiver.pitcher.cardInfo.IsNullOrEmpty()) yield break;
+            if ((seasonMvpReceiver.fielder == null || seasonMvpReceiver.fielder.cardInfo.IsNullOrEmpty()) && (seasonMvpReceiver.pitcher == null || seasonMvpReceiver.pitcher.cardInfo.IsNullOrEmpty())) yield break;
 
             yield return StartCoroutine(CoCreateSpecificEventPanel(Zentenix.Event.SpecificType.SeasonMvp, panel => eventPanel = panel));
             eventPanel.Action(seasonMvpReceiver);
