@@ -415,7 +415,10 @@ namespace Zentenix
 				yield return StartCoroutine(CoWaitForSecretaryPanel());
 
 			}
-	        secretaryPanel.Close(true);
+	        if (secretaryPanel != null)
+	        {
+	            secretaryPanel.Close(true);
+	        }
 			eventPanel.Close();
 			
 			yield break;
