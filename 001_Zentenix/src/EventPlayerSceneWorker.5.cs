@@ -644,7 +644,7 @@ namespace Zentenix
                     // treated as the winner, so the congratulation line 1632 is chosen below.
                     userLeagueNameId = winLeagueId;
                 }
-                Items = new List<ItemInfo>(res.itemLists);
+                Items = res.itemLists == null ? new List<ItemInfo>() : new List<ItemInfo>(res.itemLists);
                 isFinish = true;
             });
             while (!isFinish)
