@@ -443,7 +443,7 @@ namespace Zentenix
 		private void CloseFriendListPanel(Cue cue)
 		{
 			TrainingCampSceneManager sceneManager = m_trainingCampSceneManager;
-			TrainingCampTopWindow win = sceneManager.GetWindow(TrainingCampSceneManager.WindowType.Top) as TrainingCampTopWindow;
+			TrainingCampTopWindow win = (sceneManager != null) ? sceneManager.GetWindow(TrainingCampSceneManager.WindowType.Top) as TrainingCampTopWindow : null;
 			if (win != null)
 			{
 				win.SetupSequence(() =>
@@ -489,6 +489,10 @@ namespace Zentenix
 					{
 					}));
 				}
+			}
+			if (Root == null)
+			{
+				yield break;
 			}
 			yield return StartCoroutine(HomeTownFriendListPanel.ChangeAlpha(Root.gameObject, isActiveCampObj, () =>
 			{
