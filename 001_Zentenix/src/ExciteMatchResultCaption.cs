@@ -75,7 +75,7 @@ namespace Zentenix
                 // multiplier.
                 NGUITools.SetActive(CountObject, (material.itemNum > 1));
 
-				UILabel countLabel = CountObject.GetComponentInChildren<UILabel>();
+				UILabel countLabel = CountObject != null ? CountObject.GetComponentInChildren<UILabel>() : null;
 				if(countLabel != null){
 					countLabel.NoLocalize();
 					countLabel.text = TextManager.Instance.GetText(TextId.EXCITE_RESULT_PRIZE_MULTIPLE, new Dictionary<TextWildCard, string>
