@@ -773,10 +773,9 @@ namespace Zentenix
 		/// </summary>
 		void SetNextScoreBoard()
 		{
-			// This guard reads ScoreBoardInfo, which only SetNPBScoreBoard assigns. After the
-			// guard, ScoreBoard is destroyed without a null check, so a board must already be open
-			// when Next is pressed.
-			if(ScoreBoardInfo == null) return;
+			// This guard reads ScoreBoard, which is destroyed right after it, so a board must
+			// already be open when Next is pressed.
+			if(ScoreBoard == null) return;
 			//スコアボード閉じる
 			DestroyImmediate(ScoreBoard.gameObject);
 			// The index is advanced and then clamped to the last box, so repeated presses stay on
@@ -1385,10 +1384,9 @@ namespace Zentenix
 		/// </summary>
 		void SetNextDreamMatchScoreBoard()
 		{
-			// This guard reads ScoreBoardInfo, which only SetNPBScoreBoard assigns, yet the method
-			// steps through dream match boxes. After the guard, ScoreBoard is destroyed without a
-			// null check, so a board must already be open.
-			if(ScoreBoardInfo == null) return;
+			// This guard reads ScoreBoard, which is destroyed right after it, so a board must
+			// already be open.
+			if(ScoreBoard == null) return;
 			//スコアボード閉じる
 			DestroyImmediate(ScoreBoard.gameObject);
 			DreamMatchResult.SelectedNumber++;
