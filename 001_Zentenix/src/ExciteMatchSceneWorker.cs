@@ -1081,7 +1081,7 @@ namespace Zentenix
                 {
                     var datas = new ExciteMatchScenePanel.ExciteTopReceiver();
                     datas.Campaign = !exciteMatchCommonInfoResponse.campaigns.IsNullOrEmpty();
-                    datas.CampaignInfo = new List<SpecialMedalCampaign>(exciteMatchCommonInfoResponse.campaigns);
+                    datas.CampaignInfo = exciteMatchCommonInfoResponse.campaigns == null ? new List<SpecialMedalCampaign>() : new List<SpecialMedalCampaign>(exciteMatchCommonInfoResponse.campaigns);
                     datas.Platinum = exciteMatchCommonInfoResponse.isPlatinumUpBattlePoint > 0;
                     datas.qualification = exciteMatchCommonInfoResponse.currentMatch.name;
                     datas.timeLimit = exciteMatchCommonInfoResponse.currentMatch.endAt;
@@ -1164,7 +1164,7 @@ namespace Zentenix
                 {
                     var datas = new ExciteMatchScenePanel.ExciteTopReceiver();
                     datas.Campaign = !exciteMatchCommonInfoResponse.campaigns.IsNullOrEmpty();
-                    datas.CampaignInfo = new List<SpecialMedalCampaign>(exciteMatchCommonInfoResponse.campaigns);
+                    datas.CampaignInfo = exciteMatchCommonInfoResponse.campaigns == null ? new List<SpecialMedalCampaign>() : new List<SpecialMedalCampaign>(exciteMatchCommonInfoResponse.campaigns);
                     datas.Platinum = exciteMatchCommonInfoResponse.isPlatinumUpBattlePoint > 0;
                     datas.qualification = exciteMatchCommonInfoResponse.currentMatch.name;
                     datas.timeLimit = exciteMatchCommonInfoResponse.currentMatch.endAt;
