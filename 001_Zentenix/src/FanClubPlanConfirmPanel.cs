@@ -145,9 +145,9 @@ namespace Zentenix
 			string text = res.startTime;
 			string format = "MM/dd HH:mm";
 			// startTime must match "MM/dd HH:mm" exactly or ParseExact throws; a null provider
-			// means the current culture. "%" on each specifier keeps it a custom format, and "\n"
-			// splits it onto two lines, e.g. "04/07 18:00" shows as "04" "/07", then "18:00".
-			string text2 = System.DateTime.ParseExact(text, format, null).ToString("%MM/%dd\n%HH:%mm");
+			// means the current culture. "\n" splits it onto two lines, e.g. "04/07 18:00" shows
+			// as "04/07", then "18:00".
+			string text2 = System.DateTime.ParseExact(text, format, null).ToString("MM/dd\nHH:mm");
 			schedule.ScheduleLabel.text = text2;
 			// The wildcard table is shared state, so each SetWildCard must be read by the GetText
 			// right after it. The Rank wildcard is set twice, and reordering these pairs would
