@@ -48,11 +48,11 @@ namespace Zentenix{
 			// throws FormatException.
 			var dateTime = DateTime.ParseExact(datetime, format, null);
 			
-			// The % prefix keeps each specifier valid on its own; "04/12 18:00" gives "04/12" and
+			// Two-letter specifiers keep leading zeros; "04/12 18:00" gives "04/12" and
 			// "18:00".
-			var setDateTime = dateTime.ToString("%MM/%dd");
+			var setDateTime = dateTime.ToString("MM/dd");
 			DayLabel.text = setDateTime;
-			var setTime = dateTime.ToString("%HH:%mm");
+			var setTime = dateTime.ToString("HH:mm");
 			TimeLabel.text = setTime;
 			valueList = new List<FanClubScheduleValues>();
 			
