@@ -64,7 +64,7 @@ namespace Zentenix {
 			const string format = "MM/dd HH:mm";
 			var dateTime = DateTime.ParseExact(datetime, format, null);
 			// Two lines, e.g. "04/12\n18:00".
-			var setDateTime = dateTime.ToString("%MM/%dd\n%HH:%mm");
+			var setDateTime = dateTime.ToString("MM/dd\nHH:mm");
 
 			Setting.ScheduleLabel.text = setDateTime;
 			var planSpec = ApplicationModel.Instance.GetFanPlanningListSpec(plan.planId);
