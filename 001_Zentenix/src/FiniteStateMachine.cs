@@ -47,10 +47,11 @@ namespace Zentenix
 			// own Update.
 			if (this.currentState != null && string.IsNullOrEmpty(this.currentState.RequestedStateName) == false)
 			{
-				// An unknown name only logs an error and keeps currentState. The request is then
-				// cleared, so it is not retried every frame.
-				this.SetState(this.currentState.RequestedStateName);
+				// An unknown name only logs an error and keeps currentState. The request is cleared
+				// first, so it is not retried every frame.
+				string requestedStateName = this.currentState.RequestedStateName;
 				this.currentState.RequestedStateName = string.Empty;
+				this.SetState(requestedStateName);
 			}
 
 			if (this.currentState != null)
