@@ -74,14 +74,14 @@ namespace Zentenix
 				return;
 			}
 
-            //移動時間が0であれば処理を止める(ゼロ除算回避)
-			if ( RouteList[0].TotalTime == 0 ) return;
+            //移動時間が0であれば即座に到着とする(ゼロ除算回避)
+			float percentTime = 1;
 
 			//移動開始からの時間を更新
 			moveTime += Time.deltaTime;
 
 			//移動の時間を移動する時間で除算することで，今どれくらい進んだかを算出
-			float percentTime = moveTime / RouteList[0].TotalTime;
+			if ( RouteList[0].TotalTime != 0 ) percentTime = moveTime / RouteList[0].TotalTime;
 
             //最終位置を求める
 			var pos = Vector3.Lerp (RouteList[0].StartPos, RouteList[0].EndPos, percentTime);
