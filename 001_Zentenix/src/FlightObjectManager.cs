@@ -259,7 +259,9 @@ namespace Zentenix
 			}
 			else
 			{
-				
+				if(routine != null){
+					StopCoroutine(routine);
+				}
 				routine = RoutineUpdate ();
 				StartCoroutine (routine);
 			}
@@ -682,12 +684,12 @@ namespace Zentenix
 					GridPoint flightEnd = new GridPoint(crossGridPoint.x + gridAdjustment.Key.x, crossGridPoint.y + gridAdjustment.Key.y);
 
 					// 前までのルートを反映させる
-					returnRoutes[i].EndPos = TownDrawSceneWorker.GridToWorldPoint3(flightEnd);
+					returnRoutes[returnRoutes.Count - 1].EndPos = TownDrawSceneWorker.GridToWorldPoint3(flightEnd);
 					GridPoint nextFlightStart = new GridPoint(crossGridPoint.x + gridAdjustment.Value.x, crossGridPoint.y + gridAdjustment.Value.y);
 					// 回転するルートを計算する
 					FlightObjectController.Route rotateRoute = new FlightObjectController.Route ();
 					rotateRoute.Direction = betweenDirection;
-					rotateRoute.StartPos = returnRoutes[i].EndPos;
+					rotateRoute.StartPos = returnRoutes[returnRoutes.Count - 1].EndPos;
 					rotateRoute.EndPos = TownDrawSceneWorker.GridToWorldPoint3(nextFlightStart);
 					returnRoutes.Add (rotateRoute);
 
