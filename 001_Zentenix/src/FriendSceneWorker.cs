@@ -128,9 +128,9 @@ namespace Zentenix
 		{
 			foreach (var follow in response.follow_list)
 			{
-				// For followers, only status 1 counts as is_follow. Any other value is stored as
-				// MUTUAL.
-				UpdateUserFollowState(follow.team_id, follow.follow_status == 1, follow.follow_status == 1 ? CommonDefine.FollowStatus.FOLLOW : CommonDefine.FollowStatus.MUTUAL);
+				// For followers, every status except Follower (they follow us one-way) counts as
+				// is_follow. Any value other than 1 is stored as MUTUAL.
+				UpdateUserFollowState(follow.team_id, follow.follow_status != (int)CommonDefine.FollowStatus.Follower, follow.follow_status == 1 ? CommonDefine.FollowStatus.FOLLOW : CommonDefine.FollowStatus.MUTUAL);
 			}
 		}
 
