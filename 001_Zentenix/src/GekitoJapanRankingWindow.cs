@@ -412,6 +412,10 @@ namespace Zentenix
 		{
 			// Status 1 opens the web page and 2 opens the in-app info scene. Any other value does
 			// nothing.
+			if (gekitoJapanInfoResponse == null)
+			{
+				return;
+			}
 			if(gekitoJapanInfoResponse.eventInfo.detailOpenStatus == 1)
 			{
 				// DetailURLをWebViewで表示
