@@ -413,10 +413,10 @@ namespace Zentenix
                             break;
                         }
 
-                        // A game id already in the cache is kept, and i advances only after a
-                        // scene is stored.
+                        // A game id already in the cache is kept, and i advances for every scene.
                         if (ScoreBoardWorker.cacheCollection.ExciteSceneBinary.ContainsKey(gameIdList[i]))
                         {
+                            ++i;
                             continue;
                         }
 
