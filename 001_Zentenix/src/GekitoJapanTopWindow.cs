@@ -1465,6 +1465,7 @@ namespace Zentenix
                         {
                             if (ScoreBoardWorker.cacheCollection.ExciteSceneBinary.ContainsKey(gameIdArray[idx]))
                             {
+                                ++idx;
                                 continue;
                             }
                             ScoreBoardWorker.cacheCollection.ExciteSceneBinary.Add(gameIdArray[idx], data);
