@@ -349,11 +349,11 @@ namespace Zentenix
 		{
 			listDetailScrollSprite.SetActive(true);
 
-			foreach (Transform t in objectListDetailGrid.transform)
+			for (int i = objectListDetailGrid.transform.childCount - 1; i >= 0; i--)
 			{
 				// DestroyImmediate is used so the old entries are removed before Reposition runs.
 				// Destroy would defer removal to the end of the frame.
-				UnityEngine.Object.DestroyImmediate(t.gameObject);
+				UnityEngine.Object.DestroyImmediate(objectListDetailGrid.transform.GetChild(i).gameObject);
 			}
 			
 
