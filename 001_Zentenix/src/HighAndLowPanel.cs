@@ -308,11 +308,15 @@ namespace Zentenix
 				yield break;
 			}
 
+			if (playContinue.response.status != 0) {
+				yield break;
+			}
+
 			var hitScoutInfo = playContinue.response.hitPlayerInfo;
 			var cardOrderNow = playContinue.response.cardOrderNow;
-			// Only the first entry of resultWon is read here and taken as the result of this
-			// guess.
-			var selectResult = playContinue.response.resultWon[0];
+			// The entry of resultWon at cardOrderNow - 1 is read here and taken as the result of
+			// this guess, matching the indexing used on resume.
+			var selectResult = playContinue.response.resultWon[cardOrderNow - 1];
 
 			var spec = hitScoutInfo.player.ToPlayerInfo().GetPlayerSpec();
 			// ボタンの有効無効指定
@@ -457,6 +461,10 @@ namespace Zentenix
 			var service = RequestPlay();
 			yield return WaitTask(service);
 
+			if (service.response.status != 0) {
+				yield break;
+			}
+
 			// The points returned by the server replace the local value before the top bar is told
 			// to update, so the later point check in OnClickScout sees the spent amount.
 			Scout.scoutInfo.pointInfo = service.response.pointInfo;
@@ -570,6 +578,10 @@ namespace Zentenix
 					SeHandler.Instance.Play((int) SOUND_LABEL.SYS_CANCEL);
 					StartCoroutine(RestartOpen(true));
 				});
+				yield break;
+			}
+
+			if (service.response.status != 0) {
 				yield break;
 			}
 
