@@ -65,8 +65,8 @@ namespace Zentenix
 		}
 
 		/// <summary>
-		/// The list handed to onAction is never filled here, so callers always receive an empty
-		/// list.
+		/// The list handed to onAction holds every mini card created here, so callers receive
+		/// the created objects.
 		/// </summary>
 		public void SetMiniCard( List<HitPlayerInfoExtends> extendsList , Action<List<GameObject>> onAction )
 		{
@@ -114,6 +114,8 @@ namespace Zentenix
 				};
 
 				this.miniCardResultList[i].info = extendsList[i];
+
+				list.Add( gameObject );
 			}
 
 			if ( onAction != null )
