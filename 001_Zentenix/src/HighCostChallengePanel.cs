@@ -212,6 +212,7 @@ namespace Zentenix
 
 		public void HitPlayerInfoSet(ProtocolService.Param.HitPlayerInfo hitPlayer)
 		{
+			timeOut = false;
 			collection.retryButton.isEnabled = true;
 			collection.timer.gameObject.SetActive(true);
 			AddHigCostCard(hitPlayer.hitPlayer, hitPlayer.player);
@@ -339,7 +340,6 @@ namespace Zentenix
 		void OpenPanel()
 		{
 			openFlg = true;
-			timeOut = true;
 			collection.effect.SetActive(true);
 			Open();
 		}
