@@ -237,8 +237,8 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 		WindowManager.ChangeTopBarPosition(new Vector3(0f, 10000f));
 		yield return MonoBehaviourSingleton<ApplicationCore>.Instance.StartCoroutine(MonoBehaviourSingleton<FadeManager>.Instance.FadeOut(0.4f));
 		bool finishedUpdateRequest = false;
-		// This waits for a successful response. On a non-zero status the callback never runs, so
-		// this loop does not end.
+		// This waits for the response. On a non-zero status an error is shown and the callback
+		// still runs, so this loop ends.
 		RequestGetUpdateUserStatus(delegate
 		{
 			finishedUpdateRequest = true;
@@ -641,6 +641,11 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 				}
 				MonoBehaviourSingleton<ApplicationModel>.Instance.scheduleUpdating = response.scheduleUpdating == 1;
 				MonoBehaviourSingleton<ApplicationCore>.Instance.Notifications.Set(MonoBehaviourSingleton<ApplicationModel>.Instance.taskInfo);
+				action.Call();
+			}
+			else
+			{
+				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError(response.status);
 				action.Call();
 			}
 		};
