@@ -797,11 +797,11 @@ namespace Zentenix
 			UpdateTrainingCampButton( active, ApplicationModel.Instance.trainingCampBonus );
 
 			// イベント終了しました
-			if ( null == eventEndIconObj ){
+			if ( null == eventEndIconObj && null != Buttons.EventCamp ){
 				eventEndIconObj		= UnityExtention.FindChild( Buttons.EventCamp.gameObject, "Event_End", true );
 			}
 
-			if ( null == eventOpenLabelObj ){
+			if ( null == eventOpenLabelObj && null != Buttons.EventCamp ){
 				eventOpenLabelObj	= UnityExtention.FindChild( Buttons.EventCamp.gameObject, "Label_Caption", true );
 			}
 
