@@ -89,7 +89,7 @@ namespace Zentenix
 				}
 				// In preview, waits on homeTownAdded before adding the Top scene; OnAddedWorker
 				// sets that flag when the HomeTownSceneWorker arrives.
-				while(homeTownAdded)
+				while(!homeTownAdded)
 				{
 					yield return null;
 				}
