@@ -1807,9 +1807,9 @@ namespace Zentenix
                 uiSprite.spriteName = TeamLogoManager.GetNpbSmallSpriteName(team);
             }
 
-            // Buttons 1 to Count-1 are put into the same toggle group, so that only one team in
+            // Buttons 1 to Count are put into the same toggle group, so that only one team in
             // the group can be selected at a time.
-            for (int toggleCount = 1; toggleCount < m_teamList.Count; toggleCount++)
+            for (int toggleCount = 1; toggleCount <= m_teamList.Count; toggleCount++)
             {
                 UIToggle toggle;
                 if ((toggle = UnityExtention.FindChildPath(instance, "Button_12TeamLogos_" + toggleCount).GetComponent<UIToggle>()) != null)
