@@ -301,9 +301,13 @@ namespace Zentenix {
 			wildcard = new Dictionary<TextWildCard, string> { {TextWildCard.EVENT_FIGHTING_WEB_RECEIVING_PERIOD, m_getExciteMatchEventInfoResponse.eventInfo.rewardAt} };
 			m_eventRewardLimitTimeLabel.Text = GetText(TextId.EVENT_FIGHTING_WEB_RANKING_RECEIVE_PERIOD, wildcard);
 			
-			// The label colour is reset first because the same window can be opened again with
-			// data that has an interim period.
+			// The label colour and the tab button are reset first because the same window can be
+			// opened again with data that has an interim period.
 			m_middleRankingTabLabel.color = Color.white;
+			UIButtonCustom resetButton = m_middleRankingToggle.gameObject.GetComponent<UIButtonCustom>();
+			if (resetButton != null) {
+				resetButton.isEnabled = true;
+			}
 			// When the interim cutoff equals the event end there is no separate interim period, so
 			// that tab's button is disabled and its label greyed. This only happens if the tab
 			// carries a UIButtonCustom.
