@@ -1458,6 +1458,10 @@ namespace Zentenix
 		private void AddManagerProbability(ProtocolService.Param.GachaProbabilityInfo probabilityInfo)
 		{
 			ManagerSpec managerSpec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetManagerSpec(probabilityInfo.itemId);
+			if(managerSpec == null)
+			{
+				return;
+			}
 			
 			var infoGachaSceneManager = (InfoGachaSceneManager)ParentScene;
 			GameObject probabilityObject = infoGachaSceneManager.GetPrefabObject("listitem_table_manager");
@@ -2419,8 +2423,11 @@ namespace Zentenix
 				//球団ソート順を元に球団IDを調べる
 				List<Define.Player.TeamNo> teamNoList = MonoBehaviourSingleton<ApplicationModel>.Instance.GetNPBSortingOrder();
 				// The toggle position maps to the same position in the team sort order.
-				Define.Player.TeamNo teamNo = teamNoList[toggleCount];
-				AddProbability(ProbabilityTab.Player, m_getGachaDetailsResponse.probabilityInfoList, teamNo);
+				if(toggleCount < m_probability12TeamToggleList.Count)
+				{
+					Define.Player.TeamNo teamNo = teamNoList[toggleCount];
+					AddProbability(ProbabilityTab.Player, m_getGachaDetailsResponse.probabilityInfoList, teamNo);
+				}
 				
 				m_informationUtil.AddBlank();
 				
