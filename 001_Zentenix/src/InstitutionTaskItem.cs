@@ -168,6 +168,10 @@ namespace Zentenix
             }
             // This progress icon stands in until the facility model loads, and the load callback
             // destroys it.
+            foreach (Transform child in Construction.InstObj.transform)
+            {
+                UnityEngine.Object.Destroy(child.gameObject);
+            }
             GameObject prog = AddChild(Construction.InstObj, MonoBehaviourSingleton<ProgressHelper>.Instance.ProgressMiniIcon);
             MonoBehaviourSingleton<FacilityPrefabManager>.Instance.LoadFacilityObject(info.facilityId, delegate(long f_id, GameObject go)
             {
