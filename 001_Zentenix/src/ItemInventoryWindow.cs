@@ -324,7 +324,14 @@ namespace Zentenix
             protocol.request.page = page;
             // Tab and page requests use the update handler, which redraws in place instead of
             // opening the window.
-            protocol.onReceiveResponse += OnUpdateItemListInfo;
+            // A response for a category or page that is no longer current is ignored.
+            protocol.onReceiveResponse += (res) =>
+            {
+                if (screenCategory == currentScreenCategory && page == currentPage)
+                {
+                    OnUpdateItemListInfo(res);
+                }
+            };
             ProtocolManager.Request(protocol);
         }
 
