@@ -213,8 +213,8 @@ namespace Zentenix
         /// <returns>アニメーションの処理.</returns>
         public IEnumerator StartAnimation()
         {
-            // sceneWorker may be null in the exit-button checks, yet the server request further
-            // down uses it without a check.
+            // sceneWorker may be null, so the exit-button checks and the server request further
+            // down both check it.
             var sceneWorker = SceneManager.FindWorker<LoginBonusSceneWorker>();
 
             if (sceneWorker != null)
@@ -270,9 +270,12 @@ namespace Zentenix
             }
             // The request is sent without waiting for a reply, and the empty callback means the
             // animation goes on whatever the server answers.
-            sceneWorker.RequestPresentLoginBonus(types, (ProtocolService.PresentLoginBonus.Response res) =>
+            if (sceneWorker != null)
             {
-            });
+                sceneWorker.RequestPresentLoginBonus(types, (ProtocolService.PresentLoginBonus.Response res) =>
+                {
+                });
+            }
 
             // 通常報酬受け取りアニメーション.
             SeHandler.Instance.Play(Zentenix.SystemSeID.ReceiveOk);
