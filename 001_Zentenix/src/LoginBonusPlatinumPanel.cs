@@ -297,11 +297,14 @@ namespace Zentenix
             var types = new List<int>();
             // Only this bonus's type is sent to the server.
             types.Add(bonusInfo.type);
-            // This is sent without waiting, and the reply is ignored; sceneWorker is used here
-            // without a null check.
-            sceneWorker.RequestPresentLoginBonus(types, (ProtocolService.PresentLoginBonus.Response res) =>
+            // This is sent without waiting, and the reply is ignored; it is skipped when no
+            // sceneWorker is found.
+            if (sceneWorker != null)
             {
-            });
+                sceneWorker.RequestPresentLoginBonus(types, (ProtocolService.PresentLoginBonus.Response res) =>
+                {
+                });
+            }
 
             // 報酬受け取りアニメーションの再生位置調整.
             var scrpos = RewardItemRoot.gameObject.transform.localPosition;
