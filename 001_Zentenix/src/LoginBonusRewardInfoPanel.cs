@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Zentenix.Define;
 using Zentenix.Define.LoginBonus;
@@ -80,8 +81,8 @@ namespace Zentenix
             nextdayRewardList = nextday;
             if (endAt != null )
             {
-                // A null provider means the current culture's formatting rules are used.
-                dateTimeEndAt = DateTime.ParseExact(endAt, "yyyy/MM/dd HH:mm:s", null);
+                // The invariant culture keeps the slash separator independent of the device culture.
+                dateTimeEndAt = DateTime.ParseExact(endAt, "yyyy/MM/dd HH:mm:s", CultureInfo.InvariantCulture);
             }
             switch (rewardType)
             {
