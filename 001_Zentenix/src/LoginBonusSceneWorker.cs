@@ -45,8 +45,8 @@ namespace Zentenix
             LoginBonusSpecialPanel specialPanel = null;
 
             // The lists start empty rather than null, and a server reply may replace them. An
-            // empty normal list passes this check and then throws at index 0.
-            if (normalBonusList != null)
+            // empty normal list is skipped.
+            if (normalBonusList != null && normalBonusList.Count > 0)
             {
                 GameObject infodialog = MonoBehaviourSingleton<SystemDialogManager>.Instance.OpenDialog((int)SystemDialogManager.DialogType.DIALOG_PREFAB_LOGINBONUS_NORMALINFO);
                 if (infodialog != null)
