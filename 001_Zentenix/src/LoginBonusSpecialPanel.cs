@@ -48,11 +48,11 @@ namespace Zentenix
             foreach (var panel in BonusPanels)
             {
                 EventDelegate.Add(panel.panelButton.onClick, OnClick);
-                panel.panelRoot.SetActive(false);
+                panel.panelRoot.SetActive(bonusInfo != null && panel == BonusPanels[(int)specialType]);
             }
 
-            // Input is blocked from Start until SetParameter re-enables it.
-            Basic.AllowInput = false;
+            // Input is blocked from Start until SetParameter re-enables it, unless SetParameter already ran.
+            if (bonusInfo == null) Basic.AllowInput = false;
         }
         void OnClick()
         {
