@@ -584,10 +584,7 @@ namespace Zentenix.LoginNew.Sequence
 				case 2:
 				default:
 					// ボタンを元の状態に戻しておく
-					ConfirmPanel.onCloseFinish += ( UIElement e, object a ) =>
-					{
-						EnableStartButton( true );
-					};
+					ConfirmPanel.onCloseFinish += TermsForm_onCloseFinish;
 					StartCoroutine( ConfirmPanel.CloseDialog( LoginConfirmationPanel.DialogType.TermsOfUse ));
 					break;
 				}
@@ -614,6 +611,13 @@ namespace Zentenix.LoginNew.Sequence
 
 			// buttonId is reset so a later close cannot replay this choice.
 			buttonId = -1;
+		}
+
+		// 使用許諾確認キャンセル時のfinishClose
+		private void TermsForm_onCloseFinish( UIElement element, object arg )
+		{
+			ConfirmPanel.onCloseFinish -= TermsForm_onCloseFinish;
+			EnableStartButton( true );
 		}
 
 		// 画面遷移
