@@ -80,6 +80,7 @@ namespace Zentenix
         /// </summary>
         bool m_UIEnabled;
         UIButton m_ButtonLogin;
+        bool m_Registering;
 
         // リストから除外したいオブジェクト
         List<GameObject> hideObjects;
@@ -250,8 +251,9 @@ namespace Zentenix
                 return;
             }
 
-            // Double taps are blocked only once CoLogin has cleared m_UIEnabled, which happens
-            // after CoInitializeConnection completes.
+            // Cleared before CoLogin starts so that a second tap is ignored while the connection is
+            // being set up.
+            m_UIEnabled = false;
             StartCoroutine(CoLogin());
         }
 
@@ -297,6 +299,7 @@ namespace Zentenix
             {
                 ErrorWindow.SetActive(true);
                 ErrorLabel.text = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.ERROR_LOGIN_GENERAL);
+                m_UIEnabled = true;
             }
         }
 
@@ -309,6 +312,11 @@ namespace Zentenix
         // チーム作成ボタンイベント
         public void onClickMakeTeam()
         {
+            if (m_Registering)
+            {
+                return;
+            }
+
             // 登録値チェック
             if (!string.IsNullOrEmpty(Widgets.InputTeam.value) && !string.IsNullOrEmpty(Widgets.InputOwner.value))
             {
@@ -319,7 +327,8 @@ namespace Zentenix
                 service.request.teamname = Widgets.InputTeam.value;
                 service.request.ownername = Widgets.InputOwner.value;
 
-                // This has no in-flight guard, so repeated taps send repeated registrations.
+                // Further taps are ignored until the response arrives.
+                m_Registering = true;
                 ProtocolManager.Request(service);
                 service.onReceiveResponse += new ProtocolService.ProtocolServiceBase.OnReceiveResponse(OnReceiveRegistryUserResponse);
                 
@@ -496,6 +505,7 @@ namespace Zentenix
             {
                 ErrorLabel.text = ErrorName((ProtocolStatusCode)res.status);
                 ErrorWindow.SetActive(true);
+                m_Registering = false;
             }
         }
 
