@@ -1129,11 +1129,12 @@ namespace Zentenix
 			TeamInfo info = ApplicationModel.Instance.teamInfo;
 			NextGameInfo nextGameInfo = ApplicationModel.Instance.nextGameInfo;
 
-            if (info.leagueRankType > 0)
+            string leagueSpriteName;
+            if (info.leagueRankType > 0 && leagueSpriteNameTable.TryGetValue(info.leagueRankType, out leagueSpriteName))
             {
                 // Only the D to SS league types are in leagueSpriteNameTable. Any other positive
-                // leagueRankType, such as a beginner league, throws KeyNotFoundException here.
-                PennantBar.LeagueSprite.spriteName = leagueSpriteNameTable[info.leagueRankType];
+                // leagueRankType, such as a beginner league, gets an empty sprite name.
+                PennantBar.LeagueSprite.spriteName = leagueSpriteName;
             }
             else
             {
@@ -2388,6 +2389,10 @@ namespace Zentenix
         private void OnReceivedCue_UpdateDreamScoutMenu(MainMenuCue cue)
         {
             DreamScoutSummary dreamScoutSummary = ApplicationModel.Instance.dreamScoutSummary;
+            if (dreamScoutSummary == null)
+            {
+                dreamScoutSummary = new DreamScoutSummary();
+            }
 
             // delayEndTime above 0 means the event or its grace period is still running. The
             // button fades in only on its first appearance.
