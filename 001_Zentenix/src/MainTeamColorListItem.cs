@@ -11,8 +11,8 @@ namespace Zentenix
 	public class MainTeamColorListItem : MonoBehaviourExtends
 	{
 		/// <summary>
-		/// Has no Staff entry, so a Staff spec reaching this base SetData throws
-		/// KeyNotFoundException at the icon lookup.
+		/// Has no Staff entry, so a Staff spec reaching this base SetData gets no category
+		/// icon.
 		/// </summary>
 		readonly Dictionary<Define.TeamColor.Category,string> teamColorCategorySpriteName = new Dictionary<Define.TeamColor.Category, string>{
             {Define.TeamColor.Category.Common,"UIParts_icon_teamcolor_common"},
@@ -35,9 +35,11 @@ namespace Zentenix
 					NGUITools.SetActive(widgets.newIcon,true);
 				else
 					NGUITools.SetActive(widgets.newIcon,false);
-				// The spec's Category is cast to the enum, so its numeric value must match a key
-				// here.
-				widgets.categoryIcon.spriteName = teamColorCategorySpriteName[(Define.TeamColor.Category)teamColorSpec.Category];
+				// The spec's Category is cast to the enum; a value with no key here leaves the
+				// icon without a sprite.
+				string categorySpriteName;
+				teamColorCategorySpriteName.TryGetValue((Define.TeamColor.Category)teamColorSpec.Category, out categorySpriteName);
+				widgets.categoryIcon.spriteName = categorySpriteName;
 				widgets.teamColorName.Set(teamColorSpec.Name);
 			}
 		}
@@ -78,7 +80,7 @@ namespace Zentenix
 
         public override void SetData(TeamColorListItemProperty property)
 		{
-			// The base call runs first and does the icon lookup, so a Staff spec still throws
+			// The base call runs first and does the icon lookup, so a Staff spec gets no icon
 			// there before this map is used.
 			base.SetData(property);
 
