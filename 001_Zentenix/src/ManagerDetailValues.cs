@@ -62,6 +62,8 @@ namespace Zentenix
             }
             else
             {
+                emptyLabel.gameObject.SetActive(false);
+                miniCard.gameObject.SetActive(true);
                 miniCard.SetManagerInfo(card, false);
             }
             // Throws for a team missing from BelongTeamName, such as LEGEND.
