@@ -42,7 +42,7 @@ namespace Zentenix
             firstManagerDefaultData = (FirstManagerDetail)response;
             ManagerSpec manager = ApplicationModel.Instance.GetManagerSpec(response.managerId);
 
-            // Unlike the coaches, the manager gets no overlap count from this response.
+            // Like the coaches, the manager gets its overlap count from this response.
             ManagerCardInfo managerdata = new ManagerCardInfo();
             managerdata.planLineId = response.managerId;
             managerdata.rarity = response.rarity;
@@ -50,6 +50,7 @@ namespace Zentenix
             managerdata.contractFlag = response.contractFlag;
             managerdata.eventPower = response.managerEventPower;
             managerdata.powerupCount = response.powerupCount;
+            managerdata.orverlapCount = response.orverlapCount;
 
 
             firstManagerData.spec = manager;
