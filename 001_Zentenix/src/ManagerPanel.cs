@@ -394,11 +394,12 @@ namespace Zentenix
         {
             // The parameter arrives boxed as an int and is cast to the button id.
             var id = (TeamOrganizationCue.SideBarButtonId)(int)cue.parameter;
-            // Switching to the team color menu clears the panel first. Any button other than
-            // TeamColor or PlayerOrder does nothing, and both remaining cases then try to commit
-            // the edit.
+            // Switching to the team color menu commits the edit and then clears the panel. Any
+            // button other than TeamColor or PlayerOrder does nothing, and both remaining cases
+            // then try to commit the edit.
             if (managerWorker.ManagerOpen == true && id == TeamOrganizationCue.SideBarButtonId.TeamColor)
             {
+                ChangeManagerData();
                 ManagerPanelClose();
             }
             else if (id != TeamOrganizationCue.SideBarButtonId.PlayerOrder)
