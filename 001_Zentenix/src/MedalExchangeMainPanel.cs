@@ -503,8 +503,11 @@ namespace Zentenix
 			if (centeredObj != null) {
 				CenteredData = centeredObj.GetComponent<MedalPrizeListValue>();
 			} else {
-				// With nothing centred, the second item is used, so this needs at least two items.
-				CenteredData = ItemList[1];
+				// With nothing centred, the second item is used, or the only item when there is one.
+				if (ItemList.Count == 0) {
+					return;
+				}
+				CenteredData = ItemList[Math.Min(1, ItemList.Count - 1)];
 			}
 			
 			//最後の1個だった場合は次動かない
@@ -514,8 +517,9 @@ namespace Zentenix
 			else if (CenteredData.Number == 1 && movePoint == -1) {
 				this.itemScrollView.GetComponent<UICenterOnChild>().CenterOn(CenteredData.gameObject.transform);
 			} else {
-				// Find returns null if no item has the target Number, and then .gameObject throws.
-				this.itemScrollView.GetComponent<UICenterOnChild>().CenterOn(ItemList.Find(a => a.Number == CenteredData.Number + movePoint).gameObject.transform);
+				// Find returns null if no item has the target Number, and then the current item stays centred.
+				MedalPrizeListValue target = ItemList.Find(a => a.Number == CenteredData.Number + movePoint) ?? CenteredData;
+				this.itemScrollView.GetComponent<UICenterOnChild>().CenterOn(target.gameObject.transform);
 			}
 		}
 	}
