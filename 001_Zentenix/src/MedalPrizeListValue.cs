@@ -169,8 +169,8 @@ namespace Zentenix
 			// endAt must be exactly "yyyy/MM/dd HH:mm", or ParseExact throws, because this call is
 			// not guarded. The output drops the year, so "2024/03/05 18:30" shows as "03/05
 			// 18:30".
-			DateTime prizeEndTime = DateTime.ParseExact(spec.endAt, "yyyy/MM/dd HH:mm", null);
-			prize.exchangeableDate.text = prizeEndTime.ToString("%MM/%dd %HH:%mm");
+			DateTime prizeEndTime = DateTime.ParseExact(spec.endAt, "yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+			prize.exchangeableDate.text = prizeEndTime.ToString("MM/dd HH:mm");
 
 			itemType = (PresentType)spec.prizeType;
 			medalNum = spec.requiredMedalNum;
