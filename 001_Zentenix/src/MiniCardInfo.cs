@@ -391,9 +391,8 @@ public class MiniCardInfo{
 		int basic = paceofStep * deltaPaceofStep - ReactionLevelBase;
 		fielder.fielder_param9 = new PlayerParam();
 		fielder.fielder_param9.paramBase = basic;
-		// The event value is only set when the event reaction level is positive, so a zero event
-		// reaction level leaves param9 without an event bonus even when event power is enabled.
-		if(ReactionLevelGameEvent > 0) {
+		// The event value is set whenever event power is enabled, as for the other params.
+		if(enableGameEvent) {
 			int gameEvent = info.capabilities[4 + PLAYER_CAPABILITY_SIZE];
 			fielder.fielder_param9.paramGameEventPower = gameEvent * deltaPaceofStep - ReactionLevelGameEvent;
 		}
