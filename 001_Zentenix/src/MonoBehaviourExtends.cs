@@ -11,10 +11,9 @@ namespace Zentenix
         #region Cached data
 
         /// <summary>
-        /// Static and shared by all subclasses, so the first value cached is returned to every
-        /// caller.
+        /// Cached per instance, so each caller gets its own runtime class name.
         /// </summary>
-        private static string className = null;
+        private string className = null;
 
         #endregion
 
@@ -86,8 +85,8 @@ namespace Zentenix
         {
             if (className == null)
             {
-                // DeclaringType here is always MonoBehaviourExtends, whatever the runtime type is.
-                className = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.ToString();
+                // The runtime type is used so subclasses report their own name.
+                className = this.GetType().ToString();
             }
             return className;
         }
@@ -313,6 +312,10 @@ namespace Zentenix
             var colliders = this.GetComponentsInChildren<BoxCollider>();
             foreach( var collider in colliders )
             {
+                if (!collider.enabled)
+                {
+                    continue;
+                }
                 collider.enabled = false;
 
                 this.disableColliders = this.disableColliders ?? new List<BoxCollider>();
