@@ -214,7 +214,7 @@ namespace Zentenix.Moving
 			var nextGridInfo = this.NextGrid ();
 			var preDepth = this.carManager.GetGridDepth ((int)preGridPoint.x, (int)preGridPoint.y);
 			var curDepth = this.carManager.GetGridDepth ((int)this.CurrentGrid.x, (int)this.CurrentGrid.y);
-			var nextDepth = this.carManager.GetGridDepth ((int)nextGridInfo.Point.x, (int)nextGridInfo.Point.y);
+			var nextDepth = nextGridInfo != null ? this.carManager.GetGridDepth ((int)nextGridInfo.Point.x, (int)nextGridInfo.Point.y) : curDepth;
 			if (CarManager.DebugDrawRoute) {
 				this.Sprite.depth = 100000;
 			} else {
