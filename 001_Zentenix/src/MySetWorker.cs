@@ -109,12 +109,10 @@ namespace Zentenix
 		// マイセット選択ボタン
 		public void OnReceivedCue_SelectMySet(MySetCue cue)
 		{
-			// The number is set before the fetch ends, so Load and Save windows opened meanwhile
-			// already use the new set.
-			currentMySetNo = (int)cue.parameter;
-
+			// The number is set once the fetch ends, so Load and Save windows use the set last shown.
 			StartCoroutine(FixMySetData((int)cue.parameter, data =>
 			{
+				currentMySetNo = data.mySetNo;
 				currentMyset = data;
 				PostCue(new MySetCue(Cue.Category.UI, MySetCue.Id.FixMySetTeam).With(data));
 			}));
