@@ -440,5 +440,27 @@ namespace Zentenix.Tests.Jobs
 			map.ClearBuilding(building);
 			Assert.False(map.IsExist(new GridPoint(4, 5), new GridPoint(2, 3)));
 		}
+
+		/// <summary>
+		/// The price of finishing a construction at once (ApplicationModel.GetBuildCompletePrice, which the task's confirm
+		/// panel shows): between two entries of the price table it runs from the lower entry's price to the upper one's,
+		/// and past the last entry the last stretch goes on.
+		/// </summary>
+		[Fact]
+		public void TheFinishNowPriceRunsBetweenThePriceTablesEntries()
+		{
+			using (var game = new Game())
+			{
+				game.Core();
+				Jobs5.Master("buildCompletePriceSpec", new List<BuildCompletePriceSpec>
+				{
+					new BuildCompletePriceSpec { BaseSecond = 0, Price = 0 },
+					new BuildCompletePriceSpec { BaseSecond = 3600, Price = 10 },
+					new BuildCompletePriceSpec { BaseSecond = 7200, Price = 30 },
+				});
+				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
+				Assert.Equal(new[] { 5, 20, 30, 40 }, new[] { 1800L, 5400L, 7200L, 9000L }.Select(model.GetBuildCompletePrice));
+			}
+		}
 	}
 }
