@@ -402,6 +402,29 @@ namespace Zentenix.Tests
 				Assert.False(ScoreBoardWorker.cacheCollection.FirstLastResultCache.ContainsKey(7003, 1));
 			}
 		}
+
+		/// <summary>
+		/// Before a game's replay opens from the board, the original players of both sides are fetched
+		/// (ApplicationModel.SetOriginalPlayerInfo, GetOriginalPlayerInfo): each player goes with his own side's team.
+		/// </summary>
+		[Fact]
+		public void TheReplayFetchesEachSidesOriginalPlayersWithThatSidesTeam()
+		{
+			using (var game = new Game())
+			{
+				game.Core();
+				game.Server.SetAnswer("GetOriginalPlayerInfo", new GetOriginalPlayerInfo.Response { status = 0, players = new List<OriginalPlayerInfo>() });
+				bool fetched = false;
+				ApplicationModel.Instance.SetOriginalPlayerInfo(55, 66,
+					new List<ViewMatchPlayer> { new ViewMatchPlayer { originalPlayerId = 501 }, new ViewMatchPlayer { playerId = 9 } },
+					new List<ViewMatchPlayer> { new ViewMatchPlayer { originalPlayerId = 601 }, new ViewMatchPlayer { originalPlayerId = 602 } },
+					() => fetched = true);
+				Assert.True(game.Run(() => fetched));
+				var asked = (System.Collections.IList)game.Server.Received("GetOriginalPlayerInfo")[0]["getPlayers"];
+				var pairs = asked.Cast<System.Collections.IDictionary>().Select(p => Convert.ToInt64(p["playerId"]) + ":" + Convert.ToInt64(p["teamId"]));
+				Assert.Equal(new[] { "501:55", "601:66", "602:66" }, pairs.OrderBy(p => p));
+			}
+		}
 	}
 
 	/// <summary>Job 6: the pennant scene's team record page (PennantSceneWorker, TeamResult), filled from GetTeamResult.</summary>
