@@ -148,6 +148,19 @@ namespace Zentenix.Tests
 			Assert.Null(Play(packed));
 			Assert.Equal(BaseballSceneDataSerializer.ErrorType.UnCompressFailed, BaseballSceneDataUtility.LastErrorType);
 		}
+
+		[Fact]
+		public void TheTutorialDigestShowsTheWinnersLastAtBat()
+		{
+			BaseballSceneData scene = Play(Recording(1200));
+			using (var game = new Game())
+			{
+				game.Core();
+				ApplicationModel.Instance.tutorialInfo = new TutorialInfo { checkPoint = 1 };
+				// the visitor won 1-0: the digest is its last at-bat (the third out of the top) and the game's last play
+				Assert.Equal(new List<int> { scene.GetAtBatData(3).SceneId, scene.GetAtBatData(6).SceneId }, BaseballDigestQuery.SelectDigest(scene));
+			}
+		}
 	}
 
 	/// <summary>Job 36: the event log scene asks GetEventLog and lists the rows it can show; a tab shows one category.</summary>
