@@ -161,6 +161,27 @@ namespace Zentenix.Tests
 				Assert.Equal(new List<int> { scene.GetAtBatData(3).SceneId, scene.GetAtBatData(6).SceneId }, BaseballDigestQuery.SelectDigest(scene));
 			}
 		}
+
+		[Fact]
+		public void ABuntWithThirdBaseEmptyIsNoSqueeze()
+		{
+			// The first strikeout (after the header, the two team chunks and the home run's three chunks) becomes a
+			// bunt on the third strike; its third-base runner slot is empty (-1), the bases being empty after the home run.
+			byte[] recording = Recording(1200);
+			int at = (4 + 2 * 31 + 66 + 16 + 3 + 2) * 4;
+			BitConverter.GetBytes((uint)ConstBaseballScene.SwingType.Bunt).CopyTo(recording, at + 8 * 4);
+			BitConverter.GetBytes((uint)ConstBaseballCommon.PlusResult.BuntAfter2strikes).CopyTo(recording, at + 10 * 4);
+			for (int i = 36; i < 39; i++)
+			{
+				BitConverter.GetBytes(uint.MaxValue).CopyTo(recording, at + i * 4);
+			}
+
+			BaseballSceneAtBatData bunt = Play(recording).GetAtBatData(1);
+
+			Assert.True(bunt.IsBatterBunt());
+			Assert.False(bunt.IsSqueezePlay);
+			Assert.Equal(ConstBaseballCommon.BuntType.Safety, bunt.GetBuntType());
+		}
 	}
 
 	/// <summary>Job 36: the event log scene asks GetEventLog and lists the rows it can show; a tab shows one category.</summary>
