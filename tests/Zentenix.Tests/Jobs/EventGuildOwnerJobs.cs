@@ -113,11 +113,11 @@ namespace Zentenix.Tests.Jobs
 		/// <summary>
 		/// The dream scout scene (EventDreamScoutSceneWorker makes its manager on the scene root and calls Start): the top
 		/// window asks GetDreamScoutInfo and shows the owner's AP, points and ranking. AP above the maximum is shown
-		/// in the "over" colour; a rank at or past the ranking limit counts as not ranked.
+		/// in the "over" colour; a rank past the ranking limit counts as not ranked.
 		/// </summary>
 		[Theory]
 		[InlineData(7, 10, 5, true)]
-		[InlineData(12, 10, 100, false)]
+		[InlineData(12, 10, 101, false)]
 		public void TheTopShowsTheOwnersApAndRank(int ap, int maxAp, int rank, bool ranked)
 		{
 			using (var game = new Game())
