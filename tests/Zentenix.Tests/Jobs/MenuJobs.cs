@@ -320,6 +320,27 @@ namespace Zentenix.Tests.Jobs
 				Assert.All(shown.TorophySprite, sprite => Assert.Equal("TROPHY_SEASON_REGULAR_B", sprite.spriteName));
 			}
 		}
+
+		/// <summary>
+		/// Job 36: the season summary (214) whose GetSeasonSumResult has no season results still goes on after the
+		/// D-rank picture to the one-league table and the items brought home (GetItemAcquisitionInfo).
+		/// </summary>
+		[Fact]
+		public void ASeasonSummaryWithoutSeasonResultsTakesTheItemsHome()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetSeasonSumResult", new GetSeasonSumResult.Response { status = 0, seasonResults = new List<SeasonResult>(), itemCount = 1 });
+				var panels = new List<Component>();
+				foreach (string name in new[] { "EV_SEASON_SEASON_RESULT_D", "EV_SEASON_SUMMARY_1WEEK", "EV_SEASON_ITEM_GET" })
+				{
+					panels.Add(new GameObject(name).AddComponent<EventPanel>());
+				}
+				var worker = Player(game, Zentenix.Define.Event.SpecificOperation.SeasonSummary, panels.ToArray());
+
+				Assert.True(Reaches(game, worker, () => game.Server.Received("GetItemAcquisitionInfo").Count > 0), string.Join(",", game.Server.ReceivedNames()));
+			}
+		}
 	}
 
 	public class OptionJob
