@@ -619,5 +619,25 @@ namespace Zentenix.Tests.Jobs
 				Assert.Single(game.Server.Received("GetLoginBonusList"));
 			}
 		}
+
+		/// <summary>A day with no normal bonus (the list comes empty): the scene still goes on and asks for the presents.</summary>
+		[Fact]
+		public void WithNoNormalBonusItStillAsksForThePresents()
+		{
+			using (var game = new Game())
+			{
+				Menu.LogIn(game);
+				game.Server.SetAnswer("GetLoginBonusList", new GetLoginBonusList.Response { status = 0, normalLoginList = new List<LoginBonusinfo>(), otherLoginList = new List<LoginBonusinfo>() });
+				game.Server.SetAnswer("PresentLoginBonus", new PresentLoginBonus.Response { status = 0 });
+				SceneManager.AddScene(ScenePattern.LoginBonus);
+				game.Run(() => false, 0.2);
+				var go = new GameObject("LoginBonusSceneWorker");
+				go.SetActive(false);
+				go.AddComponent<LoginBonusSceneWorker>().NormalBonusPanel = NormalPanel();
+				go.SetActive(true);
+
+				Assert.True(game.Run(() => game.Server.Received("PresentLoginBonus").Count == 1));
+			}
+		}
 	}
 }
