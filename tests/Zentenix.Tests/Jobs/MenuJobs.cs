@@ -639,5 +639,48 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => game.Server.Received("PresentLoginBonus").Count == 1));
 			}
 		}
+
+		/// <summary>
+		/// An event bonus on a device whose culture counts years in another calendar (ar-SA, Umm al-Qura): its end,
+		/// "yyyy/MM/dd HH:mm:ss" as the server sends it, is still read, so tomorrow's reward shows beside today's and the
+		/// presents are asked for.
+		/// </summary>
+		[Fact]
+		public void AnEventBonusIsShownWhateverTheDevicesCalendar()
+		{
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("ar-SA");
+			try
+			{
+				using (var game = new Game())
+				{
+					Menu.LogIn(game);
+					var item = new LoginItemInfo { itemType = 1, itemId = 1, itemCount = 100 };
+					var normal = new LoginBonusinfo { titleId = "LOGINBONUS_TITLE", todayItems = new List<LoginItemInfo> { item }, nextdayItems = new List<LoginItemInfo> { item } };
+					var bonus = new LoginBonusinfo { type = (int)CommonDefine.LoginBonusType.Event, titleId = "LOGINBONUS_TITLE", endAt = "2031/04/30 23:59:59", todayItems = new List<LoginItemInfo> { item }, nextdayItems = new List<LoginItemInfo> { item } };
+					game.Server.SetAnswer("GetLoginBonusList", new GetLoginBonusList.Response { status = 0, normalLoginList = new List<LoginBonusinfo> { normal }, otherLoginList = new List<LoginBonusinfo> { bonus } });
+					game.Server.SetAnswer("PresentLoginBonus", new PresentLoginBonus.Response { status = 0 });
+					SceneManager.AddScene(ScenePattern.LoginBonus);
+					game.Run(() => false, 0.2);
+					var go = new GameObject("LoginBonusSceneWorker");
+					go.SetActive(false);
+					var worker = go.AddComponent<LoginBonusSceneWorker>();
+					worker.NormalBonusPanel = NormalPanel();
+					worker.EventBonusPanel = NormalPanel();
+					var eventPanel = worker.EventBonusPanel.GetComponent<LoginBonusRewardInfoPanel>();
+					eventPanel.EventTitle = Menu.Add<UILabel>(worker.EventBonusPanel, "Event/Label_Title");
+					eventPanel.EventRewards = Rewards(eventPanel.EventRewardCaption, "Rewards");
+					go.SetActive(true);
+
+					Assert.True(game.Run(() => game.Server.Received("PresentLoginBonus").Count == 1));
+					var shown = go.GetComponentsInChildren<LoginBonusRewardInfoPanel>(true)[1];
+					Assert.True(shown.EventRewards[1].caption.activeSelf);
+				}
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
+		}
 	}
 }
