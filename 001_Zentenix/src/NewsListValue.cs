@@ -64,9 +64,9 @@ namespace Zentenix
 			// matching "yyyy-MM-dd HH:mm:ss" throws and leaves the label unset.
 			System.DateTime dt = System.DateTime.ParseExact(dateTxt, dateFormat, null);
 
-			// The % prefixes select single custom specifiers, so 2024-03-05 14:07:00 prints as
+			// Two-letter specifiers keep leading zeros, so 2024-03-05 14:07:00 prints as
 			// "03/05 14:07".
-			string txt = dt.ToString("%MM/%dd %HH:%mm");
+			string txt = dt.ToString("MM/dd HH:mm");
 			dayLbl.text = txt;
 
 			string text = string.Empty;

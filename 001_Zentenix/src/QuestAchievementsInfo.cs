@@ -57,7 +57,7 @@ namespace Zentenix
 				// throws. The null provider means the current culture is used.
 				var dateTime = System.DateTime.ParseExact(dateString, format, null);
 				// Keeps hours and minutes only: "07:30:00" becomes "07:30".
-				dailyQuestEndTime = dateTime.ToString("%HH:%mm");
+				dailyQuestEndTime = dateTime.ToString("HH:mm");
 				dailyQuestInfo = infos;
 				break;
 			case QuestType.Pennant:

@@ -168,7 +168,7 @@ namespace Zentenix
                             effectDate = effectDate.AddDays(-1);
 
                         SetWildCard((TextWildCard)TextWildCard.SimpleDay, placeSpec.AbroadPeriod.ToString());
-                        SetWildCard((TextWildCard)TextWildCard.SimpleDate, effectDate.ToString("%MM/%dd 22:00"));
+                        SetWildCard((TextWildCard)TextWildCard.SimpleDate, effectDate.ToString("MM/dd 22:00"));
 
                         widget.ActiveItem.Day.text = GetText(TextId.ABROAD_RETURN_DAY_WC);
                         widget.ActiveItem.Logo.spriteName = "UIParts_league_" + placeSpec.Logo;

@@ -235,8 +235,8 @@ namespace Zentenix
             player.YPLabel.text = StudyAbroad.selectAbroadPlaceSpec.Price + GetText(TextId.COMM_PARAMETER_YP);
 
             /// 帰還予定日
-            SetWildCard(TextWildCard.DateYearAndMonth,  this.StudyAbroad.returnDay.ToString("%MM"));
-            SetWildCard(TextWildCard.DateMonthAndDay,   this.StudyAbroad.returnDay.ToString("%dd"));
+            SetWildCard(TextWildCard.DateYearAndMonth,  this.StudyAbroad.returnDay.ToString("MM"));
+            SetWildCard(TextWildCard.DateMonthAndDay,   this.StudyAbroad.returnDay.ToString("dd"));
             player.Schedule.text = GetText(TextId.ABROAD_RETURN_PLAN_WC);
         }
 

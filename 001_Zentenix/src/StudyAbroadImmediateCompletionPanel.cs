@@ -296,7 +296,7 @@ namespace Zentenix {
             // 3 days left shows the date 2 days ahead, at 22:00.
             if (stTime.Hour < 22) end = end.AddDays(-1);
             SetWildCard(TextWildCard.AbroadDay, place.AbroadPeriod.ToString());
-            SetWildCard(TextWildCard.LimitedtimesJP, end.ToString("%MM/%dd 22:00").ToString());
+            SetWildCard(TextWildCard.LimitedtimesJP, end.ToString("MM/dd 22:00").ToString());
             AbroadSpanLabel.text = GetText(TextId.ABROAD_RETURN_DAY_WC);
             PotentialPercentLabel.text = Potential_max + GetText(TextId.COMM_PERCENT);
             // The prefab is copied and drag-scrolling on the copy is turned off, so it does not
