@@ -34,10 +34,10 @@ namespace Zentenix
 
 		public override void SetTarget(BaseballEventMessage message)
 		{
-			// The message is cast without a null check, so any other message type throws here.
+			// The message is cast, and any other message type is ignored here.
 			BaseballEventCameraEventMessage et = message as BaseballEventCameraEventMessage;
 
-			if (et.switchType == SwitchType.Batter)
+			if (et != null && et.switchType == SwitchType.Batter)
 			{
 				targetObject = BaseballObjectRepository.Instance.Get(et.target);
 				if (targetObject != null)

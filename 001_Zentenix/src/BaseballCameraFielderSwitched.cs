@@ -31,10 +31,10 @@ namespace Zentenix
 
 		public override void SetTarget(BaseballEventMessage message)
 		{
-			// The message is cast without a null check, so any other message type throws here.
+			// The message is cast, and any other message type is ignored here.
 			BaseballEventCameraEventMessage et = message as BaseballEventCameraEventMessage;
 
-			if (et.switchType == SwitchType.Fielder)
+			if (et != null && et.switchType == SwitchType.Fielder)
 			{
 				targetObject = BaseballObjectRepository.Instance.Get(Role.Pitcher);
 				if (targetObject != null)
