@@ -36,9 +36,9 @@ namespace Zentenix
 					nameHash = ConstAnimatorStateName.FieldingSharedStealCover;
 				}
 
-				// Defaults to the origin when the clip has no world-space event info.
-				Vector3 position = Vector3.zero;
-				Quaternion rotation = Quaternion.identity;
+				// Defaults to the fielder's current pose when the clip has no world-space event info.
+				Vector3 position = Context.transform.position;
+				Quaternion rotation = Context.transform.rotation;
 				float normalizedTime = 0.0f;
 
 				BaseballAnimationEventInfoList.EventInfo stateEventInfo = GetEventInfo(nameHash);
