@@ -20,6 +20,8 @@ namespace Zentenix
 				emptyLabel.gameObject.SetActive(true);
 				miniCard.gameObject.SetActive(false);
 			} else {
+				emptyLabel.gameObject.SetActive(false);
+				miniCard.gameObject.SetActive(true);
 				SetUpChangeStatus(card);
 				miniCard.SetManagerInfo(card, false);
 			}
