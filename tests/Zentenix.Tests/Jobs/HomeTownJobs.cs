@@ -462,5 +462,23 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(new[] { 5, 20, 30, 40 }, new[] { 1800L, 5400L, 7200L, 9000L }.Select(model.GetBuildCompletePrice));
 			}
 		}
+
+		/// <summary>
+		/// The status refresh that the way into the town (CoInitViewWait, Top's and the match's return) waits for ends
+		/// when the server refuses it too: UpdateUserStatus answering a non-zero status still calls the caller back.
+		/// </summary>
+		[Fact]
+		public void AStatusRefreshTheServerRefusesStillEndsTheWait()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				game.Server.SetAnswer("UpdateUserStatus", new UpdateUserStatus.Response { status = 111 });
+				bool finished = false;
+				HomeTownSceneWorker.RequestGetUpdateUserStatus(() => finished = true);
+				Assert.True(game.Run(() => finished));
+				Assert.Single(game.Server.Received("UpdateUserStatus"));
+			}
+		}
 	}
 }
