@@ -1854,8 +1854,8 @@ namespace Zentenix
                             if (!ScoreBoardWorker.cacheCollection.ExciteSceneBinary.ContainsKey(gameIdList[idx]))
                             {
                                 ScoreBoardWorker.cacheCollection.ExciteSceneBinary.Add(gameIdList[idx], scenedata);
-                                idx++;
                             }
+                            idx++;
                         }
                     }
                     // The caption shows the BP left after paying, worked out on the client.
@@ -2421,8 +2421,8 @@ namespace Zentenix
                             if (!ScoreBoardWorker.cacheCollection.ExciteSceneBinary.ContainsKey(gameIdList[idx]))
                             {
                                 ScoreBoardWorker.cacheCollection.ExciteSceneBinary.Add(gameIdList[idx], scenedata);
-                                idx++;
                             }
+                            idx++;
                         }
                     }
 
