@@ -32,10 +32,9 @@ namespace Zentenix
             if (style == Style.yyyyMMddHHmmss_diagonal) //yyyy/MM/dd HH:mm:ss形式
             {
                 DateTime dateTime;
-                // A null format provider uses the current culture, so the "/" separator follows
-                // that culture's date separator.
+                // The invariant culture keeps "/" and ":" literal, whatever the device's culture.
                 if (DateTime.TryParseExact( str , "yyyy/MM/dd HH:mm:ss" ,
-                    null , System.Globalization.DateTimeStyles.None , out dateTime ))
+                    System.Globalization.CultureInfo.InvariantCulture , System.Globalization.DateTimeStyles.None , out dateTime ))
                 {
                     return dateTime;
                 }

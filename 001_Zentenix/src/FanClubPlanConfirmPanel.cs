@@ -144,10 +144,10 @@ namespace Zentenix
 			schedule.GameSchedule.text = res.startTime;
 			string text = res.startTime;
 			string format = "MM/dd HH:mm";
-			// startTime must match "MM/dd HH:mm" exactly or ParseExact throws; a null provider
-			// means the current culture. "\n" splits it onto two lines, e.g. "04/07 18:00" shows
+			// startTime must match "MM/dd HH:mm" exactly or ParseExact throws; the invariant
+			// culture keeps "/" and ":" literal. "\n" splits it onto two lines, e.g. "04/07 18:00" shows
 			// as "04/07", then "18:00".
-			string text2 = System.DateTime.ParseExact(text, format, null).ToString("MM/dd\nHH:mm");
+			string text2 = System.DateTime.ParseExact(text, format, System.Globalization.CultureInfo.InvariantCulture).ToString("MM/dd\nHH:mm");
 			schedule.ScheduleLabel.text = text2;
 			// The wildcard table is shared state, so each SetWildCard must be read by the GetText
 			// right after it. The Rank wildcard is set twice, and reordering these pairs would

@@ -46,7 +46,7 @@ namespace Zentenix{
 			const string format = "MM/dd HH:mm";
 			// Schedule strings must match "MM/dd HH:mm" exactly, e.g. "04/12 18:00"; anything else
 			// throws FormatException.
-			var dateTime = DateTime.ParseExact(datetime, format, null);
+			var dateTime = DateTime.ParseExact(datetime, format, System.Globalization.CultureInfo.InvariantCulture);
 			
 			// Two-letter specifiers keep leading zeros; "04/12 18:00" gives "04/12" and
 			// "18:00".

@@ -62,7 +62,7 @@ namespace Zentenix {
 			//基礎各項目のset
 			var datetime = plan.startTime;
 			const string format = "MM/dd HH:mm";
-			var dateTime = DateTime.ParseExact(datetime, format, null);
+			var dateTime = DateTime.ParseExact(datetime, format, System.Globalization.CultureInfo.InvariantCulture);
 			// Two lines, e.g. "04/12\n18:00".
 			var setDateTime = dateTime.ToString("MM/dd\nHH:mm");
 

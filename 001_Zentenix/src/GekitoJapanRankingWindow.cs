@@ -430,7 +430,7 @@ namespace Zentenix
 						= gekitoJapanInfoResponse.eventInfo.middleAt != gekitoJapanInfoResponse.eventInfo.endAt
 							&& RealServerTime.GetCurrentRealTime() < DateTime.ParseExact(gekitoJapanInfoResponse.eventInfo.middleAt, 
 							"yyyy/MM/dd HH:mm:ss",
-							null);
+							System.Globalization.CultureInfo.InvariantCulture);
 
 					var activeInfoTab = isMiddleIsValid
 						? InfoEventGekitoJapanTopWindow.ActiveInfoTab.Middle

@@ -145,8 +145,8 @@ namespace Zentenix
 			// makes ParseExact throw. Ties on day fall to the clock time and then to gameCnt, so
 			// on day 5 "05/05 13:00" sorts before "05/05 18:00", and two 18:00 games sort by
 			// gameCnt 1 then 2.
-			DateTime aGame = DateTime.ParseExact(a.schedule, "MM/dd HH:mm", null);
-			DateTime bGame = DateTime.ParseExact(b.schedule, "MM/dd HH:mm", null);
+			DateTime aGame = DateTime.ParseExact(a.schedule, "MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+			DateTime bGame = DateTime.ParseExact(b.schedule, "MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
 			if (aGame.CompareTo(bGame) < 0)
 			{
 				return -1;
