@@ -387,6 +387,31 @@ namespace Zentenix.Tests.Jobs
 				}
 			}
 		}
+
+		/// <summary>
+		/// The follower list (FollowerGetList) marks as followed by us only the teams that follow each other with us:
+		/// a team that only follows us (Follower) can be followed back, as the follow list's buttons read it.
+		/// </summary>
+		[Fact]
+		public void OnlyAMutualFollowerCountsAsFollowed()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("FollowGetInfo", new FollowGetInfo.Response { status = 0, team_info_id = 4321 });
+				var worker = Jobs4.Open<FriendSceneWorker>(game, ScenePattern.Friend, Scene);
+				worker.UpdateUserFollowState(new FollowerGetList.Response { follow_list = new List<FollowInfo>
+				{
+					new FollowInfo { team_id = 21, follow_status = (int)Zentenix.Define.CommonDefine.FollowStatus.Follower },
+					new FollowInfo { team_id = 22, follow_status = (int)Zentenix.Define.CommonDefine.FollowStatus.FollowEachOther },
+				} });
+
+				Assert.True(FriendSceneWorker.TryGetFollowState(21, out bool oneWay, out _));
+				Assert.False(oneWay);
+				Assert.True(FriendSceneWorker.TryGetFollowState(22, out bool mutual, out Zentenix.Define.CommonDefine.FollowStatus status));
+				Assert.True(mutual);
+				Assert.Equal(Zentenix.Define.CommonDefine.FollowStatus.MUTUAL, status);
+			}
+		}
 	}
 
 	public class TournamentJob
