@@ -591,6 +591,24 @@ namespace Zentenix.Tests.Jobs
 			return go;
 		}
 
+		/// <summary>The login bonus scene on the given lists, its panels set by <paramref name="panels"/>, run until it asks for the presents.</summary>
+		static GameObject Open(Game game, List<LoginBonusinfo> normal, List<LoginBonusinfo> other, Action<LoginBonusSceneWorker> panels)
+		{
+			game.Server.SetAnswer("GetLoginBonusList", new GetLoginBonusList.Response { status = 0, normalLoginList = normal, otherLoginList = other });
+			game.Server.SetAnswer("PresentLoginBonus", new PresentLoginBonus.Response { status = 0 });
+			SceneManager.AddScene(ScenePattern.LoginBonus);
+			game.Run(() => false, 0.2);
+			var go = new GameObject("LoginBonusSceneWorker");
+			go.SetActive(false);
+			var worker = go.AddComponent<LoginBonusSceneWorker>();
+			worker.NormalBonusPanel = NormalPanel();
+			panels(worker);
+			go.SetActive(true);
+
+			Assert.True(game.Run(() => game.Server.Received("PresentLoginBonus").Count == 1));
+			return go;
+		}
+
 		[Fact]
 		public void ShowsTodaysAndTomorrowsNormalBonusThenAsksForThePresents()
 		{
@@ -599,17 +617,7 @@ namespace Zentenix.Tests.Jobs
 				Menu.LogIn(game);
 				var item = new LoginItemInfo { itemType = 1, itemId = 1, itemCount = 100 };
 				var normal = new LoginBonusinfo { titleId = "LOGINBONUS_TITLE", todayItems = new List<LoginItemInfo> { item }, nextdayItems = new List<LoginItemInfo> { item, item } };
-				game.Server.SetAnswer("GetLoginBonusList", new GetLoginBonusList.Response { status = 0, normalLoginList = new List<LoginBonusinfo> { normal }, otherLoginList = new List<LoginBonusinfo>() });
-				game.Server.SetAnswer("PresentLoginBonus", new PresentLoginBonus.Response { status = 0 });
-				SceneManager.AddScene(ScenePattern.LoginBonus);
-				game.Run(() => false, 0.2);
-				var go = new GameObject("LoginBonusSceneWorker");
-				go.SetActive(false);
-				var worker = go.AddComponent<LoginBonusSceneWorker>();
-				worker.NormalBonusPanel = NormalPanel();
-				go.SetActive(true);
-
-				Assert.True(game.Run(() => game.Server.Received("PresentLoginBonus").Count == 1));
+				var go = Open(game, new List<LoginBonusinfo> { normal }, new List<LoginBonusinfo>(), worker => { });
 				var shown = go.GetComponentInChildren<LoginBonusRewardInfoPanel>(true);
 				// One reward today: the single-reward caption; two tomorrow: the several-rewards caption.
 				Assert.True(shown.NormalTodayRewards[0].caption.activeSelf);
@@ -627,16 +635,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				Menu.LogIn(game);
-				game.Server.SetAnswer("GetLoginBonusList", new GetLoginBonusList.Response { status = 0, normalLoginList = new List<LoginBonusinfo>(), otherLoginList = new List<LoginBonusinfo>() });
-				game.Server.SetAnswer("PresentLoginBonus", new PresentLoginBonus.Response { status = 0 });
-				SceneManager.AddScene(ScenePattern.LoginBonus);
-				game.Run(() => false, 0.2);
-				var go = new GameObject("LoginBonusSceneWorker");
-				go.SetActive(false);
-				go.AddComponent<LoginBonusSceneWorker>().NormalBonusPanel = NormalPanel();
-				go.SetActive(true);
-
-				Assert.True(game.Run(() => game.Server.Received("PresentLoginBonus").Count == 1));
+				Open(game, new List<LoginBonusinfo>(), new List<LoginBonusinfo>(), worker => { });
 			}
 		}
 
@@ -658,21 +657,13 @@ namespace Zentenix.Tests.Jobs
 					var item = new LoginItemInfo { itemType = 1, itemId = 1, itemCount = 100 };
 					var normal = new LoginBonusinfo { titleId = "LOGINBONUS_TITLE", todayItems = new List<LoginItemInfo> { item }, nextdayItems = new List<LoginItemInfo> { item } };
 					var bonus = new LoginBonusinfo { type = (int)CommonDefine.LoginBonusType.Event, titleId = "LOGINBONUS_TITLE", endAt = "2031/04/30 23:59:59", todayItems = new List<LoginItemInfo> { item }, nextdayItems = new List<LoginItemInfo> { item } };
-					game.Server.SetAnswer("GetLoginBonusList", new GetLoginBonusList.Response { status = 0, normalLoginList = new List<LoginBonusinfo> { normal }, otherLoginList = new List<LoginBonusinfo> { bonus } });
-					game.Server.SetAnswer("PresentLoginBonus", new PresentLoginBonus.Response { status = 0 });
-					SceneManager.AddScene(ScenePattern.LoginBonus);
-					game.Run(() => false, 0.2);
-					var go = new GameObject("LoginBonusSceneWorker");
-					go.SetActive(false);
-					var worker = go.AddComponent<LoginBonusSceneWorker>();
-					worker.NormalBonusPanel = NormalPanel();
-					worker.EventBonusPanel = NormalPanel();
-					var eventPanel = worker.EventBonusPanel.GetComponent<LoginBonusRewardInfoPanel>();
-					eventPanel.EventTitle = Menu.Add<UILabel>(worker.EventBonusPanel, "Event/Label_Title");
-					eventPanel.EventRewards = Rewards(eventPanel.EventRewardCaption, "Rewards");
-					go.SetActive(true);
-
-					Assert.True(game.Run(() => game.Server.Received("PresentLoginBonus").Count == 1));
+					var go = Open(game, new List<LoginBonusinfo> { normal }, new List<LoginBonusinfo> { bonus }, worker =>
+					{
+						worker.EventBonusPanel = NormalPanel();
+						var eventPanel = worker.EventBonusPanel.GetComponent<LoginBonusRewardInfoPanel>();
+						eventPanel.EventTitle = Menu.Add<UILabel>(worker.EventBonusPanel, "Event/Label_Title");
+						eventPanel.EventRewards = Rewards(eventPanel.EventRewardCaption, "Rewards");
+					});
 					var shown = go.GetComponentsInChildren<LoginBonusRewardInfoPanel>(true)[1];
 					Assert.True(shown.EventRewards[1].caption.activeSelf);
 				}
