@@ -1164,7 +1164,7 @@ namespace Zentenix
                     toDistance.y = 0f;
                     var movementParam = engine.throwingBallParameter.GetMovementParameter(toDistance.magnitude);
                     var touches = BaseballPlaybackEngine.Instance.persistentData.touchInformatinoList;
-                    if ((null != touches) && (0 < touches.Count))
+                    if (!touches.IsNullOrEmpty())
                     {
                         for (int count2 = 0; count2 < touches.Count; count2++)
                         {

@@ -42,7 +42,7 @@ namespace Zentenix
 
                 // The first season result's league rank is used when seasonResults has entries;
                 // otherwise the rank falls back to -1.
-                int rank = (request.response.seasonResults != null && request.response.seasonResults.Count > 0) ? request.response.seasonResults[0].region.leagueRank : -1;
+                int rank = !request.response.seasonResults.IsNullOrEmpty() ? request.response.seasonResults[0].region.leagueRank : -1;
                 yield return StartCoroutine(CoCreateLeagueRankEventPanel(rank, panel => eventPanel = panel));
                 eventPanel.Open();
 

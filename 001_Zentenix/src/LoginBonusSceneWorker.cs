@@ -46,7 +46,7 @@ namespace Zentenix
 
             // The lists start empty rather than null, and a server reply may replace them. An
             // empty normal list is skipped.
-            if (normalBonusList != null && normalBonusList.Count > 0)
+            if (!normalBonusList.IsNullOrEmpty())
             {
                 GameObject infodialog = MonoBehaviourSingleton<SystemDialogManager>.Instance.OpenDialog((int)SystemDialogManager.DialogType.DIALOG_PREFAB_LOGINBONUS_NORMALINFO);
                 if (infodialog != null)
