@@ -134,13 +134,10 @@ public static class NGUIExtensions {
 		playTween.enabled = true;
 		EventDelegate.Add(playTween.onFinished, callback);
 		playTween.Play(true);
-		// If no tween started, onFinished will never fire, so the cleanup and onFinish run at
-		// once; the callback itself stays registered.
+		// If no tween started, onFinished will never fire, so the callback runs at once and
+		// removes itself.
 		if(!playTween.IsPlaying()) {
-			playTween.enabled = state;
-			if(onFinish != null) {
-				onFinish();
-			}
+			callback();
 		}
 	}
 
