@@ -24,6 +24,9 @@ namespace Zentenix {
 		}
 
 		void OnDisable() {
+			if(UICamera.fallThrough == gameObject) {
+				UICamera.fallThrough = null;
+			}
 			
 		}
 
