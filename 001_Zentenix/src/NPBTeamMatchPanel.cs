@@ -320,10 +320,16 @@ public class NPBTeamMatchPanel : UIElement
         NGUITools.SetActive(dreamMatchItems.Caution, NPBTeamMatchWorker.LackTeamOrder);
 
         // Both bounds apply: no more than ExtraGoalNum slots exist, and fewer conditions leave the
-        // remaining slots untouched.
-        for (int i = 0; i < ExtraGoalNum && i < dreamMatchInfo.conditionList.Count; i++)
+        // remaining slots blank.
+        for (int i = 0; i < ExtraGoalNum; i++)
         {
             var extraGoal = dreamMatchItems.ExtraGoalItems[i];
+            if (i >= dreamMatchInfo.conditionList.Count)
+            {
+                extraGoal.Label.text = string.Empty;
+                NGUITools.SetActive(extraGoal.Star, false);
+                continue;
+            }
             var extraGoalInfo = dreamMatchInfo.conditionList[i];
 
             extraGoal.Label.text = ResultPanel.DreamMatchResult.GetConditionString(extraGoalInfo);
@@ -403,9 +409,16 @@ public class NPBTeamMatchPanel : UIElement
         teamDifficulty1.OrderCheckButton.isEnabled = !NPBTeamMatchWorker.LackTeamOrder;
         teamDifficulty2.OrderCheckButton.isEnabled = !NPBTeamMatchWorker.LackTeamOrder;
 
-        for (int i = 0; i < DreamMatchRewardNum && i < dreamMatchInfo.rewardList.Count; i++)
+        for (int i = 0; i < DreamMatchRewardNum; i++)
         {
             var dmReward = dreamMatchItems.DreamMatchRewardItems[i];
+            if (i >= dreamMatchInfo.rewardList.Count)
+            {
+                dmReward.StarNumLabel.text = string.Empty;
+                dmReward.RewardLabel.text = string.Empty;
+                NGUITools.SetActive(dmReward.Clear, false);
+                continue;
+            }
             var dmRewardInfo = dreamMatchInfo.rewardList[i];
 
             dmReward.StarNumLabel.text = GetText(TextId.EXCITE_DREAM_MATCH_ACHIEVED, new Dictionary<TextWildCard, string>() { { TextWildCard.ExciteMatchNum, dmRewardInfo.clearCondition.ToString() } });
