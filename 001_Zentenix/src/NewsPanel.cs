@@ -334,7 +334,7 @@ namespace Zentenix
             // it.
             Vector2 size = NGUIText.CalculatePrintedSize(_labelString);
 			
-            Reward.Lbl.width = (int)size.x;
+            Reward.Lbl.width = Mathf.CeilToInt(size.x);
             Reward.Lbl.height = (int)size.y;
             // At 368 units or less the text fits, so scrolling is turned off.
             if ( Reward.Lbl.height <= 368 )
@@ -345,8 +345,8 @@ namespace Zentenix
             }
             Reward.Lbl.UpdateNGUIText();
 
-            // Wrap width is what remains of 800 after the measured width.
-            NGUIText.rectWidth = 800 - Mathf.CeilToInt(size.x);
+            // Wrap width is the width of the sized label.
+            NGUIText.rectWidth = Reward.Lbl.width;
             string resultText = string.Empty;
             NGUIText.WrapText(_labelString, out resultText, false);
             Reward.Lbl.text = resultText;
