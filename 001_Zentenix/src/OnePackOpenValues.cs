@@ -31,8 +31,8 @@ namespace Zentenix
         public bool skipButtonClick;
         
         /// <summary>
-        /// Only the atlas held in the field is unloaded here. CoLoadPackAsset declares its own
-        /// local atlas with the same name, so the atlas it loads never reaches this field.
+        /// Only the atlas held in the field is unloaded here. CoLoadPackAsset stores the atlas
+        /// it loads in this field.
         /// </summary>
         public void OnDestroy()
         {
@@ -65,7 +65,7 @@ namespace Zentenix
 
         public IEnumerator CoLoadPackAsset(ScoutPackImageSpec scoutPackImageSpec)
         {
-            UIAtlas at = null;
+            at = null;
             string atName = string.Empty;
             string packName = string.Empty;
 
