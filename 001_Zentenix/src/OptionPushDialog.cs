@@ -214,8 +214,8 @@ namespace Zentenix
             // This assumes the visible local rows line up one-to-one with settings 0 onward.
             for (int i = 0; i < LocalNoticeItems.Count; i++)
             {
-                LocalNoticeItems[i].off.value = LocalNoticeItems[i].off.startsActive = (localNoticeInfo[i] > 0);
-                LocalNoticeItems[i].on.value = LocalNoticeItems[i].on.startsActive = (localNoticeInfo[i] <= 0);
+                LocalNoticeItems[i].off.value = LocalNoticeItems[i].off.startsActive = (localNoticeInfo[i] <= 0);
+                LocalNoticeItems[i].on.value = LocalNoticeItems[i].on.startsActive = (localNoticeInfo[i] > 0);
             }
 
             TopBarSceneWorker topWorker = SceneManager.FindWorker<TopBarSceneWorker>();
@@ -361,7 +361,7 @@ namespace Zentenix
         /// </summary>
         private void OnChangeToggleLocal(int type)
         {
-            int after = (LocalNoticeItems[type].off.value) ? 1 : 0;
+            int after = (LocalNoticeItems[type].off.value) ? 0 : 1;
             // 値が変更されていたら保存.
             if (localNoticeInfo[type] != after)
             {
