@@ -80,6 +80,11 @@ namespace Zentenix
 			// The callback runs on both success and error, so this wait ends either way.
 			RequestGetOptionSetting((response) => { isLoaded = true; });
 			while (!isLoaded) { yield return null; }
+			if (optionProperty == null)
+			{
+				OnClose();
+				yield break;
+			}
 
 			if (isPreview)
 			{
