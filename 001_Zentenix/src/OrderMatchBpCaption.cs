@@ -240,7 +240,8 @@ namespace Zentenix
                                                                     {{TextWildCard.Num, useCount.ToString()}});
                 // The preview is not capped at maxBp, so several full or large tickets can show a
                 // result above the maximum.
-                int result = tempUserBp + (tempRecover * useCount);
+                int recoverPerUse = (tempRecover == (int)MonoBehaviourSingletonModel.EnumExciteBpTable.Full) ? tempMaxBp : tempRecover;
+                int result = tempUserBp + (recoverPerUse * useCount);
                 BpResultLabel.text = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.EXCITE_BP_RECOVER_RESULT_WC,
                                                                             new Dictionary<TextWildCard, string>()
                                                                     {{TextWildCard.Count, tempUserBp.ToString()}, { TextWildCard.RecoverCount, tempMaxBp.ToString()}, { TextWildCard.RecoverPoint, result.ToString()}, { TextWildCard.AfterRecoverCount, tempMaxBp.ToString()}});
