@@ -170,7 +170,9 @@ namespace Zentenix
             BpBarItems.CurrentBpLabel.text = maxStr;
 
             // ボタンを押せるように
-            BpBarItems.BpRecoverButton.isEnabled = userBp < maxBp;
+            if (BpBarItems.BpRecoverButton != null) {
+                BpBarItems.BpRecoverButton.isEnabled = userBp < maxBp;
+            }
 
             // カウントダウン
             var recoverLabel = BpBarItems.TimeLabel.GetComponent<CountDownTimer>();
