@@ -236,8 +236,12 @@ namespace Zentenix
 			TeamItem.Obj.SetActive(false);
 
 			// The breakdown view is chosen from the first spec only, so every condition in the
-			// list is assumed to share one type; an empty or null condition list makes specList[0]
-			// throw after the clear icons have been set.
+			// list is assumed to share one type; an empty or null condition list leaves all three
+			// groups hidden.
+			if (specList.Count == 0)
+			{
+				return;
+			}
 			var spec1 = (ExciteMatchCondition.Type)specList[0].Type;
 
 			switch (spec1)
