@@ -585,8 +585,7 @@ namespace Zentenix {
                     break;
             }
             if(caption != null && info != null) {
-                caption.SetEnable(true);
-                this.SetTicketInfo(caption, info, id, wild);
+                caption.SetEnable(this.SetTicketInfo(caption, info, id, wild));
             }
             this.TwicePanel.UpdateWindow(info, type);
         }
