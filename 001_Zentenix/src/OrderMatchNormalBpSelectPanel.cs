@@ -237,6 +237,10 @@ namespace Zentenix
                         planTime = ExciteMatchSceneWorker.BpRecover;
                     }
                     count.SetEndTime(planTime.ToString());
+                    count.SetFinishCallback(() =>
+                    {
+                        UpdateOrderMatchInfo();
+                    });
                 }
             }
         }
