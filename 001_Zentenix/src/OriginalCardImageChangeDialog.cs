@@ -67,7 +67,7 @@ namespace Zentenix
             SeHandler.Instance.Play(SystemSeID.Click);
 
             // Picking the current image just closes the dialog, with no request sent.
-            if(playerInfo.cardImageId != cardImageList[selectImage].ImageId)
+            if(selectImage < cardImageList.Count && playerInfo.cardImageId != cardImageList[selectImage].ImageId)
             {
                 playerInfo.cardImageId = cardImageList[selectImage].ImageId;
                 // Save and rebuild start side by side; the rebuild does not wait for the save to
