@@ -142,20 +142,27 @@ namespace Zentenix
         }
 
         /// <summary>
-        /// Polls every frame until the response callback runs; the callback runs on failure too, so
-        /// the pack-open panel opens even after an error dialog.
+        /// Polls every frame until the response callback runs; the callback runs on failure too, and
+        /// the pack-open panel opens only when the response status is zero.
         /// </summary>
         private IEnumerator ProDebutPlayerExec()
         {
             var isLoaded = false;
-            RequestDebutOriginalPlayer(_ =>
+            var isSuccess = false;
+            RequestDebutOriginalPlayer(res =>
             {
+                isSuccess = res.status == 0;
                 isLoaded = true;
             });
 
             while (isLoaded == false)
             {
                 yield return null;
+            }
+
+            if (isSuccess == false)
+            {
+                yield break;
             }
 
             PackOpenPanel.SetActive(true);
