@@ -90,6 +90,7 @@ namespace Zentenix {
     int selectCostSlot;
     int useLastBonus;
     private UIPlayTween playTween;
+    private UIPlayTween decideTween;
 
     public OriginalDebutPanel() : base() {}
 
@@ -170,6 +171,7 @@ namespace Zentenix {
     }
 
     private void OnPass() {
+      ScratchPassButton.isEnabled = false;
       ScratchDecideButton.isEnabled = false;
       SeHandler.Instance.Play(SystemSeID.Click);
       foreach (ScratchButton btn in ScratchButtons) {
@@ -375,8 +377,8 @@ namespace Zentenix {
       int luckyPoint = totalLastBonus - useLastBonus;
       if (luckyPoint > 0) {
         RestPointDialog.SetActive(true);
-        // A new tween component is added to the decide button on each press.
-        var playTween = BonusDecideButton.gameObject.AddComponent<UIPlayTween>();
+        // The decide button's tween component is added once and reused on each press.
+        var playTween = GetDecideTween();
         playTween.tweenTarget = RestPointDialog;
         playTween.includeChildren = true;
         playTween.resetOnPlay = true;
@@ -388,7 +390,7 @@ namespace Zentenix {
         // The confirmation gets the same lists this panel edits, in the order the parameter and
         // ability buttons use.
         DebutConfirmDialog.GetComponent<OriginalDebutConfirmationDialog>().SetParameter(playerInfo, addPointList, addAbilityList);
-        var playTween = BonusDecideButton.gameObject.AddComponent<UIPlayTween>();
+        var playTween = GetDecideTween();
         playTween.tweenTarget = DebutConfirmDialog;
         playTween.includeChildren = true;
         playTween.resetOnPlay = true;
@@ -401,7 +403,7 @@ namespace Zentenix {
     private void OnRestDecide() {
       DebutConfirmDialog.SetActive(true);
       DebutConfirmDialog.GetComponent<OriginalDebutConfirmationDialog>().SetParameter(playerInfo, addPointList, addAbilityList);
-      var playTween = BonusDecideButton.gameObject.AddComponent<UIPlayTween>();
+      var playTween = GetDecideTween();
       playTween.tweenTarget = DebutConfirmDialog;
       playTween.includeChildren = true;
       playTween.resetOnPlay = true;
@@ -415,6 +417,13 @@ namespace Zentenix {
     private void OnRestCancel() {
       RestPointDialog.SetActive(false);
       SeHandler.Instance.Play(SystemSeID.Cancel);
+    }
+
+    private UIPlayTween GetDecideTween() {
+      if (decideTween == null) {
+        decideTween = BonusDecideButton.gameObject.AddComponent<UIPlayTween>();
+      }
+      return decideTween;
     }
 
     private void OnCostSelect(int slot) {
@@ -638,6 +647,14 @@ namespace Zentenix {
         });
         while (!isLoaded) {
           yield return null;
+        }
+        if (newPlayerCost < 0) {
+          foreach (ScratchButton btn in ScratchButtons) {
+            btn.button.isEnabled = true;
+          }
+          ScratchDecideButton.isEnabled = (slot > 0);
+          ScratchPassButton.isEnabled = true;
+          yield break;
         }
       }
       else {
