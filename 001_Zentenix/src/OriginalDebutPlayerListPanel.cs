@@ -268,6 +268,7 @@ namespace Zentenix
         {
             this.originalInfomation = infomation;
             SetActivePlayerList();
+            listViewType = 0;
 
             ProfileRoot.SetActive(false);
         }
