@@ -496,15 +496,21 @@ namespace Zentenix
 
 			//  通信
 			bool isLoaded = false;
-			// The callback runs on both success and failure, so the flow continues to the refresh
-			// and result dialog even after an error status.
+			bool isRecovered = false;
+			// The callback runs on both success and failure; after an error status the flow
+			// stops here without the refresh and result dialog.
 			RequestRecoverOriginalPlayerStamina(originalPlayerId, recoverType, (response) =>
 			{
+				isRecovered = (response.status == 0);
 				isLoaded = true;
 			});
 			while (!isLoaded)
 			{
 				yield return null;
+			}
+			if (!isRecovered)
+			{
+				yield break;
 			}
 
 			// With no scene worker found, no result dialog is shown.
