@@ -295,8 +295,6 @@ public class OriginalTopPanel : UIElement
                 SetWildCard(TextWildCard.W145, Zentenix.TimeUtility.TimeSpanToStr(tsct, forceHour: false, useDayFromat: false));
                 LeftChanceTime.text = GetText(TextId.ORIGINAL_CHANCE_TIME_REMAIN_WC);
 
-                restTimers.Add(tsct.TotalSeconds);
-
                 SetTrainingInfo(i, originalInfo.trainingPlayers[i]);
             }
         }
@@ -364,8 +362,6 @@ public class OriginalTopPanel : UIElement
                     StaminaGauges[idx].recoveryTime.text = GetText(TextId.ORIGINAL_RECOVERY_TIME_WC);
 
                     restTimers.Add(ts.TotalSeconds);
-
-                    restTimers.Add(0f);
                 }
             }
             else
@@ -374,7 +370,6 @@ public class OriginalTopPanel : UIElement
                 SetWildCard(TextWildCard.W156, TimeUtility.TimeSpanToStr(TimeSpan.FromSeconds(0f), forceHour: true, useDayFromat: false));
                 StaminaGauges[idx].recoveryTime.text = GetText(TextId.ORIGINAL_RECOVERY_TIME_WC);
 
-                restTimers.Add(0f);
                 restTimers.Add(0f);
             }
 
