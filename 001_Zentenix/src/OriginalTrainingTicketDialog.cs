@@ -263,17 +263,23 @@ public class OriginalTrainingTicketDialog : UIElement
     private IEnumerator OnUseTrainingTicket()
     {
         bool isLoaded = false;
-        // On an error status afterValue and maxValue keep their previous values, yet the result
-        // view is still shown.
+        bool isSuccess = false;
+        // On an error status afterValue and maxValue keep their previous values, so the result
+        // view is not shown.
         RequestRecoverOriginalPlayerTrainingCount(originalPlayerId,
             (res) =>
             {
+                isSuccess = res.status == (int)Define.ErrorCode.StatusCode.Ok;
                 isLoaded = true;
             }
         );
         while (!isLoaded)
         {
             yield return null;
+        }
+        if (!isSuccess)
+        {
+            yield break;
         }
 
         OriginalSceneWorker sceneWorker = SceneManager.FindWorker<OriginalSceneWorker>();
