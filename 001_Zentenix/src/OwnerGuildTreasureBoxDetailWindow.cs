@@ -164,8 +164,8 @@ namespace Zentenix
 
 			m_gaugeController.Set(m_getGuildTresureBoxResponse.progress, m_getGuildTresureBoxResponse.progressMax);
 
-			// This object is always hidden, whatever the progress.
-			m_allOpenGameObject.SetActive(false);
+			// This object is shown only once the progress reaches its maximum.
+			m_allOpenGameObject.SetActive(m_getGuildTresureBoxResponse.progress >= m_getGuildTresureBoxResponse.progressMax);
 
 			base.Open();
 		}
