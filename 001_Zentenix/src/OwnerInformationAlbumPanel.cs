@@ -297,12 +297,16 @@ namespace Zentenix
 		{
 			selectTab = select;
 			List<PlayerSpec> playerSpecs = MonoBehaviourSingleton<ApplicationModel>.Instance.GetPlayerSpecList();
+			if (playerSpecs == null)
+			{
+				return;
+			}
 			// Revival and legend categories list in card id order; ids are subtracted, so a later
 			// id sorts later.
 			if (drumrollSelectIndex == teamIndexRevival || drumrollSelectIndex == teamIndexLegend)
 			{
 				// The sort works on the list returned by GetPlayerSpecList and reorders it in
-				// place, before the null check further down.
+				// place.
 				playerSpecs.Sort((PlayerSpec a, PlayerSpec b) => a.CardId - b.CardId);
 			}
 			else if(drumrollSelectIndex == teamIndexSpecial)
