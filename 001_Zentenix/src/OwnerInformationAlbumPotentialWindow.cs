@@ -283,6 +283,7 @@ namespace Zentenix
 				{
 					this.potentialCloseButton.PlayAnimation( AnimationOrTween.Trigger.OnClick );
 					this.potentialPanelVisible = false;
+					this.albumOpenButton.PlayAnimation( AnimationOrTween.Trigger.OnClick );
 				}
 			}
 		}
