@@ -1380,6 +1380,7 @@ namespace Zentenix
 				setFollowNum(res.follow_num, res.follower_num, parameter.is_npc);
 				//フォローステータスの更新
 				setFollowIcon((CommonDefine.FollowStatus)res.follow_status, parameter.is_npc, parameter.is_own);
+				setFollowButton((CommonDefine.FollowStatus)res.follow_status, parameter.is_npc, parameter.is_own);
 
 				// 共通処理(表示の更新する)
 				PostCue (new FriendCue (Cue.Category.UI, FriendCue.Id.RequestUpdateList));
@@ -1407,6 +1408,7 @@ namespace Zentenix
 				setFollowNum(res.follow_num, res.follower_num, parameter.is_npc);
 				//フォローステータスの更新
 				setFollowIcon((CommonDefine.FollowStatus)res.follow_status, parameter.is_npc, parameter.is_own);
+				setFollowButton((CommonDefine.FollowStatus)res.follow_status, parameter.is_npc, parameter.is_own);
 
 				// 共通処理(表示の更新する)
 				PostCue (new FriendCue (Cue.Category.UI, FriendCue.Id.RequestUpdateList));
