@@ -138,7 +138,7 @@ namespace Zentenix
                 holdNum = record.holdNum;
                 saveNum = record.saveNum;
                 inningNum = record.inningNum;
-                strikeoutNum = record.storenNum;
+                strikeoutNum = record.strikeoutNum;
                 earnedRunAverage = record.earnedRunAverage;
                 fieldingChanceNum = record.fieldingChanceNum;
                 stabbingNum = record.stabbingNum;
