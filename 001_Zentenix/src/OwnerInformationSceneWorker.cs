@@ -347,7 +347,7 @@ namespace Zentenix
 				side_panels.record.Disable();
 
 				PostCue(new OwnerInformationCue(Cue.Category.UI, OwnerInformationCue.Id.CloseMenu));
-				albumPotentialWindow.SetSidebar(false);
+				if (albumPotentialWindow != null) albumPotentialWindow.SetSidebar(false);
 			}
 		}
 
@@ -366,7 +366,7 @@ namespace Zentenix
 				StartCoroutine(CoOpenRecord());
 
 				PostCue(new OwnerInformationCue(Cue.Category.UI, OwnerInformationCue.Id.CloseMenu));
-				albumPotentialWindow.SetSidebar(false);
+				if (albumPotentialWindow != null) albumPotentialWindow.SetSidebar(false);
 			}
 		}
 		//--------------------------------------------------------
@@ -385,7 +385,7 @@ namespace Zentenix
 				StartCoroutine(CoOpenTitle());
 
 				PostCue(new OwnerInformationCue(Cue.Category.UI, OwnerInformationCue.Id.CloseMenu));
-				albumPotentialWindow.SetSidebar(false);
+				if (albumPotentialWindow != null) albumPotentialWindow.SetSidebar(false);
 			}
 		}
 		//--------------------------------------------------------
@@ -406,7 +406,7 @@ namespace Zentenix
 				panels.orderPanel.Enable(MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, 0, true, false, side_panels.owner.teamLogo);
 
 				PostCue(new OwnerInformationCue(Cue.Category.UI, OwnerInformationCue.Id.CloseMenu));
-				albumPotentialWindow.SetSidebar(false);
+				if (albumPotentialWindow != null) albumPotentialWindow.SetSidebar(false);
 
 				// The tutorial hint starts only when the check reports it has not been shown yet.
 				if (FirstDescriptionHelper.FirstDescriptionCheck(CommonDefine.SecretaryDescription.OWNERINFO_ORDER))
@@ -431,7 +431,7 @@ namespace Zentenix
 
 				PostCue(new OwnerInformationCue(Cue.Category.UI, OwnerInformationCue.Id.CloseMenu));
 				// Only the album tab shows the potential sidebar. Every other tab hides it.
-				albumPotentialWindow.SetSidebar(true);
+				if (albumPotentialWindow != null) albumPotentialWindow.SetSidebar(true);
 
 				// The album hint follows the same first-time-only check as the order hint.
 				if (FirstDescriptionHelper.FirstDescriptionCheck(CommonDefine.SecretaryDescription.OWNERINFO_ALBUM))
