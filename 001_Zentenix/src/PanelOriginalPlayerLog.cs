@@ -253,7 +253,7 @@ namespace Zentenix
 			NGUITools.SetActive(resultPitcher, !isActiveFielderResult);
 
 			ui.labelName.text			= data.ropInfo.playerInfo.familyName + " " + data.ropInfo.playerInfo.firstName;
-			ui.labelNameKana.text		= data.ropInfo.playerInfo.firstNameKana + " " + data.ropInfo.playerInfo.firstNameKana;
+			ui.labelNameKana.text		= data.ropInfo.playerInfo.familyNameKana + " " + data.ropInfo.playerInfo.firstNameKana;
 
 			if(isActiveFielderResult)
 			{
