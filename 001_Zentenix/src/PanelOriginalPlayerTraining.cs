@@ -288,11 +288,13 @@ namespace Zentenix {
 		}
 		
 		private void updateUI() {
-			OriginalPlayerGaugeHelper.SetGaugeParameters( _data.playerInfoEx, 
-				PlayerType.GetTypeByPosition( _data.opdevInfo.playerInfo.mainPosition ), 
-				itemHolder.prefabs.paramStocker, ui.gauges, null );
-			
-			UIAbilityHelper.SetParameters( _data.playerInfoEx, ui.abilities, itemHolder.prefabs.cardDefines, itemHolder.prefabs.paramStocker );
+			if (_data.playerInfoEx != null) {
+				OriginalPlayerGaugeHelper.SetGaugeParameters( _data.playerInfoEx, 
+					PlayerType.GetTypeByPosition( _data.opdevInfo.playerInfo.mainPosition ), 
+					itemHolder.prefabs.paramStocker, ui.gauges, null );
+				
+				UIAbilityHelper.SetParameters( _data.playerInfoEx, ui.abilities, itemHolder.prefabs.cardDefines, itemHolder.prefabs.paramStocker );
+			}
 			
 			ui.labelLimitStaminaNumerator.text = _data.opdevInfo.restTrainingNum.ToString();
 
