@@ -480,11 +480,13 @@ namespace Zentenix
 			setProfileResponse = response;
 
 			// Copies the working values into the shared data and tells the scene to update. This
-			// runs for error responses too.
-			_data.opdevInfo.playerInfo = OriginalPlayerInfoConverter.Clone(_inputOpInfo);
-			PostCue(new OriginalPlayerCue(Cue.Category.UI, OriginalPlayerCue.Id.UpdateDevelopInfo).With(_data.opdevInfo));
-			// Cleared after one save. Editing or saving again needs SetData to run first.
-			_inputOpInfo = null;
+			// is skipped when the save is rejected, so the working copy stays for another try.
+			if (response.result != (int)Zentenix.Define.CommonDefine.ProtocolResult.LOGIC_ERROR) {
+				_data.opdevInfo.playerInfo = OriginalPlayerInfoConverter.Clone(_inputOpInfo);
+				PostCue(new OriginalPlayerCue(Cue.Category.UI, OriginalPlayerCue.Id.UpdateDevelopInfo).With(_data.opdevInfo));
+				// Cleared after one save. Editing or saving again needs SetData to run first.
+				_inputOpInfo = null;
+			}
 		}
 
 		private IEnumerator SetOriginalPlayerImageRequest()
