@@ -222,7 +222,7 @@ namespace Zentenix
 				week = selectedDay;
 			}
 			selectedInfoSplit = split;
-			if (dataList.TeamScoreDataList[selectedInfoType, split].teamResultList != null)
+			if (dataList.TeamScoreDataList[selectedInfoType, split] != null && dataList.TeamScoreDataList[selectedInfoType, split].teamResultList != null)
 			{
 				teamScore.SetData(resultList: dataList.TeamScoreDataList[selectedInfoType, selectedInfoSplit].teamResultList, type: (InfoType)selectedInfoType, isSort: false, sort: -1, isFirst: false, isData: false);
 			}
@@ -294,7 +294,7 @@ namespace Zentenix
 				week = selectedDay;
 			}
 			selectedInfoType = type;
-			if (dataList.PlayerScoreDataList[selectedInfoType, selectedInfoSplit].playerResultList != null)
+			if (dataList.PlayerScoreDataList[selectedInfoType, selectedInfoSplit] != null && dataList.PlayerScoreDataList[selectedInfoType, selectedInfoSplit].playerResultList != null)
 			{
 				playerScore.SetData(resultList: dataList.PlayerScoreDataList[selectedInfoType, selectedInfoSplit].playerResultList, type: (InfoType)type, isAltLogo: selectedTeamId, teamLogoList: teamLogoList, isSort: false, sort: -1, isFirst: false, isData: false);
 			}
