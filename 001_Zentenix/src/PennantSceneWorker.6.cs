@@ -276,11 +276,13 @@ namespace Zentenix
 				}
 				else
 				{
+					SystemDialogManager.Instance.ShowServerError(res.status);
+					return;
 				}
 
-				// The list is rebuilt and the ranking panel is filled whatever the status was,
-				// except for ERR_NOT_DOUKO_GAME, which runs OnReceivedUnknownGame before this
-				// code. Other errors show no dialog here.
+				// The list is rebuilt and the ranking panel is filled on success and on
+				// ERR_NOT_DOUKO_GAME, which runs OnReceivedUnknownGame before this
+				// code. Other errors show a dialog and stop here.
 				teamRankDataList.Clear();
 
 				for (int i = 0; i < res.teamRankData.Count; i++)
