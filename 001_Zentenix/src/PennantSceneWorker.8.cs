@@ -454,9 +454,9 @@ namespace Zentenix
             component.includeChildren = true;
             component.tweenTarget = go;
             component.tweenGroup = (int) tweenGroup;
-            // After the forward play the target is disabled. resetIfDisabled restarts the tween
-            // from the beginning the next time it runs on a disabled target.
-            component.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterForward;
+            // After the forward play the target is disabled, except after a fade-in. resetIfDisabled
+            // restarts the tween from the beginning the next time it runs on a disabled target.
+            component.disableWhenFinished = (tweenGroup == Zentenix.Pennant.PennantSceneAnimationType.FadeIn) ? AnimationOrTween.DisableCondition.DoNotDisable : AnimationOrTween.DisableCondition.DisableAfterForward;
             component.resetIfDisabled = true;
             component.Play(true);
             return component;
