@@ -211,6 +211,7 @@ namespace Zentenix {
 		void FillMiniCard() {
 			// Walks all nine batting slots, indices 0..8; team.Player, CardPlaces, ChangeMark and
 			// Widgets.Position must each hold at least nine entries.
+			dropTable.Clear();
 			for (int i = 0; i<=8; i++) {
 				var idset = team.Player[i];
 				
@@ -561,8 +562,8 @@ namespace Zentenix {
 			}
 		}
 		if ( team != null ) {
-			// Rebuilds all cards so flags show, though the dropTable entries are added again for
-			// the new card objects.
+			// Rebuilds all cards so flags show; dropTable is cleared and filled again with the new
+			// card objects.
 			FillMiniCard();
 		}
 	}
