@@ -452,21 +452,27 @@ public class PlayerOrderChangePlayerPanel : UIElement, ICueReceiver<TeamOrganiza
         SelectPlayerList.ChangeLeader(playerInfo);
 
         if (selectedAfterPlayer != null) {
-            // This branch reads targetPlayer.playerInfo directly, so it expects the target slot to
-            // be filled whenever a new player has been picked.
+            // The target slot may be empty when a new player has been picked, so targetPlayer is
+            // only written when it is set.
             selectedAfterPlayer.playerInfo.isLeader = 0;
-            targetPlayer.playerInfo.isLeader = 0;
+            if (targetPlayer != null) {
+                targetPlayer.playerInfo.isLeader = 0;
+            }
 
             if (selectedAfterPlayer.playerInfo.playerId == playerInfo.playerId) {
                 selectedAfterPlayer.playerInfo.isLeader = 1;
             }
-            if (targetPlayer.playerInfo.playerId == playerInfo.playerId) {
+            if (targetPlayer != null && targetPlayer.playerInfo.playerId == playerInfo.playerId) {
                 targetPlayer.playerInfo.isLeader = 1;
             }
             team.SetPlayerInfoTable(selectedAfterPlayer.playerInfo);
-            team.SetPlayerInfoTable(targetPlayer.playerInfo);
+            if (targetPlayer != null) {
+                team.SetPlayerInfoTable(targetPlayer.playerInfo);
+            }
             team.SetLeader(selectedAfterPlayer.playerInfo, selectedAfterPlayer.playerInfo.isLeader == 1);
-            team.SetLeader(targetPlayer.playerInfo, targetPlayer.playerInfo.isLeader == 1);
+            if (targetPlayer != null) {
+                team.SetLeader(targetPlayer.playerInfo, targetPlayer.playerInfo.isLeader == 1);
+            }
         } else {
             if (targetPlayer == null) {
                 return;
