@@ -97,6 +97,7 @@ namespace Zentenix {
 
             // ボタン
             UIButton[] listButton = new UIButton[] {
+                Buttons.Fielder,
                 Buttons.RotationChange,
                 Buttons.RotationChangeBack,
             };
