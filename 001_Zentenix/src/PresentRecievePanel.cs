@@ -115,9 +115,9 @@ namespace Zentenix
 		/// </summary>
 		private void PanelItemSet(List<PresentBoxInfo> presentBoxInfo)
 		{
-			// Counts only the overPossesion entries greater than zero. For [5, 0, 9] the count is
-			// 2.
-			var recieveByOver = resultInfo.overPossesion.Where(c => c > 0).Count();
+			// Counts only the presents whose id is not listed in overPossesion, i.e. those
+			// actually received.
+			var recieveByOver = presentBoxInfo.Count(p => !resultInfo.overPossesion.Contains(p.presentId));
 			SetWildCard(TextWildCard.CARD_TOTAL, recieveByOver.ToString());
 			recieveNum.text = GetText(TextId.PRESENT_RECIEVE_CARD_TOTAL);
 
