@@ -463,6 +463,9 @@ namespace Zentenix
 						// ones reported.
 						responseAll.pointInfo = response.pointInfo;
 						responseAll.overPossesion.AddRange(response.overPossesion);
+						if (response.status != (int)ErrorCode.StatusCode.NORMAL) {
+							responseAll.status = response.status;
+						}
 					} else {
 						MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError(response.status);
 						isAborted = true;
@@ -471,6 +474,10 @@ namespace Zentenix
 				// Batches are sent one after another. Each request is awaited before the next is
 				// built.
 				yield return ProtocolManager.Request(service, -1f);
+			}
+			if (isAborted) {
+				WindowManager.InputGuard(false);
+				yield break;
 			}
 
 			// The merged response from every batch is reported, not any single server response.
