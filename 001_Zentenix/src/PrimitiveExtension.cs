@@ -136,7 +136,7 @@ namespace Zentenix
 			
 			foreach ( var item in list )
 			{
-				AppendLineFeed( sb, item.ToString() );
+				AppendLineFeed( sb, Convert.ToString( item ) );
 			}
 			
 			return sb.ToString();
