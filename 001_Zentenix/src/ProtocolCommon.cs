@@ -336,11 +336,15 @@ namespace Zentenix
 				return null;
 			}
 			// Either one team id or exactly one per player is required. A single team id with
-			// several players passes this check, but teamIds[i] below then only works for i = 0,
-			// so more than one player would fail at that index.
+			// several players is expanded below to one team id per player.
 			if ((teamIds.Count > 1) && (teamIds.Count != playerIds.Count))
 			{
 				return null;
+			}
+			if (teamIds.Count == 1)
+			{
+				long singleTeamId = teamIds[0];
+				teamIds = playerIds.Select((_player) => singleTeamId).ToList();
 			}
 			// Each player id is paired with the team id at the same index to build the request
 			// entries.
@@ -437,7 +441,7 @@ namespace Zentenix
 			{
 				return null;
 			}
-			service.request.getPlayers = playerIds.Select((player, i) => new ComGetPlayerInfo { playerId = player, teamId = teamIds[i] }).ToList();
+			service.request.getPlayers = playerIds.Select((player, i) => new ComGetPlayerInfo { playerId = player, teamId = teamIds[(teamIds.Count > 1) ? i : 0] }).ToList();
 			ProtocolManager.Request( service );
 			service.onReceiveResponse += ( s ) =>
 			{
