@@ -304,7 +304,7 @@ namespace Zentenix
 							SceneManager.ResetScene(ScenePattern.Login);
 						}, false, false);
 
-					yield break;
+					break;
 				}
 
 				var headers = CreateHeader();
@@ -502,7 +502,7 @@ namespace Zentenix
 								SceneManager.ResetScene(ScenePattern.Login);
 							}, false, false);
 
-						yield break;
+						break;
 					}
 					service.ReceiveResponse();
 				}
