@@ -46,14 +46,16 @@ namespace Zentenix
 		public void OnReceivedCue_DetailPanelOpen(QuestCue cue)
 		{
 			QuestCue.QuestDetailParam questDetailParam = (QuestCue.QuestDetailParam)cue.parameter;
-			// Icons are only ever turned on here; nothing in this class turns the other one off.
+			// The icon matching the quest type is turned on and the other one off.
 			if (questDetailParam.type == Zentenix.Quest.QuestType.Rookie)
 			{
 				rookieIcon.SetActive(true);
+				detailIcon.SetActive(false);
 			}
 			else
 			{
 				detailIcon.SetActive(true);
+				rookieIcon.SetActive(false);
 			}
 			captionLabel.text = questDetailParam.questTitle;
 			explanationLabel.text = questDetailParam.questDetail;
