@@ -315,7 +315,8 @@ namespace Zentenix
 						if (rod.ex_player.playerInfo.IsOriginal())
 						{
 							// A limit counter is incremented as soon as the player passes the
-							// limit check, before the duplicate check below.
+							// limit check, before the duplicate check below, which takes a
+							// legend's count back when it fails.
 							if (IsOverOriginalPlayerCount())
 							{ // 規定数を超えるため、この選手は採用しない
 								continue;
@@ -340,7 +341,14 @@ namespace Zentenix
 					}
 
 					// 代表と現時点の編成における同一カードのチェック
-					if (!CheckDuplicateEntry(rod)) continue;
+					if (!CheckDuplicateEntry(rod))
+					{
+						if (teamInfo.CurrentTeam == 0 && rod.ex_player.playerInfo.IsLegend())
+						{
+							legendPlayerCount--;
+						}
+						continue;
+					}
 
 					rod.isAssigned = true;
 					resultOrder[pos] = rod;
@@ -392,11 +400,19 @@ namespace Zentenix
 					}
 
 
-					if (!CheckDuplicateEntry(posData)) continue;
+					if (!CheckDuplicateEntry(posData))
+					{
+						if (teamInfo.CurrentTeam == 0 && posData.ex_player.playerInfo.IsLegend())
+						{
+							legendPlayerCount--;
+						}
+						continue;
+					}
 
 					posData.isAssigned = true;
 					resultOrder[pos] = posData;
 					setOrderList.Add(posData);
+					break;
 				}
 			}
 
@@ -585,9 +601,16 @@ namespace Zentenix
 			Dictionary<DefensePosition, RandomOrganizationData> _resultOrder = new Dictionary<DefensePosition, RandomOrganizationData>(resultOrder);
 
 			List<RandomOrganizationData> _setOrderList = new List<RandomOrganizationData>(setOrderList);
-			// PersonalIds are rebuilt during this pass: kept players re-register when no
-			// replacement exists, and new players register when placed.
+			// PersonalIds are rebuilt during this pass: locked players re-register first, kept
+			// players when no replacement exists, and new players when placed.
 			personalIds.Clear();
+			foreach (RandomOrganizationData locked in resultOrder.Values)
+			{
+				if (locked.isLockPlayer && !setOrderList.Contains(locked))
+				{
+					CheckDuplicateEntry(locked);
+				}
+			}
 			foreach (RandomOrganizationData assignedPlayer in _setOrderList)
 			{
 				foreach (KeyValuePair<DefensePosition, RandomOrganizationData> item in _resultOrder)
