@@ -130,7 +130,7 @@ namespace Zentenix
 				{
 					// Run edits tmpTeam in place; false means no lineup could be built and leads
 					// to the failure dialog.
-					if (randomOrganization.Run(tmpTeam, RandomOrganizationBase.EmphasisType.Fileder))
+					if (randomOrganization != null && randomOrganization.Run(tmpTeam, RandomOrganizationBase.EmphasisType.Fileder))
 					{
 						StartCoroutine(CoOpen(Buttons.Blow));
 						SetConfirmWindow(Buttons.Blow);
@@ -149,7 +149,7 @@ namespace Zentenix
 				// 守備重視の編集
 				StartCoroutine(CoFixPlayer(defaultTeam, delegate ()
 				{
-					if (randomOrganization.Run(tmpTeam, RandomOrganizationBase.EmphasisType.Pitcher))
+					if (randomOrganization != null && randomOrganization.Run(tmpTeam, RandomOrganizationBase.EmphasisType.Pitcher))
 					{
 						StartCoroutine(CoOpen(Buttons.Defense));
 						SetConfirmWindow(Buttons.Defense);
@@ -168,7 +168,7 @@ namespace Zentenix
 				// スタメンに合わせた編集
 				StartCoroutine(CoFixPlayer(defaultTeam, delegate ()
 				{
-					if (randomOrganization.Run(tmpTeam, (Define.Player.TeamNo)ApplicationModel.Instance.teamInfo.fanTeamId))
+					if (randomOrganization != null && randomOrganization.Run(tmpTeam, (Define.Player.TeamNo)ApplicationModel.Instance.teamInfo.fanTeamId))
 					{
 						StartCoroutine(CoOpen(Buttons.FanTeam));
 						SetConfirmWindow(Buttons.FanTeam);
@@ -296,7 +296,7 @@ namespace Zentenix
 				ProtocolServiceBridge bridge;
 				// Team 3 uses the event-specific pitcher request; every other team uses the mini
 				// list.
-				if (sceneWorker.Team.CurrentTeam == 3)
+				if (sceneWorker != null && sceneWorker.Team.CurrentTeam == 3)
 				{
 					var request1 = ProtocolCommon.GetGvgPitchers(sceneWorker.Team.Gvg.EventId, response =>
 					{
@@ -325,7 +325,7 @@ namespace Zentenix
 				// After a day change the response is applied again to the list.
 				if (dailyProcess == TeamOrganizationSceneWorker.DailyProcess.DayChange)
 				{
-					if (sceneWorker.Team.CurrentTeam == 3)
+					if (sceneWorker != null && sceneWorker.Team.CurrentTeam == 3)
 					{
 						defaultTeam.UpdatePitcherList(bridge.service.responseObject as GetGvgPitchers.Response);
 					}
@@ -344,7 +344,7 @@ namespace Zentenix
 			if (defaultTeam.FielderList == null || defaultTeam.FielderList.Count < 9)
 			{
 				ProtocolServiceBridge bridge;
-				if (sceneWorker.Team.CurrentTeam == 3)
+				if (sceneWorker != null && sceneWorker.Team.CurrentTeam == 3)
 				{
 					var request2 = ProtocolCommon.GetGvgFielders(sceneWorker.Team.Gvg.EventId, response =>
 					{
@@ -370,7 +370,7 @@ namespace Zentenix
 				var dailyProcess = (TeamOrganizationSceneWorker.DailyProcess)task.Result;
 				if (dailyProcess == TeamOrganizationSceneWorker.DailyProcess.DayChange)
 				{
-					if (sceneWorker.Team.CurrentTeam == 3)
+					if (sceneWorker != null && sceneWorker.Team.CurrentTeam == 3)
 					{
 						defaultTeam.UpdateFielderList(bridge.service.responseObject as GetGvgFielders.Response);
 					}
