@@ -276,8 +276,8 @@ namespace Zentenix
 
                 foreach (var result in results) {
                     // Innings are summed in the x.1/x.2 thirds notation, so 5.2 + 3.2 gives 8.4,
-                    // and RoundInningCount brings it back into that notation afterwards.
-                    pitcherResultsTotal.pitchingtime += result.pitchingtime;
+                    // and RoundInningCount brings it back into that notation after each addition.
+                    pitcherResultsTotal.pitchingtime = RoundInningCount(pitcherResultsTotal.pitchingtime + result.pitchingtime);
                     pitcherResultsTotal.hitsAllowed += result.hitsAllowed;
                     pitcherResultsTotal.lost += result.lost;
                     pitcherResultsTotal.earned += result.earned;
