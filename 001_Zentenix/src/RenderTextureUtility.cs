@@ -75,6 +75,12 @@ namespace Zentenix
 
 			// The render texture is always full size; only the lower-left size.x by size.y block
 			// is read back.
+			if (rt != null)
+			{
+				cam.targetTexture = null;
+				if (RenderTexture.active == rt) RenderTexture.active = null;
+				DestroyImmediate(rt);
+			}
 			rt = new RenderTexture(MAX_WIDTH, MAX_HEIGHT, 32);
 			cam.targetTexture = rt;
 			yield return new WaitForSeconds(0.1f);
