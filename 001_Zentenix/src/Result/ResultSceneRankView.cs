@@ -162,10 +162,13 @@ namespace Zentenix.Result
         /// </summary>
         private void ClearList()
         {
-            // Destroy is deferred to end of frame, so old children still exist while the new ones
-            // are added in the same call.
-            foreach (Transform tran in scrollView.gameObject.transform)
+            // Destroy is deferred to end of frame, so old children are detached first and are not
+            // laid out with the new ones added in the same call.
+            Transform parent = scrollView.gameObject.transform;
+            for (int i = parent.childCount - 1; i >= 0; i--)
             {
+                Transform tran = parent.GetChild(i);
+                tran.parent = null;
                 Destroy(tran.gameObject);
             }
         }
