@@ -734,10 +734,16 @@ namespace Zentenix
 			GetUnknownGames.Response creR = new GetUnknownGames.Response();
 			creR.status = response.status;
 			creR.total = response.total;
-			creR.pennantRankingList = new List<PennantRankingList>(response.pennantRankingList);
+			creR.pennantRankingList = response.pennantRankingList != null ? new List<PennantRankingList>(response.pennantRankingList) : new List<PennantRankingList>();
 			creR.pennantRankingBefore = new PennantRankingList();
-			creR.pennantRankingBefore.leagueRank = response.pennantRankingBefore.leagueRank;
-			creR.pennantRankingBefore.pennantRankings = new List<PennantRanking>(response.pennantRankingBefore.pennantRankings);
+			if (response.pennantRankingBefore != null)
+			{
+				creR.pennantRankingBefore.leagueRank = response.pennantRankingBefore.leagueRank;
+				if (response.pennantRankingBefore.pennantRankings != null)
+				{
+					creR.pennantRankingBefore.pennantRankings = new List<PennantRanking>(response.pennantRankingBefore.pennantRankings);
+				}
+			}
 			if (!(creR.pennantRankingList.IsNullOrEmpty()))
 			{
 				PennantRankingList tempLog = creR.pennantRankingList[0];
@@ -2520,13 +2526,12 @@ namespace Zentenix
 
 		private IEnumerator OnReceived_ConfirmedChampion(GameResultCue cue)
 		{
-			// Accepts an int or long parameter, but unboxing an int straight to long throws
-			// InvalidCastException.
+			// Accepts an int or long parameter, converted to long.
 			if (!(cue.parameter is long) && !(cue.parameter is int))
 			{
 				yield break;
 			}
-			long gameId = (long)cue.parameter;
+			long gameId = System.Convert.ToInt64(cue.parameter);
 			long winTeamId = gameResultList.Find(x => x.gameId == gameId).winTeamId;
 			
 			// Each champion game updates the win count once, even if its cue arrives again.
@@ -2565,7 +2570,7 @@ namespace Zentenix
 			{
 				return;
 			}
-			long gameId = (long)cue.parameter;
+			long gameId = System.Convert.ToInt64(cue.parameter);
 			
 			UpdateInfo(gameId);
 		}
