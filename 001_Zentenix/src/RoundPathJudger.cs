@@ -829,11 +829,15 @@ namespace Zentenix
                 for (int j = x; j >= 0; j--)
                 {
                     DrawnPath path = map[bx + j, by + i] as DrawnPath;
-                    // Tiles already holding this result keep their list untouched by unlinking;
+                    // Tiles already holding this result leave their old list without unlinking it;
                     // others drop their old group first.
                     if (path.MultiLine.Pattern != table.ResultPattern)
                     {
                         UnlinkDrawnPath(path);
+                    }
+                    else
+                    {
+                        path.MultiLine.LinkList.Remove(path);
                     }
                     list.Add(path);
                     path.MultiLine.Pattern = table.ResultPattern;
