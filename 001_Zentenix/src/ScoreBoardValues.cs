@@ -1230,7 +1230,8 @@ namespace Zentenix
 				else
 				{
 					// The user took part in neither side of a decided game, so no effect plays.
-					// This also returns without calling SetMoveLabelObjects.
+					// The board still goes on to the scrolling records.
+					SetMoveLabelObjects();
 					yield break;
 				}
 
@@ -1792,11 +1793,8 @@ namespace Zentenix
 				}
 			}
 				
-			// Does not return until sceneData is non-null. Callers rely on it being set after this
+			// sceneData may still be null here when the fetch failed. Callers check it after this
 			// coroutine completes.
-			while (sceneData == null){
-				yield return new WaitForFixedUpdate();
-			}
 		}
 
 		public IEnumerator DigestDataCreate()
