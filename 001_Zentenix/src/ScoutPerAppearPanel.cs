@@ -42,7 +42,8 @@ namespace Zentenix
 
 			// The collider and click trigger are added only once per object; later opens reuse
 			// them.
-			if (ScoutManObects[num].GetComponent<BoxCollider> () == null) {
+			m_windowBoxCollider = ScoutManObects[num].GetComponent<BoxCollider> ();
+			if (m_windowBoxCollider == null) {
 				m_windowBoxCollider = ScoutManObects[num].AddComponent<BoxCollider> ();
 				if (m_windowBoxCollider != null) {
 					var widgetBounds = NGUIMath.CalculateRelativeWidgetBounds (ScoutManObects[num].transform, ScoutManObects[num].transform, true);
