@@ -496,16 +496,25 @@ namespace Zentenix
             //ボーナス所持しているID取得
             int bonusId = 0;
             bool isBonusStatusId = false;
-            RequestGetBonusStatusId((response) =>
+            var bonusService = RequestGetBonusStatusId((response) =>
             {
                 bonusId = response.bonusId;
                 isBonusStatusId = true;
             });
-            // The callback fires only on success. If the server returns an error, this loop never
-            // ends, and the open sequence in CoScoutFirstOpen never reaches MainPanelOpen.
+            bonusService.onReceiveResponse += (service1) =>
+            {
+                isBonusStatusId = true;
+            };
+            // The flag is set on both success and error, so this loop always ends and the open
+            // sequence in CoScoutFirstOpen reaches MainPanelOpen.
             while (!isBonusStatusId)
             {
                 yield return null;
+            }
+            // On an error status (its server error is shown) nothing more is requested.
+            if (bonusService.statusCode != (ProtocolStatusCode)Zentenix.Define.ErrorCode.StatusCode.Success)
+            {
+                yield break;
             }
             // A non-zero bonus ID means a bonus is already held, so the leave-bonus info is not
             // requested and stays unset in Scout.
@@ -515,13 +524,17 @@ namespace Zentenix
             }
             bool isSpearLeaveBonusInfo = false;
             BigCardSceneWorker.ClearCachePlayers();
-            RequestGetSpearLeaveBonusInfo((response1) =>
+            var leaveService = RequestGetSpearLeaveBonusInfo((response1) =>
             {
                 isSpearLeaveBonusInfo = true;
                 Scout.SetLeaveBonusInfo(response1);
             });
-            // This loop depends on the success callback in the same way as the one above. An error
-            // response leaves it waiting forever.
+            leaveService.onReceiveResponse += (service1) =>
+            {
+                isSpearLeaveBonusInfo = true;
+            };
+            // As with the loop above, the flag is set on both success and error, so this loop
+            // always ends.
             while (!isSpearLeaveBonusInfo)
             {
                 yield return null;
@@ -931,7 +944,7 @@ namespace Zentenix
         /// <summary>
         /// 離席関係の情報取得
         /// </summary>
-        public void RequestGetSpearLeaveBonusInfo(Action<GetSpearLeaveBonusInfo.Response> onAction)
+        public GetSpearLeaveBonusInfo RequestGetSpearLeaveBonusInfo(Action<GetSpearLeaveBonusInfo.Response> onAction)
         {
             GetSpearLeaveBonusInfo service = new GetSpearLeaveBonusInfo();
             ProtocolManager.Request(service, -1f);
@@ -949,12 +962,14 @@ namespace Zentenix
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError((ProtocolStatusCode)response.status);
                 }
             };
+
+            return service;
         }
 
         /// <summary>
         /// 現在表示しているボーナスのステータスを取得する
         /// </summary>
-        public void RequestGetBonusStatusId(Action<GetBonusStatusId.Response> onAction)
+        public GetBonusStatusId RequestGetBonusStatusId(Action<GetBonusStatusId.Response> onAction)
         {
             GetBonusStatusId service = new GetBonusStatusId();
             ProtocolManager.Request(service, -1f);
@@ -972,6 +987,8 @@ namespace Zentenix
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError((ProtocolStatusCode)response.status);
                 }
             };
+
+            return service;
         }
 
         public GetNewComerScoutInfo RequestGetNewComerScoutInfo(Action onAction = null)
