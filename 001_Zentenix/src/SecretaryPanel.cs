@@ -152,7 +152,7 @@ public class SecretaryPanel : MonoBehaviourExtends
 			SetMessage(message);
 			changeImage(serifList[playingSerif].ImageId);
 			if(onSerifUpdateAction != null)
-			{onSerifUpdateAction(playingSerif, serifList.Count);}
+			{onSerifUpdateAction(playingSerif + 1, serifList.Count);}
 			isClick = false;
 		}
 		else
