@@ -101,7 +101,7 @@ namespace Zentenix
                     skill_data.count = Math.Max(skill_data.count - 1, 0);
                     updateEquipList.Add(skill_data);
                 }
-                else if(equipPropertyList[i].id > 0 && equipPropertyList[i].id != deletePropertyList[i].itemId) {
+                else if(equipPropertyList[i].id > 0 && equipPropertyList[i].id != deletePropertyList[i].id) {
                     updateEquipList.Add(equipPropertyList[i]);
                 }
                 else {
