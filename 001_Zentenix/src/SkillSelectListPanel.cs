@@ -999,14 +999,18 @@ namespace Zentenix
                 OnInitializeItem(itemObj, 0, i);
 
                 TweenPosition tweenPos = itemObj.GetComponent<TweenPosition>();
-                // When the tween is missing, one is added. tweenPos is then pointed at the
-                // prefab's TweenPosition, so from, to and delay below are set on the prefab rather
-                // than on the new component.
+                // When the tween is missing, one is added and given the settings of the
+                // prefab's TweenPosition. from, to and delay below are set on the new component.
                 if( tweenPos == null )
                 {
                     TweenPosition origin = SkillSelectListItem.GetComponent<TweenPosition>();
                     tweenPos = itemObj.AddComponent<TweenPosition>();
-                    tweenPos = origin;
+                    tweenPos.duration = origin.duration;
+                    tweenPos.animationCurve = origin.animationCurve;
+                    tweenPos.method = origin.method;
+                    tweenPos.style = origin.style;
+                    tweenPos.ignoreTimeScale = origin.ignoreTimeScale;
+                    tweenPos.tweenGroup = origin.tweenGroup;
                 }
                 tweenPos.from = new Vector3( 0 , baseY , 0 );
                 tweenPos.to = new Vector3( 0 , -96 * i , 0 );
@@ -1173,7 +1177,7 @@ namespace Zentenix
                 // range) back through the default, which returns the input list unfiltered. It is
                 // the same list object, not a copy.
                 SkillSystem filter = (SkillSystem)0;
-                if( playerInfo.type == 1 )
+                if( playerInfo.type != 1 )
                 {
                     switch( system )
                     {
