@@ -311,8 +311,8 @@ namespace Zentenix {
 		}
 
 		public void Stop(int seId){
-			// Stop is skipped while muted, on the assumption that nothing was started under mute.
-			if(MuteEnabled) return;
+			// While muted, Stop is skipped only when the cue holds no busy slot.
+			if(MuteEnabled && !IsPlaying(seId)) return;
 			if(!SeID.CueInfoDict.ContainsKey(seId)) {
 				Debug.LogError(string.Format("not found seId[{0}]",seId));
 				return;
@@ -649,7 +649,7 @@ namespace Zentenix {
 			BgmCriInfo info;
 			if (BgmIDs.InfoTable.TryGetValue(bgmId, out info))
 			{
-				yield return StartCoroutine(LoadAndInstallBGM(info.CriAwbFilename + "@acb"));
+				yield return StartCoroutine(LoadAndInstallBGM(info.CriAcbFilename + "@acb"));
 				yield return StartCoroutine(LoadAndInstallBGM(info.CriAwbFilename + "@awb"));
 			}
 		}
