@@ -66,6 +66,8 @@ namespace Zentenix
 
 								// For example, with l = 3, "icon_012" gives "012", which becomes
 								// key 12.
+								if (sprite.name.Length < l)
+										continue;
 								string numAlias = sprite.name.Substring(sprite.name.Length - l, l);
 								int alias;
 								if (!int.TryParse(numAlias, out alias))
