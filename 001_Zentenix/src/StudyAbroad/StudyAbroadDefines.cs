@@ -67,7 +67,7 @@ namespace Zentenix.StudyAbroad {
                     } else {
                         // The clamp keeps index 0 at the base y; index 2 uses 1, so the second row
                         // sits 20 below the first (50, then 30).
-                        int firstiNum = i - 1 < 0 ? 0 : i - 1;
+                        int firstiNum = i - 1 < 0 ? 0 : i / 2;
                         objList[i].transform.localPosition = new Vector3( labelPositionBaseX, labelPositionBaseY - ( 20 * firstiNum ), 0 );
                     }
 
