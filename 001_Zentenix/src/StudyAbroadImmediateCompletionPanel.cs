@@ -224,11 +224,11 @@ namespace Zentenix {
             this.isStartingMemberAbroad = isStaritngMember;
 
             // When there are not enough tickets, the shortfall is added to the ball cost and the
-            // ticket count is capped at what is owned. Example: NeedBallCount 10 and 1 ticket
-            // owned gives 10 + (10 - 1) = 19.
+            // ticket count is capped at what is owned. Example: NeedBallCount 10, 3 tickets
+            // needed and 1 ticket owned gives 10 + (3 - 1) = 12.
             if (data.NeedTicketCount > data.TicketInfo.itemNum)
             {
-                data.NeedBallCount += data.NeedBallCount - data.TicketInfo.itemNum;
+                data.NeedBallCount += data.NeedTicketCount - data.TicketInfo.itemNum;
                 data.NeedTicketCount = data.TicketInfo.itemNum;
             }
             // StudyAbroadCondition is looked up again on every call, and it throws if that child
