@@ -114,9 +114,9 @@ public class StudyAbroadInfo
             DateTime bdays = new DateTime(spec.BirthYear, spec.BirthMonth, spec.BirthDay);
             DateTime now = RealServerTime.GetCurrentRealTime();
             int age = now.Year - bdays.Year;
-            // If the birthday is February 29 and the current year is not a leap year, this
-            // constructor throws.
-            DateTime current = new DateTime(now.Year, bdays.Month, bdays.Day);
+            // A February 29 birthday counts as February 28 when the current year is not a leap
+            // year.
+            DateTime current = new DateTime(now.Year, bdays.Month, Math.Min(bdays.Day, DateTime.DaysInMonth(now.Year, bdays.Month)));
             if (current > now) --age;
             playerAge = age;
             playerCost = spec.Cost;
@@ -460,12 +460,11 @@ public class StudyAbroadInfo
 
 
     /// <summary>
-    /// Type ascending, then level ascending. This is not a strict comparison when a.type &gt;
-    /// b.type, since only the levels are compared then.
+    /// Type ascending, then level ascending. Levels are compared only when the types are equal.
     /// </summary>
     private static int CompareByCondition(StudyAbroadCondition a, StudyAbroadCondition b)
     {
-        if (a.type < b.type)
+        if (a.type != b.type)
         {
             return (int)a.type - (int)b.type;
         }
