@@ -446,12 +446,9 @@ namespace Zentenix
                 {
                     miniCard.Widgets.EffectStudyAbroadConstractShortage.SetActive(false);
 
-                    // Enabling here never overrides the MaxDays limit. Without that limit the
-                    // button is left as it was.
-                    if (StudyAbroad.selectDay <= StudyAbroad.studyCenterSpec.MaxDays)
-                    {
-                        buttons.ConfirmButton.isEnabled = true;
-                    }
+                    // Enabling here never overrides the MaxDays limit. A term over that limit
+                    // turns the button off.
+                    buttons.ConfirmButton.isEnabled = StudyAbroad.selectDay <= StudyAbroad.studyCenterSpec.MaxDays;
                 }
             }
 
