@@ -18,10 +18,9 @@ namespace Zentenix {
 
         private void SetUpChangeStatus(PlayerInfo playerInfo) {
             // A player is blocked with two study records, with three or fewer days left, or with a
-            // study still at status 0. Count is read before the null check, so a null list throws
-            // on this line.
+            // study still at status 0. A null list counts as no study records.
             var canDoChange =
-                playerInfo.studyInfoList.Count == 2 ||
+                (playerInfo.studyInfoList != null && playerInfo.studyInfoList.Count == 2) ||
                 playerInfo.remaining <= ContractDay ||
                 (playerInfo.studyInfoList != null ? playerInfo.studyInfoList.Exists(a => a.status == 0) : false);
             ItemSelectFlg = !canDoChange;
@@ -44,7 +43,7 @@ namespace Zentenix {
                 }
             }
 
-            if(playerInfo.studyInfoList.Count > 0) {
+            if(playerInfo.studyInfoList != null && playerInfo.studyInfoList.Count > 0) {
                 NGUITools.SetActive(PlaneIcon, true);
                 StudyCount.text = GetText(TextId.COMM_MULTIPLICATION) + playerInfo.studyInfoList.Count;
             } else {
