@@ -38,7 +38,7 @@ namespace Zentenix
 			// Hide the panel first, then destroy the pack instance so the next open adds a fresh
 			// one.
 			NGUITools.SetActive(gameObject, false);
-			var pack = gameObject.GetComponentInChildren<OnePackOpenValues>();
+			var pack = gameObject.GetComponentInChildren<OnePackOpenValues>(true);
 
 			if (pack != null) {
 				Destroy(pack.gameObject);
