@@ -50,7 +50,7 @@ namespace Zentenix {
 			// not reappear next time.
 			NGUITools.SetActive(gameObject, false);
 
-            OnePackOpenValues pack = gameObject.GetComponentInChildren<OnePackOpenValues>();
+            OnePackOpenValues pack = gameObject.GetComponentInChildren<OnePackOpenValues>(true);
             // 1カード解放演出が残ったら削除
             if (pack != null)
             {
