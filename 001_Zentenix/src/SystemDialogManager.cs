@@ -298,11 +298,16 @@ namespace Zentenix
         /// <param name="auto_new_line">説明文の折り返し狭幅</param>
         private IEnumerator CoShowDialog(SystemErrorDialog.DialogType buttonType, string title, string message, string leftButtonStr, string rightButtonStr, Action<Button> clickAction, bool foreground, bool is_error_dialog, bool auto_new_line = false)
         {
-            // The guard is raised before the dialog exists. It is lowered again only when the open
-            // animation completes.
+            // The guard is raised before the dialog exists. It is lowered again when the open
+            // animation completes, or at once if no dialog could be created.
             WindowManager.InputGuard(true);
 
             SystemErrorDialog dialog = this.ShowErrorDialog();
+            if (dialog == null)
+            {
+                WindowManager.InputGuard(false);
+                yield break;
+            }
 
             if (auto_new_line)
             {
@@ -333,6 +338,11 @@ namespace Zentenix
             WindowManager.InputGuard(true);
 
             SystemErrorDialog dialog = this.ShowErrorDialog();
+            if (dialog == null)
+            {
+                WindowManager.InputGuard(false);
+                yield break;
+            }
 
             if (auto_new_line)
             {
@@ -371,6 +381,11 @@ namespace Zentenix
             WindowManager.InputGuard(true);
 
             SystemErrorDialog dialog = this.ShowErrorDialog();
+            if (dialog == null)
+            {
+                WindowManager.InputGuard(false);
+                yield break;
+            }
 
             if (auto_new_line)
             {
