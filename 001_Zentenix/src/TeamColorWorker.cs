@@ -151,14 +151,32 @@ namespace Zentenix
 			}
 
 			// 延長ボタンを再描画
-			var requestInfo = RequestGetTeamColorInfo(this.teamOrganizationInfo.CurrentTeam);
-			yield return WaitTask (requestInfo);
-			// On a failed info request the coroutine ends here, so the daily-reset check is
-			// skipped and the screen is neither reopened nor shown the confirm dialog.
-			if (!requestInfo.isSuccess) {
-				yield break;
+			if (this.teamOrganizationInfo.CurrentTeam == 3)
+			{
+				var gvgServiceList = new ProtocolServiceList();
+				gvgServiceList.Add(CreateServiceGetGvgTeamColoerSettingInfo());
+				gvgServiceList.Add(new GetTeamColorTickerNum());
+				var gvgMultiApi = ProtocolManager.RequestMulti(gvgServiceList, false);
+				yield return WaitTask (gvgMultiApi);
+				if (!gvgMultiApi.isSuccess) {
+					yield break;
+				}
+				var gvgTeamColoerSettingInfo = (GetGvgTeamColoerSettingInfo.Response)gvgServiceList.GetServiceResponse<GetGvgTeamColoerSettingInfo>();
+				var teamColorTickerNum = (GetTeamColorTickerNum.Response)gvgServiceList.GetServiceResponse<GetTeamColorTickerNum>();
+				// Only the ticket frames and the ticket count are taken, keeping the colours chosen.
+				this.teamColorData.UpdateFrameLimit (new GetTeamColorInfo.Response() { ticket = gvgTeamColoerSettingInfo.ticket, ticketCnt = teamColorTickerNum.ticketNum });
 			}
-			this.teamColorData.UpdateFrameLimit (requestInfo.response);
+			else
+			{
+				var requestInfo = RequestGetTeamColorInfo(this.teamOrganizationInfo.CurrentTeam);
+				yield return WaitTask (requestInfo);
+				// On a failed info request the coroutine ends here, so the daily-reset check is
+				// skipped and the screen is neither reopened nor shown the confirm dialog.
+				if (!requestInfo.isSuccess) {
+					yield break;
+				}
+				this.teamColorData.UpdateFrameLimit (requestInfo.response);
+			}
 
 			// デイリー処理
 			var task = TeamOrganizationSceneWorker.InterruptIfElapseDailyProcess(bridge.result, bridge.status);
