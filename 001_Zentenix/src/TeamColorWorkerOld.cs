@@ -286,6 +286,10 @@ namespace Zentenix
 				yield break;
 			}
 
+			if( !ProtocolCommon.IsStatusOkInTeamOrganization( response.status )){
+				yield break;
+			}
+
 			playersAndTeamColorInfo.players = team.GetPlayerInfoList();
 			playersAndTeamColorInfo.response = response;
 
@@ -361,6 +365,10 @@ namespace Zentenix
 				// dailyProcess of TeamOrganizationWorker is dealing with
 			}else if(dailyResult == TeamOrganizationSceneWorker.DailyProcess.LateAtNight){
 				// 深夜です
+				yield break;
+			}
+
+			if( !ProtocolCommon.IsStatusOkInTeamOrganization( response.status )){
 				yield break;
 			}
 
