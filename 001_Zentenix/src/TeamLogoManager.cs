@@ -485,8 +485,6 @@ namespace Zentenix
             newtex.depth = widget.depth;
             newtex.SetDimensions(widget.width, widget.height);
 
-            if (act != null)
-                act();
             return newtex;
         }
 
