@@ -1714,6 +1714,8 @@ namespace Zentenix
 				Zentenix.ProtocolService.GetEventInfo serviceEventInfo = RequestGetEventInfo ();
 				yield return WaitTask (serviceEventInfo);
 				if (!serviceEventInfo.isSuccess) {
+					task.Result = dailyProcess;
+					task.IsDone = true;
 					yield break;
 				}
 				var eventGroupInfo = serviceEventInfo.response.eventGroupInfo;
@@ -1773,7 +1775,7 @@ namespace Zentenix
 				}
 
 			}
-			// The task is completed on every path except a failed event-info fetch. When no
+			// The task is completed on every path. When no
 			// condition matched, Result stays None and the caller carries on as normal.
 			task.Result = dailyProcess;
 			task.IsDone = true;
