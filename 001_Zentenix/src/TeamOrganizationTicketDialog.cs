@@ -224,14 +224,14 @@ namespace Zentenix
 
 			UIRoot root = NGUITools.FindInParents<UIRoot>(gameObject);
 			Collider collider = root.GetComponent<Collider>();
-			// The root collider is turned back on only when the shop reports success; on failure
-			// it stays disabled.
+			// The root collider is turned back on when the shop reports its result, whether
+			// success or failure.
 			collider.enabled = false;
 			MonoBehaviourSingleton<ShopTsukutamaHelper>.Instance.Open( (bool resultOk) => 
 			{
+				collider.enabled = true;
 				if (resultOk)
 				{
-					collider.enabled = true;
 					switch (param.type)
 					{
 					case TeamOrganizationCue.TicketDialogType.CostUp:
