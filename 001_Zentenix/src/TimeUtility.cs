@@ -68,7 +68,7 @@ namespace Zentenix
 					}
 					else
 					{
-						text = string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
+						text += string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
 					}
 				}
 				else
