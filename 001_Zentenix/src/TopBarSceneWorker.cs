@@ -556,10 +556,11 @@ namespace Zentenix
 
                // The exp animation stops one below the next threshold, e.g. a threshold of 500
                // gives 499, so the bar fills without going over before the level-up event.
-               NewExp = ownerLevel.CurrentExpLimit = relationLevelUpInfoList.Find(x => x.level == ownerLevel.Current + 1 ||
+               var limitInfo = relationLevelUpInfoList.Find(x => x.level == ownerLevel.Current + 1 ||
                                                                                    x.grade == ownerLevel.CurrentGrade + 1 ||
                                                                                    x.grade_level == ownerLevel.CurrentGradeLevel + 1 ||
-                                                                                   x.level == OwnerGradeManager.GetDisplayLevelFromLevel(ownerLevel.Current) + 1).exp-1;
+                                                                                   x.level == OwnerGradeManager.GetDisplayLevelFromLevel(ownerLevel.Current) + 1);
+               NewExp = ownerLevel.CurrentExpLimit = limitInfo != null ? limitInfo.exp-1 : pointInfo.experience;
 
                // On a reflesh the start equals the end, so no climb is animated.
                if ( reflesh )
