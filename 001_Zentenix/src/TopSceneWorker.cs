@@ -334,7 +334,7 @@ namespace Zentenix {
 			MainMenuCue.FuncButtonId buttonId = (MainMenuCue.FuncButtonId)(int)cue.parameter;
 			// The hometown button keeps the removed-worker handling out of the way, so other
 			// workers closing during the switch do not send the screen back to the top.
-			// CoOnClickHomeTown clears this flag once the switch is done.
+			// The flag is cleared once the switch is done.
 			if (buttonId == MainMenuCue.FuncButtonId.HomeTown) {
 				isNotActionRemovedWorker = true;
 				PostCue(new TownDrawCue(Cue.Category.UI, TownDrawCue.Id.ChangeActiveRoot).With(true));
@@ -345,6 +345,7 @@ namespace Zentenix {
 					MonoBehaviourSingleton<ApplicationCore>.Instance.StartCoroutine(WindowManager.CoActionWaitAtChips(CoOnClickHomeTown(), null));
 				} else {
 					OnClickHomeTown();
+					isNotActionRemovedWorker = false;
 				}
 				return;
 			}
@@ -1420,9 +1421,9 @@ namespace Zentenix {
 				GetMainNoticeInfo.Response mainNoticeInfo = (GetMainNoticeInfo.Response)services.GetServiceResponse<GetMainNoticeInfo>();
 				yield return StartCoroutine(CoUpdateNews(mainNoticeInfo));
 
-				// This dereferences eventInfo without the null check used above. Any event group
-				// causes a full status refresh with isStopEvent set.
-				if (eventInfo.eventGroupInfo.Count > 0) {
+				// With a valid event-info response, any event group causes a full status refresh
+				// with isStopEvent set.
+				if (eventInfo != null && eventInfo.status == 0 && eventInfo.eventGroupInfo.Count > 0) {
 					yield return StartCoroutine(CoUpdateUserStatus(true));
 				}
 			}
