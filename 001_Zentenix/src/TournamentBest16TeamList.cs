@@ -344,12 +344,10 @@ namespace Zentenix
 			EventDelegate.Parameter param = dele.parameters[0];
 			param.value = game;
 
-			// Only the first call binds a listener, so a button keeps the game it was first given
-			// even when the list is set up again.
-			if( gameObject.Button.onClick.Count <= 0 )
-			{
-				gameObject.Button.onClick.Add( dele);
-			}
+			// Each call replaces the listener, so a button always carries the game it was last
+			// given, even when the list is set up again.
+			gameObject.Button.onClick.Clear();
+			gameObject.Button.onClick.Add( dele);
 		}
 		
 		/// <summary>
