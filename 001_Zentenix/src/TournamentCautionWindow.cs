@@ -398,7 +398,7 @@ namespace Zentenix {
 			}
 
 			// 重複すだ大会グループに参加している場合.
-			if(CheckDuplicate())
+			if(info.entryStatus != 1 && CheckDuplicate())
 			{
 				Open(ErrorType.Duplicates);
 				return;
