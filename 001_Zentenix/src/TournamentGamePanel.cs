@@ -110,6 +110,7 @@ namespace Zentenix
             Buttons.Entry.gameObject.SetActive(false);
             Buttons.ReEntry.gameObject.SetActive(false);
             Buttons.Browse.gameObject.SetActive(false);
+            Buttons.Browse.isEnabled = true;
 
             //デフォルトは非エントリー
             Buttons.NoEntry.SetActive(false);
@@ -136,6 +137,7 @@ namespace Zentenix
                     {
                         //エントリ未完了なら、エントリー
                         Buttons.Entry.gameObject.SetActive(true);
+                        Buttons.Entry.isEnabled = true;
                     }
                     
                     // The caption for the open-entry stage uses the TOURNAMENT_ENTRY_ENDED text.
