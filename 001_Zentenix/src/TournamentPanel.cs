@@ -184,10 +184,9 @@ namespace Zentenix
 			AllowInput = false;
 			yield return StartCoroutine(base.CoOpen(o));
 
-			// Warns when at least one listed tournament has an id not in selectTournamentIdList;
-			// with an empty list every tournament counts as missing, so the dialog shows whenever
-			// any tournament exists.
-			if (tournamentInfoList.Any(info => !selectTournamentIdList.Any(id => id == info.tournamentId)) && tournamentInfoList.Count > 0)
+			// Warns when at least one id in selectTournamentIdList has no matching listed tournament;
+			// the 0 sent when no banner names a tournament selects nothing.
+			if (selectTournamentIdList.Any(id => id > 0 && !tournamentInfoList.Any(info => info.tournamentId == id)) && tournamentInfoList.Count > 0)
 			{
 				yield return MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowErrorDialog_OneButton(GetText(TextId.TOURNAMENT_ERROR), GetText(TextId.TOURNAMENT_ERROR_NOTFOUND), GetText(TextId.COMM_OK), null);
 			}
@@ -275,6 +274,9 @@ namespace Zentenix
 			}
 			else
 			{
+				notTournamentCaption.SetActive(false);
+				scrollBar.SetActive(true);
+				scrollView.SetActive(true);
 				m_scrollViewController.RemoveAll();
 				var bannerList = new List<string>();				// バナー管理リスト
 				panelList = new List<TournamentListPanel>();		// リストパネルリスト
