@@ -980,6 +980,13 @@ namespace Zentenix
 		private IEnumerator CoChangeBaseballScene()
 		{
 			yield return StartCoroutine(GetViewGameData(TournamentSceneWorker.currentGameId));
+			if (viewGameData == null)
+			{
+				resultObjects.RightBar.SetActive(true);
+				resultObjects.TopBar.SetActive(true);
+				OpenPanel(currentOpenPanel);
+				yield break;
+			}
 
 			var response = new ProtocolService.GetBaseballSceneInfo.Response();
 			response.staduimType = viewGameData.stadiumLevel;			//備品を開放した数
@@ -1844,6 +1851,7 @@ namespace Zentenix
 				}
 				else
 				{
+					viewGameData = null;
 				}
 			};
 
