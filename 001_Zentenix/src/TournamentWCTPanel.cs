@@ -241,6 +241,10 @@ namespace Zentenix
 				}
 			);
 
+			this.Buttons.Entry.isEnabled = true;
+			this.Buttons.Browse.isEnabled = true;
+			this.Buttons.TournamentInfo.isEnabled = true;
+
 			// 全ボタン非アクティブ化
 			this.Buttons.Entry.gameObject.SetActive (false);
 			this.Buttons.ReEntry.gameObject.SetActive (false);
