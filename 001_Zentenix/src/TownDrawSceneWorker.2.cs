@@ -906,8 +906,9 @@ namespace Zentenix
 
 			// True means the spot is blocked. When moving, a spot that overlaps only cells of the
 			// moved facility itself is still accepted.
-			if (CheckNixCached(drawn.position, new GridPoint(drawn.width, drawn.height)) == true && Mode == TownDrawModeType.MoveFacility)
+			if (CheckNixCached(drawn.position, new GridPoint(drawn.width, drawn.height)) == true)
 			{
+				if (Mode != TownDrawModeType.MoveFacility) return true;
 				DrawnBuilding moveTarget =  (moveBuilding.GetComponent< DrawnBuilding >());
 				return !IsEqualOverlapFacility(moveTarget.itemId, drawn.position, new GridPoint(drawn.width, drawn.height));
 			}
@@ -981,7 +982,7 @@ namespace Zentenix
 		{
 			foreach (DrawnBuilding go in buildingList)
 			{
-				Destroy(go);
+				Destroy(go.gameObject);
 			}
 			buildingList.Clear();
 		}
