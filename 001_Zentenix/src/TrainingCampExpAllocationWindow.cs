@@ -338,6 +338,7 @@ namespace Zentenix
                 if (assignmentValue < 0)
                 {
                     assignmentValue = 0;
+                    return;
                 }
 
                 //UI計算:割り振りに必要な経験値をはじき出す
