@@ -1368,13 +1368,13 @@ namespace Zentenix
 				m_endButton.Enabled = false;
 
 				Zentenix.ProtocolService.UseTrainingCampExpUp api = new Zentenix.ProtocolService.UseTrainingCampExpUp();
-				// The pay type is chosen again here, from m_trainerNum rather than useTrainerNum,
-				// so it can differ from the branch that chose the dialog. The server receives only
-				// payType.
-				if( m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum * ((m_useAllTrainer == 1) ? (int)m_trainerNum : 1))
+				// The pay type is chosen again here with the same conditions as the branch that
+				// chose the dialog. The server receives only payType.
+				if( m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1))
 				{	//ポーションのみ
 					api.request.payType = 0;
-				}else if (m_TsukuroTamaNum + m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_trainerNum : 1))
+				}else if (m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum &&
+						  m_TsukuroTamaNum + m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1))
 				{	//ポーションとツクールタマ
 					api.request.payType = 2;
 				}else
