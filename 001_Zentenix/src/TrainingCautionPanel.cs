@@ -176,6 +176,7 @@ namespace Zentenix
             TrainingCue.ErrorPanel request = (TrainingCue.ErrorPanel)cue.parameter;
              
             retryObj.SetActive(false);
+            retrySpecialObj.SetActive(false);
             encourageObj.SetActive(false);
             if (encourageSpecialCoution != null)
             {
