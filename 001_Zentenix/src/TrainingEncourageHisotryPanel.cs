@@ -138,7 +138,7 @@ public class TrainingEncourageHisotryPanel : UIElement, ICueReceiver<TrainingCue
                 specialResult = this.Training.GetSpecialEncourageHisotry(specialIndex);
             }
 
-            if (specialIndex + 1 > specialArias.Count) //获取不到更多数据，现在只有四个位置。已经超出返回
+            if (specialIndex + 1 > Mathf.Max(specialArias.Count, this.Training.GetSpecialEncourageHisotryCount())) //获取不到更多数据，现在只有四个位置。已经超出返回
             {
                 area.gameObject.SetActive(false);
             }
