@@ -193,14 +193,16 @@ namespace Zentenix {
 		}
 
 		/// <summary>
-		/// After round three this finishes the session; for earlier rounds nothing here starts the
-		/// next round.
+		/// After round three this finishes the session; for earlier rounds this starts the next
+		/// round.
 		/// </summary>
 		private IEnumerator _coNextPhase() {
 			currentStage++;
 			if (currentStage > NUM_STAGES-1) {
 				// おわり
 				yield return StartCoroutine(_coEndPhase());
+			} else {
+				yield return StartCoroutine(_coSelectCardPhase(currentStage, false));
 			}
 		}
 
