@@ -15,6 +15,7 @@ public class TweenParticle : UITweener
 		// disabled.
 		if (duration <= 0f)
 		{
+			comp.startFlag = false;
 			comp.Sample(1f, true);
 			comp.enabled = false;
 		}
