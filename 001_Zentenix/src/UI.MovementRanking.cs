@@ -226,8 +226,9 @@ namespace Zentenix
                 for (int i = 0; i < info.rankInfo.Count; i++)
                 {
                     // rankInfo values are 1-based ranks used directly as indexes into pointYList;
-                    // a rank of 0 or one above the team count would throw here, so every entry of
-                    // every team is expected to be in 1..infoList.Count.
+                    // a rank of 0 marks an unranked day and adds no point, and every other entry
+                    // is expected to be in 1..infoList.Count.
+                    if (info.rankInfo[i] <= 0) continue;
                     pointList.Add(new Vector2(pointXlist[i], pointYList[info.rankInfo[i] - 1]));
                 }
 
@@ -502,7 +503,12 @@ namespace Zentenix
                 GraphBoxList[this.SelectedNumber].Point.color = this.NormalColor;
             }
             
-            // number is a 1-based rank; 0 or a value above the box count would be out of range.
+            // number is a 1-based rank; 0 marks an unranked day and marks no box.
+            if (number <= 0)
+            {
+                this.SelectedNumber = -1;
+                return;
+            }
             this.GraphBoxList[number - 1].Point.color = this.SelectedColor;
             this.SelectedNumber = number - 1;
         }
