@@ -178,9 +178,9 @@ namespace Zentenix
 			paramValue = PlayerInfoExtends.PlayerParamSum(infoReactionLevel.firstBase);
 			// && binds tighter than ||. A position is shown if it is the main position with a sum
 			// above 100, or if the sum is 400 or more at any position. Example: 250 at first base
-			// shows only when the main position is FIRST. Unlike the batting order section above,
-			// the sprite is not null-checked here.
-			if (paramValue > 100 && mainPosition == MainPositionType.FIRST || paramValue >= 400)
+			// shows only when the main position is FIRST. As in the batting order section above,
+			// the sprite is null-checked here.
+			if (this.detail.position1B != null && (paramValue > 100 && mainPosition == MainPositionType.FIRST || paramValue >= 400))
 			{
 				levelType = CardDefines.GetDefenceSenseId(paramValue);
 				actionSpriteSet(this.detail.position1B, levelType);
@@ -188,7 +188,7 @@ namespace Zentenix
 
 			// ２塁
 			paramValue = PlayerInfoExtends.PlayerParamSum(infoReactionLevel.secondBase);
-			if (paramValue > 100 && mainPosition == MainPositionType.SECOND || paramValue >= 400)
+			if (this.detail.position2B != null && (paramValue > 100 && mainPosition == MainPositionType.SECOND || paramValue >= 400))
 			{
 				levelType = CardDefines.GetDefenceSenseId(paramValue);
 				actionSpriteSet(this.detail.position2B, levelType);
@@ -196,7 +196,7 @@ namespace Zentenix
 
 			// 3B
 			paramValue = PlayerInfoExtends.PlayerParamSum(infoReactionLevel.thirdBase);
-			if (paramValue > 100 && mainPosition == MainPositionType.THIRD || paramValue >= 400)
+			if (this.detail.position3B != null && (paramValue > 100 && mainPosition == MainPositionType.THIRD || paramValue >= 400))
 			{
 				levelType = CardDefines.GetDefenceSenseId(paramValue);
 				actionSpriteSet(this.detail.position3B, levelType);
@@ -204,7 +204,7 @@ namespace Zentenix
 
 			// SS
 			paramValue = PlayerInfoExtends.PlayerParamSum(infoReactionLevel.shortBase);
-			if (paramValue > 100 && mainPosition == MainPositionType.SHORTSTOP || paramValue >= 400)
+			if (this.detail.positionSS != null && (paramValue > 100 && mainPosition == MainPositionType.SHORTSTOP || paramValue >= 400))
 			{
 				levelType = CardDefines.GetDefenceSenseId(paramValue);
 				actionSpriteSet(this.detail.positionSS, levelType);
@@ -212,7 +212,7 @@ namespace Zentenix
 
 			// OF
 			paramValue = PlayerInfoExtends.PlayerParamSum(infoReactionLevel.outfield);
-			if (paramValue > 100 && mainPosition == MainPositionType.OUTFIELD || paramValue >= 400)
+			if (this.detail.positionOF != null && (paramValue > 100 && mainPosition == MainPositionType.OUTFIELD || paramValue >= 400))
 			{
 				levelType = CardDefines.GetDefenceSenseId(paramValue);
 				actionSpriteSet(this.detail.positionOF, levelType);
@@ -220,7 +220,7 @@ namespace Zentenix
 
 			// 捕手
 			paramValue = PlayerInfoExtends.PlayerParamSum(infoReactionLevel.catcher);
-			if (paramValue > 100 && mainPosition == MainPositionType.CATCHER || paramValue >= 400)
+			if (this.detail.positionC != null && (paramValue > 100 && mainPosition == MainPositionType.CATCHER || paramValue >= 400))
 			{
 				levelType = CardDefines.GetDefenceSenseId(paramValue);
 				actionSpriteSet(this.detail.positionC, levelType);
