@@ -75,6 +75,7 @@ namespace Zentenix{
 				return;
 			}
 			MonoBehaviourSingleton<ApplicationCore>.Instance.StopCoroutine( ClickWaitCo );
+			WindowManager.InputGuard( WindowManager.InputGuardType.UIButton , false);
 			ClickWaitCo = null;
 		}
 
