@@ -40,11 +40,11 @@ namespace Zentenix
 			if( mineView == false )	{return;}
 			if( TargetView == false){return;}
 			
-			mineView.onMomentumMove		+= (()=>{ UpdateScrolls();});
-			mineView.onStoppedMoving	+= (()=>{ UpdateScrolls();});
+			mineView.onMomentumMove		+= (()=>{ if( isTracking ){ UpdateScrolls();} });
+			mineView.onStoppedMoving	+= (()=>{ if( isTracking ){ UpdateScrolls();} });
 
-			TargetView.onMomentumMove	+= (()=>{ UpdateScrolls();});
-			TargetView.onStoppedMoving	+= (()=>{ UpdateScrolls();});
+			TargetView.onMomentumMove	+= (()=>{ if( isTracking ){ UpdateScrolls();} });
+			TargetView.onStoppedMoving	+= (()=>{ if( isTracking ){ UpdateScrolls();} });
 		}
 
 		void LateUpdate () 
