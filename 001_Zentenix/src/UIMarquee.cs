@@ -163,15 +163,18 @@ namespace Zentenix
 			// Spreads the leftover view width as spaces across the copies that fit, using fontSize
 			// as the character width. For example, with a view of 400, a width of 110 and fontSize
 			// 20: 70 left over gives rm 3, 3 copies fit, SpaceCharacters is 1, and scrollSize.x
-			// becomes 510. A label of zero width, or one wider than the view, gives an integer
-			// division by zero.
-			int	remainEndSize	= ((int)scrollSize.x % Widgets.Label.width);
+			// becomes 510. A label of zero width, or one wider than the view, keeps the current
+			// spacing and view width.
+			if ( Widgets.Label.width > 0 && (int)scrollSize.x >= Widgets.Label.width )
+			{
+				int	remainEndSize	= ((int)scrollSize.x % Widgets.Label.width);
 			
-			int	rm				= remainEndSize / Widgets.Label.fontSize;
-			int measureValue	= ((int)scrollSize.x / Widgets.Label.width);
-			SpaceCharacters		= rm / measureValue;
+				int	rm				= remainEndSize / Widgets.Label.fontSize;
+				int measureValue	= ((int)scrollSize.x / Widgets.Label.width);
+				SpaceCharacters		= rm / measureValue;
 			
-			scrollSize.x = Widgets.Label.width * measureValue + rm * Widgets.Label.fontSize * measureValue;
+				scrollSize.x = Widgets.Label.width * measureValue + rm * Widgets.Label.fontSize * measureValue;
+			}
 
 			Widgets.Label.text = string.Empty;
 			
