@@ -45,6 +45,9 @@ namespace Zentenix
 			base.SetResultListDataNew(rl);
 
 			SumActive(false);
+			NGUITools.SetActive(rightTeamValue.ResultWin, false);
+			NGUITools.SetActive(rightTeamValue.ResultLose, false);
+			NGUITools.SetActive(rightTeamValue.ResultDraw, false);
 			// The main team's side decides which placement is shown on each side; if it is neither
 			// team, nothing is toggled.
 			if(rl.visitorTeamId == rl.mainTeamId)
