@@ -111,9 +111,13 @@ namespace Zentenix
         {
             get
             {
-                // Reading progress here also updates the value IsTimeout compares against, so
-                // polling this can hide a progress change from the next IsTimeout.
-                lastCheckProgress = www.progress;
+                // Reading progress here also records a progress change and resets the timeout
+                // clock, as IsTimeout does.
+                if (lastCheckProgress != www.progress)
+                {
+                    requestTime = ApplicationCore.SinceStartup;
+                    lastCheckProgress = www.progress;
+                }
                 return www.progress;
             }
         }
