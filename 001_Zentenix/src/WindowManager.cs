@@ -709,12 +709,12 @@ public class WindowManager : MonoBehaviourSingleton<WindowManager>
 				{
 					NGUITools.SetActive(Darken, true);
 					// The darken object is moved under the root of the current top window each
-					// time it turns on. windowStack must not be empty here.
-					Darken.transform.parent = windowStack[0].Panel.root.transform;	// reset parentt of current UILayeredWindow
+					// time it turns on, or under Root when no window is open.
+					Darken.transform.parent = (windowStack.Count > 0) ? windowStack[0].Panel.root.transform : Root.transform;	// reset parentt of current UILayeredWindow
 				}
 				else
 				{
-					Darken = NGUITools.AddChild(windowStack[0].Panel.root.gameObject, DarkenPrefab);
+					Darken = NGUITools.AddChild((windowStack.Count > 0) ? windowStack[0].Panel.root.gameObject : Root.gameObject, DarkenPrefab);
 					// The darken object goes on UITop so it draws above the UI layer it covers.
 					ChangeLayersRecursively(Darken.transform, LayerMask.NameToLayer(UITopLayerName));
 				}
