@@ -119,6 +119,9 @@ namespace Zentenix {
 			base.OnDestroy();
 			RemoveCueReceiver( this );
 
+			if (lastEditingZoom) {
+				WindowManager.InputGuard(false);
+			}
 			isEditingZoom = false;
 			lastEditingZoom = false;
 		}
