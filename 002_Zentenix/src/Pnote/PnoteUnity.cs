@@ -508,7 +508,14 @@ namespace Pnote
 
                 if (string.IsNullOrEmpty(www.error))
                 {
-                    ParseResponse(www.text);
+                    try
+                    {
+                        ParseResponse(www.text);
+                    }
+                    catch (Exception ex)
+                    {
+                        LogWarning("Can't parse response: " + ex.Message);
+                    }
                 }
                 else
                 {
