@@ -101,12 +101,12 @@ namespace Pnote
 
         public static bool ContainsJsonInt(JsonData jsonData, string key)
         {
-            return PnoteUtil.KeyContains(jsonData, key) && jsonData[key].IsInt;
+            return PnoteUtil.KeyContains(jsonData, key) && jsonData[key] != null && jsonData[key].IsInt;
         }
 
         public static bool ContainsJsonString(JsonData jsonData, string key)
         {
-            return PnoteUtil.KeyContains(jsonData, key) && jsonData[key].IsString;
+            return PnoteUtil.KeyContains(jsonData, key) && jsonData[key] != null && jsonData[key].IsString;
         }
 
         public static int GetJsonInt(JsonData jsonData, string key)
@@ -148,7 +148,7 @@ namespace Pnote
             if (PnoteUtil.KeyContains(jsonData, key))
             {
                 getData = jsonData[key];
-                if ((predicate != null) && (predicate(getData)))
+                if ((getData != null) && (predicate != null) && (predicate(getData)))
                 {
                     return true;
                 }
