@@ -422,6 +422,24 @@ namespace Zentenix.Tests.Jobs
 				Assert.Single(game.Server.Received("GetOptionNewPassword"));
 			}
 		}
+
+		/// <summary>
+		/// An error answer to GetOptionSetting shows the error dialog for its status and ends the scene instead of
+		/// reading the settings it did not get.
+		/// </summary>
+		[Fact]
+		public void AnErrorAnswerToTheSettingsEndsTheScene()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetOptionSetting", new GetOptionSetting.Response { status = 9001, push = new List<int>() });
+				var worker = Open(game);
+				Jobs7.DialogRoot();
+
+				Assert.True(game.Run(() => worker == null && Jobs7.OpenDialog() != null));
+				Assert.Single(game.Server.Received("GetOptionSetting"));
+			}
+		}
 	}
 
 	public class InformationJob
