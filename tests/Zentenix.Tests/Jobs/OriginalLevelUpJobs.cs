@@ -163,6 +163,40 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(top.StaminaGauges[1].platinaLock.activeSelf);
 			}
 		}
+
+		/// <summary>
+		/// The debut confirmation's decide sends DebutOriginalPlayer; an error answer shows the error dialog and leaves the
+		/// confirmation open, without handing the player to the pack-open panel as debuted.
+		/// </summary>
+		[Fact]
+		public void AnErrorAnswerToTheDebutLeavesTheConfirmationOpen()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("DebutOriginalPlayer", new DebutOriginalPlayer.Response { status = 9001 });
+				Menu.LogIn(game);
+				Jobs5.Master("originalPlayerMiscParameterSpecDic", new Dictionary<int, OriginalPlayerMiscParameterSpec> { { 37, new OriginalPlayerMiscParameterSpec { Type = 37, Value = 10 } } });
+				Jobs7.DialogRoot();
+				var dialog = Jobs18.Panel<OriginalDebutConfirmationDialog>(new GameObject("UI Root").AddComponent<UIRoot>(), "Panel_Debut_Confirm", d =>
+				{
+					d.PackOpenPanel = new GameObject("Panel_PackOpen");
+					d.PackOpenPanel.SetActive(false);
+				});
+				// What SetParameter keeps of the debut panel's choice.
+				Jobs7.Field(dialog, "playerInfo", new OriginalPlayerDevelopmentInfo { playerInfo = new OriginalPlayerInfo { originalPlayerId = 77 } });
+				Jobs7.Field(dialog, "addParameterList", new List<int> { 1, 2, 3, 4, 5, 6 });
+				Jobs7.Field(dialog, "addAbilityList", new List<int> { 0, 0, 0, 0 });
+				game.Run(() => false, 0.1);
+
+				dialog.DecideButton.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				game.Run(() => false, 0.3);
+				Assert.False(dialog.PackOpenPanel.activeSelf);
+				Assert.True(dialog.gameObject.activeSelf);
+				Assert.Equal(77L, Convert.ToInt64(game.Server.Received("DebutOriginalPlayer")[0]["originalPlayerId"]));
+			}
+		}
 	}
 
 	public class FacilityLevelUpJob
