@@ -164,6 +164,52 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(42L, Convert.ToInt64(game.Server.Received("GetBaseBallTeamTitle")[0]["teamID"]));
 			}
 		}
+
+		/// <summary>
+		/// Following the shown team (FollowSetInfo, set_flag 0): a good answer with the follow status swaps the
+		/// buttons, the follow button goes and the unfollow button comes, usable.
+		/// </summary>
+		[Fact]
+		public void FollowingTheTeamOffersTheUnfollowButton()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				Jobs5.Master("hometownInfoSpec", new List<HometownInfoSpec>());
+				Jobs5.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>());
+				MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 0 };
+				Jobs5.Master("exciteMatchNpcTeamSpecDic", new Dictionary<int, ExciteMatchNpcTeamSpec> { { 3, new ExciteMatchNpcTeamSpec { TeamName = "Mountain Hawks" } } });
+				Jobs5.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo>());
+				var profileGo = new GameObject("Panel_Profile");
+				profileGo.SetActive(false);
+				var profile = profileGo.AddComponent<OwnerInformationOwnerPanel_Profile>();
+				foreach (var path in new[] { "Profile_1/Input_Owner_Name", "Profile_1/Input_Team_Name", "Profile_2/Comment/Input_Comment" })
+				{
+					Jobs5.Ui(profileGo, path).AddComponent<UIInput>();
+				}
+				Jobs5.Ui(profileGo, "Owner_Grade");
+				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
+				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
+				Jobs7.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
+				profile.disps.cameraModel.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
+				profileGo.SetActive(true);
+				game.Run(() => false, 0.2);
+				// The side panel hands the panel another team's profile (GetBaseBallTeamProfile): not followed.
+				profile.Setup(new GetBaseBallTeamProfile.Response { status = 0, ownerName = "Rival", teamName = "Harbour Gulls", fanTeamID = 2, uniform = new List<UniformInfo> { new UniformInfo(), new UniformInfo() }, facilityInfoList = new List<FacilityInfo>() },
+					42L, new GetGuildSummaryInfo.Response { status = 0, guildId = 0 });
+				Assert.True(profile.widgets.buttonFollow.gameObject.activeSelf);
+				Assert.False(profile.widgets.buttonOutFollow.gameObject.activeSelf);
+
+				game.Server.SetAnswer("FollowSetInfo", new FollowSetInfo.Response { status = 0, follow_num = 1, follow_status = (int)Zentenix.Define.CommonDefine.FollowStatus.Follow });
+				profile.widgets.buttonFollow.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => game.Server.Received("FollowSetInfo").Count == 1 && profile.disps.goFollow.activeSelf));
+				Assert.Equal(0L, Convert.ToInt64(game.Server.Received("FollowSetInfo")[0]["set_flag"]));
+				Assert.False(profile.widgets.buttonFollow.gameObject.activeSelf);
+				Assert.True(profile.widgets.buttonOutFollow.gameObject.activeSelf);
+				Assert.True(profile.widgets.buttonOutFollow.isEnabled);
+			}
+		}
 	}
 
 	public class CardViewerJob
