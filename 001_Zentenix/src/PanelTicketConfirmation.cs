@@ -175,6 +175,11 @@ namespace Zentenix
         private IEnumerator _coAcceptPhase()
         {
             yield return StartCoroutine(RecoverOriginalPlayerStaminaRequest());
+            // An error status keeps the confirm view; only a recovery shows the result.
+            if (recoverResponseData.status != 0)
+            {
+                yield break;
+            }
             // The request coroutine yields until the response handler has stored
             // recoverResponseData, so the gauge uses the server value.
             ui2.gaugeAfter.SetGaugeValue(recoverResponseData.recoveredStamina);
@@ -200,6 +205,11 @@ namespace Zentenix
              var response = (Zentenix.ProtocolService.RecoverOriginalPlayerStamina.Response)(object)service.responseObject;
             
              recoverResponseData = response;
+             if (response.status != 0)
+             {
+                 MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((Define.ErrorCode.StatusCode)response.status);
+                 return;
+             }
              
              // ローカルデータ更新 
              _data.stamina = response.recoveredStamina;
