@@ -211,6 +211,42 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(3, (int)log.First((int)PresentCue.Id.PresentRecievePageAdjust).parameter);
 			}
 		}
+
+		/// <summary>
+		/// Receiving scout gifts whose validity ran out: the server answers with the already-received status and no hits.
+		/// The merged answer of the batches carries that status, so the expired dialog shows and no receive result is posted.
+		/// </summary>
+		[Fact]
+		public void AScoutReceiveOfExpiredGiftsShowsTheExpiredDialogAndNoResult()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentBox = new List<PresentBoxInfo>() });
+				var worker = Jobs4.Open<PresentSceneWorker>(game, ScenePattern.Present);
+				var log = Jobs3.Listen<PresentCue>(Cue.Stream.Present);
+				Assert.True(game.Run(() => log.First((int)PresentCue.Id.FirstUpdate) != null));
+				Jobs7.DialogRoot();
+
+				game.Server.SetAnswer("RecievePresentBox", new RecievePresentBox.Response
+				{
+					status = (int)Zentenix.Define.ErrorCode.StatusCode.PRESENT_BOX_ALREADY_RECEIVED,
+					pointInfo = new PointInfo(),
+					hitInfo = new HitInfo { hitPlayerInfo = new List<HitPlayerInfo>(), hitManagerInfo = new List<HitManagerInfo>() },
+					overPossesion = new List<long>(),
+				});
+				var presents = new List<PresentBoxInfo> { new PresentBoxInfo { presentId = 1, presentType = (int)Zentenix.Define.CommonDefine.PresentType.Item } };
+				worker.Present.SetRecievePresentBoxListCardAll(presents);
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new PresentCue(Cue.Category.Data, PresentCue.Id.PresentRecieve).With(new Zentenix.Present.PresentRecieveInfo
+				{
+					itemType = Zentenix.Define.CommonDefine.PresentBoxType.SCOUT,
+					itemIds = presents.ConvertAll(p => p.presentId),
+				}));
+
+				Assert.True(game.Run(() => Jobs7.OpenDialog() != null || log.First((int)PresentCue.Id.PresentRecieveResult) != null));
+				Assert.Null(log.First((int)PresentCue.Id.PresentRecieveResult));
+				Assert.NotNull(Jobs7.OpenDialog());
+			}
+		}
 	}
 
 	public class QuestJob
