@@ -582,9 +582,22 @@ namespace Zentenix
 				{
 					wait = false;
 				});
+				countUpRequest.onReceiveResponse += (s) =>
+				{
+					wait = false;
+				};
 				while (wait)
 				{
 					yield return null;
+				}
+
+				// On any other status (its server error is shown) nothing is placed and the confirm
+				// panel takes input again.
+				if (countUpRequest.statusCode != (ProtocolStatusCode)Zentenix.Define.ErrorCode.StatusCode.Success &&
+					countUpRequest.statusCode != (ProtocolStatusCode)Zentenix.Define.ErrorCode.StatusCode.AlreadyEnable)
+				{
+					UIElement.FindElement<StudyAbroadConfirmPanel>().AllowInput = true;
+					yield break;
 				}
 
 				// The count-up callback fires for both Success and AlreadyEnable, so the status is
