@@ -514,6 +514,7 @@ namespace Zentenix
             PostCue(new TownDrawCue(Cue.Category.UI, TownDrawCue.Id.StopMovingImmidiate));
 
             PostCue(new MainMenuCue(Cue.Category.UI, MainMenuCue.Id.FuncButton).With(MainMenuCue.FuncButtonId.HomeTown));
+            WindowManager.UndoTopBarDepth();
             TerminateScene();
         }
 
