@@ -235,6 +235,32 @@ namespace Zentenix.Tests.Jobs
 				Assert.False(game.Run(() => game.Server.Received("PlayTicketScout").Count > 1, 0.5));
 			}
 		}
+
+		/// <summary>
+		/// An error status for the bonus status: its server error is shown and the scout screen still opens.
+		/// </summary>
+		[Fact]
+		public void AnErrorForTheBonusStatusStillOpensTheScoutScreen()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				Jobs7.DialogRoot();
+				game.Server.SetAnswer("GetScoutInfo", new GetScoutInfo.Response { normal = new List<ScoutInfo>(), bonusTime = "00:00" });
+				game.Server.SetAnswer("GetBonusStatusId", new GetBonusStatusId.Response { status = 1505 });
+				var watch = Jobs3.Listen<ScoutCue>(Cue.Stream.Scout);
+
+				SceneManager.AddScene(ScenePattern.Scout_New);
+				Jobs3.Worker<ScoutSceneWorker>(w =>
+				{
+					w.Root = Jobs3.Root("Normal_Scout_New");
+					w.timer = new GameObject("Timer").AddComponent<CountDownTimer>();
+				});
+
+				Assert.True(game.Run(() => watch.First((int)ScoutCue.Id.MainPanelOpen) != null));
+				Assert.NotNull(Jobs7.OpenDialog());
+			}
+		}
 	}
 
 	public class ShopJob
