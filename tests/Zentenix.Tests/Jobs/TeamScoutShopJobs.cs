@@ -123,6 +123,41 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => watch.First((int)MySetCue.Id.FixMySetTeam) != null));
 			}
 		}
+
+		/// <summary>
+		/// The guild-battle team's colour frame (team 3, keyed by the event): after the user extends the ticket frame,
+		/// the confirmation shows the rest days and tickets the event's frame info gives (GetGvgTeamColoerSettingInfo,
+		/// GetTeamColorTickerNum), not the ordinary team-number info.
+		/// </summary>
+		[Fact]
+		public void ExtendingTheGuildBattleColourFrameShowsTheEventsNewLimit()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				game.Server.SetAnswer("GetGvgTeamColoerSettingInfo", new GetGvgTeamColoerSettingInfo.Response
+				{
+					free = new List<TeamColorFrameInfo>(), platinum = new List<TeamColorFrameInfo>(),
+					ticket = new List<TeamColorFrameInfo> { new TeamColorFrameInfo { restDays = 25, restDate = "2026/12/30 10:00:00" } },
+				});
+				game.Server.SetAnswer("GetTeamColorTickerNum", new GetTeamColorTickerNum.Response { ticketNum = 2 });
+				var watch = Jobs3.Listen<TeamOrganizationCue>(Cue.Stream.TeamOrganization);
+				SceneManager.AddScene(ScenePattern.TeamOrganization, new TeamOrganizationSceneWorker.GvgParam { eventId = 41 });
+				var go = new GameObject("TeamOrganizationSceneWorker");
+				go.AddComponent<TeamOrganizationSceneWorker>();
+				go.AddComponent<TeamColorWorker>();
+				game.Run(() => false, 0.1);
+
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new TeamColorCue(Cue.Category.Data, TeamColorCue.Id.OpenTicketConfirm).With(
+					new TeamOrganizationCue.TicketDialogParam { type = TeamOrganizationCue.TicketDialogType.TeamColorUp, day = 5, ticketNum = 3 }));
+
+				Assert.True(game.Run(() => watch.First((int)TeamOrganizationCue.Id.TicketDialog) != null));
+				var shown = (TeamOrganizationCue.TicketDialogParam)watch.First((int)TeamOrganizationCue.Id.TicketDialog).parameter;
+				Assert.Equal(25, shown.day);
+				Assert.Equal(2, shown.ticketNum);
+				Assert.Equal(41, Jobs3.Field(game.Server.Received("GetGvgTeamColoerSettingInfo")[0], "eventId"));
+			}
+		}
 	}
 
 	public class ScoutJob
