@@ -158,6 +158,29 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(41, Jobs3.Field(game.Server.Received("GetGvgTeamColoerSettingInfo")[0], "eventId"));
 			}
 		}
+
+		/// <summary>
+		/// A day change (status 301) met in team organisation asks the events (GetEventInfo) to pick its caution; when that
+		/// request fails, the daily check still ends (as no day change), so the screen's step waiting on it goes on.
+		/// </summary>
+		[Fact]
+		public void ADayChangeWhoseEventRequestFailsStillEndsTheDailyCheck()
+		{
+			using (var game = new Game())
+			{
+				Jobs3.Login(game);
+				game.Server.SetResult("GetEventInfo", 9);
+				SceneManager.AddScene(ScenePattern.TeamOrganization);
+				new GameObject("TeamOrganizationSceneWorker").AddComponent<TeamOrganizationSceneWorker>();
+				game.Run(() => false, 0.1);
+
+				var task = TeamOrganizationSceneWorker.InterruptIfElapseDailyProcess(0, 301);
+
+				Assert.True(game.Run(() => task.IsDone));
+				Assert.Equal(TeamOrganizationSceneWorker.DailyProcess.None, (TeamOrganizationSceneWorker.DailyProcess)task.Result);
+				Assert.Single(game.Server.Received("GetEventInfo"));
+			}
+		}
 	}
 
 	public class ScoutJob
