@@ -59,6 +59,37 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(11, ((TournamentInfo)order[2]).tournamentId);
 			}
 		}
+
+		/// <summary>
+		/// Re-entry (TournamentReEntry hands the caution window the tournament) of an entered tournament that belongs to a
+		/// tournament group asks for the re-entry confirmation, whose OK opens the team order for that tournament.
+		/// </summary>
+		[Fact]
+		public void ReEntryOfAnEnteredGroupedTournamentOpensItsTeamOrder()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo>
+				{
+					new TournamentInfo { tournamentId = 11, tournamentStatus = 2, entryStatus = 1, tournamentGroup = 3 },
+				} });
+				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, TournamentJob.Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList.Count == 1));
+				var caution = new GameObject("Caution").AddComponent<TournamentCautionWindow>();
+				Jobs7.Widgets(caution, "Buttons", "Labels");
+				Jobs7.Field(caution, "BackGround", new GameObject("BackGround"));
+				game.Run(() => false, 0.1);
+
+				var info = TournamentSceneWorker.currentTournamentInfoList[0];
+				TournamentSceneWorker.currentTournamentInfo = info;
+				caution.CheckEntry(info);
+				Assert.True(game.Run(() => caution.Buttons.OC_OK.gameObject.activeSelf, 5));
+				caution.Buttons.OC_OK.SendMessage("OnClick");
+
+				var order = SceneManager.GetParameter(ScenePattern.TeamOrganization);
+				Assert.Equal(11, ((TournamentInfo)order[2]).tournamentId);
+			}
+		}
 	}
 
 	public class TournamentResultRules
