@@ -90,6 +90,37 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(11, ((TournamentInfo)order[2]).tournamentId);
 			}
 		}
+
+		/// <summary>
+		/// Opened from Top with no tournament banner (the single 0), the list of held tournaments comes up without the
+		/// "tournament not found" dialog and then takes taps.
+		/// </summary>
+		[Fact]
+		public void WithNoBannerTheListOpensWithoutTheNotFoundDialog()
+		{
+			using (var game = new Game())
+			{
+				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo>
+				{
+					new TournamentInfo { tournamentId = 11, tournamentStatus = 2, bannerUrl = game.Server.AssetUrl + "banner11.png" },
+				} });
+				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, worker =>
+				{
+					TournamentJob.Scene(worker);
+					Jobs7.DialogRoot();
+					new GameObject("BannerManager").AddComponent<BannerManager>();
+					var row = new GameObject("TournamentList");
+					row.SetActive(false);
+					var rowPanel = row.AddComponent<TournamentListPanel>();
+					Jobs7.Widgets(rowPanel, "Buttons", "Panels");
+					Jobs7.Field(rowPanel, "Banner", Jobs7.Add<UITexture>(row, "Banner"));
+					Jobs7.Field(TournamentJob.top, "tournamentListPanel", row);
+				}, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+
+				Assert.True(game.Run(() => Object.FindObjectsOfType<TournamentListPanel>().Length == 1 && TournamentJob.top.isEnabled, 5));
+				Assert.Null(Jobs7.OpenDialog());
+			}
+		}
 	}
 
 	public class TournamentResultRules
