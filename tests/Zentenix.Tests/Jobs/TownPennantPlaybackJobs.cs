@@ -562,5 +562,76 @@ namespace Zentenix.Tests
 				Assert.Equal(3, Convert.ToInt32(asked["leagueId"]));
 			}
 		}
+
+		/// <summary>
+		/// The rank movement page (MovementRanking, filled by PennantSceneWorker with GetConfrontationResults' confResultList):
+		/// a day on which a team has no rank yet (0, which the sort and the team row read as unranked) adds no point to that
+		/// team's line; every team still gets its row and line, and the user's team is highlighted on the days it has a rank.
+		/// </summary>
+		[Fact]
+		public void TheRankMovementPageLeavesADayWithoutRankOutOfTheTeamsLine()
+		{
+			using (var game = new Game())
+			{
+				game.Core();
+				ApplicationModel.Instance.teamInfo = new TeamInfo { teamId = 55 };
+				TutorialJob.Logos();
+				// The page as its prefab holds it; the day caption, day column, team row and line cover prefabs held apart, inactive.
+				var assets = new GameObject("Assets");
+				assets.SetActive(false);
+				var day = Jobs7.Add<MovementRankingDay>(assets, "Day");
+				day.CaptionLabel = Jobs7.Add<UILabel>(day.gameObject, "Label");
+				day.gameObject.AddComponent<BoxCollider>().size = new Vector3(60, 30, 0);
+				var column = Jobs7.Add<MovementRankingValue>(assets, "Column");
+				column.gameObject.AddComponent<BoxCollider>().size = new Vector3(60, 40, 0);
+				column.SelectedColor = Color.red;
+				column.GraphBoxList = new List<MovementRankingValue.GraphBox>();
+				for (int i = 0; i < 3; i++)
+				{
+					var box = Jobs7.Add<UISprite>(column.gameObject, "Box" + i);
+					box.transform.localPosition = new Vector3(0, -20 * i, 0);
+					column.GraphBoxList.Add(new MovementRankingValue.GraphBox { BoxObject = box.gameObject, Point = Jobs7.Add<UISprite>(box.gameObject, "Point") });
+				}
+				var team = Jobs7.Add<MovementRankingTeam>(assets, "Team");
+				team.gameObject.AddComponent<UIButton>();
+				team.gameObject.AddComponent<BoxCollider>().size = new Vector3(200, 40, 0);
+				team.TeamNameLabel = Jobs7.Add<UILabel>(team.gameObject, "Label_Name");
+				team.RankLabel = Jobs7.Add<UILabel>(team.gameObject, "Label_Rank");
+				team.RankIcon = Jobs7.Add<UISprite>(team.gameObject, "RankIcon");
+				team.TeamLogoPlace = Jobs7.Add<UIWidget>(team.gameObject, "Logo").gameObject;
+				team.UserColor = new GameObject("UserColor");
+				team.UserColor.transform.parent = team.transform;
+				var go = new GameObject("MovementRanking");
+				go.SetActive(false);
+				var page = go.AddComponent<MovementRanking>();
+				page.RankingCaptionPrefab = day.gameObject;
+				page.RankingTeamScorePrefab = column.gameObject;
+				page.RankingTeamValuePrefab = team.gameObject;
+				page.LineCoverPrefab = Jobs7.Add<UISprite>(assets, "LineCover").gameObject;
+				page.NoGameCaption = new GameObject("NoGame");
+				page.SelectedColor = Color.yellow;
+				page.RankingCaptionParent = Jobs18.Scroll(page, "Captions").gameObject;
+				page.RankingTeamValueParent = Jobs18.Scroll(page, "Teams").gameObject;
+				page.RankingTeamValueParent.AddComponent<UIScrollContent>();
+				var scores = Jobs18.Scroll(page, "Scores");
+				scores.horizontalScrollBar = Jobs7.Add<UIScrollBar>(go, "ScrollBar_Horizontal");
+				page.RankingTeamScoreParent = scores.gameObject;
+				go.SetActive(true);
+				game.Run(() => false, 0.1);
+
+				page.SetMovement(new List<ConfResultInfo>
+				{
+					new ConfResultInfo { teamId = 55, teamName = "Harbour Gulls", rankInfo = new List<int> { 0, 2 } },
+					new ConfResultInfo { teamId = 66, teamName = "Mountain Hawks", rankInfo = new List<int> { 1, 1 } },
+				}, 0, true);
+
+				Assert.Equal(2, page.RankingTeamValueParent.transform.childCount);
+				var lines = page.RankingTeamScoreParent.GetComponentsInChildren<UILineDrawer>();
+				Assert.Equal(new[] { 2, 1 }, lines.Select(l => l.Positions.Count).ToArray());
+				Assert.Equal(Color.yellow, lines[1].LineColor);
+				var columns = page.RankingTeamScoreParent.GetComponentsInChildren<MovementRankingValue>();
+				Assert.Equal(Color.red, columns[1].GraphBoxList[1].Point.color);
+			}
+		}
 	}
 }
