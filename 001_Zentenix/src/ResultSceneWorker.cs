@@ -2388,9 +2388,9 @@ namespace Zentenix
 			tween.includeChildren = true;
 			tween.tweenTarget = go;
 			tween.tweenGroup = (int)tweenGroup;
-			// The target is disabled after playing forward, and force jumps straight to the end
-			// state with no animation.
-			tween.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterForward;
+			// The target is disabled after playing forward, except after a fade-in, and force jumps
+			// straight to the end state with no animation.
+			tween.disableWhenFinished = (tweenGroup == ResultSceneAnimationType.FadeIn) ? AnimationOrTween.DisableCondition.DoNotDisable : AnimationOrTween.DisableCondition.DisableAfterForward;
 			tween.resetIfDisabled = true;
 
 			if (!force)
