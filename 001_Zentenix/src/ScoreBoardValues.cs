@@ -2313,7 +2313,7 @@ namespace Zentenix
 			var response = TournamentSceneWorker.ConvertSceneData(service.responseObject as GetTournamentSceneData.Response);
 
 			// Status 2707 shows a server error and ends the tournament. Only status 0 is cached
-			// and stored. Any other status leaves the previous response in place.
+			// and stored. Any other status clears the stored response, so no earlier game is shown.
 			if (response.status == 2707)
 			{
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError((int)response.status);
@@ -2330,6 +2330,10 @@ namespace Zentenix
 					GameSceneacheDictionary.Add(ScoreBoardWorker.OpenGameId, response);
 				}
 				this.baseballSceneInfoResponce = response;
+			}
+			else
+			{
+				this.baseballSceneInfoResponce = null;
 			}
 		}
 
