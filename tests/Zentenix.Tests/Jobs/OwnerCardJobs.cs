@@ -97,6 +97,36 @@ namespace Zentenix.Tests.Jobs
 	public class OwnerInformationJob
 	{
 		/// <summary>
+		/// Master data of the asset step: the hometowns and the twelve teams' order (none here); Top's update holds the
+		/// owner's guild (GetGuildSummaryInfo): none. The fan team's name comes from the NPC team specs (keyed by team
+		/// number + 1).
+		/// </summary>
+		static void Masters()
+		{
+			Jobs5.Master("hometownInfoSpec", new List<HometownInfoSpec>());
+			Jobs5.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>());
+			MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 0 };
+			Jobs5.Master("exciteMatchNpcTeamSpecDic", new Dictionary<int, ExciteMatchNpcTeamSpec> { { 3, new ExciteMatchNpcTeamSpec { TeamName = "Mountain Hawks" } } });
+			Jobs5.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo>());
+		}
+
+		/// <summary>The profile panel as its prefab holds it, on the given object.</summary>
+		static OwnerInformationOwnerPanel_Profile ProfilePanel(GameObject profileGo)
+		{
+			var profile = profileGo.AddComponent<OwnerInformationOwnerPanel_Profile>();
+			foreach (var path in new[] { "Profile_1/Input_Owner_Name", "Profile_1/Input_Team_Name", "Profile_2/Comment/Input_Comment" })
+			{
+				Jobs5.Ui(profileGo, path).AddComponent<UIInput>();
+			}
+			Jobs5.Ui(profileGo, "Owner_Grade");
+			Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
+			Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
+			Jobs7.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
+			profile.disps.cameraModel.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
+			return profile;
+		}
+
+		/// <summary>
 		/// Another team's page (OwnerInformationTeamOther, the team id as scene parameter): the side panel asks
 		/// GetBaseBallTeamProfile (with the guild summary) for that team, and the profile panel shows the answer; the
 		/// team id is shown zero-padded to ten digits.
@@ -107,14 +137,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				// Master data of the asset step: the hometowns and the twelve teams' order (none here).
-				Jobs5.Master("hometownInfoSpec", new List<HometownInfoSpec>());
-				Jobs5.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>());
-				// Top's update holds the owner's guild (GetGuildSummaryInfo): none.
-				MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 0 };
-				// The fan team's name comes from the NPC team specs (keyed by team number + 1).
-				Jobs5.Master("exciteMatchNpcTeamSpecDic", new Dictionary<int, ExciteMatchNpcTeamSpec> { { 3, new ExciteMatchNpcTeamSpec { TeamName = "Mountain Hawks" } } });
-				Jobs5.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo>());
+				Masters();
 				SceneManager.AddScene(ScenePattern.OwnerInformationTeamOther, new object[] { 42L });
 				game.Run(() => false, 0.2);
 				game.Server.SetAnswer("GetBaseBallTeamProfile", new GetBaseBallTeamProfile.Response
@@ -140,18 +163,9 @@ namespace Zentenix.Tests.Jobs
 				}
 				var profileGo = new GameObject("Panel_Profile");
 				profileGo.transform.parent = sideGo.transform;
-				var profile = profileGo.AddComponent<OwnerInformationOwnerPanel_Profile>();
+				var profile = ProfilePanel(profileGo);
 				side.ProfilePanel = profile;
 				side.tweenProfile.tweenTarget = profileGo;
-				foreach (var path in new[] { "Profile_1/Input_Owner_Name", "Profile_1/Input_Team_Name", "Profile_2/Comment/Input_Comment" })
-				{
-					Jobs5.Ui(profileGo, path).AddComponent<UIInput>();
-				}
-				Jobs5.Ui(profileGo, "Owner_Grade");
-				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
-				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
-				Jobs7.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
-				profile.disps.cameraModel.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
 				go.SetActive(true);
 
 				Assert.True(game.Run(() => game.Server.Received("GetBaseBallTeamProfile").Count == 1 && profile.parameter != null && profile.parameter.teamName == "Harbour Gulls"));
@@ -175,23 +189,10 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				Jobs5.Master("hometownInfoSpec", new List<HometownInfoSpec>());
-				Jobs5.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>());
-				MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 0 };
-				Jobs5.Master("exciteMatchNpcTeamSpecDic", new Dictionary<int, ExciteMatchNpcTeamSpec> { { 3, new ExciteMatchNpcTeamSpec { TeamName = "Mountain Hawks" } } });
-				Jobs5.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo>());
+				Masters();
 				var profileGo = new GameObject("Panel_Profile");
 				profileGo.SetActive(false);
-				var profile = profileGo.AddComponent<OwnerInformationOwnerPanel_Profile>();
-				foreach (var path in new[] { "Profile_1/Input_Owner_Name", "Profile_1/Input_Team_Name", "Profile_2/Comment/Input_Comment" })
-				{
-					Jobs5.Ui(profileGo, path).AddComponent<UIInput>();
-				}
-				Jobs5.Ui(profileGo, "Owner_Grade");
-				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
-				Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
-				Jobs7.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
-				profile.disps.cameraModel.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
+				var profile = ProfilePanel(profileGo);
 				profileGo.SetActive(true);
 				game.Run(() => false, 0.2);
 				// The side panel hands the panel another team's profile (GetBaseBallTeamProfile): not followed.
