@@ -10,6 +10,17 @@ namespace Zentenix.Tests.Jobs
 {
 	public class TournamentListJob
 	{
+		/// <summary>The list's row prefab (TournamentListPanel with its buttons, panels and banner) on the top panel.</summary>
+		static void Row()
+		{
+			var row = new GameObject("TournamentList");
+			row.SetActive(false);
+			var rowPanel = row.AddComponent<TournamentListPanel>();
+			Jobs7.Widgets(rowPanel, "Buttons", "Panels");
+			Jobs7.Field(rowPanel, "Banner", Jobs7.Add<UITexture>(row, "Banner"));
+			Jobs7.Field(TournamentJob.top, "tournamentListPanel", row);
+		}
+
 		/// <summary>
 		/// The tournament scene's list (TournamentPanel, one TournamentListPanel row per tournament from its prefab): a
 		/// tournament open for entry (status 2) offers Entry, one in its qualifying (status 4) does not; Entry's tap
@@ -38,12 +49,7 @@ namespace Zentenix.Tests.Jobs
 					var caution = new GameObject("Caution").AddComponent<TournamentCautionWindow>();
 					Jobs7.Widgets(caution, "Buttons", "Labels");
 					TournamentJob.top.Panels.Caution = caution;
-					var row = new GameObject("TournamentList");
-					row.SetActive(false);
-					var rowPanel = row.AddComponent<TournamentListPanel>();
-					Jobs7.Widgets(rowPanel, "Buttons", "Panels");
-					Jobs7.Field(rowPanel, "Banner", Jobs7.Add<UITexture>(row, "Banner"));
-					Jobs7.Field(TournamentJob.top, "tournamentListPanel", row);
+					Row();
 				}, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 
 				Assert.True(game.Run(() => Object.FindObjectsOfType<TournamentListPanel>().Length == 2));
@@ -109,12 +115,7 @@ namespace Zentenix.Tests.Jobs
 					TournamentJob.Scene(worker);
 					Jobs7.DialogRoot();
 					new GameObject("BannerManager").AddComponent<BannerManager>();
-					var row = new GameObject("TournamentList");
-					row.SetActive(false);
-					var rowPanel = row.AddComponent<TournamentListPanel>();
-					Jobs7.Widgets(rowPanel, "Buttons", "Panels");
-					Jobs7.Field(rowPanel, "Banner", Jobs7.Add<UITexture>(row, "Banner"));
-					Jobs7.Field(TournamentJob.top, "tournamentListPanel", row);
+					Row();
 				}, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 
 				Assert.True(game.Run(() => Object.FindObjectsOfType<TournamentListPanel>().Length == 1 && TournamentJob.top.isEnabled, 5));
