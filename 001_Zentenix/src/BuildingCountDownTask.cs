@@ -94,12 +94,7 @@ namespace Zentenix
 			// The timer objects under Parent are destroyed and the dictionary is replaced.
 			if( Parent != null )
 			{
-				for( int i = Parent.transform.childCount - 1; i >= 0; i-- )
-				{
-					Transform child = Parent.transform.GetChild( i );
-					child.parent = null;
-					Destroy( child.gameObject );
-				}
+				Parent.DestroyChildren();
 			}
 			TaskDicMuilti = new MultipleDictionary<long , HomeTown.FacilityKind , GameObject>();
 			SeHandler.Instance.Stop( ( int )SystemSeID.UI_SystemConstruction );

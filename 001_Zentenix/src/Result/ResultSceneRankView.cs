@@ -162,15 +162,9 @@ namespace Zentenix.Result
         /// </summary>
         private void ClearList()
         {
-            // Destroy is deferred to end of frame, so old children are detached first and are not
-            // laid out with the new ones added in the same call.
-            Transform parent = scrollView.gameObject.transform;
-            for (int i = parent.childCount - 1; i >= 0; i--)
-            {
-                Transform tran = parent.GetChild(i);
-                tran.parent = null;
-                Destroy(tran.gameObject);
-            }
+            // Destroy is deferred to end of frame, so DestroyChildren detaches the old children
+            // first and they are not laid out with the new ones added in the same call.
+            scrollView.gameObject.DestroyChildren();
         }
     }
 
