@@ -336,19 +336,14 @@ namespace Zentenix
 				return null;
 			}
 			// Either one team id or exactly one per player is required. A single team id with
-			// several players is expanded below to one team id per player.
+			// several players is used for every player below.
 			if ((teamIds.Count > 1) && (teamIds.Count != playerIds.Count))
 			{
 				return null;
 			}
-			if (teamIds.Count == 1)
-			{
-				long singleTeamId = teamIds[0];
-				teamIds = playerIds.Select((_player) => singleTeamId).ToList();
-			}
-			// Each player id is paired with the team id at the same index to build the request
-			// entries.
-			service.request.getPlayers = playerIds.Select( ( player, i ) => new ComGetPlayerInfo { playerId = player, teamId = teamIds[i] } ).ToList();
+			// Each player id is paired with the team id at the same index, or with the single team
+			// id, to build the request entries.
+			service.request.getPlayers = playerIds.Select( ( player, i ) => new ComGetPlayerInfo { playerId = player, teamId = teamIds[(teamIds.Count > 1) ? i : 0] } ).ToList();
 			service.request.ignoreCheckProcess = ignoreCheckProcess ? 1 : 0;
 			ProtocolManager.Request( service );
 			service.onReceiveResponse += ( s ) =>
