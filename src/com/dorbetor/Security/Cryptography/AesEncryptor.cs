@@ -19,12 +19,12 @@ namespace com.dorbetor.Security.Cryptography
             int keyByteSize = ((int)keySize) / 8;
             using (AesManaged aes = new AesManaged())
             {
-                aes.BlockSize = 0x80;
+                aes.BlockSize = BlockSize;
                 aes.KeySize = (int)keySize;
                 aes.Mode = mode;
                 aes.Padding = padding;
                 // A random 16-byte salt, so the same password gives a different key on each call.
-                Rfc2898DeriveBytes deriveBytes = new Rfc2898DeriveBytes(password, 0x10);
+                Rfc2898DeriveBytes deriveBytes = new Rfc2898DeriveBytes(password, PasswordRandomizeSaltSize);
                 byte[] salt = new byte[deriveBytes.Salt.Length];
                 Array.Copy(deriveBytes.Salt, salt, salt.Length);
                 aes.Key = deriveBytes.GetBytes(keyByteSize);
@@ -53,7 +53,7 @@ namespace com.dorbetor.Security.Cryptography
             int keyByteSize = ((int)keySize) / 8;
             using (AesManaged aes = new AesManaged())
             {
-                aes.BlockSize = 0x80;
+                aes.BlockSize = BlockSize;
                 aes.KeySize = (int)keySize;
                 aes.Mode = mode;
                 aes.Padding = padding;
