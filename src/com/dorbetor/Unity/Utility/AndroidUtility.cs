@@ -349,17 +349,17 @@ public class AndroidUtility : ICommonPlatformUtility {
     private string UnformatUuid(string password, string formattedUuid) {
         // 0x09 is the tab used by FormatUuid. A tab inside the device id would shift the fields
         // and fail the Length == 3 check.
-        string[] strArray = formattedUuid.Split((char)0x09);
-        int intVal;
-        if (strArray.Length >= 2 && int.TryParse(strArray[0], out intVal)) {
+        string[] fields = formattedUuid.Split((char)0x09);
+        int versionNumber;
+        if (fields.Length >= 2 && int.TryParse(fields[0], out versionNumber)) {
             // Any integer casts into the enum. Values other than Version1 fall to the default
             // branch and yield null.
-            var formatVersion = (UuidFileFormatVersions)intVal;
+            var formatVersion = (UuidFileFormatVersions)versionNumber;
             switch (formatVersion) {
             case UuidFileFormatVersions.Version1:
-                if (strArray.Length == 3) {
-                    if (strArray[1] == password) {
-                        return strArray[2];
+                if (fields.Length == 3) {
+                    if (fields[1] == password) {
+                        return fields[2];
                     }
                 }
                 break;
