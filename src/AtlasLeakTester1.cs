@@ -60,8 +60,7 @@ public class AtlasLeakTester1 : MonoBehaviour
 		yield return null;
 		Debug.Log("Unload 終了");
 		UIAtlas[] atlasArray = Resources.FindObjectsOfTypeAll<UIAtlas>();
-		UIAtlas[] array = atlasArray;
-		foreach (UIAtlas atlas in array)
+		foreach (UIAtlas atlas in atlasArray)
 		{
 			Debug.Log(atlas.name);
 		}
