@@ -69,8 +69,7 @@ public class TsukudamaPassportSceneManager : AppUIScene
         };
 
         // マネージャ生成
-        TsukudamaPassportSceneManager sceneManager = new TsukudamaPassportSceneManager(parentObject, AssetLoader.Type.TsukudamaPassport, m_uiRootTsukudamaPassportPrefabName, etcPrefabNameList);
-        return sceneManager;
+        return new TsukudamaPassportSceneManager(parentObject, AssetLoader.Type.TsukudamaPassport, m_uiRootTsukudamaPassportPrefabName, etcPrefabNameList);
     }
 
     /// <summary>
