@@ -47,8 +47,8 @@ public class UIAlertDialogElementHelper : UIElement
 	void Start()
 	{
 		UIButtonDelegater.DelegateAddAll( () => {
-			// OK and Extra play sound 0, while NG and Cancel play sound 1.
-			SeHandler.Instance.Play(0);
+			// OK and Extra play the click cue, while NG and Cancel play the cancel cue.
+			SeHandler.Instance.Play(SeID.Click);
 
 			current = this;
 			OnOK.Call();
@@ -58,7 +58,7 @@ public class UIAlertDialogElementHelper : UIElement
 		BasicUI.OKButton);
 
 		UIButtonDelegater.DelegateAddAll( () => {
-			SeHandler.Instance.Play(1);
+			SeHandler.Instance.Play(SeID.Cancel);
 
 			current = this;
 			OnNG.Call();
@@ -68,7 +68,7 @@ public class UIAlertDialogElementHelper : UIElement
 		BasicUI.NGButton);
 
 		UIButtonDelegater.DelegateAddAll( () => {
-			SeHandler.Instance.Play(1);
+			SeHandler.Instance.Play(SeID.Cancel);
 
 			current = this;
 			OnCancel.Call();
@@ -78,7 +78,7 @@ public class UIAlertDialogElementHelper : UIElement
 		BasicUI.CancelButton);
 
 		UIButtonDelegater.DelegateAddAll( () => {
-			SeHandler.Instance.Play(0);
+			SeHandler.Instance.Play(SeID.Click);
 
 			current = this;
 			OnExtra.Call();
@@ -93,7 +93,7 @@ public class UIAlertDialogElementHelper : UIElement
 	/// </summary>
 	protected override IEnumerator CoOpen(System.Object o)
 	{
-		SeHandler.Instance.Play(3);
+		SeHandler.Instance.Play(SeID.Window);
 		yield return StartCoroutine(base.CoOpen(o));
 	}
 }
