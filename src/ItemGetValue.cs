@@ -26,7 +26,7 @@ public class ItemGetValue : MonoBehaviourExtends
 					{ TextWildCard.ItemNum, item.count.ToString() },
 				} );
 		}
-		else if ( item.type == 0 ) // 年俸のケース.
+		else if ( item.type == (int)CommonDefine.PresentType.YP ) // 年俸のケース.
 		{
 			SetWildCard ( TextWildCard.Money, string.Format ( "{0:#,0}",item.count) );
 			ItemNameLabel.text = GetText ( TextId.COMM_GET_YP_WC );
