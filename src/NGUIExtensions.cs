@@ -255,17 +255,17 @@ public static class NGUIExtensions {
 		var callback = (EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback),playTween,methodInfo);
 		var tweenList = new System.Collections.Generic.List<UITweener>(tweens);
 		foreach(var tween in tweens) {
-			var b = false;
+			var holdsCallback = false;
 			// Only non-loop tweens that still hold the playTween's private OnFinished handler are
 			// detached; looping tweens keep theirs.
 			if(tween.style != UITweener.Style.Loop) {
 				foreach(var call in tween.onFinished) {
 					if(call != null && call.Equals(callback)) {
-						b = true;
+						holdsCallback = true;
 						break;
 					}
 				}
-				if(b) {
+				if(holdsCallback) {
 					EventDelegate.Remove(tween.onFinished, callback);
 					count--;
 					tweenList.Remove(tween);
@@ -340,17 +340,17 @@ public static class NGUIExtensions {
 		label.transform.localScale = new Vector3(scale,1,1);
 	}
 	public static UILabel NoLocalize (this UILabel label) {
-		var atachedList = label.GetComponent<UILocalizeCustom>();
-		if(atachedList != null) {
-			atachedList.enabled = false;
+		var localize = label.GetComponent<UILocalizeCustom>();
+		if(localize != null) {
+			localize.enabled = false;
 		}
 		return label;
 	}
 	public static Zentenix.AppUILabel NoLocalize (this Zentenix.AppUILabel label) {
 		if(label.gameObject) {
-		var atachedList = label.gameObject.GetComponent<UILocalizeCustom>();
-		if(atachedList != null) {
-			atachedList.enabled = false;
+		var localize = label.gameObject.GetComponent<UILocalizeCustom>();
+		if(localize != null) {
+			localize.enabled = false;
 		}
 		}
 		return label;
