@@ -57,19 +57,19 @@ namespace NoahUnity
             Noah.Instance.Connect(consumer_key, secret_key, action_id, ConnectCallback, null);
         }
 
-        public void OnApplicationPause(bool flag)
+        public void OnApplicationPause(bool pause)
         {
             // The game is told about the pause before the banner is closed and the SDK suspended,
             // so it still sees an active session when it reacts.
-            if (flag)
+            if (pause)
             {
-                ApplicationPause(flag);
+                ApplicationPause(pause);
                 Noah.Instance.CloseBanner();
                 Noah.Instance.Suspend();
             }
             else
             {
-                ApplicationPause(flag);
+                ApplicationPause(pause);
                 Noah.Instance.Resume();
                 // Resuming always reconnects, so the connect callback, and with it the receiver's
                 // "Connect" message, fires again after every return from the background.
@@ -413,7 +413,7 @@ namespace NoahUnity
         }
 
         // send message
-        private void ApplicationPause(bool flag)
+        private void ApplicationPause(bool pause)
         {
             Debug.Log("NoahHandler : application pause.");
 
@@ -423,7 +423,7 @@ namespace NoahUnity
             {
                 // The receiver gets true when the game goes to the background and false when it
                 // returns, before the SDK is suspended or resumed.
-                receiverObject.SendMessage("ApplicationPause", flag);
+                receiverObject.SendMessage("ApplicationPause", pause);
             }
             else
             {
