@@ -428,14 +428,14 @@ public class UIAtlasCacheManager : MonoBehaviourSingleton<UIAtlasCacheManager>
 		}
 		logStr += ( "==================" );
 		logStr = "|||====== PutChacheLog : chacheAtlasesFromType =====\n";
-		foreach( var typeDayDump in chacheAtlasesFromType )
+		foreach( var typeAtlases in chacheAtlasesFromType )
 		{
-			logStr += ( "key : " + typeDayDump.Key + " \n" );
+			logStr += ( "key : " + typeAtlases.Key + " \n" );
 			logStr += ( "values : " );
 
-			foreach( var val in typeDayDump.Value )
+			foreach( var atlasName in typeAtlases.Value )
 			{
-				logStr += ( " " + val + ", " );
+				logStr += ( " " + atlasName + ", " );
 			}
 
 			logStr += ( "\n" );
