@@ -3,12 +3,12 @@ using System;
 
 public class LocalNotificationAndroidService : LocalNotificationService
 {
-    AndroidJavaObject ao;
+    AndroidJavaObject notificationHelper;
     public LocalNotificationAndroidService()
     {
         // The Java helper class must be in the build; otherwise this constructor fails at first
         // use of Instance.
-        this.ao = new AndroidJavaObject("com.dorbetor.unity.android.tools.localnotification.LocalNotificationHelper");
+        this.notificationHelper = new AndroidJavaObject("com.dorbetor.unity.android.tools.localnotification.LocalNotificationHelper");
     }
     /// <summary>
     /// Unix epoch, used to turn a DateTime into milliseconds for Java.
@@ -16,12 +16,12 @@ public class LocalNotificationAndroidService : LocalNotificationService
     private static readonly DateTime Jan1st1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     public override void RegisterLocalNotification(DateTime when, string message)
     {
-        this.ao.Call("registerLocalNotification", new object[] { CurrentTimeMillis(when), message });
+        this.notificationHelper.Call("registerLocalNotification", new object[] { CurrentTimeMillis(when), message });
     }
 
     public override void ClearAllLocalNotifications()
     {
-        this.ao.Call("clearAllLocalNotification");
+        this.notificationHelper.Call("clearAllLocalNotification");
     }
 
     private static long CurrentTimeMillis(DateTime when)
