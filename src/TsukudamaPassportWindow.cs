@@ -252,9 +252,9 @@ public class TsukudamaPassportWindow : AppUIWindow
                     {
                         // Only tweens in group 10 are restarted, and each is reset first so the
                         // animation replays from the start on every open.
-                        UITweener[] tween = animeObj.GetComponentsInChildren<UITweener>().Where(t => t.tweenGroup == 10).ToArray();
+                        UITweener[] tweens = animeObj.GetComponentsInChildren<UITweener>().Where(t => t.tweenGroup == 10).ToArray();
 
-                        foreach (var t in tween)
+                        foreach (var t in tweens)
                         {
                             NGUIExtensions.StopAndReset(t);
                             t.PlayForward();
