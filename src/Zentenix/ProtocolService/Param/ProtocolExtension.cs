@@ -364,8 +364,7 @@ namespace Zentenix.ProtocolService.Param
 		{
 			if (info.IsOriginal())
 			{
-				var spec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetOriginalPlayerSpec(info.originalId);
-				return spec;
+				return MonoBehaviourSingleton<ApplicationModel>.Instance.GetOriginalPlayerSpec(info.originalId);
 			}
 			else
 			{
