@@ -403,7 +403,7 @@ namespace Zentenix.ProtocolService.Param
 		/// </summary>
 		public static ProtocolService.GetManagerInfo.Response Normalize(this ProtocolService.GetGvgManagerInfo.Response response)
 		{
-			var ret = new ProtocolService.GetManagerInfo.Response()
+			return new ProtocolService.GetManagerInfo.Response()
 			{
 				status = response.status,
 				managerId = response.managerCardId,
@@ -433,21 +433,17 @@ namespace Zentenix.ProtocolService.Param
 				coach2contractFlag = response.coach2contractFlag,
 				coach2EventPower = response.coach2EventPower,
 			};
-
-			return ret;
 		}
 
 		public static ProtocolService.GetColorEffectedPlayerInfo.Response Normalize(this ProtocolService.GetGvgColorEffectedPlayerInfo.Response response)
 		{
-			var ret = new ProtocolService.GetColorEffectedPlayerInfo.Response()
+			return new ProtocolService.GetColorEffectedPlayerInfo.Response()
 			{
 				status = response.status,
 				totalFielderPower = response.fieldersPower,
 				totalPitcherPower = response.pitchersPower,
 				players = response.players,
 			};
-
-			return ret;
 		}
 
 		public static string Dump(this TeamInfo info)
