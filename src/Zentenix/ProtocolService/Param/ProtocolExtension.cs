@@ -157,7 +157,7 @@ namespace Zentenix.ProtocolService.Param
 
 		public static bool IsOriginal(this PlayerInfo info)
 		{
-			return info.rare == 8;
+			return info.rare == (int)Define.CommonDefine.Rarity.Or;
 		}
 
 		public static bool IsLegend(this PlayerInfo info)
