@@ -162,9 +162,9 @@ namespace Zentenix.Define
             /// </summary>
             public static string GetManagerEffectLvSpriteName(ManagerCard manager)
             {
-                string describe = "UIparts_icon_manage_effect_lv";
-                describe += GetManagerEffectLvNumber((Rarity)manager.info.rarity, manager.info.powerupCount).ToString();
-                return describe;
+                string spriteName = "UIparts_icon_manage_effect_lv";
+                spriteName += GetManagerEffectLvNumber((Rarity)manager.info.rarity, manager.info.powerupCount).ToString();
+                return spriteName;
             }
 
             public static string GetManagerEffectDescription(ManagerCard manager)
