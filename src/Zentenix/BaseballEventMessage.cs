@@ -2,208 +2,220 @@ using UnityEngine;
 
 namespace Zentenix
 {
-    /// <summary>
-    /// Event messages passed during playback. Each subclass fixes its MessageType in the base
-    /// constructor, so handlers can pick the payload by type.
-    /// </summary>
-    public class BaseballGameSpeedEventMessage : BaseballEventMessage
-    {
-        public float speed { get; private set; }
+	public class BaseballEventMessage
+	{
+		// メッセージタイプ一覧
+		// 順番が重要な場合がある
+		public enum MessageType
+		{
+			None = 0,
 
-        public BaseballGameSpeedEventMessage(float s)
-            : base(MessageType.GameSpeed)
-        {
-            speed = s;
-        }
-    }
+			// エキシビション開始
+			StandBy,					// 準備する
+			Reposition,					// 配置する
+			ProfileBatterBegin,			// 打者紹介
+			UpdateStats,					// 所属名などを更新し直す
+			Introduce,					// 投手紹介
 
-    /// <summary>
-    /// Requests a jump straight to the scene with the given id.
-    /// </summary>
-    public class BaseballPlaySceneDirectlyEventMessage : BaseballEventMessage
-    {
-        public int sceneId { get; private set; }
+			// バッターボックス
+			BattersBoxBegin,			// バッター開始
 
-        public BaseballPlaySceneDirectlyEventMessage(int id)
-            : base(MessageType.ScenePlay)
-        {
-            sceneId = id;
-        }
-    }
+			PitchReady,					// 投球準備開始
+			PitchBegin,					// 投球開始
 
-    /// <summary>
-    /// The float parameter's meaning is defined by the receiver. This message also carries the
-    /// sender object, which most of the others leave out.
-    /// </summary>
-    public class BaseballReleaseBatEventMessage : BaseballEventMessage
-    {
-        public BaseballSceneAtBatData atbatData { get; private set; }
+			// ピッチング
+			Takeback,					// テイクバックモーション
+			ReleaseBall,				// ボールをリリースする
+			ReleaseWarmupBall,			// ウォームアップボールをリリースする
+			// バッティング
+			Swing,						// バットをスイング
 
-        public float floatParameter { get; private set; }
+			// 着弾
+			ImpactBall,					// バットにボールが着弾
 
-        public BaseballReleaseBatEventMessage(BaseballSceneAtBatData d, float f, GameObject sender)
-            : base(MessageType.ReleaseBat, sender)
-        {
-            atbatData = d;
-            floatParameter = f;
-        }
-    }
+			// グラブにボールが届く準備
+			CatchBallBegin,				// キャッチボール開始
+			CatchIrregularBallBegin,	// イレギュラー投球のキャッチボール開始
 
-    public class BaseballNotifyThrowBallEventMessage : BaseballEventMessage
-    {
-        public Vector3 position { get; private set; }
+			// 野手キャッチ
+			CatchBall,					// キャッチボール
 
-        public BaseballNotifyThrowBallEventMessage(Vector3 p)
-            : base(MessageType.NotifyThrowBall)
-        {
-            position = p;
-        }
-    }
+			ReleaseBat,					// 打者がバットを離す
+			BatSwitch,					// バット切替
 
-    public class BaseballTerminateCameraMovementEventMessage : BaseballEventMessage
-    {
-        public Baseball.ConstBaseballScene.Role role { get; private set; }
+			// ストライクゾーン判定
+			JudgeBall,					// ストライクゾーン判定
+			HitByPitch,					// 死球
 
-        public BaseballTerminateCameraMovementEventMessage(Baseball.ConstBaseballScene.Role role)
-            : base(MessageType.TerminateCameraMovement)
-        {
-            this.role = role;
-        }
-    }
+			CastMask,					// マスク
+			ThrowSteal,					// 盗塁の送球
+			Squeeze,					// スクイズ
 
-    /// <summary>
-    /// Flags for which participant groups have had their visuals switched. All flags start false,
-    /// so the sender must set each one that applies.
-    /// </summary>
-    public class BaseballVisualSettingEventMessage : BaseballEventMessage
-    {
-        public bool batterSwitched;
-        public bool catcherSwitched;
-        public bool filederSwitched;
-        public bool pitcherSwitched;
-        public bool runnerSwitched;
-        public bool coachSwitched;
+			// 守備遷移開始
+			FieldingBegin,				// 守備行動開始
 
-        public BaseballVisualSettingEventMessage()
-            : base(MessageType.VisualSetting)
-        {
-        }
-    }
+			// オーバービューカメラ
+			FieldingBallBegin,			// オーバービューカメラのキャッチボール開始
+			FieldingBeginOverview,		// オーバービューカメラの守備行動開始
 
-    /// <summary>
-    /// Flags for which participants need an animator update; the scene data is supplied at
-    /// construction. Flags start false.
-    /// </summary>
-    public class BaseballAnimatorSettingEventMessage : BaseballEventMessage
-    {
-        public bool batterUpdated;
-        public bool catcherUpdated;
-        public bool pitcherUpdated;
-        public bool umpireUpdated;
-        public bool fielderUpdated;
-        public BaseballSceneData sceneData;
+			// グラブの構え切り替え
+			GrabStartPositionArrival,	// GrabStartPositionへの到着
+			ContactBall,				// 打球への接触
+			GrabBall,					// ボールをキャッチ
+			DirectGrabBall,				// ボールをキャッチ（直接取る）
+			ThrowBall,					// ボールを投げる
+			GrabSwitch,					// グラブ切替
 
-        public BaseballAnimatorSettingEventMessage(BaseballSceneData data)
-            : base(MessageType.AnimatorSetting)
-        {
-            sceneData = data;
-        }
-    }
+			// イベント発生
+			ForcedRunBegin,				// 押し出しの再生を開始
+			HomerunBegin,				// ホームラン専用処理開始
+			ChangeInningBegin,			// インニング変更
+			GameSet,					// ゲームセット
 
-    /// <summary>
-    /// An umpire call can refer to either a base or the catching fielder, and each constructor
-    /// fills only one. The other field is set to its empty value, Invalid or None, which tells
-    /// receivers which field is meaningful.
-    /// </summary>
-    public class BaseballNotifyCallUmpireEventMessage : BaseballEventMessage
-    {
-        public ConstBaseballCommon.BaseId baseId;
-        public ConstBaseballCommon.PosId catchPosId;
-        public ConstBaseballCommon.RunnerResultType result;
+			// 送球系
+			CatchThrowingBall,			// 送球捕球
 
-        public BaseballNotifyCallUmpireEventMessage(ConstBaseballCommon.BaseId baseId,
-            ConstBaseballCommon.RunnerResultType result)
-            : base(MessageType.NotifyCallUmpire)
-        {
-            this.baseId = baseId;
-            catchPosId = ConstBaseballCommon.PosId.None;
-            this.result = result;
-        }
+			ThrowingBegin,				// 送球開始
+			DoublePlayBegin,			// ゲッツーの処理を開始
 
-        public BaseballNotifyCallUmpireEventMessage(ConstBaseballCommon.PosId posId,
-            ConstBaseballCommon.RunnerResultType result)
-            : base(MessageType.NotifyCallUmpire)
-        {
-            baseId = ConstBaseballCommon.BaseId.Invalid;
-            catchPosId = posId;
-            this.result = result;
-        }
-    }
+			BobbleBall,					// エラーのポロリ
 
-    /// <summary>
-    /// Selects the role the event camera targets and how the switch to it is made.
-    /// </summary>
-    public class BaseballEventCameraEventMessage : BaseballEventMessage
-    {
-        
-        public Baseball.ConstBaseballScene.Role target;
-        
-        public Baseball.ConstBaseballScene.SwitchType switchType;
-        
-        public BaseballEventCameraEventMessage(Baseball.ConstBaseballScene.Role target, Baseball.ConstBaseballScene.SwitchType switchType)
-            : base(MessageType.EventCamera)
-        {
-            this.target = target;
-            this.switchType = switchType;
-        }
-    }
+			TouchRunner,				// タッチアウト
+			TouchBase,					// ベースタッチ
+			// 走塁遷移
+			RunBeginBattar,				// バッターの走塁開始
+			RunBeginFirst,				// 一塁走者の走塁開始
+			RunBeginSecond,				// 二塁走者の走塁開始
+			RunBeginThird,				// 三塁走者の走塁開始
 
-    /// <summary>
-    /// Carries the role that the warm-up event applies to.
-    /// </summary>
-    public class BaseballWarmupEventMessage : BaseballEventMessage
-    {
-        
-        public Baseball.ConstBaseballScene.Role target;
-        
-        public BaseballWarmupEventMessage(Baseball.ConstBaseballScene.Role target) : base(MessageType.Warmup)
-        {
-            this.target = target;
-        }
-    }
+			// 走塁遷移
+			RunFinishBattar,			// バッターの走塁終了
+			RunFinishFirst,				// 一塁走者の走塁終了
+			RunFinishSecond,			// 二塁走者の走塁終了
+			RunFinishThird,				// 三塁走者の走塁終了
 
-    /// <summary>
-    /// Turns the high-resolution stadium ground on or off.
-    /// </summary>
-    public class BaseballHighresStadiumGroundEventMessage : BaseballEventMessage
-    {
-        public bool enable;
+			HomeIn,						// ホームイン
 
-        public BaseballHighresStadiumGroundEventMessage(bool enable) : base(MessageType.HighresStadiumGround)
-        {
-            this.enable = enable;
-        }
-    }
+			TagUp,						// タッチアップ
 
-    public class BaseballNextSceneEventMessage : BaseballEventMessage
-    {
-        public BaseballSceneAtBatData atbatData;
+			StepOnBase,					// 塁に走者が踏み込んだ
 
-        /// <summary>
-        /// Takes the current at-bat from the playback engine singleton at construction time. The
-        /// engine instance and its scene data must already exist, and later at-bat changes are not
-        /// reflected in the message.
-        /// </summary>
-        public BaseballNextSceneEventMessage()
-            : base(MessageType.NextSceneEvent)
-        {
-            atbatData = BaseballPlaybackEngine.Instance.baseballSceneData.CurrentAtBatData;
-        }
+			StopOnBase,					// 塁に停止
 
-        public BaseballNextSceneEventMessage(BaseballSceneAtBatData data)
-            : base(MessageType.NextSceneEvent)
-        {
-            atbatData = data;
-        }
-    }
+			NotifyHit,					// ヒットを通知
+			NotifyHR,					// ホ−ムランを通知
+
+			NotifyThrowBall,			// 投球命令を通知
+			NotifyCatchFly,				// フライの捕球を通知
+			NotifyCallUmpire,			// コールを通知
+
+			NotifyError,				// エラーを通知
+			HighresStadiumGround,		// スタジアムの高画質グラウンド
+
+			SetupStadiumScoreboard,		// スタジアムの電光掲示板を更新
+
+			ShowHomerunUI,				// ホームラン演出
+			HideHomerunUI,				// ホームラン演出
+			ShowWinningHit,				// サヨナラ安打演出
+			HideWinningHit,				// サヨナラ安打演出
+			ShowWinningRecord,			// サヨナラ記録演出
+			HideWinningRecord,			// サヨナラ記録演出
+			ShowWinningPennant,			// サヨナラ記録演出
+			HideWinningPennant,			// サヨナラ記録演出
+			ShowCycleHit,				// サイクルヒット記録演出
+
+			TerminateUI,				// UIの終了処理を行う
+
+			VisualSettingFirst,			// ビジュアルの初期設定
+			VisualSetting,				// ビジュアルの設定
+			AnimatorSetting,			// アニメーターの設定
+			PropsSetting,				// 小道具の設定
+			PlayMode,					// 再生モードの変更
+
+			RequestPlayAll,				// 全て再生
+			RequestPlayDigest,			// ダイジェスト再生
+			RequestPlayInning,			// インニング分を再生
+			RequestExit,				// 終了
+
+			NextSceneEvent,				// 次シーンのイベント
+
+			GameSpeed,					// ゲームスピードを変更
+
+			SceneNextInning,			// 次のインニング
+
+			SceneStop,					// シーン停止
+
+			Opening,					// オープニングカットシーン
+
+			StartingMember,				// 開始選手紹介カット
+			BattedDetailedResult,		// 打席の詳細結果
+			BattedResultUI,				// 打席結果UI
+			Scoring,					// 得点
+			DigestFade,					// ダイジェスト再生のフェード
+			ReplayFade,					// リプレイのフェード
+
+			TerminateProps,				// 小道具の終了処理を行う
+
+			UpdateStadiumScoreboard,	// 電光掲示板の更新
+
+			ShowPotentialUI,			// 凄いアピールUIを表示する
+
+			// 監督歩き
+			ManagerWalk,				// 監督歩き
+
+			// 技解説
+			InstructionBegin,			// 技解説開始
+			Instruction,				// 技解説
+
+			Warmup, // ウォームアップ開始
+
+			ShowSwitchedLabel,		// 検証用UIスイッチされました表示
+
+			CutSceneBegin,				// カットシーン開始
+			EventCamera,				// イベント用カメラ
+
+			// タッチアップ
+			StartTagupCamera,				// タッチアップカメラ開始
+			EndTagupCamera,					// タッチアップカメラ終了
+
+			TerminateCameraMovement,		// カメラの動きを止める
+
+			// 操作イベント
+			SceneNext,					// 次シーン再生
+			ScenePrev,					// 前シーン再生
+			SceneSkip,					// スキップ
+			ScenePlay,					// 再生ボタン
+			SceneReplay,				// もう一度再生ボタン
+			SceneInningLast,			// 回の裏最終シーン再生
+			SceneLast,					// 最終シーン再生
+			SceneExit,					// 試合終了ボタン
+		}
+
+		public BaseballEventMessage(MessageType message, object data = null)
+		{
+			this.message = message;
+			this.data	= data;
+			this.sender	= null;
+		}
+
+		public BaseballEventMessage(MessageType message, GameObject sender, object data = null)
+		{
+			this.message = message;
+			this.data	= data;
+			this.sender	= sender;
+		}
+
+		/** メッセージタイプ */
+		public MessageType message { get; private set; }
+		/** ユーザーデータ */
+		public object data { get; private set; }
+		/** 送信者 存在しないときがある */
+		public GameObject sender { get; private set; }
+
+		public T GetUserData<T>() where T : class
+		{
+			// Returns null when data is missing or is of another type, rather than throwing.
+			return data as T;
+		}
+	}
 }
