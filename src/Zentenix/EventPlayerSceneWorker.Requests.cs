@@ -135,7 +135,7 @@ namespace Zentenix
 				var modify = PlayerInfoExtends.GetPlayerSpec(player.beforePlayerInfo);
 	
 	
-				string text3 = string.Empty;
+				string serif = string.Empty;
 				// Player and league names are set before each GetText so each line uses its own
 				// player's values.
 				SetWildCard(TextWildCard.PLAYER_NAME, modify.FullName);
@@ -144,17 +144,17 @@ namespace Zentenix
 				// successType 1, 2, 3 and 4 pick the small, middle, big and exp texts. Any other
 				// value falls back to the small text.
 				if (player.successType == 1){
-					text3 += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_SMALL_WC);
+					serif += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_SMALL_WC);
 				}else if(player.successType == 2){
-					text3 += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_MIDDLE_WC);
+					serif += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_MIDDLE_WC);
 				}else if(player.successType == 3){
-					text3 += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_BIG_WC);
+					serif += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_BIG_WC);
 				}else if(player.successType == 4){
-					text3 += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_EXP_WC);
+					serif += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_EXP_WC);
 				}else{
-					text3 += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_SMALL_WC);
+					serif += GetText(TextId.ABROAD_ENDSECRETARY_SERIF_SUCCESS_SMALL_WC);
 				}
-				serifList.Add(text3);
+				serifList.Add(serif);
 			}
 		}
 
