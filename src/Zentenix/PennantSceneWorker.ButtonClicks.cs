@@ -117,7 +117,7 @@ namespace Zentenix
 					case PennantSceneType.Ranking:
 						// Beginner seasons label the header with selectedDay, and other seasons
 						// label it with gameSeriesId. The same split repeats in every view below.
-						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 						{
 							RequestGetTeamRankData(selectedSeason, selectedLeagueId, gameSeriesId);
 							OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
@@ -139,7 +139,7 @@ namespace Zentenix
 						break;
 					case PennantSceneType.MatchResult:
 					{
-						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 						{
 							// Beginner seasons request series 2 for the chosen day. Other seasons
 							// request the current gameSeriesId with -1 in the day slot.
@@ -166,7 +166,7 @@ namespace Zentenix
 						break;
 					}
 					case PennantSceneType.RankMovement:
-						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 						{
 							RequestGetConfrontationResult(delegate(GetConfrontationResults.Response response)
 							{
@@ -190,7 +190,7 @@ namespace Zentenix
 						}
 						break;
 					case PennantSceneType.TeamResult:
-						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 						{
 							OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 							RequestGetTeamResult(delegate(GetTeamResult.Response response)
@@ -206,7 +206,7 @@ namespace Zentenix
 						}
 						break;
 					case PennantSceneType.PlayerResult:
-						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 						{
 							OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 							RequestGetPlayerResult(delegate(GetPlayerResult.Response response)
@@ -226,7 +226,7 @@ namespace Zentenix
 						}
 						break;
 					case PennantSceneType.ExcellentResult:
-						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 						{
 							OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 							// Both branches send the same request, series 3 and -1, and differ
@@ -247,7 +247,7 @@ namespace Zentenix
 					{
 						// For beginner seasons the MVP view only relabels the header and requests
 						// nothing.
-						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 						{
 							OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 						}
@@ -321,7 +321,7 @@ namespace Zentenix
 						}
 						// In a beginner season, picking a different non-zero day discards the data
 						// list and cache before any view reloads.
-						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)id)
+						if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(id)
 							&& selectedID != 0 && selectedID != selectedDay)
 						{
 							dataList = null;
@@ -376,7 +376,7 @@ namespace Zentenix
 								selectedSeason = id;
 								dataList = null;
 								dataList = new PennantSceneWorker.DataList();
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									selectedDay = selectedID;
 									OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
@@ -391,7 +391,7 @@ namespace Zentenix
 							else
 							{
 								selectedSeason = id;
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									selectedDay = selectedID;
 									OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
@@ -425,7 +425,7 @@ namespace Zentenix
 								headerCollection.headerTeamGrayWindow.SetActive(true);
 								dataList = null;
 								dataList = new PennantSceneWorker.DataList();
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									selectedDay = selectedID;
 									headerCollection.headerLeagueGrayWindow.SetActive(true);
@@ -453,7 +453,7 @@ namespace Zentenix
 							{
 								selectedSeason = id;
 								headerCollection.headerTeamGrayWindow.SetActive(true);
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									headerCollection.headerLeagueGrayWindow.SetActive(true);
 									headerCollection.teamChangeButton.isEnabled = false;
@@ -488,7 +488,7 @@ namespace Zentenix
 								headerCollection.headerTeamGrayWindow.SetActive(true);
 								dataList = null;
 								dataList = new PennantSceneWorker.DataList();
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									selectedDay = selectedID;
 									headerCollection.headerLeagueGrayWindow.SetActive(true);
@@ -516,7 +516,7 @@ namespace Zentenix
 							{
 								selectedSeason = id;
 								headerCollection.headerTeamGrayWindow.SetActive(true);
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									headerCollection.headerLeagueGrayWindow.SetActive(true);
 									headerCollection.teamChangeButton.isEnabled = false;
@@ -549,7 +549,7 @@ namespace Zentenix
 								selectedSeason = id;
 								dataList = null;
 								dataList = new PennantSceneWorker.DataList();
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									selectedDay = selectedID;
 									headerCollection.headerLeagueGrayWindow.SetActive(true);
@@ -578,7 +578,7 @@ namespace Zentenix
 									dataList = new PennantSceneWorker.DataList();
 								}
 								selectedSeason = id;
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									headerCollection.headerLeagueGrayWindow.SetActive(true);
 									headerCollection.teamChangeButton.isEnabled = false;
@@ -608,7 +608,7 @@ namespace Zentenix
 								selectedSeason = id;
 								dataList = null;
 								dataList = new PennantSceneWorker.DataList();
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									selectedDay = selectedID;
 									OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
@@ -628,7 +628,7 @@ namespace Zentenix
 									dataList = new PennantSceneWorker.DataList();
 								}
 								selectedSeason = id;
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									selectedDay = selectedID;
 									OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
@@ -652,7 +652,7 @@ namespace Zentenix
 								dataList = null;
 								dataList = new PennantSceneWorker.DataList();
 								isNewData = true;
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 								}
@@ -673,7 +673,7 @@ namespace Zentenix
 									isNewData = true;
 								}
 								selectedSeason = id;
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 								}
@@ -708,7 +708,7 @@ namespace Zentenix
 								selectedSeason = id;
 								dataList = null;
 								dataList = new PennantSceneWorker.DataList();
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 								}
@@ -725,7 +725,7 @@ namespace Zentenix
 									dataList = new PennantSceneWorker.DataList();
 								}
 								selectedSeason = id;
-								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+								if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 								{
 									OnShowHeaderLabel(selectedLeagueName, selectedTeamName, selectedSeason.ToString(), selectedDay.ToString());
 								}
@@ -736,7 +736,7 @@ namespace Zentenix
 							}
 							// Beginner seasons request nothing for MVP; only other seasons gray
 							// the headers and refetch.
-							if (!MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+							if (!MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 							{
 								headerCollection.headerTeamGrayWindow.SetActive(true);
 								headerCollection.headerPennantGrayWindow.SetActive(true);
@@ -915,7 +915,7 @@ namespace Zentenix
 				case PennantSceneType.Ranking:
 				{
 					rankingWindowCollection.ranking.GetComponent<TeamRankingValue>().SetDefaultCategory(true);
-					if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason((long)selectedSeason))
+					if (MonoBehaviourSingleton<ApplicationModel>.Instance.CheckBegginerSeason(selectedSeason))
 					{
 						List<TeamRankDataList> list = new List<TeamRankDataList>();
 						// Beginner seasons show only the rows whose week equals the chosen day.

@@ -96,7 +96,7 @@ namespace Zentenix
 
 						// A single team outside a beginner season means there is no one to play
 						// against, so the blank layout is shown.
-						if (pennantTeamList.Count == 1 && !ApplicationModel.Instance.CheckBegginerSeason((long)selectedSeason))
+						if (pennantTeamList.Count == 1 && !ApplicationModel.Instance.CheckBegginerSeason(selectedSeason))
 						{
 							Blank_Mode = true;
 						}
@@ -253,7 +253,7 @@ namespace Zentenix
 			request.request.leagueId = leagueId;
 			// In a beginner season the series filter is forced to 0, whatever gameSeries the
 			// caller passed.
-			if(ApplicationModel.Instance.CheckBegginerSeason((long)pennant))
+			if(ApplicationModel.Instance.CheckBegginerSeason(pennant))
 			{
 				request.request.gameSeries = 0;
 			}
