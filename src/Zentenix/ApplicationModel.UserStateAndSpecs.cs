@@ -1229,20 +1229,20 @@ namespace Zentenix
 		private int CalcCompletePrice (long remainSec, long basePrice,
 			BuildCompletePriceSpec preBuild, BuildCompletePriceSpec nextBuild)
 		{
-			long	a	= preBuild.BaseSecond;
-			long	b	= nextBuild.BaseSecond;
-			int		c	= preBuild.Price;
-			int		d	= nextBuild.Price;
+			long	preSeconds	= preBuild.BaseSecond;
+			long	nextSeconds	= nextBuild.BaseSecond;
+			int		prePrice	= preBuild.Price;
+			int		nextPrice	= nextBuild.Price;
 			// Seconds and price are taken relative to preBuild. The price then rises by (next
 			// price - pre price) for every (next seconds - pre seconds) of remaining time, added
 			// to basePrice.
-			remainSec	-= a;
-			b			-= a;
-			d			-= c;
-			double	ans	= remainSec / ((double)b / (double)d) + basePrice;
+			remainSec	-= preSeconds;
+			nextSeconds	-= preSeconds;
+			nextPrice	-= prePrice;
+			double	price	= remainSec / ((double)nextSeconds / (double)nextPrice) + basePrice;
 
 			// Results below 1 become 0. Otherwise the fraction is dropped by the int cast.
-			return ans >= 1 ? (int)ans : 0;
+			return price >= 1 ? (int)price : 0;
 		}
 
 		/// <summary>
