@@ -173,8 +173,8 @@ namespace Zentenix
             if (MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.pennantCnt == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.beginnerSeason)
             {
                 // Dリーグスタート結果
-                string c = MonoBehaviourSingleton<TextManager>.Instance.GetPennantClassName(CommonDefine.League.D);
-                this.SetWildCard(TextWildCard.CommonPennant, c);
+                string dLeagueName = MonoBehaviourSingleton<TextManager>.Instance.GetPennantClassName(CommonDefine.League.D);
+                this.SetWildCard(TextWildCard.CommonPennant, dLeagueName);
 
                 yield return StartCoroutine(this.CoCreateSpecificEventPanel(Event.SpecificType.DLeagueSumResult,
                     (EventPanel e) =>
