@@ -240,8 +240,8 @@ namespace Zentenix
                 else
                 {
                     tp.delay = delay;
-                    var a = GameLists[n].GetComponent<TweenAlpha>();
-                    if (a != null) a.delay = tp.delay;
+                    var alphaTween = GameLists[n].GetComponent<TweenAlpha>();
+                    if (alphaTween != null) alphaTween.delay = tp.delay;
                     tp.PlayForward();
                     if (tp != null) tpLast = tp;
                 }
