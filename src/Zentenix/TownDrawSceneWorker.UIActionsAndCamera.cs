@@ -280,12 +280,12 @@ namespace Zentenix
 			this.compatibilityIconHash.Clear();
 
 			//移動先に建設中モーションを表示させるようにする
-			var BallbularBuilding = DupulicateOnlyViewBuilding("MOVE_BUILDING_TMP", moveBuilding.GetComponent<DrawnBuilding>());
-			var t = BallbularBuilding.transform.FindChild("BuildingPrefab");
-			if (BallbularBuilding != null && t != null)
+			var viewOnlyBuilding = DupulicateOnlyViewBuilding("MOVE_BUILDING_TMP", moveBuilding.GetComponent<DrawnBuilding>());
+			var buildingPrefab = viewOnlyBuilding.transform.FindChild("BuildingPrefab");
+			if (viewOnlyBuilding != null && buildingPrefab != null)
 			{
-				var obj = AddChild(BallbularBuilding.gameObject, t.gameObject);
-				obj.transform.localPosition = t.transform.localPosition;
+				var obj = AddChild(viewOnlyBuilding.gameObject, buildingPrefab.gameObject);
+				obj.transform.localPosition = buildingPrefab.transform.localPosition;
 				// Drawn 100 above the move depth so it sits over the copied building sprite.
 				obj.GetComponentInChildren<UISprite>().depth = MoveBuildingDepth + 100;
 			}
