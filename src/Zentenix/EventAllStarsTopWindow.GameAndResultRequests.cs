@@ -23,7 +23,7 @@ namespace Zentenix
             }
             // The update button stays disabled and is given a 5-second cooldown, so repeated taps
             // cannot start overlapping refreshes.
-            this.m_updateButtonTimer = 5f;
+            this.m_updateButtonTimer = UPDATE_BUTTON_INTERVAL_SEC;
             this.m_updateButton.Enabled = false;
             {
                 ProtocolServiceList serviceList = new ProtocolServiceList();
@@ -34,7 +34,7 @@ namespace Zentenix
                 Zentenix.ProtocolService.GetGuildChatLog getGuildChatLog = new Zentenix.ProtocolService.GetGuildChatLog();
                 // Only the latest 4 chat entries are requested. The sender filter follows the
                 // player's message-filter preference (1 when enabled, 0 otherwise).
-                getGuildChatLog.request.logNum = 4;
+                getGuildChatLog.request.logNum = CHAT_LOG_NUM;
                 getGuildChatLog.request.senderType = (MonoBehaviourSingleton<PrefsManager>.Instance.MessageFilterEnabled ? 1 : 0);
                 serviceList.Add(getGuildChatLog);
 

@@ -219,7 +219,7 @@ namespace Zentenix
 
             // This is the initial value for the combo display switch counter. It is set together
             // with m_isDispComboCount, so both start from a known state.
-            m_changeComboTimer = 2;
+            m_changeComboTimer = CHANGE_COMBO_TIME;
             m_isDispComboCount = true;
 
             //自分のチーム.
@@ -319,7 +319,7 @@ namespace Zentenix
             // node "4". The log rows below are collected in ascending order, so index 0 of
             // m_logGameObjectList is node "1". Code that fills these lists depends on that order.
             // Missing nodes are skipped, so either list may hold fewer than 4 entries.
-            for(int i = 4; i >= 1; i--)
+            for(int i = CHAT_LOG_NUM; i >= 1; i--)
             {
                 obj = GetGameObjectFromPath("Panel_Battle/Panel_Battle_Select/Aurora_Vision/BBS/" + i);
                 if(obj == null) continue;
@@ -407,7 +407,7 @@ namespace Zentenix
 			// Eight result rows are built, numbered BattleResult_1 to BattleResult_8, with
 			// m_gameIndex starting at 1, not 0. The star lists above hold at most 7 entries, and
 			// the VS star lists below hold 4.
-			for(int i = 1; i <= 8; i++)
+			for(int i = 1; i <= RESULTGAME_MAX; i++)
             {
                 //最初から作成.
                 string path = "Panel_Battle/Panel_Battle_Score/Game_List/BattleResult_" + i;

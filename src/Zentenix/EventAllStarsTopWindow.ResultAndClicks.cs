@@ -913,7 +913,7 @@ namespace Zentenix
 				GetGuildChatLog request = new GetGuildChatLog();
 				// Refreshes the last four chat entries for the board preview, honoring the message
 				// filter setting.
-				request.request.logNum = 4;
+				request.request.logNum = CHAT_LOG_NUM;
 				request.request.senderType = MonoBehaviourSingleton<PrefsManager>.Instance.MessageFilterEnabled ? 1 : 0;
 				request.onReceiveResponse += OnReceiveGetGuildChatLog;
 				ProtocolManager.Request(request);

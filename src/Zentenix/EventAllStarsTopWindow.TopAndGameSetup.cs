@@ -520,11 +520,11 @@ namespace Zentenix {
 				if(logobj != null) {
 					UILabel label = logobj.GetComponent<UILabel>();
 					// 日本語の「ガードマン」が入っている可能性が有るため一応こぴぺ対策
-					if(log.teamName.Length > 4) {
+					if(log.teamName.Length > GAME_LOG_TEAM_NAME_LENGTH) {
 						// Names longer than 4 characters are cut to their first 4 characters;
 						// Remove(4) keeps indices 0 to 3. The Min with Length - 1 never binds
 						// here, since Length is at least 5 inside this branch.
-						int point = Math.Min(log.teamName.Length - 1, 4);
+						int point = Math.Min(log.teamName.Length - 1, GAME_LOG_TEAM_NAME_LENGTH);
 						label.text = log.teamName.Remove(point);
 					} else {
 						label.text = log.teamName;
@@ -568,7 +568,7 @@ namespace Zentenix {
 						if(!string.IsNullOrEmpty(text)) {
 							// Comment text is shortened to 18 characters with the abridgement word
 							// appended; an empty result clears the label instead.
-							label.text = TextManager.GetShorteningString(text, 18, GetText(TextId.COMM_ABRIDGEMENT_WORD));
+							label.text = TextManager.GetShorteningString(text, GAME_LOG_COMMENT_LENGTH, GetText(TextId.COMM_ABRIDGEMENT_WORD));
 						} else {
 							label.text = string.Empty;
 						}
@@ -611,10 +611,10 @@ namespace Zentenix {
 					if(log.senderType == 1) {
 						UILabel label = logobj.GetComponent<UILabel>();
 						// 日本語の「ガードマン」が入っている可能性が有るため一応こぴぺ対策
-						if(log.teamName.Length > 4) {
+						if(log.teamName.Length > CHAT_LOG_TEAM_NAME_LENGTH) {
 							// Same cut as the battle log: a 7-character name becomes its first 4
 							// characters.
-							int point = Math.Min(log.teamName.Length - 1, 4);
+							int point = Math.Min(log.teamName.Length - 1, CHAT_LOG_TEAM_NAME_LENGTH);
 							label.text = log.teamName.Remove(point);
 						} else {
 							label.text = log.teamName;
@@ -632,7 +632,7 @@ namespace Zentenix {
 				if(logobj != null) {
 					UILabel label = logobj.GetComponent<UILabel>();
 					if(label != null) {
-						label.text = TextManager.GetShorteningString(GetChatString(log), 18, GetText(TextId.COMM_ABRIDGEMENT_WORD));
+						label.text = TextManager.GetShorteningString(GetChatString(log), CHAT_LOG_COMMENT_LENGTH, GetText(TextId.COMM_ABRIDGEMENT_WORD));
 						// 削除されたメッセージの場合
 						if(log.deletedFlag != 0) {
 							label.color = BBSSceneManager.m_deleteColor;

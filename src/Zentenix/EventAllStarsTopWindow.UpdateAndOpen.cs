@@ -164,7 +164,7 @@ namespace Zentenix
 						{
 							// A negative countdown value is reset, so any leftover time from this
 							// frame is dropped and does not carry over.
-							m_changeComboTimer = 2f;
+							m_changeComboTimer = CHANGE_COMBO_TIME;
 							m_isDispComboCount = !m_isDispComboCount;
 							if(m_isDispComboCount)
 							{
