@@ -1311,15 +1311,15 @@ namespace Zentenix
 		public SpecialNowprintingCardSpec GetSpecialNowprintingCardSpec(int pType , int spType, int pKind)
 		{
 			SpecialNowprintingCardSpec spec = null;
-			int num = 0;
+			int position = 0;
 			foreach (SpecialNowprintingCardSpec n in spNowprintingCardSpec) {
 				// Keys are tried as (position, pType) for position 0 up to the list length. The
 				// loop stops at the first whose SP type and kind both match.
-				spec = spNowprintingCardSpecDic.TryGetValue (num, pType, out spec) ? spec : null;
+				spec = spNowprintingCardSpecDic.TryGetValue (position, pType, out spec) ? spec : null;
 				if (spec != null && spec.SpPlayerType == spType && spec.PlayerKind == pKind) {
 					break;
 				}
-				num++;
+				position++;
 			}
 			return spec;
 		}
