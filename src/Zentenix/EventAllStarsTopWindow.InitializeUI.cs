@@ -412,41 +412,41 @@ namespace Zentenix
                 //最初から作成.
                 string path = "Panel_Battle/Panel_Battle_Score/Game_List/BattleResult_" + i;
 
-                ResultGame temp = new ResultGame();
-                temp.m_rootObject = GetGameObjectFromPath(path);
-                temp.m_gameIndex = i;
+                ResultGame resultGame = new ResultGame();
+                resultGame.m_rootObject = GetGameObjectFromPath(path);
+                resultGame.m_gameIndex = i;
 
                 // The row root is dereferenced directly, as are the Label_Game and score label
                 // nodes further down. If any of the 8 row nodes is missing, this throws. The
                 // per-side Home, Visitor, Win, Lose and Draw objects may be null without failing
                 // here.
                 obj = GetGameObjectFromPath(path);
-                temp.m_toggle = obj.GetComponent<UIToggle>();
-                temp.m_button = obj.GetComponent<UIButton>();
+                resultGame.m_toggle = obj.GetComponent<UIToggle>();
+                resultGame.m_button = obj.GetComponent<UIButton>();
                 obj = GetGameObjectFromPath(path + "/Label_Game");
-                temp.m_gameNoLabel = obj.GetComponent<UILabel>();
+                resultGame.m_gameNoLabel = obj.GetComponent<UILabel>();
                 //ホーム.
-                temp.m_ownerHomeObject = GetGameObjectFromPath(path + "/Location/Left/Label_Home");
+                resultGame.m_ownerHomeObject = GetGameObjectFromPath(path + "/Location/Left/Label_Home");
                 //ビジター.
-                temp.m_ownerVisitorObject = GetGameObjectFromPath(path + "/Location/Left/Label_Visitor");
+                resultGame.m_ownerVisitorObject = GetGameObjectFromPath(path + "/Location/Left/Label_Visitor");
                 //ホーム.
-                temp.m_enemyHomeObject = GetGameObjectFromPath(path + "/Location/Right/Label_Home");
+                resultGame.m_enemyHomeObject = GetGameObjectFromPath(path + "/Location/Right/Label_Home");
                 //ビジター.
-                temp.m_enemyVisitorObject = GetGameObjectFromPath(path + "/Location/Right/Label_Visitor");
+                resultGame.m_enemyVisitorObject = GetGameObjectFromPath(path + "/Location/Right/Label_Visitor");
                 //自リーグの結果.
-                temp.m_ownerWinObject = GetGameObjectFromPath(path + "/Label/Result/Result_Left/Label_Win");
-                temp.m_ownerLoseObject = GetGameObjectFromPath(path + "/Label/Result/Result_Left/Label_Lose");
-                temp.m_ownerDrawObject = GetGameObjectFromPath(path + "/Label/Result/Result_Left/Label_Draw");
+                resultGame.m_ownerWinObject = GetGameObjectFromPath(path + "/Label/Result/Result_Left/Label_Win");
+                resultGame.m_ownerLoseObject = GetGameObjectFromPath(path + "/Label/Result/Result_Left/Label_Lose");
+                resultGame.m_ownerDrawObject = GetGameObjectFromPath(path + "/Label/Result/Result_Left/Label_Draw");
                 //相手リーグの結果.
-                temp.m_enemyWinObject = GetGameObjectFromPath(path + "/Label/Result/Result_Right/Label_Win");
-                temp.m_enemyLoseObject = GetGameObjectFromPath(path + "/Label/Result/Result_Right/Label_Lose");
-                temp.m_enemyDrawObject = GetGameObjectFromPath(path + "/Label/Result/Result_Right/Label_Draw");
+                resultGame.m_enemyWinObject = GetGameObjectFromPath(path + "/Label/Result/Result_Right/Label_Win");
+                resultGame.m_enemyLoseObject = GetGameObjectFromPath(path + "/Label/Result/Result_Right/Label_Lose");
+                resultGame.m_enemyDrawObject = GetGameObjectFromPath(path + "/Label/Result/Result_Right/Label_Draw");
                 //自リーグのスコア.
                 obj = GetGameObjectFromPath(path + "/Label/Score/Label_Score_Left");
-                temp.m_ownerScoreLabel = obj.GetComponent<UILabel>();
+                resultGame.m_ownerScoreLabel = obj.GetComponent<UILabel>();
                 //相手リーグのスコア.
                 obj = GetGameObjectFromPath(path + "/Label/Score/Label_Score_Right");
-                temp.m_enemyScoreLabel = obj.GetComponent<UILabel>();
+                resultGame.m_enemyScoreLabel = obj.GetComponent<UILabel>();
 
                 GameObject effect = GetGameObjectFromPath(path + "/Effect");
                 if(effect != null)
@@ -461,7 +461,7 @@ namespace Zentenix
                 }
                 // A row is added even if its optional parts are null, so m_resultGameList always
                 // holds exactly 8 entries when this loop completes.
-                m_resultGameList.Add(temp);
+                m_resultGameList.Add(resultGame);
             }
 
             //結果表示.
