@@ -657,8 +657,8 @@ namespace Zentenix
 				GridPoint unity = new GridPoint( 1, 1 );
 				if( gridMap.IsExist(gp, unity) == false) return false;
 				
-				DrawnObject tmp = gridMap[ gp.x, gp.y ];
-				if( (DrawnObjectType)tmp.type == DrawnObjectType.Building ) return true;
+				DrawnObject drawn = gridMap[ gp.x, gp.y ];
+				if( (DrawnObjectType)drawn.type == DrawnObjectType.Building ) return true;
 				return false;
 			}
 
