@@ -340,10 +340,10 @@ namespace Zentenix
                 }
                 case Zentenix.Pennant.PennantSceneType.MvpResult:
                 {
-                    int num;
+                    int dailyIndex;
                     // Index 0 selects the first daily MVP entry. A non-null list that is empty
                     // would throw on this index.
-                    num = 0;
+                    dailyIndex = 0;
                     this.mvpScore.SetData(this.selectedSeason, this.teamLogoList);
                     // The MVP view's current tab decides which data set is shown or requested.
                     Zentenix.Pennant.MvpInfoType mvpInfoType = this.mvpScore.MvpInfoType;
@@ -352,7 +352,7 @@ namespace Zentenix
                         case Zentenix.Pennant.MvpInfoType.Daily:
                             if (this.dataList.dailyMvpData.dailyReceiverList != null)
                             {
-                                this.mvpScore.SetDailyMvp(this.dataList.dailyMvpData.dailyReceiverList[num]);
+                                this.mvpScore.SetDailyMvp(this.dataList.dailyMvpData.dailyReceiverList[dailyIndex]);
                                 break;
                             }
                             this.GetDailyMvpScore(delegate (Zentenix.ProtocolService.GetDailyMvpPlayer.Response response)
