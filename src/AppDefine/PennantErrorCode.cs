@@ -3,7 +3,7 @@ namespace AppDefine
 	using StatusCode = Zentenix.Define.ErrorCode.StatusCode;
 
 	/// <summary>
-	/// The result codes the pennant record requests (PennantSceneWorker.6) compare their status
+	/// The result codes the pennant record requests (PennantSceneWorker.ServerRequests.cs) compare their status
 	/// with: server status codes of Zentenix.Define.ErrorCode.StatusCode under the names the
 	/// pennant code uses.
 	/// </summary>
