@@ -48,8 +48,8 @@ namespace Zentenix
 				if (first)
 				{
 					first = false;
-					UIToggle component2 = gameObject.GetComponent<UIToggle>();
-					component2.value = true;
+					UIToggle toggle = gameObject.GetComponent<UIToggle>();
+					toggle.value = true;
 					DisplayDetail(item.CardId);
 				}
 			}
