@@ -513,20 +513,20 @@ namespace Zentenix
 				TeamDefaultFlagList.Add(false);
 			}
 			// 能力総合ランキング表示
-			int num = 0;
+			int partIndex = 0;
 			// Loads the 17 ranking codes as five packed ints: the part index moves on after every
 			// 4th code, so codes 0-3 go in Part1 and code 16 goes in Part5.
 			for (int i = 0; i < 17; i++)
 			{
-				key = KeyTeamRankSort + KeyTeamRankPart[num];
+				key = KeyTeamRankSort + KeyTeamRankPart[partIndex];
 				if (ScoreSortPrefs.ContainsKey(key))
 				{
 					if (((i + 1) % 4) == 0)
 					{
-						num++;
+						partIndex++;
 					}
 
-					if (num >= KeyTeamRankPart.Count)
+					if (partIndex >= KeyTeamRankPart.Count)
 					{
 						break;
 					}
@@ -537,10 +537,10 @@ namespace Zentenix
 					ScoreSortPrefs.Add(key, PlayerPrefs.GetInt(key, -1));
 					if (((i + 1) % 4) == 0)
 					{
-						num++;
+						partIndex++;
 					}
 
-					if (num >= KeyTeamRankPart.Count)
+					if (partIndex >= KeyTeamRankPart.Count)
 					{
 						break;
 					}
@@ -711,7 +711,7 @@ namespace Zentenix
 		/// <param name="customList">並び順</param>
 		public void SetTeamRankDataCustom(List<TeamRankingValue.RankingDataCategory> customList)
 		{
-			int num = 0;
+			int partIndex = 0;
 			int digit = 0;
 
 			string key = KeyTeamRankSort + KeyTeamRankPart[0];
@@ -730,14 +730,14 @@ namespace Zentenix
 					ScoreSortPrefs[key] = digit;
 					PlayerPrefs.SetInt(key, digit);
 
-					num++;
+					partIndex++;
 					digit = 0;
 
-					if (num >= KeyTeamRankPart.Count)
+					if (partIndex >= KeyTeamRankPart.Count)
 					{
 						break;
 					}
-					key = KeyTeamRankSort + KeyTeamRankPart[num];
+					key = KeyTeamRankSort + KeyTeamRankPart[partIndex];
 				}
 
 			}
@@ -750,7 +750,7 @@ namespace Zentenix
 		{
 			List<TeamRankingValue.RankingDataCategory> customList = new List<TeamRankingValue.RankingDataCategory>();
 
-			int num = 0;
+			int partIndex = 0;
 			string key = KeyTeamRankSort + KeyTeamRankPart[0];
 
 			// A value below 0 means the ranking was never saved, so an empty list tells the caller
@@ -764,20 +764,20 @@ namespace Zentenix
 
 			for (int i = 0; i < 17; i++)
 			{
-				int num2 = digit % 100;
-				customList.Add((TeamRankingValue.RankingDataCategory)num2);
+				int categoryCode = digit % 100;
+				customList.Add((TeamRankingValue.RankingDataCategory)categoryCode);
 
-				digit -= num2;
+				digit -= categoryCode;
 				digit = digit / 100;
 
 				if (((i + 1) % 4) == 0)
 				{
-					num++;
-					if (num >= KeyTeamRankPart.Count)
+					partIndex++;
+					if (partIndex >= KeyTeamRankPart.Count)
 					{
 						break;
 					}
-					key = KeyTeamRankSort + KeyTeamRankPart[num];
+					key = KeyTeamRankSort + KeyTeamRankPart[partIndex];
 					// This indexer requires every part key to be present; Start always adds all
 					// five.
 					digit = ScoreSortPrefs[key];
