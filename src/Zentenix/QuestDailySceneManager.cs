@@ -207,8 +207,8 @@ namespace Zentenix
 
 				// The title shrinks to fit instead of overflowing, so long quest titles stay
 				// inside the row.
-				var obj2 = parentWindow.GetNGUILabel(rootPath + "/Label_Title");
-				if (obj2 != null) obj2.overflowMethod = UILabel.Overflow.ShrinkContent;
+				var titleNguiLabel = parentWindow.GetNGUILabel(rootPath + "/Label_Title");
+				if (titleNguiLabel != null) titleNguiLabel.overflowMethod = UILabel.Overflow.ShrinkContent;
 
 				//button
 				GetObj<AppUIButton>("Button_Shortcut", ref gotoButton);
