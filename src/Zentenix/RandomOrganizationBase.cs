@@ -675,20 +675,20 @@ namespace Zentenix
 					int preCost = listOrganaizationDatas[0].GetCost();
 					// Candidates with cost 100 are never used as replacements.
 					if (preCost == 100) continue;
-					foreach (RandomOrganizationData item2 in listOrganaizationDatas)
+					foreach (RandomOrganizationData candidate in listOrganaizationDatas)
 					{
-						int newCost = item2.GetCost();
+						int newCost = candidate.GetCost();
 						if (newCost == 100) continue;
 						if (preCost > newCost) continue;
 						// 該当人物がチームの中に重複して入らないということをチェックする
-						if (!CheckDuplicateEntry(item2)) continue;
+						if (!CheckDuplicateEntry(candidate)) continue;
 						// ポジションに入れる
 
-						item2.isAssigned = true;
+						candidate.isAssigned = true;
 						// The replaced player is released so later searches can choose them again.
 						resultOrder[pos].isAssigned = false;
-						resultOrder[pos] = item2;
-						setOrderList.Add(item2);
+						resultOrder[pos] = candidate;
+						setOrderList.Add(candidate);
 
 						break;
 					}
