@@ -39,10 +39,10 @@ namespace Zentenix
 			// チーム強化窓口.
 			if( null != ( obj = GetPanelSetObject("Panel_Set_Shortcut_Team_Strengthening")))
 			{
-				GameObject obj2 = UnityExtention.FindChild( obj, "Wrap_Content", true );
+				GameObject content = UnityExtention.FindChild( obj, "Wrap_Content", true );
 				// The content is hidden and the panel is made active at alpha 0, so it is present
 				// but invisible until the window opens it.
-				NGUITools.SetActive( obj2, false );
+				NGUITools.SetActive( content, false );
 				m_strengtheningWindow = new ShortCutMenuTeamStrengtheningPanel( this, obj );
 				m_strengtheningWindow.onClose += OnBack;
 				m_strengtheningWindow.onGotoAnotherScene += OnGotoAnotherScene;
@@ -55,8 +55,8 @@ namespace Zentenix
 			// チーム編成窓口.
 			if( null != ( obj = GetPanelSetObject("Panel_Set_Shortcut_Team_Organization")))
 			{
-				GameObject obj2 = UnityExtention.FindChild( obj, "Wrap_Content", true );
-				NGUITools.SetActive( obj2, false );
+				GameObject content = UnityExtention.FindChild( obj, "Wrap_Content", true );
+				NGUITools.SetActive( content, false );
 				m_organizationWindow = new ShortCutMenuTeamOrganizationPanel( this, obj );
 				m_organizationWindow.onGotoAnotherScene += OnGotoAnotherScene;
 				m_organizationWindow.onClose += OnBack;
@@ -121,10 +121,10 @@ namespace Zentenix
 			obj = UnityExtention.FindChild( obj, "Panel_Shortcut_Team_Organization", true );
 			if( null != obj )
 			{
-				GameObject obj2 = UnityExtention.FindChild( obj, "Wrap_Content", true );
+				GameObject content = UnityExtention.FindChild( obj, "Wrap_Content", true );
 				// The lineup content is hidden again on every open; the upgrade window does not do
 				// this.
-				NGUITools.SetActive( obj2, false );
+				NGUITools.SetActive( content, false );
 				NGUITools.SetActive( obj, true );
 			}
 			
