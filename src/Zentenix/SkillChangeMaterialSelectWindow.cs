@@ -218,8 +218,8 @@ namespace Zentenix
 			int cnt = 0;
 			GameObject go;
 			GameObject baseItem = null;
-			GameObject item1 = null;
-			GameObject item2 = null;
+			GameObject leftItem = null;
+			GameObject rightItem = null;
 
 			//-------------------------------------------
 			//	選択レベルに適応した素材だけをリストに追加する
@@ -256,22 +256,22 @@ namespace Zentenix
 						uiSpriteBase.depth = 0;
 					}
 
-					item1 = UnityExtention.FindChildPath(baseItem, "Listitem_SkillMaterial_L");
-					item1.SetActive(false);
-					item1.AddComponent<UIDragScrollView>();
-					UISprite uiSprite1 = item1.AddComponent<UISprite>();
-					if (uiSprite1 != null)
+					leftItem = UnityExtention.FindChildPath(baseItem, "Listitem_SkillMaterial_L");
+					leftItem.SetActive(false);
+					leftItem.AddComponent<UIDragScrollView>();
+					UISprite leftSprite = leftItem.AddComponent<UISprite>();
+					if (leftSprite != null)
 					{
-						uiSprite1.depth = 1;
+						leftSprite.depth = 1;
 					}
 
-					item2 = UnityExtention.FindChildPath(baseItem, "Listitem_SkillMaterial_R");
-					item2.SetActive(false);
-					item2.AddComponent<UIDragScrollView>();
-					UISprite uiSprite2 = item2.AddComponent<UISprite>();
-					if (uiSprite2 != null)
+					rightItem = UnityExtention.FindChildPath(baseItem, "Listitem_SkillMaterial_R");
+					rightItem.SetActive(false);
+					rightItem.AddComponent<UIDragScrollView>();
+					UISprite rightSprite = rightItem.AddComponent<UISprite>();
+					if (rightSprite != null)
 					{
-						uiSprite2.depth = 1;
+						rightSprite.depth = 1;
 					}
 				}
 
@@ -279,13 +279,13 @@ namespace Zentenix
 				GameObject itemObject;
 				if (cnt % 2 == 0)
 				{
-					item1.SetActive(true);
-					itemObject = item1;
+					leftItem.SetActive(true);
+					itemObject = leftItem;
 				}
 				else
 				{
-					item2.SetActive(true);
-					itemObject = item2;
+					rightItem.SetActive(true);
+					itemObject = rightItem;
 				}
 
 				// 所持数を探索する
