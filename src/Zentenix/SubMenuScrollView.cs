@@ -296,8 +296,8 @@ namespace Zentenix
                 yield return null;
             }
 
-            var value2 = (tween.value > 0) ? tween.value : (360 + tween.value);
-            transform.localEulerAngles = new Vector3(0, 0, value2);
+            var restingAngle = (tween.value > 0) ? tween.value : (360 + tween.value);
+            transform.localEulerAngles = new Vector3(0, 0, restingAngle);
 
             // Clearing the field tells later callers there is nothing left to stop.
             coroutine = null;
