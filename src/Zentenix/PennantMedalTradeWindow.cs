@@ -234,7 +234,7 @@ namespace Zentenix
                     {
                         medalNumber.Text = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PENNANT_MEDAL_NEED_MEDAL, new Dictionary<TextWildCard, string>
                         {
-                            {TextWildCard.PennantMedalNum, ((int)medalPrize.requiredMedalNum).ToString() },
+                            {TextWildCard.PennantMedalNum, medalPrize.requiredMedalNum.ToString() },
                         },false);
                     }
 
@@ -252,7 +252,7 @@ namespace Zentenix
                     {
                         medalNumber.Text = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.MAIN_EXCHANGES_NEED_SP_SOUL, new Dictionary<TextWildCard, string>
                         {
-                            {TextWildCard.PennantMedalNum, ((int) medalPrize.requiredMedalNum).ToString()},
+                            {TextWildCard.PennantMedalNum, medalPrize.requiredMedalNum.ToString()},
                         }, false);
                     }
 
@@ -283,7 +283,7 @@ namespace Zentenix
                     enterButton.Enabled = medalPrize.requiredMedalNum <= medalNum;
                     // Example: 25 medals at 10 each with 5 exchangeable gives min(2, 5) = 2,
                     // capped at 10. A requiredMedalNum of 0 would divide by zero.
-                    exchangeItemMaxNum = Mathf.Min(medalNum / (int)medalPrize.requiredMedalNum, (int)medalPrize.exchangeableNum);
+                    exchangeItemMaxNum = Mathf.Min(medalNum / medalPrize.requiredMedalNum, medalPrize.exchangeableNum);
                     exchangeItemMaxNum = Mathf.Min(exchangeItemMaxNum, EXCHANGE_ITEM_MAX);
                     // With a max of 1 or less the picker stays disabled and the count stays 1.
                     selectButton.Enabled = exchangeItemMaxNum > 1;
@@ -292,7 +292,7 @@ namespace Zentenix
                 {
                     title.Text = GetText(TextId.MAIN_EXCHANGES_SP_SOUL_EXCHANGE_TITLE);
                     enterButton.Enabled = medalPrize.requiredMedalNum <= spSoulNum;
-                    exchangeItemMaxNum = Mathf.Min(spSoulNum / (int)medalPrize.requiredMedalNum, (int)medalPrize.exchangeableNum);
+                    exchangeItemMaxNum = Mathf.Min(spSoulNum / medalPrize.requiredMedalNum, medalPrize.exchangeableNum);
                     exchangeItemMaxNum = Mathf.Min(exchangeItemMaxNum, EXCHANGE_ITEM_MAX);
                     selectButton.Enabled = exchangeItemMaxNum > 1;
                 }
@@ -314,7 +314,7 @@ namespace Zentenix
                         confirmLabel2.SetColor(Color.white);
 
                         // Example: count 3 at 10 medals each shows 30.
-                        int num = count*(int) medalPrize.requiredMedalNum;
+                        int num = count*medalPrize.requiredMedalNum;
                         Dictionary<TextWildCard, string> wildCards = new Dictionary<TextWildCard, string>
                         {
                             {TextWildCard.PennantMedalNum, num.ToString()}
@@ -338,7 +338,7 @@ namespace Zentenix
                     if (confirmLabel2 != null)
                     {
                         confirmLabel2.SetColor(Color.white);
-                        int num = count*(int) medalPrize.requiredMedalNum;
+                        int num = count*medalPrize.requiredMedalNum;
                         Dictionary<TextWildCard, string> wildCards = new Dictionary<TextWildCard, string>
                         {
                             {TextWildCard.PennantMedalNum, num.ToString()}
