@@ -218,10 +218,9 @@ namespace Zentenix
                 }
                 if (itemName != null)
                 {
-                    int num = medalPrize.prizeNum;
                     Dictionary<TextWildCard, string> wildCards = new Dictionary<TextWildCard, string>
                     {
-                        {TextWildCard.ItemNum, num.ToString()}
+                        {TextWildCard.ItemNum, medalPrize.prizeNum.ToString()}
                     };
                     itemName.Text = MonoBehaviourSingleton<TextManager>.Instance.ToPreformattedText(medalPrize.name, wildCards);
                 }
