@@ -313,10 +313,10 @@ namespace Zentenix
                         confirmLabel2.SetColor(Color.white);
 
                         // Example: count 3 at 10 medals each shows 30.
-                        int num = count*medalPrize.requiredMedalNum;
+                        int totalCost = count*medalPrize.requiredMedalNum;
                         Dictionary<TextWildCard, string> wildCards = new Dictionary<TextWildCard, string>
                         {
-                            {TextWildCard.PennantMedalNum, num.ToString()}
+                            {TextWildCard.PennantMedalNum, totalCost.ToString()}
                         };
                         confirmLabel2.Text = GetText(TextId.PENNANT_MEDAL_EXCHANGE_TEXT, wildCards);
                     }
@@ -337,10 +337,10 @@ namespace Zentenix
                     if (confirmLabel2 != null)
                     {
                         confirmLabel2.SetColor(Color.white);
-                        int num = count*medalPrize.requiredMedalNum;
+                        int totalCost = count*medalPrize.requiredMedalNum;
                         Dictionary<TextWildCard, string> wildCards = new Dictionary<TextWildCard, string>
                         {
-                            {TextWildCard.PennantMedalNum, num.ToString()}
+                            {TextWildCard.PennantMedalNum, totalCost.ToString()}
                         };
                         confirmLabel2.Text = GetText(TextId.MAIN_EXCHANGES_SP_SOUL_EXCHANGE_TEXT, wildCards);
                     }
