@@ -362,7 +362,7 @@ public class OriginalTrainingSetSelectPanel : UIElement
 		cardTypeList.Add( cardSetInfo.Card1Type );
 		cardTypeList.Add( cardSetInfo.Card2Type );
 
-		int num = 0;
+		int cappedCount = 0;
 		OriginalPlayerTrainingLimitSpec spec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetOriginalPlayerTrainingLimitSpec();
 		OriginalPlayerInfoEx playerInfoEx = new OriginalPlayerInfoEx( playerInfo.playerInfo );  
 		foreach( int cardType in cardTypeList )
@@ -372,35 +372,35 @@ public class OriginalTrainingSetSelectPanel : UIElement
 			case TrainingCardType.RIGHT_HIT:
 				if( playerInfoEx.GetPower( PlayerInfoExtends.PlayerCapability.Type.Hit ) >= spec.RightHitLv )
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 				
 			case TrainingCardType.LONG_HIT:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.LongHit) >= spec.LongHitLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 				
 			case TrainingCardType.FIRST_REACTION:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.Defense) >= spec.FirstReactionLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 
 			case TrainingCardType.RUNNING:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.Run) >= spec.RunningLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 				
 			case TrainingCardType.BUNT:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.Bunt) >= spec.BuntLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 				
@@ -410,42 +410,42 @@ public class OriginalTrainingSetSelectPanel : UIElement
 				// 野手
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.F_Spilit) >= spec.EmotionalStrengthLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 
 			case TrainingCardType.BALL_SPEED:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.BallSpeed) >= spec.BallSpeedLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 
 			case TrainingCardType.POWER:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.BallPower) >= spec.PowerLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 				
 			case TrainingCardType.PHYSICAL_STRENGTH:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.PhysicalStrength) >= spec.PhysicalStrengthLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 				
 			case TrainingCardType.PITCHES_VARIETY:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.BreakingBall) >= spec.PitchesVarietyLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 				
 			case TrainingCardType.CONTROL:
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.BallControl) >= spec.ControlLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 
@@ -453,13 +453,13 @@ public class OriginalTrainingSetSelectPanel : UIElement
 				// 投手
                 if (playerInfoEx.GetPower(PlayerInfoExtends.PlayerCapability.Type.P_Spilit) >= spec.EmotionalStrengthLv)
 				{
-					++num;
+					++cappedCount;
 				}
 				break;
 			}
 		}
 
-		return num;
+		return cappedCount;
 	}
 
 	/// <summary>
@@ -804,13 +804,13 @@ public class OriginalTrainingSetSelectPanel : UIElement
 		// This runs even when the request failed, using whatever specialCardList held before.
 		this.CreateSpecialCardList();
 
-		int num = 0;
+		int specialCardTotal = 0;
 		foreach (SpecialTrainingCardSetInfo card in this.specialCardList)
 		{
-			num += card.num;
+			specialCardTotal += card.num;
 		}
 		UILabel label = this.SpecialButton.gameObject.GetComponentInChildren<UILabel>();
-		this.SetWildCard( TextWildCard.SPECIAL_TRAINING_NUM, num.ToString() );
+		this.SetWildCard( TextWildCard.SPECIAL_TRAINING_NUM, specialCardTotal.ToString() );
 		label.text = GetText( TextId.ORIGINAL_SPECIAL_TRAINING_WC );
 		this.SpecialButton.isEnabled = true;
 	}
