@@ -285,10 +285,10 @@ namespace Zentenix
 
             if (!rl.displayPennantMedal) return;
 
-            var num = rl.normalPennantMedal + rl.platinumPennantMedal;
+            var medalCount = rl.normalPennantMedal + rl.platinumPennantMedal;
             // medalDisplay is read later by ChangeVisibleScoreNew, so the medal stays hidden until
             // the score is revealed. Example: 2 normal + 1 platinum shows "×3" style text.
-            medalDisplay = num > 0;
+            medalDisplay = medalCount > 0;
 
             NGUITools.SetActive(resultValues.PennantMedalObject, false);
             // The localize component is disabled so it cannot overwrite the count written below.
@@ -296,7 +296,7 @@ namespace Zentenix
             {
                 resultValues.PennantMedalLabel.GetComponent<UILocalizeCustom>().enabled = false;
             }
-            resultValues.PennantMedalLabel.text = GetText(TextId.COMM_MULTIPLICATION) + num.ToString();
+            resultValues.PennantMedalLabel.text = GetText(TextId.COMM_MULTIPLICATION) + medalCount.ToString();
         }
 
         /// <summary>
@@ -599,8 +599,8 @@ namespace Zentenix
 
             if (!rl.displayPennantMedal) return;
 
-            var num = rl.normalPennantMedal + rl.platinumPennantMedal;
-            medalDisplay = num > 0;
+            var medalCount = rl.normalPennantMedal + rl.platinumPennantMedal;
+            medalDisplay = medalCount > 0;
 
             NGUITools.SetActive(resultValues.PennantMedalObject, false);
             if (resultValues.PennantMedalLabel.GetComponent<UILocalizeCustom>() != null)
@@ -610,7 +610,7 @@ namespace Zentenix
             
             // The count goes through a wildcard inside localized text instead of the "×n" prefix
             // used by the non-pennant row.
-            SetWildCard(TextWildCard.PENNANT_WC642, num.ToString());
+            SetWildCard(TextWildCard.PENNANT_WC642, medalCount.ToString());
             resultValues.PennantMedalLabel.text = GetText(TextId.PENNANT_MEDAL_GET_COUNT);
         }
 
