@@ -805,11 +805,11 @@ namespace Zentenix
 			WindowManager.InputGuard(true);
 			{
 				//スコアボードの生成
-				int num = bi.scores.Count;
+				int inningCount = bi.scores.Count;
 				// Column count picks the layout. Any count other than 10, 11 or 12 uses the
 				// 9-inning layout, whose Scores list must still have enough entries for the loop
 				// below.
-				switch (num)
+				switch (inningCount)
 				{
 					//イニング数が９個の場合
 					case 9:
