@@ -317,23 +317,23 @@ namespace Zentenix
 			startNum = startNum >= RightPositions.Count() ? 0 : startNum;
 			RouletteStartRotation.from = new Vector3(0, 0, RightPositions[startNum]);
 			RouletteStartRotation.to = new Vector3(0, 0, -360 + RightPositions[startNum]);
-			int num = RightPositionSelector.Rank(RightPositions[stopBonusId]);
+			int targetSlot = RightPositionSelector.Rank(RightPositions[stopBonusId]);
 			// Steps from the current slot to the target slot, plus one full lap of 6. This gives
 			// between 6 and 11 steps. For example, start 4 and target 1 gives -4 + 1 + 12 = 9.
-			if (num >= startNum)
+			if (targetSlot >= startNum)
 			{
-				stepNum = num - startNum + 6;
+				stepNum = targetSlot - startNum + 6;
 			}
 			else
 			{
-				stepNum = -startNum + num + 12;
+				stepNum = -startNum + targetSlot + 12;
 			}
 			// The fade-out starts one second before the spin ends. For 9 steps the time is 2.9 s,
 			// so the alpha delay is 1.9 s.
 			double time = 2.0f + (stepNum * 0.1);
 			RouletteStartAlpha.delay = ((float)time) - 1.0f;
 			RouletteEndAlpha.delay = ((float)time) - 1.0f;
-			RouletteEnd.transform.eulerAngles = new Vector3(0, 0, RightPositions[num]);
+			RouletteEnd.transform.eulerAngles = new Vector3(0, 0, RightPositions[targetSlot]);
 			StartCoroutine(CoUpdateScoutDetail(stepNum));
 		}
 
