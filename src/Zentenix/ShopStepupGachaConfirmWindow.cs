@@ -146,10 +146,10 @@ namespace Zentenix
 				{
 					// Shows how many are left, limitCount minus getCount; a limit of 5 with 2
 					// already taken shows 3. A limitCount of 0 or less is treated as unlimited.
-					int num = bonusInfo.limitCount - bonusInfo.getCount;
+					int remainingCount = bonusInfo.limitCount - bonusInfo.getCount;
 					name.Text = name.Text + "\n" + GetText(TextId.SHOP_STEPUP_CONFIRM_LIMIT_PLAYER, new Dictionary<TextWildCard, string>()
 					{
-						{TextWildCard.COUNT, num.ToString()}
+						{TextWildCard.COUNT, remainingCount.ToString()}
 					});
 				}
 				else
@@ -222,10 +222,10 @@ namespace Zentenix
 
 				if (bonusInfo.limitCount > 0)
 				{
-					int num = bonusInfo.limitCount - bonusInfo.getCount;
+					int remainingCount = bonusInfo.limitCount - bonusInfo.getCount;
 					name.Text = name.Text + "\n" + GetText(TextId.SHOP_STEPUP_CONFIRM_LIMIT_PLAYER, new Dictionary<TextWildCard, string>()
 					{
-						{TextWildCard.COUNT, num.ToString()}
+						{TextWildCard.COUNT, remainingCount.ToString()}
 					});
 				}
 				else
