@@ -158,11 +158,11 @@ namespace Zentenix
 			if (scItem.scKind == 1) {
 				panel.count.text = string.Empty;
 			} else {
-				var num = scItem.paySC + scItem.presentSC;
+				var totalSC = scItem.paySC + scItem.presentSC;
 				panel.count.text = GetText(TextId.TUKUBALL_BALL_SALE_NUM, 
 					new System.Collections.Generic.Dictionary<TextWildCard, string>
 					{
-						{ TextWildCard.Tukuball_Num, num.ToString() },
+						{ TextWildCard.Tukuball_Num, totalSC.ToString() },
 					});
 			}
 
