@@ -234,13 +234,13 @@ namespace Zentenix
             foreach(var prop in newPropertyList) {
 
                 // 合成で残った数を計算
-                int num = Math.Max(prop.count - 1, 0);
+                int remainingCount = Math.Max(prop.count - 1, 0);
 
                 // スキルリスト所持数
-                SkillSettingPanel.GetComponent<SkillSettingPanel>().UpdateItemNum(prop.id, num);
+                SkillSettingPanel.GetComponent<SkillSettingPanel>().UpdateItemNum(prop.id, remainingCount);
 
                 // スキル合成画面所持数
-                StartCoroutine(SkillSynthesisPanel.GetComponent<SkillSynthesisListPanel>().UpdateSkillNum(prop.id, num));
+                StartCoroutine(SkillSynthesisPanel.GetComponent<SkillSynthesisListPanel>().UpdateSkillNum(prop.id, remainingCount));
             }
         }
 
