@@ -36,19 +36,19 @@ namespace Zentenix
 					continue;
 				}
 				playerSpecDictionary[item.CardId] = item;
-				GameObject gameObject = NGUITools.AddChild(LeftScrollView.gameObject, ListItem);
-				UILabel componentInChildren = gameObject.GetComponentInChildren<UILabel>();
-				componentInChildren.text = item.CardId + " : " + item.FullName;
-				PlayerSpecTestListItem component = gameObject.GetComponent<PlayerSpecTestListItem>();
-				component.CardId = item.CardId;
+				GameObject itemObject = NGUITools.AddChild(LeftScrollView.gameObject, ListItem);
+				UILabel label = itemObject.GetComponentInChildren<UILabel>();
+				label.text = item.CardId + " : " + item.FullName;
+				PlayerSpecTestListItem listItem = itemObject.GetComponent<PlayerSpecTestListItem>();
+				listItem.CardId = item.CardId;
 				// Set replaces any handlers already on the item's onChange.
-				EventDelegate.Set(component.onChange, OnChange);
+				EventDelegate.Set(listItem.onChange, OnChange);
 				// The item's Start has not run yet, so its toggle handler is not wired and Current
 				// is null. The detail is therefore shown directly.
 				if (first)
 				{
 					first = false;
-					UIToggle toggle = gameObject.GetComponent<UIToggle>();
+					UIToggle toggle = itemObject.GetComponent<UIToggle>();
 					toggle.value = true;
 					DisplayDetail(item.CardId);
 				}
