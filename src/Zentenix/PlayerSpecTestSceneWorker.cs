@@ -71,11 +71,9 @@ namespace Zentenix
 			StringBuilder stringBuilder = new StringBuilder();
 			// cardId must be a key added in Start. An unknown id throws KeyNotFoundException.
 			PlayerSpec playerSpec = playerSpecDictionary[cardId];
-			System.Type typeFromHandle = typeof(PlayerSpec);
-			System.Reflection.FieldInfo[] fields = typeFromHandle.GetFields();
+			System.Reflection.FieldInfo[] fields = typeof(PlayerSpec).GetFields();
 			fields.OrderBy((System.Reflection.FieldInfo field) => field.MetadataToken);
-			System.Reflection.FieldInfo[] array = fields;
-			foreach (System.Reflection.FieldInfo fieldInfo in array)
+			foreach (System.Reflection.FieldInfo fieldInfo in fields)
 			{
 				stringBuilder.Append(fieldInfo.Name);
 				stringBuilder.Append(" : ");
