@@ -23,26 +23,26 @@ namespace Zentenix
 			// are missing stay null and will throw when SetSpPlayerParameter writes to them.
 			this.panelRarity = UnityExtention.FindChildPath(base.gameObject, "Rarity");
 			this.panelSpRarity = UnityExtention.FindChildPath(base.gameObject, "Rebirth");
-			GameObject gameObject;
-			if ((gameObject = UnityExtention.FindChildPath(this.panelSpRarity, "Label_Soul")) != null)
+			GameObject child;
+			if ((child = UnityExtention.FindChildPath(this.panelSpRarity, "Label_Soul")) != null)
 			{
-				this.SpCostSoul = gameObject.GetComponent<UILabel>();
+				this.SpCostSoul = child.GetComponent<UILabel>();
 			}
-			if ((gameObject = UnityExtention.FindChildPath(this.panelSpRarity, "Label_YP")) != null)
+			if ((child = UnityExtention.FindChildPath(this.panelSpRarity, "Label_YP")) != null)
 			{
-				this.SpCostYp = gameObject.GetComponent<UILabel>();
+				this.SpCostYp = child.GetComponent<UILabel>();
 			}
-			if ((gameObject = UnityExtention.FindChildPath(this.panelSpRarity, "Rebirth/Rarity_Before")) != null)
+			if ((child = UnityExtention.FindChildPath(this.panelSpRarity, "Rebirth/Rarity_Before")) != null)
 			{
-				this.SpBaseRarity = gameObject.GetComponent<UISprite>();
+				this.SpBaseRarity = child.GetComponent<UISprite>();
 			}
-			if ((gameObject = UnityExtention.FindChildPath(this.panelSpRarity, "Rebirth/Rarity_After")) != null)
+			if ((child = UnityExtention.FindChildPath(this.panelSpRarity, "Rebirth/Rarity_After")) != null)
 			{
-				this.SpAfterRarity = gameObject.GetComponent<UISprite>();
+				this.SpAfterRarity = child.GetComponent<UISprite>();
 			}
-			if ((gameObject = UnityExtention.FindChildPath(this.panelSpRarity, "Contract/Label_Contract")) != null)
+			if ((child = UnityExtention.FindChildPath(this.panelSpRarity, "Contract/Label_Contract")) != null)
 			{
-				this.SpAddDay = gameObject.GetComponent<UILabel>();
+				this.SpAddDay = child.GetComponent<UILabel>();
 			}
 		}
 
