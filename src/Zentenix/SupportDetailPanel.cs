@@ -47,30 +47,30 @@ namespace Zentenix
 			this.TicketNum.text = GetText(TextId.COMM_ADDITION) + info.spec.BpIncLimit;
 			this.DiscountRate.text = info.spec.SupportCenterDiscount + GetText(TextId.COMM_PERCENT);
 			List<Transform> childList = this.ScrollView.GetComponent<UIGrid>().GetChildList();
-			foreach (Transform transform in childList)
+			foreach (Transform child in childList)
 			{
 				// Each child is detached before Destroy, which is deferred, so the grid reposition
 				// below doesn't count the old icons.
-				transform.parent = null;
-				Object.Destroy(transform.gameObject);
+				child.parent = null;
+				Object.Destroy(child.gameObject);
 			}
 			foreach (PreparationCondition preparationCondition in info.progress)
 			{
-				GameObject gameObject = NGUITools.AddChild(this.ScrollView.gameObject, this.IconItem);
-				LevelUpIconValue component = gameObject.GetComponent<LevelUpIconValue>();
+				GameObject iconObject = NGUITools.AddChild(this.ScrollView.gameObject, this.IconItem);
+				LevelUpIconValue iconValue = iconObject.GetComponent<LevelUpIconValue>();
 				// A completed condition is shown with its icon turned off; an incomplete one gets
 				// a checkmark when its item can already be retrieved.
 				if (preparationCondition.isComplete == 1)
 				{
-					component.IconValueOff(preparationCondition.conditionId);
+					iconValue.IconValueOff(preparationCondition.conditionId);
 				}
 				else
 				{
 					if (LevelUpMainPanel.ItemRetrieveCheck(preparationCondition.conditionId))
 					{
-						component.CheckmarkSet();
+						iconValue.CheckmarkSet();
 					}
-					component.IconValueSet(preparationCondition.conditionId);
+					iconValue.IconValueSet(preparationCondition.conditionId);
 				}
 			}
 			this.ScrollView.GetComponent<UIGrid>().Reposition();
@@ -82,13 +82,13 @@ namespace Zentenix
 			GameObject prefab = this.FacilityPrefabManager.GetPrefab(type, level);
 			if (prefab != null)
 			{
-				GameObject gameObject = AddChild(parent, prefab);
+				GameObject facilityObject = AddChild(parent, prefab);
 				// Depth 4 keeps the facility sprite drawn above the image frame.
-				gameObject.GetComponentInChildren<UISprite>().depth = 4;
-				Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(gameObject.transform);
+				facilityObject.GetComponentInChildren<UISprite>().depth = 4;
+				Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(facilityObject.transform);
 				// Offsetting by the negative bounds centre puts the prefab's visible centre on the
 				// parent.
-				gameObject.transform.localPosition = new Vector3(-bounds.center.x, -bounds.center.y, 0f);
+				facilityObject.transform.localPosition = new Vector3(-bounds.center.x, -bounds.center.y, 0f);
 			}
 		}
 
