@@ -354,8 +354,8 @@ namespace Zentenix {
 		// 選択状態開始
 		void StartAnimeSelectCard(int order) {
 			Select.Index = order;
-			GameObject gameObject = CardPlaces[order];
-			var tween = TweenScale.Begin(gameObject, Select.AnimeDuration, new Vector3(Select.AnimeScale, Select.AnimeScale, Select.AnimeScale));
+			GameObject cardPlace = CardPlaces[order];
+			var tween = TweenScale.Begin(cardPlace, Select.AnimeDuration, new Vector3(Select.AnimeScale, Select.AnimeScale, Select.AnimeScale));
 			tween.style = TweenScale.Style.PingPong;
 		}
 
