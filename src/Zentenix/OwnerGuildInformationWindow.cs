@@ -295,10 +295,10 @@ public class OwnerGuildInformationWindow : AppUIWindow {
 	/// </summary>
 	public override void Open( System.Object args ) {
 
-		object[] array = ( object[] )args;
+		object[] openArgs = ( object[] )args;
 
-		m_guildId				= ( long )array[0];
-		m_isCloseAndSceneDestroy= ( bool )array[1];
+		m_guildId				= ( long )openArgs[0];
+		m_isCloseAndSceneDestroy= ( bool )openArgs[1];
 
 		// Cleared so Setup treats the next load as a first open: it shows the window, changes the
 		// BGM and plays the sound.
