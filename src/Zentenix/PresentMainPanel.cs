@@ -584,7 +584,7 @@ public class PresentMainPanel : UIElement, ICueReceiverBase, ICueReceiver<Presen
 	private void OnClickGoToMain()
 	{
 		// SE再生
-		SeHandler.Instance.Play( (int) 1 );
+		SeHandler.Instance.Play( 1 );
 		
 		PostCue(new PresentCue(Cue.Category.UI, PresentCue.Id.PresentPanelEnd));
 	}
@@ -631,7 +631,7 @@ public class PresentMainPanel : UIElement, ICueReceiverBase, ICueReceiver<Presen
 		}
 		
 		// SE再生
-		SeHandler.Instance.Play( (int) 0 );
+		SeHandler.Instance.Play( 0 );
 		
 		MovingPage();
 	}
@@ -646,7 +646,7 @@ public class PresentMainPanel : UIElement, ICueReceiverBase, ICueReceiver<Presen
 		currentPage--;
 
 		// SE再生
-		SeHandler.Instance.Play( (int) 0 );
+		SeHandler.Instance.Play( 0 );
 
 		MovingPage();
 	}
@@ -661,7 +661,7 @@ public class PresentMainPanel : UIElement, ICueReceiverBase, ICueReceiver<Presen
 		currentPage++;
 
 		// SE再生
-		SeHandler.Instance.Play( (int) 0 );
+		SeHandler.Instance.Play( 0 );
 
 		MovingPage();
 	}
@@ -676,7 +676,7 @@ public class PresentMainPanel : UIElement, ICueReceiverBase, ICueReceiver<Presen
 			currentTab = CommonDefine.PresentBoxType.ITEM;
 
 			// SE再生
-			SeHandler.Instance.Play( (int) 9 );
+			SeHandler.Instance.Play( 9 );
 		
 			MovingPage();
 		}
@@ -690,7 +690,7 @@ public class PresentMainPanel : UIElement, ICueReceiverBase, ICueReceiver<Presen
 			currentTab = CommonDefine.PresentBoxType.CARD;
 
 			// SE再生
-			SeHandler.Instance.Play( (int) 9 );
+			SeHandler.Instance.Play( 9 );
 
 			MovingPage();
 		}
