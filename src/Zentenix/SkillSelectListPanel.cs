@@ -341,23 +341,23 @@ namespace Zentenix
 
                 //---------絞込み設定確定処理---------//
                 // 絞り込み条件が未設定時（元々表示されていたスキルを表示）
-                if ( currentRefineCondition1 == (int)0 && currentRefineCondition2 == (int)0)
+                if ( currentRefineCondition1 == 0 && currentRefineCondition2 == 0)
                 {
                     SetSkillItems( havePropertyList );
                 }
                 // 条件1が設定
-                else if ( currentRefineCondition1 != (int)0 )
+                else if ( currentRefineCondition1 != 0 )
                 {
                     var data = GetFilteringListBySkillSystem( havePropertyList , currentRefineCondition1 );
 
-                    if ( currentRefineCondition2 != (int)0 ) 
+                    if ( currentRefineCondition2 != 0 ) 
                     {
                         data = GetFilteringListByLevel( data , currentRefineCondition2 );
                     }
                     SetSkillItems( data );
                 }
                 // 条件1が未設定、条件2が設定
-                else if ( currentRefineCondition1 == (int)0 && currentRefineCondition2 != (int)0 )
+                else if ( currentRefineCondition1 == 0 && currentRefineCondition2 != 0 )
                 {
                     var data = GetFilteringListByLevel( havePropertyList , currentRefineCondition2 );
                     SetSkillItems( data );
@@ -376,9 +376,9 @@ namespace Zentenix
             {
                 SeHandler.Instance.Play( SystemSeID.Cancel );
                 // 条件を未設定に
-                currentRefineCondition1 = (int)0;
+                currentRefineCondition1 = 0;
                 RefinePanel.SetSelectedId( currentRefineCondition1 , UIDrumrollWindow.Pos1st );
-                currentRefineCondition2 = (int)0;
+                currentRefineCondition2 = 0;
                 RefinePanel.SetSelectedId( currentRefineCondition2 , UIDrumrollWindow.Pos2nd );
 
                 // 元々表示されていたスキルを表示
