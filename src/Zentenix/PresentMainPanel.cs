@@ -676,7 +676,7 @@ public class PresentMainPanel : UIElement, ICueReceiverBase, ICueReceiver<Presen
 			currentTab = CommonDefine.PresentBoxType.ITEM;
 
 			// SE再生
-			SeHandler.Instance.Play( 9 );
+			SeHandler.Instance.Play( SystemSeID.TabSwitch );
 		
 			MovingPage();
 		}
@@ -690,7 +690,7 @@ public class PresentMainPanel : UIElement, ICueReceiverBase, ICueReceiver<Presen
 			currentTab = CommonDefine.PresentBoxType.CARD;
 
 			// SE再生
-			SeHandler.Instance.Play( 9 );
+			SeHandler.Instance.Play( SystemSeID.TabSwitch );
 
 			MovingPage();
 		}

@@ -426,7 +426,7 @@ namespace Zentenix
             {
 				rookieTabType = RookiePanelTab.Open;
             }
-            SeHandler.Instance.Play(9);
+            SeHandler.Instance.Play(SystemSeID.TabSwitch);
             ListOpen();
             StartCoroutine(CoOpen());
         }
@@ -453,7 +453,7 @@ namespace Zentenix
             {
 				achieveTabType = AchieveType.Another;
             }
-            SeHandler.Instance.Play(9);
+            SeHandler.Instance.Play(SystemSeID.TabSwitch);
             
             ListOpen();
             HelpButtonSet(UnifiedUrl.Id.QuestAchievements);
