@@ -183,7 +183,7 @@ namespace Zentenix
 					// other errors leave the window as it is.
 					if(m_getGuildOffersLeaderResponse_Invite.status == 4015)
 					{
-						base.Close((object)CloseStatus.GoToMain);
+						base.Close(CloseStatus.GoToMain);
 					}
 		                    }
                 		);
@@ -207,7 +207,7 @@ namespace Zentenix
                 		{
 					if(m_getGuildOffersLeaderResponse_Entry.status == 4015)
 					{
-						base.Close((object)CloseStatus.GoToMain);
+						base.Close(CloseStatus.GoToMain);
 					}
 		                    }
                 		);
@@ -475,11 +475,11 @@ namespace Zentenix
 		// during this session.
 		if(m_isAdmit == true)
 		{
-			base.Close((object)CloseStatus.Admit);
+			base.Close(CloseStatus.Admit);
 		}
 		else
 		{
-			base.Close((object)CloseStatus.Normal);
+			base.Close(CloseStatus.Normal);
 		}
 	}
 	
@@ -734,7 +734,7 @@ namespace Zentenix
         	        		{
 						// Any failure while refreshing guild info closes the window toward the
 						// main screen, since the cached guild data may no longer be current.
-						base.Close((object)CloseStatus.GoToMain);
+						base.Close(CloseStatus.GoToMain);
         	        	    	}
         	        	);
         		}
