@@ -105,7 +105,7 @@ namespace Zentenix {
 		/// </summary>
 		private void StartExciteMatch() {
 			// 試合開始
-			PostCueNR( new ExciteMatchCue( Cue.Category.UI, ExciteMatchCue.Id.StartExciteMatch ).With( (object)this.SelectedTeamId ) );
+			PostCueNR( new ExciteMatchCue( Cue.Category.UI, ExciteMatchCue.Id.StartExciteMatch ).With( this.SelectedTeamId ) );
 		}
 		/// <summary>
 		/// マッチングを開始するチーム編成を選ぶリストウィンドウを開く
@@ -119,7 +119,7 @@ namespace Zentenix {
             ExciteMatchOrderPanel.NPBTeamFlag = false;
             ExciteMatchOrderPanel.DreamMatchFlag = false;
             PostCueNR( new ExciteMatchCue( Cue.Category.UI, ExciteMatchCue.Id.ChangeHelpButton ).With( Define.UnifiedUrl.Id.ORDER_MATCH_ORDER_DETAIL ));
-			PostCueNR( new ExciteMatchCue( Cue.Category.UI, ExciteMatchCue.Id.OpenOrderList ).With( (object)this.SelectedTeamId ) );
+			PostCueNR( new ExciteMatchCue( Cue.Category.UI, ExciteMatchCue.Id.OpenOrderList ).With( this.SelectedTeamId ) );
 		}
 
 		public long SelectedTeamId = 0;
@@ -180,7 +180,7 @@ namespace Zentenix {
 					if(SeHandler.Instance != null) {
 						SeHandler.Instance.Play(0);
 					}
-					PostCueNR( new ExciteMatchRankingCue( Cue.Category.UI, ExciteMatchRankingCue.Id.SelectRewardLineUp ).With( (object)exciteMatchId ) );
+					PostCueNR( new ExciteMatchRankingCue( Cue.Category.UI, ExciteMatchRankingCue.Id.SelectRewardLineUp ).With( exciteMatchId ) );
 				} );
 			}
 
