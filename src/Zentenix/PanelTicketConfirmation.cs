@@ -202,7 +202,7 @@ namespace Zentenix
              // The handler unsubscribes itself so that a reused service object does not call it
              // twice.
              service.onReceiveResponse -= onReceiveRecoverOriginalPlayerStaminaResponse;
-             var response = (Zentenix.ProtocolService.RecoverOriginalPlayerStamina.Response)(object)service.responseObject;
+             var response = (Zentenix.ProtocolService.RecoverOriginalPlayerStamina.Response)service.responseObject;
             
              recoverResponseData = response;
              if (response.status != 0)
