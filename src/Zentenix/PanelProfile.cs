@@ -187,9 +187,9 @@ namespace Zentenix
 		private void onBirthdateClick()
 		{
 			StartCoroutine(_coShowDrumRoll2(OriginalPlayerDefines.GetMonthList(), 
-				OriginalPlayerDefines.GetDaysInMonthList((int)_inputOpInfo.birthYear, (int)_inputOpInfo.birthMonth), 
-				(int)_inputOpInfo.birthMonth, 
-				(int)_inputOpInfo.birthDay, 
+				OriginalPlayerDefines.GetDaysInMonthList(_inputOpInfo.birthYear, _inputOpInfo.birthMonth), 
+				_inputOpInfo.birthMonth, 
+				_inputOpInfo.birthDay, 
 				"誕生日", "月", "日"
 			));
 			// Each time the month drum stops, the day list is rebuilt for the new month. This
@@ -248,7 +248,7 @@ namespace Zentenix
 		{
 			// The year is not picked here. The stored birth year only fixes the day count, for
 			// example February.
-			int yearSelected = (int)_inputOpInfo.birthYear;
+			int yearSelected = _inputOpInfo.birthYear;
 
 			UIDrumrollWindow drumroll = itemHolder.panelDrumrollWindows[1].GetComponent<UIDrumrollWindow>();
 			int monthSelected = (int)drumroll.GetSelectedElement(UIDrumrollWindow.Pos1st).id;
@@ -257,7 +257,7 @@ namespace Zentenix
 			// Keeps the chosen day id. How a day beyond the new month's length is handled is up to
 			// SetDrumrollList.
 			drumroll.SetDrumrollList(
-				OriginalPlayerDefines.GetDaysInMonthList((int)yearSelected, (int)monthSelected),
+				OriginalPlayerDefines.GetDaysInMonthList(yearSelected, monthSelected),
 				daySelected, UIDrumrollWindow.Pos2nd);
 		}
 
@@ -353,7 +353,7 @@ namespace Zentenix
 			ui.labelHome.text = OriginalPlayerDefines.GetDrumRollListFromEnum<Define.CommonDefine.HometownType>(x => { 
 				return Define.Player.PlayerDefines.GetHometown(x); 
 			}).Find(x => x.id == _inputOpInfo.hometown).label;
-			ui.labelBirthdate.text = ProfileData.GetBirthDateString((int)_inputOpInfo.birthMonth, (int)_inputOpInfo.birthDay);
+			ui.labelBirthdate.text = ProfileData.GetBirthDateString(_inputOpInfo.birthMonth, _inputOpInfo.birthDay);
 			ui.labelHeight.text = _inputOpInfo.height.ToString();
 			ui.labelBackNumber.text = _inputOpInfo.uniformNo.ToString();
 			ui.card.SetPlayerName (ui.inputLastName.value + " " + ui.inputFirstName.value);
