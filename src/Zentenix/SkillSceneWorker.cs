@@ -560,7 +560,7 @@ public class SkillSceneWorker : SceneWorker
 			// DiscountRate 15 gives 1000 * 0.85 = 850, and 999 with rate 15 gives 849.15, stored
 			// as 849. The lock flag above is computed before this, so it uses the undiscounted
 			// cost.
-			tmp.costYp = ( int )All;
+			tmp.costYp = All;
 
 			prop.Add( tmp );
 		}
