@@ -145,21 +145,21 @@ namespace Zentenix
 			List<DrumrollElementInfo> list = OriginalPlayerDefines.GetDominantArmList();
 			// Pitching and batting hands are shown as one combined set id, built from both stored
 			// types.
-			StartCoroutine(_coShowDrumRoll1(list, OriginalPlayerDefines.GetDominantArmSetById((int)_inputOpInfo.thowingType, (int)_inputOpInfo.battingType), string.Empty, "投打"));
+			StartCoroutine(_coShowDrumRoll1(list, OriginalPlayerDefines.GetDominantArmSetById(_inputOpInfo.thowingType, _inputOpInfo.battingType), string.Empty, "投打"));
 			currentDrumRoll = DrumRoll_ID.DominantArm;
 		}
 
 		private void onHeightClick()
 		{
 			List<DrumrollElementInfo> list = OriginalPlayerDefines.GetHeightList ();
-			StartCoroutine(_coShowDrumRoll1(list, (int)_inputOpInfo.height, string.Empty, "身長"));
+			StartCoroutine(_coShowDrumRoll1(list, _inputOpInfo.height, string.Empty, "身長"));
 			currentDrumRoll = DrumRoll_ID.Height;
 		}
 
 		private void onBackNumberClick()
 		{
 			List<DrumrollElementInfo> list = OriginalPlayerDefines.GetBackNumberList ();
-			StartCoroutine(_coShowDrumRoll1(list, (int)_inputOpInfo.uniformNo, string.Empty, "背番号"));
+			StartCoroutine(_coShowDrumRoll1(list, _inputOpInfo.uniformNo, string.Empty, "背番号"));
 			currentDrumRoll = DrumRoll_ID.BackNumber;
 		}
 
@@ -171,7 +171,7 @@ namespace Zentenix
 				return Define.Player.PlayerDefines.GetHometown(x); 
 			});
 
-		 	StartCoroutine(_coShowDrumRoll1(list, (int)_inputOpInfo.hometown, string.Empty, "出身地"));
+		 	StartCoroutine(_coShowDrumRoll1(list, _inputOpInfo.hometown, string.Empty, "出身地"));
 			currentDrumRoll = DrumRoll_ID.Home;
 		}
 
@@ -180,7 +180,7 @@ namespace Zentenix
 			// The form list depends on whether the main position makes the player a pitcher or a
 			// batter.
 			List<DrumrollElementInfo> list = OriginalPlayerDefines.GetPitchingBattingFormList(PlayerType.GetTypeByPosition(_inputOpInfo.mainPosition));
-			StartCoroutine(_coShowDrumRoll1(list, (int)_inputOpInfo.pitchingForm, string.Empty, "フォーム"));
+			StartCoroutine(_coShowDrumRoll1(list, _inputOpInfo.pitchingForm, string.Empty, "フォーム"));
 			currentDrumRoll = DrumRoll_ID.Form;
 		}
 
@@ -342,13 +342,13 @@ namespace Zentenix
 			ui.inputFirstNameKana.value = _inputOpInfo.firstNameKana;
 			ui.inputLastNameKana.value = _inputOpInfo.familyNameKana;
 			ui.inputBackName.value = _inputOpInfo.uniformName;
-			ui.labelDominantArm.text = OriginalPlayerDefines.GetDominantArmStringById(OriginalPlayerDefines.GetDominantArmSetById((int)_inputOpInfo.thowingType, (int)_inputOpInfo.battingType));
+			ui.labelDominantArm.text = OriginalPlayerDefines.GetDominantArmStringById(OriginalPlayerDefines.GetDominantArmSetById(_inputOpInfo.thowingType, _inputOpInfo.battingType));
 			// Pitchers show their pitching form, everyone else their batting form.
-			if (PlayerType.isPitcher((int)_inputOpInfo.mainPosition)) {
-				ui.labelForm.text = OriginalPlayerDefines.GetPitchingBattingFormStringById(PlayerType.PITCHER, (int)_inputOpInfo.pitchingForm);
+			if (PlayerType.isPitcher(_inputOpInfo.mainPosition)) {
+				ui.labelForm.text = OriginalPlayerDefines.GetPitchingBattingFormStringById(PlayerType.PITCHER, _inputOpInfo.pitchingForm);
 			}
 			else {
-				ui.labelForm.text = OriginalPlayerDefines.GetPitchingBattingFormStringById(PlayerType.BATTER, (int)_inputOpInfo.battingForm);
+				ui.labelForm.text = OriginalPlayerDefines.GetPitchingBattingFormStringById(PlayerType.BATTER, _inputOpInfo.battingForm);
 			}
 			ui.labelHome.text = OriginalPlayerDefines.GetDrumRollListFromEnum<Define.CommonDefine.HometownType>(x => { 
 				return Define.Player.PlayerDefines.GetHometown(x); 
@@ -385,7 +385,7 @@ namespace Zentenix
 			service.request.hometown          = _inputOpInfo.hometown;
 			service.request.thowingType       = _inputOpInfo.thowingType;
 			service.request.battingType       = _inputOpInfo.battingType;
-			if (!PlayerType.isPitcher((int)_inputOpInfo.mainPosition)) { service.request.battingForm = _inputOpInfo.battingForm; }
+			if (!PlayerType.isPitcher(_inputOpInfo.mainPosition)) { service.request.battingForm = _inputOpInfo.battingForm; }
 			else { service.request.pitchingForm = _inputOpInfo.pitchingForm; }
 
 			string debug = JsonUtility.ToJson(service.request);
@@ -428,7 +428,7 @@ namespace Zentenix
 			service.request.thowingType       = _inputOpInfo.thowingType;
 			service.request.battingType       = _inputOpInfo.battingType;
 			// Only the form for the player's role is put in the request.
-			if (!PlayerType.isPitcher((int)_inputOpInfo.mainPosition)) { service.request.battingForm = _inputOpInfo.battingForm; }
+			if (!PlayerType.isPitcher(_inputOpInfo.mainPosition)) { service.request.battingForm = _inputOpInfo.battingForm; }
 			else { service.request.pitchingForm = _inputOpInfo.pitchingForm; }
 
 			// A form of 0 is sent as 1, so the form field not filled for this role also goes out
