@@ -319,14 +319,14 @@ namespace Zentenix
             // Above that the curve is 120 + (v-120)*0.05 up to 1100 and 169 + (v-1100)*0.01
             // beyond. For example, 620 gives 145, 1100 gives 169 and 1600 gives 174.
             bool f = param.playerParam.paramEventValue == 0 && param.playerParam.paramStudyAbroad == 0 && param.playerParam.paramOther == 0 && param.playerParam.paramSkill == 0;
-            int calcValue = (int)param.playerParam.paramBase; ;
+            int calcValue = param.playerParam.paramBase; ;
             if (!f)
             {
                 // When bonuses exist and the base is 120 or less, only the bonus is scaled. For
                 // example, base 100 with a difference of 40 gives 102.
                 if (param.playerParam.paramBase <= 120)
                 {
-                    return (int)UnityEngine.Mathf.RoundToInt(param.playerParam.paramBase + param.CapabilityDifference * 0.05f);
+                    return UnityEngine.Mathf.RoundToInt(param.playerParam.paramBase + param.CapabilityDifference * 0.05f);
                 }
                 else
                 {
@@ -338,15 +338,15 @@ namespace Zentenix
 
             if (calcValue <= 120)
             {
-                return (int)param.CapabilitySum;
+                return param.CapabilitySum;
             }
             else if (calcValue <= 1100)
             {
-                return (int)UnityEngine.Mathf.RoundToInt(120 + (calcValue - 120) * 0.05f);
+                return UnityEngine.Mathf.RoundToInt(120 + (calcValue - 120) * 0.05f);
             }
             else if (calcValue > 1100)
             {
-                return (int)UnityEngine.Mathf.RoundToInt(169 + (calcValue - 1100) * 0.01f);
+                return UnityEngine.Mathf.RoundToInt(169 + (calcValue - 1100) * 0.01f);
             }
             return calcValue = param.CapabilitySum;
         }
@@ -443,7 +443,7 @@ namespace Zentenix
                 CapabilitySum = sum;
                 // The difference is always computed from the full PlayerParamSum, even when a
                 // custom sum was passed in.
-                CapabilityDifference = PlayerParamSum(p) - (int)(playerParam.paramBase);
+                CapabilityDifference = PlayerParamSum(p) - playerParam.paramBase;
                 this.type = type;
             }
 
