@@ -165,7 +165,7 @@ namespace Zentenix
                             // through the refresh.
                             if (selectedMedalPrize.requiredMedalType == 2)
                             {
-                                MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.spbaseballsoul -= (int) selectedMedalPrize.requiredMedalNum * count;
+                                MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.spbaseballsoul -= selectedMedalPrize.requiredMedalNum * count;
                                 MonoBehaviourSingleton<CueManager>.Instance.Post(new MainMenuCue(Cue.Category.Data, MainMenuCue.Id.UpdatePointInfo).With(MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo));
                             }
                         }
