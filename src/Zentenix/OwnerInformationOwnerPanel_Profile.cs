@@ -1600,7 +1600,7 @@ namespace Zentenix
 				}
 				else
 				{
-					ExciteMatchNpcTeamSpec teamResult = ApplicationModel.Instance.GetExciteMatchNpcTeamSpecList((int)param.fanTeamID + 1);
+					ExciteMatchNpcTeamSpec teamResult = ApplicationModel.Instance.GetExciteMatchNpcTeamSpecList(param.fanTeamID + 1);
 					widgets.labelFanTeam.text = teamResult.TeamName;
 				}
 			}
