@@ -315,12 +315,12 @@ namespace Zentenix
         }
         public static int GetPitchingSpeed(PlayerCapability param)
         {
-            // f is true when only paramBase is set. Then a base of 120 or less returns as is.
+            // baseOnly is true when only paramBase is set. Then a base of 120 or less returns as is.
             // Above that the curve is 120 + (v-120)*0.05 up to 1100 and 169 + (v-1100)*0.01
             // beyond. For example, 620 gives 145, 1100 gives 169 and 1600 gives 174.
-            bool f = param.playerParam.paramEventValue == 0 && param.playerParam.paramStudyAbroad == 0 && param.playerParam.paramOther == 0 && param.playerParam.paramSkill == 0;
+            bool baseOnly = param.playerParam.paramEventValue == 0 && param.playerParam.paramStudyAbroad == 0 && param.playerParam.paramOther == 0 && param.playerParam.paramSkill == 0;
             int calcValue = param.playerParam.paramBase; ;
-            if (!f)
+            if (!baseOnly)
             {
                 // When bonuses exist and the base is 120 or less, only the bonus is scaled. For
                 // example, base 100 with a difference of 40 gives 102.
