@@ -369,8 +369,7 @@ namespace Zentenix
             if (playerInfo.isEnabledEventPower > 0)
             {
                 // 各能力のブースト補正が1つでも付いていたらハイライト対象
-                bool r = playerCapabilities.Any((PlayerCapability capability) => { return capability.playerParam.paramGameEventPower > 0; });
-                return r;
+                return playerCapabilities.Any((PlayerCapability capability) => { return capability.playerParam.paramGameEventPower > 0; });
             }
             return false;
         }
