@@ -193,8 +193,7 @@ namespace Zentenix
         /// </summary>
         public GameObject SetPlayerCard(GameObject go )
         {
-            GameObject obj = NGUITools.AddChild(cardParent, go);
-            return obj;
+            return NGUITools.AddChild(cardParent, go);
         }
 
         /// <summary>
