@@ -719,8 +719,7 @@ public class PlayerOrderChangePlayerPanel : UIElement, ICueReceiver<TeamOrganiza
     }
 
     static Define.Player.PitcherPositionPattern IndexToPitcherPosition(int index) {
-        Define.Player.PitcherPositionPattern pos = (Define.Player.PitcherPositionPattern)(TeamOrganizationInfo.IndexToPosition(index, null));
-        return pos;
+        return (Define.Player.PitcherPositionPattern)(TeamOrganizationInfo.IndexToPosition(index, null));
     }
 
     //=====================================
