@@ -1679,8 +1679,7 @@ namespace Zentenix
 		{
 			// Throws FormatException unless the schedule is exactly "MM/dd HH:mm". The year comes
 			// from the current date, since none is parsed.
-			System.DateTime dt = System.DateTime.ParseExact(schedule, "MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
-			return dt;
+			return System.DateTime.ParseExact(schedule, "MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		#region latest list
