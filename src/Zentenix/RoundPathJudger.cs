@@ -731,8 +731,7 @@ namespace Zentenix
 
             // No table matched, so any old link p held is broken up and its former members are
             // returned for redrawing; null when p had no link.
-            List<DrawnPath> ret = UnlinkDrawnPath(p);
-            return ret;
+            return UnlinkDrawnPath(p);
         }
 
         /// <summary>
