@@ -20,62 +20,62 @@ namespace Zentenix
 		{
 			PlayerSpec playerSpec = BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Batter.PersonalInfo);
 			System.Collections.Generic.Dictionary<string, string> dictionary = new System.Collections.Generic.Dictionary<string, string>();
-			string text = playerSpec.BattingAct;
-			string text2 = playerSpec.BattingSet;
-			string text3 = playerSpec.BattingTb;
+			string actClipPath = playerSpec.BattingAct;
+			string setClipPath = playerSpec.BattingSet;
+			string takeBackClipPath = playerSpec.BattingTb;
 			// A player's own stance clip path wins; only an empty or null value falls back to a
 			// random pick from the default list.
-			if (string.IsNullOrEmpty(text))
+			if (string.IsNullOrEmpty(actClipPath))
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo = this.animationOverrideClip[ConstAnimationClipName.B_STD_ACT];
+				BaseballAnimationOverrideClip.ClipInfo actClip = this.animationOverrideClip[ConstAnimationClipName.B_STD_ACT];
 				// The range end is the clip count, which suggests an exclusive upper bound. An
 				// empty list would give a range of zero width.
-				int num = BaseballRandom.Range(0, clipInfo.overrideClipName.Count, ConstAnimationClipName.B_STD_ACT);
-				dictionary.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(num));
+				int clipIndex = BaseballRandom.Range(0, actClip.overrideClipName.Count, ConstAnimationClipName.B_STD_ACT);
+				dictionary.Add(actClip.originalClipName, actClip.GetAssetPath(clipIndex));
 			}
 			else
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo2 = this.animationOverrideClip[ConstAnimationClipName.B_STD_ACT];
-				dictionary.Add(clipInfo2.originalClipName, text);
+				BaseballAnimationOverrideClip.ClipInfo actClip = this.animationOverrideClip[ConstAnimationClipName.B_STD_ACT];
+				dictionary.Add(actClip.originalClipName, actClipPath);
 			}
 			// Only a batter who has just been switched in gets the extra shared clip.
 			if (atbatData.SwitchType == global::Zentenix.Baseball.ConstBaseballScene.SwitchType.Batter)
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo3 = this.animationOverrideClip[ConstAnimationClipName.B_SHARED_ACT_PH];
+				BaseballAnimationOverrideClip.ClipInfo pinchHitterClip = this.animationOverrideClip[ConstAnimationClipName.B_SHARED_ACT_PH];
 				// SceneHash parity chooses between the two variants so the same scene always
 				// replays the same clip: an even hash gives variant 1 and an odd hash gives
 				// variant 0.
 				if (atbatData.SceneHash % 2 == 0)
 				{
-					dictionary.Add(clipInfo3.originalClipName, clipInfo3.GetAssetPath(1));
+					dictionary.Add(pinchHitterClip.originalClipName, pinchHitterClip.GetAssetPath(1));
 				}
 				else
 				{
-					dictionary.Add(clipInfo3.originalClipName, clipInfo3.GetAssetPath(0));
+					dictionary.Add(pinchHitterClip.originalClipName, pinchHitterClip.GetAssetPath(0));
 				}
 			}
 			// The batting form index is shared by the default set and take-back clips, so both
 			// stay matched to one form.
 			int index = playerSpec.BattingForm.ConvertTo();
-			if (string.IsNullOrEmpty(text2))
+			if (string.IsNullOrEmpty(setClipPath))
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo4 = this.animationOverrideClip[ConstAnimationClipName.B_SET];
-				dictionary.Add(clipInfo4.originalClipName, clipInfo4.GetAssetPath(index));
+				BaseballAnimationOverrideClip.ClipInfo setClip = this.animationOverrideClip[ConstAnimationClipName.B_SET];
+				dictionary.Add(setClip.originalClipName, setClip.GetAssetPath(index));
 			}
 			else
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo5 = this.animationOverrideClip[ConstAnimationClipName.B_SET];
-				dictionary.Add(clipInfo5.originalClipName, text2);
+				BaseballAnimationOverrideClip.ClipInfo setClip = this.animationOverrideClip[ConstAnimationClipName.B_SET];
+				dictionary.Add(setClip.originalClipName, setClipPath);
 			}
-			if (string.IsNullOrEmpty(text3))
+			if (string.IsNullOrEmpty(takeBackClipPath))
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo6 = this.animationOverrideClip[ConstAnimationClipName.B_TB];
-				dictionary.Add(clipInfo6.originalClipName, clipInfo6.GetAssetPath(index));
+				BaseballAnimationOverrideClip.ClipInfo takeBackClip = this.animationOverrideClip[ConstAnimationClipName.B_TB];
+				dictionary.Add(takeBackClip.originalClipName, takeBackClip.GetAssetPath(index));
 			}
 			else
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo7 = this.animationOverrideClip[ConstAnimationClipName.B_TB];
-				dictionary.Add(clipInfo7.originalClipName, text3);
+				BaseballAnimationOverrideClip.ClipInfo takeBackClip = this.animationOverrideClip[ConstAnimationClipName.B_TB];
+				dictionary.Add(takeBackClip.originalClipName, takeBackClipPath);
 			}
 			// Swing types other than Swing and Bunt add no swing clip.
 			switch (atbatData.SwingType)
@@ -124,16 +124,16 @@ namespace Zentenix
 		private void Swing(System.Collections.Generic.Dictionary<string, string> dict, BaseballSceneAtBatData atbatData, BaseballScenePrecompiledData precompileData)
 		{
 			PlayerSpec playerSpec = BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Batter.PersonalInfo);
-			BaseballAnimationOverrideClip.ClipInfo clipInfo = this.animationOverrideClip[ConstAnimationClipName.B_BT_SW];
+			BaseballAnimationOverrideClip.ClipInfo swingClip = this.animationOverrideClip[ConstAnimationClipName.B_BT_SW];
 			// The pitch course enum value is used directly as the clip index, so the clip list
 			// order must follow the enum order.
-			int num = (int)atbatData.GetPitchingCourseFromBatter(precompileData);
-			dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(num));
+			int courseIndex = (int)atbatData.GetPitchingCourseFromBatter(precompileData);
+			dict.Add(swingClip.originalClipName, swingClip.GetAssetPath(courseIndex));
 			if (BaseballSceneQuery.IsHRSwing(atbatData))
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo2 = this.animationOverrideClip[ConstAnimationClipName.B_BT_HR];
-				int num2 = (int)atbatData.GetPitchingCourseFromBatter(precompileData);
-				dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(num2));
+				BaseballAnimationOverrideClip.ClipInfo hrClip = this.animationOverrideClip[ConstAnimationClipName.B_BT_HR];
+				int hrCourseIndex = (int)atbatData.GetPitchingCourseFromBatter(precompileData);
+				dict.Add(hrClip.originalClipName, hrClip.GetAssetPath(hrCourseIndex));
 			}
 			else
 			{
@@ -142,17 +142,17 @@ namespace Zentenix
 				int oppositeSideSwing = BaseballSceneQuery.getOppositeSideSwing(atbatData);
 				if (oppositeSideSwing >= 0)
 				{
-					BaseballAnimationOverrideClip.ClipInfo clipInfo3 = this.animationOverrideClip[ConstAnimationClipName.B_BT_FT_CLEVERLY];
-					string assetPath = clipInfo3.GetAssetPath(oppositeSideSwing);
-					dict.Add(clipInfo3.originalClipName, assetPath);
+					BaseballAnimationOverrideClip.ClipInfo oppositeSideClip = this.animationOverrideClip[ConstAnimationClipName.B_BT_FT_CLEVERLY];
+					string assetPath = oppositeSideClip.GetAssetPath(oppositeSideSwing);
+					dict.Add(oppositeSideClip.originalClipName, assetPath);
 				}
 				else
 				{
-					BaseballAnimationOverrideClip.ClipInfo clipInfo4 = this.animationOverrideClip[ConstAnimationClipName.B_BT_FT];
+					BaseballAnimationOverrideClip.ClipInfo followThroughClip = this.animationOverrideClip[ConstAnimationClipName.B_BT_FT];
 					if (BaseballSceneQuery.IsFoulFlyInfield(atbatData.BattedResultInfo))
 					{
 						int flyAnimationClipIndex = this.GetFlyAnimationClipIndex(precompileData.battedBallPosition);
-						dict.Add(clipInfo4.originalClipName, clipInfo4.GetAssetPath(flyAnimationClipIndex));
+						dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(flyAnimationClipIndex));
 					}
 					else
 					{
@@ -160,19 +160,19 @@ namespace Zentenix
 						// past the 0 to 17 range used by the course clips below.
 						if (BaseballSceneQuery.IsSteal(atbatData) && atbatData.BattedResultInfo.BattedBallPosId == ConstBaseballCommon.PosId.None)
 						{
-							dict.Add(clipInfo4.originalClipName, clipInfo4.GetAssetPath(20));
+							dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(20));
 						}
 						else
 						{
-							int num3 = (int)atbatData.GetPitchingCourseFromBatter(precompileData);
+							int followThroughIndex = (int)atbatData.GetPitchingCourseFromBatter(precompileData);
 							RightAndLeft concreteStrikesType = playerSpec.GetConcreteStrikesType();
 							// Left-side batters use the second block of nine course clips. For
 							// example, course 4 for a left-side batter gives index 13.
 							if (concreteStrikesType != RightAndLeft.Right)
 							{
-								num3 += 9;
+								followThroughIndex += 9;
 							}
-							dict.Add(clipInfo4.originalClipName, clipInfo4.GetAssetPath(num3));
+							dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(followThroughIndex));
 						}
 					}
 				}
@@ -187,49 +187,49 @@ namespace Zentenix
 		{
 			PlayerSpec playerSpec = BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Batter.PersonalInfo);
 			RightAndLeft concreteStrikesType = playerSpec.GetConcreteStrikesType();
-			BaseballAnimationOverrideClip.ClipInfo clipInfo = this.animationOverrideClip[ConstAnimationClipName.B_BT_TB_BUNT];
+			BaseballAnimationOverrideClip.ClipInfo takeBackClip = this.animationOverrideClip[ConstAnimationClipName.B_BT_TB_BUNT];
 			if (concreteStrikesType == RightAndLeft.Right)
 			{
-				dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(0));
+				dict.Add(takeBackClip.originalClipName, takeBackClip.GetAssetPath(0));
 			}
 			else
 			{
-				dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(1));
+				dict.Add(takeBackClip.originalClipName, takeBackClip.GetAssetPath(1));
 			}
-			bool flag = (BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_WASTED_SQUEEZE_MASK) != 0;
-			BaseballAnimationOverrideClip.ClipInfo clipInfo2 = this.animationOverrideClip[ConstAnimationClipName.B_BT_FT_BUNT];
+			bool isWastedSqueeze = (BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_WASTED_SQUEEZE_MASK) != 0;
+			BaseballAnimationOverrideClip.ClipInfo followThroughClip = this.animationOverrideClip[ConstAnimationClipName.B_BT_FT_BUNT];
 			if (concreteStrikesType == RightAndLeft.Right)
 			{
-				if (flag)
+				if (isWastedSqueeze)
 				{
 					if ((BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_WASTED_SQUEEZE_F) != 0)
 					{
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(2));
+						dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(2));
 					}
 					else
 					{
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(3));
+						dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(3));
 					}
 				}
 				else
 				{
-					dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(0));
+					dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(0));
 				}
 			}
-			else if (flag)
+			else if (isWastedSqueeze)
 			{
 				if ((BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_WASTED_SQUEEZE_F) != 0)
 				{
-					dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(4));
+					dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(4));
 				}
 				else
 				{
-					dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(5));
+					dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(5));
 				}
 			}
 			else
 			{
-				dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(1));
+				dict.Add(followThroughClip.originalClipName, followThroughClip.GetAssetPath(1));
 			}
 		}
 		/// <summary>
@@ -242,14 +242,14 @@ namespace Zentenix
 			RightAndLeft concreteStrikesType = playerSpec.GetConcreteStrikesType();
 			if (atbatData.SwingType == global::Zentenix.Baseball.ConstBaseballScene.SwingType.Swing)
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo = this.animationOverrideClip[ConstAnimationClipName.B_KS];
-				int num = (int)atbatData.GetPitchingCourseFromBatter(precompiledData);
+				BaseballAnimationOverrideClip.ClipInfo swingingClip = this.animationOverrideClip[ConstAnimationClipName.B_KS];
+				int courseIndex = (int)atbatData.GetPitchingCourseFromBatter(precompiledData);
 				// For courses 0 to 2 on a breaking pitch, when SceneHash % 10000 is below 5000
 				// (about half of hashes), the clip comes from the 18 to 20 block. The side offset
 				// below is then skipped, so these clips do not depend on batting side.
-				if (num <= 2 && BaseballPlaybackEngine.Instance.persistentData.ModifiedBreakingBallType != ConstBaseballCommon.BreakingBallType.Straight && BaseballPlaybackEngine.Instance.persistentData.ModifiedBreakingBallType != ConstBaseballCommon.BreakingBallType.Bound && atbatData.SceneHash % 10000 < 5000)
+				if (courseIndex <= 2 && BaseballPlaybackEngine.Instance.persistentData.ModifiedBreakingBallType != ConstBaseballCommon.BreakingBallType.Straight && BaseballPlaybackEngine.Instance.persistentData.ModifiedBreakingBallType != ConstBaseballCommon.BreakingBallType.Bound && atbatData.SceneHash % 10000 < 5000)
 				{
-					num += 18;
+					courseIndex += 18;
 				}
 				else if (atbatData.TeamSide == ConstBaseballCommon.TeamSide.Home)
 				{
@@ -257,13 +257,13 @@ namespace Zentenix
 					// two clips per side are used.
 					if (BaseballPlaybackEngine.Instance.persistentData.ModifiedBreakingBallType == ConstBaseballCommon.BreakingBallType.Bound)
 					{
-						if (num <= 5)
+						if (courseIndex <= 5)
 						{
-							num = 2;
+							courseIndex = 2;
 						}
 						else
 						{
-							num = 8;
+							courseIndex = 8;
 						}
 					}
 					// The nine-clip offset is inverted between home and away: at home right-side
@@ -271,32 +271,32 @@ namespace Zentenix
 					// right-side batter at home gives index 17.
 					if (concreteStrikesType == RightAndLeft.Right)
 					{
-						num += 9;
+						courseIndex += 9;
 					}
 				}
 				else
 				{
 					if (BaseballPlaybackEngine.Instance.persistentData.ModifiedBreakingBallType == ConstBaseballCommon.BreakingBallType.Bound)
 					{
-						if (num <= 5)
+						if (courseIndex <= 5)
 						{
-							num = 2;
+							courseIndex = 2;
 						}
 						else
 						{
-							num = 8;
+							courseIndex = 8;
 						}
 					}
 					if (concreteStrikesType != RightAndLeft.Right)
 					{
-						num += 9;
+						courseIndex += 9;
 					}
 				}
-				dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(num));
+				dict.Add(swingingClip.originalClipName, swingingClip.GetAssetPath(courseIndex));
 			}
 			else if (atbatData.SwingType == global::Zentenix.Baseball.ConstBaseballScene.SwingType.Bunt)
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo2 = this.animationOverrideClip[ConstAnimationClipName.B_FAN_BUNT];
+				BaseballAnimationOverrideClip.ClipInfo missedBuntClip = this.animationOverrideClip[ConstAnimationClipName.B_FAN_BUNT];
 				// A squeeze play, or SceneHash % 100 of 70 or more (about 30% of hashes), picks by
 				// pitch course. Courses missing from the switch add no clip.
 				if (atbatData.IsSqueezePlay || atbatData.SceneHash % 100 >= 70)
@@ -305,22 +305,22 @@ namespace Zentenix
 					{
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.OM:
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.OL:
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(0));
+						dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(0));
 						break;
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.OH:
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.MH:
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(1));
+						dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(1));
 						break;
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.MM:
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.ML:
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(2));
+						dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(2));
 						break;
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.IH:
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(3));
+						dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(3));
 						break;
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.IM:
 					case global::Zentenix.Baseball.ConstBaseballScene.PitchingCourse.IL:
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(4));
+						dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(4));
 						break;
 					}
 				}
@@ -328,36 +328,36 @@ namespace Zentenix
 				{
 					if (concreteStrikesType == RightAndLeft.Right)
 					{
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(6));
+						dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(6));
 					}
 					else
 					{
-						dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(8));
+						dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(8));
 					}
 				}
 				else if (concreteStrikesType == RightAndLeft.Right)
 				{
-					dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(5));
+					dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(5));
 				}
 				else
 				{
-					dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(7));
+					dict.Add(missedBuntClip.originalClipName, missedBuntClip.GetAssetPath(7));
 				}
 			}
 			else
 			{
-				BaseballAnimationOverrideClip.ClipInfo clipInfo3 = this.animationOverrideClip[ConstAnimationClipName.B_KL_F];
+				BaseballAnimationOverrideClip.ClipInfo calledClip = this.animationOverrideClip[ConstAnimationClipName.B_KL_F];
 				if (atbatData.TeamSide == ConstBaseballCommon.TeamSide.Home)
 				{
 					// Range(2,4) and Range(0,2) each give one of two clips. The pair for each
 					// batting side is swapped between home and away.
 					int index = (concreteStrikesType == RightAndLeft.Right) ? BaseballRandom.Range(2, 4, ConstAnimationClipName.B_KL_F) : BaseballRandom.Range(0, 2, ConstAnimationClipName.B_KL_F);
-					dict.Add(clipInfo3.originalClipName, clipInfo3.GetAssetPath(index));
+					dict.Add(calledClip.originalClipName, calledClip.GetAssetPath(index));
 				}
 				else
 				{
-					int index2 = (concreteStrikesType == RightAndLeft.Right) ? BaseballRandom.Range(0, 2, ConstAnimationClipName.B_KL_F) : BaseballRandom.Range(2, 4, ConstAnimationClipName.B_KL_F);
-					dict.Add(clipInfo3.originalClipName, clipInfo3.GetAssetPath(index2));
+					int index = (concreteStrikesType == RightAndLeft.Right) ? BaseballRandom.Range(0, 2, ConstAnimationClipName.B_KL_F) : BaseballRandom.Range(2, 4, ConstAnimationClipName.B_KL_F);
+					dict.Add(calledClip.originalClipName, calledClip.GetAssetPath(index));
 				}
 			}
 		}
@@ -396,11 +396,11 @@ namespace Zentenix
 			PlayerSpec playerSpec = BaseballPlayerSpecProxy.GetPlayerSpec(atbatData.Batter.PersonalInfo);
 			int index = 2;
 			// Tech is compared with a threshold of 700.
-			bool flag = BaseballSceneQuery.IsOverTech(700, atbatData);
+			bool isOverTech = BaseballSceneQuery.IsOverTech(700, atbatData);
 			RightAndLeft concreteStrikesType = playerSpec.GetConcreteStrikesType();
 			// Unlike the other picks, this uses UnityEngine.Random rather than BaseballRandom or
 			// SceneHash, so this choice may differ between replays of the same scene.
-			if (flag && global::UnityEngine.Random.value > 0.4f)
+			if (isOverTech && global::UnityEngine.Random.value > 0.4f)
 			{
 				if (concreteStrikesType == RightAndLeft.Right)
 				{
@@ -456,13 +456,13 @@ namespace Zentenix
 				RightAndLeft concreteStrikesType = playerSpec.GetConcreteStrikesType();
 				if (concreteStrikesType == RightAndLeft.Right)
 				{
-					BaseballAnimationOverrideClip.ClipInfo clipInfo2 = this.animationOverrideClip[ConstAnimationClipName.B_IPB];
-					dict.Add(clipInfo2.originalClipName, clipInfo2.GetAssetPath(4));
+					BaseballAnimationOverrideClip.ClipInfo clipInfo = this.animationOverrideClip[ConstAnimationClipName.B_IPB];
+					dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(4));
 				}
 				else
 				{
-					BaseballAnimationOverrideClip.ClipInfo clipInfo3 = this.animationOverrideClip[ConstAnimationClipName.B_IPB];
-					dict.Add(clipInfo3.originalClipName, clipInfo3.GetAssetPath(3));
+					BaseballAnimationOverrideClip.ClipInfo clipInfo = this.animationOverrideClip[ConstAnimationClipName.B_IPB];
+					dict.Add(clipInfo.originalClipName, clipInfo.GetAssetPath(3));
 				}
 			}
 		}
@@ -522,12 +522,12 @@ namespace Zentenix
 		/// </summary>
 		private int GetFlyAnimationClipIndex(global::UnityEngine.Vector3 target)
 		{
-			int num = 19;
+			int clipIndex = 19;
 			if (global::UnityEngine.Vector3.Dot(target, global::UnityEngine.Vector3.right) > 0f)
 			{
-				num = 18;
+				clipIndex = 18;
 			}
-			return num;
+			return clipIndex;
 		}
 	}
 }
