@@ -86,8 +86,8 @@ namespace Zentenix
 						texture2D.SetPixel(j, i, Color.clear);
 					}
 				}
-				int num = 0;
-				int num2 = 0;
+				int textWidth = 0;
+				int textHeight = 0;
 				for (int k = 0; k < text.Length; k++)
 				{
 					char c = text[k];
@@ -98,45 +98,45 @@ namespace Zentenix
 						// spacing does not pull the text off centre.
 						if (k == text.Length - 1)
 						{
-							num += glyph.width + glyph.offsetX;
+							textWidth += glyph.width + glyph.offsetX;
 						}
 						else
 						{
-							num += glyph.advance;
+							textWidth += glyph.advance;
 						}
-						if (num2 < glyph.height)
+						if (textHeight < glyph.height)
 						{
-							num2 = glyph.height;
+							textHeight = glyph.height;
 						}
 					}
 				}
 				// Example: a 256 wide texture with text 100 wide starts drawing at x 78; a 64 high
 				// texture with glyphs 20 high starts at y 22.
-				int num3 = (texture2D.width - num) / 2;
-				int num4 = (texture2D.height - num2) / 2;
+				int drawX = (texture2D.width - textWidth) / 2;
+				int drawY = (texture2D.height - textHeight) / 2;
 				for (int l = 0; l < text.Length; l++)
 				{
-					char c2 = text[l];
-					BMGlyph glyph2 = bitmapFont.bmFont.GetGlyph((int)c2, false);
-					if (glyph2 != null)
+					char c = text[l];
+					BMGlyph glyph = bitmapFont.bmFont.GetGlyph((int)c, false);
+					if (glyph != null)
 					{
 						// Glyph y counts from the top of the atlas while GetPixel counts rows from
 						// the bottom, so the source row is flipped.
-						int num5 = texture.height - (glyph2.height + glyph2.y);
-						for (int m = 0; m < glyph2.height; m++)
+						int sourceY = texture.height - (glyph.height + glyph.y);
+						for (int m = 0; m < glyph.height; m++)
 						{
-							for (int n = 0; n < glyph2.width; n++)
+							for (int n = 0; n < glyph.width; n++)
 							{
-								Color pixel = texture.GetPixel(n + glyph2.x, num5 + m);
+								Color pixel = texture.GetPixel(n + glyph.x, sourceY + m);
 								// Only visible pixels are copied, so glyphs that overlap do not
 								// erase each other.
 								if (pixel.a > 0f)
 								{
-									texture2D.SetPixel(num3 + n + glyph2.offsetX, num4 + m, pixel);
+									texture2D.SetPixel(drawX + n + glyph.offsetX, drawY + m, pixel);
 								}
 							}
 						}
-						num3 += glyph2.advance;
+						drawX += glyph.advance;
 					}
 				}
 				// Without Apply the drawn pixels never reach the GPU.
