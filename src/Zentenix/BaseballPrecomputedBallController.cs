@@ -271,26 +271,26 @@ namespace Zentenix
             this.verticalMovementParamIndex = 0;
             this.verticalElapsedSeconds = 0.0f;
             this.verticalMovementParamList.Clear();
-            var s2 = start.y;
-            var target2 = FLOOR_HEIGHT;
+            var startHeight = start.y;
+            var targetHeight = FLOOR_HEIGHT;
             foreach (var second in seconds)
             {
                 // 重力をかけたら適当なところで0になるように スタート座標、終了座標、かける時間の3つから加速度を求める
-                var s3 = second * grounderRatio;
-                // Chosen so the arc lands at the floor after s3 seconds: start + f*s3 - g*s3*s3/2
+                var arcSeconds = second * grounderRatio;
+                // Chosen so the arc lands at the floor after t = arcSeconds: start + f*t - g*t*t/2
                 // = end.
-                var f = (0.5f * Mathf.Abs(Physics.gravity.y) * s3) + ((target2 - s2) / s3);
+                var f = (0.5f * Mathf.Abs(Physics.gravity.y) * arcSeconds) + ((targetHeight - startHeight) / arcSeconds);
                 var verticalParam = new VerticalMovementParam();
                 verticalParam.force = f;
-                verticalParam.seconds = s3;
-                verticalParam.start = s2;
-                verticalParam.end = target2;
+                verticalParam.seconds = arcSeconds;
+                verticalParam.start = startHeight;
+                verticalParam.end = targetHeight;
                 this.verticalMovementParamList.Add(verticalParam);
 
                 // Only the first arc starts at the ball's height; later arcs bounce from the
                 // floor.
-                s2 = target2;
-                target2 = FLOOR_HEIGHT;
+                startHeight = targetHeight;
+                targetHeight = FLOOR_HEIGHT;
             }
 
             this.movementState = MovementState.Bound;
