@@ -281,8 +281,8 @@ namespace Zentenix
                 // be below a ratio.
                 if (sum == 0) // 割合の合計が０の場合通常の再抽選を行う
                 {
-                    int i2 = UnityEngine.Random.Range(0, list.Count);
-                    return list[i2];
+                    int index = UnityEngine.Random.Range(0, list.Count);
+                    return list[index];
                 }
 
                 // Weighted pick. Each entry wins with ratio/remaining-sum, then its ratio is
