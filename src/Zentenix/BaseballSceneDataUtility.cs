@@ -128,8 +128,8 @@ namespace Zentenix
                 // five-argument overload to supply real values.
                 long gameId = 2149548231L;
                 int stadiumType = 4;
-                BaseballSceneData data2 = new BaseballSceneData();
-                LastErrorType = data2.Deserialize(data, gameId, stadiumType, visitorTeamData, homeTeamData);
+                BaseballSceneData sceneData = new BaseballSceneData();
+                LastErrorType = sceneData.Deserialize(data, gameId, stadiumType, visitorTeamData, homeTeamData);
                 // Any result other than Success is turned into an exception so that every failure
                 // ends in the same log and null return.
                 if (LastErrorType != BaseballSceneDataSerializer.ErrorType.Success)
@@ -137,7 +137,7 @@ namespace Zentenix
                     throw new System.Exception("cannot decode scene data from binary.");
                 }
 
-                return data2;
+                return sceneData;
             }
             catch (System.Exception e)
             {
