@@ -89,10 +89,10 @@ namespace Zentenix
         public BaseballSceneDebugWindow(AppUIControl parent, GameObject go, Type type = 0)
             : base(parent, go, AppUIWindow.Type.None, true, true)
         {
-            GameObject go2 = GameObject.Find("BaseballPlaybackDebug");
-            if (go2 != null)
+            GameObject playbackDebugObject = GameObject.Find("BaseballPlaybackDebug");
+            if (playbackDebugObject != null)
             {
-                playBackDebug = go2.GetComponent<BaseballPlaybackDebug>();
+                playBackDebug = playbackDebugObject.GetComponent<BaseballPlaybackDebug>();
                 if (playBackDebug != null)
                 {
                     // The static override flag is cleared here so that a new window does not
@@ -105,10 +105,10 @@ namespace Zentenix
 
             if (rootPanelObject != null)
             {
-                GameObject go3 = UnityExtention.FindChild(rootPanelObject, "Header");
-                if (go3 != null)
+                GameObject headerObject = UnityExtention.FindChild(rootPanelObject, "Header");
+                if (headerObject != null)
                 {
-                    header = new BaseballSceneDebugHeader(this, go3, AppUIWindow.Type.None);
+                    header = new BaseballSceneDebugHeader(this, headerObject, AppUIWindow.Type.None);
                     header.Enabled = true;
                 }
 
