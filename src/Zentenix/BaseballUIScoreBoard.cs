@@ -290,10 +290,10 @@ namespace Zentenix
 	       	{
 				GameObject obj = UnityExtention.FindChild( this.gameObject, "Label_Score_" + ( i + 1 ) + "_2", true );
 				if( obj != null ){
-					UILabel label3 = obj.GetComponent<UILabel>();
-					if( label3 != null )
+					UILabel label = obj.GetComponent<UILabel>();
+					if( label != null )
 					{
-						label3.text = sceneData.GetInningScore(i, (int)ConstBaseballCommon.TeamSide.Home).ToString();
+						label.text = sceneData.GetInningScore(i, (int)ConstBaseballCommon.TeamSide.Home).ToString();
 					}
             	}
 			}
