@@ -205,23 +205,23 @@ namespace Zentenix
 			// 現在の情報を記録し、宣言する場合のメッセージに変更しておく
 			TextWildCard	v1 = (TextWildCard)629;
 			string			v2 = GetTotalQuestNum();
-			TextWildCard	t1 = (TextWildCard)630;
+			TextWildCard	t1 = TextWildCard.BEGINNER_REWARD_ITEM_NAME;
 			string			t2 = GetTotalRewardItemName(0);
-			TextWildCard	r1 = (TextWildCard)627;
+			TextWildCard	r1 = TextWildCard.BEGINNER_RANK;
 			string			r2 = GetOwnerTeamRank();
-			TextWildCard	n1 = (TextWildCard)626;
+			TextWildCard	n1 = TextWildCard.BEGINNER_TEAM;
 			string			n2 = GetCurrentTeamName();
-			TextWildCard	z1 = (TextWildCard)628;
+			TextWildCard	z1 = TextWildCard.BEGINNER_CONDITION;
 			string			z2 = GetQuestCondition(0);
 			TextWildCard	y1 = (TextWildCard)76;
 			string			y2 = GetOwnerQuestCondition(0);
-			TextWildCard	x1 = (TextWildCard)66;
+			TextWildCard	x1 = TextWildCard.ITEM_NAME;
 			string			x2 = GetRewardItemName(0);
-			TextWildCard	w1 = (TextWildCard)631;
+			TextWildCard	w1 = TextWildCard.BEGINNER_VICTORY_REWARD_ITEM_NAME;
 			string			w2 = GetRewardItemName(0);
-			TextWildCard	u1 = (TextWildCard)633;
+			TextWildCard	u1 = TextWildCard.BEGINNER_ITEM;
 			string			u2 = GetPresentItemName(0);
-			TextWildCard	s1 = (TextWildCard)632;
+			TextWildCard	s1 = TextWildCard.BEGINNER_RIVAL_RANK;
 			string			s2 = GetCurrentTeamRank();
 
 			Dictionary<TextWildCard, string> messagesReplacement = new Dictionary<TextWildCard, string>()
