@@ -60,9 +60,9 @@ namespace Zentenix
             if( m_sendButton != null ){
                 m_sendButton.onClick += OnClickSend;
             }
-            GameObject obj1 = GetGameObjectFromPath( "Panel_Stamp_Select/Stamp_Selected" );
-            if( obj1 != null ){
-                m_spriteSelectStamp = obj1.GetComponent<UISprite>();
+            GameObject selectedStampObject = GetGameObjectFromPath( "Panel_Stamp_Select/Stamp_Selected" );
+            if( selectedStampObject != null ){
+                m_spriteSelectStamp = selectedStampObject.GetComponent<UISprite>();
             }
             GameObject goScrollView = GetGameObjectFromPath( "Panel_Stamp_Select/Scroll View" );
             GameObject goScrollBar = GetGameObjectFromPath( "Panel_Stamp_Select/Scroll Bar" );
