@@ -617,7 +617,7 @@ namespace Zentenix
                     {
                         // The parameter is deep-copied before paramOther is trimmed, so the shared
                         // capability data keeps its values. Only the displayed copy is capped.
-                        PlayerParam param2 = (PlayerParam)DeepCopyUtils.DeepCopy(capability.playerParam);
+                        PlayerParam displayParam = (PlayerParam)DeepCopyUtils.DeepCopy(capability.playerParam);
                         //上限を超えた分の補正用。
                         var diff = sum - max;
 
@@ -625,10 +625,10 @@ namespace Zentenix
                         // absorb all of it. Otherwise the uncapped sum is shown. Example: with sum
                         // 520, max 500 and paramOther 30, paramOther becomes 10 and the display
                         // shows 500.
-                        if (param2.paramOther >= diff)
+                        if (displayParam.paramOther >= diff)
                         {
-                            param2.paramOther = param2.paramOther - diff;
-                            capability = new PlayerInfoExtends.PlayerCapability(param2, capability.type);
+                            displayParam.paramOther = displayParam.paramOther - diff;
+                            capability = new PlayerInfoExtends.PlayerCapability(displayParam, capability.type);
                         }
                     }
                 }
