@@ -68,7 +68,7 @@ namespace Zentenix
             uniformDirtInfoStack[1] = new List<BaseballSceneTeamUniformDirtInfo>();
 
             BaseballSceneTeamUniformDirtInfo[ ] curTeamDirInfo = new BaseballSceneTeamUniformDirtInfo[2];
-            for ( ConstBaseballCommon.TeamSide teamSide = ConstBaseballCommon.TeamSide.Visitor;teamSide < (ConstBaseballCommon.TeamSide)2; teamSide++ )
+            for ( ConstBaseballCommon.TeamSide teamSide = ConstBaseballCommon.TeamSide.Visitor;teamSide < ConstBaseballCommon.TeamSide.Num; teamSide++ )
             {
                 uniformDirtInfoStack[ (int)teamSide ].Add( new BaseballSceneTeamUniformDirtInfo( ) );
                 // Each side starts from a snapshot with all counts at zero, used until that side's
@@ -97,7 +97,7 @@ namespace Zentenix
                         BaseballSceneTeamUniformDirtInfo.copy( topSceneUniformDirtInfo, curTeamDirInfo[ (int)teamSide ] );
 
                         matchSceneAtBatData = matchSceneInningData.getMatchSceneAtBatDataFromSceneNo( i );
-                        for ( ConstBaseballCommon.TeamSide scbTeamSide = ConstBaseballCommon.TeamSide.Visitor; scbTeamSide < (ConstBaseballCommon.TeamSide)2; scbTeamSide++ )
+                        for ( ConstBaseballCommon.TeamSide scbTeamSide = ConstBaseballCommon.TeamSide.Visitor; scbTeamSide < ConstBaseballCommon.TeamSide.Num; scbTeamSide++ )
                         {
                             // The scene takes the snapshots as they stand before its own slides,
                             // so dirt appears only from the next scene on.
