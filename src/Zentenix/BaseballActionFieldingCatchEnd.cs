@@ -22,7 +22,7 @@ namespace Zentenix
 			// follow-up pose below.
 			if (BaseballPlaybackEngine.Instance.persistentData.fieldingInformation.moveType >= BaseballAnimationThrowSetup.CatchAnimationParameter.MoveType.JogLeftOrRight)
 			{
-				bool flag = false;
+				bool appealClipPlayed = false;
 				// An appeal flag replaces the dash stop only when it is diving or sliding; any
 				// other appeal bit still falls through to the dash stop.
 				if ((BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_CATCH_APPEAL_MASK) != 0)
@@ -30,16 +30,16 @@ namespace Zentenix
 					if ((BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_CATCH_APPEAL_DIVING) != 0)
 					{
 						animator.CrossFade(ConstAnimatorStateName.FieldingCatchFlyDivAp, 0.15f);
-						flag = true;
+						appealClipPlayed = true;
 					}
 					else if ((BaseballScenePersistentData.situationFlag & BaseballScenePersistentData.SITUATION_FLAG_CATCH_APPEAL_SLIDING) != 0)
 					{
 						animator.CrossFade(ConstAnimatorStateName.FieldingCatchFlySldAp, 0.15f);
-						flag = true;
+						appealClipPlayed = true;
 					}
 				}
 
-				if (!flag)
+				if (!appealClipPlayed)
 				{
 					animator.CrossFade(ConstAnimatorStateName.FieldingDashStop2, 0.20f);
 				}
