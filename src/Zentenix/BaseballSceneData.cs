@@ -222,9 +222,9 @@ namespace Zentenix
 			{
 				int teamSide = (int)TeamSideOf(inningSide);
 				BaseballSceneInningData inning = new BaseballSceneInningData((ConstBaseballCommon.Inning)inningNo, inningSide);
-				int num = inning.initializeFromAtBatData(atbatData, index, nextBattingOrder[teamSide]);
+				int inningAtBatCount = inning.initializeFromAtBatData(atbatData, index, nextBattingOrder[teamSide]);
 				inningData.Add(inning);
-				index += num;
+				index += inningAtBatCount;
 				BaseballSceneAtBatData last = inning.getLastMatchSceneAtBatData();
 				if (last != null)
 				{
@@ -963,12 +963,12 @@ namespace Zentenix
 			int first = 0;
 			for (int i = 0; i < inningData.Count; i++)
 			{
-				int num = inningData[i].getSceneNum();
-				if (atBatIndex < first + num)
+				int sceneCount = inningData[i].getSceneNum();
+				if (atBatIndex < first + sceneCount)
 				{
 					return i;
 				}
-				first += num;
+				first += sceneCount;
 			}
 			return inningData.Count - 1;
 		}
