@@ -1285,8 +1285,8 @@ namespace Zentenix
         {
           // Example: First to Third with base distance 27.4 and lead 3 gives 2 × 27.4 − 3 = 51.8
           // m, then divides by the dash speed.
-          var num = (int)targetPlayerInfo[0].m_targetBaseId - (int)targetPlayerInfo[0].m_currentBaseId;
-          var distance = num * data.baseDistance;
+          var baseCount = (int)targetPlayerInfo[0].m_targetBaseId - (int)targetPlayerInfo[0].m_currentBaseId;
+          var distance = baseCount * data.baseDistance;
           if(targetPlayerInfo[0].m_currentBaseId != ConstBaseballCommon.BaseId.Home)
           {
             distance -= data.LeadDistance;
