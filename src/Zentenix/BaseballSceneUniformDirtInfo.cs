@@ -89,8 +89,8 @@ namespace Zentenix
                     {
                         continue;
                     }
-                    int num = matchSceneInningData.getSceneNum();
-                    for ( int i = 0; i < num; i++ )
+                    int sceneCount = matchSceneInningData.getSceneNum();
+                    for ( int i = 0; i < sceneCount; i++ )
                     {
                         // Work on a scratch copy so the snapshot already given to earlier scenes
                         // is never changed.
