@@ -202,11 +202,11 @@ namespace Zentenix
 			{
 				// Only the size of the score gap matters, so either side leading gives the same
 				// result; a 3-1 or 1-3 score both give a gap of 2.
-				int num = atbatData.GetPreScore(ConstBaseballCommon.InningSide.Top) - atbatData.GetPreScore(ConstBaseballCommon.InningSide.Bottom);
-				num = Math.Abs(num);
+				int scoreGap = atbatData.GetPreScore(ConstBaseballCommon.InningSide.Top) - atbatData.GetPreScore(ConstBaseballCommon.InningSide.Bottom);
+				scoreGap = Math.Abs(scoreGap);
 				// From the sixth inning on with a gap of two runs or less the umpire voice gets 1;
 				// any other scoring-position at-bat gets 0.5, and no scoring position gives 0.
-				if (atbatData.InningNo >= 6 && num <= 2)
+				if (atbatData.InningNo >= 6 && scoreGap <= 2)
 				{
 					return 1f;
 				}
@@ -391,16 +391,16 @@ namespace Zentenix
 			{
 				return;
 			}
-			int num = 0;
+			int stealCount = 0;
 			foreach (BaseballSceneRunnerActionInfoRawData item in data.runnerActionInfoList)
 			{
 				if (item.ActionType == ConstBaseballCommon.RunnerActionType.Steal)
 				{
-					num++;
+					stealCount++;
 				}
 			}
 			// Two or more steal actions on a non-bunt play count as a double steal.
-			if (num >= 2 && !data.IsBunt)
+			if (stealCount >= 2 && !data.IsBunt)
 			{
 				subUIList.Add(subUIDictionary[BattedSubUIType.DoubleSteal]);
 			}
