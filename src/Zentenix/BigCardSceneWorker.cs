@@ -523,10 +523,10 @@ namespace Zentenix
 
             // TeamNumber is used as an index, so tweenParticleList needs an entry for every team
             // number. Any previous particle was stopped above.
-            int num = (int)spec.TeamNumber;
+            int teamNumber = (int)spec.TeamNumber;
 
-            tweenParticleList[num].ParticleStart();
-            targetTweenGroup = num;
+            tweenParticleList[teamNumber].ParticleStart();
+            targetTweenGroup = teamNumber;
 
             // The Other display always hides the leader icon, the leader buttons and the total
             // power, whatever the player's leader flag says.
@@ -1055,9 +1055,9 @@ namespace Zentenix
                 a.ParticleStop();
             }
             CardOpenTween.Play(true);
-            var num = MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.fanTeamId;
-            tweenParticleList[num].ParticleStart();
-            targetTweenGroup = num;
+            var fanTeamId = MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.fanTeamId;
+            tweenParticleList[fanTeamId].ParticleStart();
+            targetTweenGroup = fanTeamId;
         }
 
         void OnClickSubMenuButton()
@@ -1896,8 +1896,8 @@ namespace Zentenix
         /// </summary>
         void OnReceivedCue_DecideTransitionMenu(BigCardCue cue)
         {
-            bool flag = cue.parameter != null && cue.parameter is bool && (bool)cue.parameter == true;
-            if (currentPattern == ScenePattern.BigCard || flag == false)
+            bool isConfirmed = cue.parameter != null && cue.parameter is bool && (bool)cue.parameter == true;
+            if (currentPattern == ScenePattern.BigCard || isConfirmed == false)
             {
                 if ((cue.parameter != null) && (cue.parameter is ScenePattern))
                 {
