@@ -413,7 +413,7 @@ namespace Zentenix
 			{
 				return;
 			}
-			UILabel component = null;
+			UILabel countLabel = null;
 			switch (data.StreakPlayerRecordInfoList[0].Type)
 			{
 			case ConstBaseballCommon.MatchPointType.StreakPlayerStrikeOut:
@@ -428,10 +428,10 @@ namespace Zentenix
 			}
 			// If the first entry's type matches no case, objectSubResultPlayer keeps its value
 			// from an earlier call, or is null on the first call.
-			component = objectSubResultPlayer.FindChild("Label_Count").GetComponent<UILabel>();
-			if (component != null)
+			countLabel = objectSubResultPlayer.FindChild("Label_Count").GetComponent<UILabel>();
+			if (countLabel != null)
 			{
-				component.text = data.StreakPlayerRecordInfoList[0].Count.ToString();
+				countLabel.text = data.StreakPlayerRecordInfoList[0].Count.ToString();
 			}
 			subUIList.Add(objectSubResultPlayer);
 		}
@@ -442,25 +442,25 @@ namespace Zentenix
 			{
 				return;
 			}
-			// component stays null for Over3hits, so the multi-hit note is shown without a count.
-			UILabel component = null;
+			// countLabel stays null for Over3hits, so the multi-hit note is shown without a count.
+			UILabel countLabel = null;
 			switch (data.StreakAtBatRecordInfoList[0].Type)
 			{
 			case ConstBaseballCommon.MatchPointType.StreakAtbatHomerun:
 				objectSubResultAtbat = subUIDictionary[BattedSubUIType.StreakAtBatRecordHomeRun];
-				component = objectSubResultAtbat.FindChild("Label_Count").GetComponent<UILabel>();
+				countLabel = objectSubResultAtbat.FindChild("Label_Count").GetComponent<UILabel>();
 				break;
 			case ConstBaseballCommon.MatchPointType.StreakAtbatHit:
 				objectSubResultAtbat = subUIDictionary[BattedSubUIType.StreakAtBatRecordHit];
-				component = objectSubResultAtbat.FindChild("Label_Count").GetComponent<UILabel>();
+				countLabel = objectSubResultAtbat.FindChild("Label_Count").GetComponent<UILabel>();
 				break;
 			case ConstBaseballCommon.MatchPointType.Over3hits:
 				objectSubResultAtbat = subUIDictionary[BattedSubUIType.MultiHit];
 				break;
 			}
-			if (component != null)
+			if (countLabel != null)
 			{
-				component.text = data.StreakAtBatRecordInfoList[0].Count.ToString();
+				countLabel.text = data.StreakAtBatRecordInfoList[0].Count.ToString();
 			}
 			subUIList.Add(objectSubResultAtbat);
 		}
