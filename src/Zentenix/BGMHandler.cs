@@ -14,12 +14,12 @@ namespace Zentenix
             // again for a live one.
             if (instance == null)
             {
-               CriBgmHandler[] array = FindObjectsOfType<CriBgmHandler>();
-               if (!array.IsNullOrEmpty())
+               CriBgmHandler[] handlers = FindObjectsOfType<CriBgmHandler>();
+               if (!handlers.IsNullOrEmpty())
                {
                   // Excludes the main-theme handler, which is also a CriBgmHandler. Yields null
                   // when every handler found is a main one.
-                  instance = array.FirstOrDefault(inst => !(inst is CriMainBgmHandler));
+                  instance = handlers.FirstOrDefault(inst => !(inst is CriMainBgmHandler));
                }
             }
             return instance;
