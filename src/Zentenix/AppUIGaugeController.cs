@@ -173,7 +173,7 @@ namespace Zentenix
 				{
 					// For a negative value the remainder is negative, so -30 with a maximum of 100
 					// gives 100 + 30 = 130, which is not clamped again.
-					workValue = m_valueMax - workValue % (float)m_valueMax;
+					workValue = m_valueMax - workValue % m_valueMax;
 				}
 				else
 				{
@@ -182,7 +182,7 @@ namespace Zentenix
 			}
 
 			// A maximum of zero yields NaN or infinity here.
-			float valuePercent = workValue / (float)m_valueMax;
+			float valuePercent = workValue / m_valueMax;
 
 			m_uiSlider.value = valuePercent;
 		}
