@@ -203,7 +203,7 @@ public class AppUIScrollViewController : AppUIControl
 			return;
 		}
 		// 指定indexにアイテムがない
-		if ((int)ItemList.Count <= index)
+		if (ItemList.Count <= index)
 		{
 			return;
 		}
@@ -218,7 +218,7 @@ public class AppUIScrollViewController : AppUIControl
 		}
 
 		// スクロールバーに入る値を算出(0-1)
-		float srcValue = (maxIndex == 0) ? 0.0f : (float)index / (float)maxIndex;
+		float srcValue = (maxIndex == 0) ? 0.0f : (float)index / maxIndex;
 
 		// 範囲指定
 		if (srcValue > 1.0f)
