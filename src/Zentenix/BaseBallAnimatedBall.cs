@@ -487,7 +487,7 @@ namespace Zentenix
             // travel, so a target closer than that starts partway in. Example: length 18 and
             // distance 13.5 give (18 - 13.5) / 18 = 0.25. A distance greater than the length gives
             // a negative value.
-            float animatedTime = ((float)releasePointLength - magnitude) / releasePointLength;
+            float animatedTime = (releasePointLength - magnitude) / releasePointLength;
             // Pulls the root back along the aim direction by the same shortfall, so the clip
             // skipped by animatedTime and the shifted root together place the ball at its start
             // point.
