@@ -78,7 +78,7 @@ namespace Zentenix
 			else
 			{
 				BaseballAnimationOverrideClip.ClipInfo animationClip = animationOverrideClip[ConstAnimationClipName.P_TRW_WU];
-				int pitcherForm = (int)spec.PitchingForm1.ConvertTo();
+				int pitcherForm = spec.PitchingForm1.ConvertTo();
 				dict.Add(animationClip.originalClipName, animationClip.GetAssetPath(pitcherForm));
 			}
 
@@ -90,7 +90,7 @@ namespace Zentenix
 			else
 			{
 				BaseballAnimationOverrideClip.ClipInfo animationClip = animationOverrideClip[ConstAnimationClipName.P_TRW_SP];
-				int pitcherForm = (int)spec.PitchingForm2.ConvertTo();
+				int pitcherForm = spec.PitchingForm2.ConvertTo();
 				dict.Add(animationClip.originalClipName, animationClip.GetAssetPath(pitcherForm));
 			}
 		}
