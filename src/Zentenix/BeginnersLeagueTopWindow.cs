@@ -770,7 +770,7 @@ namespace Zentenix
 			m_pennantScrollView.Open(true);
 			// The schedule is scrolled so the current match sits in view, with
 			// SCROLL_RANGE_PENNANT_NUM rows as the visible range.
-			m_pennantScrollView.SetScrollOffset((int)GetMatchIndex(), SCROLL_RANGE_PENNANT_NUM);
+			m_pennantScrollView.SetScrollOffset(GetMatchIndex(), SCROLL_RANGE_PENNANT_NUM);
 		}
 
 		/// <summary>
@@ -1135,7 +1135,7 @@ namespace Zentenix
 		private void OnClickAll(object sender, object args)
 		{
 			//ペナントを所定の位置に戻す(初期位置戻し)
-			m_pennantScrollView.SetScrollOffset((int)GetMatchIndex(), SCROLL_RANGE_PENNANT_NUM);
+			m_pennantScrollView.SetScrollOffset(GetMatchIndex(), SCROLL_RANGE_PENNANT_NUM);
 
 			//次のクエストに飛ばす
 			UpdateBeginnersLeagueProgress res = new UpdateBeginnersLeagueProgress();
