@@ -151,7 +151,7 @@ namespace Zentenix
 
 
 			// イニングテキスト
-			labelIning.text = MonoBehaviourSingleton<TextManager>.Instance.GetInningString((int)(atbatData.InningNo + 1), atbatData.TeamSide );
+			labelIning.text = MonoBehaviourSingleton<TextManager>.Instance.GetInningString(atbatData.InningNo + 1, atbatData.TeamSide );
 				
 			// スコア表示
 			Scoring(BaseballSceneData);
