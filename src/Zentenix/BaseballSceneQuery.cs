@@ -1166,12 +1166,12 @@ namespace Zentenix
                     var touches = BaseballPlaybackEngine.Instance.persistentData.touchInformatinoList;
                     if (!touches.IsNullOrEmpty())
                     {
-                        for (int count2 = 0; count2 < touches.Count; count2++)
+                        for (int touchIndex = 0; touchIndex < touches.Count; touchIndex++)
                         {
                             // Flight time is added once per touch entry, each with its own
                             // catchToTouchSecond. For example, a 1.2 s flight with touches of 0.3
                             // and 0.4 gives 1.2+0.3+1.2+0.4 = 3.1.
-                            seconds += (movementParam.totalSeconds + touches[count2].catchToTouchSecond);
+                            seconds += (movementParam.totalSeconds + touches[touchIndex].catchToTouchSecond);
                         }
                     }
                     else
