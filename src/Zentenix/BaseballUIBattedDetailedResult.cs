@@ -501,9 +501,9 @@ namespace Zentenix
 			// branch as a visitor lead.
 			if (currentAtBatData.IsGameSet)
 			{
-				int totalScore = data.GetTotalScore(ConstBaseballCommon.TeamSide.Home);
-				int totalScore2 = data.GetTotalScore(ConstBaseballCommon.TeamSide.Visitor);
-				if (totalScore > totalScore2)
+				int homeScore = data.GetTotalScore(ConstBaseballCommon.TeamSide.Home);
+				int visitorScore = data.GetTotalScore(ConstBaseballCommon.TeamSide.Visitor);
+				if (homeScore > visitorScore)
 				{
 					BaseballSeUtility.PlayWithAisac(1014);
 					BaseballSeUtility.PlayWithAisac(1021);
