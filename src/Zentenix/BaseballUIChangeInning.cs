@@ -235,11 +235,11 @@ namespace Zentenix
 				int order = data.Key + 1;
 				nextBatterOrder[index].text = order.ToString();
 
-				BaseballScenePlayerData playerData2 = data.Value;
+				BaseballScenePlayerData batterData = data.Value;
 
-				PlayerSpec spec = BaseballPlayerSpecProxy.GetPlayerSpec(playerData2.PersonalInfo);
-				nextBatterName[index].text = sceneData.GetTeamPlayerName(playerData2);
-				yield return StartCoroutine(CoLoadPlayerMiddleImage(spec, playerData2.PersonalInfo.IsMyself, this.nextBatterImage[index]));
+				PlayerSpec spec = BaseballPlayerSpecProxy.GetPlayerSpec(batterData.PersonalInfo);
+				nextBatterName[index].text = sceneData.GetTeamPlayerName(batterData);
+				yield return StartCoroutine(CoLoadPlayerMiddleImage(spec, batterData.PersonalInfo.IsMyself, this.nextBatterImage[index]));
 				index++;
 				// Fills one batter per frame.
 				yield return null;
