@@ -1279,30 +1279,30 @@ namespace Zentenix
 			}
 
 			// 日替りMVP
-			BigCardPlayerTitle title1 = titleList.Find(x => x != null && x.titleType == BigCardPlayerTitle.TitleType.COMMON && x.comResult == BigCardPlayerTitle.CommonPersonalResultType.DAYLY);
-			if (title1 != null)
+			BigCardPlayerTitle dailyMvpTitle = titleList.Find(x => x != null && x.titleType == BigCardPlayerTitle.TitleType.COMMON && x.comResult == BigCardPlayerTitle.CommonPersonalResultType.DAYLY);
+			if (dailyMvpTitle != null)
 			{
 				if (dispType != BigCardDispType.Full)
 				{
-					title1.SetPersonalResult(0);
+					dailyMvpTitle.SetPersonalResult(0);
 				}
 				else
 				{
-					title1.SetPersonalResult(player.daily_count);
+					dailyMvpTitle.SetPersonalResult(player.daily_count);
 				}
 			}
 
 			// チームMVP
-			BigCardPlayerTitle title2 = titleList.Find(x => x != null && x.titleType == BigCardPlayerTitle.TitleType.COMMON && x.comResult == BigCardPlayerTitle.CommonPersonalResultType.MVP);
-			if (title2 != null)
+			BigCardPlayerTitle teamMvpTitle = titleList.Find(x => x != null && x.titleType == BigCardPlayerTitle.TitleType.COMMON && x.comResult == BigCardPlayerTitle.CommonPersonalResultType.MVP);
+			if (teamMvpTitle != null)
 			{
 				if (dispType != BigCardDispType.Full)
 				{
-					title2.SetPersonalResult(0);
+					teamMvpTitle.SetPersonalResult(0);
 				}
 				else
 				{
-					title2.SetPersonalResult(player.mvp_count);
+					teamMvpTitle.SetPersonalResult(player.mvp_count);
 				}
 			}
 
