@@ -857,15 +857,15 @@ namespace Zentenix
                 }
                 else
                 {
-                    var tweenAlphas = labelSumDiffList[count].gameObject.GetComponents<TweenAlpha>();
-                    var tweenAlphas2 = labelSumList[count].gameObject.GetComponents<TweenAlpha>();
+                    var diffTweenAlphas = labelSumDiffList[count].gameObject.GetComponents<TweenAlpha>();
+                    var sumTweenAlphas = labelSumList[count].gameObject.GetComponents<TweenAlpha>();
 
-                    foreach (var item in tweenAlphas)
+                    foreach (var item in diffTweenAlphas)
                     {
                         Destroy(item);
                     }
 
-                    foreach (var item in tweenAlphas2)
+                    foreach (var item in sumTweenAlphas)
                     {
                         Destroy(item);
                     }
