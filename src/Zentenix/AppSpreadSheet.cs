@@ -77,8 +77,7 @@ namespace Zentenix
 		{
 			if (rowIndex >= 0 && rowIndex < RowCount && columnIndex >= 0 && columnIndex < m_datas[rowIndex].Count)
 			{
-				string s = m_datas[rowIndex][columnIndex];
-				return s;
+				return m_datas[rowIndex][columnIndex];
 			}
 			// Null for any index outside the table, including when nothing was loaded.
 			return null;
