@@ -295,8 +295,7 @@ namespace Zentenix
 		//--------------------------------------------------------.
 		public GameObject GetGameObjectFromPath( string path )
 		{
-			GameObject result = UnityExtention.FindChildPath( gameObject, path );
-			return result;
+			return UnityExtention.FindChildPath( gameObject, path );
 		}
 
 		//--------------------------------------------------------.
@@ -306,8 +305,7 @@ namespace Zentenix
 		//--------------------------------------------------------.
 		public string GetText( string textId, Dictionary<TextWildCard, string> wcInfo, bool lateWildcardReplace = false )
 		{
-			var result = TextManager.Instance.GetText( textId, wcInfo, lateWildcardReplace );
-			return result;
+			return TextManager.Instance.GetText( textId, wcInfo, lateWildcardReplace );
 		}
 		public string GetText( string textId )
 		{
