@@ -466,8 +466,7 @@ namespace Zentenix
         /// <returns>バーション情報</returns>
         public string GetOperatingSystem()
         {
-            string ret = SystemInfo.operatingSystem;
-            return ret;
+            return SystemInfo.operatingSystem;
         }
 
         /// <summary>
