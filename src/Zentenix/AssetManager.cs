@@ -123,8 +123,7 @@ namespace Zentenix
         // ファイルを読み込む(unity staging data用。暗号化されていない)
         public byte[] LoadFromApplicationData(string path)
         {
-            var data = LoadBin(Application.dataPath + "/" + path);
-            return data;
+            return LoadBin(Application.dataPath + "/" + path);
         }
 
         private byte[] LoadBin(string path)
