@@ -133,16 +133,14 @@ namespace Zentenix {
 
         public CatchAnimationParameter GetCatchAnimationParameterById(int id)
         {
-            var parameter = catchAnimationParameterList.FirstOrDefault(item => item.id == id);
-            return parameter;
+            return catchAnimationParameterList.FirstOrDefault(item => item.id == id);
         }
 
         public CatchAnimationParameter GetCatchAnimationParameterByExtraCondition(int exCondition)
         {
             // Returns the first row with this exCondition regardless of its other columns, so with
             // duplicates list order decides.
-            var parameter = catchAnimationParameterList.FirstOrDefault(item => item.exCondition.Equals(exCondition));
-            return parameter;
+            return catchAnimationParameterList.FirstOrDefault(item => item.exCondition.Equals(exCondition));
         }
 
         public CatchAnimationParameter GetCatchAnimationParameter(string animationName, Define.Player.RightAndLeft lr)
