@@ -1036,8 +1036,7 @@ namespace Zentenix
 
 		string ToBattedResultInfoString(BaseballSceneBattedResultInfo battedResultInfo)
 		{
-			string ret = "BattedResultInfo{ " + ToBattedResultInfoStringCore(battedResultInfo) + "}";
-			return ret;
+			return "BattedResultInfo{ " + ToBattedResultInfoStringCore(battedResultInfo) + "}";
 		}
 
 		string ToBattedResultInfoStringCore(BaseballSceneBattedResultInfo battedResultInfo)
