@@ -148,8 +148,7 @@ namespace Zentenix
 
 		public string GetCatchFunction()
 		{
-			string val = catcingFunction.popupList.value;
-			return val;
+			return catcingFunction.popupList.value;
 		}
 
 		public float CatchHight()
