@@ -55,8 +55,7 @@ namespace Zentenix
 		public static BeginnersLeagueSceneManager CreateSceneManager(GameObject parentObject)
 		{
 			var itemPrefabNames = new string[]{ m_listRankingPrefabName, m_listPennantPrefabName };
-			var item = new BeginnersLeagueSceneManager(parentObject, AssetLoader.Type.BeginnersLeague, m_uiRootBeginnersLeaguePrefabName, itemPrefabNames);
-			return item;
+			return new BeginnersLeagueSceneManager(parentObject, AssetLoader.Type.BeginnersLeague, m_uiRootBeginnersLeaguePrefabName, itemPrefabNames);
 		}
 
 		private void OnAssetInitialized(object sender, object args)
