@@ -128,22 +128,19 @@ namespace Zentenix {
 		/// ビッグカード生成(プレイヤー)
 		/// </summary>
 		public static BigCardLoader Create(Mode mode, PlayerInfoExtends infoExtends) {
-			var cardLoader = new BigCardLoader(mode, infoExtends);
-			return cardLoader;
+			return new BigCardLoader(mode, infoExtends);
 		}
 		/// <summary>
 		/// ビッグカード生成(オリジナル)
 		/// </summary>
 		public static BigCardLoader Create(Mode mode, OriginalPlayerInfoEx originalPlayerInfoEx) {
-			var cardLoader = new BigCardLoader(mode, originalPlayerInfoEx);
-			return cardLoader;
+			return new BigCardLoader(mode, originalPlayerInfoEx);
 		}
 		/// <summary>
 		/// ビッグカード生成(監督)
 		/// </summary>
 		public static BigCardLoader Create(Mode mode, ManagerCardInfo managerCardInfo) {
-			var cardLoader = new BigCardLoader(mode, managerCardInfo);
-			return cardLoader;
+			return new BigCardLoader(mode, managerCardInfo);
 		}
 
 		/// <summary>
