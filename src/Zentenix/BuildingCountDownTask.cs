@@ -80,8 +80,7 @@ namespace Zentenix
 			GameObject Task;
 			if( !TaskDicMuilti.TryGetValue(townItemId,kind, out Task ) ) return false;
 			Destroy( Task );
-			bool isSuccess = TaskDicMuilti.Remove( townItemId,kind);
-			return isSuccess;
+			return TaskDicMuilti.Remove( townItemId,kind);
 		}
 		public static CountDownTimer GetTimer(long townItemId, HomeTown.FacilityKind kind)
 		{
