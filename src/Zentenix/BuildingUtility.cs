@@ -635,8 +635,7 @@ namespace Zentenix
             string conditionStatus = string.Empty;
             List<FacilityConditionCode> conditions = IsBuildableParameterCondition(facilityList.levelupCost.conditions, ref conditionStatus);
             IsBuildableParameterCondition(facilityList, ref conditions);
-            FacilityConditionCode cond = ShowBuildErrorWindow(facilityList.facilityId, conditions, facilityList, facilityList.levelupCost, ref sendMess);
-            return cond;
+            return ShowBuildErrorWindow(facilityList.facilityId, conditions, facilityList, facilityList.levelupCost, ref sendMess);
         }
 
         /// <summary>
@@ -653,8 +652,7 @@ namespace Zentenix
                 if(nextSpec != null)
                    facilityId = nextSpec.InstitutionId; 
             }
-            FacilityConditionCode cond = ShowBuildErrorWindow(facilityId, conditions, null, detail.response.levelCost, ref sendMess);
-            return cond;
+            return ShowBuildErrorWindow(facilityId, conditions, null, detail.response.levelCost, ref sendMess);
         }
 
         /// <summary>
