@@ -373,7 +373,7 @@ public class BBSTopWindow : AppUIWindow
 		}
 
 		//エラーチェック
-		if (m_getGuildChatLogResponse.status == 0)
+		if (m_getGuildChatLogResponse.status == (int)ErrorCode.StatusCode.OK)
 		{
 			// Setup runs as a coroutine on the application core so it can wait one frame for the
 			// rebuilt list to lay out before scroll positions are applied.
@@ -387,7 +387,7 @@ public class BBSTopWindow : AppUIWindow
 			MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((ErrorCode.StatusCode)m_getGuildChatLogResponse.status,
 				(SystemDialogManager.Button s) => {
 					// BBSシーンに戻る
-					if (m_getGuildChatLogResponse.status == 4012)
+					if (m_getGuildChatLogResponse.status == (int)ErrorCode.StatusCode.EGuildOwnerIsAlreadySecession)
 					{
 						Close(CloseStatus.GoToMain);
 					}
@@ -921,7 +921,7 @@ public class BBSTopWindow : AppUIWindow
 		DeleteGuildChatMessage.Response	 deleteGuildChatMessageResponse = res.responseObject as DeleteGuildChatMessage.Response;
 
 		// The result of the cast is used without a null check, unlike in OnReceiveChatLog.
-		if (deleteGuildChatMessageResponse.status == 0)
+		if (deleteGuildChatMessageResponse.status == (int)ErrorCode.StatusCode.OK)
 		{
 			// 削除しました
 			string title = GetText(TextId.COMM_CONFIRM);
@@ -941,7 +941,7 @@ public class BBSTopWindow : AppUIWindow
 			MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((ErrorCode.StatusCode)deleteGuildChatMessageResponse.status,
 				(SystemDialogManager.Button s) => {
 					// BBSシーンに戻る
-					if (deleteGuildChatMessageResponse.status == 4012)
+					if (deleteGuildChatMessageResponse.status == (int)ErrorCode.StatusCode.EGuildOwnerIsAlreadySecession)
 					{
 						Close(CloseStatus.GoToMain);
 					}
@@ -1206,7 +1206,7 @@ public class BBSTopWindow : AppUIWindow
 	private void OnReceiveSendGuildChatMessage(ProtocolServiceBase res)
 	{
 		SendGuildChatMessage.Response sendGuildChatMessageResponse = res.responseObject as SendGuildChatMessage.Response;
-		if (sendGuildChatMessageResponse.status == 0)
+		if (sendGuildChatMessageResponse.status == (int)ErrorCode.StatusCode.OK)
 		{
 			// The cooldown starts only when the server accepts the post; a rejected send can be
 			// retried right away.
@@ -1220,7 +1220,7 @@ public class BBSTopWindow : AppUIWindow
 			MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((ErrorCode.StatusCode)sendGuildChatMessageResponse.status,
 				(SystemDialogManager.Button s) => {
 					// BBSシーンに戻る
-					if (sendGuildChatMessageResponse.status == 4012)
+					if (sendGuildChatMessageResponse.status == (int)ErrorCode.StatusCode.EGuildOwnerIsAlreadySecession)
 					{
 						Close(CloseStatus.GoToMain);
 					}
