@@ -207,7 +207,7 @@ namespace Zentenix
 		{
 			var sessionResponse = response.responseObject as GetWebSessionId.Response;
 			// Status 0 means success; any other value is shown as a server error.
-			if (sessionResponse.status == 0) {
+			if (sessionResponse.status == (int)ErrorCode.StatusCode.OK) {
 				WebViewHelper.OpenWithSessionId (url, sessionResponse.sessionId, null);
 			} else {
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError (sessionResponse.status);
