@@ -1132,7 +1132,7 @@ namespace Zentenix
         {
             m_AppointLeader = res.responseObject as AppointLeader.Response;
 
-            if (m_AppointLeader.status == 0)
+            if (m_AppointLeader.status == (int)StatusCode.OK)
             {
                 var ButtonLeader = Root.gameObject.FindChild("Button_Leader");
                 if (ButtonLeader != null)
@@ -1997,7 +1997,7 @@ namespace Zentenix
 
                 // A failed trainer check shows the status error, releases input and stops before
                 // any scene is added.
-                if (response.status != 0)
+                if (response.status != (int)StatusCode.OK)
                 {
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((StatusCode)response.status, (button) =>
                     {
