@@ -202,7 +202,7 @@ namespace Zentenix.Tests.Jobs
 	public class FacilityLevelUpJob
 	{
 		static int levelUps, cancels;
-		static Jobs3Watch<LevelUpCue> log;
+		static CueWatch<LevelUpCue> log;
 
 		/// <summary>
 		/// A facility of the town tapped in HomeTown_UI: LevelUp_New is added with the facility's building id and the

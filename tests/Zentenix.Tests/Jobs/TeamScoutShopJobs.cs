@@ -10,7 +10,7 @@ using Zentenix.ProtocolService.Param;
 namespace Zentenix.Tests.Jobs
 {
 	/// <summary>Listens on a cue stream as the job's panels do (CueManager takes MonoBehaviour receivers only).</summary>
-	public class Jobs3Watch<T> : MonoBehaviour, ICueReceiver<T> where T : Cue
+	public class CueWatch<T> : MonoBehaviour, ICueReceiver<T> where T : Cue
 	{
 		public readonly List<T> Got = new List<T>();
 
@@ -34,9 +34,9 @@ namespace Zentenix.Tests.Jobs
 			LoginSceneWorker.ImportLoginServiceResponce(Jobs4.LoginAnswer(new UserInfo { ownerLevel = 10 }, new TeamInfo { teamId = 3, magnification = 1 }, new PointInfo { vm = yc }));
 		}
 
-		public static Jobs3Watch<T> Listen<T>(Cue.Stream stream) where T : Cue
+		public static CueWatch<T> Listen<T>(Cue.Stream stream) where T : Cue
 		{
-			var watch = new GameObject("Jobs3Watch").AddComponent<Jobs3Watch<T>>();
+			var watch = new GameObject("CueWatch").AddComponent<CueWatch<T>>();
 			MonoBehaviourSingleton<CueManager>.Instance.AddReceiver(watch, stream);
 			return watch;
 		}
@@ -636,7 +636,7 @@ namespace Zentenix.Tests.Jobs
 		}
 	}
 
-	static class Jobs3Lists
+	static class LongLists
 	{
 		public static List<object> ToLongs(this System.Collections.IEnumerable items)
 		{
