@@ -420,7 +420,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				var root = new GameObject("Root : EventTrainingCamp");
 				const string Exp = "Panel_Set_Exp_Allocation/Panel_Exp_Allocation/";
 				foreach (string path in new[] { "Button_Cancel", "Button_Decide", "Big_Card_Containa", "Parameter_Up/Caption_Fielder", "Parameter_Up/Caption_Pitcher" })
@@ -435,17 +435,17 @@ namespace Zentenix.Tests.Jobs
 					{
 						Jobs5.Ui(row, sprite).AddComponent<UISprite>();
 					}
-					Jobs7.Add<UIButtonRepeat>(row, "Button_Up");
-					Jobs7.Add<UIButtonRepeat>(row, "Button_Down");
+					Prefab.Add<UIButtonRepeat>(row, "Button_Up");
+					Prefab.Add<UIButtonRepeat>(row, "Button_Down");
 					Jobs5.Ui(root, Exp + "Parameter_Up_Effect/Effect_" + i);
 				}
 				var scene = Scene(root);
 				game.Server.SetAnswer("GetTrainingCampParameterUpInfo", new GetTrainingCampParameterUpInfo.Response { status = 3302 });
 				scene.GetWindow(TrainingCampSceneManager.WindowType.ExpAllocation).Open(new TrainingCampExpAllocationWindow.ExpAllocationParam { selectPlayer = new PlayerInfo { playerId = 7 } });
 
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				Assert.Equal(7L, game.Server.Received("GetTrainingCampParameterUpInfo")[0]["playerId"]);
-				Assert.Equal("The camp is over", Jobs7.OpenDialog().Explanation);
+				Assert.Equal("The camp is over", Prefab.OpenDialog().Explanation);
 			}
 		}
 	}

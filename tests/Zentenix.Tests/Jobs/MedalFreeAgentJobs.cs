@@ -160,7 +160,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
 				model.pointInfo.baseballsoul = 1000;
 				game.Server.SetAnswer("ExchangePennantMedalPrize", new ExchangePennantMedalPrize.Response { status = 0, medalNum = 5, exchangeableNum = 3, players = new List<HitPlayerInfo>() });
@@ -177,14 +177,14 @@ namespace Zentenix.Tests.Jobs
 				game.Run(() => false, 0.3);
 
 				Jobs5.Ui(scene.SceneRoot, Trade + "Button_OK").SendMessage("OnClick");
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null), string.Join(",", game.Server.ReceivedNames()));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null), string.Join(",", game.Server.ReceivedNames()));
 				var request = game.Server.Received("ExchangePennantMedalPrize")[0];
 				Assert.Equal(7L, Convert.ToInt64(request["prizeId"]));
 				Assert.Equal((long)CommonDefine.PresentType.Soul, Convert.ToInt64(request["prizeType"]));
 				Assert.Equal(2L, Convert.ToInt64(request["exchangeNum"]));
 				Assert.Equal("prize 7 x250", Jobs5.Text(scene.SceneRoot, Trade + "Label_Item_Name"));
 				game.Run(() => false, 0.3);
-				Jobs7.OpenDialog().Buttons.OneRed.SendMessage("OnClick");
+				Prefab.OpenDialog().Buttons.OneRed.SendMessage("OnClick");
 
 				Assert.True(game.Run(() => game.Server.Received("GetPennantMedalPrizeInfo").Count == 2));
 				Assert.Equal(1500, model.pointInfo.baseballsoul);
@@ -232,7 +232,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
 				model.pointInfo.baseballsoul = 1000;
 				game.Server.SetAnswer("ExchangePennantMedalPrize", new ExchangePennantMedalPrize.Response { status = (int)Zentenix.Define.ErrorCode.StatusCode.ENg, players = new List<HitPlayerInfo>() });
@@ -240,14 +240,14 @@ namespace Zentenix.Tests.Jobs
 				var trade = scene.GetWindow(PennantMedalSceneManager.WindowType.Trade);
 				game.Run(() => false, 0.3);
 				Jobs5.Ui(scene.SceneRoot, Trade + "Button_OK").SendMessage("OnClick");
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
-				var dialog = Jobs7.OpenDialog();
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
+				var dialog = Prefab.OpenDialog();
 				game.Run(() => false, 0.3);
 				dialog.Buttons.OneRed.SendMessage("OnClick");
 
 				Assert.True(game.Run(() => !trade.Visible));
 				game.Run(() => false, 1);
-				Assert.Null(Jobs7.OpenDialog());
+				Assert.Null(Prefab.OpenDialog());
 				Assert.Single(game.Server.Received("GetPennantMedalPrizeInfo"));
 				Assert.Equal(1000, model.pointInfo.baseballsoul);
 			}
@@ -263,8 +263,8 @@ namespace Zentenix.Tests.Jobs
 		/// <summary>A mini card as the prefabs hold one: the drawer with its widgets.</summary>
 		static MiniCardDrawer MiniCard(GameObject parent, string name)
 		{
-			var drawer = Jobs7.Add<MiniCardDrawer>(parent, name);
-			Jobs7.Widgets(drawer, "Widgets");
+			var drawer = Prefab.Add<MiniCardDrawer>(parent, name);
+			Prefab.Widgets(drawer, "Widgets");
 			return drawer;
 		}
 
@@ -298,11 +298,11 @@ namespace Zentenix.Tests.Jobs
 
 			var row = new GameObject("ContractFreePlayerListItem");
 			var item = row.AddComponent<ContractFreePlayerListItem>();
-			var parameters = Jobs7.Add<PlayerParameterDrawer>(row, "Parameter");
+			var parameters = Prefab.Add<PlayerParameterDrawer>(row, "Parameter");
 			for (int i = 0; i < 6; i++)
 			{
-				parameters.IconSprites.Add(Jobs7.Add<UISprite>(parameters.gameObject, "Icon" + i));
-				parameters.ValueLabels.Add(Jobs7.Add<UILabel>(parameters.gameObject, "Value" + i));
+				parameters.IconSprites.Add(Prefab.Add<UISprite>(parameters.gameObject, "Icon" + i));
+				parameters.ValueLabels.Add(Prefab.Add<UILabel>(parameters.gameObject, "Value" + i));
 			}
 			item.Widgets = new SelectPlayerListItem.WidgetCollection { MiniCard = MiniCard(row, "MiniCard"), ParameterDrawer = parameters };
 			var players = Jobs5.Ui(root, Top + "Sidebar_Right/Panel_Player_List").AddComponent<SelectPlayerListPanel>();
@@ -317,7 +317,7 @@ namespace Zentenix.Tests.Jobs
 			var selectItem = selected.AddComponent<ContractFreeSelectItem>();
 			selectItem.MiniCardRoot = Jobs5.Ui(selected, "MiniCardRoot");
 			selectItem.MiniCard = card;
-			selectItem.CancelButton = Jobs7.Add<UIButtonCustom>(selected, "Button_Cancel");
+			selectItem.CancelButton = Prefab.Add<UIButtonCustom>(selected, "Button_Cancel");
 			foreach (string label in new[] { "Label_Count_Soul", "Label_Count_Hiden", "Label_Count_SPSoul" })
 			{
 				Jobs5.Ui(selected, label);
@@ -329,7 +329,7 @@ namespace Zentenix.Tests.Jobs
 				Jobs5.Ui(dialogRow, label);
 			}
 			var eventPlayer = new GameObject("eventplayer");
-			Jobs7.Add<SimpleEventPlayer>(eventPlayer, "SimpleEventPlayer");
+			Prefab.Add<SimpleEventPlayer>(eventPlayer, "SimpleEventPlayer");
 			foreach (var prefab in new[] { root, dialogRow, selected, eventPlayer })
 			{
 				game.Server.SetAsset("operation/contractfree/" + prefab.name, AssetBundle.Build(prefab));
@@ -353,7 +353,7 @@ namespace Zentenix.Tests.Jobs
 		/// </summary>
 		static SelectPlayerListPanel Open(Game game, params MiniPlayerInfo[] fielders)
 		{
-			Jobs7.DialogRoot();
+			Prefab.DialogRoot();
 			ServeBundles(game);
 			var specs = new Dictionary<int, PlayerSpec>();
 			foreach (var f in fielders)
@@ -472,7 +472,7 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetFreeAgentPlayerInfo", Price((int)Zentenix.Define.ErrorCode.StatusCode.EContractFreeInFreePlayers, 80));
 				game.Run(() => false, 0.5);
 				Tap(list, 601);
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				Assert.Equal(601L, Convert.ToInt64(game.Server.Received("GetFreeAgentPlayerInfo")[1]["playerId"]));
 				game.Run(() => false, 0.5);
 				Assert.Equal("30", Jobs5.Text(root, Drop + "Label_Count_Soul"));

@@ -241,7 +241,7 @@ namespace Zentenix.Tests.Jobs
 		internal static EventPlayerSceneWorker Player(Game game, Zentenix.Define.Event.SpecificOperation operation, params Component[] panels)
 		{
 			var worker = Menu.EventPlayer(game, new EventInfo { eventId = 1, userEventId = 42, specificOperation = (int)operation, serifs1 = 110001, serifs2 = 110001, effectSet = new EventEffectSet() });
-			worker.MainPanel = Jobs7.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
+			worker.MainPanel = Prefab.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
 			worker.SecretaryOpenAnimeDelay = 0f;
 			var assets = new GameObject("Assets");
 			assets.SetActive(false);
@@ -404,7 +404,7 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetOptionSetting", new GetOptionSetting.Response { status = 0, password = "OLD-PASS", push = new List<int>() });
 				game.Server.SetAnswer("GetOptionNewPassword", new GetOptionNewPassword.Response { status = 0, password = "NEW-PASS" });
 				var worker = Open(game);
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				var dialog = Jobs18.Panel<OptionPasswordDialog>(worker.Root, "Panel_DataPassword", d => d.IntroDialogAnime = Menu.Add<UIPlayTween>(d.gameObject, "Anime").gameObject);
 				worker.SettingDialogs = new List<GameObject> { null, null, null, dialog.gameObject };
 				Assert.True(game.Run(() => worker.ListItemRoot.transform.childCount > 0));
@@ -414,9 +414,9 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal("OLD-PASS", dialog.DataPassword.text);
 				game.Run(() => false, 0.4); // a button of the project takes no click for 0.35 s after one
 				dialog.ReGetButton.SendMessage("OnClick");
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				game.Run(() => false, 0.3);
-				Jobs7.OpenDialog().Buttons.TwoRed.SendMessage("OnClick");
+				Prefab.OpenDialog().Buttons.TwoRed.SendMessage("OnClick");
 
 				Assert.True(game.Run(() => dialog.DataPassword.text == "NEW-PASS"));
 				Assert.Single(game.Server.Received("GetOptionNewPassword"));
@@ -434,9 +434,9 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("GetOptionSetting", new GetOptionSetting.Response { status = 9001, push = new List<int>() });
 				var worker = Open(game);
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 
-				Assert.True(game.Run(() => worker == null && Jobs7.OpenDialog() != null));
+				Assert.True(game.Run(() => worker == null && Prefab.OpenDialog() != null));
 				Assert.Single(game.Server.Received("GetOptionSetting"));
 			}
 		}
@@ -465,14 +465,14 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAsset("operation/information/ui_root_information", AssetBundle.Build(prefab));
 				var worker = Menu.Open<InformationSceneWorker>(game, ScenePattern.Information);
 				MonoBehaviourSingleton<SystemSetting>.Instance.isBulletinBoardActive = true;
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 
 				Assert.True(game.Run(() => worker.Root != null));
 				game.Run(() => false, 0.5);
 				worker.Root.gameObject.FindChildPath("Panel_Set_Information/Panel_Information/Button_Bulletin_Board").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 
-				Assert.True(game.Run(() => worker == null && Jobs7.OpenDialog() != null));
-				Assert.Equal("Server error 9001", Jobs7.OpenDialog().Explanation);
+				Assert.True(game.Run(() => worker == null && Prefab.OpenDialog() != null));
+				Assert.Equal("Server error 9001", Prefab.OpenDialog().Explanation);
 				Assert.Single(game.Server.Received("GetWebSessionId"));
 			}
 		}

@@ -62,17 +62,17 @@ namespace Zentenix.Tests.Jobs
 			worker.SidePanel = side.gameObject;
 			top = Jobs18.Panel<OriginalTopPanel>(worker.Root, "Panel_Original_Top", p =>
 			{
-				p.HomeTown = new OriginalTopPanel.HomeTownInfo { detailButton = Jobs7.Add<UIButtonCustom>(p.gameObject, "Button_Detail") };
-				Jobs7.Widgets(p, "HomeTown");
+				p.HomeTown = new OriginalTopPanel.HomeTownInfo { detailButton = Prefab.Add<UIButtonCustom>(p.gameObject, "Button_Detail") };
+				Prefab.Widgets(p, "HomeTown");
 				p.StaminaGauges = new List<OriginalTopPanel.StaminaGauge>();
 				for (int i = 0; i < 2; i++)
 				{
 					var g = new OriginalTopPanel.StaminaGauge { gaugeSprite = new List<UISprite>() };
-					for (int c = 0; c < 3; c++) g.gaugeSprite.Add(Jobs7.Add<UISprite>(p.gameObject, "Gauge" + i + c));
-					g.overflowGauge = Jobs7.Add<UILabel>(p.gameObject, "Label_Overflow" + i);
-					g.recoveryTime = Jobs7.Add<UILabel>(p.gameObject, "Label_Recovery" + i);
-					g.miniCardRoot = Jobs7.Add<Transform>(p.gameObject, "MiniCardRoot" + i).gameObject;
-					g.platinaLock = Jobs7.Add<Transform>(p.gameObject, "PlatinaLock" + i).gameObject;
+					for (int c = 0; c < 3; c++) g.gaugeSprite.Add(Prefab.Add<UISprite>(p.gameObject, "Gauge" + i + c));
+					g.overflowGauge = Prefab.Add<UILabel>(p.gameObject, "Label_Overflow" + i);
+					g.recoveryTime = Prefab.Add<UILabel>(p.gameObject, "Label_Recovery" + i);
+					g.miniCardRoot = Prefab.Add<Transform>(p.gameObject, "MiniCardRoot" + i).gameObject;
+					g.platinaLock = Prefab.Add<Transform>(p.gameObject, "PlatinaLock" + i).gameObject;
 					g.platinaLock.SetActive(false);
 					p.StaminaGauges.Add(g);
 				}
@@ -97,12 +97,12 @@ namespace Zentenix.Tests.Jobs
 			var stamina = new GameObject("Panel_Common_Original_Player_Stamina");
 			stamina.AddComponent<UIPanel>();
 			stamina.AddComponent<OriginalStaminaTicketDialog>();
-			Jobs7.Add<Transform>(stamina, "Open");
+			Prefab.Add<Transform>(stamina, "Open");
 			game.Server.SetAsset("operation/originalplayer/panel_common_original_player_stamina", AssetBundle.Build(stamina));
 			var training = new GameObject("Panel_Common_Original_Player_Training");
 			training.AddComponent<UIPanel>();
 			training.AddComponent<OriginalTrainingTicketDialog>();
-			Jobs7.Add<Transform>(training, "Open");
+			Prefab.Add<Transform>(training, "Open");
 			game.Server.SetAsset("operation/originalplayer/panel_common_original_player_training", AssetBundle.Build(training));
 		}
 
@@ -176,21 +176,21 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("DebutOriginalPlayer", new DebutOriginalPlayer.Response { status = 9001 });
 				Menu.LogIn(game);
 				Jobs5.Master("originalPlayerMiscParameterSpecDic", new Dictionary<int, OriginalPlayerMiscParameterSpec> { { 37, new OriginalPlayerMiscParameterSpec { Type = 37, Value = 10 } } });
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				var dialog = Jobs18.Panel<OriginalDebutConfirmationDialog>(new GameObject("UI Root").AddComponent<UIRoot>(), "Panel_Debut_Confirm", d =>
 				{
 					d.PackOpenPanel = new GameObject("Panel_PackOpen");
 					d.PackOpenPanel.SetActive(false);
 				});
 				// What SetParameter keeps of the debut panel's choice.
-				Jobs7.Field(dialog, "playerInfo", new OriginalPlayerDevelopmentInfo { playerInfo = new OriginalPlayerInfo { originalPlayerId = 77 } });
-				Jobs7.Field(dialog, "addParameterList", new List<int> { 1, 2, 3, 4, 5, 6 });
-				Jobs7.Field(dialog, "addAbilityList", new List<int> { 0, 0, 0, 0 });
+				Prefab.Field(dialog, "playerInfo", new OriginalPlayerDevelopmentInfo { playerInfo = new OriginalPlayerInfo { originalPlayerId = 77 } });
+				Prefab.Field(dialog, "addParameterList", new List<int> { 1, 2, 3, 4, 5, 6 });
+				Prefab.Field(dialog, "addAbilityList", new List<int> { 0, 0, 0, 0 });
 				game.Run(() => false, 0.1);
 
 				dialog.DecideButton.SendMessage("OnClick");
 
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				game.Run(() => false, 0.3);
 				Assert.False(dialog.PackOpenPanel.activeSelf);
 				Assert.True(dialog.gameObject.activeSelf);
@@ -269,7 +269,7 @@ namespace Zentenix.Tests.Jobs
 					new PreparationCondition { conditionId = "mp_500", isComplete = 0 },
 				} });
 				Open(game);
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				var town = Jobs3.Listen<HomeTownUICue>(Cue.Stream.HomeTownUI);
 				var bar = Jobs3.Listen<TopBarCue>(Cue.Stream.TopBar);
 				Assert.True(game.Run(() => log.First((int)LevelUpCue.Id.FirstUpdate) != null));
@@ -292,7 +292,7 @@ namespace Zentenix.Tests.Jobs
 				}
 				else
 				{
-					Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+					Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 					Assert.Null(town.First((int)HomeTownUICue.Id.FixUITopBarPoint));
 					Assert.Null(bar.First((int)TopBarCue.Id.UpdatePoint));
 				}

@@ -10,7 +10,7 @@ using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.Tests.Jobs
 {
-	static class Jobs7
+	static class Prefab
 	{
 		/// <summary>Sets a field of the object (a prefab's serialized private one, say) and gives the value back.</summary>
 		public static T Field<T>(object target, string name, T value)
@@ -121,7 +121,7 @@ namespace Zentenix.Tests.Jobs
 			Jobs5.Ui(profileGo, "Owner_Grade");
 			Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
 			Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
-			Jobs7.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
+			Prefab.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
 			profile.disps.cameraModel.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
 			return profile;
 		}
@@ -226,7 +226,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				var player = new PlayerInfo { playerId = 4711, cardId = 1001, remaining = 5, isLeader = 0 };
 				// Master data of the asset step: the card's spec.
 				Jobs5.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001 } } });
@@ -236,14 +236,14 @@ namespace Zentenix.Tests.Jobs
 				go.SetActive(false);
 				var worker = go.AddComponent<BigCardSceneWorker>();
 				var values = go.AddComponent<BigCardSceneValues>();
-				values.capabilityValues = new BigCardSceneValues.CapabilityValues { SpEffect = new BigCardSceneValues.CapabilityValues.SpEffectGroup { InfoButton = Jobs7.Add<UIButton>(go, "Button_Info") } };
+				values.capabilityValues = new BigCardSceneValues.CapabilityValues { SpEffect = new BigCardSceneValues.CapabilityValues.SpEffectGroup { InfoButton = Prefab.Add<UIButton>(go, "Button_Info") } };
 				var root = new GameObject("UI Root : BigCard").AddComponent<UIRoot>();
 				worker.Root = root;
 				new GameObject("Button_Shortcut").transform.parent = root.transform;
-				var button = Jobs7.Add<UIButton>(root.gameObject, "Button_Leader2");
-				Jobs7.Add<UILabel>(button.gameObject, "Label");
+				var button = Prefab.Add<UIButton>(root.gameObject, "Button_Leader2");
+				Prefab.Add<UILabel>(button.gameObject, "Label");
 				// Its [SerializeField] total power label.
-				Jobs7.Field(values, "totalPowerLabel", Jobs7.Add<UILabel>(go, "Label_TotalPower"));
+				Prefab.Field(values, "totalPowerLabel", Prefab.Add<UILabel>(go, "Label_TotalPower"));
 				worker.cardAnimationObj = new GameObject("Big_Card_Animation");
 				// The card the loader builds from the asset bundle (not served here): its remaining label and leader icon.
 				var cardObject = new GameObject("BigCard");
@@ -251,9 +251,9 @@ namespace Zentenix.Tests.Jobs
 				var card = cardObject.AddComponent<BigCardValues>();
 				var remainingArea = new GameObject("Remaining");
 				remainingArea.transform.parent = card.transform;
-				var remaining = Jobs7.Add<UILabel>(remainingArea, "Label_Remaining");
-				Jobs7.Add<UILabel>(remainingArea, "Label_Caption");
-				var leaderIcon = Jobs7.Add<UISprite>(remainingArea, "Icon_Leader").gameObject;
+				var remaining = Prefab.Add<UILabel>(remainingArea, "Label_Remaining");
+				Prefab.Add<UILabel>(remainingArea, "Label_Caption");
+				var leaderIcon = Prefab.Add<UISprite>(remainingArea, "Icon_Leader").gameObject;
 				leaderIcon.SetActive(false);
 				card.frontData = new BigCardValues.FrontData { remaining = remaining };
 				game.Server.SetAnswer("AppointLeader", new AppointLeader.Response { status = 0, remain_day = 30 });
@@ -263,12 +263,12 @@ namespace Zentenix.Tests.Jobs
 
 				// CoOpenPlayerScene takes cardValues from the card once its assets load (they stop here at the card frame
 				// spec, master data not in the tree), so the test hands the worker the card as that step would.
-				Jobs7.Field(worker, "cardValues", card);
+				Prefab.Field(worker, "cardValues", card);
 				Assert.True(button.isEnabled);
 				button.SendMessage("OnClick");
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				Assert.Empty(game.Server.Received("AppointLeader"));
-				var dialog = Jobs7.OpenDialog();
+				var dialog = Prefab.OpenDialog();
 				game.Run(() => false, 0.3);
 				dialog.Buttons.TwoRed.SendMessage("OnClick");
 

@@ -114,7 +114,7 @@ namespace Zentenix.Tests.Jobs
 			var go = new GameObject("SkillSceneWorker");
 			go.SetActive(false);
 			var worker = go.AddComponent<SkillSceneWorker>();
-			worker.Root = Jobs7.Add<UIRoot>(go, "UI Root : Skill");
+			worker.Root = Prefab.Add<UIRoot>(go, "UI Root : Skill");
 			Menu.Window(worker.Root.gameObject, "Panel_Set_CahngeMaterial", "Panel_ChangeMaterial");
 			for (int i = 1; i <= 5; i++)
 			{
@@ -127,17 +127,17 @@ namespace Zentenix.Tests.Jobs
 			{
 				Jobs5.Ui(worker.Root.gameObject, widget);
 			}
-			var side = Jobs7.Add<SkillSidePanel>(go, "Panel_Side");
-			side.CenterPanel = Jobs7.Add<SkillCenterDetailPanel>(go, "Panel_Center");
-			side.CenterPanel.ScrollView = Jobs7.Add<UIScrollView>(side.CenterPanel.gameObject, "Scroll View");
+			var side = Prefab.Add<SkillSidePanel>(go, "Panel_Side");
+			side.CenterPanel = Prefab.Add<SkillCenterDetailPanel>(go, "Panel_Center");
+			side.CenterPanel.ScrollView = Prefab.Add<UIScrollView>(side.CenterPanel.gameObject, "Scroll View");
 			side.CenterPanel.ScrollView.gameObject.AddComponent<UIGrid>();
-			Jobs7.Field(worker, "sidePanel", side);
-			var setting = worker.settingPanel = Jobs7.Add<SkillSettingPanel>(go, "Panel_Setting");
-			setting.PlayerListPanel = Jobs7.Add<SelectPlayerListPanel>(setting.gameObject, "PlayerList");
-			setting.SkillListPanel = Jobs7.Add<SkillSelectListPanel>(setting.gameObject, "SkillList");
-			var list = worker.synthesisPanel = Jobs7.Add<SkillSynthesisListPanel>(go, "Skill_Synthesis");
+			Prefab.Field(worker, "sidePanel", side);
+			var setting = worker.settingPanel = Prefab.Add<SkillSettingPanel>(go, "Panel_Setting");
+			setting.PlayerListPanel = Prefab.Add<SelectPlayerListPanel>(setting.gameObject, "PlayerList");
+			setting.SkillListPanel = Prefab.Add<SkillSelectListPanel>(setting.gameObject, "SkillList");
+			var list = worker.synthesisPanel = Prefab.Add<SkillSynthesisListPanel>(go, "Skill_Synthesis");
 			Jobs5.Ui(list.gameObject, "Tab_Lv/Tab_Lv6").AddComponent<UIButtonCustom>();
-			detail = Jobs7.Add<SkillSynthesisDetailPanel>(go, "Panel_Detail");
+			detail = Prefab.Add<SkillSynthesisDetailPanel>(go, "Panel_Detail");
 			detail.SynthesisListPanel = list;
 			detail.SettingPanel = setting;
 			detail.MaterialList = new List<SkillSynthesisDetailPanel.MaterialParamGroup>();
@@ -260,10 +260,10 @@ namespace Zentenix.Tests.Jobs
 			var slot = new GameObject("Setting_" + (i + 1));
 			return new SkillSlotUtility.SkillItem
 			{
-				LockObj = Jobs7.Add<UISprite>(slot, "Lock").gameObject,
-				EmptyObj = Jobs7.Add<UISprite>(slot, "Empty").gameObject,
-				SkillIcon = Jobs7.Add<UISprite>(slot, "Icon"),
-				LevelIcon = Jobs7.Add<UISprite>(slot, "Level"),
+				LockObj = Prefab.Add<UISprite>(slot, "Lock").gameObject,
+				EmptyObj = Prefab.Add<UISprite>(slot, "Empty").gameObject,
+				SkillIcon = Prefab.Add<UISprite>(slot, "Icon"),
+				LevelIcon = Prefab.Add<UISprite>(slot, "Level"),
 			};
 		}
 

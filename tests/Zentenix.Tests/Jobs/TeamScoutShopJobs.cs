@@ -216,13 +216,13 @@ namespace Zentenix.Tests.Jobs
 				Assert.NotNull(MonoBehaviourSingleton<ApplicationModel>.Instance.dreamScoutSummary);
 
 				// 1509 (the discount has ended) is not an error for a draw: the caller gets the answer and no error dialog
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				game.Server.SetAnswer("PlayScout", new PlayScout.Response { status = 1509, hitPlayerInfos = new List<HitScoutPlayerInfo>() });
 				PlayScout.Response drawn = null;
 				worker.RequestGetPlayInfo(11, 10, r => drawn = r);
 
 				Assert.True(game.Run(() => drawn != null));
-				Assert.False(game.Run(() => Jobs7.OpenDialog() != null, 0.5));
+				Assert.False(game.Run(() => Prefab.OpenDialog() != null, 0.5));
 				var sent = game.Server.Received("PlayScout")[0];
 				Assert.Equal(11, Jobs3.Field(sent, "scoutId"));
 				Assert.Equal(10, Jobs3.Field(sent, "count"));
@@ -251,7 +251,7 @@ namespace Zentenix.Tests.Jobs
 				SceneManager.AddScene(ScenePattern.Scout_New);
 				var assets = new GameObject("Assets");
 				assets.SetActive(false);
-				var ticket = Jobs7.Add<ScoutTicketValue>(assets, "Ticket");
+				var ticket = Prefab.Add<ScoutTicketValue>(assets, "Ticket");
 				Jobs12.Widgets(ticket);
 				ScoutMainPanel main = null;
 				ScoutTicketPanel tickets = null;
@@ -303,7 +303,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				Jobs3.Login(game);
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				game.Server.SetAnswer("GetScoutInfo", new GetScoutInfo.Response { normal = new List<ScoutInfo>(), bonusTime = "00:00" });
 				game.Server.SetAnswer("GetBonusStatusId", new GetBonusStatusId.Response { status = 1505 });
 				var watch = Jobs3.Listen<ScoutCue>(Cue.Stream.Scout);
@@ -316,7 +316,7 @@ namespace Zentenix.Tests.Jobs
 				});
 
 				Assert.True(game.Run(() => watch.First((int)ScoutCue.Id.MainPanelOpen) != null));
-				Assert.NotNull(Jobs7.OpenDialog());
+				Assert.NotNull(Prefab.OpenDialog());
 			}
 		}
 	}
@@ -390,10 +390,10 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangeOpen) != null));
 
 				// The list's row and the mini card, as their prefabs hold them.
-				var row = Jobs7.Add<MedalPrizeListValue>(new GameObject("Scroll View"), "Row");
-				Jobs7.Widgets(row, "prize");
+				var row = Prefab.Add<MedalPrizeListValue>(new GameObject("Scroll View"), "Row");
+				Prefab.Widgets(row, "prize");
 				var card = new GameObject(MiniCardUtility.MiniCardPrefabName).AddComponent<MiniCardDrawer>();
-				Jobs7.Widgets(card, "Widgets");
+				Prefab.Widgets(card, "Widgets");
 				row.ItemSetting(false, worker.Medal.normalMedalPrizes[0], card.gameObject);
 				var mini = row.GetComponentInChildren<MiniCardDrawer>();
 				Assert.NotNull(mini);
@@ -430,7 +430,7 @@ namespace Zentenix.Tests.Jobs
 				try
 				{
 					Jobs3.Login(game, 500);
-					Jobs7.DialogRoot();
+					Prefab.DialogRoot();
 					const string stored = "userId,{\"productId\":\"tsukutama_100\"},sig1";
 					PlayerPrefs.SetString("receipt", stored);
 					var shop = new GameObject("ShopTsukutamaHelper").AddComponent<ShopTsukutamaHelper>();
@@ -443,14 +443,14 @@ namespace Zentenix.Tests.Jobs
 						{
 							roots[i] = new GameObject("Item" + (i + 1));
 							roots[i].transform.parent = row.transform;
-							buttons[i] = Jobs7.Add<UIButtonCustom>(roots[i], "Button_Price");
+							buttons[i] = Prefab.Add<UIButtonCustom>(roots[i], "Button_Price");
 							buttons[i].onClick.Add(new EventDelegate(row, "OnClick" + (i + 1)));
 							infos[i] = Jobs12.Group(row, new ShopTsukutamaListItem.TukutamaInfo { button = buttons[i] });
 						}
-						Jobs7.Field(row, "tukutamaInfo", infos);
-						Jobs7.Field(row, "itemRoot", roots);
-						Jobs7.Field(row, "bgColor", new[] { Color.white, Color.yellow, Color.red });
-						row.Panels = new ShopTsukutamaListItem.PanelGroup { Confirm = Jobs7.Add<UIElement>(row.gameObject, "Confirm"), Birth = Jobs7.Add<UIElement>(row.gameObject, "Birth"), PurchaseLimit = Jobs7.Add<UIElement>(row.gameObject, "PurchaseLimit") };
+						Prefab.Field(row, "tukutamaInfo", infos);
+						Prefab.Field(row, "itemRoot", roots);
+						Prefab.Field(row, "bgColor", new[] { Color.white, Color.yellow, Color.red });
+						row.Panels = new ShopTsukutamaListItem.PanelGroup { Confirm = Prefab.Add<UIElement>(row.gameObject, "Confirm"), Birth = Prefab.Add<UIElement>(row.gameObject, "Birth"), PurchaseLimit = Prefab.Add<UIElement>(row.gameObject, "PurchaseLimit") };
 					});
 					item.UpdateWidgets(new ScItem { productId = "tsukutama_500", price = 480, type = 1 }, null, 2);
 					game.Run(() => false, 0.1);
@@ -463,13 +463,13 @@ namespace Zentenix.Tests.Jobs
 					Assert.Equal("sig1", sent["signature"]);
 					Assert.Equal("tsukutama_100", sent["productid"]);
 					Assert.Equal(stored, PlayerPrefs.GetString("receipt", ""));
-					Assert.False(game.Run(() => Jobs7.OpenDialog() != null, 0.5));
+					Assert.False(game.Run(() => Prefab.OpenDialog() != null, 0.5));
 
 					Binding.Instance.paidReceipt = "{\"productId\":\"tsukutama_500\"},sig2";
 					game.Server.SetAnswer("GooglePlayVerify", new GooglePlayVerify.Response());
 					buttons[0].SendMessage("OnClick");
 
-					Assert.True(game.Run(() => !IAPHelper.isBusy && Jobs7.OpenDialog() != null));
+					Assert.True(game.Run(() => !IAPHelper.isBusy && Prefab.OpenDialog() != null));
 					var bought = game.Server.Received("GooglePlayVerify")[2];
 					Assert.Equal("tsukutama_500", bought["productid"]);
 					Assert.Equal("sig2", bought["signature"]);
@@ -494,14 +494,14 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				Menu.LogIn(game);
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.vm = 500;
 				game.Server.SetAnswer("PlayGacha", new PlayGacha.Response { giftYP = 1234567, resultList = new List<GachaResult>(), pointInfo = new PointInfo { vm = 200 } });
 				var shop = new GameObject("Shop").transform;
 				var item = Jobs18.Panel<ShopGachaListItem>(shop, "Item", w =>
 				{
-					Jobs7.Add<UISprite>(w.gameObject, "Icon_New");
-					Jobs7.Add<UILabel>(w.gameObject, "Label_Text_Time");
+					Prefab.Add<UISprite>(w.gameObject, "Icon_New");
+					Prefab.Add<UILabel>(w.gameObject, "Label_Text_Time");
 				});
 				var play = new GachaPlayInfo { buttonId = 2, gachaType = 1, price = 300, playCount = 5, selectBonusInfo = new List<GachaSelectBonusInfo>() };
 				var list = new GameObject("ShopGachaPanel");
@@ -510,9 +510,9 @@ namespace Zentenix.Tests.Jobs
 				game.Run(() => false, 0.1);
 
 				item.Buttons.BuyOne.SendMessage("OnClick");
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				game.Run(() => false, 0.3);
-				Jobs7.OpenDialog().Buttons.TwoRed.SendMessage("OnClick");
+				Prefab.OpenDialog().Buttons.TwoRed.SendMessage("OnClick");
 				// the answer counts the play off the row, then the row adds the result scene
 				Assert.True(game.Run(() => play.playCount == 4));
 				var sent = game.Server.Received("PlayGacha")[0];
@@ -623,13 +623,13 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(2, worker.TicketCount.Pitcher);
 
 				// a refusal from the server shows the error dialog with its status and still reaches the caller
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				game.Server.SetAnswer("ExtensionContract", new ExtensionContract.Response { status = 601 });
 				ExtensionContract.Response answer = null;
 				worker.RequestExtensionContract(new List<long> { 21, 22 }, new List<long> { 5 }, r => answer = r);
 
-				Assert.True(game.Run(() => answer != null && Jobs7.OpenDialog() != null));
-				Assert.Equal("Server error 601", Jobs7.OpenDialog().Explanation);
+				Assert.True(game.Run(() => answer != null && Prefab.OpenDialog() != null));
+				Assert.Equal("Server error 601", Prefab.OpenDialog().Explanation);
 				var sent = game.Server.Received("ExtensionContract")[0];
 				Assert.Equal(new List<object> { 21L, 22L }, ((System.Collections.IEnumerable)sent["playerId"]).ToLongs());
 			}

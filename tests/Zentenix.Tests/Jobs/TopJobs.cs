@@ -35,12 +35,12 @@ namespace Zentenix.Tests.Jobs
 			var worker = go.AddComponent<TopSceneWorker>();
 			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
 			// The prefab's event effect panel (the list of effects in force, none here).
-			var effects = worker.EffectPanel = Jobs7.Add<EventEffectPanel>(go, "Panel_Event_Effect");
-			var scroll = Jobs7.Add<UIScrollView>(effects.gameObject, "Scroll View");
-			scroll.verticalScrollBar = Jobs7.Add<UIScrollBar>(effects.gameObject, "Scroll Bar");
+			var effects = worker.EffectPanel = Prefab.Add<EventEffectPanel>(go, "Panel_Event_Effect");
+			var scroll = Prefab.Add<UIScrollView>(effects.gameObject, "Scroll View");
+			scroll.verticalScrollBar = Prefab.Add<UIScrollBar>(effects.gameObject, "Scroll Bar");
 			effects.ScrollView = scroll.gameObject;
 			effects.NoEffectCaption = Jobs5.Ui(effects.gameObject, "Label_NoEffect");
-			effects.CloseButton = Jobs7.Add<UIButton>(effects.gameObject, "Button_Close");
+			effects.CloseButton = Prefab.Add<UIButton>(effects.gameObject, "Button_Close");
 			go.SetActive(true);
 			return worker;
 		}
@@ -93,15 +93,15 @@ namespace Zentenix.Tests.Jobs
 			Jobs5.Ui(bar.Root.gameObject, "Top_Bar_New/Button_Help");
 			Jobs5.Ui(bar.Root.gameObject, "Owner_Grade");
 			bar.TopBarArea = Jobs5.Ui(bar.Root.gameObject, "Top_Bar_New");
-			Jobs7.Widgets(bar, "Widget", "Widgets", "References");
+			Prefab.Widgets(bar, "Widget", "Widgets", "References");
 			bar.References.TukuButton.gameObject.AddComponent<BoxCollider>();
 			bar.References.OwnerLevelRemaining = new List<GameObject>();
 			bar.Prefabs = new TopBarSceneWorker.PrefabGroup();
 			foreach (var f in typeof(TopBarSceneWorker.ReferenceCollection).GetFields())
 			{
-				if (f.FieldType == typeof(PropertyReference)) f.SetValue(bar.References, new PropertyReference(Jobs7.Add<UILabel>(go, "Label_" + f.Name), "text"));
+				if (f.FieldType == typeof(PropertyReference)) f.SetValue(bar.References, new PropertyReference(Prefab.Add<UILabel>(go, "Label_" + f.Name), "text"));
 			}
-			Jobs7.Add<TopNewsController>(go, "News");
+			Prefab.Add<TopNewsController>(go, "News");
 
 			var assets = new GameObject("Assets");
 			assets.SetActive(false);
@@ -111,25 +111,25 @@ namespace Zentenix.Tests.Jobs
 			banner.AddComponent<BoxCollider>();
 			banner.AddComponent<UIDragScrollView>();
 			banner.AddComponent<BannerPanel>();
-			var banners = Jobs7.Add<BannerController>(go, "Banners");
+			var banners = Prefab.Add<BannerController>(go, "Banners");
 			banners.PlayTweener = banners.gameObject.AddComponent<UIPlayTween>();
 			banners.goContain = Jobs5.Ui(banners.gameObject, "Contain");
-			var h = banners.panelH = Jobs7.Add<BannerHorizonalPanel>(banners.goContain, "Panel_H");
+			var h = banners.panelH = Prefab.Add<BannerHorizonalPanel>(banners.goContain, "Panel_H");
 			// Its own Awake hides UIElement's, so its serialized settings are what the prefab holds.
 			h.Basic = new UIElement.BasicField();
-			h.scrollView = Jobs7.Add<UIScrollView>(h.gameObject, "Scroll View");
-			h.goBannerContain = Jobs7.Add<UIWrapContent>(h.scrollView.gameObject, "Grid").gameObject;
+			h.scrollView = Prefab.Add<UIScrollView>(h.gameObject, "Scroll View");
+			h.goBannerContain = Prefab.Add<UIWrapContent>(h.scrollView.gameObject, "Grid").gameObject;
 			h.prefabBanner = banner;
 			h.goButtonOpen = Jobs5.Ui(h.gameObject, "Button_Open");
 			h.goButtonOpen.AddComponent<BoxCollider>();
-			h.labelBannerNum = Jobs7.Add<UILabel>(h.gameObject, "Label_Num");
-			var v = banners.panelV = Jobs7.Add<BannerVerticalPanel>(banners.goContain, "Panel_V");
-			v.scrollView = Jobs7.Add<UIScrollView>(v.gameObject, "Scroll View");
+			h.labelBannerNum = Prefab.Add<UILabel>(h.gameObject, "Label_Num");
+			var v = banners.panelV = Prefab.Add<BannerVerticalPanel>(banners.goContain, "Panel_V");
+			v.scrollView = Prefab.Add<UIScrollView>(v.gameObject, "Scroll View");
 			v.prefabBanner = banner;
 			v.goButtonClose = Jobs5.Ui(v.gameObject, "Button_Close");
 			v.goButtonClose.AddComponent<BoxCollider>();
 			v.goPanel = Jobs5.Ui(v.gameObject, "Panel");
-			v.labelBannerNum = Jobs7.Add<UILabel>(v.gameObject, "Label_Num");
+			v.labelBannerNum = Prefab.Add<UILabel>(v.gameObject, "Label_Num");
 			bar.Widgets.bannerController = banners;
 			new GameObject("BannerManager").AddComponent<BannerManager>();
 			go.SetActive(true);

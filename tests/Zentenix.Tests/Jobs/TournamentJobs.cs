@@ -16,9 +16,9 @@ namespace Zentenix.Tests.Jobs
 			var row = new GameObject("TournamentList");
 			row.SetActive(false);
 			var rowPanel = row.AddComponent<TournamentListPanel>();
-			Jobs7.Widgets(rowPanel, "Buttons", "Panels");
-			Jobs7.Field(rowPanel, "Banner", Jobs7.Add<UITexture>(row, "Banner"));
-			Jobs7.Field(TournamentJob.top, "tournamentListPanel", row);
+			Prefab.Widgets(rowPanel, "Buttons", "Panels");
+			Prefab.Field(rowPanel, "Banner", Prefab.Add<UITexture>(row, "Banner"));
+			Prefab.Field(TournamentJob.top, "tournamentListPanel", row);
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Zentenix.Tests.Jobs
 					TournamentJob.Scene(worker);
 					new GameObject("BannerManager").AddComponent<BannerManager>();
 					var caution = new GameObject("Caution").AddComponent<TournamentCautionWindow>();
-					Jobs7.Widgets(caution, "Buttons", "Labels");
+					Prefab.Widgets(caution, "Buttons", "Labels");
 					TournamentJob.top.Panels.Caution = caution;
 					Row();
 				}, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
@@ -82,8 +82,8 @@ namespace Zentenix.Tests.Jobs
 				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, TournamentJob.Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList.Count == 1));
 				var caution = new GameObject("Caution").AddComponent<TournamentCautionWindow>();
-				Jobs7.Widgets(caution, "Buttons", "Labels");
-				Jobs7.Field(caution, "BackGround", new GameObject("BackGround"));
+				Prefab.Widgets(caution, "Buttons", "Labels");
+				Prefab.Field(caution, "BackGround", new GameObject("BackGround"));
 				game.Run(() => false, 0.1);
 
 				var info = TournamentSceneWorker.currentTournamentInfoList[0];
@@ -113,13 +113,13 @@ namespace Zentenix.Tests.Jobs
 				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, worker =>
 				{
 					TournamentJob.Scene(worker);
-					Jobs7.DialogRoot();
+					Prefab.DialogRoot();
 					new GameObject("BannerManager").AddComponent<BannerManager>();
 					Row();
 				}, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 
 				Assert.True(game.Run(() => Object.FindObjectsOfType<TournamentListPanel>().Length == 1 && TournamentJob.top.isEnabled, 5));
-				Assert.Null(Jobs7.OpenDialog());
+				Assert.Null(Prefab.OpenDialog());
 			}
 		}
 	}
@@ -151,23 +151,23 @@ namespace Zentenix.Tests.Jobs
 				// the prefab's parts: the common parts' sidebar holds Skip; the block sprite sits in a frame a non-entrant's
 				// screen hides; the schedule clones the final's game panel into its scroll view
 				var sidebar = new GameObject("Sidebar_Left");
-				sidebar.transform.parent = Jobs7.Add<TournamentResultCommonParts>(go, "CommonParts").transform;
+				sidebar.transform.parent = Prefab.Add<TournamentResultCommonParts>(go, "CommonParts").transform;
 				panel.Buttons = new TournamentResultPanel.ButtonGroup();
 				foreach (var f in typeof(TournamentResultPanel.ButtonGroup).GetFields())
 				{
-					f.SetValue(panel.Buttons, Jobs7.Add<UIButtonCustom>(f.Name == "Skip" ? sidebar : go, "Button_" + f.Name));
+					f.SetValue(panel.Buttons, Prefab.Add<UIButtonCustom>(f.Name == "Skip" ? sidebar : go, "Button_" + f.Name));
 				}
-				Jobs7.Widgets(panel, "resultObjects", "Panels");
-				panel.resultObjects.TournamentBlock.transform.parent = Jobs7.Add<UIWidget>(go, "Block").transform;
-				panel.Panels.GameBrowse = Jobs7.Add<UIElement>(go, "GameBrowse");
-				var schedule = panel.Panels.Schedule = Jobs7.Add<TournamentSchedule>(go, "Schedule");
-				Jobs7.Field(schedule, "scrollView", Jobs7.Add<UIScrollView>(schedule.gameObject, "ScrollView").gameObject);
+				Prefab.Widgets(panel, "resultObjects", "Panels");
+				panel.resultObjects.TournamentBlock.transform.parent = Prefab.Add<UIWidget>(go, "Block").transform;
+				panel.Panels.GameBrowse = Prefab.Add<UIElement>(go, "GameBrowse");
+				var schedule = panel.Panels.Schedule = Prefab.Add<TournamentSchedule>(go, "Schedule");
+				Prefab.Field(schedule, "scrollView", Prefab.Add<UIScrollView>(schedule.gameObject, "ScrollView").gameObject);
 				var prefab = new GameObject("GameResult_Final");
 				prefab.SetActive(false);
 				var result = prefab.AddComponent<TournamentGameResultPanel>();
-				Jobs7.Widgets(result, "objects");
+				Prefab.Widgets(result, "objects");
 				result.objects.teamObject = new List<TournamentGameResultPanel.TeamObject> { Team(prefab, "Left"), Team(prefab, "Right") };
-				Jobs7.Field(schedule, "gameResultPanelFinal", prefab);
+				Prefab.Field(schedule, "gameResultPanelFinal", prefab);
 				go.SetActive(true);
 				var info = new TournamentInfo { tournamentId = 7, tournamentStatus = 8 };
 				TournamentSceneWorker.currentTournamentInfo = info;
@@ -188,11 +188,11 @@ namespace Zentenix.Tests.Jobs
 		{
 			return new TournamentGameResultPanel.TeamObject
 			{
-				Winner = Jobs7.Add<UISprite>(prefab, side + "_Winner").gameObject,
-				BlockRepresentative = Jobs7.Add<UISprite>(prefab, side + "_Representative").gameObject,
-				teamLogo = Jobs7.Add<UITexture>(prefab, side + "_Logo"),
-				TeamName = Jobs7.Add<UILabel>(prefab, side + "_Name"),
-				teamPower = Jobs7.Add<UILabel>(prefab, side + "_Power"),
+				Winner = Prefab.Add<UISprite>(prefab, side + "_Winner").gameObject,
+				BlockRepresentative = Prefab.Add<UISprite>(prefab, side + "_Representative").gameObject,
+				teamLogo = Prefab.Add<UITexture>(prefab, side + "_Logo"),
+				TeamName = Prefab.Add<UILabel>(prefab, side + "_Name"),
+				teamPower = Prefab.Add<UILabel>(prefab, side + "_Power"),
 			};
 		}
 	}

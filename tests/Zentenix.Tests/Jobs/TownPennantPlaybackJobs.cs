@@ -274,9 +274,9 @@ namespace Zentenix.Tests
 			var go = new GameObject("ScoreBoard");
 			go.SetActive(false);
 			worker = go.AddComponent<ScoreBoardWorker>();
-			var values = Jobs7.Add<ScoreBoardValues>(go, "ScoreBoardValues");
+			var values = Prefab.Add<ScoreBoardValues>(go, "ScoreBoardValues");
 			Jobs12.Widgets(values);
-			values.commonTargetValues.InningDetails = Jobs7.Add<InningDetailsValues>(values.gameObject, "InningDetails");
+			values.commonTargetValues.InningDetails = Prefab.Add<InningDetailsValues>(values.gameObject, "InningDetails");
 			Jobs12.Widgets(values.commonTargetValues.InningDetails);
 			Texts(values, values);
 			var nine = values.scoreboardPatternOne;
@@ -285,7 +285,7 @@ namespace Zentenix.Tests
 				row.Scores = new List<PropertyReference>();
 				for (int i = 1; i <= 9; i++)
 				{
-					row.Scores.Add(new PropertyReference(Jobs7.Add<UILabel>(nine.ScoresParent, "Inning" + i), "text"));
+					row.Scores.Add(new PropertyReference(Prefab.Add<UILabel>(nine.ScoresParent, "Inning" + i), "text"));
 					row.Scores[i - 1].target.gameObject.AddComponent<TweenAlpha>().enabled = false;
 				}
 				row.EndMark.AddComponent<TweenAlpha>().enabled = false;
@@ -300,7 +300,7 @@ namespace Zentenix.Tests
 		{
 			foreach (var f in owner.GetType().GetFields())
 			{
-				if (f.FieldType == typeof(PropertyReference)) f.SetValue(owner, new PropertyReference(Jobs7.Add<UILabel>(panel.gameObject, f.Name), "text"));
+				if (f.FieldType == typeof(PropertyReference)) f.SetValue(owner, new PropertyReference(Prefab.Add<UILabel>(panel.gameObject, f.Name), "text"));
 				else if (f.FieldType.DeclaringType == panel.GetType() && f.GetValue(owner) != null) Texts(panel, f.GetValue(owner));
 			}
 		}
@@ -385,14 +385,14 @@ namespace Zentenix.Tests
 			using (var game = new Game())
 			{
 				game.Core();
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				ApplicationModel.Instance.userInfo = new UserInfo { ownerId = 505, teamId = 55 };
 				ApplicationModel.Instance.teamInfo = new TeamInfo { teamId = 55 };
 				ApplicationModel.Instance.tutorialInfo = new TutorialInfo();
 				Jobs5.Master("managerSpecDictionary", new Dictionary<int, ManagerSpec>());
 				game.Server.SetAnswer("GetScoreboardInfo", Answer(0));
 				ScoreBoardValues board = Board(out ScoreBoardWorker worker);
-				var window = Jobs7.Add<RecordValues>(worker.gameObject, "Record");
+				var window = Prefab.Add<RecordValues>(worker.gameObject, "Record");
 				Jobs12.Widgets(window);
 				Texts(window, window);
 				window.topLabel = new List<PropertyReference>();
@@ -430,7 +430,7 @@ namespace Zentenix.Tests
 
 				game.Server.SetAnswer("GetFirstLastResults", new GetFirstLastResults.Response { status = 1 });
 				board.firstTargetValues.FirstLastResultButton.SendMessage("OnClick");
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				Assert.Equal(55L, Convert.ToInt64(game.Server.Received("GetFirstLastResults")[1]["teamId"]));
 				Assert.Equal("Mountain Hawks", window.teamName.Get());
 				Assert.False(ScoreBoardWorker.cacheCollection.FirstLastResultCache.ContainsKey(7003, 1));
@@ -522,9 +522,9 @@ namespace Zentenix.Tests
 					((GameObject)f.GetValue(worker.headerCollection)).AddComponent<UILabel>();
 					((GameObject)f.GetValue(worker.headerCollection)).AddComponent<UIElementID>();
 				}
-				var rank = Jobs7.Add<BoxCollider>(assets, "RankingData").gameObject;
-				worker.UnknownCollection.PennantRank = Jobs7.Add<UnknownGamePennantRank>(go, "PennantRank");
-				worker.UnknownCollection.InterLeagueRank = Jobs7.Add<UnknownGamePennantRank>(go, "InterLeagueRank");
+				var rank = Prefab.Add<BoxCollider>(assets, "RankingData").gameObject;
+				worker.UnknownCollection.PennantRank = Prefab.Add<UnknownGamePennantRank>(go, "PennantRank");
+				worker.UnknownCollection.InterLeagueRank = Prefab.Add<UnknownGamePennantRank>(go, "InterLeagueRank");
 				foreach (var r in new[] { worker.UnknownCollection.PennantRank, worker.UnknownCollection.InterLeagueRank })
 				{
 					r.RankingDataPrefab = rank;
@@ -532,14 +532,14 @@ namespace Zentenix.Tests
 				}
 				worker.menuToggleCollection.teamToggle.name = "Toggle_Team_Record";
 				worker.menuToggleCollection.teamToggle.onChange.Add(new EventDelegate(worker, "OnChangeMenuToggle"));
-				worker.teamScore = Jobs7.Add<TeamScore>(go, "TeamScore");
+				worker.teamScore = Prefab.Add<TeamScore>(go, "TeamScore");
 				Jobs12.Widgets(worker.teamScore);
 				worker.teamScore.gameObject.AddComponent<TweenAlpha>().tweenGroup = 1;
-				var value = Jobs7.Add<TeamScoreValue>(assets, "TeamScoreValue");
+				var value = Prefab.Add<TeamScoreValue>(assets, "TeamScoreValue");
 				GameObject row = value.gameObject;
 				Jobs12.Widgets(value);
 				value.teamLogoPlace.AddComponent<UISprite>();
-				value.scoreLabels = new List<UILabel> { Jobs7.Add<UILabel>(row, "Score1"), Jobs7.Add<UILabel>(row, "Score2"), Jobs7.Add<UILabel>(row, "Score3") };
+				value.scoreLabels = new List<UILabel> { Prefab.Add<UILabel>(row, "Score1"), Prefab.Add<UILabel>(row, "Score2"), Prefab.Add<UILabel>(row, "Score3") };
 				worker.teamScore.ScorePrefab = row;
 				go.SetActive(true);
 				game.Run(() => false, 0.1);
@@ -579,26 +579,26 @@ namespace Zentenix.Tests
 				// The page as its prefab holds it; the day caption, day column, team row and line cover prefabs held apart, inactive.
 				var assets = new GameObject("Assets");
 				assets.SetActive(false);
-				var day = Jobs7.Add<MovementRankingDay>(assets, "Day");
-				day.CaptionLabel = Jobs7.Add<UILabel>(day.gameObject, "Label");
+				var day = Prefab.Add<MovementRankingDay>(assets, "Day");
+				day.CaptionLabel = Prefab.Add<UILabel>(day.gameObject, "Label");
 				day.gameObject.AddComponent<BoxCollider>().size = new Vector3(60, 30, 0);
-				var column = Jobs7.Add<MovementRankingValue>(assets, "Column");
+				var column = Prefab.Add<MovementRankingValue>(assets, "Column");
 				column.gameObject.AddComponent<BoxCollider>().size = new Vector3(60, 40, 0);
 				column.SelectedColor = Color.red;
 				column.GraphBoxList = new List<MovementRankingValue.GraphBox>();
 				for (int i = 0; i < 3; i++)
 				{
-					var box = Jobs7.Add<UISprite>(column.gameObject, "Box" + i);
+					var box = Prefab.Add<UISprite>(column.gameObject, "Box" + i);
 					box.transform.localPosition = new Vector3(0, -20 * i, 0);
-					column.GraphBoxList.Add(new MovementRankingValue.GraphBox { BoxObject = box.gameObject, Point = Jobs7.Add<UISprite>(box.gameObject, "Point") });
+					column.GraphBoxList.Add(new MovementRankingValue.GraphBox { BoxObject = box.gameObject, Point = Prefab.Add<UISprite>(box.gameObject, "Point") });
 				}
-				var team = Jobs7.Add<MovementRankingTeam>(assets, "Team");
+				var team = Prefab.Add<MovementRankingTeam>(assets, "Team");
 				team.gameObject.AddComponent<UIButton>();
 				team.gameObject.AddComponent<BoxCollider>().size = new Vector3(200, 40, 0);
-				team.TeamNameLabel = Jobs7.Add<UILabel>(team.gameObject, "Label_Name");
-				team.RankLabel = Jobs7.Add<UILabel>(team.gameObject, "Label_Rank");
-				team.RankIcon = Jobs7.Add<UISprite>(team.gameObject, "RankIcon");
-				team.TeamLogoPlace = Jobs7.Add<UIWidget>(team.gameObject, "Logo").gameObject;
+				team.TeamNameLabel = Prefab.Add<UILabel>(team.gameObject, "Label_Name");
+				team.RankLabel = Prefab.Add<UILabel>(team.gameObject, "Label_Rank");
+				team.RankIcon = Prefab.Add<UISprite>(team.gameObject, "RankIcon");
+				team.TeamLogoPlace = Prefab.Add<UIWidget>(team.gameObject, "Logo").gameObject;
 				team.UserColor = new GameObject("UserColor");
 				team.UserColor.transform.parent = team.transform;
 				var go = new GameObject("MovementRanking");
@@ -607,14 +607,14 @@ namespace Zentenix.Tests
 				page.RankingCaptionPrefab = day.gameObject;
 				page.RankingTeamScorePrefab = column.gameObject;
 				page.RankingTeamValuePrefab = team.gameObject;
-				page.LineCoverPrefab = Jobs7.Add<UISprite>(assets, "LineCover").gameObject;
+				page.LineCoverPrefab = Prefab.Add<UISprite>(assets, "LineCover").gameObject;
 				page.NoGameCaption = new GameObject("NoGame");
 				page.SelectedColor = Color.yellow;
 				page.RankingCaptionParent = Jobs18.Scroll(page, "Captions").gameObject;
 				page.RankingTeamValueParent = Jobs18.Scroll(page, "Teams").gameObject;
 				page.RankingTeamValueParent.AddComponent<UIScrollContent>();
 				var scores = Jobs18.Scroll(page, "Scores");
-				scores.horizontalScrollBar = Jobs7.Add<UIScrollBar>(go, "ScrollBar_Horizontal");
+				scores.horizontalScrollBar = Prefab.Add<UIScrollBar>(go, "ScrollBar_Horizontal");
 				page.RankingTeamScoreParent = scores.gameObject;
 				go.SetActive(true);
 				game.Run(() => false, 0.1);

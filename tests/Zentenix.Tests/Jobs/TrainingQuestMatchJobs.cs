@@ -225,7 +225,7 @@ namespace Zentenix.Tests.Jobs
 				var worker = Jobs4.Open<PresentSceneWorker>(game, ScenePattern.Present);
 				var log = Jobs3.Listen<PresentCue>(Cue.Stream.Present);
 				Assert.True(game.Run(() => log.First((int)PresentCue.Id.FirstUpdate) != null));
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 
 				game.Server.SetAnswer("RecievePresentBox", new RecievePresentBox.Response
 				{
@@ -242,9 +242,9 @@ namespace Zentenix.Tests.Jobs
 					itemIds = presents.ConvertAll(p => p.presentId),
 				}));
 
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null || log.First((int)PresentCue.Id.PresentRecieveResult) != null));
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null || log.First((int)PresentCue.Id.PresentRecieveResult) != null));
 				Assert.Null(log.First((int)PresentCue.Id.PresentRecieveResult));
-				Assert.NotNull(Jobs7.OpenDialog());
+				Assert.NotNull(Prefab.OpenDialog());
 			}
 		}
 	}
@@ -458,13 +458,13 @@ namespace Zentenix.Tests.Jobs
 		internal static void Scene(TournamentSceneWorker worker)
 		{
 			worker.Root = new GameObject("UI Root : Tournament").AddComponent<UIRoot>();
-			Jobs7.Field<UIElement>(worker, "topWCT", new GameObject("Tournament_WCT").AddComponent<UIElement>());
-			top = Jobs7.Field(worker, "topTournament", new GameObject("Tournament").AddComponent<TournamentPanel>());
+			Prefab.Field<UIElement>(worker, "topWCT", new GameObject("Tournament_WCT").AddComponent<UIElement>());
+			top = Prefab.Field(worker, "topTournament", new GameObject("Tournament").AddComponent<TournamentPanel>());
 			top.Buttons = new TournamentPanel.ButtonGroup { GoToMain = new GameObject("Button_Back").AddComponent<UIButton>() };
 			top.Panels = new TournamentPanel.PanelGroup();
-			Jobs7.Field(top, "notTournamentCaption", new GameObject("Caption_NoTournament"));
-			Jobs7.Field(top, "scrollBar", new GameObject("ScrollBar"));
-			var view = Jobs7.Field(top, "scrollView", new GameObject("ScrollView"));
+			Prefab.Field(top, "notTournamentCaption", new GameObject("Caption_NoTournament"));
+			Prefab.Field(top, "scrollBar", new GameObject("ScrollBar"));
+			var view = Prefab.Field(top, "scrollView", new GameObject("ScrollView"));
 			view.AddComponent<UIPanel>();
 			view.AddComponent<UIScrollView>();
 		}
@@ -521,8 +521,8 @@ namespace Zentenix.Tests.Jobs
 				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
 				Assert.True(game.Run(() => model.tournamentStatusList.Count == 1));
 				var popup = new GameObject("TournamentConfirmation").AddComponent<TeamOrganizationTournamentConfirmation>();
-				Jobs7.Widgets(popup, "Buttons", "Labels");
-				Jobs7.Field(popup, "BackGround", new GameObject("BackGround"));
+				Prefab.Widgets(popup, "Buttons", "Labels");
+				Prefab.Field(popup, "BackGround", new GameObject("BackGround"));
 				game.Run(() => false, 0.2);
 				popup.Open(new TeamOrganizationTournamentConfirmation.EntryInfo { tournamentId = 11, info = new TeamOrganizationInfo(), type = TeamOrganizationTournamentConfirmation.ErrorType.RunEntry });
 				Assert.True(game.Run(() => popup.Labels.Window_Explantory.text == "Enter?"));

@@ -23,17 +23,17 @@ namespace Zentenix.Tests.Jobs
 			var prefab = new GameObject("Secretary");
 			prefab.transform.parent = assets.transform;
 			var panel = prefab.AddComponent<SecretaryPanel>();
-			panel.Buttons = new SecretaryPanel.ButtonGroup { NextText = Jobs7.Add<UIButton>(prefab, "Button_Next"), NextAll = Jobs7.Add<UIButton>(prefab, "Button_NextAll") };
-			panel.MessageLabel = Jobs7.Add<UILabel>(prefab, "Label_Message");
+			panel.Buttons = new SecretaryPanel.ButtonGroup { NextText = Prefab.Add<UIButton>(prefab, "Button_Next"), NextAll = Prefab.Add<UIButton>(prefab, "Button_NextAll") };
+			panel.MessageLabel = Prefab.Add<UILabel>(prefab, "Label_Message");
 			// The message box holds three rows of 26 full-width characters.
 			panel.MessageLabel.width = 26 * 16;
 			panel.MessageLabel.height = 3 * 16;
-			panel.SecretarySprite = Jobs7.Add<UISprite>(prefab, "Secretary");
-			panel.SecretarySpriteChangeAfter = Jobs7.Add<UISprite>(prefab, "Secretary_After");
+			panel.SecretarySprite = Prefab.Add<UISprite>(prefab, "Secretary");
+			panel.SecretarySpriteChangeAfter = Prefab.Add<UISprite>(prefab, "Secretary_After");
 			panel.Panel = prefab.AddComponent<UIPanel>();
-			panel.CatcherPanel = Jobs7.Add<UIPanel>(prefab, "Catcher");
+			panel.CatcherPanel = Prefab.Add<UIPanel>(prefab, "Catcher");
 			panel.Catcher = panel.CatcherPanel.gameObject.AddComponent<NGUIFallThroughCatcher>();
-			Jobs7.Field(panel, "secretaryAtlasName", new[] { "secretary_0", "secretary_1", "secretary_2", "secretary_3", "secretary_4" });
+			Prefab.Field(panel, "secretaryAtlasName", new[] { "secretary_0", "secretary_1", "secretary_2", "secretary_3", "secretary_4" });
 			var atlas = new GameObject("UIAtlas_Secretary_1");
 			atlas.transform.parent = assets.transform;
 			atlas.AddComponent<UIAtlas>();
@@ -82,9 +82,9 @@ namespace Zentenix.Tests.Jobs
 			go.SetActive(false);
 			var worker = go.AddComponent<TutorialSceneWorker>();
 			worker.Root = new GameObject("UI Root : Tutorial").AddComponent<UIRoot>();
-			var main = Jobs7.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
+			var main = Prefab.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
 			main.gameObject.AddComponent<UILayeredWindow>();
-			worker.Widgets = new TutorialSceneWorker.WidgetsGroup { MainPanel = main, InputGuard = Jobs7.Add<UIWidget>(main.gameObject, "InputGuard") };
+			worker.Widgets = new TutorialSceneWorker.WidgetsGroup { MainPanel = main, InputGuard = Prefab.Add<UIWidget>(main.gameObject, "InputGuard") };
 			worker.Events = new TutorialSceneWorker.EventPanels { InputName = NameEntryPrefab(assets) };
 			go.SetActive(true);
 			return worker;
@@ -98,31 +98,31 @@ namespace Zentenix.Tests.Jobs
 			var panel = go.AddComponent<TutorialProfileEventPanel>();
 			panel.Widgets = new TutorialProfileEventPanel.WidgetsGroup
 			{
-				OwnerName = Jobs7.Add<UIInput>(go, "Input_OwnerName").gameObject,
-				TeamName = Jobs7.Add<UIInput>(go, "Input_TeamName").gameObject,
-				LogoHolder = Jobs7.Add<UIWidget>(go, "LogoHolder"),
+				OwnerName = Prefab.Add<UIInput>(go, "Input_OwnerName").gameObject,
+				TeamName = Prefab.Add<UIInput>(go, "Input_TeamName").gameObject,
+				LogoHolder = Prefab.Add<UIWidget>(go, "LogoHolder"),
 			};
 			panel.Buttons = new TutorialProfileEventPanel.ButtonGroup
 			{
-				RandomOwner = Jobs7.Add<UIButton>(go, "Button_RandomOwner"), RandomTeam = Jobs7.Add<UIButton>(go, "Button_RandomTeam"),
-				RandomLogo = Jobs7.Add<UIButton>(go, "Button_RandomLogo"), Decide = Jobs7.Add<UIButton>(go, "Button_Decide"),
+				RandomOwner = Prefab.Add<UIButton>(go, "Button_RandomOwner"), RandomTeam = Prefab.Add<UIButton>(go, "Button_RandomTeam"),
+				RandomLogo = Prefab.Add<UIButton>(go, "Button_RandomLogo"), Decide = Prefab.Add<UIButton>(go, "Button_Decide"),
 			};
 			panel.ConfirmDialog = Dialog<TutorialConfirmDialog>(go, "Dialog_Confirm");
-			panel.ConfirmDialog.OwnerName = Jobs7.Add<UILabel>(panel.ConfirmDialog.gameObject, "Label_OwnerName");
-			panel.ConfirmDialog.TeamName = Jobs7.Add<UILabel>(panel.ConfirmDialog.gameObject, "Label_TeamName");
-			panel.ConfirmDialog.LogoHolder = Jobs7.Add<UIWidget>(panel.ConfirmDialog.gameObject, "LogoHolder");
+			panel.ConfirmDialog.OwnerName = Prefab.Add<UILabel>(panel.ConfirmDialog.gameObject, "Label_OwnerName");
+			panel.ConfirmDialog.TeamName = Prefab.Add<UILabel>(panel.ConfirmDialog.gameObject, "Label_TeamName");
+			panel.ConfirmDialog.LogoHolder = Prefab.Add<UIWidget>(panel.ConfirmDialog.gameObject, "LogoHolder");
 			panel.ErrorDialog = Dialog<UIAlertDialogElementHelper>(go, "Dialog_Error");
 			return go;
 		}
 
 		static T Dialog<T>(GameObject parent, string name) where T : UIAlertDialogElementHelper
 		{
-			var dialog = Jobs7.Add<T>(parent, name);
+			var dialog = Prefab.Add<T>(parent, name);
 			dialog.BasicUI = new UIAlertDialogElementHelper.BasicUIGroup
 			{
-				OKButton = Jobs7.Add<UIButton>(dialog.gameObject, "Button_OK"), NGButton = Jobs7.Add<UIButton>(dialog.gameObject, "Button_NG"),
-				CancelButton = Jobs7.Add<UIButton>(dialog.gameObject, "Button_Cancel"), ExtraButton = Jobs7.Add<UIButton>(dialog.gameObject, "Button_Extra"),
-				Title = Jobs7.Add<UILabel>(dialog.gameObject, "Label_Title"), Message = Jobs7.Add<UILabel>(dialog.gameObject, "Label_Message"),
+				OKButton = Prefab.Add<UIButton>(dialog.gameObject, "Button_OK"), NGButton = Prefab.Add<UIButton>(dialog.gameObject, "Button_NG"),
+				CancelButton = Prefab.Add<UIButton>(dialog.gameObject, "Button_Cancel"), ExtraButton = Prefab.Add<UIButton>(dialog.gameObject, "Button_Extra"),
+				Title = Prefab.Add<UILabel>(dialog.gameObject, "Label_Title"), Message = Prefab.Add<UILabel>(dialog.gameObject, "Label_Message"),
 			};
 			return dialog;
 		}

@@ -125,15 +125,15 @@ namespace Zentenix.Tests.Rules
 				var table = new TextAsset("ステータスID\tテキストID\tダイアログ種別\t専用操作\n9001\tERR_X\t1\t0\n") { name = "errorcode" };
 				game.Server.SetAsset("operation/spec/errorcode", AssetBundle.Build(table));
 				game.BootToTop();
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				game.Server.SetAnswer("PresentLoginBonus", new PresentLoginBonus.Response { status = 9001 });
 				var go = new GameObject("LoginBonusSceneWorker");
 				go.SetActive(false);
 				PresentLoginBonus.Response answer = null;
 				go.AddComponent<LoginBonusSceneWorker>().RequestPresentLoginBonus(new List<int> { 1 }, r => answer = r);
 
-				Assert.True(game.Run(() => answer != null && Jobs7.OpenDialog() != null));
-				SystemErrorDialog dialog = Jobs7.OpenDialog();
+				Assert.True(game.Run(() => answer != null && Prefab.OpenDialog() != null));
+				SystemErrorDialog dialog = Prefab.OpenDialog();
 				Assert.Equal("Connection error", dialog.Title);
 				Assert.Equal("The bonus is not ready (9001)", dialog.Explanation);
 			}
@@ -245,12 +245,12 @@ namespace Zentenix.Tests.Rules
 			values.gameId = gameId;
 			values.resultValues = new ResultListValues.GameResultValues
 			{
-				GameSchedule = Jobs7.Add<UIWidget>(row, "Schedule").gameObject,
-				GameScore = Jobs7.Add<UIWidget>(row, "Score").gameObject,
-				ResultWin = new PropertyReference(Jobs7.Add<UISprite>(row, "Win"), "alpha"),
-				ResultLose = new PropertyReference(Jobs7.Add<UISprite>(row, "Lose"), "alpha"),
-				ResultDraw = new PropertyReference(Jobs7.Add<UISprite>(row, "Draw"), "alpha"),
-				IsChecked = new PropertyReference(Jobs7.Add<UISprite>(row, "Checked"), "alpha"),
+				GameSchedule = Prefab.Add<UIWidget>(row, "Schedule").gameObject,
+				GameScore = Prefab.Add<UIWidget>(row, "Score").gameObject,
+				ResultWin = new PropertyReference(Prefab.Add<UISprite>(row, "Win"), "alpha"),
+				ResultLose = new PropertyReference(Prefab.Add<UISprite>(row, "Lose"), "alpha"),
+				ResultDraw = new PropertyReference(Prefab.Add<UISprite>(row, "Draw"), "alpha"),
+				IsChecked = new PropertyReference(Prefab.Add<UISprite>(row, "Checked"), "alpha"),
 			};
 			values.resultValues.GameScore.SetActive(false);
 			values.resultValues.ResultWin.target.gameObject.SetActive(false);
@@ -283,8 +283,8 @@ namespace Zentenix.Tests.Rules
 				go.SetActive(false);
 				var worker = go.AddComponent<ResultSceneWorker>();
 				worker.ResultUIroot = new GameObject("UI Root").AddComponent<UIRoot>().gameObject;
-				var collective = Jobs7.Add<UIButton>(go, "Button_Collective");
-				var close = Jobs7.Add<UIButton>(go, "Button_Close");
+				var collective = Prefab.Add<UIButton>(go, "Button_Collective");
+				var close = Prefab.Add<UIButton>(go, "Button_Close");
 				close.isEnabled = false;
 				worker.gameResultCollection = new ResultSceneWorker.GameResultCollection { CollectiveGameButton = collective.gameObject, CloseWindowButton = close.gameObject };
 				worker.enabled = false;
@@ -296,8 +296,8 @@ namespace Zentenix.Tests.Rules
 				var list = new List<GameResultList> { won, notPlayed };
 				var rows = new List<GameObject> { Row(1), Row(2) };
 				if (aFinishedGameHasNoRow) list.Add(rowless);
-				Jobs7.Field(worker, "gameResultList", list);
-				Jobs7.Field(worker, "gameResultListObjects", rows);
+				Prefab.Field(worker, "gameResultList", list);
+				Prefab.Field(worker, "gameResultListObjects", rows);
 				UIButton.current = collective;
 				worker.OnClickButton();
 
@@ -339,7 +339,7 @@ namespace Zentenix.Tests.Rules
 				var playerPrefab = new GameObject("SimpleEventPlayer");
 				playerPrefab.transform.parent = assets.transform;
 				var player = playerPrefab.AddComponent<SimpleEventPlayer>();
-				player.Widgets = new SimpleEventPlayer.WidgetsGroup { Workspace = Jobs7.Add<UIPanel>(playerPrefab, "Workspace") };
+				player.Widgets = new SimpleEventPlayer.WidgetsGroup { Workspace = Prefab.Add<UIPanel>(playerPrefab, "Workspace") };
 				player.SecretaryOpenAnimeDelay = 0f;
 
 				var go = new GameObject("TopSceneWorker");
@@ -347,11 +347,11 @@ namespace Zentenix.Tests.Rules
 				var top = go.AddComponent<TopSceneWorker>();
 				top.Root = new GameObject("UI Root").AddComponent<UIRoot>();
 				top.simpleEventPlayer = playerPrefab;
-				top.eventPlayerParent = Jobs7.Add<UIPanel>(top.Root.gameObject, "EventPlayer").gameObject;
+				top.eventPlayerParent = Prefab.Add<UIPanel>(top.Root.gameObject, "EventPlayer").gameObject;
 				top.enabled = false;
 				go.SetActive(true);
 				var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-				Jobs7.Field(top, "eventInfoList", new List<TournamentEventInfo>
+				Prefab.Field(top, "eventInfoList", new List<TournamentEventInfo>
 				{
 					new TournamentEventInfo { eventId = 99999, tournamentName = "Autumn Cup" },
 					new TournamentEventInfo { eventId = 22100, tournamentName = "Spring Cup" },

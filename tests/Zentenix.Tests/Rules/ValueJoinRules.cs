@@ -30,9 +30,9 @@ namespace Zentenix.Tests.Rules
 				game.Server.SetAnswer("LoginService", new LoginService.Response { status = (int)ProtocolStatusCode.ErrorLoginUserBlocked });
 				var boot = new Boot();
 
-				Assert.False(boot.Run(15f, b => { MonoBehaviourSingleton<SystemSetting>.Instance.DebugServiceServerUrl = game.Server.ServiceUrl; Jobs7.DialogRoot(); }));
-				Assert.NotNull(Jobs7.OpenDialog());
-				Assert.Equal("This account is blocked (1123)", Jobs7.OpenDialog().Explanation);
+				Assert.False(boot.Run(15f, b => { MonoBehaviourSingleton<SystemSetting>.Instance.DebugServiceServerUrl = game.Server.ServiceUrl; Prefab.DialogRoot(); }));
+				Assert.NotNull(Prefab.OpenDialog());
+				Assert.Equal("This account is blocked (1123)", Prefab.OpenDialog().Explanation);
 			}
 		}
 	}
@@ -46,7 +46,7 @@ namespace Zentenix.Tests.Rules
 			using (var game = new Game())
 			{
 				game.BootToTop();
-				Jobs7.DialogRoot();
+				Prefab.DialogRoot();
 				var root = new GameObject("Root : EventDreamScout");
 				Jobs5.Ui(root, "Panel_Set_DreamScout_Top/Panel_DreamScout_Top/Button/Toggle_Max");
 				Jobs5.Master("NPBSortingOrder", new List<TeamNo> { TeamNo.Seibu });
@@ -57,8 +57,8 @@ namespace Zentenix.Tests.Rules
 				Jobs5.UISystem.AddUIScene(scene);
 				scene.Start();
 
-				Assert.True(game.Run(() => Jobs7.OpenDialog() != null));
-				Jobs7.OpenDialog().Buttons.OneRed.SendMessage("OnClick");
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
+				Prefab.OpenDialog().Buttons.OneRed.SendMessage("OnClick");
 				Assert.True(game.Run(() => toMain));
 			}
 		}
@@ -110,8 +110,8 @@ namespace Zentenix.Tests.Rules
 			{
 				game.Core();
 				MonoBehaviourSingleton<ApplicationModel>.Instance.userInfo = new UserInfo();
-				var card = Jobs7.Add<MiniCardDrawer>(new GameObject("holder"), "MiniCard");
-				Jobs7.Widgets(card, "Widgets");
+				var card = Prefab.Add<MiniCardDrawer>(new GameObject("holder"), "MiniCard");
+				Prefab.Widgets(card, "Widgets");
 
 				card.SetPlayerInfo(new PlayerSpec { CardId = 1, MainPosition = MainPositionType.SetUpper, LastName = "P", FirstName = "" }, Rarity.B, 5, 0, true, 0);
 
