@@ -11,7 +11,7 @@ using Zentenix.Tests.Rules;
 
 namespace Zentenix.Tests.Jobs
 {
-	static class Jobs5
+	static class Setup
 	{
 		/// <summary>
 		/// The object at the slash path under parent, made as needed; a last part named Label* gets a UILabel,
@@ -67,12 +67,12 @@ namespace Zentenix.Tests.Jobs
 		/// </summary>
 		static OwnerGuildSceneManager Open(GameObject root)
 		{
-			Jobs5.Master("guildSpec", new List<GuildSpec> { new GuildSpec { MaxMember = 20 } });
-			Jobs5.Master("guildActiveTimeTextSpec", new List<GuildActiveTimeTextSpec> { new GuildActiveTimeTextSpec { Activetime = 0, Activetimetext = "" } });
+			Setup.Master("guildSpec", new List<GuildSpec> { new GuildSpec { MaxMember = 20 } });
+			Setup.Master("guildActiveTimeTextSpec", new List<GuildActiveTimeTextSpec> { new GuildActiveTimeTextSpec { Activetime = 0, Activetimetext = "" } });
 			// Top's update (GetGuildSummaryInfo) holds the owner's guild: none.
 			MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 0 };
 			var scene = new OwnerGuildSceneManager(root);
-			Jobs5.UISystem.AddUIScene(scene);
+			Setup.UISystem.AddUIScene(scene);
 			scene.onInitialized += (s, a) => scene.Start(MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo.guildId, false);
 			scene.InitializeUI();
 			return scene;
@@ -87,10 +87,10 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.BootToTop();
 				var root = new GameObject("ui_root_ownerguild");
-				var count = Jobs5.Ui(root, Top + "Confirmation/Button_Confirmation/Count");
-				Jobs5.Ui(root, Top + "Confirmation/Button_Confirmation/Count/Label_Count").GetComponent<UILabel>().text = "-";
-				var toggle = Jobs5.Ui(root, Top + "Solicitation/Toggle").AddComponent<UIToggle>();
-				Jobs5.Ui(root, Top + "Banner").AddComponent<UITexture>();
+				var count = Setup.Ui(root, Top + "Confirmation/Button_Confirmation/Count");
+				Setup.Ui(root, Top + "Confirmation/Button_Confirmation/Count/Label_Count").GetComponent<UILabel>().text = "-";
+				var toggle = Setup.Ui(root, Top + "Solicitation/Toggle").AddComponent<UIToggle>();
+				Setup.Ui(root, Top + "Banner").AddComponent<UITexture>();
 				new GameObject("BannerManager").AddComponent<BannerManager>();
 				var banner = new BannerInfo { path = game.Server.BaseUrl + "banner/guild.png" };
 				game.Server.SetAnswer("GetCommonGuildInfo", new GetCommonGuildInfo.Response { status = 0, maxMember = 20, guildIntroBanner = banner });
@@ -100,7 +100,7 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => game.Server.Received("GetUnassignedGuildInfo").Count == 1 && scene.GetWindow(OwnerGuildSceneManager.WindowType.Top).Visible));
 				Assert.Equal(20, scene.GetCommonGuildInfoResponse().maxMember);
 				Assert.Equal(notices > 0, count.activeSelf);
-				Assert.Equal(notices > 0 ? "3" : "-", Jobs5.Text(root, Top + "Confirmation/Button_Confirmation/Count/Label_Count"));
+				Assert.Equal(notices > 0 ? "3" : "-", Setup.Text(root, Top + "Confirmation/Button_Confirmation/Count/Label_Count"));
 				Assert.Equal(needOffer == 0, toggle.value);
 			}
 		}
@@ -124,22 +124,22 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.BootToTop();
 				var root = new GameObject("Root : EventDreamScout");
-				var numerator = Jobs5.Ui(root, Top + "Header/AP/Label_AP_Numerator").GetComponent<UILabel>();
-				Jobs5.Ui(root, Top + "Header/AP/Label_AP_Denominator");
-				Jobs5.Ui(root, Top + "Event_Point/Ranking/Ranking/Label_Ranking");
-				var noRanking = Jobs5.Ui(root, Top + "Event_Point/Ranking/No_Ranking");
+				var numerator = Setup.Ui(root, Top + "Header/AP/Label_AP_Numerator").GetComponent<UILabel>();
+				Setup.Ui(root, Top + "Header/AP/Label_AP_Denominator");
+				Setup.Ui(root, Top + "Event_Point/Ranking/Ranking/Label_Ranking");
+				var noRanking = Setup.Ui(root, Top + "Event_Point/Ranking/No_Ranking");
 				foreach (string path in new[] { "Button/Toggle_Max", "Button_Quest", "Footer/Button_Decice", "Header/AP/Button_Plus", "Event_End", "Default", "Panel_Bonus_Count" })
 				{
-					Jobs5.Ui(root, Top + path);
+					Setup.Ui(root, Top + path);
 				}
 				foreach (string path in new[] { "Event_Point/Banner", "Button_Shop/Banner_Shop", "Button_Quest/Banner_Quest" })
 				{
-					Jobs5.Ui(root, Top + path).AddComponent<UITexture>();
+					Setup.Ui(root, Top + path).AddComponent<UITexture>();
 				}
 				new GameObject("BannerManager").AddComponent<BannerManager>();
 				// Master data of the asset step: the twelve teams' order (one here) and their specs (none).
-				Jobs5.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo> { (Zentenix.Define.Player.TeamNo)1 });
-				Jobs5.Master("baseballTeamSpecDic", new Dictionary<int, BaseballTeamSpec>());
+				Setup.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo> { (Zentenix.Define.Player.TeamNo)1 });
+				Setup.Master("baseballTeamSpecDic", new Dictionary<int, BaseballTeamSpec>());
 				game.Server.SetAnswer("GetDreamScoutInfo", new GetDreamScoutInfo.Response
 				{
 					status = 0, startAt = "2031/04/01 10:00:00", endAt = "2031/04/08 10:00:00", lastUpdateAt = "2031/04/03 12:00:00",
@@ -149,16 +149,16 @@ namespace Zentenix.Tests.Jobs
 					questBannerImageURL = game.Server.BaseUrl + "banner/quest.png",
 				});
 				var scene = new DreamScoutSceneManager(root);
-				Jobs5.UISystem.AddUIScene(scene);
+				Setup.UISystem.AddUIScene(scene);
 				scene.Start();
 
 				Assert.True(game.Run(() => scene.m_getDreamScoutInfoResponse != null && scene.GetWindow(DreamScoutSceneManager.WindowType.Top).Visible));
 				Assert.Equal(ap.ToString(), numerator.text);
-				Assert.Equal(maxAp.ToString(), Jobs5.Text(root, Top + "Header/AP/Label_AP_Denominator"));
+				Assert.Equal(maxAp.ToString(), Setup.Text(root, Top + "Header/AP/Label_AP_Denominator"));
 				Assert.Equal((Color)(ap > maxAp ? DreamScoutSceneManager.m_colorApOver : DreamScoutSceneManager.m_colorApDefault), numerator.color);
-				Assert.Equal(ranked, Jobs5.Ui(root, Top + "Event_Point/Ranking/Ranking").activeSelf);
+				Assert.Equal(ranked, Setup.Ui(root, Top + "Event_Point/Ranking/Ranking").activeSelf);
 				Assert.Equal(!ranked, noRanking.activeSelf);
-				if (ranked) Assert.Equal(rank.ToString(), Jobs5.Text(root, Top + "Event_Point/Ranking/Ranking/Label_Ranking"));
+				if (ranked) Assert.Equal(rank.ToString(), Setup.Text(root, Top + "Event_Point/Ranking/Ranking/Label_Ranking"));
 			}
 		}
 	}
@@ -178,14 +178,14 @@ namespace Zentenix.Tests.Jobs
 				game.BootToTop();
 				var prefab = new GameObject(BeginnersLeagueSceneManager.m_uiRootBeginnersLeaguePrefabName);
 				const string Top = "Panel_Set_BeginnersLeague/Panel_BeginnersLeague/";
-				Jobs5.Ui(prefab, Top + "Scroll View").AddComponent<UIScrollView>();
-				Jobs5.Ui(prefab, Top + "Ranking_Pennant/Scroll View").AddComponent<UIScrollView>();
-				Jobs5.Ui(prefab, Top + "Window/Header/Text_Quest/Text_Quest_Number").AddComponent<UISprite>();
+				Setup.Ui(prefab, Top + "Scroll View").AddComponent<UIScrollView>();
+				Setup.Ui(prefab, Top + "Ranking_Pennant/Scroll View").AddComponent<UIScrollView>();
+				Setup.Ui(prefab, Top + "Window/Header/Text_Quest/Text_Quest_Number").AddComponent<UISprite>();
 				for (int step = 1; step <= 5; step++)
 				{
 					foreach (string state in new[] { "Off", "On", "Now_Position" })
 					{
-						Jobs5.Ui(prefab, Top + "Window/Quest/Quest_" + step + "/" + state);
+						Setup.Ui(prefab, Top + "Window/Quest/Quest_" + step + "/" + state);
 					}
 				}
 				foreach (var bundle in new[] { prefab, new GameObject(BeginnersLeagueSceneManager.m_listRankingPrefabName), new GameObject(BeginnersLeagueSceneManager.m_listPennantPrefabName) })
@@ -197,17 +197,17 @@ namespace Zentenix.Tests.Jobs
 					status = 0, progress = 3, questInfo = new BeginnersLeagueQuest(), rankings = new List<PennantRanking>(), matchSets = new List<BeginnersLeagueMatchSet>(),
 				});
 				var scene = BeginnersLeagueSceneManager.CreateSceneManager(null);
-				Jobs5.UISystem.AddUIScene(scene);
+				Setup.UISystem.AddUIScene(scene);
 				scene.onInitialized += (s, a) => scene.Start();
 
 				Assert.True(game.Run(() => scene.GetWindow(BeginnersLeagueSceneManager.WindowType.Top) != null && scene.GetWindow(BeginnersLeagueSceneManager.WindowType.Top).Visible));
-				Assert.Equal("UIParts_text_quest_number_3", Jobs5.Ui(scene.SceneRoot, Top + "Window/Header/Text_Quest/Text_Quest_Number").GetComponent<UISprite>().spriteName);
+				Assert.Equal("UIParts_text_quest_number_3", Setup.Ui(scene.SceneRoot, Top + "Window/Header/Text_Quest/Text_Quest_Number").GetComponent<UISprite>().spriteName);
 				var steps = new List<string>();
 				for (int step = 1; step <= 5; step++)
 				{
 					foreach (string state in new[] { "Off", "On", "Now_Position" })
 					{
-						if (Jobs5.Ui(scene.SceneRoot, Top + "Window/Quest/Quest_" + step + "/" + state).activeSelf) steps.Add(step + state);
+						if (Setup.Ui(scene.SceneRoot, Top + "Window/Quest/Quest_" + step + "/" + state).activeSelf) steps.Add(step + state);
 					}
 				}
 				Assert.Equal(new[] { "1On", "2On", "3On", "3Now_Position", "4Off", "5Off" }, steps);
@@ -236,26 +236,26 @@ namespace Zentenix.Tests.Jobs
 				var prefab = new GameObject("ui_root_eventgekitojapan");
 				prefab.AddComponent<UIRoot>();
 				const string Top = "Panel_Set_EventGekitoJapan_Top/Panel_EventGekitoJapan_Top/";
-				Jobs5.Ui(prefab, Top + "Header/Team_Power/Label_Power");
-				Jobs5.Ui(prefab, Top + "Header/Icon_Ticket/Label_Count");
+				Setup.Ui(prefab, Top + "Header/Team_Power/Label_Power");
+				Setup.Ui(prefab, Top + "Header/Icon_Ticket/Label_Count");
 				// The header's sprites and the qualification slots: the window looks paths up with FindChildPath, which
 				// answers a missing path with its nearest parent.
 				foreach (string sprite in new[] { "Header", "Header/Qualification", "Header/Qualification/Text" })
 				{
-					Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/" + sprite).AddComponent<UISprite>();
+					Setup.Ui(prefab, Top + "EventGekitoJapan_Top/" + sprite).AddComponent<UISprite>();
 				}
-				Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/Panel_Bonus_Count/Panel");
+				Setup.Ui(prefab, Top + "EventGekitoJapan_Top/Panel_Bonus_Count/Panel");
 				foreach (string path in new[] { "Enemy_Team/Enemy_On/Label_Power", "Enemy_Team/Enemy_Off", "VictoryRoad", "Header/Button_Order" })
 				{
-					Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/" + path);
+					Setup.Ui(prefab, Top + "EventGekitoJapan_Top/" + path);
 				}
-				Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Team_Logo").AddComponent<UITexture>();
+				Setup.Ui(prefab, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Team_Logo").AddComponent<UITexture>();
 				// The opponent's (team 4) logo, which the top loads before it opens.
 				var logo = new Texture2D(1, 1) { name = "12TeamLogo_Buffaloes" };
 				game.Server.SetAsset("operation/12teamlogo/12teamlogo_buffaloes", AssetBundle.Build(logo));
 				foreach (string level in new[] { "Beginner", "Medium", "High" })
 				{
-					Jobs5.Ui(prefab, Top + "EventGekitoJapan_Top/Qualification/" + level);
+					Setup.Ui(prefab, Top + "EventGekitoJapan_Top/Qualification/" + level);
 				}
 				foreach (var bundle in new[] { prefab, new GameObject("label_item_name"), new GameObject("ranking_list") })
 				{
@@ -276,14 +276,14 @@ namespace Zentenix.Tests.Jobs
 
 				var root = worker.GetSceneManager().SceneRoot;
 				Assert.True(game.Run(() => worker.GetSceneManager().GetWindow(GekitoJapanSceneManager.WindowType.Top).Visible));
-				Assert.Equal("43210", Jobs5.Text(root, Top + "Header/Team_Power/Label_Power"));
-				Assert.Equal("x8", Jobs5.Text(root, Top + "Header/Icon_Ticket/Label_Count"));
-				Assert.Equal(new Color32(red, green, blue, 255), (Color32)Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Header").GetComponent<UISprite>().color);
-				Assert.Equal(status == 2, Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On").activeSelf);
-				Assert.Equal(status != 2, Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_Off").activeSelf);
-				if (status == 2) Assert.Equal("300", Jobs5.Text(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Label_Power"));
-				if (status == 2) Assert.Equal(logo.name, Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Team_Logo").GetComponent<UITexture>().mainTexture.name);
-				Assert.Equal(status == 2, Jobs5.Ui(root, Top + "EventGekitoJapan_Top/Header/Button_Order").GetComponent<UIButton>().isEnabled);
+				Assert.Equal("43210", Setup.Text(root, Top + "Header/Team_Power/Label_Power"));
+				Assert.Equal("x8", Setup.Text(root, Top + "Header/Icon_Ticket/Label_Count"));
+				Assert.Equal(new Color32(red, green, blue, 255), (Color32)Setup.Ui(root, Top + "EventGekitoJapan_Top/Header").GetComponent<UISprite>().color);
+				Assert.Equal(status == 2, Setup.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On").activeSelf);
+				Assert.Equal(status != 2, Setup.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_Off").activeSelf);
+				if (status == 2) Assert.Equal("300", Setup.Text(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Label_Power"));
+				if (status == 2) Assert.Equal(logo.name, Setup.Ui(root, Top + "EventGekitoJapan_Top/Enemy_Team/Enemy_On/Team_Logo").GetComponent<UITexture>().mainTexture.name);
+				Assert.Equal(status == 2, Setup.Ui(root, Top + "EventGekitoJapan_Top/Header/Button_Order").GetComponent<UIButton>().isEnabled);
 			}
 		}
 	}
@@ -309,12 +309,12 @@ namespace Zentenix.Tests.Jobs
 				// The buttons the top window wires up without a check.
 				foreach (string path in "Top/Header/Button_EventDetail,Top/Battle_On/Button_Battle,Select/Footer/Button_Back,Top/Footer/Button_Back,Top/Banner/Button_Shop,Select/Aurora_Vision/Button_BBS,Select/Aurora_Vision/Button_Log,Top/Order/Button_Order,Top/Ranking/Button_Ranking,Top/Ranking/Button_Reward,Top/Banner/Button_Quest,Select/Footer/Button_Boost,Select/Footer/Button_Yell,Select/Footer/Button_Organization,Score/Footer/Button_Back,Score/Footer/Button_Score,Score/Footer/Button_View,Select/Button_Reload,Top/Header/GP/Button_Plus,Select/GP/Button_Plus".Split(','))
 				{
-					Jobs5.Ui(prefab, Battle + path);
+					Setup.Ui(prefab, Battle + path);
 				}
 				// The debug tween buttons, hidden in the prefab.
-				Jobs5.Ui(prefab, "Panel_Set_Battle/Control/Button_Top_Open");
-				Jobs5.Ui(prefab, "Panel_Set_Battle/Control").SetActive(false);
-				Jobs5.Ui(prefab, Battle + "Select/Toggle_Auto_Update").AddComponent<UIToggle>();
+				Setup.Ui(prefab, "Panel_Set_Battle/Control/Button_Top_Open");
+				Setup.Ui(prefab, "Panel_Set_Battle/Control").SetActive(false);
+				Setup.Ui(prefab, Battle + "Select/Toggle_Auto_Update").AddComponent<UIToggle>();
 				// The labels and objects the top's setup fills or switches.
 				foreach (string path in ("Event/Combo/Label_Combo_Count,Event/Combo/Label_Effect,Event/Combo/Label_Effect_Max,Top/Header/Label_Term,Top/Battle_On,Top/Battle_Off/End/Label,"
 					+ "Top/Battle_Off/Cost_Over,Top/Battle_Off/Totaling,Top/Header/GP/Label_GP_Numerator,Top/Header/GP/Label_GP_Denominator,Top/Header/GP/Label_Time,Select/GP/Label_GP_Numerator,"
@@ -323,17 +323,17 @@ namespace Zentenix.Tests.Jobs
 					+ "Top/Order/Label_Effect_Ability,Top/Order/Label_Effect_Point,Top/Ranking/Label_Time,Top/Ranking/Label_Ranking_Personal,Top/Ranking/Label_Point_Personal,"
 					+ "Top/Ranking/Label_Ranking_Guild,Top/Ranking/Label_Point_Guild,BG/Header/Label_Point_Individual,BG/Header/Label_Point_Guild,Top/Banner/Banner_Reward").Split(','))
 				{
-					Jobs5.Ui(prefab, Battle + path);
+					Setup.Ui(prefab, Battle + path);
 				}
 				foreach (string path in new[] { "Top/Order/Team_Logo", "Top/Banner/Button_Shop/Banner_Shop", "Top/Banner/Button_Quest/Banner_Quest" })
 				{
-					Jobs5.Ui(prefab, Battle + path).AddComponent<UITexture>();
+					Setup.Ui(prefab, Battle + path).AddComponent<UITexture>();
 				}
 				new GameObject("BannerManager").AddComponent<BannerManager>();
 				TutorialJob.Logos();
 				foreach (string list in new[] { "Own", "Enemy" })
 				{
-					Jobs5.Ui(prefab, Battle + "Select/Team_List_" + list + "_Guild/Scroll View").AddComponent<UIScrollView>();
+					Setup.Ui(prefab, Battle + "Select/Team_List_" + list + "_Guild/Scroll View").AddComponent<UIScrollView>();
 				}
 				game.Server.SetAsset("operation/eventallstars/" + prefab.name, AssetBundle.Build(prefab));
 				foreach (string name in new[] { EventAllStarsSceneManager.m_ownGuildTeamListPrefabName, EventAllStarsSceneManager.m_enemyGuildTeamListPrefabName, EventAllStarsSceneManager.m_logListPrefabName,
@@ -349,15 +349,15 @@ namespace Zentenix.Tests.Jobs
 				// The guild score's tally time, which the ranking splits without a check.
 				game.Server.SetAnswer("GetGvgGuildScore", new GetGvgGuildScore.Response { status = 0, rank = 3, point = 1200, lastUpdateAt = "2031/04/01 12:34:56" });
 				var scene = EventAllStarsSceneManager.CreateSceneManager(null);
-				Jobs5.UISystem.AddUIScene(scene);
+				Setup.UISystem.AddUIScene(scene);
 				scene.onInitialized += (s, a) => scene.Start();
 
 				Assert.True(game.Run(() => scene.GetWindow(EventAllStarsSceneManager.WindowType.Top) != null && scene.GetWindow(EventAllStarsSceneManager.WindowType.Top).Visible), string.Join(",", game.Server.ReceivedNames()));
 				Assert.Equal(41L, game.Server.Received("GetGvgOwnGuildInfo")[0]["eventId"]);
 				Assert.Empty(game.Server.Received("GetGvgGameResult"));
-				Assert.Equal("From 2031/04/01 10:00:00", Jobs5.Text(scene.SceneRoot, Battle + "Top/Battle_Off/End/Label"));
-				Assert.False(Jobs5.Ui(scene.SceneRoot, Battle + "Top/Battle_On").activeSelf);
-				Assert.True(Jobs5.Ui(scene.SceneRoot, Battle + "Top/Order/Button_Order").GetComponent<UIButton>().isEnabled);
+				Assert.Equal("From 2031/04/01 10:00:00", Setup.Text(scene.SceneRoot, Battle + "Top/Battle_Off/End/Label"));
+				Assert.False(Setup.Ui(scene.SceneRoot, Battle + "Top/Battle_On").activeSelf);
+				Assert.True(Setup.Ui(scene.SceneRoot, Battle + "Top/Order/Button_Order").GetComponent<UIButton>().isEnabled);
 			}
 		}
 	}
@@ -374,10 +374,10 @@ namespace Zentenix.Tests.Jobs
 				+ "Coach_Area/Coach_Off/Button_Start_Fielder,Coach_Area/Coach_Off/Button_Start_Pitcher,Coach_Area/Coach_On/Set_Check_Bundle/Button_Check,"
 				+ "Coach_Area/Coach_Off/Set_Check_Bundle/Button_Check").Split(','))
 			{
-				Jobs5.Ui(root, Top + path);
+				Setup.Ui(root, Top + path);
 			}
 			var scene = new TrainingCampSceneManager(root);
-			Jobs5.UISystem.AddUIScene(scene);
+			Setup.UISystem.AddUIScene(scene);
 			return scene;
 		}
 
@@ -425,19 +425,19 @@ namespace Zentenix.Tests.Jobs
 				const string Exp = "Panel_Set_Exp_Allocation/Panel_Exp_Allocation/";
 				foreach (string path in new[] { "Button_Cancel", "Button_Decide", "Big_Card_Containa", "Parameter_Up/Caption_Fielder", "Parameter_Up/Caption_Pitcher" })
 				{
-					Jobs5.Ui(root, Exp + path);
+					Setup.Ui(root, Exp + path);
 				}
 				// The six ability rows, which the window wires up without a check.
 				for (int i = 1; i <= 6; i++)
 				{
-					var row = Jobs5.Ui(root, Exp + "Parameter_Up/Parameter_" + i);
+					var row = Setup.Ui(root, Exp + "Parameter_Up/Parameter_" + i);
 					foreach (string sprite in new[] { "Rank", "Parameter_Gauge/Gauge_Norml", "Parameter_Gauge/Gauge_Training" })
 					{
-						Jobs5.Ui(row, sprite).AddComponent<UISprite>();
+						Setup.Ui(row, sprite).AddComponent<UISprite>();
 					}
 					Prefab.Add<UIButtonRepeat>(row, "Button_Up");
 					Prefab.Add<UIButtonRepeat>(row, "Button_Down");
-					Jobs5.Ui(root, Exp + "Parameter_Up_Effect/Effect_" + i);
+					Setup.Ui(root, Exp + "Parameter_Up_Effect/Effect_" + i);
 				}
 				var scene = Scene(root);
 				game.Server.SetAnswer("GetTrainingCampParameterUpInfo", new GetTrainingCampParameterUpInfo.Response { status = 3302 });

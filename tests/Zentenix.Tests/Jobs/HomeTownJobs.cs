@@ -53,15 +53,15 @@ namespace Zentenix.Tests.Jobs
 			town.Prefabs = new TownDrawSceneWorker.PrefabCollection();
 			town.Prefabs.Building = Prefab.Add<DrawnBuilding>(assets, "Building").gameObject;
 			town.Prefabs.Building.AddComponent<UIWidget>();
-			Jobs5.Ui(town.Prefabs.Building, "BuildingPrefab");
+			Setup.Ui(town.Prefabs.Building, "BuildingPrefab");
 			town.Prefabs.Path = Prefab.Add<DrawnPath>(assets, "Path").gameObject;
 			Prefab.Add<UISprite>(town.Prefabs.Path, "PathSprite");
 			// The road sprites, named by the number of the road pattern they draw.
 			town.Prefabs.PathAll = new GameObject("PathAll");
 			for (int i = 1; i <= 45; i++) Prefab.Add<UISprite>(town.Prefabs.PathAll, "road_" + i).spriteName = "road_" + i;
 			town.Prefabs.Gimmick = Prefab.Add<DrawnGimmick>(assets, "Gimmick").gameObject;
-			town.Prefabs.BuildIcon = Jobs5.Ui(assets, "BuildIcon");
-			Jobs5.Ui(town.Prefabs.BuildIcon, "Icon_Construction/Time_BG/Label_Time");
+			town.Prefabs.BuildIcon = Setup.Ui(assets, "BuildIcon");
+			Setup.Ui(town.Prefabs.BuildIcon, "Icon_Construction/Time_BG/Label_Time");
 			town.InformationIcon = Prefab.Add<TownInformationIcon>(assets, "InformationIcon").gameObject;
 			town.movePath = Prefab.Add<DrawnPath>(go, "movePath").gameObject;
 			town.removePath = Prefab.Add<DrawnPath>(go, "removePath").gameObject;
@@ -97,16 +97,16 @@ namespace Zentenix.Tests.Jobs
 			Jobs12.Widgets(worker.zoomControl);
 			mini = Prefab.Add<InstitutionMiniPanel>(worker.Root.gameObject, "Panel_MiniInfo");
 			mini.gameObject.AddComponent<TweenPosition>();
-			foreach (string name in new[] { "Label_Allstar_Count", "Label_Allstar_Possessions", "Icon_1", "Icon_2" }) Jobs5.Ui(mini.gameObject, name);
+			foreach (string name in new[] { "Label_Allstar_Count", "Label_Allstar_Possessions", "Icon_1", "Icon_2" }) Setup.Ui(mini.gameObject, name);
 			Jobs12.Widgets(mini);
 			menu = Prefab.Add<HomeTownUISetMenuPanel>(worker.Root.gameObject, "Panel_SetMenu");
 			Jobs12.Widgets(menu);
 			bar = Prefab.Add<HomeTownUIMenuPanel>(worker.Root.gameObject, "Panel_Menu");
 			bar.gameObject.AddComponent<UIPanel>();
 			Jobs12.Widgets(bar);
-			Jobs5.Ui(bar.Buttons.FollowTown.gameObject, "Invitation_Icon");
+			Setup.Ui(bar.Buttons.FollowTown.gameObject, "Invitation_Icon");
 			levelUp = Prefab.Add<InstitutionLevelUpPanel>(worker.Root.gameObject, "Panel_LevelUp");
-			foreach (string name in new[] { "Label_Allstar_Count", "Label_Allstar_Possessions", "Label_Time", "Icon_Allstar" }) Jobs5.Ui(levelUp.gameObject, name);
+			foreach (string name in new[] { "Label_Allstar_Count", "Label_Allstar_Possessions", "Label_Time", "Icon_Allstar" }) Setup.Ui(levelUp.gameObject, name);
 			Jobs12.Widgets(levelUp);
 			list = Prefab.Add<InstitutionFinishedListPanel>(worker.Root.gameObject, "Panel_FinishedList");
 			var assets = new GameObject("Assets");
@@ -154,16 +154,16 @@ namespace Zentenix.Tests.Jobs
 			var shop = new TownInstitutionSpec { InstitutionId = 3001, CompanyId = 41, CompanyName = "Corner shop", Level = 1, Model = "ht_shop", Length = 2, Width = 2 };
 			var bank = new TownInstitutionSpec { InstitutionId = 3002, CompanyId = 42, CompanyName = "Bank", Level = 1, Model = "ht_bank", Length = 3, Width = 2 };
 			var bakery = new TownInstitutionSpec { InstitutionId = 3003, CompanyId = 43, CompanyName = "Bakery", Level = 1, Model = "ht_bakery", Length = 3, Width = 1 };
-			Jobs5.Master("capitalizedBuildingSpec", new List<TownInstitutionSpec> { shop, bank, bakery });
-			Jobs5.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec> { { 3001, shop }, { 3002, bank }, { 3003, bakery } });
-			Jobs5.Master("capitalizedCompanySpecLevelTable", new MultipleDictionary<int, int, TownInstitutionSpec> { [41, 1] = shop, [42, 1] = bank, [43, 1] = bakery });
-			Jobs5.Master("townInstitutionCompatibilitySpec", new List<TownInstitutionCompatibilitySpec>());
-			Jobs5.Master("flightObjectSpec", new List<FlightObjectSpec>());
-			Jobs5.Master("monumentInfoSpec", new List<MonumentInfoSpec>());
-			Jobs5.Master("firstSecretaryDescriptionSpecDic", new Dictionary<int, FirstSecretaryDescriptionSpec>());
+			Setup.Master("capitalizedBuildingSpec", new List<TownInstitutionSpec> { shop, bank, bakery });
+			Setup.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec> { { 3001, shop }, { 3002, bank }, { 3003, bakery } });
+			Setup.Master("capitalizedCompanySpecLevelTable", new MultipleDictionary<int, int, TownInstitutionSpec> { [41, 1] = shop, [42, 1] = bank, [43, 1] = bakery });
+			Setup.Master("townInstitutionCompatibilitySpec", new List<TownInstitutionCompatibilitySpec>());
+			Setup.Master("flightObjectSpec", new List<FlightObjectSpec>());
+			Setup.Master("monumentInfoSpec", new List<MonumentInfoSpec>());
+			Setup.Master("firstSecretaryDescriptionSpecDic", new Dictionary<int, FirstSecretaryDescriptionSpec>());
 			var level = new OwnerLevelSpec { Level = 1, Exp = 0 };
-			Jobs5.Master("ownerLevelSpec", new List<OwnerLevelSpec> { level });
-			Jobs5.Master("ownerLevelSpecDic", new Dictionary<int, OwnerLevelSpec> { { 1, level } });
+			Setup.Master("ownerLevelSpec", new List<OwnerLevelSpec> { level });
+			Setup.Master("ownerLevelSpecDic", new Dictionary<int, OwnerLevelSpec> { { 1, level } });
 			TutorialJob.Logos();
 			// The facilities' models, in the facility bundle (their sprites on the town's atlas).
 			var models = new List<UnityEngine.Object>();
@@ -452,7 +452,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Core();
-				Jobs5.Master("buildCompletePriceSpec", new List<BuildCompletePriceSpec>
+				Setup.Master("buildCompletePriceSpec", new List<BuildCompletePriceSpec>
 				{
 					new BuildCompletePriceSpec { BaseSecond = 0, Price = 0 },
 					new BuildCompletePriceSpec { BaseSecond = 3600, Price = 10 },

@@ -29,24 +29,24 @@ namespace Zentenix.Tests.Jobs
 			Menu.Window(root, "Panel_Set_PennantMedal_Confirmation", "Panel_PennantMedal_Confirmation");
 			foreach (string path in new[] { "Header/Medal/Label_Title", "Header/SPSoul/Label_Title", "Label_Term", "Button_Platinum_Member", "Button_Close", "Button_Web" })
 			{
-				Jobs5.Ui(root, List + path);
+				Setup.Ui(root, List + path);
 			}
-			Jobs5.Ui(root, "Panel_Set_PennantMedal/Scroll View").AddComponent<UIScrollView>();
-			Jobs5.Ui(root, "Panel_Set_PennantMedal_Confirmation/Item").AddComponent<UISprite>();
+			Setup.Ui(root, "Panel_Set_PennantMedal/Scroll View").AddComponent<UIScrollView>();
+			Setup.Ui(root, "Panel_Set_PennantMedal_Confirmation/Item").AddComponent<UISprite>();
 			foreach (string path in new[] { "Icon_Medal", "Icon_SPSoul", "Icon_Medal1", "Icon_SPSoul2" })
 			{
-				Jobs5.Ui(root, "Panel_Set_PennantMedal_Confirmation/" + path);
+				Setup.Ui(root, "Panel_Set_PennantMedal_Confirmation/" + path);
 			}
 			foreach (string path in new[] { "Label_Item_Name", "Label_Medal", "Label_Confirm_1", "Label_Confirm_2", "Header/Label_Title", "Set_Num_Select/Label_Count", "Label_Medal_Num", "Button_OK", "Button_Cancel", "Set_Num_Select/Button_Num_Select" })
 			{
-				Jobs5.Ui(root, Trade + path);
+				Setup.Ui(root, Trade + path);
 			}
 			var row = new GameObject(PennantMedalSceneManager.pennantMedalListItemPrefabName);
 			row.AddComponent<UIButton>();
-			Jobs5.Ui(row, "Item").AddComponent<UISprite>();
+			Setup.Ui(row, "Item").AddComponent<UISprite>();
 			foreach (string path in new[] { "Recommend", "Icon_Medal", "Icon_SPSoul", "Text_BG_2", "Label_Term", "Label_Own_Count", "Label_Item_Name", "Label_Set_Caption", "Label_Medal", "Sold_Out/Label_Arrive" })
 			{
-				Jobs5.Ui(row, path);
+				Setup.Ui(row, path);
 			}
 			game.Server.SetAsset("operation/pennantmedal/" + root.name, AssetBundle.Build(root));
 			game.Server.SetAsset("operation/pennantmedal/" + row.name, AssetBundle.Build(row));
@@ -62,7 +62,7 @@ namespace Zentenix.Tests.Jobs
 		static PennantMedalSceneManager Open(Game game)
 		{
 			var scene = PennantMedalSceneManager.CreateSceneManager(null);
-			Jobs5.UISystem.AddUIScene(scene);
+			Setup.UISystem.AddUIScene(scene);
 			Assert.True(game.Run(() => scene.GetWindow(PennantMedalSceneManager.WindowType.Top) != null && scene.GetWindow(PennantMedalSceneManager.WindowType.Top).Visible), string.Join(",", game.Server.ReceivedNames()));
 			return scene;
 		}
@@ -70,7 +70,7 @@ namespace Zentenix.Tests.Jobs
 		static List<PennantMedalItemWindow> Rows(PennantMedalSceneManager scene)
 		{
 			var rows = new List<PennantMedalItemWindow>();
-			foreach (Transform t in Jobs5.Ui(scene.SceneRoot, "Panel_Set_PennantMedal/Scroll View").transform)
+			foreach (Transform t in Setup.Ui(scene.SceneRoot, "Panel_Set_PennantMedal/Scroll View").transform)
 			{
 				rows.Add(t.GetComponent<PennantMedalItemWindow>());
 			}
@@ -83,11 +83,11 @@ namespace Zentenix.Tests.Jobs
 			var root = new GameObject(SystemDrumrollDialogManager.prefabName);
 			Menu.Window(root, "Panel_Set_Drumroll_Window", "Panel_Drumroll_Window");
 			const string Wheel = "Panel_Set_Drumroll_Window/Panel_Drumroll_Window/";
-			Jobs5.Ui(root, Wheel + "Button_Decide");
-			Jobs5.Ui(root, Wheel + "Button_Cancel");
-			Jobs5.Ui(root, Wheel + "Window/Header").AddComponent<UISprite>();
-			Jobs5.Ui(root, Wheel + "Label_Text");
-			var area = Jobs5.Ui(root, Wheel + "Panel_Text_Area_1");
+			Setup.Ui(root, Wheel + "Button_Decide");
+			Setup.Ui(root, Wheel + "Button_Cancel");
+			Setup.Ui(root, Wheel + "Window/Header").AddComponent<UISprite>();
+			Setup.Ui(root, Wheel + "Label_Text");
+			var area = Setup.Ui(root, Wheel + "Panel_Text_Area_1");
 			area.AddComponent<UIPanel>();
 			area.AddComponent<UIScrollView>();
 			area.AddComponent<UICenterOnChild>();
@@ -96,10 +96,10 @@ namespace Zentenix.Tests.Jobs
 
 		static List<string> WheelRows()
 		{
-			var scene = Jobs5.UISystem.GetUIScene<SystemDrumrollDialogManager>();
+			var scene = Setup.UISystem.GetUIScene<SystemDrumrollDialogManager>();
 			var rows = new List<string>();
 			if (scene == null || scene.SceneRoot == null) return rows;
-			foreach (Transform t in Jobs5.Ui(scene.SceneRoot, "Panel_Set_Drumroll_Window/Panel_Drumroll_Window/Panel_Text_Area_1").transform)
+			foreach (Transform t in Setup.Ui(scene.SceneRoot, "Panel_Set_Drumroll_Window/Panel_Drumroll_Window/Panel_Text_Area_1").transform)
 			{
 				rows.Add(t.GetComponent<UILabel>().text);
 			}
@@ -136,9 +136,9 @@ namespace Zentenix.Tests.Jobs
 				game.BootToTop();
 				var scene = OpenTrade(game, medals, Prize(7, 1, (int)CommonDefine.PresentType.Soul, 10, stock, 250));
 
-				Assert.Equal(offered > 0, Jobs5.Ui(scene.SceneRoot, Trade + "Button_OK").GetComponent<UIButton>().isEnabled);
-				Assert.Equal(offered > 0 ? Color.white : Color.red, Jobs5.Ui(scene.SceneRoot, Trade + "Label_Confirm_2").GetComponent<UILabel>().color);
-				var picker = Jobs5.Ui(scene.SceneRoot, Trade + "Set_Num_Select/Button_Num_Select").GetComponent<UIButton>();
+				Assert.Equal(offered > 0, Setup.Ui(scene.SceneRoot, Trade + "Button_OK").GetComponent<UIButton>().isEnabled);
+				Assert.Equal(offered > 0 ? Color.white : Color.red, Setup.Ui(scene.SceneRoot, Trade + "Label_Confirm_2").GetComponent<UILabel>().color);
+				var picker = Setup.Ui(scene.SceneRoot, Trade + "Set_Num_Select/Button_Num_Select").GetComponent<UIButton>();
 				Assert.Equal(offered > 1, picker.isEnabled);
 				if (offered > 1)
 				{
@@ -165,24 +165,24 @@ namespace Zentenix.Tests.Jobs
 				model.pointInfo.baseballsoul = 1000;
 				game.Server.SetAnswer("ExchangePennantMedalPrize", new ExchangePennantMedalPrize.Response { status = 0, medalNum = 5, exchangeableNum = 3, players = new List<HitPlayerInfo>() });
 				var scene = OpenTrade(game, 25, Prize(7, 1, (int)CommonDefine.PresentType.Soul, 10, 5, 250));
-				Jobs5.Ui(scene.SceneRoot, Trade + "Set_Num_Select/Button_Num_Select").SendMessage("OnClick");
+				Setup.Ui(scene.SceneRoot, Trade + "Set_Num_Select/Button_Num_Select").SendMessage("OnClick");
 				Assert.True(game.Run(() => WheelRows().Count == 2));
-				var wheel = Jobs5.UISystem.GetUIScene<SystemDrumrollDialogManager>().SceneRoot;
+				var wheel = Setup.UISystem.GetUIScene<SystemDrumrollDialogManager>().SceneRoot;
 				const string Wheel = "Panel_Set_Drumroll_Window/Panel_Drumroll_Window/";
 				game.Run(() => false, 0.5);
 				// The user turns the wheel to "2" and decides.
-				Jobs5.Ui(wheel, Wheel + "Panel_Text_Area_1").GetComponent<UICenterOnChild>().CenterOn(Jobs5.Ui(wheel, Wheel + "Panel_Text_Area_1").transform.GetChild(1));
-				Jobs5.Ui(wheel, Wheel + "Button_Decide").SendMessage("OnClick");
-				Assert.True(game.Run(() => Jobs5.UISystem.GetUIScene<SystemDrumrollDialogManager>() == null));
+				Setup.Ui(wheel, Wheel + "Panel_Text_Area_1").GetComponent<UICenterOnChild>().CenterOn(Setup.Ui(wheel, Wheel + "Panel_Text_Area_1").transform.GetChild(1));
+				Setup.Ui(wheel, Wheel + "Button_Decide").SendMessage("OnClick");
+				Assert.True(game.Run(() => Setup.UISystem.GetUIScene<SystemDrumrollDialogManager>() == null));
 				game.Run(() => false, 0.3);
 
-				Jobs5.Ui(scene.SceneRoot, Trade + "Button_OK").SendMessage("OnClick");
+				Setup.Ui(scene.SceneRoot, Trade + "Button_OK").SendMessage("OnClick");
 				Assert.True(game.Run(() => Prefab.OpenDialog() != null), string.Join(",", game.Server.ReceivedNames()));
 				var request = game.Server.Received("ExchangePennantMedalPrize")[0];
 				Assert.Equal(7L, Convert.ToInt64(request["prizeId"]));
 				Assert.Equal((long)CommonDefine.PresentType.Soul, Convert.ToInt64(request["prizeType"]));
 				Assert.Equal(2L, Convert.ToInt64(request["exchangeNum"]));
-				Assert.Equal("prize 7 x250", Jobs5.Text(scene.SceneRoot, Trade + "Label_Item_Name"));
+				Assert.Equal("prize 7 x250", Setup.Text(scene.SceneRoot, Trade + "Label_Item_Name"));
 				game.Run(() => false, 0.3);
 				Prefab.OpenDialog().Buttons.OneRed.SendMessage("OnClick");
 
@@ -213,9 +213,9 @@ namespace Zentenix.Tests.Jobs
 				var rows = Rows(scene);
 
 				// a name is filled with the prize's count
-				Assert.Equal(new[] { "prize 3 x1", "prize 1 x1", "prize 4 x150", "prize 2 x1" }, rows.Select(r => Jobs5.Text(r.gameObject, "Label_Item_Name")));
-				Assert.Equal(new[] { true, false, false, false }, rows.Select(r => Jobs5.Ui(r.gameObject, "Recommend").activeSelf));
-				Assert.Equal(new[] { false, false, false, true }, rows.Select(r => Jobs5.Ui(r.gameObject, "Sold_Out").activeSelf));
+				Assert.Equal(new[] { "prize 3 x1", "prize 1 x1", "prize 4 x150", "prize 2 x1" }, rows.Select(r => Setup.Text(r.gameObject, "Label_Item_Name")));
+				Assert.Equal(new[] { true, false, false, false }, rows.Select(r => Setup.Ui(r.gameObject, "Recommend").activeSelf));
+				Assert.Equal(new[] { false, false, false, true }, rows.Select(r => Setup.Ui(r.gameObject, "Sold_Out").activeSelf));
 				rows[3].GetComponent<UIButton>().SendMessage("OnClick");
 				game.Run(() => false, 0.5);
 				Assert.False(scene.GetWindow(PennantMedalSceneManager.WindowType.Trade).Visible);
@@ -239,7 +239,7 @@ namespace Zentenix.Tests.Jobs
 				var scene = OpenTrade(game, 25, Prize(7, 1, (int)CommonDefine.PresentType.Soul, 10, 5, 250));
 				var trade = scene.GetWindow(PennantMedalSceneManager.WindowType.Trade);
 				game.Run(() => false, 0.3);
-				Jobs5.Ui(scene.SceneRoot, Trade + "Button_OK").SendMessage("OnClick");
+				Setup.Ui(scene.SceneRoot, Trade + "Button_OK").SendMessage("OnClick");
 				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				var dialog = Prefab.OpenDialog();
 				game.Run(() => false, 0.3);
@@ -282,19 +282,19 @@ namespace Zentenix.Tests.Jobs
 				"ContractFree/Sidebar/Soul/Label_Count", "ContractFree/Sidebar/SPSoul/Label_Count",
 				"Sidebar_Right/Toggle_Player_Batter", "Sidebar_Right/Toggle_Player_Pitcher", "Sidebar_Right/Toggle_Player_Manager" })
 			{
-				Jobs5.Ui(root, Top + path);
+				Setup.Ui(root, Top + path);
 			}
 			foreach (string path in new[] { "Button_Decide", "Drop_Area/Label_Explanation", "Drop_Area/Scroll Bar", "Label_Count_Hiden", "Label_Count_Soul", "Label_Count_SPSoul" })
 			{
-				Jobs5.Ui(root, Drop + path);
+				Setup.Ui(root, Drop + path);
 			}
-			Jobs5.Ui(root, Drop + "Drop_Area/Scroll View").AddComponent<UIScrollView>();
+			Setup.Ui(root, Drop + "Drop_Area/Scroll View").AddComponent<UIScrollView>();
 			foreach (string path in new[] { "Explanation_1/Button_OK", "Explanation_1/Button_Cancel", "Explanation_2/Button_OK", "Explanation_2/Button_Cancel",
 				"Explanation_1/Scroll Bar", "Explanation_1/Label_Count_Hiden", "Explanation_1/Label_Count_Soul", "Explanation_1/Label_Count_SPSoul" })
 			{
-				Jobs5.Ui(root, Confirm + path);
+				Setup.Ui(root, Confirm + path);
 			}
-			Jobs5.Ui(root, Confirm + "Explanation_1/Scroll View").AddComponent<UIScrollView>();
+			Setup.Ui(root, Confirm + "Explanation_1/Scroll View").AddComponent<UIScrollView>();
 
 			var row = new GameObject("ContractFreePlayerListItem");
 			var item = row.AddComponent<ContractFreePlayerListItem>();
@@ -305,28 +305,28 @@ namespace Zentenix.Tests.Jobs
 				parameters.ValueLabels.Add(Prefab.Add<UILabel>(parameters.gameObject, "Value" + i));
 			}
 			item.Widgets = new SelectPlayerListItem.WidgetCollection { MiniCard = MiniCard(row, "MiniCard"), ParameterDrawer = parameters };
-			var players = Jobs5.Ui(root, Top + "Sidebar_Right/Panel_Player_List").AddComponent<SelectPlayerListPanel>();
+			var players = Setup.Ui(root, Top + "Sidebar_Right/Panel_Player_List").AddComponent<SelectPlayerListPanel>();
 			players.Type = SelectPlayerListPanel.ListType.ContractFree;
-			players.ScrollView = Jobs5.Ui(root, Top + "Sidebar_Right/Panel_Player_List/List_Player/Scroll_View").AddComponent<UIScrollViewCustom>();
+			players.ScrollView = Setup.Ui(root, Top + "Sidebar_Right/Panel_Player_List/List_Player/Scroll_View").AddComponent<UIScrollViewCustom>();
 			players.ListItemPrefab = row;
-			var managers = Jobs5.Ui(root, Top + "Sidebar_Right/Panel_Manager_List").AddComponent<ManagerListPanel>();
-			managers.ScrollView = Jobs5.Ui(root, Top + "Sidebar_Right/Panel_Manager_List/List_Manager/Scroll_View").AddComponent<UIScrollViewCustom>();
+			var managers = Setup.Ui(root, Top + "Sidebar_Right/Panel_Manager_List").AddComponent<ManagerListPanel>();
+			managers.ScrollView = Setup.Ui(root, Top + "Sidebar_Right/Panel_Manager_List/List_Manager/Scroll_View").AddComponent<UIScrollViewCustom>();
 
 			var card = MiniCard(new GameObject("holder"), "MiniCard").gameObject;
 			var selected = new GameObject("contractfreelist");
 			var selectItem = selected.AddComponent<ContractFreeSelectItem>();
-			selectItem.MiniCardRoot = Jobs5.Ui(selected, "MiniCardRoot");
+			selectItem.MiniCardRoot = Setup.Ui(selected, "MiniCardRoot");
 			selectItem.MiniCard = card;
 			selectItem.CancelButton = Prefab.Add<UIButtonCustom>(selected, "Button_Cancel");
 			foreach (string label in new[] { "Label_Count_Soul", "Label_Count_Hiden", "Label_Count_SPSoul" })
 			{
-				Jobs5.Ui(selected, label);
+				Setup.Ui(selected, label);
 			}
 			var dialogRow = new GameObject("mini_card_list");
 			MiniCard(dialogRow, "MiniCard");
 			foreach (string label in new[] { "Label_Count_Soul", "Label_Count_Hiden", "Label_Count_SPSoul" })
 			{
-				Jobs5.Ui(dialogRow, label);
+				Setup.Ui(dialogRow, label);
 			}
 			var eventPlayer = new GameObject("eventplayer");
 			Prefab.Add<SimpleEventPlayer>(eventPlayer, "SimpleEventPlayer");
@@ -360,7 +360,7 @@ namespace Zentenix.Tests.Jobs
 			{
 				specs[f.cardId] = new PlayerSpec { CardId = f.cardId };
 			}
-			Jobs5.Master("playerSpecDictionary", specs);
+			Setup.Master("playerSpecDictionary", specs);
 			// The ApplicationModel's rank table as the core scene holds it (set in the scene, not loaded).
 			var ranks = MonoBehaviourSingleton<ApplicationModel>.Instance.GetPlayerParamBasicRankSpecSelector();
 			ranks.Add(0, new PlayerParamBasicRankSpec { Rank = 3 });
@@ -418,17 +418,17 @@ namespace Zentenix.Tests.Jobs
 				var worker = SceneManager.FindWorker<ContractFreeSceneWorker>();
 
 				Tap(list, 502);
-				Assert.True(game.Run(() => Jobs5.Text(root, Drop + "Label_Count_Soul") == "30"), string.Join(",", game.Server.ReceivedNames()));
+				Assert.True(game.Run(() => Setup.Text(root, Drop + "Label_Count_Soul") == "30"), string.Join(",", game.Server.ReceivedNames()));
 				Assert.Equal(502L, Convert.ToInt64(game.Server.Received("GetFreeAgentPlayerInfo")[0]["playerId"]));
-				Assert.Equal("2", Jobs5.Text(root, Drop + "Label_Count_SPSoul"));
-				Assert.Equal("4", Jobs5.Text(root, Drop + "Label_Count_Hiden"));
+				Assert.Equal("2", Setup.Text(root, Drop + "Label_Count_SPSoul"));
+				Assert.Equal("4", Setup.Text(root, Drop + "Label_Count_Hiden"));
 
 				game.Run(() => false, 0.3);
-				Jobs5.Ui(root, Drop + "Button_Decide").SendMessage("OnClick");
+				Setup.Ui(root, Drop + "Button_Decide").SendMessage("OnClick");
 				game.Run(() => false, 0.3);
-				Jobs5.Ui(root, Confirm + "Explanation_1/Button_OK").SendMessage("OnClick");
+				Setup.Ui(root, Confirm + "Explanation_1/Button_OK").SendMessage("OnClick");
 				game.Run(() => false, 0.3);
-				Jobs5.Ui(root, Confirm + "Explanation_2/Button_OK").SendMessage("OnClick");
+				Setup.Ui(root, Confirm + "Explanation_2/Button_OK").SendMessage("OnClick");
 
 				Assert.True(game.Run(() => game.Server.Received("ExecuteFreeAgentList").Count == 1), string.Join(",", game.Server.ReceivedNames()));
 				var sent = (System.Collections.IList)game.Server.Received("ExecuteFreeAgentList")[0]["playerList"];
@@ -467,7 +467,7 @@ namespace Zentenix.Tests.Jobs
 				Tap(list, 602);
 				Assert.True(game.Run(() => !Shown(list).Contains(602L)));
 				Assert.Equal(new[] { 603L, 604L, 601L }, Shown(list));
-				Assert.Equal("30", Jobs5.Text(root, Drop + "Label_Count_Soul"));
+				Assert.Equal("30", Setup.Text(root, Drop + "Label_Count_Soul"));
 
 				game.Server.SetAnswer("GetFreeAgentPlayerInfo", Price((int)Zentenix.Define.ErrorCode.StatusCode.EContractFreeInFreePlayers, 80));
 				game.Run(() => false, 0.5);
@@ -475,7 +475,7 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
 				Assert.Equal(601L, Convert.ToInt64(game.Server.Received("GetFreeAgentPlayerInfo")[1]["playerId"]));
 				game.Run(() => false, 0.5);
-				Assert.Equal("30", Jobs5.Text(root, Drop + "Label_Count_Soul"));
+				Assert.Equal("30", Setup.Text(root, Drop + "Label_Count_Soul"));
 				Assert.Contains(601L, Shown(list));
 			}
 		}

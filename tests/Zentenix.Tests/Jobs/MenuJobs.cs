@@ -219,9 +219,9 @@ namespace Zentenix.Tests.Jobs
 				}
 				var worker = EventSceneJob.Player(game, operation, panels.ToArray());
 				var yp = new List<QuestPresentInfo> { new QuestPresentInfo { presentType = (int)CommonDefine.PresentType.YellPoint, presentCount = 500 } };
-				Jobs5.Master("questRookieSpecDic", new Dictionary<long, QuestRookieSpec> { { 7, new QuestRookieSpec { QuestId = 7, QuestTitle = "QUEST_7" } } });
+				Setup.Master("questRookieSpecDic", new Dictionary<long, QuestRookieSpec> { { 7, new QuestRookieSpec { QuestId = 7, QuestTitle = "QUEST_7" } } });
 				// The YP present's icon comes from the special-item master.
-				Jobs5.Master("specialItemInfoSpecDic", new Dictionary<int, SpecialItemInfoSpec>());
+				Setup.Master("specialItemInfoSpecDic", new Dictionary<int, SpecialItemInfoSpec>());
 				game.Server.SetAnswer("GetRookieQuest", new GetRookieQuest.Response { status = 0, rookieQuestInfo = new List<QuestInfo> { new QuestInfo { questId = 7, questLv = 1, clear = 1, presents = yp } } });
 				game.Server.SetAnswer("GetQuestAllClearInfo", new GetQuestAllClearInfo.Response { status = 0, presentInfo = yp });
 

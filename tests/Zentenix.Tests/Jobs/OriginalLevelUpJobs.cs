@@ -129,13 +129,13 @@ namespace Zentenix.Tests.Jobs
 				var worker = Jobs4.Open<OriginalSceneWorker>(game, ScenePattern.OriginalPlayer_New, w =>
 				{
 					// Master data of the asset step: the support centre's level 3 and the misc parameters.
-					Jobs5.Master("supportCenterLevelSpecDic", new Dictionary<int, SupportCenterLevelSpec> { { 3, new SupportCenterLevelSpec { Level = 3, OriginalPlayerTrainingCount = 2 } } });
+					Setup.Master("supportCenterLevelSpecDic", new Dictionary<int, SupportCenterLevelSpec> { { 3, new SupportCenterLevelSpec { Level = 3, OriginalPlayerTrainingCount = 2 } } });
 					var misc = new Dictionary<int, OriginalPlayerMiscParameterSpec>();
 					foreach (var m in new[] { new[] { 1, 5 }, new[] { 2, 1 }, new[] { 4, 3 }, new[] { 5, 300 }, new[] { 6, 1 }, new[] { 16, 3 }, new[] { 17, 10 }, new[] { 18, 4 } })
 					{
 						misc[m[0]] = new OriginalPlayerMiscParameterSpec { Type = m[0], Value = m[1] };
 					}
-					Jobs5.Master("originalPlayerMiscParameterSpecDic", misc);
+					Setup.Master("originalPlayerMiscParameterSpecDic", misc);
 					Bundles(game);
 					Scene(w);
 				});
@@ -175,7 +175,7 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("DebutOriginalPlayer", new DebutOriginalPlayer.Response { status = 9001 });
 				Menu.LogIn(game);
-				Jobs5.Master("originalPlayerMiscParameterSpecDic", new Dictionary<int, OriginalPlayerMiscParameterSpec> { { 37, new OriginalPlayerMiscParameterSpec { Type = 37, Value = 10 } } });
+				Setup.Master("originalPlayerMiscParameterSpecDic", new Dictionary<int, OriginalPlayerMiscParameterSpec> { { 37, new OriginalPlayerMiscParameterSpec { Type = 37, Value = 10 } } });
 				Prefab.DialogRoot();
 				var dialog = Jobs18.Panel<OriginalDebutConfirmationDialog>(new GameObject("UI Root").AddComponent<UIRoot>(), "Panel_Debut_Confirm", d =>
 				{
@@ -215,11 +215,11 @@ namespace Zentenix.Tests.Jobs
 			{
 				var support3 = new BaseballBuildingSpec { BuildingId = 203, Type = 2, Level = 3, BuildTime = 3600 };
 				var support4 = new BaseballBuildingSpec { BuildingId = 204, Type = 2, Level = 4, BuildTime = 5400 };
-				Jobs5.Master("baseballBuildingSpecDictionary", new Dictionary<int, BaseballBuildingSpec> { { 203, support3 }, { 204, support4 } });
+				Setup.Master("baseballBuildingSpecDictionary", new Dictionary<int, BaseballBuildingSpec> { { 203, support3 }, { 204, support4 } });
 				var table = new MultipleDictionary<int, int, BaseballBuildingSpec>();
 				table[2, 3] = support3;
 				table[2, 4] = support4;
-				Jobs5.Master("baseballBuildingSpecLevelTable", table);
+				Setup.Master("baseballBuildingSpecLevelTable", table);
 				log = Jobs3.Listen<LevelUpCue>(Cue.Stream.LevelUp);
 			}, null, 203, (Action)(() => cancels++), (Action)(() => levelUps++));
 		}

@@ -103,11 +103,11 @@ namespace Zentenix.Tests.Jobs
 		/// </summary>
 		static void Masters()
 		{
-			Jobs5.Master("hometownInfoSpec", new List<HometownInfoSpec>());
-			Jobs5.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>());
+			Setup.Master("hometownInfoSpec", new List<HometownInfoSpec>());
+			Setup.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>());
 			MonoBehaviourSingleton<ApplicationModel>.Instance.guildInfo = new GetGuildSummaryInfo.Response { guildId = 0 };
-			Jobs5.Master("exciteMatchNpcTeamSpecDic", new Dictionary<int, ExciteMatchNpcTeamSpec> { { 3, new ExciteMatchNpcTeamSpec { TeamName = "Mountain Hawks" } } });
-			Jobs5.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo>());
+			Setup.Master("exciteMatchNpcTeamSpecDic", new Dictionary<int, ExciteMatchNpcTeamSpec> { { 3, new ExciteMatchNpcTeamSpec { TeamName = "Mountain Hawks" } } });
+			Setup.Master("NPBSortingOrder", new List<Zentenix.Define.Player.TeamNo>());
 		}
 
 		/// <summary>The profile panel as its prefab holds it, on the given object.</summary>
@@ -116,11 +116,11 @@ namespace Zentenix.Tests.Jobs
 			var profile = profileGo.AddComponent<OwnerInformationOwnerPanel_Profile>();
 			foreach (var path in new[] { "Profile_1/Input_Owner_Name", "Profile_1/Input_Team_Name", "Profile_2/Comment/Input_Comment" })
 			{
-				Jobs5.Ui(profileGo, path).AddComponent<UIInput>();
+				Setup.Ui(profileGo, path).AddComponent<UIInput>();
 			}
-			Jobs5.Ui(profileGo, "Owner_Grade");
-			Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
-			Jobs5.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
+			Setup.Ui(profileGo, "Owner_Grade");
+			Setup.Ui(profileGo, "Profile_1/Owner_Guild/Labe_Guild_Name").AddComponent<UILabel>();
+			Setup.Ui(profileGo, "Profile_1/Owner_Guild/Team_Logo").AddComponent<UITexture>();
 			Prefab.Widgets(profile, "widgets", "disps", "sidePanel", "cautionWindow", "cancelWindow");
 			profile.disps.cameraModel.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
 			return profile;
@@ -229,7 +229,7 @@ namespace Zentenix.Tests.Jobs
 				Prefab.DialogRoot();
 				var player = new PlayerInfo { playerId = 4711, cardId = 1001, remaining = 5, isLeader = 0 };
 				// Master data of the asset step: the card's spec.
-				Jobs5.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001 } } });
+				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001 } } });
 				SceneManager.AddScene(ScenePattern.BigCard, new object[] { new BigCardParam(player, Zentenix.Define.BigCard.BigCardDispType.Other, 0, false, true) });
 				game.Run(() => false, 0.2);
 				var go = new GameObject("BigCardSceneWorker");

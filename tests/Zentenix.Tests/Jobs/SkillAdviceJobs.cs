@@ -85,23 +85,23 @@ namespace Zentenix.Tests.Jobs
 				new SkillInfoSpec { SkillId = Skill, Name = "Power hitter", Category = 1, Level = 2 },
 				new SkillInfoSpec { SkillId = OtherSkill, Name = "Contact", Category = 1, Level = 1 },
 			};
-			Jobs5.Master("skillInfoSpec", skills);
-			Jobs5.Master("skillInfoSpecDic", new Dictionary<int, SkillInfoSpec> { { Skill, skills[0] }, { OtherSkill, skills[1] } });
+			Setup.Master("skillInfoSpec", skills);
+			Setup.Master("skillInfoSpecDic", new Dictionary<int, SkillInfoSpec> { { Skill, skills[0] }, { OtherSkill, skills[1] } });
 			var recipe = new SkillSyntheticFormulaSpec { FormulaId = 77, ItemId = Skill, Material1Id = Material, Material1Num = 3, Material2Id = second, Material2Num = 1, Yp = 1500 };
-			Jobs5.Master("skillSyntheticFormulaSpec", new List<SkillSyntheticFormulaSpec> { recipe });
-			Jobs5.Master("skillSyntheticFormulaSpecDic", new Dictionary<int, SkillSyntheticFormulaSpec> { { Skill, recipe } });
+			Setup.Master("skillSyntheticFormulaSpec", new List<SkillSyntheticFormulaSpec> { recipe });
+			Setup.Master("skillSyntheticFormulaSpecDic", new Dictionary<int, SkillSyntheticFormulaSpec> { { Skill, recipe } });
 			var centre = new SkillInstitutionSpec { Level = 2, CreatableSkillLevel = 3, DiscountRate = 35 };
-			Jobs5.Master("skillInstitutionSpec", new List<SkillInstitutionSpec> { centre });
-			Jobs5.Master("skillInstitutionSpecDic", new Dictionary<int, SkillInstitutionSpec> { { 2, centre } });
+			Setup.Master("skillInstitutionSpec", new List<SkillInstitutionSpec> { centre });
+			Setup.Master("skillInstitutionSpecDic", new Dictionary<int, SkillInstitutionSpec> { { 2, centre } });
 			var material = new SkillMaterialLevelSpec { SkillMaterialId = Material, Category = 1, Level = 1 };
 			var otherMaterial = new SkillMaterialLevelSpec { SkillMaterialId = OtherMaterial, Category = 1, Level = 1 };
-			Jobs5.Master("skillMaterialLevelSpec", new List<SkillMaterialLevelSpec> { material, otherMaterial });
-			Jobs5.Master("skillMaterialLevelSpecDic", new Dictionary<int, SkillMaterialLevelSpec> { { Material, material }, { OtherMaterial, otherMaterial } });
+			Setup.Master("skillMaterialLevelSpec", new List<SkillMaterialLevelSpec> { material, otherMaterial });
+			Setup.Master("skillMaterialLevelSpecDic", new Dictionary<int, SkillMaterialLevelSpec> { { Material, material }, { OtherMaterial, otherMaterial } });
 			var items = new Dictionary<int, ItemSpec>();
 			foreach (int id in new[] { Skill, OtherSkill, Material, OtherMaterial }) items[id] = new ItemSpec { Id = id, Name = "item" + id, ImageName = "icon" + id };
-			Jobs5.Master("itemSpecDic", items);
-			Jobs5.Master("skillLevelIconNameSpecDic", new Dictionary<int, SkillLevelIconNameSpec> { { 1, new SkillLevelIconNameSpec { Level = 1, IconName = "lv1" } }, { 2, new SkillLevelIconNameSpec { Level = 2, IconName = "lv2" } } });
-			Jobs5.Master("firstSecretaryDescriptionSpecDic", new Dictionary<int, FirstSecretaryDescriptionSpec>());
+			Setup.Master("itemSpecDic", items);
+			Setup.Master("skillLevelIconNameSpecDic", new Dictionary<int, SkillLevelIconNameSpec> { { 1, new SkillLevelIconNameSpec { Level = 1, IconName = "lv1" } }, { 2, new SkillLevelIconNameSpec { Level = 2, IconName = "lv2" } } });
+			Setup.Master("firstSecretaryDescriptionSpecDic", new Dictionary<int, FirstSecretaryDescriptionSpec>());
 		}
 
 		/// <summary>
@@ -120,12 +120,12 @@ namespace Zentenix.Tests.Jobs
 			{
 				foreach (string widget in new[] { "Button_Minus", "Button_Plus", "Label_Num_NumChangeMaterials", "Set_Materials/Label_NumMaterials1", "Set_Materials/Label_NumMaterials2", "Set_OwnMaterial/Label_OwnMaterials", "Set_YP/Label_NumYP" })
 				{
-					Jobs5.Ui(worker.Root.gameObject, "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Material" + i + "/" + widget);
+					Setup.Ui(worker.Root.gameObject, "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Material" + i + "/" + widget);
 				}
 			}
 			foreach (string widget in new[] { "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Button/Button_OK", "Panel_Set_Event_Material_Get/Control/Button_Effect", "Panel_Set_Event_Material_Get/Control/Button_Get" })
 			{
-				Jobs5.Ui(worker.Root.gameObject, widget);
+				Setup.Ui(worker.Root.gameObject, widget);
 			}
 			var side = Prefab.Add<SkillSidePanel>(go, "Panel_Side");
 			side.CenterPanel = Prefab.Add<SkillCenterDetailPanel>(go, "Panel_Center");
@@ -136,13 +136,13 @@ namespace Zentenix.Tests.Jobs
 			setting.PlayerListPanel = Prefab.Add<SelectPlayerListPanel>(setting.gameObject, "PlayerList");
 			setting.SkillListPanel = Prefab.Add<SkillSelectListPanel>(setting.gameObject, "SkillList");
 			var list = worker.synthesisPanel = Prefab.Add<SkillSynthesisListPanel>(go, "Skill_Synthesis");
-			Jobs5.Ui(list.gameObject, "Tab_Lv/Tab_Lv6").AddComponent<UIButtonCustom>();
+			Setup.Ui(list.gameObject, "Tab_Lv/Tab_Lv6").AddComponent<UIButtonCustom>();
 			detail = Prefab.Add<SkillSynthesisDetailPanel>(go, "Panel_Detail");
 			detail.SynthesisListPanel = list;
 			detail.SettingPanel = setting;
 			detail.MaterialList = new List<SkillSynthesisDetailPanel.MaterialParamGroup>();
 			for (int i = 0; i < 4; i++) detail.MaterialList.Add(Jobs12.Group(detail, new SkillSynthesisDetailPanel.MaterialParamGroup()));
-			Jobs5.Ui(detail.MaterialList[0].parentObj, "Button_Change");
+			Setup.Ui(detail.MaterialList[0].parentObj, "Button_Change");
 			foreach (Component panel in new Component[] { worker, side, side.CenterPanel, setting, setting.SkillListPanel, list, detail })
 			{
 				Jobs12.Widgets(panel);
@@ -239,10 +239,10 @@ namespace Zentenix.Tests.Jobs
 				detail.MaterialList[0].exchangeButton.SendMessage("OnClick");
 				game.Run(() => false, 0.3);
 				const string Row = "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Material1";
-				Assert.True(Jobs5.Ui(worker.Root.gameObject, Row).activeSelf);
-				Assert.False(Jobs5.Ui(worker.Root.gameObject, Row.Replace('1', '2')).activeSelf);
-				Jobs5.Ui(worker.Root.gameObject, Row + "/Button_Plus").SendMessage("OnClick");
-				Jobs5.Ui(worker.Root.gameObject, "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Button/Button_OK").SendMessage("OnClick");
+				Assert.True(Setup.Ui(worker.Root.gameObject, Row).activeSelf);
+				Assert.False(Setup.Ui(worker.Root.gameObject, Row.Replace('1', '2')).activeSelf);
+				Setup.Ui(worker.Root.gameObject, Row + "/Button_Plus").SendMessage("OnClick");
+				Setup.Ui(worker.Root.gameObject, "Panel_Set_CahngeMaterial/Panel_ChangeMaterial/Set_Button/Button_OK").SendMessage("OnClick");
 
 				Assert.True(game.Run(() => recipe.materials[0].count == 2));
 				var sent = (System.Collections.IDictionary)((System.Collections.IList)game.Server.Received("ExchangeSkillMaterial")[0]["exchangeInfoList"])[0];
@@ -279,12 +279,12 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Core();
-				Jobs5.Master("skillRaritySlotNumSpecDic", new Dictionary<int, SkillRaritySlotNumSpec> { { 4, new SkillRaritySlotNumSpec { Rarity = 4, OpenNum = 2 } } });
+				Setup.Master("skillRaritySlotNumSpecDic", new Dictionary<int, SkillRaritySlotNumSpec> { { 4, new SkillRaritySlotNumSpec { Rarity = 4, OpenNum = 2 } } });
 				var skill = new SkillInfoSpec { SkillId = 501, Category = 1, Level = 2 };
 				var other = new SkillInfoSpec { SkillId = 502, Category = 1, Level = 1 };
-				Jobs5.Master("skillInfoSpecDic", new Dictionary<int, SkillInfoSpec> { { 501, skill }, { 502, other } });
-				Jobs5.Master("itemSpecDic", new Dictionary<int, ItemSpec> { { 501, new ItemSpec { Id = 501, ImageName = "icon501" } }, { 502, new ItemSpec { Id = 502, ImageName = "icon502" } } });
-				Jobs5.Master("skillLevelIconNameSpecDic", new Dictionary<int, SkillLevelIconNameSpec> { { 1, new SkillLevelIconNameSpec { Level = 1, IconName = "lv1" } }, { 2, new SkillLevelIconNameSpec { Level = 2, IconName = "lv2" } } });
+				Setup.Master("skillInfoSpecDic", new Dictionary<int, SkillInfoSpec> { { 501, skill }, { 502, other } });
+				Setup.Master("itemSpecDic", new Dictionary<int, ItemSpec> { { 501, new ItemSpec { Id = 501, ImageName = "icon501" } }, { 502, new ItemSpec { Id = 502, ImageName = "icon502" } } });
+				Setup.Master("skillLevelIconNameSpecDic", new Dictionary<int, SkillLevelIconNameSpec> { { 1, new SkillLevelIconNameSpec { Level = 1, IconName = "lv1" } }, { 2, new SkillLevelIconNameSpec { Level = 2, IconName = "lv2" } } });
 				var player = new PlayerInfo
 				{
 					rare = 4, skillList = new List<int> { 501, 0, 999, 0, 0, 0, 0, 502 },
@@ -342,23 +342,23 @@ namespace Zentenix.Tests.Jobs
 				{
 					bounds.Add(new SecretaryAdviceGraphMinmaxSpec { Type = type, MinValue = 100, MaxValue = 100 + 100 * (type + 1) });
 				}
-				Jobs5.Master("secretaryAdviceGraphMinmaxSpec", bounds);
-				Jobs5.Master("secretaryAdviceTotalSpec", new List<SecretaryAdviceTotalSpec> { new SecretaryAdviceTotalSpec { Result = 0, DiffLowerLimit = 0, SerifId = 1 } });
+				Setup.Master("secretaryAdviceGraphMinmaxSpec", bounds);
+				Setup.Master("secretaryAdviceTotalSpec", new List<SecretaryAdviceTotalSpec> { new SecretaryAdviceTotalSpec { Result = 0, DiffLowerLimit = 0, SerifId = 1 } });
 
 				// The advice bundle's scene prefab: the window with its close button and the two charts.
 				var prefab = new GameObject("ui_root_advice");
 				prefab.SetActive(false);
 				prefab.AddComponent<UIRoot>();
 				const string Panel = "Panel_Set_Advice/Panel_Advice/";
-				Jobs5.Ui(prefab, Panel + "BG/Button_Close");
+				Setup.Ui(prefab, Panel + "BG/Button_Close");
 				var material = new Material((Shader)null) { color = new Color(1f, 1f, 1f, 0f) };
 				foreach (string chart in new[] { "Graph_Fielder", "Graph_Pitcher" })
 				{
-					var graph = Jobs5.Ui(prefab, Panel + "Analysis /" + chart);
+					var graph = Setup.Ui(prefab, Panel + "Analysis /" + chart);
 					graph.AddComponent<MeshFilter>();
 					graph.AddComponent<MeshRenderer>().sharedMaterial = material;
-					Jobs5.Ui(graph, "Graph_BG").AddComponent<UISprite>();
-					for (int i = 1; i <= 6; i++) Jobs5.Ui(graph, "Button_" + i);
+					Setup.Ui(graph, "Graph_BG").AddComponent<UISprite>();
+					for (int i = 1; i <= 6; i++) Setup.Ui(graph, "Button_" + i);
 				}
 				game.Server.SetAsset("operation/advice/ui_root_advice", AssetBundle.Build(prefab));
 				game.Server.SetAnswer("GetTeamPotentialCompareAnalysis", new GetTeamPotentialCompareAnalysis.Response
@@ -375,8 +375,8 @@ namespace Zentenix.Tests.Jobs
 				var board = new GameObject("ScoreBoard");
 				board.SetActive(false);
 				board.AddComponent<ScoreBoardWorker>();
-				var values = Jobs5.Ui(board, "ScoreBoardValues").AddComponent<ScoreBoardValues>();
-				var adviceButton = Jobs5.Ui(values.gameObject, "Button_Advice").GetComponent<UIButton>();
+				var values = Setup.Ui(board, "ScoreBoardValues").AddComponent<ScoreBoardValues>();
+				var adviceButton = Setup.Ui(values.gameObject, "Button_Advice").GetComponent<UIButton>();
 				board.SetActive(true);
 				adviceButton.SendMessage("OnClick");
 				game.Run(() => false, 0.2);

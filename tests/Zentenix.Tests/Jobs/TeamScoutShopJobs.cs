@@ -241,8 +241,8 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				Jobs3.Login(game);
-				Jobs5.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec>());
-				Jobs5.Master("scoutTicketSpecDic", new Dictionary<int, ScoutTicketSpec> { { 5, new ScoutTicketSpec { ItemId = 5, Name = "star7" } }, { 6, new ScoutTicketSpec { ItemId = 6, Name = "legend" } } });
+				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec>());
+				Setup.Master("scoutTicketSpecDic", new Dictionary<int, ScoutTicketSpec> { { 5, new ScoutTicketSpec { ItemId = 5, Name = "star7" } }, { 6, new ScoutTicketSpec { ItemId = 6, Name = "legend" } } });
 				game.Server.SetAnswer("GetScoutInfo", new GetScoutInfo.Response { normal = new List<ScoutInfo>(), bonusTime = "00:00" });
 				// the scout centre's details are not this job's: with no centre level the worker takes level 1 and the detail panel is left alone
 				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 1 });
@@ -376,7 +376,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				Jobs3.Login(game);
-				Jobs5.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001 } } });
+				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001 } } });
 				var player = Prize(4, 1);
 				player.prizeType = 1;
 				player.prizeMasterId = 1001;

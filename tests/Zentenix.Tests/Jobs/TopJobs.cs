@@ -39,7 +39,7 @@ namespace Zentenix.Tests.Jobs
 			var scroll = Prefab.Add<UIScrollView>(effects.gameObject, "Scroll View");
 			scroll.verticalScrollBar = Prefab.Add<UIScrollBar>(effects.gameObject, "Scroll Bar");
 			effects.ScrollView = scroll.gameObject;
-			effects.NoEffectCaption = Jobs5.Ui(effects.gameObject, "Label_NoEffect");
+			effects.NoEffectCaption = Setup.Ui(effects.gameObject, "Label_NoEffect");
 			effects.CloseButton = Prefab.Add<UIButton>(effects.gameObject, "Button_Close");
 			go.SetActive(true);
 			return worker;
@@ -90,9 +90,9 @@ namespace Zentenix.Tests.Jobs
 			go.SetActive(false);
 			var bar = go.AddComponent<TopBarSceneWorker>();
 			bar.Root = new GameObject("UI Root : TopBar").AddComponent<UIRoot>();
-			Jobs5.Ui(bar.Root.gameObject, "Top_Bar_New/Button_Help");
-			Jobs5.Ui(bar.Root.gameObject, "Owner_Grade");
-			bar.TopBarArea = Jobs5.Ui(bar.Root.gameObject, "Top_Bar_New");
+			Setup.Ui(bar.Root.gameObject, "Top_Bar_New/Button_Help");
+			Setup.Ui(bar.Root.gameObject, "Owner_Grade");
+			bar.TopBarArea = Setup.Ui(bar.Root.gameObject, "Top_Bar_New");
 			Prefab.Widgets(bar, "Widget", "Widgets", "References");
 			bar.References.TukuButton.gameObject.AddComponent<BoxCollider>();
 			bar.References.OwnerLevelRemaining = new List<GameObject>();
@@ -113,22 +113,22 @@ namespace Zentenix.Tests.Jobs
 			banner.AddComponent<BannerPanel>();
 			var banners = Prefab.Add<BannerController>(go, "Banners");
 			banners.PlayTweener = banners.gameObject.AddComponent<UIPlayTween>();
-			banners.goContain = Jobs5.Ui(banners.gameObject, "Contain");
+			banners.goContain = Setup.Ui(banners.gameObject, "Contain");
 			var h = banners.panelH = Prefab.Add<BannerHorizonalPanel>(banners.goContain, "Panel_H");
 			// Its own Awake hides UIElement's, so its serialized settings are what the prefab holds.
 			h.Basic = new UIElement.BasicField();
 			h.scrollView = Prefab.Add<UIScrollView>(h.gameObject, "Scroll View");
 			h.goBannerContain = Prefab.Add<UIWrapContent>(h.scrollView.gameObject, "Grid").gameObject;
 			h.prefabBanner = banner;
-			h.goButtonOpen = Jobs5.Ui(h.gameObject, "Button_Open");
+			h.goButtonOpen = Setup.Ui(h.gameObject, "Button_Open");
 			h.goButtonOpen.AddComponent<BoxCollider>();
 			h.labelBannerNum = Prefab.Add<UILabel>(h.gameObject, "Label_Num");
 			var v = banners.panelV = Prefab.Add<BannerVerticalPanel>(banners.goContain, "Panel_V");
 			v.scrollView = Prefab.Add<UIScrollView>(v.gameObject, "Scroll View");
 			v.prefabBanner = banner;
-			v.goButtonClose = Jobs5.Ui(v.gameObject, "Button_Close");
+			v.goButtonClose = Setup.Ui(v.gameObject, "Button_Close");
 			v.goButtonClose.AddComponent<BoxCollider>();
-			v.goPanel = Jobs5.Ui(v.gameObject, "Panel");
+			v.goPanel = Setup.Ui(v.gameObject, "Panel");
 			v.labelBannerNum = Prefab.Add<UILabel>(v.gameObject, "Label_Num");
 			bar.Widgets.bannerController = banners;
 			new GameObject("BannerManager").AddComponent<BannerManager>();
@@ -162,7 +162,7 @@ namespace Zentenix.Tests.Jobs
 				var telop = Jobs3.Listen<MainMenuCue>(Cue.Stream.MainMenu);
 				TutorialJob.Logos();
 				// Master data of the asset step: the owner levels (none here).
-				Jobs5.Master("ownerLevelSpec", new List<OwnerLevelSpec>());
+				Setup.Master("ownerLevelSpec", new List<OwnerLevelSpec>());
 				var worker = Open(game);
 				HomeTownSceneWorker.isHomeTownReady = true;
 				try

@@ -389,7 +389,7 @@ namespace Zentenix.Tests
 				ApplicationModel.Instance.userInfo = new UserInfo { ownerId = 505, teamId = 55 };
 				ApplicationModel.Instance.teamInfo = new TeamInfo { teamId = 55 };
 				ApplicationModel.Instance.tutorialInfo = new TutorialInfo();
-				Jobs5.Master("managerSpecDictionary", new Dictionary<int, ManagerSpec>());
+				Setup.Master("managerSpecDictionary", new Dictionary<int, ManagerSpec>());
 				game.Server.SetAnswer("GetScoreboardInfo", Answer(0));
 				ScoreBoardValues board = Board(out ScoreBoardWorker worker);
 				var window = Prefab.Add<RecordValues>(worker.gameObject, "Record");

@@ -295,16 +295,16 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.BootToTop();
 				// Master data of the asset step: the quests' shortcut links.
-				Jobs5.Master("questLinkInfoSpecDic", new Dictionary<int, QuestLinkInfoSpec> { { (int)Zentenix.Define.CommonDefine.QuestLink.Scout, new QuestLinkInfoSpec { QuestLink = (int)Zentenix.Define.CommonDefine.QuestLink.Scout, Caption = "Scout" } } });
+				Setup.Master("questLinkInfoSpecDic", new Dictionary<int, QuestLinkInfoSpec> { { (int)Zentenix.Define.CommonDefine.QuestLink.Scout, new QuestLinkInfoSpec { QuestLink = (int)Zentenix.Define.CommonDefine.QuestLink.Scout, Caption = "Scout" } } });
 				var root = new GameObject(QuestDailySceneManager.m_uiRootQuestDailyPrefabName);
 				Menu.Window(root, "Panel_Set_QuestDaily", "Panel_QuestDaily");
 				for (int i = 1; i <= 5; i++)
 				{
 					foreach (string path in new[] { "Icon_Reward", "Label_Reward", "Progress Bar/Label_Count", "Label_Shortcut", "Label_Title", "Button_Shortcut" })
 					{
-						Jobs5.Ui(root, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_" + i + "/" + path);
+						Setup.Ui(root, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_" + i + "/" + path);
 					}
-					Jobs5.Ui(root, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_" + i + "/Clear").AddComponent<UISprite>();
+					Setup.Ui(root, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_" + i + "/Clear").AddComponent<UISprite>();
 				}
 				game.Server.SetAsset("operation/questdaily/" + root.name, AssetBundle.Build(root));
 				var quests = Quests(400, 3);
@@ -315,12 +315,12 @@ namespace Zentenix.Tests.Jobs
 				}
 				game.Server.SetAnswer("GetDailyQuest", new GetDailyQuest.Response { status = 0, dailyQuestInfo = quests, allClearInfoList = new List<QuestPresentInfo>(), endTime = "" });
 				var scene = QuestDailySceneManager.CreateSceneManager(null);
-				Jobs5.UISystem.AddUIScene(scene);
+				Setup.UISystem.AddUIScene(scene);
 
 				Assert.True(game.Run(() => scene.GetWindow() != null && scene.GetWindow().Visible), string.Join(",", game.Server.ReceivedNames()));
 				game.Run(() => false, 0.5);
 				Assert.Single(game.Server.Received("GetDailyQuest"));
-				Assert.Equal("1/10", Jobs5.Text(scene.SceneRoot, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_2/Progress Bar/Label_Count"));
+				Assert.Equal("1/10", Setup.Text(scene.SceneRoot, "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_2/Progress Bar/Label_Count"));
 				const string Row = "Panel_Set_QuestDaily/Panel_QuestDaily/DailyQuest/Quest_";
 				Assert.Equal(new[] { false, true, true }, Array.ConvertAll(new[] { 1, 2, 3 }, i => scene.SceneRoot.FindChildPath(Row + i + "/Clear").activeSelf));
 				Assert.Equal(new[] { true, false, false }, Array.ConvertAll(new[] { 1, 2, 3 }, i => UnityExtention.FindChild(scene.SceneRoot.FindChildPath(Row + i), "Button_Shortcut", true) != null));

@@ -47,7 +47,7 @@ namespace Zentenix.Tests.Jobs
 			var logos = new GameObject("TeamLogoManager").AddComponent<TeamLogoManager>();
 			logos.MaterialHolder = new GameObject("MaterialHolder");
 			logos.MaterialHolder.AddComponent<MeshRenderer>();
-			Jobs5.Master("teamLogoSpecDic", new Dictionary<int, TeamLogoSpec>());
+			Setup.Master("teamLogoSpecDic", new Dictionary<int, TeamLogoSpec>());
 		}
 
 		/// <summary>
@@ -63,14 +63,14 @@ namespace Zentenix.Tests.Jobs
 			assets.SetActive(false);
 			ServeSecretary(game, assets);
 			Logos();
-			Jobs5.Master("tutorialScenario", new List<TutorialScenarioSpec>
+			Setup.Master("tutorialScenario", new List<TutorialScenarioSpec>
 			{
 				new TutorialScenarioSpec { ScenarioId = 1, PointId = 7, Image = 7, SecretarySerifId = SerifId },
 				new TutorialScenarioSpec { ScenarioId = 2, PointId = 8 },
 			});
-			Jobs5.Master("ownerNameSpec", new List<OwnerNameSpec> { new OwnerNameSpec { Name = "Owner A" }, new OwnerNameSpec { Name = "Owner B" } });
-			Jobs5.Master("teamNameSpec", new List<TeamNameSpec> { new TeamNameSpec { Name = "Team A" }, new TeamNameSpec { Name = "Team B" } });
-			Jobs5.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>
+			Setup.Master("ownerNameSpec", new List<OwnerNameSpec> { new OwnerNameSpec { Name = "Owner A" }, new OwnerNameSpec { Name = "Owner B" } });
+			Setup.Master("teamNameSpec", new List<TeamNameSpec> { new TeamNameSpec { Name = "Team A" }, new TeamNameSpec { Name = "Team B" } });
+			Setup.Master("hometownInfoSpecDic", new Dictionary<int, HometownInfoSpec>
 			{
 				{ (int)Zentenix.Define.CommonDefine.HometownType.HometownHokkaido, new HometownInfoSpec { NameTextId = "HOMETOWN_TEST_HOKKAIDO" } },
 			});

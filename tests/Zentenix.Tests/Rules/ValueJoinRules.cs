@@ -48,13 +48,13 @@ namespace Zentenix.Tests.Rules
 				game.BootToTop();
 				Prefab.DialogRoot();
 				var root = new GameObject("Root : EventDreamScout");
-				Jobs5.Ui(root, "Panel_Set_DreamScout_Top/Panel_DreamScout_Top/Button/Toggle_Max");
-				Jobs5.Master("NPBSortingOrder", new List<TeamNo> { TeamNo.Seibu });
+				Setup.Ui(root, "Panel_Set_DreamScout_Top/Panel_DreamScout_Top/Button/Toggle_Max");
+				Setup.Master("NPBSortingOrder", new List<TeamNo> { TeamNo.Seibu });
 				game.Server.SetAnswer("GetDreamScoutInfo", new GetDreamScoutInfo.Response { status = 3402 });
 				var scene = new DreamScoutSceneManager(root);
 				bool toMain = false;
 				scene.onBackToMain += (s, a) => toMain = true;
-				Jobs5.UISystem.AddUIScene(scene);
+				Setup.UISystem.AddUIScene(scene);
 				scene.Start();
 
 				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
@@ -76,7 +76,7 @@ namespace Zentenix.Tests.Rules
 			using (var game = new Game())
 			{
 				game.Core();
-				Jobs5.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec>
+				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec>
 				{
 					{ 1, new PlayerSpec { CardId = 1, TeamNumber = TeamNo.Chunichi } },
 					{ 2, new PlayerSpec { CardId = 2, TeamNumber = TeamNo.Seibu } },
