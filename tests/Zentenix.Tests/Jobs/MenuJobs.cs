@@ -22,7 +22,7 @@ namespace Zentenix.Tests.Jobs
 		public static void LogIn(Game game)
 		{
 			game.Core();
-			LoginSceneWorker.ImportLoginServiceResponce(Jobs4.LoginAnswer(new UserInfo { ownerName = "Owner", ownerLevel = 5 }, new TeamInfo { magnification = 1 }, new PointInfo()));
+			LoginSceneWorker.ImportLoginServiceResponce(Session.LoginAnswer(new UserInfo { ownerName = "Owner", ownerLevel = 5 }, new TeamInfo { magnification = 1 }, new PointInfo()));
 			MonoBehaviourSingleton<ApplicationCore>.Instance.OnLogin();
 			Assert.True(game.Run(() => ApplicationCore.dataReady, 15), "master data");
 		}

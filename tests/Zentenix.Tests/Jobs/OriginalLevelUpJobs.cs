@@ -126,7 +126,7 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetOriginalPlayerCadets", new GetOriginalPlayerCadets.Response { status = 0, cadets = new List<OriginalPlayerInfo>() });
 				game.Server.SetAnswer("GetActiveOriginalPlayers", new GetActiveOriginalPlayers.Response { status = 0, players = new List<DebutedOriginalPlayerInfo>() });
 				game.Server.SetAnswer("GetRetireOriginalPlayers", new GetRetireOriginalPlayers.Response { status = 0, players = new List<DebutedOriginalPlayerInfo>() });
-				var worker = Jobs4.Open<OriginalSceneWorker>(game, ScenePattern.OriginalPlayer_New, w =>
+				var worker = Session.Open<OriginalSceneWorker>(game, ScenePattern.OriginalPlayer_New, w =>
 				{
 					// Master data of the asset step: the support centre's level 3 and the misc parameters.
 					Setup.Master("supportCenterLevelSpecDic", new Dictionary<int, SupportCenterLevelSpec> { { 3, new SupportCenterLevelSpec { Level = 3, OriginalPlayerTrainingCount = 2 } } });
@@ -211,7 +211,7 @@ namespace Zentenix.Tests.Jobs
 		static LevelUpSceneWorker Open(Game game)
 		{
 			levelUps = cancels = 0;
-			return Jobs4.Open<LevelUpSceneWorker>(game, ScenePattern.LevelUp_New, w =>
+			return Session.Open<LevelUpSceneWorker>(game, ScenePattern.LevelUp_New, w =>
 			{
 				var support3 = new BaseballBuildingSpec { BuildingId = 203, Type = 2, Level = 3, BuildTime = 3600 };
 				var support4 = new BaseballBuildingSpec { BuildingId = 204, Type = 2, Level = 4, BuildTime = 5400 };

@@ -31,7 +31,7 @@ namespace Zentenix.Tests.Jobs
 		public static void Login(Game game, int yc = 0)
 		{
 			game.Core();
-			LoginSceneWorker.ImportLoginServiceResponce(Jobs4.LoginAnswer(new UserInfo { ownerLevel = 10 }, new TeamInfo { teamId = 3, magnification = 1 }, new PointInfo { vm = yc }));
+			LoginSceneWorker.ImportLoginServiceResponce(Session.LoginAnswer(new UserInfo { ownerLevel = 10 }, new TeamInfo { teamId = 3, magnification = 1 }, new PointInfo { vm = yc }));
 		}
 
 		public static CueWatch<T> Listen<T>(Cue.Stream stream) where T : Cue

@@ -42,7 +42,7 @@ namespace Zentenix.Tests.Jobs
 				{
 					new TournamentInfo { tournamentId = 12, tournamentStatus = 4, bannerUrl = game.Server.AssetUrl + "banner12.png" }, open,
 				} });
-				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, worker =>
+				Session.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, worker =>
 				{
 					TournamentJob.Scene(worker);
 					new GameObject("BannerManager").AddComponent<BannerManager>();
@@ -79,7 +79,7 @@ namespace Zentenix.Tests.Jobs
 				{
 					new TournamentInfo { tournamentId = 11, tournamentStatus = 2, entryStatus = 1, tournamentGroup = 3 },
 				} });
-				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, TournamentJob.Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+				Session.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, TournamentJob.Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList.Count == 1));
 				var caution = new GameObject("Caution").AddComponent<TournamentCautionWindow>();
 				Prefab.Widgets(caution, "Buttons", "Labels");
@@ -110,7 +110,7 @@ namespace Zentenix.Tests.Jobs
 				{
 					new TournamentInfo { tournamentId = 11, tournamentStatus = 2, bannerUrl = game.Server.AssetUrl + "banner11.png" },
 				} });
-				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, worker =>
+				Session.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, worker =>
 				{
 					TournamentJob.Scene(worker);
 					Prefab.DialogRoot();

@@ -10,7 +10,7 @@ using Zentenix.Tests.Rules;
 
 namespace Zentenix.Tests.Jobs
 {
-	static class Jobs4
+	static class Session
 	{
 		/// <summary>
 		/// The program's boot to Top (title, login, master data). A test that needs its own team gives the server's
@@ -90,7 +90,7 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = level, specialEncourageMax = 5, specialEncourageExecNum = 2 });
 				game.Server.SetAnswer("GetTeamTrainingEffectInfo", new GetTeamTrainingEffectInfo.Response { status = 0, fielderEffectInfos = new List<FielderTrainingEffectInfo>(), pitcherEffectInfos = new List<PitcherTrainingEffectInfo>() });
-				var worker = Jobs4.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
+				var worker = Session.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
 				var log = Jobs3.Listen<TrainingCue>(Cue.Stream.Training);
 
 				int expected = (int)(level > 0 ? TrainingCue.Id.OpenTrainingSetting : TrainingCue.Id.TrainingLvCautionPanelOpen);
@@ -113,7 +113,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = 2 });
-				var worker = Jobs4.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
+				var worker = Session.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
 				var log = Jobs3.Listen<TrainingCue>(Cue.Stream.Training);
 				Assert.True(game.Run(() => log.First((int)TrainingCue.Id.OpenTrainingSetting) != null));
 
@@ -156,7 +156,7 @@ namespace Zentenix.Tests.Jobs
 					box.Add(new PresentBoxInfo { presentId = id, presentType = 1, itemId = 100 + (int)id, presentCount = 1 });
 				}
 				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentItemNum = 23, presentCardNum = 4, presentBox = box, presentItemPeriod = 30 });
-				var worker = Jobs4.Open<PresentSceneWorker>(game, ScenePattern.Present);
+				var worker = Session.Open<PresentSceneWorker>(game, ScenePattern.Present);
 
 				Assert.True(game.Run(() => worker.Present != null && worker.Present.presentBoxInfo != null));
 				// Items are cached whole and paged ten at a time on the client: 23 items, 3 pages, 23 + 4 in all.
@@ -177,7 +177,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentBox = new List<PresentBoxInfo>() });
-				var worker = Jobs4.Open<PresentSceneWorker>(game, ScenePattern.Present);
+				var worker = Session.Open<PresentSceneWorker>(game, ScenePattern.Present);
 				var log = Jobs3.Listen<PresentCue>(Cue.Stream.Present);
 				Assert.True(game.Run(() => log.First((int)PresentCue.Id.FirstUpdate) != null));
 
@@ -222,7 +222,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentBox = new List<PresentBoxInfo>() });
-				var worker = Jobs4.Open<PresentSceneWorker>(game, ScenePattern.Present);
+				var worker = Session.Open<PresentSceneWorker>(game, ScenePattern.Present);
 				var log = Jobs3.Listen<PresentCue>(Cue.Stream.Present);
 				Assert.True(game.Run(() => log.First((int)PresentCue.Id.FirstUpdate) != null));
 				Prefab.DialogRoot();
@@ -269,7 +269,7 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetQuestInfo", new GetQuestInfo.Response { status = 0, rookieQuestClear = 1 });
 				game.Server.SetAnswer("GetPennantQuest", new GetPennantQuest.Response { status = 0, pennantQuestInfo = Quests(200, 3) });
 				game.Server.SetAnswer("GetAchievementsQuest", new GetAchievementsQuest.Response { status = 0, achievementsQuestInfo = Quests(300, 2) });
-				var worker = Jobs4.Open<QuestSceneWorker>(game, ScenePattern.Quest);
+				var worker = Session.Open<QuestSceneWorker>(game, ScenePattern.Quest);
 
 				Assert.True(game.Run(() => worker.Quest != null && worker.Quest.achievementsQuestInfo != null));
 				Assert.True(worker.Quest.isRookieClear);
@@ -345,7 +345,7 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 0, level = 4 });
 				game.Server.SetAnswer("GetFanClubFigureInfo", new GetFanClubFigureInfo.Response { status = 0, planning = 1, fanClubResult = 2, planningMax = 3, memvershipMax = 5000, fanClubPlan = new List<FanClubPlan>() });
 				// Pennant day 3 outside a beginners' season asks for league type 1.
-				var worker = Jobs4.Open<FanClubSceneWorker>(game, ScenePattern.FanClub_New, null, new TeamInfo { magnification = 1, pennantDay = 3, pennantCnt = 5, beginnerSeason = 1 });
+				var worker = Session.Open<FanClubSceneWorker>(game, ScenePattern.FanClub_New, null, new TeamInfo { magnification = 1, pennantDay = 3, pennantCnt = 5, beginnerSeason = 1 });
 
 				Assert.True(game.Run(() => worker.FanClub.fanClubFigureInfo != null));
 				Assert.Equal(4, worker.FanClub.facilityInfo.level);
@@ -398,7 +398,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Server.SetAnswer("FollowGetInfo", new FollowGetInfo.Response { status = 0, follow_num = 3, follow_max_num = 50, follower_num = 7, follower_max_num = 100, team_info_id = 4321 });
-				var worker = Jobs4.Open<FriendSceneWorker>(game, ScenePattern.Friend, Scene);
+				var worker = Session.Open<FriendSceneWorker>(game, ScenePattern.Friend, Scene);
 
 				Assert.True(game.Run(() => worker.friendMainPanel.isSetup));
 				Assert.Equal(4321, worker.teamInfoId);
@@ -434,7 +434,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Server.SetAnswer("FollowGetInfo", new FollowGetInfo.Response { status = 0, team_info_id = 4321 });
-				var worker = Jobs4.Open<FriendSceneWorker>(game, ScenePattern.Friend, Scene);
+				var worker = Session.Open<FriendSceneWorker>(game, ScenePattern.Friend, Scene);
 				worker.UpdateUserFollowState(new FollowerGetList.Response { follow_list = new List<FollowInfo>
 				{
 					new FollowInfo { team_id = 21, follow_status = (int)Zentenix.Define.CommonDefine.FollowStatus.Follower },
@@ -480,7 +480,7 @@ namespace Zentenix.Tests.Jobs
 					new TournamentInfo { tournamentId = 12, tournamentStatus = 5, entryStatus = 0 },
 				} });
 				// Top passes the banners' tournament ids; with none it passes a single 0.
-				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+				Session.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 
 				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.tournamentStatusList.Count == 2));
 				Assert.Equal(new[] { 11, 12 }, TournamentSceneWorker.currentTournamentInfoList.ConvertAll(t => t.tournamentId));
@@ -497,7 +497,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo>() });
-				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+				Session.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 
 				var caption = (GameObject)typeof(TournamentPanel).GetField("notTournamentCaption", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(top);
 				Assert.True(game.Run(() => caption.activeSelf));
@@ -517,7 +517,7 @@ namespace Zentenix.Tests.Jobs
 			using (var game = new Game())
 			{
 				game.Server.SetAnswer("GetTournamentList", new GetTournamentList.Response { status = 0, tournamentInfoList = new List<TournamentInfo> { new TournamentInfo { tournamentId = 11, tournamentStatus = 2 } } });
-				Jobs4.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
+				Session.Open<TournamentSceneWorker>(game, ScenePattern.Tournament, Scene, null, Zentenix.Define.CommonDefine.Transition.TOURNAMENT, new object[] { 0 });
 				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
 				Assert.True(game.Run(() => model.tournamentStatusList.Count == 1));
 				var popup = new GameObject("TournamentConfirmation").AddComponent<TeamOrganizationTournamentConfirmation>();
@@ -564,7 +564,7 @@ namespace Zentenix.Tests.Jobs
 					status = status, battlePoint = 4, maxBattlePoint = 6, teamPower = 51234, clearNpcTeamIds = new List<int> { 1, 2 },
 					battlePointRecovaryRemainingTime = "00:10:00", conditions = new List<ExciteMatchCondition>(),
 				});
-				Jobs4.Open<ExciteMatchSceneWorker>(game, ScenePattern.ExciteMatch, Scene);
+				Session.Open<ExciteMatchSceneWorker>(game, ScenePattern.ExciteMatch, Scene);
 
 				// 2201 (no team order set for NPB matches) is not an error: the top opens with the order marked missing.
 				Assert.True(game.Run(() => NPBTeamMatchWorker.LackTeamOrder == (status == 2201) && ExciteMatchSceneWorker.MaxTicket == 6));
