@@ -268,7 +268,7 @@ namespace Zentenix.Tests.Jobs
 				menu.BuildingItem.Ok.SendMessage("OnClick");
 				Assert.True(game.Run(() => At(town, 5, 0) != null));
 				var sent = Assert.Single(game.Server.Received("BuildFacility"));
-				Assert.Equal(new long[] { 3003, 5, -1, 1 }, new[] { "facilityId", "startX", "startY", "direction" }.Select(f => Jobs3.Field(sent, f)));
+				Assert.Equal(new long[] { 3003, 5, -1, 1 }, new[] { "facilityId", "startX", "startY", "direction" }.Select(f => Harness.Field(sent, f)));
 				Assert.Equal(73, At(town, 5, -1).itemId);
 				Assert.Same(At(town, 5, -1), At(town, 5, 1));
 				Assert.Null(At(town, 5, 2));
@@ -290,7 +290,7 @@ namespace Zentenix.Tests.Jobs
 				menu.BuildRoadItem.Ok.SendMessage("OnClick");
 				Assert.True(game.Run(() => town.getBuildingGridMap()[6, 0] is DrawnPath));
 				sent = Assert.Single(game.Server.Received("BuildRoad"));
-				Assert.Equal(new long[] { 6, 0, 9, 0 }, new[] { "startX", "startY", "endX", "endY" }.Select(f => Jobs3.Field(sent, f)));
+				Assert.Equal(new long[] { 6, 0, 9, 0 }, new[] { "startX", "startY", "endX", "endY" }.Select(f => Harness.Field(sent, f)));
 				foreach (int x in new[] { 7, 8, 9 }) Assert.IsType<DrawnPath>(town.getBuildingGridMap()[x, 0]);
 				Assert.Same(At(town, 5, -1), At(town, 5, 0));   // the bakery keeps its cell
 
@@ -304,7 +304,7 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => levelUp.State == UIElement.ElementState.Opened && !UIButtonCustom.IsWaiting()));
 				levelUp.Decide.SendMessage("OnClick");
 				Assert.True(game.Run(() => At(town, 3, 0).status == Zentenix.HomeTown.BuildStatus.LevelUpping));
-				Assert.Equal(71, Jobs3.Field(Assert.Single(game.Server.Received("LevelupFacility")), "townItemId"));
+				Assert.Equal(71, Harness.Field(Assert.Single(game.Server.Received("LevelupFacility")), "townItemId"));
 			}
 		}
 
@@ -347,7 +347,7 @@ namespace Zentenix.Tests.Jobs
 				menu.BuildingItem.Ok.SendMessage("OnClick");
 				Assert.True(game.Run(() => At(town, 8, 1) != null));
 				var sent = Assert.Single(game.Server.Received("MoveFacility"));
-				Assert.Equal(new long[] { 71, 8, 1, 0 }, new[] { "townItemId", "startX", "startY", "direction" }.Select(f => Jobs3.Field(sent, f)));
+				Assert.Equal(new long[] { 71, 8, 1, 0 }, new[] { "townItemId", "startX", "startY", "direction" }.Select(f => Harness.Field(sent, f)));
 				Assert.Equal(71, At(town, 8, 1).itemId);
 				Assert.Same(At(town, 8, 1), At(town, 9, 2));
 				Assert.Null(At(town, 3, 0));
@@ -388,7 +388,7 @@ namespace Zentenix.Tests.Jobs
 				menu.BuildingItem.Ok.SendMessage("OnClick");
 				Assert.True(game.Run(() => game.Server.Received("MoveFacilityFromWarehouse").Count > 0));
 				var sent = Assert.Single(game.Server.Received("MoveFacilityFromWarehouse"));
-				Assert.Equal(new long[] { 74, 10, 3, 0 }, new[] { "townItemId", "startX", "startY", "direction" }.Select(f => Jobs3.Field(sent, f)));
+				Assert.Equal(new long[] { 74, 10, 3, 0 }, new[] { "townItemId", "startX", "startY", "direction" }.Select(f => Harness.Field(sent, f)));
 				Assert.Equal(74, At(town, 10, 3).itemId);
 				Assert.Same(At(town, 10, 3), At(town, 12, 3));
 			}

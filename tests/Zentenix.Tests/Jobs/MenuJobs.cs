@@ -228,9 +228,9 @@ namespace Zentenix.Tests.Jobs
 				// The user taps the secretary's line on until the player ends.
 				Assert.True(EventSceneJob.Reaches(game, worker, () => worker == null), string.Join(",", game.Server.ReceivedNames()));
 				var present = Assert.Single(game.Server.Received("GetQuestPresent"));
-				Assert.Equal((long)quests, Jobs3.Field(present, "type"));
-				Assert.Equal(questId, Jobs3.Field(present, "id"));
-				Assert.Equal(clearType, Jobs3.Field(present, "clearType"));
+				Assert.Equal((long)quests, Harness.Field(present, "type"));
+				Assert.Equal(questId, Harness.Field(present, "id"));
+				Assert.Equal(clearType, Harness.Field(present, "clearType"));
 			}
 		}
 	}
@@ -283,12 +283,12 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetUnknownGames", new GetUnknownGames.Response { status = 0, gameResults = new List<GameResult> { new GameResult { gameId = 1 } } });
 				game.Server.SetAnswer("GetGameDateTime", new GetGameDateTime.Response { status = 0, gameDateTime = "2031/04/01 12:00:00" });
 				var worker = Player(game, operation);
-				var bar = Jobs3.Listen<TopBarCue>(Cue.Stream.TopBar);
+				var bar = Harness.Listen<TopBarCue>(Cue.Stream.TopBar);
 				var scenes = new Dictionary<Zentenix.Define.Event.SpecificOperation, Func<bool>>
 				{
 					{ Zentenix.Define.Event.SpecificOperation.UnseenGameToday, () => SceneManager.GetParameter(ScenePattern.Result) is object[] day && (Zentenix.Result.ResultListDataType)day[0] == Zentenix.Result.ResultListDataType.Today },
 					{ Zentenix.Define.Event.SpecificOperation.Login, () => bar.First((int)TopBarCue.Id.UpdatePoint) != null },
-					{ Zentenix.Define.Event.SpecificOperation.SeasonSummary, () => game.Server.Received("GetSeasonSumResult").Exists(r => Jobs3.Field(r, "type") == 1) },
+					{ Zentenix.Define.Event.SpecificOperation.SeasonSummary, () => game.Server.Received("GetSeasonSumResult").Exists(r => Harness.Field(r, "type") == 1) },
 				};
 
 				Assert.True(Reaches(game, worker, scenes[operation]), string.Join(",", game.Server.ReceivedNames()));

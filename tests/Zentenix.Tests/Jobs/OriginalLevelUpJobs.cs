@@ -220,7 +220,7 @@ namespace Zentenix.Tests.Jobs
 				table[2, 3] = support3;
 				table[2, 4] = support4;
 				Setup.Master("baseballBuildingSpecLevelTable", table);
-				log = Jobs3.Listen<LevelUpCue>(Cue.Stream.LevelUp);
+				log = Harness.Listen<LevelUpCue>(Cue.Stream.LevelUp);
 			}, null, 203, (Action)(() => cancels++), (Action)(() => levelUps++));
 		}
 
@@ -270,8 +270,8 @@ namespace Zentenix.Tests.Jobs
 				} });
 				Open(game);
 				Prefab.DialogRoot();
-				var town = Jobs3.Listen<HomeTownUICue>(Cue.Stream.HomeTownUI);
-				var bar = Jobs3.Listen<TopBarCue>(Cue.Stream.TopBar);
+				var town = Harness.Listen<HomeTownUICue>(Cue.Stream.HomeTownUI);
+				var bar = Harness.Listen<TopBarCue>(Cue.Stream.TopBar);
 				Assert.True(game.Run(() => log.First((int)LevelUpCue.Id.FirstUpdate) != null));
 				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.mp = 1000;
 				game.Server.SetAnswer("FinishPreparationTeamfacility", status == 0

@@ -246,8 +246,8 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.True(game.Run(() => recipe.materials[0].count == 2));
 				var sent = (System.Collections.IDictionary)((System.Collections.IList)game.Server.Received("ExchangeSkillMaterial")[0]["exchangeInfoList"])[0];
-				Assert.Equal(9, Jobs3.Field(sent, "exchangeId"));
-				Assert.Equal(1, Jobs3.Field(sent, "itemNum"));
+				Assert.Equal(9, Harness.Field(sent, "exchangeId"));
+				Assert.Equal(1, Harness.Field(sent, "itemNum"));
 				Assert.Equal(3, recipe.materials[1].count);
 			}
 		}

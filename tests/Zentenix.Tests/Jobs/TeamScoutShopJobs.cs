@@ -25,7 +25,7 @@ namespace Zentenix.Tests.Jobs
 		}
 	}
 
-	static class Jobs3
+	static class Harness
 	{
 		/// <summary>The ApplicationCore scene and a logged-in user fed through the login's own import.</summary>
 		public static void Login(Game game, int yc = 0)
@@ -76,7 +76,7 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				var team = new TeamOrganizationInfo();
 				for (int i = 0; i < TeamOrganizationInfo.PlayerCounts; i++)
 				{
@@ -85,7 +85,7 @@ namespace Zentenix.Tests.Jobs
 				var staff = new ManagerInfo { firstManagerDefaultData = new FirstManagerDetail { managerId = 8, batting = 2, bunt = 1 } };
 				staff.firstCoach1Data.spec = new ManagerSpec { CardId = 31 };
 				staff.firstCoach2Data.spec = new ManagerSpec { CardId = 32 };
-				var watch = Jobs3.Listen<MySetCue>(Cue.Stream.MySet);
+				var watch = Harness.Listen<MySetCue>(Cue.Stream.MySet);
 				// the TeamOrganization scene: its worker (the my-set worker asks it about the nightly cut-off) and the my-set part
 				SceneManager.AddScene(ScenePattern.TeamOrganization);
 				new GameObject("TeamOrganizationSceneWorker").AddComponent<TeamOrganizationSceneWorker>();
@@ -100,26 +100,26 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.True(game.Run(() => game.Server.Received("SetMySetManagerInfo").Count > 0));
 				var order = game.Server.Received("UpdateMySetOrder")[0];
-				Assert.Equal(1, Jobs3.Field(order, "setNo"));
+				Assert.Equal(1, Harness.Field(order, "setNo"));
 				var fielders = (List<object>)order["fieldPlayers"];
 				Assert.Equal(9, fielders.Count);
 				var third = (System.Collections.IDictionary)fielders[2];
-				Assert.Equal(3, Jobs3.Field(third, "order"));
-				Assert.Equal(102, Jobs3.Field(third, "playerId"));
-				Assert.Equal(4, Jobs3.Field(third, "position"));
+				Assert.Equal(3, Harness.Field(third, "order"));
+				Assert.Equal(102, Harness.Field(third, "playerId"));
+				Assert.Equal(4, Harness.Field(third, "position"));
 				Assert.Equal(new List<object> { 109L, 110L, 111L, 112L, 113L }, ((List<object>)order["benchPlayers"]).ToLongs());
 				var pitchers = (List<object>)order["pitchers"];
 				Assert.Equal(6, pitchers.Count);
-				Assert.Equal(1, Jobs3.Field((System.Collections.IDictionary)pitchers[0], "rotation"));
-				Assert.Equal(114, Jobs3.Field((System.Collections.IDictionary)pitchers[0], "playerId"));
+				Assert.Equal(1, Harness.Field((System.Collections.IDictionary)pitchers[0], "rotation"));
+				Assert.Equal(114, Harness.Field((System.Collections.IDictionary)pitchers[0], "playerId"));
 				Assert.Equal(new List<object> { 120L, 121L, 122L }, ((List<object>)order["middleRelievers"]).ToLongs());
-				Assert.Equal(123, Jobs3.Field(order, "setupper"));
-				Assert.Equal(124, Jobs3.Field(order, "prevention"));
+				Assert.Equal(123, Harness.Field(order, "setupper"));
+				Assert.Equal(124, Harness.Field(order, "prevention"));
 				var manager = game.Server.Received("SetMySetManagerInfo")[0];
-				Assert.Equal(8, Jobs3.Field(manager, "managerId"));
-				Assert.Equal(31, Jobs3.Field(manager, "coach1Id"));
-				Assert.Equal(32, Jobs3.Field(manager, "coach2Id"));
-				Assert.Equal(2, Jobs3.Field(manager, "batting"));
+				Assert.Equal(8, Harness.Field(manager, "managerId"));
+				Assert.Equal(31, Harness.Field(manager, "coach1Id"));
+				Assert.Equal(32, Harness.Field(manager, "coach2Id"));
+				Assert.Equal(2, Harness.Field(manager, "batting"));
 				Assert.True(game.Run(() => watch.First((int)MySetCue.Id.FixMySetTeam) != null));
 			}
 		}
@@ -134,14 +134,14 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				game.Server.SetAnswer("GetGvgTeamColoerSettingInfo", new GetGvgTeamColoerSettingInfo.Response
 				{
 					free = new List<TeamColorFrameInfo>(), platinum = new List<TeamColorFrameInfo>(),
 					ticket = new List<TeamColorFrameInfo> { new TeamColorFrameInfo { restDays = 25, restDate = "2026/12/30 10:00:00" } },
 				});
 				game.Server.SetAnswer("GetTeamColorTickerNum", new GetTeamColorTickerNum.Response { ticketNum = 2 });
-				var watch = Jobs3.Listen<TeamOrganizationCue>(Cue.Stream.TeamOrganization);
+				var watch = Harness.Listen<TeamOrganizationCue>(Cue.Stream.TeamOrganization);
 				SceneManager.AddScene(ScenePattern.TeamOrganization, new TeamOrganizationSceneWorker.GvgParam { eventId = 41 });
 				var go = new GameObject("TeamOrganizationSceneWorker");
 				go.AddComponent<TeamOrganizationSceneWorker>();
@@ -155,7 +155,7 @@ namespace Zentenix.Tests.Jobs
 				var shown = (TeamOrganizationCue.TicketDialogParam)watch.First((int)TeamOrganizationCue.Id.TicketDialog).parameter;
 				Assert.Equal(25, shown.day);
 				Assert.Equal(2, shown.ticketNum);
-				Assert.Equal(41, Jobs3.Field(game.Server.Received("GetGvgTeamColoerSettingInfo")[0], "eventId"));
+				Assert.Equal(41, Harness.Field(game.Server.Received("GetGvgTeamColoerSettingInfo")[0], "eventId"));
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				game.Server.SetResult("GetEventInfo", 9);
 				SceneManager.AddScene(ScenePattern.TeamOrganization);
 				new GameObject("TeamOrganizationSceneWorker").AddComponent<TeamOrganizationSceneWorker>();
@@ -190,7 +190,7 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				game.Server.SetAnswer("GetScoutInfo", new GetScoutInfo.Response
 				{
 					normal = new List<ScoutInfo> { new ScoutInfo { scoutId = 11, name = "spot", onePlay = 300, tenPlay = 3000 } },
@@ -199,12 +199,12 @@ namespace Zentenix.Tests.Jobs
 					bonusId = (int)Zentenix.Scout.ScoutBonusId.ScoutDiscount,
 				});
 				game.Server.SetAnswer("GetScoutTicketInfo", new GetScoutTicketInfo.Response { tickets = new List<TicketInfo> { new TicketInfo { ticketId = 5, count = 3 } } });
-				var watch = Jobs3.Listen<ScoutCue>(Cue.Stream.Scout);
+				var watch = Harness.Listen<ScoutCue>(Cue.Stream.Scout);
 
 				SceneManager.AddScene(ScenePattern.Scout_New);
-				var worker = Jobs3.Worker<ScoutSceneWorker>(w =>
+				var worker = Harness.Worker<ScoutSceneWorker>(w =>
 				{
-					w.Root = Jobs3.Root("Normal_Scout_New");
+					w.Root = Harness.Root("Normal_Scout_New");
 					w.timer = new GameObject("Timer").AddComponent<CountDownTimer>();
 				});
 
@@ -224,9 +224,9 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => drawn != null));
 				Assert.False(game.Run(() => Prefab.OpenDialog() != null, 0.5));
 				var sent = game.Server.Received("PlayScout")[0];
-				Assert.Equal(11, Jobs3.Field(sent, "scoutId"));
-				Assert.Equal(10, Jobs3.Field(sent, "count"));
-				Assert.Equal(1, Jobs3.Field(sent, "discountType"));
+				Assert.Equal(11, Harness.Field(sent, "scoutId"));
+				Assert.Equal(10, Harness.Field(sent, "count"));
+				Assert.Equal(1, Harness.Field(sent, "discountType"));
 			}
 		}
 
@@ -240,7 +240,7 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec>());
 				Setup.Master("scoutTicketSpecDic", new Dictionary<int, ScoutTicketSpec> { { 5, new ScoutTicketSpec { ItemId = 5, Name = "star7" } }, { 6, new ScoutTicketSpec { ItemId = 6, Name = "legend" } } });
 				game.Server.SetAnswer("GetScoutInfo", new GetScoutInfo.Response { normal = new List<ScoutInfo>(), bonusTime = "00:00" });
@@ -256,9 +256,9 @@ namespace Zentenix.Tests.Jobs
 				ScoutMainPanel main = null;
 				ScoutTicketPanel tickets = null;
 				ScoutTicketConfirmPanel confirm = null;
-				Jobs3.Worker<ScoutSceneWorker>(w =>
+				Harness.Worker<ScoutSceneWorker>(w =>
 				{
-					w.Root = Jobs3.Root();
+					w.Root = Harness.Root();
 					w.timer = new GameObject("Timer").AddComponent<CountDownTimer>();
 					Jobs18.Panel<ScoutDetailPanel>(w.Root, "Scout_Detail");
 					Jobs18.Panel<SpecialScoutConfirmationPanel>(w.Root, "Special_Confirm");
@@ -270,7 +270,7 @@ namespace Zentenix.Tests.Jobs
 				main.Widget.Wrap.AddComponent<UICenterOnChild>();
 				main.Widget.Wrap.AddComponent<UIWrapContent>();
 				Func<string> shown = () => string.Join(",", Array.ConvertAll(tickets.Widget.Grid.GetComponentsInChildren<ScoutTicketValue>(), v => v.Ticket.Name.text + ":" + v.Ticket.Count.text));
-				var watch = Jobs3.Listen<ScoutCue>(Cue.Stream.Scout);
+				var watch = Harness.Listen<ScoutCue>(Cue.Stream.Scout);
 				Assert.True(game.Run(() => watch.First((int)ScoutCue.Id.MainPanelOpen) != null));
 
 				main.Buttons.Ticket.SendMessage("OnClick");
@@ -283,9 +283,9 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.True(game.Run(() => shown() == "star7:2,legend:12"));
 				var sent = game.Server.Received("PlayTicketScout")[0];
-				Assert.Equal(5, Jobs3.Field(sent, "ticketId"));
-				Assert.Equal(1, Jobs3.Field(sent, "count"));
-				Assert.Equal(0, Jobs3.Field(sent, "position"));
+				Assert.Equal(5, Harness.Field(sent, "ticketId"));
+				Assert.Equal(1, Harness.Field(sent, "count"));
+				Assert.Equal(0, Harness.Field(sent, "position"));
 				Assert.True(game.Run(() => main.scoutAnimationManager.sceneType == ScoutAnimationManager.SceneType.ScoutTicket));
 				var cards = (List<object>)typeof(ScoutAnimationManager).GetField("hitInfoObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(main.scoutAnimationManager);
 				Assert.Equal(77, ((HitPlayerInfo)Assert.Single(cards)).player.playerId);
@@ -302,16 +302,16 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				Prefab.DialogRoot();
 				game.Server.SetAnswer("GetScoutInfo", new GetScoutInfo.Response { normal = new List<ScoutInfo>(), bonusTime = "00:00" });
 				game.Server.SetAnswer("GetBonusStatusId", new GetBonusStatusId.Response { status = 1505 });
-				var watch = Jobs3.Listen<ScoutCue>(Cue.Stream.Scout);
+				var watch = Harness.Listen<ScoutCue>(Cue.Stream.Scout);
 
 				SceneManager.AddScene(ScenePattern.Scout_New);
-				Jobs3.Worker<ScoutSceneWorker>(w =>
+				Harness.Worker<ScoutSceneWorker>(w =>
 				{
-					w.Root = Jobs3.Root("Normal_Scout_New");
+					w.Root = Harness.Root("Normal_Scout_New");
 					w.timer = new GameObject("Timer").AddComponent<CountDownTimer>();
 				});
 
@@ -333,15 +333,15 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				game.Server.SetAnswer("GetMedalPrizeInfo", new GetMedalPrizeInfo.Response
 				{
 					medalNum = 40,
 					normalMedalPrizes = new List<MedalPrize> { Prize(1, 3), Prize(2, 1), Prize(3, 2) },
 					specialMedalPrizes = new List<MedalPrize> { Prize(9, 1) },
 				});
-				var watch = Jobs3.Listen<MedalCue>(Cue.Stream.Medal);
-				var worker = Jobs3.Worker<MedalExchangeWorker>(w => w.countDownTimer = new GameObject("Timer").AddComponent<CountDownTimer>());
+				var watch = Harness.Listen<MedalCue>(Cue.Stream.Medal);
+				var worker = Harness.Worker<MedalExchangeWorker>(w => w.countDownTimer = new GameObject("Timer").AddComponent<CountDownTimer>());
 				game.Run(() => false, 0.1);
 
 				MonoBehaviourSingleton<CueManager>.Instance.Post(new MedalCue(Cue.Category.UI, MedalCue.Id.FirstUpdate));
@@ -356,9 +356,9 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangeResult) != null));
 				var sent = game.Server.Received("ExchangeMedalPrize")[0];
-				Assert.Equal(1, Jobs3.Field(sent, "prizeType"));
-				Assert.Equal(9, Jobs3.Field(sent, "prizeId"));
-				Assert.Equal(2, Jobs3.Field(sent, "exchangeNum"));
+				Assert.Equal(1, Harness.Field(sent, "prizeType"));
+				Assert.Equal(9, Harness.Field(sent, "prizeId"));
+				Assert.Equal(2, Harness.Field(sent, "exchangeNum"));
 				// the lists were fetched again after the exchange
 				Assert.Equal(2, game.Server.Received("GetMedalPrizeInfo").Count);
 			}
@@ -375,7 +375,7 @@ namespace Zentenix.Tests.Jobs
 			using (new Rules.FirstTexts(TextId.EXCITE_MEDAL_POSSESSION_CARD_WC, "own %%" + (int)TextWildCard.COMMON_VALUE_2 + "%%", TextId.COMM_RARITY_A, "A"))
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001 } } });
 				var player = Prize(4, 1);
 				player.prizeType = 1;
@@ -383,8 +383,8 @@ namespace Zentenix.Tests.Jobs
 				player.possessionNum = 3;
 				player.parameters = new List<int>();
 				game.Server.SetAnswer("GetMedalPrizeInfo", new GetMedalPrizeInfo.Response { medalNum = 40, normalMedalPrizes = new List<MedalPrize> { player }, specialMedalPrizes = new List<MedalPrize>() });
-				var watch = Jobs3.Listen<MedalCue>(Cue.Stream.Medal);
-				var worker = Jobs3.Worker<MedalExchangeWorker>(w => w.countDownTimer = new GameObject("Timer").AddComponent<CountDownTimer>());
+				var watch = Harness.Listen<MedalCue>(Cue.Stream.Medal);
+				var worker = Harness.Worker<MedalExchangeWorker>(w => w.countDownTimer = new GameObject("Timer").AddComponent<CountDownTimer>());
 				game.Run(() => false, 0.1);
 				MonoBehaviourSingleton<CueManager>.Instance.Post(new MedalCue(Cue.Category.UI, MedalCue.Id.FirstUpdate));
 				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangeOpen) != null));
@@ -408,7 +408,7 @@ namespace Zentenix.Tests.Jobs
 				MonoBehaviourSingleton<CueManager>.Instance.Post(new MedalCue(Cue.Category.Data, MedalCue.Id.ExchangeStart).With(watch.First((int)MedalCue.Id.ExchangeConfirm).parameter));
 
 				Assert.True(game.Run(() => watch.First((int)MedalCue.Id.ExchangePlayerCard) != null));
-				Assert.Equal(4, Jobs3.Field(game.Server.Received("ExchangeMedalPrize")[0], "prizeId"));
+				Assert.Equal(4, Harness.Field(game.Server.Received("ExchangeMedalPrize")[0], "prizeId"));
 			}
 		}
 
@@ -429,7 +429,7 @@ namespace Zentenix.Tests.Jobs
 				Application.isMobilePlatform = true;
 				try
 				{
-					Jobs3.Login(game, 500);
+					Harness.Login(game, 500);
 					Prefab.DialogRoot();
 					const string stored = "userId,{\"productId\":\"tsukutama_100\"},sig1";
 					PlayerPrefs.SetString("receipt", stored);
@@ -516,12 +516,12 @@ namespace Zentenix.Tests.Jobs
 				// the answer counts the play off the row, then the row adds the result scene
 				Assert.True(game.Run(() => play.playCount == 4));
 				var sent = game.Server.Received("PlayGacha")[0];
-				Assert.Equal(40, Jobs3.Field(sent, "gachaId"));
-				Assert.Equal(2, Jobs3.Field(sent, "buttonId"));
+				Assert.Equal(40, Harness.Field(sent, "gachaId"));
+				Assert.Equal(2, Harness.Field(sent, "buttonId"));
 				game.Run(() => false, 0.2);
 
 				// the ShopGacha scene's worker and panels; a touch starts the draw, which then runs on the clock
-				var worker = Jobs3.Worker<ShopGachaSceneWorker>(w =>
+				var worker = Harness.Worker<ShopGachaSceneWorker>(w =>
 				{
 					w.panelEvent = Jobs18.Panel<ShopGachaEventPanel>(w, "Event");
 					w.panelResult = Jobs18.Panel<ShopGachaResultPanel>(w, "Result");
@@ -546,7 +546,7 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				game.Server.SetAnswer("GetRevivalMainInfo", new GetRevivalMainInfo.Response
 				{
 					revivalPlayerInfos = new List<RevivalPlayerInfo>
@@ -556,9 +556,9 @@ namespace Zentenix.Tests.Jobs
 					},
 				});
 				SceneManager.AddScene(ScenePattern.SupportCenter_New);
-				var worker = Jobs3.Worker<SupportSceneWorker>(w =>
+				var worker = Harness.Worker<SupportSceneWorker>(w =>
 				{
-					w.Root = Jobs3.Root();
+					w.Root = Harness.Root();
 					w.OpenWindowObject = new GameObject("OpenWindow");
 					w.RevivalPlayerPanel = new GameObject("RevivalPlayerPanel");
 					w.RevivalPlayerPanel.AddComponent<SupportRevivalPlayerPanel>();
@@ -570,7 +570,7 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => worker.GetRevivalList() != null));
 				Assert.Equal(new[] { 51L, 52L }, worker.GetRevivalList().ConvertAll(r => r.revivalPlayer.playerId).ToArray());
 				Assert.All(worker.GetRevivalList(), r => Assert.Equal((int)Zentenix.Define.CommonDefine.Rarity.RS, r.revivalPlayer.rare));
-				Assert.Equal((long)Zentenix.Define.RevivalPlayerInfo.Type.Normal, Jobs3.Field(game.Server.Received("GetRevivalMainInfo")[0], "type"));
+				Assert.Equal((long)Zentenix.Define.RevivalPlayerInfo.Type.Normal, Harness.Field(game.Server.Received("GetRevivalMainInfo")[0], "type"));
 			}
 		}
 	}
@@ -582,10 +582,10 @@ namespace Zentenix.Tests.Jobs
 		{
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				game.Server.SetAnswer("StudyAbroadAssign", new StudyAbroadAssign.Response { status = 0, pointInfo = new PointInfo { ap = 1200 } });
 				SceneManager.AddScene(ScenePattern.StudyAbroad_New);
-				Jobs3.Worker<StudyAbroadSceneWorker>(w => w.Root = Jobs3.Root("Panel_Abroad_Immediate_Completion"));
+				Harness.Worker<StudyAbroadSceneWorker>(w => w.Root = Harness.Root("Panel_Abroad_Immediate_Completion"));
 				game.Run(() => false, 0.2);
 
 				var player = new PlayerInfo { playerId = 77, type = Zentenix.Define.OriginalPlayer.PlayerType.BATTER };
@@ -594,9 +594,9 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.True(game.Run(() => game.Server.Received("StudyAbroadAssign").Count > 0));
 				var sent = game.Server.Received("StudyAbroadAssign")[0];
-				Assert.Equal(4, Jobs3.Field(sent, "placeId"));
-				Assert.Equal(77, Jobs3.Field(sent, "playerId"));
-				Assert.Equal(15, Jobs3.Field(sent, "days"));
+				Assert.Equal(4, Harness.Field(sent, "placeId"));
+				Assert.Equal(77, Harness.Field(sent, "playerId"));
+				Assert.Equal(15, Harness.Field(sent, "days"));
 				// a batter sent abroad: the fielder list is fetched again
 				Assert.True(game.Run(() => game.Server.Received("GetMiniFieldPlayersList").Count > 0));
 			}
@@ -611,12 +611,12 @@ namespace Zentenix.Tests.Jobs
 			using (new Rules.FirstTexts(TextId.ERROR_SERVER_WITH_CODE, "Server error %%3%%"))
 			using (var game = new Game())
 			{
-				Jobs3.Login(game);
+				Harness.Login(game);
 				game.Server.SetAnswer("GetContractTicket", new GetContractTicket.Response { fielder = 3, pitcher = 2, common = 7 });
 				SceneManager.AddScene(ScenePattern.Contract_New);
 				var panel = new GameObject("ExtendContractMainPanel");
 				panel.SetActive(false);
-				var worker = Jobs3.Worker<ContractSceneWorker>(w => w.MainPanel = panel.AddComponent<ExtendContractMainPanel>());
+				var worker = Harness.Worker<ContractSceneWorker>(w => w.MainPanel = panel.AddComponent<ExtendContractMainPanel>());
 
 				Assert.True(game.Run(() => worker.TicketCount.Common == 7));
 				Assert.Equal(3, worker.TicketCount.Fielder);

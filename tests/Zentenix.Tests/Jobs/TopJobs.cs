@@ -159,7 +159,7 @@ namespace Zentenix.Tests.Jobs
 					bannerInfoList = new List<BannerInfo> { Banner(game, "cup", CommonDefine.Transition.TOURNAMENT), Banner(game, "scout", CommonDefine.Transition.ShopGacha), Banner(game, "shop", CommonDefine.Transition.ShopShop) },
 				});
 				game.Server.SetAnswer("GetTournamentMainStatus", new GetTournamentMainStatus.Response { status = 0, tournamentStatus = new List<int> { 1, 0, 1 }, entryStatus = new List<int> { 1, 0 } });
-				var telop = Jobs3.Listen<MainMenuCue>(Cue.Stream.MainMenu);
+				var telop = Harness.Listen<MainMenuCue>(Cue.Stream.MainMenu);
 				TutorialJob.Logos();
 				// Master data of the asset step: the owner levels (none here).
 				Setup.Master("ownerLevelSpec", new List<OwnerLevelSpec>());
@@ -209,7 +209,7 @@ namespace Zentenix.Tests.Jobs
 				{
 					status = 0, practiceState = 1, studyAbroadState = 2, supportRoomState = 1, trainOriginalState = 2, fanClubState = 3, baseballSoul = 500,
 				});
-				var cues = Jobs3.Listen<MainMenuCue>(Cue.Stream.MainMenu);
+				var cues = Harness.Listen<MainMenuCue>(Cue.Stream.MainMenu);
 				var worker = Open(game);
 				HomeTownSceneWorker.isHomeTownReady = true;
 				try

@@ -174,7 +174,7 @@ namespace Zentenix.Tests.Jobs
 				panel.Open(info);
 
 				Assert.True(game.Run(() => game.Server.Received("GetTournamentFinalResult").Count == 1 && game.Server.Received("GetTournamentTreeResult").Count == 1));
-				Assert.Equal(7, Jobs3.Field(game.Server.Received("GetTournamentTreeResult")[0], "tournamentId"));
+				Assert.Equal(7, Harness.Field(game.Server.Received("GetTournamentTreeResult")[0], "tournamentId"));
 				game.Run(() => false, 0.2);
 
 				var shown = schedule.GetComponentInChildren<TournamentGameResultPanel>();

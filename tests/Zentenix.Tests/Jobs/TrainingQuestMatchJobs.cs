@@ -91,7 +91,7 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = level, specialEncourageMax = 5, specialEncourageExecNum = 2 });
 				game.Server.SetAnswer("GetTeamTrainingEffectInfo", new GetTeamTrainingEffectInfo.Response { status = 0, fielderEffectInfos = new List<FielderTrainingEffectInfo>(), pitcherEffectInfos = new List<PitcherTrainingEffectInfo>() });
 				var worker = Session.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
-				var log = Jobs3.Listen<TrainingCue>(Cue.Stream.Training);
+				var log = Harness.Listen<TrainingCue>(Cue.Stream.Training);
 
 				int expected = (int)(level > 0 ? TrainingCue.Id.OpenTrainingSetting : TrainingCue.Id.TrainingLvCautionPanelOpen);
 				Assert.True(game.Run(() => log.First(expected) != null));
@@ -114,7 +114,7 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("GetTeamTrainingRoomInfo", new GetTeamTrainingRoomInfo.Response { status = 0, level = 2 });
 				var worker = Session.Open<TrainingSceneWorker>(game, ScenePattern.Training_New, Scene);
-				var log = Jobs3.Listen<TrainingCue>(Cue.Stream.Training);
+				var log = Harness.Listen<TrainingCue>(Cue.Stream.Training);
 				Assert.True(game.Run(() => log.First((int)TrainingCue.Id.OpenTrainingSetting) != null));
 
 				// The pitcher mini-game hands over the frame of each pitch; the score comes from the server.
@@ -178,7 +178,7 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentBox = new List<PresentBoxInfo>() });
 				var worker = Session.Open<PresentSceneWorker>(game, ScenePattern.Present);
-				var log = Jobs3.Listen<PresentCue>(Cue.Stream.Present);
+				var log = Harness.Listen<PresentCue>(Cue.Stream.Present);
 				Assert.True(game.Run(() => log.First((int)PresentCue.Id.FirstUpdate) != null));
 
 				// Each batch answers one hit player, one id over the possession limit and its points.
@@ -223,7 +223,7 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("GetPresentBoxInfo", new GetPresentBoxInfo.Response { status = 0, presentBox = new List<PresentBoxInfo>() });
 				var worker = Session.Open<PresentSceneWorker>(game, ScenePattern.Present);
-				var log = Jobs3.Listen<PresentCue>(Cue.Stream.Present);
+				var log = Harness.Listen<PresentCue>(Cue.Stream.Present);
 				Assert.True(game.Run(() => log.First((int)PresentCue.Id.FirstUpdate) != null));
 				Prefab.DialogRoot();
 
@@ -327,7 +327,7 @@ namespace Zentenix.Tests.Jobs
 
 				// The window is Top's: the shortcut's jump goes through Top's own buttons.
 				TopJob.Scene();
-				var menu = Jobs3.Listen<MainMenuCue>(Cue.Stream.MainMenu);
+				var menu = Harness.Listen<MainMenuCue>(Cue.Stream.MainMenu);
 				scene.SceneRoot.FindChildPath(Row + "1/Button_Shortcut").SendMessage("OnClick");
 				Assert.True(game.Run(() => menu.First((int)MainMenuCue.Id.FuncButton) != null && !scene.GetWindow().Visible));
 				Assert.Equal(MainMenuCue.FuncButtonId.Scout, menu.First((int)MainMenuCue.Id.FuncButton).parameter);
@@ -531,7 +531,7 @@ namespace Zentenix.Tests.Jobs
 				popup.Buttons.OC_OK.SendMessage("OnClick");
 
 				Assert.True(game.Run(() => popup.Labels.Window_Explantory.text == "Entered"));
-				Assert.Equal(11, Jobs3.Field(game.Server.Received("SetTournamentEntry")[0], "tournamentId"));
+				Assert.Equal(11, Harness.Field(game.Server.Received("SetTournamentEntry")[0], "tournamentId"));
 				popup.Buttons.OK.SendMessage("OnClick");
 				Assert.True(game.Run(() => model.tournamentStatusList[0].isEntry));
 				Assert.Single(game.Server.Received("SetTournamentEntry"));
