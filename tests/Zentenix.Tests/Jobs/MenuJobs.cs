@@ -211,7 +211,7 @@ namespace Zentenix.Tests.Jobs
 				foreach (string name in new[] { "EV_GAME_ROOKIEQUEST_CLEARED", "EV_GAME_DAILYQUEST_COMPLETE", "EV_GAME_ROOKIEQUEST_ALL_CLEARED" })
 				{
 					var panel = new GameObject(name).AddComponent<EventPanelQuestClear>();
-					Jobs12.Widgets(panel);
+					Serialized.Widgets(panel);
 					// The caption the daily all-clear fills.
 					Menu.Add<UILabel>(panel.gameObject, "EventWindow/Panel/Caption/Label/Label_YP");
 					Menu.Add<UISprite>(panel.gameObject, "EventWindow/Panel/Caption/Label/Icon");
@@ -306,7 +306,7 @@ namespace Zentenix.Tests.Jobs
 			{
 				game.Server.SetAnswer("GetEventTeamResult", new GetEventTeamResult.Response { status = 0, region = new PennantTeamRegion { season = 3, leagueRank = (int)CommonDefine.League.B }, resultList = new List<TeamResult> { new TeamResult { rank = 1 } } });
 				var trophies = new GameObject("EV_SEASON_TROPHIES").AddComponent<EventPanelTrophies>();
-				Jobs12.Widgets(trophies);
+				Serialized.Widgets(trophies);
 				var panels = new List<Component> { trophies };
 				foreach (string name in new[] { "EventPanel_dummy", "EV_SEASON_INFO_SUMMARY_CURRENT_PENNANT", "EV_SEASON_INFO_MEDALS_BATTER", "EV_SEASON_INFO_MEDALS_PITCHER" })
 				{

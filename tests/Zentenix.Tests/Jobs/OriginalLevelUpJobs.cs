@@ -20,7 +20,7 @@ namespace Zentenix.Tests.Jobs
 			go.transform.parent = parent.transform;
 			var panel = go.AddComponent<T>();
 			if (fields != null) fields(panel);
-			Jobs12.Widgets(panel);
+			Serialized.Widgets(panel);
 			go.SetActive(true);
 			return panel;
 		}

@@ -10,7 +10,7 @@ using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.Tests.Jobs
 {
-	static class Jobs12
+	static class Serialized
 	{
 		/// <summary>
 		/// The prefab's serialized widgets of a panel: every unset field of an engine/NGUI kind (UIButtonCustom, the
@@ -141,11 +141,11 @@ namespace Zentenix.Tests.Jobs
 			detail.SynthesisListPanel = list;
 			detail.SettingPanel = setting;
 			detail.MaterialList = new List<SkillSynthesisDetailPanel.MaterialParamGroup>();
-			for (int i = 0; i < 4; i++) detail.MaterialList.Add(Jobs12.Group(detail, new SkillSynthesisDetailPanel.MaterialParamGroup()));
+			for (int i = 0; i < 4; i++) detail.MaterialList.Add(Serialized.Group(detail, new SkillSynthesisDetailPanel.MaterialParamGroup()));
 			Setup.Ui(detail.MaterialList[0].parentObj, "Button_Change");
 			foreach (Component panel in new Component[] { worker, side, side.CenterPanel, setting, setting.SkillListPanel, list, detail })
 			{
-				Jobs12.Widgets(panel);
+				Serialized.Widgets(panel);
 			}
 			foreach (var slot in setting.SkillListPanel.SlotButtons) slot.AddComponent<UIButtonCustom>();
 			foreach (var tab in setting.SkillListPanel.TabButtons) tab.AddComponent<UIButtonCustom>();

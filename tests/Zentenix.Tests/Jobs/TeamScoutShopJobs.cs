@@ -252,7 +252,7 @@ namespace Zentenix.Tests.Jobs
 				var assets = new GameObject("Assets");
 				assets.SetActive(false);
 				var ticket = Prefab.Add<ScoutTicketValue>(assets, "Ticket");
-				Jobs12.Widgets(ticket);
+				Serialized.Widgets(ticket);
 				ScoutMainPanel main = null;
 				ScoutTicketPanel tickets = null;
 				ScoutTicketConfirmPanel confirm = null;
@@ -445,7 +445,7 @@ namespace Zentenix.Tests.Jobs
 							roots[i].transform.parent = row.transform;
 							buttons[i] = Prefab.Add<UIButtonCustom>(roots[i], "Button_Price");
 							buttons[i].onClick.Add(new EventDelegate(row, "OnClick" + (i + 1)));
-							infos[i] = Jobs12.Group(row, new ShopTsukutamaListItem.TukutamaInfo { button = buttons[i] });
+							infos[i] = Serialized.Group(row, new ShopTsukutamaListItem.TukutamaInfo { button = buttons[i] });
 						}
 						Prefab.Field(row, "tukutamaInfo", infos);
 						Prefab.Field(row, "itemRoot", roots);
@@ -526,7 +526,7 @@ namespace Zentenix.Tests.Jobs
 					w.panelEvent = Jobs18.Panel<ShopGachaEventPanel>(w, "Event");
 					w.panelResult = Jobs18.Panel<ShopGachaResultPanel>(w, "Result");
 					w.panelYPBonus = Jobs18.Panel<ShopGachaYPBonusPanel>(w, "Bonus");
-					Jobs12.Widgets(w);
+					Serialized.Widgets(w);
 				});
 				worker.panelEvent.effect1.buttonTouch.gameObject.AddComponent<BoxCollider>();
 				worker.panelYPBonus.widgets.buttonTouch.gameObject.AddComponent<BoxCollider>();

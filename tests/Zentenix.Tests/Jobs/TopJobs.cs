@@ -227,7 +227,7 @@ namespace Zentenix.Tests.Jobs
 				var go = new GameObject("MainMenuPanel");
 				go.SetActive(false);
 				var menu = go.AddComponent<MainMenuPanel>();
-				Jobs12.Widgets(menu);
+				Serialized.Widgets(menu);
 				var widgets = menu.FunctionWidgets;
 				widgets.PowerUp.InfoIcon.gameObject.SetActive(false);
 				menu.OnReceivedCue(cues.First((int)MainMenuCue.Id.UpdatePowerUpMenu));

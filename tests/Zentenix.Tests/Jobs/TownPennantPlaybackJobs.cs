@@ -275,9 +275,9 @@ namespace Zentenix.Tests
 			go.SetActive(false);
 			worker = go.AddComponent<ScoreBoardWorker>();
 			var values = Prefab.Add<ScoreBoardValues>(go, "ScoreBoardValues");
-			Jobs12.Widgets(values);
+			Serialized.Widgets(values);
 			values.commonTargetValues.InningDetails = Prefab.Add<InningDetailsValues>(values.gameObject, "InningDetails");
-			Jobs12.Widgets(values.commonTargetValues.InningDetails);
+			Serialized.Widgets(values.commonTargetValues.InningDetails);
 			Texts(values, values);
 			var nine = values.scoreboardPatternOne;
 			foreach (var row in new[] { nine.FirstScoreValues, nine.SecondScoreValues })
@@ -393,7 +393,7 @@ namespace Zentenix.Tests
 				game.Server.SetAnswer("GetScoreboardInfo", Answer(0));
 				ScoreBoardValues board = Board(out ScoreBoardWorker worker);
 				var window = Prefab.Add<RecordValues>(worker.gameObject, "Record");
-				Jobs12.Widgets(window);
+				Serialized.Widgets(window);
 				Texts(window, window);
 				window.topLabel = new List<PropertyReference>();
 				window.changeRecordTypeToggle.ForEach(tab => tab.gameObject.AddComponent<UIButton>());
@@ -509,7 +509,7 @@ namespace Zentenix.Tests
 				var go = new GameObject("PennantSceneWorker");
 				go.SetActive(false);
 				var worker = go.AddComponent<PennantSceneWorker>();
-				Jobs12.Widgets(worker);
+				Serialized.Widgets(worker);
 				worker.PennantUIroot.AddComponent<UIRoot>();
 				worker.ScrollViewNew.gameObject.AddComponent<UIPanel>();
 				worker.MenuButton.AddComponent<UIButton>();
@@ -528,16 +528,16 @@ namespace Zentenix.Tests
 				foreach (var r in new[] { worker.UnknownCollection.PennantRank, worker.UnknownCollection.InterLeagueRank })
 				{
 					r.RankingDataPrefab = rank;
-					Jobs12.Widgets(r);
+					Serialized.Widgets(r);
 				}
 				worker.menuToggleCollection.teamToggle.name = "Toggle_Team_Record";
 				worker.menuToggleCollection.teamToggle.onChange.Add(new EventDelegate(worker, "OnChangeMenuToggle"));
 				worker.teamScore = Prefab.Add<TeamScore>(go, "TeamScore");
-				Jobs12.Widgets(worker.teamScore);
+				Serialized.Widgets(worker.teamScore);
 				worker.teamScore.gameObject.AddComponent<TweenAlpha>().tweenGroup = 1;
 				var value = Prefab.Add<TeamScoreValue>(assets, "TeamScoreValue");
 				GameObject row = value.gameObject;
-				Jobs12.Widgets(value);
+				Serialized.Widgets(value);
 				value.teamLogoPlace.AddComponent<UISprite>();
 				value.scoreLabels = new List<UILabel> { Prefab.Add<UILabel>(row, "Score1"), Prefab.Add<UILabel>(row, "Score2"), Prefab.Add<UILabel>(row, "Score3") };
 				worker.teamScore.ScorePrefab = row;
