@@ -405,7 +405,7 @@ namespace Zentenix.Tests.Jobs
 				game.Server.SetAnswer("GetOptionNewPassword", new GetOptionNewPassword.Response { status = 0, password = "NEW-PASS" });
 				var worker = Open(game);
 				Prefab.DialogRoot();
-				var dialog = Jobs18.Panel<OptionPasswordDialog>(worker.Root, "Panel_DataPassword", d => d.IntroDialogAnime = Menu.Add<UIPlayTween>(d.gameObject, "Anime").gameObject);
+				var dialog = PanelParts.Panel<OptionPasswordDialog>(worker.Root, "Panel_DataPassword", d => d.IntroDialogAnime = Menu.Add<UIPlayTween>(d.gameObject, "Anime").gameObject);
 				worker.SettingDialogs = new List<GameObject> { null, null, null, dialog.gameObject };
 				Assert.True(game.Run(() => worker.ListItemRoot.transform.childCount > 0));
 

@@ -10,7 +10,7 @@ using Zentenix.ProtocolService.Param;
 
 namespace Zentenix.Tests.Jobs
 {
-	static class Jobs18
+	static class PanelParts
 	{
 		/// <summary>A panel of the scene as its prefab holds it: made inactive, its widgets set, then woken.</summary>
 		public static T Panel<T>(Component parent, string name, Action<T> fields = null) where T : Component
@@ -54,13 +54,13 @@ namespace Zentenix.Tests.Jobs
 		{
 			worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
 			worker.OpenWindowObject = new GameObject("Panel_Original_Open");
-			side = Jobs18.Panel<OriginalSidePanel>(worker.Root, "Panel_Original_Side", p =>
+			side = PanelParts.Panel<OriginalSidePanel>(worker.Root, "Panel_Original_Side", p =>
 			{
-				p.CandidateScrollView = Jobs18.Scroll(p, "ScrollView_Candidate");
-				p.RecordScrollView = Jobs18.Scroll(p, "ScrollView_Record");
+				p.CandidateScrollView = PanelParts.Scroll(p, "ScrollView_Candidate");
+				p.RecordScrollView = PanelParts.Scroll(p, "ScrollView_Record");
 			});
 			worker.SidePanel = side.gameObject;
-			top = Jobs18.Panel<OriginalTopPanel>(worker.Root, "Panel_Original_Top", p =>
+			top = PanelParts.Panel<OriginalTopPanel>(worker.Root, "Panel_Original_Top", p =>
 			{
 				p.HomeTown = new OriginalTopPanel.HomeTownInfo { detailButton = Prefab.Add<UIButtonCustom>(p.gameObject, "Button_Detail") };
 				Prefab.Widgets(p, "HomeTown");
@@ -78,17 +78,17 @@ namespace Zentenix.Tests.Jobs
 				}
 			});
 			worker.TopPanel = top.gameObject;
-			training = Jobs18.Panel<OriginalTrainingListPanel>(worker.Root, "Panel_Original_Training", p =>
+			training = PanelParts.Panel<OriginalTrainingListPanel>(worker.Root, "Panel_Original_Training", p =>
 			{
 				p.TrainingPlayerList = new List<OriginalTrainingListItem>();
 				for (int i = 0; i < 2; i++)
 				{
-					p.TrainingPlayerList.Add(Jobs18.Panel<OriginalTrainingListItem>(p, "Item_Training" + i));
+					p.TrainingPlayerList.Add(PanelParts.Panel<OriginalTrainingListItem>(p, "Item_Training" + i));
 				}
 			});
 			worker.TrainingPlayerListPanel = training.gameObject;
-			worker.CandidatesPanel = Jobs18.Panel<OriginalPlayerListPanel>(worker.Root, "Panel_Original_Candidate", p => p.ScrollView = Jobs18.Scroll(p, "ScrollView")).gameObject;
-			worker.RecordPanel = Jobs18.Panel<OriginalDebutPlayerListPanel>(worker.Root, "Panel_Original_Record", p => p.ScrollView = Jobs18.Scroll(p, "ScrollView")).gameObject;
+			worker.CandidatesPanel = PanelParts.Panel<OriginalPlayerListPanel>(worker.Root, "Panel_Original_Candidate", p => p.ScrollView = PanelParts.Scroll(p, "ScrollView")).gameObject;
+			worker.RecordPanel = PanelParts.Panel<OriginalDebutPlayerListPanel>(worker.Root, "Panel_Original_Record", p => p.ScrollView = PanelParts.Scroll(p, "ScrollView")).gameObject;
 		}
 
 		/// <summary>The two recovery dialogs of the OriginalPlayer bundles, as their prefabs hold them (made after the boot's scene changes).</summary>
@@ -177,7 +177,7 @@ namespace Zentenix.Tests.Jobs
 				Menu.LogIn(game);
 				Setup.Master("originalPlayerMiscParameterSpecDic", new Dictionary<int, OriginalPlayerMiscParameterSpec> { { 37, new OriginalPlayerMiscParameterSpec { Type = 37, Value = 10 } } });
 				Prefab.DialogRoot();
-				var dialog = Jobs18.Panel<OriginalDebutConfirmationDialog>(new GameObject("UI Root").AddComponent<UIRoot>(), "Panel_Debut_Confirm", d =>
+				var dialog = PanelParts.Panel<OriginalDebutConfirmationDialog>(new GameObject("UI Root").AddComponent<UIRoot>(), "Panel_Debut_Confirm", d =>
 				{
 					d.PackOpenPanel = new GameObject("Panel_PackOpen");
 					d.PackOpenPanel.SetActive(false);

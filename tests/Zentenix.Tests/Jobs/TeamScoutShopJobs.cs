@@ -260,11 +260,11 @@ namespace Zentenix.Tests.Jobs
 				{
 					w.Root = Harness.Root();
 					w.timer = new GameObject("Timer").AddComponent<CountDownTimer>();
-					Jobs18.Panel<ScoutDetailPanel>(w.Root, "Scout_Detail");
-					Jobs18.Panel<SpecialScoutConfirmationPanel>(w.Root, "Special_Confirm");
-					main = Jobs18.Panel<ScoutMainPanel>(w.Root, "Normal_Scout_New", p => p.scoutAnimationManager = new GameObject("ScoutAnimation").AddComponent<ScoutAnimationManager>());
-					tickets = Jobs18.Panel<ScoutTicketPanel>(w.Root, "Ticket_Scout", p => p.ticketPrefab = ticket.gameObject);
-					confirm = Jobs18.Panel<ScoutTicketConfirmPanel>(w.Root, "Ticket_Confirm");
+					PanelParts.Panel<ScoutDetailPanel>(w.Root, "Scout_Detail");
+					PanelParts.Panel<SpecialScoutConfirmationPanel>(w.Root, "Special_Confirm");
+					main = PanelParts.Panel<ScoutMainPanel>(w.Root, "Normal_Scout_New", p => p.scoutAnimationManager = new GameObject("ScoutAnimation").AddComponent<ScoutAnimationManager>());
+					tickets = PanelParts.Panel<ScoutTicketPanel>(w.Root, "Ticket_Scout", p => p.ticketPrefab = ticket.gameObject);
+					confirm = PanelParts.Panel<ScoutTicketConfirmPanel>(w.Root, "Ticket_Confirm");
 				});
 				main.Widget.Wrap.AddComponent<WrapContentCenterOn>();
 				main.Widget.Wrap.AddComponent<UICenterOnChild>();
@@ -435,7 +435,7 @@ namespace Zentenix.Tests.Jobs
 					PlayerPrefs.SetString("receipt", stored);
 					var shop = new GameObject("ShopTsukutamaHelper").AddComponent<ShopTsukutamaHelper>();
 					var buttons = new UIButtonCustom[2];
-					var item = Jobs18.Panel<ShopTsukutamaListItem>(shop, "listitem_tsukutama", row =>
+					var item = PanelParts.Panel<ShopTsukutamaListItem>(shop, "listitem_tsukutama", row =>
 					{
 						var roots = new GameObject[2];
 						var infos = new ShopTsukutamaListItem.TukutamaInfo[2];
@@ -498,7 +498,7 @@ namespace Zentenix.Tests.Jobs
 				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.vm = 500;
 				game.Server.SetAnswer("PlayGacha", new PlayGacha.Response { giftYP = 1234567, resultList = new List<GachaResult>(), pointInfo = new PointInfo { vm = 200 } });
 				var shop = new GameObject("Shop").transform;
-				var item = Jobs18.Panel<ShopGachaListItem>(shop, "Item", w =>
+				var item = PanelParts.Panel<ShopGachaListItem>(shop, "Item", w =>
 				{
 					Prefab.Add<UISprite>(w.gameObject, "Icon_New");
 					Prefab.Add<UILabel>(w.gameObject, "Label_Text_Time");
@@ -523,9 +523,9 @@ namespace Zentenix.Tests.Jobs
 				// the ShopGacha scene's worker and panels; a touch starts the draw, which then runs on the clock
 				var worker = Harness.Worker<ShopGachaSceneWorker>(w =>
 				{
-					w.panelEvent = Jobs18.Panel<ShopGachaEventPanel>(w, "Event");
-					w.panelResult = Jobs18.Panel<ShopGachaResultPanel>(w, "Result");
-					w.panelYPBonus = Jobs18.Panel<ShopGachaYPBonusPanel>(w, "Bonus");
+					w.panelEvent = PanelParts.Panel<ShopGachaEventPanel>(w, "Event");
+					w.panelResult = PanelParts.Panel<ShopGachaResultPanel>(w, "Result");
+					w.panelYPBonus = PanelParts.Panel<ShopGachaYPBonusPanel>(w, "Bonus");
 					Serialized.Widgets(w);
 				});
 				worker.panelEvent.effect1.buttonTouch.gameObject.AddComponent<BoxCollider>();

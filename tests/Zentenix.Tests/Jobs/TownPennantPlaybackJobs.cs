@@ -610,10 +610,10 @@ namespace Zentenix.Tests
 				page.LineCoverPrefab = Prefab.Add<UISprite>(assets, "LineCover").gameObject;
 				page.NoGameCaption = new GameObject("NoGame");
 				page.SelectedColor = Color.yellow;
-				page.RankingCaptionParent = Jobs18.Scroll(page, "Captions").gameObject;
-				page.RankingTeamValueParent = Jobs18.Scroll(page, "Teams").gameObject;
+				page.RankingCaptionParent = PanelParts.Scroll(page, "Captions").gameObject;
+				page.RankingTeamValueParent = PanelParts.Scroll(page, "Teams").gameObject;
 				page.RankingTeamValueParent.AddComponent<UIScrollContent>();
-				var scores = Jobs18.Scroll(page, "Scores");
+				var scores = PanelParts.Scroll(page, "Scores");
 				scores.horizontalScrollBar = Prefab.Add<UIScrollBar>(go, "ScrollBar_Horizontal");
 				page.RankingTeamScoreParent = scores.gameObject;
 				go.SetActive(true);
