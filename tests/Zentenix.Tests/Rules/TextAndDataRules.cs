@@ -1,6 +1,6 @@
-// Rule tests for issue 8 (a text looked up through TextManager by its TextId key; enum-driven names a job shows) and
-// issue 11 (the error code table the master data load fills and the error path reads; the asset bundle load operations
-// under the add-on text load; the event player's group loop; the result list's view-all; Top's tournament notices).
+// Rule tests of a text looked up through TextManager by its TextId key and the enum-driven names a job shows, and
+// of the error code table the master data load fills and the error path reads; the asset bundle load operations
+// under the add-on text load; the event player's group loop; the result list's view-all; Top's tournament notices.
 // The text tables are not in the tree, so each test writes its own.
 using System;
 using System.Collections.Generic;
@@ -64,7 +64,7 @@ namespace Zentenix.Tests.Rules
 		}
 	}
 
-	/// <summary>Issue 8: a text by its TextId key, and the enum-driven names the match and tournament screens show.</summary>
+	/// <summary>A text by its TextId key, and the enum-driven names the match and tournament screens show.</summary>
 	public class TextLookupRules
 	{
 		/// <summary>
@@ -107,7 +107,7 @@ namespace Zentenix.Tests.Rules
 		}
 	}
 
-	/// <summary>Issue 11: the master data load and the asset bundle operations it and the add-on texts go through.</summary>
+	/// <summary>The master data load and the asset bundle operations it and the add-on texts go through.</summary>
 	public class MasterDataLoadRules
 	{
 		/// <summary>
@@ -172,7 +172,7 @@ namespace Zentenix.Tests.Rules
 		}
 	}
 
-	/// <summary>Issue 11: EventPlayerSceneWorker.CoProceedEventGroup, the event player Top starts for the login's event groups.</summary>
+	/// <summary>EventPlayerSceneWorker.CoProceedEventGroup, the event player Top starts for the login's event groups.</summary>
 	public class EventGroupRules
 	{
 		static EventInfo Event(long userEventId, SpecificOperation operation)
@@ -233,7 +233,7 @@ namespace Zentenix.Tests.Rules
 		}
 	}
 
-	/// <summary>Issue 11: ResultSceneWorker.CollectiveCheck, the result list's "view all at once" button.</summary>
+	/// <summary>ResultSceneWorker.CollectiveCheck, the result list's "view all at once" button.</summary>
 	public class CollectiveResultRules
 	{
 		/// <summary>A result list row as the list prefab holds it: the toggle, the schedule/score halves and the marks.</summary>
@@ -316,7 +316,7 @@ namespace Zentenix.Tests.Rules
 		}
 	}
 
-	/// <summary>Issue 11: TopSceneWorker.SetSecretaryData, the secretary telling Top's tournament notices.</summary>
+	/// <summary>TopSceneWorker.SetSecretaryData, the secretary telling Top's tournament notices.</summary>
 	public class TournamentNoticeRules
 	{
 		/// <summary>

@@ -1,4 +1,4 @@
-// Issue 32 item 5: names added for the build to the enums of server and master values, joined to the first-commit
+// Names added for the build to the enums of server and master values, joined to the first-commit
 // members the code reads the same value as; each test drives a job whose visible behaviour rests on such a join.
 using System.Collections.Generic;
 using UnityEngine;
