@@ -9,7 +9,7 @@ using Zentenix.Start;
 
 namespace Zentenix.Tests
 {
-	/// <summary>Job 1: the boot (engine objects, settings, account key, version check, asset step) up to Top.</summary>
+	/// <summary>The boot (engine objects, settings, account key, version check, asset step) up to Top.</summary>
 	public class BootJob
 	{
 		[Fact]
@@ -31,7 +31,7 @@ namespace Zentenix.Tests
 		}
 	}
 
-	/// <summary>Job 2: the title's login: a registered device logs in with its key, an unknown one registers.</summary>
+	/// <summary>The title's login: a registered device logs in with its key, an unknown one registers.</summary>
 	public class TitleLoginJob
 	{
 		[Fact]

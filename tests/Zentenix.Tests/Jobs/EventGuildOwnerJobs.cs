@@ -1,4 +1,4 @@
-// Job tests (issue 14) for jobs 23 and 27-31: owner guild, the Gekito Japan, training camp, dream scout and all stars
+// Tests of the owner guild, the Gekito Japan, training camp, dream scout and all stars
 // events and the beginners league, each through its own scene manager, service and handler. The scenes' prefabs are not in the tree, so each test makes the root with
 // the panels and widgets the path touches, as the prefab would hold them.
 using System;

@@ -1,4 +1,4 @@
-// Job test (issue 19) for job 4, the hometown: the town Top adds (HomeTownSceneWorker, which adds TownDrawSceneWorker)
+// Test of the hometown: the town Top adds (HomeTownSceneWorker, which adds TownDrawSceneWorker)
 // drawn from the server's answer, a facility built on it from the build list's mini panel, a road drawn on it and a
 // facility's level-up. The scenes' prefabs are not in the tree, so the test makes the objects the path touches, as the
 // scenes and prefabs would hold them.

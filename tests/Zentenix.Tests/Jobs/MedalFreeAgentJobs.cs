@@ -1,4 +1,4 @@
-// Job tests (issue 14) for jobs 7 and 16: the pennant medal exchange and free-agent signing, each through its own scene
+// Tests of the pennant medal exchange and free-agent signing, each through its own scene
 // manager or worker, service and handler. The scenes' prefabs are not in the tree: each test builds them with the
 // widgets the path touches and hands them to the asset server as the bundles the scene loads.
 using System;

@@ -1,7 +1,7 @@
-// Job tests (issue 14) for jobs 24, 26, 32, 38, 39 and 41: login bonus and passport, options, information, item
-// inventory, shortcut menu and logout, each through its own worker or window. (Jobs 3 and 34 are tested in TopJobs.cs
-// and TutorialJobs.cs.) The event player's quest-clear events (jobs 20 and 36), its operations' scenes and the pennant
-// trophy (job 36) are tested beside the passport's.
+// Tests of login bonus and passport, options, information, item
+// inventory, shortcut menu and logout, each through its own worker or window. (Top and the tutorial are tested in TopJobs.cs
+// and TutorialJobs.cs.) The event player's quest-clear events, its operations' scenes and the pennant
+// trophy are tested beside the passport's.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -194,7 +194,7 @@ namespace Zentenix.Tests.Jobs
 	public class QuestClearEventJob
 	{
 		/// <summary>
-		/// A quest-clear event of the login's groups in the event player (jobs 20 and 36), its secretary line tapped
+		/// A quest-clear event of the login's groups in the event player, its secretary line tapped
 		/// through: a rookie quest cleared (701) takes that quest's present (GetQuestPresent of the quest); the daily
 		/// quests completed (702) and all rookie quests cleared (703) take the all-clear present (GetQuestPresent,
 		/// clearType 1, of the daily or rookie quests). The player then ends.
@@ -268,7 +268,7 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
-		/// Job 36: an event's operation leads the event player to its own scene: today's unseen results (100) open the
+		/// An event's operation leads the event player to its own scene: today's unseen results (100) open the
 		/// result list for today's games, the login (1) greets and then updates the top bar's points, the season summary
 		/// (214) asks for the standings table (GetSeasonSumResult, type 1).
 		/// </summary>
@@ -296,7 +296,7 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
-		/// Job 36 (issue 31 item 4): the pennant's end (PennantEnd) with the user's team first in league B shows the
+		/// The pennant's end (PennantEnd) with the user's team first in league B shows the
 		/// pennant result, the titles and the season reward, then the trophy scene with the B-league pennant trophy.
 		/// </summary>
 		[Fact]
@@ -322,7 +322,7 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
-		/// Job 36: the season summary (214) whose GetSeasonSumResult has no season results still goes on after the
+		/// The season summary (214) whose GetSeasonSumResult has no season results still goes on after the
 		/// D-rank picture to the one-league table and the items brought home (GetItemAcquisitionInfo).
 		/// </summary>
 		[Fact]

@@ -1,4 +1,4 @@
-// Job tests (issue 14) for jobs 18 and 5: original players (the scene's first load, with the recovery dialog prefabs
+// Tests of original players (the scene's first load, with the recovery dialog prefabs
 // served from the OriginalPlayer bundles) and facility level-up preparation, each through its own scene worker,
 // service and handler.
 using System;

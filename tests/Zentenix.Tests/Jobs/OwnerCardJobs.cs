@@ -1,4 +1,4 @@
-// Job tests (issue 14) for jobs 35 and 37: another owner's team profile and the big card viewer's leader appointment,
+// Tests of another owner's team profile and the big card viewer's leader appointment,
 // each through its own panel or scene worker, service and handler. The scenes' prefabs are not in the tree, so each test
 // makes the objects the path touches, as the prefab would hold them.
 using System;

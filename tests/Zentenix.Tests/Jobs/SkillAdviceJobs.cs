@@ -1,4 +1,4 @@
-// Job tests (issue 14) for jobs 12 and 33: skills (creating a skill, and the slot rule the equip path rests on) and
+// Tests of skills (creating a skill, and the slot rule the equip path rests on) and
 // the advice chart opened from a score board, each through its own worker, panels or window, service and handler. The
 // scenes' prefabs are not in the tree, so each test makes the objects the path touches, as the prefab would hold them.
 using System;

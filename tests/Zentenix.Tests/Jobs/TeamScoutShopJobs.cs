@@ -1,4 +1,4 @@
-// Job tests (issue 14) for jobs 8-10 and 13-15: team organisation (my-sets), scout, shop, study abroad, support centre
+// Tests of team organisation (my-sets), scout, shop, study abroad, support centre
 // and contract extension, each through its own worker, service and handler.
 using System;
 using System.Collections.Generic;
@@ -231,7 +231,7 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
-		/// The Ticket tab (issue 27): the main, ticket and ticket confirmation panels as the scene holds them; the tab lists
+		/// The Ticket tab: the main, ticket and ticket confirmation panels as the scene holds them; the tab lists
 		/// the tickets GetScoutTicketInfo gave, a ticket's button leads to the confirmation, using one sends PlayTicketScout,
 		/// the answer's cards go to the ticket animation and the tickets are asked again, so the panel shows one fewer.
 		/// </summary>

@@ -1,4 +1,4 @@
-// Job tests (issue 14) for job 3: the main menu (Top) opening after login: TopSceneWorker asks for the user status
+// Tests of the main menu (Top) opening after login: TopSceneWorker asks for the user status
 // (UpdateUserStatus) before it shows the hometown, applies the answer to ApplicationModel, then sets itself up; once the
 // top bar is there it asks the news (GetMainNoticeInfo) and hands flow texts and banners to the top bar.
 using System;
@@ -54,7 +54,7 @@ namespace Zentenix.Tests.Jobs
 				var worker = Open(game);
 
 				// Top holds its opening until the hometown it adds is ready; the test stands in for that scene once
-				// the status has been applied (the hometown's worker is job 4's).
+				// the status has been applied (the hometown's worker is tested in HomeTownJobs.cs).
 				Assert.True(game.Run(() => MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamName == "Harbor Gulls"));
 				Assert.False(worker.GetInitComplete());
 				HomeTownSceneWorker.isHomeTownReady = true;

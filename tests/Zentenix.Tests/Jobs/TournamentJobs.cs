@@ -1,4 +1,4 @@
-// Job tests (issue 30) for job 25, the tournament: the list's rows and the results screen read the server's tournament
+// Tests of the tournament: the list's rows and the results screen read the server's tournament
 // status (0-10) and game results (0 unplayed, 1 left won, 2 right won, 3 decided) through the first commit's enum members.
 using System.Collections.Generic;
 using UnityEngine;

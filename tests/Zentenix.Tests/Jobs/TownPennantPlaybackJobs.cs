@@ -1,6 +1,6 @@
-// Job tests for jobs 40, 36 and 6: the match recording decoded for the playback, the event log, and the pennant season
+// Tests of the match recording decoded for the playback, the event log, and the pennant season
 // (a game's score board, the team record page), each through its own code as the program joins it. The scenes' prefabs
-// are not in the tree, so each test makes the objects the path touches. The hometown (job 4) is in HomeTownJobs.cs.
+// are not in the tree, so each test makes the objects the path touches. The hometown is in HomeTownJobs.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ using Zentenix.Tests.Jobs;
 
 namespace Zentenix.Tests
 {
-	/// <summary>Job 40: the match recording GetBaseballSceneInfo brings is decoded as the match scene opens (UIBaseballHelper) and asked about (BaseballSceneQuery).</summary>
+	/// <summary>The match recording GetBaseballSceneInfo brings is decoded as the match scene opens (UIBaseballHelper) and asked about (BaseballSceneQuery).</summary>
 	public class MatchPlaybackJob
 	{
 		static uint Tag(string s)
@@ -184,7 +184,7 @@ namespace Zentenix.Tests
 		}
 	}
 
-	/// <summary>Job 36: the event log scene asks GetEventLog and lists the rows it can show; a tab shows one category.</summary>
+	/// <summary>The event log scene asks GetEventLog and lists the rows it can show; a tab shows one category.</summary>
 	public class EventLogJob
 	{
 		static EventLog Log(Event.EventLogType category, string date, int eventId)
@@ -261,7 +261,7 @@ namespace Zentenix.Tests
 		}
 	}
 
-	/// <summary>Job 6: a pennant game's score board, loaded by ScoreBoardWorker from GetScoreboardInfo and shown on its ScoreBoardValues.</summary>
+	/// <summary>A pennant game's score board, loaded by ScoreBoardWorker from GetScoreboardInfo and shown on its ScoreBoardValues.</summary>
 	public class PennantScoreBoardJob
 	{
 		/// <summary>
@@ -461,7 +461,7 @@ namespace Zentenix.Tests
 		}
 	}
 
-	/// <summary>Job 6: the pennant scene's team record page (PennantSceneWorker, TeamResult), filled from GetTeamResult.</summary>
+	/// <summary>The pennant scene's team record page (PennantSceneWorker, TeamResult), filled from GetTeamResult.</summary>
 	public class PennantTeamRecordJob
 	{
 		static TeamResultInfo Team(long teamId, string name, int rank, params double[] figures)

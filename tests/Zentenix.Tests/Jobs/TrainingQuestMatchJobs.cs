@@ -1,4 +1,4 @@
-// Job tests (issue 14) for jobs 11, 17, 19-22 and 25: special training, fan club, present box, quests,
+// Tests of special training, fan club, present box, quests,
 // excite match, friends and tournament, each through its own scene worker, service and handler.
 using System;
 using System.Collections.Generic;

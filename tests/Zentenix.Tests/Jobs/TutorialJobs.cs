@@ -1,4 +1,4 @@
-// Job tests (issue 14) for job 34: the tutorial through its own scene worker, resumed at its name entry step: the owner
+// Tests of the tutorial through its own scene worker, resumed at its name entry step: the owner
 // and team names the user enters sent by RegisterBasicInfo, applied to the user, and the tutorial carried on to its end;
 // then the name checks that step rests on (a blank name the panel refuses, a name the server refuses).
 using System;
