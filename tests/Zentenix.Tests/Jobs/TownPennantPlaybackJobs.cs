@@ -45,7 +45,7 @@ namespace Zentenix.Tests
 			var w = new uint[64];
 			w[9] = (uint)result;
 			w[14] = (uint)batterGoal;
-			w[18] = (uint)(int)batter;
+			w[18] = (uint)batter;
 			for (int i = 19; i < 22; i++)
 			{
 				w[i] = unchecked((uint)-1);
