@@ -33,7 +33,7 @@ namespace Zentenix.Tests.Jobs
 		public static void DialogRoot()
 		{
 			var root = new GameObject("UI Root : Dialog");
-			root.layer = 9;
+			root.layer = WindowManager.UILayer;
 			root.AddComponent<UIRoot>();
 			var prefab = new GameObject("Dialog_Error");
 			var dialog = prefab.AddComponent<SystemErrorDialog>();
