@@ -812,9 +812,9 @@ namespace Zentenix
 
             foreach (UIRoot root in roots)
             {
-                // Prefer a layer 9 root sitting at the origin. Only if there is none, take the
-                // first layer 10 root. If neither is found, the result is null.
-                if (root.gameObject.layer == 9 && root.transform.localPosition == Vector3.zero)
+                // Prefer a UI layer root sitting at the origin. Only if there is none, take the
+                // first UITop layer root. If neither is found, the result is null.
+                if (root.gameObject.layer == WindowManager.UILayer && root.transform.localPosition == Vector3.zero)
                 {
                     targetRoot = root.gameObject;
                     break;
@@ -825,7 +825,7 @@ namespace Zentenix
             {
                 foreach (UIRoot root in roots)
                 {
-                    if (root.gameObject.layer == 10)
+                    if (root.gameObject.layer == WindowManager.UITopLayer)
                     {
                         targetRoot = root.gameObject;
                         break;
