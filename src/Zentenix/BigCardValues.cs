@@ -609,10 +609,10 @@ namespace Zentenix
 			// 契約金フラグ
 			if (frontData.contract != null)
 			{
-				// The black background is used when the contract flag is 0 or the rarity value is
-				// 8; all other cases use red.
+				// The black background is used when the contract flag is 0 or the player is an
+				// original one (Rarity.Original); all other cases use red.
 				frontData.contract.spriteName = playerInfoExtends.playerInfo.contractFlag == 0
-					|| playerInfoExtends.playerInfo.rare == 8
+					|| playerInfoExtends.playerInfo.rare == (int)Rarity.Original
 					? "UIparts_contract_BG_black"
 					: "UIparts_contract_BG_red";
 			}
