@@ -47,7 +47,7 @@ namespace Zentenix
             // The series winner is copied only when play is 0; otherwise winTeamId stays 0.
             if (tournamentGame.play == 0)
               this.matchData.winTeamId = tournamentGame.winTeamId;
-            bool flag = false;
+            bool victory = false;
             for (int index = 0; index < tournamentGame.gameResults.Count; ++index)
             {
               // Result 1 is a home win and 2 a home loss; any other value adds no win. A home loss
@@ -68,10 +68,10 @@ namespace Zentenix
                   ++this.matchData.higherTeamWinNum;
               }
               // The final is round 3 with six teams, or round 2 with three or four. Only its last
-              // game sets the flag, which is true when the player's team won the series; earlier
+              // game sets victory, which is true when the player's team won the series; earlier
               // games carry false.
               if ((tournamentGame.round == 3 && res.tournamentTeams.Count == 6 || tournamentGame.round == 2 && (res.tournamentTeams.Count == 4 || res.tournamentTeams.Count == 3)) && index == tournamentGame.gameResults.Count - 1)
-                flag = (long) tournamentGame.winTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
+                victory = (long) tournamentGame.winTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
               // Wins are counted before this entry is added, so each entry records the score after
               // its own game. For example, after a 1-0 loss and then a win, the second entry shows
               // 1-1.
@@ -80,9 +80,9 @@ namespace Zentenix
                 // The player's team is passed first both times, so the wins always read as
                 // player's side versus opponent, whichever slot the team holds.
                 if ((long) this.matchData.higherTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
-                  this.userGameResultList.Add(new GameResultList(tournamentGame.gameResults[index], (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, GameResultDateType.DateCT, this.matchData.higherTeamWinNum, this.matchData.lowerTeamWinNum, flag));
+                  this.userGameResultList.Add(new GameResultList(tournamentGame.gameResults[index], (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, GameResultDateType.DateCT, this.matchData.higherTeamWinNum, this.matchData.lowerTeamWinNum, victory));
                 else if ((long) this.matchData.lowerTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
-                  this.userGameResultList.Add(new GameResultList(tournamentGame.gameResults[index], (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, GameResultDateType.DateCT, this.matchData.lowerTeamWinNum, this.matchData.higherTeamWinNum, flag));
+                  this.userGameResultList.Add(new GameResultList(tournamentGame.gameResults[index], (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, GameResultDateType.DateCT, this.matchData.lowerTeamWinNum, this.matchData.higherTeamWinNum, victory));
               }
             }
             this.matchDataList.Add(this.matchData);

@@ -56,11 +56,11 @@ namespace Zentenix
       this.gameResultObjects.Clear();
       this.InitStar();
       bool nativeTeam = false;
-      bool flag = false;
+      bool isFinal = false;
       // Same test for the final as in ClimaxTournamentInfo.SetData: round 3 with six teams, or
       // round 2 with three or four.
       if (tg.round == 3 && ttl.Count == 6 || tg.round == 2 && (ttl.Count == 4 || ttl.Count == 3))
-        flag = true;
+        isFinal = true;
       // Rounds outside 1–3 keep the first-round text as the label.
       string text = this.GetText(TextId.PENNANT_FIRST);
       switch (tg.round)
@@ -130,7 +130,7 @@ namespace Zentenix
       // Only the last game of the final carries the flag; all other rows get false.
       for (int index = 0; index < tg.gameResults.Count; ++index)
       {
-        if (flag && index == tg.gameResults.Count - 1)
+        if (isFinal && index == tg.gameResults.Count - 1)
           nativeTeam = (long) tg.winTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
         this.gameResultList.Add(new GameResultList(tg.gameResults[index], nativeTeam));
       }
@@ -159,12 +159,12 @@ namespace Zentenix
       this.gameListView.GetComponent<UIScrollView>().ResetPosition();
       // Home advantage counts as one extra win star. For example, 2 wins plus advantage fills 3
       // stars.
-      int num1 = md.higherTeamWinNum;
+      int leftStarCount = md.higherTeamWinNum;
       if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].homeTeamId)
-        ++num1;
-      int num2 = md.lowerTeamWinNum;
+        ++leftStarCount;
+      int rightStarCount = md.lowerTeamWinNum;
       if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].visitorTeamId)
-        ++num2;
+        ++rightStarCount;
       // The final shows 4 stars, round 1 with three teams shows 2, and every other series 3. Loops
       // stop at the array size so extra wins do not index past the end.
       if (tg.round == 3 && ttl.Count == 6 || tg.round == 2 && (ttl.Count == 4 || ttl.Count == 3))
@@ -175,9 +175,9 @@ namespace Zentenix
         this.leftTeam.star2List.SetActive(false);
         this.rightTeam.star3List.SetActive(false);
         this.rightTeam.star2List.SetActive(false);
-        for (int index = 0; index < num1 && index < 4; ++index)
+        for (int index = 0; index < leftStarCount && index < 4; ++index)
           this.leftTeam.stars4[index].SetActive(true);
-        for (int index = 0; index < num2 && index < 4; ++index)
+        for (int index = 0; index < rightStarCount && index < 4; ++index)
           this.rightTeam.stars4[index].SetActive(true);
         // The winner icon is shown only in the final and only when winTeamId matches one of the
         // two sides; InitStar has already hidden both icons.
@@ -194,9 +194,9 @@ namespace Zentenix
         this.leftTeam.star3List.SetActive(false);
         this.rightTeam.star4List.SetActive(false);
         this.rightTeam.star3List.SetActive(false);
-        for (int index = 0; index < num1 && index < 2; ++index)
+        for (int index = 0; index < leftStarCount && index < 2; ++index)
           this.leftTeam.stars2[index].SetActive(true);
-        for (int index = 0; index < num2 && index < 2; ++index)
+        for (int index = 0; index < rightStarCount && index < 2; ++index)
           this.rightTeam.stars2[index].SetActive(true);
       }
       else
@@ -207,9 +207,9 @@ namespace Zentenix
         this.leftTeam.star4List.SetActive(false);
         this.rightTeam.star2List.SetActive(false);
         this.rightTeam.star4List.SetActive(false);
-        for (int index = 0; index < num1 && index < 3; ++index)
+        for (int index = 0; index < leftStarCount && index < 3; ++index)
           this.leftTeam.stars3[index].SetActive(true);
-        for (int index = 0; index < num2 && index < 3; ++index)
+        for (int index = 0; index < rightStarCount && index < 3; ++index)
           this.rightTeam.stars3[index].SetActive(true);
       }
       GameListSetAnimation.SetGameListTweenAnimation(this.gameListView, this.gameResultObjects, this.tournamentResultPrefab, SetGameListAnimationType.ClimaxTournamentGameList);
