@@ -71,18 +71,18 @@ namespace Zentenix
               // game sets victory, which is true when the player's team won the series; earlier
               // games carry false.
               if ((tournamentGame.round == 3 && res.tournamentTeams.Count == 6 || tournamentGame.round == 2 && (res.tournamentTeams.Count == 4 || res.tournamentTeams.Count == 3)) && index == tournamentGame.gameResults.Count - 1)
-                victory = (long) tournamentGame.winTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
+                victory = tournamentGame.winTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
               // Wins are counted before this entry is added, so each entry records the score after
               // its own game. For example, after a 1-0 loss and then a win, the second entry shows
               // 1-1.
-              if ((long) tournamentGame.gameResults[index].homeTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId || (long) tournamentGame.gameResults[index].visitorTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
+              if (tournamentGame.gameResults[index].homeTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId || tournamentGame.gameResults[index].visitorTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
               {
                 // The player's team is passed first both times, so the wins always read as
                 // player's side versus opponent, whichever slot the team holds.
-                if ((long) this.matchData.higherTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
-                  this.userGameResultList.Add(new GameResultList(tournamentGame.gameResults[index], (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, GameResultDateType.DateCT, this.matchData.higherTeamWinNum, this.matchData.lowerTeamWinNum, victory));
-                else if ((long) this.matchData.lowerTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
-                  this.userGameResultList.Add(new GameResultList(tournamentGame.gameResults[index], (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, GameResultDateType.DateCT, this.matchData.lowerTeamWinNum, this.matchData.higherTeamWinNum, victory));
+                if (this.matchData.higherTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
+                  this.userGameResultList.Add(new GameResultList(tournamentGame.gameResults[index], MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, GameResultDateType.DateCT, this.matchData.higherTeamWinNum, this.matchData.lowerTeamWinNum, victory));
+                else if (this.matchData.lowerTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
+                  this.userGameResultList.Add(new GameResultList(tournamentGame.gameResults[index], MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId, GameResultDateType.DateCT, this.matchData.lowerTeamWinNum, this.matchData.higherTeamWinNum, victory));
               }
             }
             this.matchDataList.Add(this.matchData);

@@ -81,9 +81,9 @@ namespace Zentenix
         NGUITools.SetActive(this.LeftAdvantage, false);
         NGUITools.SetActive(this.RightAdvantage, false);
         // A series with no games yet shows neither advantage marker.
-        if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].homeTeamId)
+        if (tg.gameResults.Count != 0 && tg.advantageId == tg.gameResults[0].homeTeamId)
           NGUITools.SetActive(this.LeftAdvantage, true);
-        else if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].visitorTeamId)
+        else if (tg.gameResults.Count != 0 && tg.advantageId == tg.gameResults[0].visitorTeamId)
           NGUITools.SetActive(this.RightAdvantage, true);
       }
       // Left always shows the first game's home team and right its visitor, matching MatchData's
@@ -104,7 +104,7 @@ namespace Zentenix
             tg.gameResults[0].homeTeamRank.ToString()
           }
         })));
-        if ((long) tg.gameResults[0].homeTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
+        if (tg.gameResults[0].homeTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
           NGUITools.SetActive(this.leftTeam.OwnTeamHighLight, true);
         this.rightTeam.teamName.Set((object) tg.gameResults[0].visitorTeamName);
         UITeamName.SetShiftOwnerInformation(this.rightTeam.teamName.target.gameObject, tg.gameResults[0].visitorTeamName, tg.gameResults[0].visitorTeamId, false, 0);
@@ -118,7 +118,7 @@ namespace Zentenix
             tg.gameResults[0].visitorTeamRank.ToString()
           }
         })));
-        if ((long) tg.gameResults[0].visitorTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
+        if (tg.gameResults[0].visitorTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
           NGUITools.SetActive(this.rightTeam.OwnTeamHighLight, true);
       }
       if (tg.round == 1)
@@ -131,7 +131,7 @@ namespace Zentenix
       for (int index = 0; index < tg.gameResults.Count; ++index)
       {
         if (isFinal && index == tg.gameResults.Count - 1)
-          nativeTeam = (long) tg.winTeamId == (long) MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
+          nativeTeam = tg.winTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
         this.gameResultList.Add(new GameResultList(tg.gameResults[index], nativeTeam));
       }
       foreach (GameResultList gameResult in this.gameResultList)
@@ -160,10 +160,10 @@ namespace Zentenix
       // Home advantage counts as one extra win star. For example, 2 wins plus advantage fills 3
       // stars.
       int leftStarCount = md.higherTeamWinNum;
-      if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].homeTeamId)
+      if (tg.gameResults.Count != 0 && tg.advantageId == tg.gameResults[0].homeTeamId)
         ++leftStarCount;
       int rightStarCount = md.lowerTeamWinNum;
-      if (tg.gameResults.Count != 0 && (long) tg.advantageId == (long) tg.gameResults[0].visitorTeamId)
+      if (tg.gameResults.Count != 0 && tg.advantageId == tg.gameResults[0].visitorTeamId)
         ++rightStarCount;
       // The final shows 4 stars, round 1 with three teams shows 2, and every other series 3. Loops
       // stop at the array size so extra wins do not index past the end.
@@ -181,9 +181,9 @@ namespace Zentenix
           this.rightTeam.stars4[index].SetActive(true);
         // The winner icon is shown only in the final and only when winTeamId matches one of the
         // two sides; InitStar has already hidden both icons.
-        if (tg.gameResults.Count != 0 && (long) tg.winTeamId == (long) tg.gameResults[0].homeTeamId)
+        if (tg.gameResults.Count != 0 && tg.winTeamId == tg.gameResults[0].homeTeamId)
           this.leftTeam.winnerIcon.SetActive(true);
-        else if (tg.gameResults.Count != 0 && (long) tg.winTeamId == (long) tg.gameResults[0].visitorTeamId)
+        else if (tg.gameResults.Count != 0 && tg.winTeamId == tg.gameResults[0].visitorTeamId)
           this.rightTeam.winnerIcon.SetActive(true);
       }
       else if (tg.round == 1 && ttl.Count == 3)
