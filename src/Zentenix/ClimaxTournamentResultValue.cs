@@ -90,43 +90,43 @@ namespace Zentenix
       // higher and lower sides.
       if (tg.gameResults.Count != 0)
       {
-        this.leftTeam.teamName.Set((object) tg.gameResults[0].homeTeamName);
+        this.leftTeam.teamName.Set(tg.gameResults[0].homeTeamName);
         UITeamName.SetShiftOwnerInformation(this.leftTeam.teamName.target.gameObject, tg.gameResults[0].homeTeamName, tg.gameResults[0].homeTeamId, false, 0);
         // The old logo texture is destroyed before a new one is made, so reopening the screen does
         // not pile up logo widgets.
         if (this.leftTeam.TeamLogoTexture != null && this.leftTeam.TeamLogoTexture.gameObject != null)
           UnityEngine.Object.DestroyObject(this.leftTeam.TeamLogoTexture.gameObject);
         this.leftTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.leftTeam.teamLogo, tg.gameResults[0].homeTeamLogo, false, (Action) null);
-        this.leftTeam.leagueRank.Set((object) (LeagueName + " " + this.GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
+        this.leftTeam.leagueRank.Set(LeagueName + " " + this.GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
         {
           {
             TextWildCard.Score,
             tg.gameResults[0].homeTeamRank.ToString()
           }
-        })));
+        }));
         if (tg.gameResults[0].homeTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
           NGUITools.SetActive(this.leftTeam.OwnTeamHighLight, true);
-        this.rightTeam.teamName.Set((object) tg.gameResults[0].visitorTeamName);
+        this.rightTeam.teamName.Set(tg.gameResults[0].visitorTeamName);
         UITeamName.SetShiftOwnerInformation(this.rightTeam.teamName.target.gameObject, tg.gameResults[0].visitorTeamName, tg.gameResults[0].visitorTeamId, false, 0);
         if (this.rightTeam.TeamLogoTexture != null && this.rightTeam.TeamLogoTexture.gameObject != null)
           UnityEngine.Object.DestroyObject(this.rightTeam.TeamLogoTexture.gameObject);
         this.rightTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.rightTeam.teamLogo, tg.gameResults[0].visitorTeamLogo, false, (Action) null);
-        this.rightTeam.leagueRank.Set((object) (LeagueName + " " + this.GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
+        this.rightTeam.leagueRank.Set(LeagueName + " " + this.GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
         {
           {
             TextWildCard.Score,
             tg.gameResults[0].visitorTeamRank.ToString()
           }
-        })));
+        }));
         if (tg.gameResults[0].visitorTeamId == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId)
           NGUITools.SetActive(this.rightTeam.OwnTeamHighLight, true);
       }
       if (tg.round == 1)
-        this.headline.Set((object) (this.GetText(TextId.COMM_CLIMAXTOURNAMENT) + this.GetText(TextId.PENNANT_FIRST)));
+        this.headline.Set(this.GetText(TextId.COMM_CLIMAXTOURNAMENT) + this.GetText(TextId.PENNANT_FIRST));
       else if (tg.round == 2)
-        this.headline.Set((object) (this.GetText(TextId.COMM_CLIMAXTOURNAMENT) + this.GetText(TextId.PENNANT_SECOND)));
+        this.headline.Set(this.GetText(TextId.COMM_CLIMAXTOURNAMENT) + this.GetText(TextId.PENNANT_SECOND));
       else
-        this.headline.Set((object) (this.GetText(TextId.COMM_CLIMAXTOURNAMENT) + this.GetText(TextId.PENNANT_THIRD)));
+        this.headline.Set(this.GetText(TextId.COMM_CLIMAXTOURNAMENT) + this.GetText(TextId.PENNANT_THIRD));
       // Only the last game of the final carries the flag; all other rows get false.
       for (int index = 0; index < tg.gameResults.Count; ++index)
       {
