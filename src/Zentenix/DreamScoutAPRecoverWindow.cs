@@ -384,13 +384,13 @@ public class DreamScoutAPRecoverWindow : AppUIWindow
 		
 		if(label != null)
 		{
-			Dictionary<TextWildCard, string> dictionary2;
+			Dictionary<TextWildCard, string> countWildCards;
 
-			dictionary2 = new Dictionary<TextWildCard,string>()
+			countWildCards = new Dictionary<TextWildCard,string>()
 			{
 				{ TextWildCard.Num, m_openInfo.m_aPRecoverTicketNum.ToString()}
 			};
-			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_USE_TICKET_1_DIALOG_NUM, dictionary2);
+			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_USE_TICKET_1_DIALOG_NUM, countWildCards);
 		}
 		
 		// Tickets start at one use, showing one ticket's worth of AP.
@@ -423,13 +423,13 @@ public class DreamScoutAPRecoverWindow : AppUIWindow
 		
 		if(label != null)
 		{
-			Dictionary<TextWildCard, string> dictionary2;
+			Dictionary<TextWildCard, string> countWildCards;
 
-			dictionary2 = new Dictionary<TextWildCard,string>()
+			countWildCards = new Dictionary<TextWildCard,string>()
 			{
 				{ TextWildCard.DreamScoutTsukuroTamaNum, m_openInfo.m_tsukuroTamaNum.ToString()}
 			};
-			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_RECOVER_DIALOG_YC_NUM, dictionary2);
+			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_RECOVER_DIALOG_YC_NUM, countWildCards);
 		}
 		
 		// Currency starts at one recovery, so the amount equals the cost and the gain equals one
@@ -461,29 +461,29 @@ public class DreamScoutAPRecoverWindow : AppUIWindow
 		
 		if(label != null)
 		{
-			Dictionary<TextWildCard, string> dictionary2;
+			Dictionary<TextWildCard, string> countWildCards;
 			
-			dictionary2 = new Dictionary<TextWildCard,string>()
+			countWildCards = new Dictionary<TextWildCard,string>()
 			{
 				{ TextWildCard.DreamScoutTsukuroTamaNum, m_openInfo.m_tsukuroTamaNum.ToString()}
 			};
-			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_RECOVER_DIALOG_YC_NUM, dictionary2);
+			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_RECOVER_DIALOG_YC_NUM, countWildCards);
 		}
 		
 		label = GetLabel("Panel_Common_DreamScout_AP/5/Label_AP");
 		
 		if(label != null)
 		{
-			Dictionary<TextWildCard, string> dictionary3;
+			Dictionary<TextWildCard, string> apWildCards;
 			
-			dictionary3 = new Dictionary<TextWildCard,string>()
+			apWildCards = new Dictionary<TextWildCard,string>()
 			{
 				{ TextWildCard.DreamScoutCurrentAP, m_openInfo.m_aPRemain.ToString()},
 				{ TextWildCard.DreamScoutMaxAP, m_openInfo.m_aPMax.ToString()},
 				{ TextWildCard.DreamScoutRecoverdAP, (m_openInfo.m_aPRemain + m_openInfo.m_aPRecoverNeedTsukuroTamaValue).ToString()},
 				{ TextWildCard.DreamScoutRecoverdMaxAP, m_openInfo.m_aPMax.ToString()},
 			};
-			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_RECOVER_DIALOG_AP_CHANGE, dictionary3);
+			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_RECOVER_DIALOG_AP_CHANGE, apWildCards);
 		}	
 		
 		m_shortTsukuroTamaObject.SetActive(true);
@@ -532,29 +532,29 @@ public class DreamScoutAPRecoverWindow : AppUIWindow
 		
 		if(label != null)
 		{
-			Dictionary<TextWildCard, string> dictionary2;
+			Dictionary<TextWildCard, string> countWildCards;
 			
-			dictionary2 = new Dictionary<TextWildCard,string>()
+			countWildCards = new Dictionary<TextWildCard,string>()
 			{
 				{ TextWildCard.DreamScoutAPUseNUm, m_useNum.ToString()}
 			};
-			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_USE_TICKET_1_DIALOG_USE_NUM, dictionary2);
+			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_USE_TICKET_1_DIALOG_USE_NUM, countWildCards);
 		}
 		
 		label = GetLabel("Panel_Common_DreamScout_AP/6/Label_AP");
 		
 		if(label != null)
 		{
-			Dictionary<TextWildCard, string> dictionary3;
+			Dictionary<TextWildCard, string> apWildCards;
 			
-			dictionary3 = new Dictionary<TextWildCard,string>()
+			apWildCards = new Dictionary<TextWildCard,string>()
 			{
 				{ TextWildCard.DreamScoutCurrentAP, m_openInfo.m_aPRemain.ToString()},
 				{ TextWildCard.DreamScoutMaxAP, m_openInfo.m_aPMax.ToString()},
 				{ TextWildCard.DreamScoutRecoverdAP, (m_openInfo.m_aPRemain + value).ToString()},
 				{ TextWildCard.DreamScoutRecoverdMaxAP, m_openInfo.m_aPMax.ToString()},
 			};
-			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_RECOVER_DIALOG_AP_CHANGE, dictionary3);
+			label.Text = GetText(TextId.EVENT_DREAMSCOUT_AP_RECOVER_DIALOG_AP_CHANGE, apWildCards);
 		}	
 
 		if(num == maxNum)
