@@ -216,13 +216,13 @@ namespace Zentenix
 
 		public void InitializeUI()
 		{
-			GameObject gameObject = null;
+			GameObject member = null;
 			this.m_visitorTeamObject = new TeamInfoObjects();
-			gameObject = UnityExtention.FindChild(this.gameObject, "Member_Visitor", true);
-			this.m_visitorTeamObject.InitializeUI(gameObject);
+			member = UnityExtention.FindChild(this.gameObject, "Member_Visitor", true);
+			this.m_visitorTeamObject.InitializeUI(member);
 			this.m_homeTeamObject = new TeamInfoObjects();
-			gameObject = UnityExtention.FindChild(this.gameObject, "Member_Home", true);
-			this.m_homeTeamObject.InitializeUI(gameObject);
+			member = UnityExtention.FindChild(this.gameObject, "Member_Home", true);
+			this.m_homeTeamObject.InitializeUI(member);
 			this.m_closeButton = base.GetButton("Button_Return");
 			this.m_closeButton.onClick += new AppUIEventHandler(this.OnClickCloseButton);
 			this.m_startingButton = base.GetButton("Toggle_Starting_Member");
@@ -231,26 +231,26 @@ namespace Zentenix
 			this.m_benchButton.onClick += new AppUIEventHandler(this.OnClickBenchButton);
 			this.m_pitcherButton = base.GetButton("Toggle_Pitcher");
 			this.m_pitcherButton.onClick += new AppUIEventHandler(this.OnClickPitcherButton);
-			gameObject = UnityExtention.FindGo(this.gameObject, "Member_Visitor/Member_List");
-			GameObject gameObject2 = null;
+			member = UnityExtention.FindGo(this.gameObject, "Member_Visitor/Member_List");
+			GameObject orderListItem = null;
 			this.m_visitorPlayerInfoObjects = new List<PlayerInfoObject>();
 			// Collects every "OrderListItem" under the list in turn. This ends only because
 			// PlayerInfoObject.InitializeUI renames each found item, so the row count always
 			// equals the number of items in the prefab.
-			while ((gameObject2 = UnityExtention.FindChild(gameObject, "OrderListItem", true)) != null)
+			while ((orderListItem = UnityExtention.FindChild(member, "OrderListItem", true)) != null)
 			{
 				PlayerInfoObject playerInfoObject = new PlayerInfoObject();
-				playerInfoObject.InitializeUI(gameObject2);
+				playerInfoObject.InitializeUI(orderListItem);
 				this.m_visitorPlayerInfoObjects.Add(playerInfoObject);
 			}
-			gameObject = UnityExtention.FindGo(this.gameObject, "Member_Home/Member_List");
-			gameObject2 = null;
+			member = UnityExtention.FindGo(this.gameObject, "Member_Home/Member_List");
+			orderListItem = null;
 			this.m_homePlayerInfoObjects = new List<PlayerInfoObject>();
-			while ((gameObject2 = UnityExtention.FindChild(gameObject, "OrderListItem", true)) != null)
+			while ((orderListItem = UnityExtention.FindChild(member, "OrderListItem", true)) != null)
 			{
-				PlayerInfoObject playerInfoObject2 = new PlayerInfoObject();
-				playerInfoObject2.InitializeUI(gameObject2);
-				this.m_homePlayerInfoObjects.Add(playerInfoObject2);
+				PlayerInfoObject playerInfoObject = new PlayerInfoObject();
+				playerInfoObject.InitializeUI(orderListItem);
+				this.m_homePlayerInfoObjects.Add(playerInfoObject);
 			}
 		}
 
@@ -481,13 +481,13 @@ namespace Zentenix
 
 		private void SettingPlayerOrderList(List<PlayerInfoObject> targetList, List<ExciteMatchPlayerOrder> orderList, bool starting)
 		{
-			int num = 0;
+			int orderIndex = 0;
 			foreach (PlayerInfoObject current in targetList)
 			{
 				// Rows past the end of the list are hidden, not cleared, so an empty list hides
 				// every row and a shorter tab leaves no stale entries from the previous tab
 				// visible.
-				if (num >= orderList.Count)
+				if (orderIndex >= orderList.Count)
 				{
 					current.CaptionObject.SetActive(false);
 				}
@@ -497,9 +497,9 @@ namespace Zentenix
 					// Batting numbers only go to the starting tab; for example, the third row
 					// shows 3. Bench and pitcher rows pass -1, which SetPlayerInfo treats as no
 					// batting number.
-					int battingNum = starting ? (num + 1) : -1;
-					current.SetPlayerInfo(orderList[num], starting, battingNum);
-					num++;
+					int battingNum = starting ? (orderIndex + 1) : -1;
+					current.SetPlayerInfo(orderList[orderIndex], starting, battingNum);
+					orderIndex++;
 				}
 			}
 		}
