@@ -472,7 +472,7 @@ namespace Zentenix
         public string TextGetTest(string inputMessage, int maxColumn, int maxRow, UILabel MessageLabel)
         {
             Vector2 printedSize = NGUIText.CalculatePrintedSize(inputMessage);
-            string str = string.Empty;
+            string gridText = string.Empty;
             // The label is filled with a maxRow by maxColumn grid of full-width characters and
             // refreshed, so that NGUIText takes this label's font, size and spacing before
             // WrapText runs. The label keeps this grid text afterwards, so the caller must set the
@@ -481,11 +481,11 @@ namespace Zentenix
             {
                 for (int j = 0; j < maxColumn; j++)
                 {
-                    str += "ア";
+                    gridText += "ア";
                 }
-                str += "\n";
+                gridText += "\n";
             }
-            MessageLabel.text = str;
+            MessageLabel.text = gridText;
             MessageLabel.UpdateNGUIText();
             NGUIText.rectWidth = MessageLabel.width - Mathf.CeilToInt(printedSize.x);
             NGUIText.maxLines = maxColumn;
@@ -496,56 +496,56 @@ namespace Zentenix
             if (inputMessage != outputWithoutColors)
             {
                 output = string.Empty;
-                string[] array = outputWithoutColors.Split(new char[]
+                string[] lines = outputWithoutColors.Split(new char[]
                 {
                     '\n'
                 });
-                for (int k = 1; k < array.Length; k++)
+                for (int k = 1; k < lines.Length; k++)
                 {
-                    if (!string.IsNullOrEmpty(array[k]))
+                    if (!string.IsNullOrEmpty(lines[k]))
                     {
                         // Line-start rule: a character from kinsokuStr may not begin a line, so it
                         // is moved to the end of the line before. For example, lines "今日は" and
                         // "。晴れ" become "今日は。" and "晴れ". Only one character is moved per line, so
                         // two such characters in a row leave the second at the start.
-                        if (this.kinsokuStr.IndexOf(array[k][0]) >= 0)
+                        if (this.kinsokuStr.IndexOf(lines[k][0]) >= 0)
                         {
-                            array[k - 1] += array[k][0];
-                            array[k] = array[k].Substring(1);
+                            lines[k - 1] += lines[k][0];
+                            lines[k] = lines[k].Substring(1);
                         }
                     }
                 }
                 // Keeps at most maxRow lines and drops the rest. Every kept line ends in '\n'
                 // except the one on the last row.
-                int num = 1;
-                foreach (string str2 in array)
+                int row = 1;
+                foreach (string line in lines)
                 {
-                    if (num > maxRow)
+                    if (row > maxRow)
                     {
                         break;
                     }
-                    if (str2.Length == 0)
+                    if (line.Length == 0)
                     {
                         // An empty line on the last row means nothing follows, so the trailing
                         // newline of the row before is trimmed as well.
-                        if (num == maxRow && num > 1)
+                        if (row == maxRow && row > 1)
                         {
                             output = output.TrimEnd(new char[]
                             {
                                 '\n'
                             });
                         }
-                        num++;
+                        row++;
                     }
-                    else if (num == maxRow)
+                    else if (row == maxRow)
                     {
-                        output += str2;
-                        num++;
+                        output += line;
+                        row++;
                     }
                     else
                     {
-                        output = output + str2 + '\n';
-                        num++;
+                        output = output + line + '\n';
+                        row++;
                     }
                 }
             }
