@@ -682,8 +682,8 @@ namespace Zentenix
             if (!isAnimation)
             {
                 // サイズが正しいかチェック
-                GameObject b1 = facility.Prefab.transform.GetChild(0).gameObject;
-                UISprite sp = b1.GetComponent<UISprite>();
+                GameObject spriteObject = facility.Prefab.transform.GetChild(0).gameObject;
+                UISprite sp = spriteObject.GetComponent<UISprite>();
                 // The expected sprite width is 32 per unit of length plus width, so length 3 and
                 // width 2 give 160. A mismatch is only logged, and the prefab is still cached.
                 int spWidth = (int)((model.Length + model.Width) * 64f / 2f);
@@ -844,8 +844,8 @@ namespace Zentenix
             if (!isAnimation)
             {
                 // サイズが正しいかチェック
-                GameObject b1 = facility.Prefab.transform.GetChild(0).gameObject;
-                UISprite sp = b1.GetComponent<UISprite>();
+                GameObject spriteObject = facility.Prefab.transform.GetChild(0).gameObject;
+                UISprite sp = spriteObject.GetComponent<UISprite>();
                 int spWidth = (int)((model.Width + model.Length) * 64f / 2f);
                 if (Math.Abs(sp.width - spWidth) > 0)
                 {
