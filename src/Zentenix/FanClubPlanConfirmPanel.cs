@@ -142,13 +142,13 @@ namespace Zentenix
 			MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(widget.EnemyTeamLogo, res.targetFanClubPlanMatch.teamLogo);
 			MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(widget.OwnTeamLogo, res.ownFanClubPlanMatch.teamLogo);
 			schedule.GameSchedule.text = res.startTime;
-			string text = res.startTime;
+			string startTime = res.startTime;
 			string format = "MM/dd HH:mm";
 			// startTime must match "MM/dd HH:mm" exactly or ParseExact throws; the invariant
 			// culture keeps "/" and ":" literal. "\n" splits it onto two lines, e.g. "04/07 18:00" shows
 			// as "04/07", then "18:00".
-			string text2 = System.DateTime.ParseExact(text, format, System.Globalization.CultureInfo.InvariantCulture).ToString("MM/dd\nHH:mm");
-			schedule.ScheduleLabel.text = text2;
+			string scheduleText = System.DateTime.ParseExact(startTime, format, System.Globalization.CultureInfo.InvariantCulture).ToString("MM/dd\nHH:mm");
+			schedule.ScheduleLabel.text = scheduleText;
 			// The wildcard table is shared state, so each SetWildCard must be read by the GetText
 			// right after it. The Rank wildcard is set twice, and reordering these pairs would
 			// show the enemy rank on both labels.
@@ -188,19 +188,19 @@ namespace Zentenix
 			// the empty placeholder is shown and no double-click action is wired.
 			if (info.cardId == 0 && info.originalPlayerId == 0)
 			{
-				GameObject gameObject = AddChild(cardArea, EmptyCard);
-				gameObject.SetActive(true);
+				GameObject emptyCardObject = AddChild(cardArea, EmptyCard);
+				emptyCardObject.SetActive(true);
 				return;
 			}
-			GameObject gameObject2 = AddChild(cardArea, miniCard);
-			MiniCardDrawer component = gameObject2.GetComponent<MiniCardDrawer>();
-			component.EnableDragAndDrop = false;
+			GameObject miniCardObject = AddChild(cardArea, miniCard);
+			MiniCardDrawer drawer = miniCardObject.GetComponent<MiniCardDrawer>();
+			drawer.EnableDragAndDrop = false;
 			// Only rare 8 cards get the team logo set before SetPlayerInfo is called.
 			if (info.rare == 8)
 			{
-				component.SetOriginalTeamLogo(teamLogoId);
+				drawer.SetOriginalTeamLogo(teamLogoId);
 			}
-			component.SetPlayerInfo(info);
+			drawer.SetPlayerInfo(info);
 			FanClubCue.OpenBigCardParam param = new FanClubCue.OpenBigCardParam
 			{
 				playerId = info.playerId,
@@ -211,15 +211,15 @@ namespace Zentenix
 			// matching big-card view. The opponent card is also marked with SetOthersCard.
 			if (!targetPlayer)
 			{
-				component.OnDoubleClickAction = delegate
+				drawer.OnDoubleClickAction = delegate
 				{
 					PostCue(new FanClubCue(Cue.Category.Data, FanClubCue.Id.PlayerBigCardInfo).With(param));
 				};
 			}
 			else
 			{
-				component.SetOthersCard();
-				component.OnDoubleClickAction = delegate
+				drawer.SetOthersCard();
+				drawer.OnDoubleClickAction = delegate
 				{
 					PostCue(new FanClubCue(Cue.Category.Data, FanClubCue.Id.OtherPlayerBigCardInfo).With(param));
 				};
