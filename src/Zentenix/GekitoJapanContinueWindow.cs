@@ -250,7 +250,7 @@ namespace Zentenix
                                                     m_gameResponse.gameResults.Add(rg);
                                                 }
 
-                                                object[] arg =
+                                                object[] continueArgs =
                                                 {
                                                     m_gameResponse,                             // 試合の結果
                                                     (Define.Player.TeamNo)response.opponentTeam.teamLogo,   // 相手チームを記録
@@ -259,10 +259,10 @@ namespace Zentenix
                                                 // Subscribers get the fake result before the
                                                 // MatchResult window is closed and this window
                                                 // closes.
-                                                onVictoryRoadContinueMatch(this,arg);
+                                                onVictoryRoadContinueMatch(this,continueArgs);
 
                                                 // MatchResult画面を閉じる
-                                                object[] arg2 =
+                                                object[] closeArgs =
                                                 {
                                                     false,  // GekitoTopOpen は開かない
                                                     null,
@@ -272,7 +272,7 @@ namespace Zentenix
                                                 m_gekitoSceneManager = ParentScene as GekitoJapanSceneManager;
                                                 if (m_gekitoSceneManager != null)
                                                 {
-                                                    m_gekitoSceneManager.GetWindow(GekitoJapanSceneManager.WindowType.MatchResult).Close(arg2);
+                                                    m_gekitoSceneManager.GetWindow(GekitoJapanSceneManager.WindowType.MatchResult).Close(closeArgs);
                                                 }
 
                                                 // The top bar is given the balance minus the cost
