@@ -195,18 +195,18 @@ namespace Zentenix{
 
 			UILabel label = GetNGUILabel( "Panel_Box_Open/Header/Label_Item_Name" );
 			if( label != null ){
-				CommonDefine.PresentType type1 = (CommonDefine.PresentType)m_startExciteMatchEventGameResponse.hitChanceBonuses[0].type;
-				int itemId1 = m_startExciteMatchEventGameResponse.hitChanceBonuses[0].referenceId;
-				int num1 = m_startExciteMatchEventGameResponse.hitChanceBonuses[0].num;
-				label.text = MonoBehaviourSingleton<TextManager>.Instance.GetAchievedRewardItemName( type1, itemId1, num1 );
+				CommonDefine.PresentType presentType = (CommonDefine.PresentType)m_startExciteMatchEventGameResponse.hitChanceBonuses[0].type;
+				int itemId = m_startExciteMatchEventGameResponse.hitChanceBonuses[0].referenceId;
+				int itemNum = m_startExciteMatchEventGameResponse.hitChanceBonuses[0].num;
+				label.text = MonoBehaviourSingleton<TextManager>.Instance.GetAchievedRewardItemName( presentType, itemId, itemNum );
 			}
 
 			label = GetNGUILabel( "Panel_Box_Open/Header/Label_Item_Name2" );
 			if( label != null ){
-				CommonDefine.PresentType type1 = (CommonDefine.PresentType)m_startExciteMatchEventGameResponse.hitChanceBonuses[1].type;
-				int itemId1 = m_startExciteMatchEventGameResponse.hitChanceBonuses[1].referenceId;
-				int num1 = m_startExciteMatchEventGameResponse.hitChanceBonuses[1].num;
-				label.text = MonoBehaviourSingleton<TextManager>.Instance.GetAchievedRewardItemName( type1, itemId1, num1 );
+				CommonDefine.PresentType presentType = (CommonDefine.PresentType)m_startExciteMatchEventGameResponse.hitChanceBonuses[1].type;
+				int itemId = m_startExciteMatchEventGameResponse.hitChanceBonuses[1].referenceId;
+				int itemNum = m_startExciteMatchEventGameResponse.hitChanceBonuses[1].num;
+				label.text = MonoBehaviourSingleton<TextManager>.Instance.GetAchievedRewardItemName( presentType, itemId, itemNum );
 			}
 
 			label = GetNGUILabel( "Panel_Box_Open/Box_Key/Label_Count" );
@@ -527,8 +527,8 @@ namespace Zentenix{
 
 			float nextGaugeNum = m_startExciteMatchEventGameResponse.bonusGauge + m_startExciteMatchEventGameResponse.bonusGaugeIncrement;
 			m_gaugeController.onAnimationFinished += OnGaugeFinished1st;
-			float num = m_isSkiped ? 0.1f : 1.0f;
-			m_gaugeController.Play( nextGaugeNum, num );
+			float animationSec = m_isSkiped ? 0.1f : 1.0f;
+			m_gaugeController.Play( nextGaugeNum, animationSec );
 
 			m_isSkiped = false;
 		}
