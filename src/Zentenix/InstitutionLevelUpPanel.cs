@@ -213,29 +213,29 @@ namespace Zentenix
         {
             // An effect type missing from the list is shown as a hyphen and counted as 0 when
             // choosing the colour.
-            var list = effects.Find(x => x.type == (int)code);
-            if (list == null)
+            var currentEffect = effects.Find(x => x.type == (int)code);
+            if (currentEffect == null)
             {
                 param.Before.text = GetText(TextId.COMM_HYPHEN);
             }
             else
             {
-                param.Before.text = BuildingUtility.AddPlusMark(list.value);
+                param.Before.text = BuildingUtility.AddPlusMark(currentEffect.value);
             }
-            var list2 = effectsUp.Find(x => x.type == (int)code);
-            if (list2 == null)
+            var nextEffect = effectsUp.Find(x => x.type == (int)code);
+            if (nextEffect == null)
             {
                 param.After.text = GetText(TextId.COMM_HYPHEN);
             }
             else
             {
-                param.After.text = BuildingUtility.AddPlusMark(list2.value);
+                param.After.text = BuildingUtility.AddPlusMark(nextEffect.value);
             }
-            var benifit = list == null ? 0 : list.value;
-            var benifit2 = list2 == null ? 0 : list2.value;
+            var currentBenifit = currentEffect == null ? 0 : currentEffect.value;
+            var nextBenifit = nextEffect == null ? 0 : nextEffect.value;
             // The After colour comes from comparing the new value with the current one, e.g. 0
             // against 5 when the effect is only added at the next level.
-            Color color = BuildingUtility.ChangeTextColor(benifit2, benifit);
+            Color color = BuildingUtility.ChangeTextColor(nextBenifit, currentBenifit);
             param.After.color = color;
 
 
