@@ -182,7 +182,7 @@ namespace Zentenix
                     go = MonoBehaviourSingleton<FacilityPrefabManager>.Instance.GetPrefab("ht_01");
                 }
                 GameObject parent = Construction.InstObj;
-                GameObject obj3 = null;
+                GameObject facilityObject = null;
                 if (info.facilityKind == (int)FacilityKind.Baseball)
                 {
                      // Baseball facilities are placed under an extra "BallClub" holder on the same
@@ -197,21 +197,21 @@ namespace Zentenix
                     parent.transform.localScale = new Vector3(1f, 1f);
                     parent.transform.localPosition = Vector3.zero;
                     AddChild(parent, go);
-                    obj3 = parent;
+                    facilityObject = parent;
                 }
                 else
                 {
-                    obj3 = AddChild(Construction.InstObj, go);
+                    facilityObject = AddChild(Construction.InstObj, go);
                 }
                 if (BuildingUtility.IsEffectFacility(Image))
                 {
-                    FacilityPrefabManager.ChangeFacilityDirection(obj3, 0, true);
-                    BuildingUtility.CustomEffectFacility(obj3, true);
-                    BuildingUtility.ChangeActiveFacilityEffect(obj3, true);
+                    FacilityPrefabManager.ChangeFacilityDirection(facilityObject, 0, true);
+                    BuildingUtility.CustomEffectFacility(facilityObject, true);
+                    BuildingUtility.ChangeActiveFacilityEffect(facilityObject, true);
                 }
                 // The model is scaled to fit InstMaxWidth by InstMaxHeight (170 x 150 by default),
                 // offset 64 units upward.
-                BuildingUtility.ReSizeObject(info.facilityId, (FacilityKind)info.facilityKind, obj3, new Vector3(InstMaxWidth, InstMaxHeight), new Vector3(0f, 64f), false);
+                BuildingUtility.ReSizeObject(info.facilityId, (FacilityKind)info.facilityKind, facilityObject, new Vector3(InstMaxWidth, InstMaxHeight), new Vector3(0f, 64f), false);
                 UnityEngine.Object.Destroy(prog);
             });
             this.Construction.Name.text = name;
@@ -219,23 +219,23 @@ namespace Zentenix
 
         private void SetNoneViewData()
         {
-            var text = UnityExtention.FindChild<UILabel>(Empty.Parent, "Label_Caption", true);
+            var captionLabel = UnityExtention.FindChild<UILabel>(Empty.Parent, "Label_Caption", true);
 
             // When every usable frame is busy, a free slot shows the used/max count in OverColor
             // instead of the "available" text.
             if (buildTaskUsedCount >= buildTaskMax)
             {
-                text.NoLocalize().text = GetText(TextId.HOMETOWN_BUILD_TASK_ENABLE_STATUS, new WildCardValue
+                captionLabel.NoLocalize().text = GetText(TextId.HOMETOWN_BUILD_TASK_ENABLE_STATUS, new WildCardValue
                 {
                     { TextWildCard.FRAME_USED, buildTaskUsedCount.ToString() },
                     { TextWildCard.FRAME_MAX, buildTaskMax.ToString() },
                 });
-                text.color = InstitutionTaskPanel.OverColor;
+                captionLabel.color = InstitutionTaskPanel.OverColor;
             }
             else
             {
-                text.NoLocalize().text = GetText(TextId.HOMETOWN_BUILD_AVAILABLE);
-                text.color = Color.white;
+                captionLabel.NoLocalize().text = GetText(TextId.HOMETOWN_BUILD_AVAILABLE);
+                captionLabel.color = Color.white;
             }
 
             NGUITools.SetActive(Construction.Parent, false);
