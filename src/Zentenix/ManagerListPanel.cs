@@ -82,12 +82,12 @@ namespace Zentenix
             // managers follow whether owned or not, so unowned type-3 cards never appear and never
             // count toward the total.
             defaultManagerCards = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(ManagerCards, (ManagerCard n) => n.info.hasFlag == 1 && n.spec.ManagerType == 3));
-            List<ManagerCard> list = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(ManagerCards, (ManagerCard n) => n.spec.ManagerType != 3));
-            defaultManagerCards.AddRange(list);
+            List<ManagerCard> otherManagers = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(ManagerCards, (ManagerCard n) => n.spec.ManagerType != 3));
+            defaultManagerCards.AddRange(otherManagers);
             // The label reads owned/listed, e.g. 3 owned out of 5 shown gives "3" + slash text +
             // "5"; both numbers come from the filtered list, not the raw input.
-            int num = System.Linq.Enumerable.Count(System.Linq.Enumerable.Where(defaultManagerCards, (ManagerCard n) => n.info.hasFlag == 1));
-            managerNumberOwned.Set(num + GetText(TextId.COMM_SLASH) + defaultManagerCards.Count);
+            int ownedCount = System.Linq.Enumerable.Count(System.Linq.Enumerable.Where(defaultManagerCards, (ManagerCard n) => n.info.hasFlag == 1));
+            managerNumberOwned.Set(ownedCount + GetText(TextId.COMM_SLASH) + defaultManagerCards.Count);
 
             if (notManagerMessage != null)
             {
@@ -164,13 +164,13 @@ namespace Zentenix
 
                 component.miniCard.OnDoubleClickAction = delegate (GameObject target)
                 {
-                    MiniCardDrawer component2 = target.GetComponent<MiniCardDrawer>();
-                    Callbacks.OnDoubleClick.Call(target, component2.mCard);
+                    MiniCardDrawer drawer = target.GetComponent<MiniCardDrawer>();
+                    Callbacks.OnDoubleClick.Call(target, drawer.mCard);
                 };
                 component.miniCard.OnClickAction = delegate (GameObject target)
                 {
-                    MiniCardDrawer component3 = target.GetComponent<MiniCardDrawer>();
-                    Callbacks.OnClick.Call(target, component3.mCard);
+                    MiniCardDrawer drawer = target.GetComponent<MiniCardDrawer>();
+                    Callbacks.OnClick.Call(target, drawer.mCard);
                 };
 
                 // allowEdit stays false for TeamOrganization and ContactFree, so drag and drop
@@ -289,8 +289,8 @@ namespace Zentenix
 
                 item.miniCard.OnDoubleClickAction = delegate (GameObject target)
                 {
-                    MiniCardDrawer component = target.GetComponent<MiniCardDrawer>();
-                    Callbacks.OnDoubleClick.Call(target, component.mCard);
+                    MiniCardDrawer drawer = target.GetComponent<MiniCardDrawer>();
+                    Callbacks.OnDoubleClick.Call(target, drawer.mCard);
                 };
                 item.miniCard.OnClickAction = delegate (GameObject target)
                 {
@@ -298,8 +298,8 @@ namespace Zentenix
                     // item can enable or disable taps after setup.
                     if (item.Clickable)
                     {
-                        MiniCardDrawer component2 = target.GetComponent<MiniCardDrawer>();
-                        Callbacks.OnClick.Call(target, component2.mCard);
+                        MiniCardDrawer drawer = target.GetComponent<MiniCardDrawer>();
+                        Callbacks.OnClick.Call(target, drawer.mCard);
                     }
                 };
 
@@ -350,22 +350,22 @@ namespace Zentenix
                 gameObject.transform.localPosition = new Vector3(0f, -itemHeight * i, 0f);
             }
             scrollView.ResetPosition();
-            int num = Mathf.Min(itemList.Count, itemCountInPage);
+            int animatedCount = Mathf.Min(itemList.Count, itemCountInPage);
             float y = -scrollView.panel.height;
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < animatedCount; j++)
             {
-                GameObject gameObject2 = itemList[j].gameObject;
-                TweenPosition tweenPosition = gameObject2.GetComponent<TweenPosition>();
+                GameObject animatedItem = itemList[j].gameObject;
+                TweenPosition tweenPosition = animatedItem.GetComponent<TweenPosition>();
                 tweenPosition.from = new Vector3(0f, y, 0f);
                 tweenPosition.to = new Vector3(0f, -itemHeight * j, 0f);
                 // Each visible item starts later than the previous one, e.g. with 0.2 and 0.1 the
                 // third item waits 0.2 + 0.1 * 2 = 0.4 seconds.
                 tweenPosition.delay = startDelay + incrementalDelay * j;
-                gameObject2.transform.localPosition = new Vector3(0f, y, 0f);
+                animatedItem.transform.localPosition = new Vector3(0f, y, 0f);
             }
             // Items beyond the first page lose their tween and stay still, since they start off
             // screen anyway.
-            for (int k = num; k < itemList.Count; k++)
+            for (int k = animatedCount; k < itemList.Count; k++)
             {
                 GameObject obj = itemList[k];
                 Object.Destroy(obj.GetComponent<TweenPosition>());
