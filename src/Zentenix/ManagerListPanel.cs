@@ -236,13 +236,12 @@ namespace Zentenix
             if (noAnimation)
             {
                 // Without animation the tween is removed so it cannot move the item later, and
-                // items are placed directly at 96-unit steps (e.g. the third item at y = -192); 96
-                // matches ListItemHeight.
+                // items are placed directly at ListItemHeight steps (e.g. the third item at y = -192).
                 for (int j = 0; j < gameObjects.Count; j++)
                 {
                     GameObject gameObject = gameObjects[j];
                     Object.Destroy(gameObject.GetComponent<TweenPosition>());
-                    gameObject.transform.localPosition = new Vector3(0f, -96 * j, 0f);
+                    gameObject.transform.localPosition = new Vector3(0f, -ListItemHeight * j, 0f);
                 }
             }
             else
@@ -327,7 +326,7 @@ namespace Zentenix
                 {
                     GameObject gameObject = gameObjects[j];
                     Object.Destroy(gameObject.GetComponent<TweenPosition>());
-                    gameObject.transform.localPosition = new Vector3(0f, -96 * j, 0f);
+                    gameObject.transform.localPosition = new Vector3(0f, -ListItemHeight * j, 0f);
                 }
             }
             else
