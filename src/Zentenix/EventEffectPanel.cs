@@ -83,7 +83,7 @@ namespace Zentenix
             if (effectInfo != null && effectInfo.Count != 0)
             {
                 NGUITools.SetActive(NoEffectCaption, false);
-                int num = 0;
+                int rowNumber = 0;
                 foreach (var data in effectInfo)
                 {
                     if (!string.IsNullOrEmpty(data.effectSet.endTime))
@@ -122,8 +122,8 @@ namespace Zentenix
                                 this.valueList.Add(prefabValue);
 
                                 //ナンバリングを行う
-                                prefabValue.Number = num;
-                                num++;
+                                prefabValue.Number = rowNumber;
+                                rowNumber++;
                                 // Only rows that actually got a value component are counted.
                                 TemporaryEffectCount++;
                             }
