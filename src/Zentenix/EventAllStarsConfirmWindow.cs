@@ -727,8 +727,8 @@ namespace Zentenix
 			object[] array = (object[])args;
 			OwnerGuildDrumRollWindow.CloseStatus status = (OwnerGuildDrumRollWindow.CloseStatus)(int)array[0];
 			if (status == OwnerGuildDrumRollWindow.CloseStatus.OK) {
-				int num = (int)array[1];
-				SetupBoostTicketUseNum(num);
+				int useNum = (int)array[1];
+				SetupBoostTicketUseNum(useNum);
 			}
 		}
 
