@@ -144,8 +144,7 @@ namespace Zentenix
       // Turns on the score and replay buttons when any row's toggle component is enabled.
       if (this.gameResultObjects.Exists((Predicate<GameObject>) (a =>
       {
-        bool isEnabled = true;
-        return a.GetComponent<UIToggle>().enabled == isEnabled;
+        return a.GetComponent<UIToggle>().enabled;
       })))
       {
         this.scoreBoardButton.isEnabled = true;

@@ -59,13 +59,11 @@ namespace Zentenix
       // reaches the "no results" branch.
       if (ct.tournamentTeams.Exists((Predicate<Zentenix.ProtocolService.Param.TournamentTeam>) (a =>
       {
-        long id = a.id;
-        long teamId = MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
-        return id == teamId;
+        return a.id == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
       })))
       {
         ResultListManager component = this.GetComponent<ResultListManager>();
-        if ((UnityEngine.Object) component != (UnityEngine.Object) null)
+        if (component != null)
         {
           // The manager fills both lists; the loop below relies on one object for each
           // userGameResultList entry in the same order, indexing them together.
@@ -98,8 +96,7 @@ namespace Zentenix
           }
           if (this.gameResultListObjects.Exists((Predicate<GameObject>) (a =>
           {
-            bool flag = true;
-            return a.GetComponent<UIToggle>().enabled == flag;
+            return a.GetComponent<UIToggle>().enabled;
           })))
           {
             this.scoreBoardButton.GetComponent<UIButton>().isEnabled = true;
