@@ -805,17 +805,17 @@ namespace Zentenix
 
 			public	int		GetTotalInvitationCard()
 			{
-				int num = 0;
+				int total = 0;
 				// A null list gives a total of 0.
 				if(followList == null)
 				{
-					return num;
+					return total;
 				}
 				foreach(FollowInfo info in followList)
 				{
-					num += info.invitationCard;
+					total += info.invitationCard;
 				}
-				return num;
+				return total;
 			}
 
 			private	void	SortByInvitationCardNum()
