@@ -70,12 +70,12 @@ namespace Zentenix
 		/// </summary>
 		public void SetMiniCard( List<HitPlayerInfoExtends> extendsList , Action<List<GameObject>> onAction )
 		{
-			List<GameObject> list = new List<GameObject>();
+			List<GameObject> createdMiniCards = new List<GameObject>();
 
 			for( int i = 0; i < MaxNum; i++ )
 			{
-				GameObject gameObject = NGUITools.AddChild( this.miniCardResultList[i].parent , this.miniCard );
-				WindowManager.ChangeLayersRecursively( gameObject.transform , LayerMask.NameToLayer( "NGUI : UITop" ) );
+				GameObject miniCardObject = NGUITools.AddChild( this.miniCardResultList[i].parent , this.miniCard );
+				WindowManager.ChangeLayersRecursively( miniCardObject.transform , LayerMask.NameToLayer( "NGUI : UITop" ) );
 
 				// Picks, among all hits sharing slot i's card id, the one with the highest
 				// remaining value, so duplicates of a card show the same entry.
@@ -85,7 +85,7 @@ namespace Zentenix
 
 				HitPlayerInfoExtends newHitplayerInfo = results.First ();
 
-				MiniCardDrawer miniCardDrawer = gameObject.GetComponent<MiniCardDrawer>();
+				MiniCardDrawer miniCardDrawer = miniCardObject.GetComponent<MiniCardDrawer>();
 				miniCardDrawer.name = "MiniCard";
 
 				// Checked slots show that shared entry; unchecked slots show their own hit.
@@ -115,19 +115,19 @@ namespace Zentenix
 
 				this.miniCardResultList[i].info = extendsList[i];
 
-				list.Add( gameObject );
+				createdMiniCards.Add( miniCardObject );
 			}
 
 			if ( onAction != null )
 			{
-				onAction( list );
+				onAction( createdMiniCards );
 			}
 		}
 
 		public void UpdateMiniCard( List<HitPlayerInfoExtends> hitPlayerInfoExtends )
 		{
 			// Integer division by eleven, for example 23 hits give 2 and 10 hits give 0.
-			int num = hitPlayerInfoExtends.Count / MaxNum; //新規顔ぶれ or レベルアップor全部持ってる場合ページ数カウント
+			int pageCount = hitPlayerInfoExtends.Count / MaxNum; //新規顔ぶれ or レベルアップor全部持ってる場合ページ数カウント
 
 			for( int i = 0; i < MaxNum; i++ )
 			{
@@ -135,7 +135,7 @@ namespace Zentenix
 				NGUITools.SetActive( this.miniCardResultList[i].newFace.target.gameObject , false );
 
 				// The wildcard is set before GetText so the count text picks up the value.
-				this.SetWildCard( TextWildCard.VALUE , num.ToString() );
+				this.SetWildCard( TextWildCard.VALUE , pageCount.ToString() );
 				this.miniCardResultList[i].getNum.Set( this.GetText( TextId.SCOUT_RESULT_COUNT_WC ) );
 
 				// Status 0 shows the new-face mark; any other status shows the level-up mark.
