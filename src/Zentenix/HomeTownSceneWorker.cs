@@ -658,27 +658,27 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 	/// </summary>
 	public static int ChangeHomeTownSe()
 	{
-		bool flag = IsHomeTownViewTypeOwn();
-		int num = (!flag) ? MonoBehaviourSingleton<ApplicationModel>.Instance.followHometownInfo.population : MonoBehaviourSingleton<ApplicationModel>.Instance.hometownInfo.population;
-		CriSeHandler.CriPlayerInfo playerInfo = SeHandler.Instance.GetPlayerInfo(114);
-		CriSeHandler.CriPlayerInfo playerInfo2 = SeHandler.Instance.GetPlayerInfo(115);
-		if (num >= HomeTownSceneWorker.HT_SE_CRITERION_POPULATION)
+		bool isOwn = IsHomeTownViewTypeOwn();
+		int population = (!isOwn) ? MonoBehaviourSingleton<ApplicationModel>.Instance.followHometownInfo.population : MonoBehaviourSingleton<ApplicationModel>.Instance.hometownInfo.population;
+		CriSeHandler.CriPlayerInfo se114PlayerInfo = SeHandler.Instance.GetPlayerInfo(114);
+		CriSeHandler.CriPlayerInfo se115PlayerInfo = SeHandler.Instance.GetPlayerInfo(115);
+		if (population >= HomeTownSceneWorker.HT_SE_CRITERION_POPULATION)
 		{
-			if (playerInfo != null)
+			if (se114PlayerInfo != null)
 			{
 				SeHandler.Instance.Stop(114);
 			}
-			if (playerInfo2 == null)
+			if (se115PlayerInfo == null)
 			{
 				SeHandler.Instance.Play(115);
 			}
 			return 115;
 		}
-		if (playerInfo == null)
+		if (se114PlayerInfo == null)
 		{
 			SeHandler.Instance.Play(114);
 		}
-		if (playerInfo2 != null)
+		if (se115PlayerInfo != null)
 		{
 			SeHandler.Instance.Stop(115);
 		}
@@ -2688,9 +2688,9 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 			// The car count is the smaller of two caps: one from the town's population and one
 			// from the number of road cells. For example, population 12,600 ranks to 10 and 140
 			// road cells rank to 20, so 10 cars are placed.
-			int num = carCountSelectorByPopulation.Rank(population);
+			int populationRank = carCountSelectorByPopulation.Rank(population);
 			int rank = carCountSelectorByRoad.Rank(drawScene.GetPathList.Count);
-			int carNum = Math.Min(num, rank);
+			int carNum = Math.Min(populationRank, rank);
 			drawScene.putCar(carNum);
 		}
 	}
