@@ -625,19 +625,19 @@ namespace Zentenix
 
             List<TweenPosition> tweenPositions = new List<TweenPosition>();
 
-            int num = 0;
+            int slotIndex = 0;
 
             foreach (var player in list)
             {
                 var PlayerPrefab = NGUITools.AddChild(TitlePlayerParent, TitlePlayerPrefab);
-                PlayerPrefab.name = PlayerPrefab.name + num;
+                PlayerPrefab.name = PlayerPrefab.name + slotIndex;
 
                 var tweenPosition = PlayerPrefab.GetComponent<TweenPosition>();
 
                 //プレイヤーのWidjetをスクロールバーから少し離れた位置に配置する
                 tweenPosition.from = new Vector3(SingleSize * (Distances + 1), 0);
-                tweenPosition.to = new Vector3(SingleSize * num + SingleSize / 2, 0);
-                tweenPosition.delay = tweenPosition.delay + num / 10f;
+                tweenPosition.to = new Vector3(SingleSize * slotIndex + SingleSize / 2, 0);
+                tweenPosition.delay = tweenPosition.delay + slotIndex / 10f;
 
                 var tweenAlpha = PlayerPrefab.GetComponent<TweenAlpha>();
 
@@ -645,7 +645,7 @@ namespace Zentenix
 
                 // Cards past the visible count lose their position tween and sit directly at their
                 // slot, since they are off screen anyway.
-                if (num >= Distances)
+                if (slotIndex >= Distances)
                 {
                     Destroy(tweenPosition);
                 }
@@ -656,7 +656,7 @@ namespace Zentenix
 
                 // Sets the final position now, so the scroll view measures its full extent before
                 // ResetPosition; the tweens are rewound after that.
-                Vector3 objectPos = new Vector3(SingleSize * num + SingleSize / 2, 0);
+                Vector3 objectPos = new Vector3(SingleSize * slotIndex + SingleSize / 2, 0);
                 PlayerPrefab.transform.localPosition = objectPos;
                 
                 var scorePlayer = PlayerPrefab.GetComponent<MvpScoreTitle>();
@@ -671,13 +671,13 @@ namespace Zentenix
                     // Unlike Daily and Season, there is no server-side logo to fall back to here,
                     // so an unknown team gets logo 0.
                     var logo = TeamLogoList.ContainsKey(play.teamId) ? TeamLogoList[play.teamId] : 0;
-                    scoreData.SetScore(play, type, num, receiver.selectedPennant, receiver.leagueName, logo);
+                    scoreData.SetScore(play, type, slotIndex, receiver.selectedPennant, receiver.leagueName, logo);
                     scoreDataList.Add(scoreData);
                 }
 
-                scorePlayer.SetValue(scoreDataList, num);
+                scorePlayer.SetValue(scoreDataList, slotIndex);
                 titleMvpObjects.Add(scorePlayer);
-                num++;
+                slotIndex++;
             }
 
             TitlePlayerParent.GetComponent<UIScrollView>().ResetPosition();
