@@ -100,16 +100,16 @@ namespace Zentenix {
 
 			Name.text = spec.CompanyName;	
 
-			string num = string.Empty;
+			string countText = string.Empty;
 			if (!isDepot)
 				{
 				// The owned and maximum counts are joined with the localized slash, for example 2
 				// and 5 give "2/5"; a depot entry always shows "1".
-				num = data.count + GetText(TextId.COMM_SLASH) + data.countMax;
+				countText = data.count + GetText(TextId.COMM_SLASH) + data.countMax;
 			}
 			else
 			{
-				num = "1";
+				countText = "1";
 			}
 
 			// Length feeds buildingWidth and Width feeds buildingHeight; IsSelectedBuilding relies
@@ -135,8 +135,8 @@ namespace Zentenix {
 
 			// Both labels take the same text, and only one of them is made active for the given
 			// mode.
-			Number.GetComponent<UILabel>().text = num;
-			Level.GetComponent<UILabel>().text = num;
+			Number.GetComponent<UILabel>().text = countText;
+			Level.GetComponent<UILabel>().text = countText;
 			NGUITools.SetActive(Number, !isDepot);
 			NGUITools.SetActive(Level, isDepot);
 
