@@ -195,30 +195,30 @@ namespace Zentenix
 		/// </summary>
 		void OnReceivedCue_ExchangeMedalGet(MedalCue Cue)
 		{
-			int num = (int)Cue.parameter + this.Medal.medalNum;
+			int newMedalNum = (int)Cue.parameter + this.Medal.medalNum;
 
-			if (num != this.Medal.medalNum)
+			if (newMedalNum != this.Medal.medalNum)
 			{
-				this.Medal.UpdateMedalNum(num);
-				this.medalNum.text = num.ToString() + GetText(TextId.COMM_PIECE);
+				this.Medal.UpdateMedalNum(newMedalNum);
+				this.medalNum.text = newMedalNum.ToString() + GetText(TextId.COMM_PIECE);
 			}
 		}
 
 		void OnReceivedCue_ExchangeMedalEdit(MedalCue Cue)
 		{
-			int num = (int)Cue.parameter;
+			int newMedalNum = (int)Cue.parameter;
 			
 			// Before any info arrives, only the label is updated.
 			if (this.Medal == null)
 			{
-				this.medalNum.text = num.ToString() + GetText(TextId.COMM_PIECE);
+				this.medalNum.text = newMedalNum.ToString() + GetText(TextId.COMM_PIECE);
 			}
 			else
 			{
-				if (num != this.Medal.medalNum)
+				if (newMedalNum != this.Medal.medalNum)
 				{
-					this.Medal.UpdateMedalNum(num);
-					this.medalNum.text = num.ToString() + GetText(TextId.COMM_PIECE);
+					this.Medal.UpdateMedalNum(newMedalNum);
+					this.medalNum.text = newMedalNum.ToString() + GetText(TextId.COMM_PIECE);
 				}
 			}
 		}
