@@ -198,18 +198,18 @@ namespace Zentenix
 
         private string RewardText(List<ProtocolService.Param.RewardInfo> items)
         {
-            string str = string.Empty;
-            int num = 1;
+            string names = string.Empty;
+            int position = 1;
             foreach (var item in items)
             {
-                str += MonoBehaviourSingleton<TextManager>.Instance.GetRewardItemName((CommonDefine.PresentType)item.type, item.id, item.num);
+                names += MonoBehaviourSingleton<TextManager>.Instance.GetRewardItemName((CommonDefine.PresentType)item.type, item.id, item.num);
                 // The delimiter goes between items only: three items give "A, B, C" with two
                 // delimiters; an empty list gives an empty string.
-                if (items.Count > num) str += GetText(TextId.COMM_DELIMITER);
-                num++;
+                if (items.Count > position) names += GetText(TextId.COMM_DELIMITER);
+                position++;
             }
 
-            return str;
+            return names;
 
         }
 		private void OnReceivedCue_PennantRewardDataSet(MainMenuCue cue)
