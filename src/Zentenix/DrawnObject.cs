@@ -64,9 +64,9 @@ namespace Zentenix
 			base.Awake();
 
 			this.position = new GridPoint (0, 0);
-			this.width = (int)1;
-			this.height = (int)1;
-			this.type = (int)0;
+			this.width = 1;
+			this.height = 1;
+			this.type = 0;
 			this.pattern = 0;
 		}
 
