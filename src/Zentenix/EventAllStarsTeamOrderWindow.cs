@@ -482,23 +482,23 @@ namespace Zentenix
 		private void SettingPlayerOrderList(List<PlayerInfoObject> targetList, List<ExciteMatchPlayerOrder> orderList, bool starting)
 		{
 			int orderIndex = 0;
-			foreach (PlayerInfoObject current in targetList)
+			foreach (PlayerInfoObject row in targetList)
 			{
 				// Rows past the end of the list are hidden, not cleared, so an empty list hides
 				// every row and a shorter tab leaves no stale entries from the previous tab
 				// visible.
 				if (orderIndex >= orderList.Count)
 				{
-					current.CaptionObject.SetActive(false);
+					row.CaptionObject.SetActive(false);
 				}
 				else
 				{
-					current.CaptionObject.SetActive(true);
+					row.CaptionObject.SetActive(true);
 					// Batting numbers only go to the starting tab; for example, the third row
 					// shows 3. Bench and pitcher rows pass -1, which SetPlayerInfo treats as no
 					// batting number.
 					int battingNum = starting ? (orderIndex + 1) : -1;
-					current.SetPlayerInfo(orderList[orderIndex], starting, battingNum);
+					row.SetPlayerInfo(orderList[orderIndex], starting, battingNum);
 					orderIndex++;
 				}
 			}
@@ -510,14 +510,14 @@ namespace Zentenix
 		/// </summary>
 		private void AddOriginalPlayerToList(List<ExciteMatchPlayerOrder> orders, List<long> teamIds, List<long> originalIds)
 		{
-			IEnumerable<ExciteMatchPlayerOrder> enumerable = 
+			IEnumerable<ExciteMatchPlayerOrder> ordersWithOriginal = 
 				from x in orders
 				where x.originalPlayerId > 0L
 				select x;
-			foreach (ExciteMatchPlayerOrder current in enumerable)
+			foreach (ExciteMatchPlayerOrder order in ordersWithOriginal)
 			{
-				teamIds.Add((long)current.playerCardId);
-				originalIds.Add(current.originalPlayerId);
+				teamIds.Add((long)order.playerCardId);
+				originalIds.Add(order.originalPlayerId);
 			}
 		}
 	}
