@@ -96,7 +96,7 @@ namespace Zentenix
       {
         try
         {
-          this.championId = res.tournamentGames.Find((Predicate<TournamentGame>) (a => a.round == 2)).winTeamId;
+          this.championId = res.tournamentGames.Find(a => a.round == 2).winTeamId;
         }
         catch
         {
@@ -106,7 +106,7 @@ namespace Zentenix
       {
         try
         {
-          this.championId = res.tournamentGames.Find((Predicate<TournamentGame>) (a => a.round == 3)).winTeamId;
+          this.championId = res.tournamentGames.Find(a => a.round == 3).winTeamId;
         }
         catch
         {

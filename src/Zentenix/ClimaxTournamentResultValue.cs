@@ -96,7 +96,7 @@ namespace Zentenix
         // not pile up logo widgets.
         if (this.leftTeam.TeamLogoTexture != null && this.leftTeam.TeamLogoTexture.gameObject != null)
           UnityEngine.Object.DestroyObject(this.leftTeam.TeamLogoTexture.gameObject);
-        this.leftTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.leftTeam.teamLogo, tg.gameResults[0].homeTeamLogo, false, (Action) null);
+        this.leftTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.leftTeam.teamLogo, tg.gameResults[0].homeTeamLogo, false, null);
         this.leftTeam.leagueRank.Set(LeagueName + " " + this.GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
         {
           {
@@ -110,7 +110,7 @@ namespace Zentenix
         UITeamName.SetShiftOwnerInformation(this.rightTeam.teamName.target.gameObject, tg.gameResults[0].visitorTeamName, tg.gameResults[0].visitorTeamId, false, 0);
         if (this.rightTeam.TeamLogoTexture != null && this.rightTeam.TeamLogoTexture.gameObject != null)
           UnityEngine.Object.DestroyObject(this.rightTeam.TeamLogoTexture.gameObject);
-        this.rightTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.rightTeam.teamLogo, tg.gameResults[0].visitorTeamLogo, false, (Action) null);
+        this.rightTeam.TeamLogoTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(this.rightTeam.teamLogo, tg.gameResults[0].visitorTeamLogo, false, null);
         this.rightTeam.leagueRank.Set(LeagueName + " " + this.GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
         {
           {
@@ -142,10 +142,10 @@ namespace Zentenix
         EventDelegate.Add(child.GetComponent<UIToggle>().onChange, new EventDelegate.Callback(this.OnChangeGameResultListToggle));
       }
       // Turns on the score and replay buttons when any row's toggle component is enabled.
-      if (this.gameResultObjects.Exists((Predicate<GameObject>) (a =>
+      if (this.gameResultObjects.Exists(a =>
       {
         return a.GetComponent<UIToggle>().enabled;
-      })))
+      }))
       {
         this.scoreBoardButton.isEnabled = true;
         this.gameWatchButton.isEnabled = true;

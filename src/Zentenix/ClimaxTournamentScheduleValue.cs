@@ -57,10 +57,10 @@ namespace Zentenix
       this.gameResultListObjects.Clear();
       // Entry is decided by the team list, not the game list, so an entered team with no games
       // reaches the "no results" branch.
-      if (ct.tournamentTeams.Exists((Predicate<Zentenix.ProtocolService.Param.TournamentTeam>) (a =>
+      if (ct.tournamentTeams.Exists(a =>
       {
         return a.id == MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.teamId;
-      })))
+      }))
       {
         ResultListManager component = this.GetComponent<ResultListManager>();
         if (component != null)
@@ -94,10 +94,10 @@ namespace Zentenix
               this.notGameResult.SetActive(true);
             }
           }
-          if (this.gameResultListObjects.Exists((Predicate<GameObject>) (a =>
+          if (this.gameResultListObjects.Exists(a =>
           {
             return a.GetComponent<UIToggle>().enabled;
-          })))
+          }))
           {
             this.scoreBoardButton.GetComponent<UIButton>().isEnabled = true;
             this.gameWatchButton.GetComponent<UIButton>().isEnabled = true;
