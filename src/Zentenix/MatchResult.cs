@@ -101,44 +101,44 @@ namespace Zentenix {
 			// Sorted by the last positive rank in each rankInfo; a team with none sorts as 0 and
 			// comes first. The in-place sort also changes the caller's list.
 			infoList.Sort((a, b) => a.rankInfo.FindLast(r => r > 0) - b.rankInfo.FindLast(r => r > 0));
-			foreach(ConfResultInfo temp in infoList) {
+			foreach(ConfResultInfo info in infoList) {
 				// idList must hold the sorted order, because each score row's column order depends
 				// on it.
-				idList.Add(temp.teamId);
+				idList.Add(info.teamId);
 			}
-			foreach(ConfResultInfo temp in infoList) {
+			foreach(ConfResultInfo info in infoList) {
 				bool RankUp = false;
 				bool RankDown = false;
 				// Because of the ||, any non-empty rankInfo passes, even when it holds no positive
 				// rank.
-				if(!temp.rankInfo.IsNullOrEmpty() || temp.rankInfo.FindLast(r => r > 0) > 0) {
+				if(!info.rankInfo.IsNullOrEmpty() || info.rankInfo.FindLast(r => r > 0) > 0) {
 					if (Num + 1 == RankUpLine) {
 						RankUp = true;
 					} else if (Num + 1 == RankDownLine) {
 						RankDown = true;
 					}
 				}
-				GameObject temp2 = NGUITools.AddChild(ResultTeamValueParent, ResultTeamValuePrefab);
-				temp2.GetComponent<MatchResultTeamValue>().SetValue(temp, RankUp, RankDown);
-				Vector3 tempV3 = temp2.transform.localPosition;
+				GameObject teamValueRow = NGUITools.AddChild(ResultTeamValueParent, ResultTeamValuePrefab);
+				teamValueRow.GetComponent<MatchResultTeamValue>().SetValue(info, RankUp, RankDown);
+				Vector3 teamValuePos = teamValueRow.transform.localPosition;
 				// Each row is stacked downward by its own collider height times its position.
-				tempV3.y -= temp2.GetComponent<BoxCollider>().size.y * Num;
-				temp2.transform.localPosition = tempV3;
+				teamValuePos.y -= teamValueRow.GetComponent<BoxCollider>().size.y * Num;
+				teamValueRow.transform.localPosition = teamValuePos;
 
 
 
-				GameObject temp3 = NGUITools.AddChild(ResultTeamLogoParent, ResultTeamLogoPrefab);
-				temp3.GetComponent<MatchResultTeamLogo>().SetLogo(temp.teamLogo, temp.leagueNameId);
-				Vector3 tempV = temp3.transform.localPosition;
-				tempV.x += temp3.GetComponent<BoxCollider>().size.x * Num;
-				temp3.transform.localPosition = tempV;
-				GameObject temp4 = NGUITools.AddChild(ResultTeamScoreParent, ResultTeamScorePrefab);
-				temp4.GetComponent<MatchResultValue>().SetData(temp, idList, RankUp, RankDown);
+				GameObject teamLogoObject = NGUITools.AddChild(ResultTeamLogoParent, ResultTeamLogoPrefab);
+				teamLogoObject.GetComponent<MatchResultTeamLogo>().SetLogo(info.teamLogo, info.leagueNameId);
+				Vector3 teamLogoPos = teamLogoObject.transform.localPosition;
+				teamLogoPos.x += teamLogoObject.GetComponent<BoxCollider>().size.x * Num;
+				teamLogoObject.transform.localPosition = teamLogoPos;
+				GameObject teamScoreRow = NGUITools.AddChild(ResultTeamScoreParent, ResultTeamScorePrefab);
+				teamScoreRow.GetComponent<MatchResultValue>().SetData(info, idList, RankUp, RankDown);
 				// The score row's y comes from the logo's offset and height, not from the score
 				// prefab.
-				Vector3 tempV2 = temp3.transform.localPosition;
-				tempV2.y -= temp3.GetComponent<BoxCollider>().size.y * Num;
-				temp4.transform.localPosition = tempV2;
+				Vector3 teamScorePos = teamLogoObject.transform.localPosition;
+				teamScorePos.y -= teamLogoObject.GetComponent<BoxCollider>().size.y * Num;
+				teamScoreRow.transform.localPosition = teamScorePos;
 				Num++;
 			}
 			ResultTeamValueParent.GetComponent<UIScrollContent>().SortCurrentOrder();
