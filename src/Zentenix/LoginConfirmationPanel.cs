@@ -61,15 +61,15 @@ namespace Zentenix
             base.Awake();
 
             //文言を取るためにデータ継承文言を取得
-            GameObject objc1 = UnityExtention.FindChildPath(this.gameObject, "Data_Inherit/Label_Caption_1");
-            if (objc1 != null)
+            GameObject captionObject = UnityExtention.FindChildPath(this.gameObject, "Data_Inherit/Label_Caption_1");
+            if (captionObject != null)
             {
-                dataInheritCaption = objc1.GetComponent<UILabel>();
+                dataInheritCaption = captionObject.GetComponent<UILabel>();
             }
-            GameObject objc3 = UnityExtention.FindChildPath(this.gameObject, "Data_Inherit_Mobile/Label_Caption_1");
-            if (objc3 != null)
+            GameObject mobileCaptionObject = UnityExtention.FindChildPath(this.gameObject, "Data_Inherit_Mobile/Label_Caption_1");
+            if (mobileCaptionObject != null)
             {
-                dataInheritCaptionM = objc3.GetComponent<UILabel>();
+                dataInheritCaptionM = mobileCaptionObject.GetComponent<UILabel>();
             }
             buttonHelp = UnityExtention.FindChildPath(this.gameObject, "Data_Inherit/Button_Help");
 
