@@ -407,16 +407,16 @@ namespace Zentenix
 		{
             // Builds a single fixed event and plays it in the event player scene to show the
             // outline.
-            ProtocolService.Param.EventGroup temp = new ProtocolService.Param.EventGroup();
-			ProtocolService.Param.EventInfo temp2 = new ProtocolService.Param.EventInfo();
-            temp2.effectSet = new ProtocolService.Param.EventEffectSet();
-			temp2.eventId = 10273;
-			temp2.specificOperation = 216;
-			temp2.serifs1 = 1616;
-			temp.eventInfoList = new List<ProtocolService.Param.EventInfo>();
-			temp.eventInfoList.Add(temp2);
+            ProtocolService.Param.EventGroup eventGroup = new ProtocolService.Param.EventGroup();
+			ProtocolService.Param.EventInfo eventInfo = new ProtocolService.Param.EventInfo();
+            eventInfo.effectSet = new ProtocolService.Param.EventEffectSet();
+			eventInfo.eventId = 10273;
+			eventInfo.specificOperation = 216;
+			eventInfo.serifs1 = 1616;
+			eventGroup.eventInfoList = new List<ProtocolService.Param.EventInfo>();
+			eventGroup.eventInfoList.Add(eventInfo);
 			SeHandler.Instance.Play((int)Zentenix.Audio.SystemSeNameIndex.UI_DECIDE);
-			SceneManager.AddScene(ScenePattern.EventPlayer, temp.eventInfoList);
+			SceneManager.AddScene(ScenePattern.EventPlayer, eventGroup.eventInfoList);
 		}
 
 		private void ShowReward()
