@@ -1409,11 +1409,11 @@ namespace Zentenix
                 yield return ApplicationCore.Instance.StartCoroutine(CoGetStandardNewOrder(resultList, players, starterSelectable, false, setting));
                 {
                     //上限値を超えないかチェックする
-                    var temp = setting.pitcherLocked ?
+                    var rankTargets = setting.pitcherLocked ?
                         resultList.Where(x => !EntrustedTeamOrganizationExtension.IsStarter(x.Key)).ToDictionary(x => x.Key, x => x.Value) : resultList;
 
                     //パワーランクのリストを作成
-                    var rankAndTotalPower = GetRankAndTotalPowerSortedList(temp);
+                    var rankAndTotalPower = GetRankAndTotalPowerSortedList(rankTargets);
 
                     //絞込み項目を最低値で固定
                     int itemNo = Mathf.Min(rankAndTotalPower.Count, minTargetNum);
@@ -1433,12 +1433,12 @@ namespace Zentenix
                         }
                     }
 
-                    var temp2 = setting.pitcherLocked ?
+                    var removeCandidates = setting.pitcherLocked ?
                         resultList.Where(x => !EntrustedTeamOrganizationExtension.IsStarter(x.Key)).ToDictionary(x => x.Key, x => x.Value) : resultList;
 
                     //固定していなものを除外する
                     var removeTarget = 
-                    temp2.Where(x => !x.Value.locked).
+                    removeCandidates.Where(x => !x.Value.locked).
                         Select(x => x.Key).
                         ToList();
 
@@ -1482,11 +1482,11 @@ namespace Zentenix
                 yield return ApplicationCore.Instance.StartCoroutine(CoGetStandardNewOrder(resultList, players,  starterSelectable, false, setting));
                 {
                     //上限値を超えないかチェックする
-                    var temp = setting.pitcherLocked ?
+                    var rankTargets = setting.pitcherLocked ?
                         resultList.Where(x => !EntrustedTeamOrganizationExtension.IsStarter(x.Key)).ToDictionary(x => x.Key, x => x.Value) : resultList;
 
                     //パワーランクのリストを作成
-                    var rankAndTotalPower = GetRankAndTotalPowerSortedList(temp);
+                    var rankAndTotalPower = GetRankAndTotalPowerSortedList(rankTargets);
 
                     //絞込み項目を最大値で固定
                     int itemNo = Mathf.Min(rankAndTotalPower.Count, maxTargetNum);
@@ -1495,12 +1495,12 @@ namespace Zentenix
                         rankAndTotalPower[index].locked = true;
                     }
 
-                    var temp2 = setting.pitcherLocked ?
+                    var removeCandidates = setting.pitcherLocked ?
                        resultList.Where(x => !EntrustedTeamOrganizationExtension.IsStarter(x.Key)).ToDictionary(x => x.Key, x => x.Value) : resultList;
 
                     //固定していなものを除外する
                     var removeTarget =
-                    temp2.Where(x => !x.Value.locked).
+                    removeCandidates.Where(x => !x.Value.locked).
                         Select(x => x.Key).
                         ToList();
 
@@ -2766,9 +2766,9 @@ namespace Zentenix
             // 現時点での編成に合わせてデータを作り直す
             //----------------------------------//
             //リストに分類する
-            var temp = new SortedDictionary<DefensePosition, CalculatedData>();
-            var temp2 = new SortedDictionary<DefensePosition, CalculatedData>();
-            var temp3 = new SortedDictionary<DefensePosition, CalculatedData>();
+            var fielders = new SortedDictionary<DefensePosition, CalculatedData>();
+            var benchPlayers = new SortedDictionary<DefensePosition, CalculatedData>();
+            var pitchers = new SortedDictionary<DefensePosition, CalculatedData>();
 
             foreach (KeyValuePair<DefensePosition, CalculatedData> pair in newOrder)
             {
@@ -2787,7 +2787,7 @@ namespace Zentenix
                     case DefensePosition.SetUpper:
                     case DefensePosition.Closer:
                     {
-                        temp3.Add(pair.Key, pair.Value);
+                        pitchers.Add(pair.Key, pair.Value);
                         break;
                     }
                     // ベンチ外の野手
@@ -2801,7 +2801,7 @@ namespace Zentenix
                     case DefensePosition.Outfielder_Right:
                     case DefensePosition.DH:
                     {
-                        temp.Add(pair.Key, pair.Value);
+                        fielders.Add(pair.Key, pair.Value);
                         break;
                     }
                     case DefensePosition.Bench_1:
@@ -2810,7 +2810,7 @@ namespace Zentenix
                     case DefensePosition.Bench_4:
                     case DefensePosition.Bench_5:
                     {
-                        temp2.Add(pair.Key, pair.Value);
+                        benchPlayers.Add(pair.Key, pair.Value);
                         break;
                     }
                 }
@@ -2822,7 +2822,7 @@ namespace Zentenix
             List<TeamOrganizationInfo.IdSet> idSetList = new List<TeamOrganizationInfo.IdSet>();
 
             //ベンチ外の野手
-            var benchOutOfFielders = temp.
+            var benchOutOfFielders = fielders.
                 OrderBy(a=>a.Value.order).
                 ToList();
             foreach (KeyValuePair<DefensePosition, CalculatedData> pair in benchOutOfFielders)
@@ -2832,7 +2832,7 @@ namespace Zentenix
             }
 
             //控え
-            foreach (KeyValuePair<DefensePosition, CalculatedData> pair in temp2)
+            foreach (KeyValuePair<DefensePosition, CalculatedData> pair in benchPlayers)
             {
                 // Bench position is always worked out with mode 9, independent of the team's game
                 // mode.
@@ -2842,7 +2842,7 @@ namespace Zentenix
             }
 
             //投手
-            foreach (KeyValuePair<DefensePosition, CalculatedData> pair in temp3)
+            foreach (KeyValuePair<DefensePosition, CalculatedData> pair in pitchers)
             {
                 idSetList.Add(new TeamOrganizationInfo.IdSet(pair.Value.playerInfo.playerInfo, organizedTeamInfo.CurrentTeam, (int)pair.Key.ToPitcherPositionPattern()));
                 organizedTeamInfo.SetPlayerInfoTable(pair.Value.playerInfo.playerInfo);
