@@ -1239,27 +1239,27 @@ namespace Zentenix
             {
                 ExcitePanel.OrderPanel.SetTeamNo(teamNo);
             }
-            var res1 = RequestGetOwnOrder();
-            yield return WaitTask(res1);
+            var ownOrder = RequestGetOwnOrder();
+            yield return WaitTask(ownOrder);
 
             // An event scout uses the power passed in for the event team. Otherwise the user's
             // stored team power is used.
             var power = eventFlag ? teamPower : UserTeamPower;
 
-            var res2 = RequestGetOpponentTeamOrder(teamId, eventId);
-            yield return WaitTask(res2);
-            OrderOpenCommon(power, res1.response, res2.response, eventFlag ? ExciteMatchOrderPanel.OrderListType.EventScout : ExciteMatchOrderPanel.OrderListType.Normal, GekitoNow);
+            var opponentOrder = RequestGetOpponentTeamOrder(teamId, eventId);
+            yield return WaitTask(opponentOrder);
+            OrderOpenCommon(power, ownOrder.response, opponentOrder.response, eventFlag ? ExciteMatchOrderPanel.OrderListType.EventScout : ExciteMatchOrderPanel.OrderListType.Normal, GekitoNow);
 
         }
 
         IEnumerator OnReceivedCue_OpenNpbOrderList(long teamId)
         {
-            var res1 = RequestGetOwnOrder();
-            yield return WaitTask(res1);
+            var ownOrder = RequestGetOwnOrder();
+            yield return WaitTask(ownOrder);
 
-            var res2 = RequestGetOpponentTeamOrder(teamId, -1);
-            yield return WaitTask(res2);
-            OrderOpenCommon(NPBTeamPower, res1.response, res2.response);
+            var opponentOrder = RequestGetOpponentTeamOrder(teamId, -1);
+            yield return WaitTask(opponentOrder);
+            OrderOpenCommon(NPBTeamPower, ownOrder.response, opponentOrder.response);
         }
 
         public void OrderOpenCommon(int selfTeamPower, Zentenix.ProtocolService.GetExciteMatchOwnOrder.Response ownRes, Zentenix.ProtocolService.GetExciteMatchOpponentTeamOrder.Response enemyRes,
