@@ -254,8 +254,8 @@ namespace Zentenix
 				var firstTeamListRequest = RequestGetMySetFirstTeamList(0, mySetNo);
 				yield return WaitTask(firstTeamListRequest);
 
-				var response2 = firstTeamListRequest.response;
-				task = TeamOrganizationSceneWorker.InterruptIfElapseDailyProcess(response2.result, response2.status);
+				var firstTeamList = firstTeamListRequest.response;
+				task = TeamOrganizationSceneWorker.InterruptIfElapseDailyProcess(firstTeamList.result, firstTeamList.status);
 				yield return WaitTask(task);
 				if ((TeamOrganizationSceneWorker.DailyProcess)(int)task.Result == TeamOrganizationSceneWorker.DailyProcess.DayChange)
 				{
@@ -275,9 +275,9 @@ namespace Zentenix
 					// The server list is accepted only as 9 fielders, 6 starters and 3 middle
 					// relievers; otherwise the set gets an empty TeamOrganizationInfo and keeps
 					// the managerInfo copied from the current team.
-					if (response2.fieldPlayers.Count == 9 && response2.pitchers.Count == 6 && response2.middleRelievers.Count == 3)
+					if (firstTeamList.fieldPlayers.Count == 9 && firstTeamList.pitchers.Count == 6 && firstTeamList.middleRelievers.Count == 3)
 					{
-						info.UpdateFirstTeam(response2);
+						info.UpdateFirstTeam(firstTeamList);
 
 						// Managerを上書く
 						managerInfo.firstManagerData.info = managerCardInfo;
@@ -290,9 +290,9 @@ namespace Zentenix
 					{
 						 // The message is built but not passed on anywhere here.
 						 var str = "選手情報数が正しくないもしくはマイセット登録されていない可能性あり\n";
-						 str += "fieldPlayers : " + response2.fieldPlayers.Count + " BatterCounts : " + TeamOrganizationInfo.BatterCounts + "\n";
-						 str += "pitchers : " + response2.pitchers.Count + " StarterCounts : " + TeamOrganizationInfo.StarterCounts + "\n";
-						 str += "middleRelievers : " + response2.middleRelievers + " MiddleCountse : " + TeamOrganizationInfo.MiddleCounts;
+						 str += "fieldPlayers : " + firstTeamList.fieldPlayers.Count + " BatterCounts : " + TeamOrganizationInfo.BatterCounts + "\n";
+						 str += "pitchers : " + firstTeamList.pitchers.Count + " StarterCounts : " + TeamOrganizationInfo.StarterCounts + "\n";
+						 str += "middleRelievers : " + firstTeamList.middleRelievers + " MiddleCountse : " + TeamOrganizationInfo.MiddleCounts;
 						info = new TeamOrganizationInfo();
 					}
 					data.team = info;
