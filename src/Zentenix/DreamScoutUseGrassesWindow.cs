@@ -218,7 +218,7 @@ namespace Zentenix
 					{
 						// Status 3402 sends the player back to the main screen; any other error
 						// only closes this dialog.
-						if( response.status == 3402 )
+						if( response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EDreamScoutEventClose )
 						{
 							// イベント終了
 							DreamScoutSceneManager parentScene = ( DreamScoutSceneManager )ParentScene;

@@ -189,7 +189,7 @@ namespace Zentenix
 					WindowManager.InputGuard( false );
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog( ( Zentenix.Define.ErrorCode.StatusCode )response.status, ( SystemDialogManager.Button b ) =>
 					{
-						if( response.status == 3402 )
+						if( response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EDreamScoutEventClose )
 						{
 							// イベント終了
 							DreamScoutSceneManager parentScene = ( DreamScoutSceneManager )ParentScene;
