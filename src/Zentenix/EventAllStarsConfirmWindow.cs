@@ -815,7 +815,7 @@ namespace Zentenix
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((Define.ErrorCode.StatusCode)res.status,
 					(s) => {
 						// 購入が同時などでメガホン不足時は使用数を0にして更新させる
-						if (res.status == 4109) {
+						if (res.status == (int)Define.ErrorCode.StatusCode.EGvgBoostLimitOver) {
 							m_selectBoostItemIndex = 0;
 							m_useBoostNum = 0;
 							Close(true);
@@ -841,7 +841,7 @@ namespace Zentenix
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((Define.ErrorCode.StatusCode)res.status,
 					(s) => {
 						// 購入が同時などでつくろたま(SC)不足時は使用数を0にして更新させる
-						if(res.status == 4109) {
+						if(res.status == (int)Define.ErrorCode.StatusCode.EGvgBoostLimitOver) {
 							m_selectBoostItemIndex = 0;
 							m_useBoostNum = 0;
 							Close(true);
