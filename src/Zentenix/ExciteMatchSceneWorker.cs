@@ -819,7 +819,7 @@ namespace Zentenix
             {
                 // Status 2201 marks a missing lineup and 2203 a lineup error. Both flags are reset
                 // on every other status, so an old flag does not carry over.
-                if (response.status == 2201)
+                if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOrderIncomplete)
                 {
                     OrderMatchWorker.TeamOrderLack = true;
                 }
@@ -828,7 +828,7 @@ namespace Zentenix
                     OrderMatchWorker.TeamOrderLack = false;
                 }
 
-                if (response.status == 2203)
+                if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOrderCondition)
                 {
                     OrderMatchWorker.TeamOrderError = true;
                 }
@@ -1875,7 +1875,7 @@ namespace Zentenix
                     {
                         // Status 302 closes the whole scene after the dialog. Other errors leave
                         // it open.
-                        if (response.status == 302)
+                        if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EDailyProcessing)
                         {
                             PostCueNR(new ExciteMatchCue(Cue.Category.UI, ExciteMatchCue.Id.CloseScene));
                         }
@@ -1925,7 +1925,7 @@ namespace Zentenix
         IEnumerator SetTopWindow(GetExciteMatchCommonInfo.Response response, bool eventMode, bool order)
         {
             // 編成漏れ状態の場合は、遷移したよフラグ立てるぞ！
-            if (response.status == 2201)
+            if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOrderIncomplete)
             {
                 NPBTeamMatchWorker.LackTeamOrder = true;
             }
@@ -2149,7 +2149,7 @@ namespace Zentenix
 
                 // Status 2201 still sets up the screen. It only marks the lineup as missing.
                 if (response.status == 0 ||
-                    response.status == 2201)
+                    response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOrderIncomplete)
                 {
                     MaxTicket = response.maxBattlePoint;
                     UserTeamPower = response.teamPower;
@@ -2166,7 +2166,7 @@ namespace Zentenix
                     }
                     else
                     {
-                        if (response.status == 2201)
+                        if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOrderIncomplete)
                         {
                             NPBTeamMatchWorker.LackTeamOrder = true;
                         }
@@ -2202,7 +2202,7 @@ namespace Zentenix
                 {
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((Zentenix.Define.ErrorCode.StatusCode)response.status, b =>
                    {
-                       if (response.status == 302)
+                       if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EDailyProcessing)
                        {
                            PostCueNR(new ExciteMatchCue(Cue.Category.UI, ExciteMatchCue.Id.CloseScene));
                        }
@@ -2280,7 +2280,7 @@ namespace Zentenix
                 {
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((Zentenix.Define.ErrorCode.StatusCode)response.status, b =>
                    {
-                       if (response.status == 302)
+                       if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EDailyProcessing)
                        {
                            PostCueNR(new ExciteMatchCue(Cue.Category.UI, ExciteMatchCue.Id.CloseScene));
                        }
@@ -2306,8 +2306,8 @@ namespace Zentenix
                 // Statuses 2201 and 2203 are treated as success so that the lineup error flags can
                 // be set from the data. Any other non-zero status shows a dialog.
                 if (response.status == 0
-                    || response.status == 2203
-                    || response.status == 2201)
+                    || response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOrderCondition
+                    || response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOrderIncomplete)
                 {
                     // リセットをかける
                     MonoBehaviourSingleton<ApplicationCore>.Instance.Notifications.Set(LocalNotificationHelper.NotifyKey.BP, response.battlePointRecovaryRemainingTime, GetText(TextId.OPTION_NOTICE_BP_RECOVERY));
@@ -2334,7 +2334,7 @@ namespace Zentenix
                 {
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((Zentenix.Define.ErrorCode.StatusCode)response.status, b =>
                    {
-                       if (response.status == 302)
+                       if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EDailyProcessing)
                        {
                            PostCueNR(new ExciteMatchCue(Cue.Category.UI, ExciteMatchCue.Id.CloseScene));
                        }
@@ -2435,7 +2435,7 @@ namespace Zentenix
                 {
                     MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((Zentenix.Define.ErrorCode.StatusCode)response.status, b =>
                    {
-                       if (response.status == 302)
+                       if (response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EDailyProcessing)
                        {
                            PostCueNR(new ExciteMatchCue(Cue.Category.UI, ExciteMatchCue.Id.CloseScene));
                        }
