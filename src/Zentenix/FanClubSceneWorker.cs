@@ -412,7 +412,7 @@ namespace Zentenix
 					if( onAction != null ) onAction( response );
 				} else if ( response.status == (int)ProtocolStatusCode.ErrorFanClubLimitOver ) {
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
-				} else if ( response.status == 2605 ) {
+				} else if ( response.status == (int)ProtocolStatusCode.ErrorFanClubFanFes ) {
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
 				} else {
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
@@ -474,7 +474,7 @@ namespace Zentenix
 						});
 				} else if ( response.status == (int)ProtocolStatusCode.ErrorFanClubLimitOver ) {
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
-				} else if( response.status == 1603 ) {
+				} else if( response.status == (int)ProtocolStatusCode.ErrorPennantUnconfirmedGame ) {
 					PostCue( new FanClubCue( Cue.Category.Data , FanClubCue.Id.CautionPanelOpen).With(FanClubCue.ErrorType.UnconfirmedGame) );
 				} else {
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
@@ -501,7 +501,7 @@ namespace Zentenix
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
 				}else if( response.status == (int)ProtocolStatusCode.ErrorFanClubCancel ){
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
-				}else if( response.status == 1603 ){
+				}else if( response.status == (int)ProtocolStatusCode.ErrorPennantUnconfirmedGame ){
 					PostCue( new FanClubCue( Cue.Category.Data , FanClubCue.Id.CautionPanelOpen).With(FanClubCue.ErrorType.UnconfirmedGame) );
 				}else{
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
@@ -528,7 +528,7 @@ namespace Zentenix
 					if( onAction != null ) onAction( response );
 				}else if( response.status == (int)ProtocolStatusCode.ErrorFanClubLimitOver ){
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
-				}else if( response.status == 2602 ){
+				}else if( response.status == (int)ProtocolStatusCode.ErrorFanClubExecute ){
 					// On 2602 the cached schedule is dropped and the execute caution panel opens;
 					// onAction is not called.
 					FanClub.SetFanClubPennantSchedule(null);
@@ -598,7 +598,7 @@ namespace Zentenix
 							service.isHold = false;
 							if (onAction != null) onAction(response);
 						});
-				}else if( response.status == 2602 ){
+				}else if( response.status == (int)ProtocolStatusCode.ErrorFanClubExecute ){
 					if( onErrAction != null ) onErrAction( response );
 				}else{
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError( response.status );
