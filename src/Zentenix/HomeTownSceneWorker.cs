@@ -1019,15 +1019,15 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 				});
 				action?.Call();
 			}
-			else if (response.status == 1213)
+			else if (response.status == (int)StatusCode.EBuildYcLack)
 			{
 				PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenCoutionPanel).With(new HomeTownUICautionPanel.SendMess(HomeTownUICautionPanel.WindowType.InadequateYC)));
 			}
-			else if (response.status == 1211)
+			else if (response.status == (int)StatusCode.EBuildMismatchCost)
 			{
 				PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenCoutionPanel).With(new HomeTownUICautionPanel.SendMess(HomeTownUICautionPanel.WindowType.ChangeImmediateYC)));
 			}
-			else if (response.status == 111)
+			else if (response.status == (int)StatusCode.PointOrEpisodeInsufficiency_111)
 			{
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(StatusCode.PointOrEpisodeInsufficiency_111);
 				RequestGetPointInfo(false);
@@ -1143,7 +1143,7 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 			}
 			// Status 1220 shows its own dialog and re-enables zoom, which the caller disabled
 			// before sending.
-			if (response.status == 1220)
+			if (response.status == (int)StatusCode.NoBuildBulkTarget_1220)
 			{
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(StatusCode.NoBuildBulkTarget_1220, delegate
 				{
@@ -2166,7 +2166,7 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 		{
 			// Status 111 (shortage) re-fetches points and hands null to the caller. Any other
 			// delivered status hands over fresh point info.
-			if (res.status == 111)
+			if (res.status == (int)StatusCode.PointOrEpisodeInsufficiency_111)
 			{
 				RequestGetPointInfo(false, delegate
 				{
@@ -2471,7 +2471,7 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 			{
 				action?.Invoke(response);
 			}
-			else if (response.status == 111)
+			else if (response.status == (int)StatusCode.PointOrEpisodeInsufficiency_111)
 			{
 				// Status 111 is passed to the caller instead of going to the generic error dialog.
 				action?.Invoke(response);
@@ -2592,7 +2592,7 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 					action(response);
 				}
 			}
-			else if (response.status == 3301)
+			else if (response.status == (int)StatusCode.BreakAwayVisitTownTimeOut_3301)
 			{
 				PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.ChangeEnableZoom).With(false));
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(StatusCode.BreakAwayVisitTownTimeOut_3301, delegate
