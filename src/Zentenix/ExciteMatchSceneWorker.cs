@@ -2401,9 +2401,9 @@ namespace Zentenix
                 // Statuses 2204, 2205 and 2206 still carry results and go on to the result
                 // handling. Any other non-zero status only shows an error dialog.
                 if (response.status == 0
-                    || response.status == 2204
-                    || response.status == 2205
-                    || response.status == 2206)
+                    || response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EBattlePointLack
+                    || response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOpponentOrderChange
+                    || response.status == (int)Zentenix.Define.ErrorCode.StatusCode.EExciteMatchOrderConditionChange)
                 {
                     // キャッシュ以外で吐いたバイナリは上書きする
                     var gameIdList = response.gameResults.Select(x => x.gameId).ToList();
