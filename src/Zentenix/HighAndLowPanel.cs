@@ -285,7 +285,7 @@ namespace Zentenix
 			var playContinue = RequestPlayContinue(selectPlay, res => {
 				// Status 1511 marks an expired game. RequestPlayContinue skips the server error
 				// dialog for this status, so this flag is the only place it is handled.
-				if (res.status == 1511) {
+				if (res.status == (int)Define.ErrorCode.StatusCode.EScoutHighAndLowTimeOver) {
 					timeOut = true;
 				}
 			});
@@ -558,7 +558,7 @@ namespace Zentenix
 		{
 			bool timeOut = false;
 			var service = RequestPlayContinue((int)HighAndLow.SelectPlayType.Blank, res => {
-				if (res.status == 1511) {
+				if (res.status == (int)Define.ErrorCode.StatusCode.EScoutHighAndLowTimeOver) {
 					timeOut = true;
 				}
 			});
@@ -696,7 +696,7 @@ namespace Zentenix
 				// 1511 is passed to onAction without a dialog so the caller can show the timeout
 				// panel instead. Any other nonzero status shows a dialog, and onAction is still
 				// called.
-				if (!(response.status == 0 || response.status == 1511)) {
+				if (!(response.status == 0 || response.status == (int)Define.ErrorCode.StatusCode.EScoutHighAndLowTimeOver)) {
 					SystemDialogManager.Instance.ShowServerError(response.status);
 				}
 
