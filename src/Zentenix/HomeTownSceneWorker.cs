@@ -2600,7 +2600,7 @@ public class HomeTownSceneWorker : SceneWorker, ICueReceiverBase, ICueReceiver<H
 					StartCoroutine(StartImmediateHomeTown());
 				});
 			}
-			else if (response.status == 3302)
+			else if (response.status == (int)StatusCode.BreakAwaySomethingMode_3302)
 			{
 				PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.ChangeEnableZoom).With(false));
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(StatusCode.BreakAwaySomethingMode_3302, delegate
