@@ -178,7 +178,7 @@ namespace Zentenix
                     {
                         // For status 302 the scene is closed when the dialog button is pressed;
                         // other errors only show the dialog.
-                        if (res.status == 302)
+                        if (res.status == (int)Define.ErrorCode.StatusCode.EDailyProcessing)
                         {
                             // 終了シーンは問答無用で閉じます
                             PostCueNR(new ExciteMatchCue(Cue.Category.UI, ExciteMatchCue.Id.CloseScene));
