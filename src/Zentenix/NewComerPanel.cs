@@ -252,7 +252,7 @@ namespace Zentenix
 					responseScoutInfo.limitCount = response.limitCount;
 					updateRemaining();
 				}
-				else if( response.status == 1507 /* Expired */ )
+				else if( response.status == (int)ProtocolStatusCode.ErrorScoutPlaySpecialTime /* Expired */ )
 				{
 					// NOP: Response handling is done in the routine StartPlayCoroutine.
 				}
