@@ -195,8 +195,8 @@ namespace Zentenix
 			GameObject miniCardObject = AddChild(cardArea, miniCard);
 			MiniCardDrawer drawer = miniCardObject.GetComponent<MiniCardDrawer>();
 			drawer.EnableDragAndDrop = false;
-			// Only rare 8 cards get the team logo set before SetPlayerInfo is called.
-			if (info.rare == 8)
+			// Only original players' cards get the team logo set before SetPlayerInfo is called.
+			if (info.rare == (int)Define.Player.Rarity.Original)
 			{
 				drawer.SetOriginalTeamLogo(teamLogoId);
 			}
