@@ -171,15 +171,15 @@ namespace Zentenix
 
 		/// <summary>
 		/// Setting parent keeps the world position, so each object then tweens to its new parent's
-		/// origin over 0.1 s, the same as ReturnAnimationDuration.
+		/// origin over ReturnAnimationDuration (0.1 s).
 		/// </summary>
 		public static void SwapPlace(GameObject obj1, GameObject obj2)
 		{
 			Transform parent = obj2.transform.parent;
 			obj2.transform.parent = obj1.transform.parent;
 			obj1.transform.parent = parent;
-			TweenPosition.Begin(obj1, 0.1f, Vector3.zero);
-			TweenPosition.Begin(obj2, 0.1f, Vector3.zero);
+			TweenPosition.Begin(obj1, ReturnAnimationDuration, Vector3.zero);
+			TweenPosition.Begin(obj2, ReturnAnimationDuration, Vector3.zero);
 		}
 
 		/// <summary>
@@ -189,7 +189,7 @@ namespace Zentenix
 		public static void JoinPlace(this GameObject parent, GameObject target)
 		{
 			target.transform.parent = parent.transform;
-			TweenPosition.Begin(target, 0.1f, Vector3.zero);
+			TweenPosition.Begin(target, ReturnAnimationDuration, Vector3.zero);
 		}
 
 		/// <summary>
@@ -415,7 +415,7 @@ namespace Zentenix
 		/// </summary>
 		public static string ToStringFields<T>(this T obj)
 		{
-			return string.Join(",", obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Select((FieldInfo c) => string.Format("{0}:{1}", c.Name, c.GetValue(obj))).ToArray());
+			return string.Join(SEPARATOR, obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Select((FieldInfo c) => string.Format(FORMAT, c.Name, c.GetValue(obj))).ToArray());
 		}
 
 		/// <summary>
@@ -424,18 +424,18 @@ namespace Zentenix
 		/// </summary>
 		public static string ToStringProperties<T>(this T obj)
 		{
-			return string.Join(",", (from c in obj.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
+			return string.Join(SEPARATOR, (from c in obj.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
 				where c.CanRead
 				select c).Select(delegate(PropertyInfo c)
 			{
 				try
 				{
 					object value = c.GetValue(obj, null);
-					return string.Format("{0}:{1}", c.Name, (value == null) ? "null" : value.ToString());
+					return string.Format(FORMAT, c.Name, (value == null) ? "null" : value.ToString());
 				}
 				catch (Exception)
 				{
-					return string.Format("{0}:{1}", c.Name, string.Empty);
+					return string.Format(FORMAT, c.Name, string.Empty);
 				}
 			}).ToArray());
 		}
@@ -445,7 +445,7 @@ namespace Zentenix
 		/// </summary>
 		public static string ToStringReflection<T>(this T obj)
 		{
-			return string.Join(",", obj.ToStringFields(), obj.ToStringProperties());
+			return string.Join(SEPARATOR, obj.ToStringFields(), obj.ToStringProperties());
 		}
 
 		/// <summary>
