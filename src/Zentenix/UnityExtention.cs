@@ -67,23 +67,23 @@ namespace Zentenix
 		public static GameObject FindChildPath(this GameObject parent, string path)
 		{
 			GameObject go = parent;
-			string[] array = path.Split('/');
-			for (int i = 0; i < array.Length; i++)
+			string[] segments = path.Split('/');
+			for (int i = 0; i < segments.Length; i++)
 			{
-				GameObject gameObject = null;
+				GameObject child = null;
 				foreach (Transform item in go.transform)
 				{
-					if (item.name == array[i])
+					if (item.name == segments[i])
 					{
-						gameObject = item.gameObject;
+						child = item.gameObject;
 						break;
 					}
 				}
-				if (gameObject == null)
+				if (child == null)
 				{
 					break;
 				}
-				go = gameObject;
+				go = child;
 			}
 			return go;
 		}
@@ -101,12 +101,12 @@ namespace Zentenix
 					return item.gameObject;
 				}
 			}
-			foreach (Transform item2 in go.transform)
+			foreach (Transform child in go.transform)
 			{
-				GameObject gameObject = FindChildForwardMatch(item2.gameObject, name);
-				if (gameObject != null)
+				GameObject match = FindChildForwardMatch(child.gameObject, name);
+				if (match != null)
 				{
-					return gameObject;
+					return match;
 				}
 			}
 			return null;
@@ -453,13 +453,13 @@ namespace Zentenix
 		/// </summary>
 		public static string GetGameObjectPath(GameObject obj)
 		{
-			string text = "/" + obj.name;
+			string path = "/" + obj.name;
 			while (obj.transform.parent != null)
 			{
 				obj = obj.transform.parent.gameObject;
-				text = "/" + obj.name + text;
+				path = "/" + obj.name + path;
 			}
-			return text;
+			return path;
 		}
 
 		public static void RemoveComponentsAll<T>(this Component c) where T : Component
