@@ -21,7 +21,7 @@ namespace Zentenix
 		/// </summary>
 		public static T GetComponentCheckNull<T>(this GameObject go) where T : Component
 		{
-			return (!(go == null)) ? go.GetComponent<T>() : ((T)null);
+			return (!(go == null)) ? go.GetComponent<T>() : null;
 		}
 
 		/// <summary>
@@ -126,7 +126,7 @@ namespace Zentenix
 					return transform.gameObject.GetComponentCheckNull<T>();
 				}
 			}
-			return (T)null;
+			return null;
 		}
 
 		/// <summary>
@@ -160,7 +160,7 @@ namespace Zentenix
 		public static T Find<T>(this GameObject self, string path) where T : Component
 		{
 			Transform transform = self.transform.Find(path);
-			return (!transform) ? ((T)null) : transform.gameObject.GetComponentCheckNull<T>();
+			return (!transform) ? null : transform.gameObject.GetComponentCheckNull<T>();
 		}
 
 		public static GameObject FindGo(this GameObject self, string path)
@@ -224,7 +224,7 @@ namespace Zentenix
 
 		public static T GetComponentCheckNull<T>(this Component c) where T : Component
 		{
-			return (!(c == null)) ? c.GetComponent<T>() : ((T)null);
+			return (!(c == null)) ? c.GetComponent<T>() : null;
 		}
 
 		/// <summary>
