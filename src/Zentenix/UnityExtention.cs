@@ -146,8 +146,7 @@ namespace Zentenix
 		{
 			return (from t in names.Select(delegate(string name)
 				{
-					T result = self.FindChild<T>(name, includeInactive);
-					return result;
+					return self.FindChild<T>(name, includeInactive);
 				})
 				where t
 				select t).ToList();
