@@ -149,14 +149,12 @@ namespace Zentenix.Quest
 						// The wildcard must be set before GetText, because the text is built from
 						// the wildcard value at that moment.
 						MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.ALPHMIX_00008, text);
-						string text3 = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_GET_YP_WC);
-						result = text3;
+						result = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_GET_YP_WC);
 						break;
 					}
 				case Zentenix.Define.CommonDefine.PresentType.Stamina:
 					{
-						string text4 = text + MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_PARAMETER_SP);
-						result = text4;
+						result = text + MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_PARAMETER_SP);
 						break;
 					}
 				case Zentenix.Define.CommonDefine.PresentType.Ten_Ball:
@@ -171,8 +169,7 @@ namespace Zentenix.Quest
 						// item id throws here.
 						MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.ALPHMIX_00016, itemSpec.Name);
 						string str = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_NAME_TYPE_2);
-						string text6 = str + text;
-						result = text6;
+						result = str + text;
 						break;
 					}
 				case Zentenix.Define.CommonDefine.PresentType.Player:
@@ -182,8 +179,7 @@ namespace Zentenix.Quest
 						{
 							MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.ALPHMIX_00016, playerSpec.FullName);
 							string str2 = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_PLAYER_CARD) + MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_NAME_TYPE_1);
-							string text7 = str2 + text;
-							result = text7;
+							result = str2 + text;
 						}
 						break;
 					}
@@ -191,8 +187,7 @@ namespace Zentenix.Quest
 					{
 						// Here presentCount is passed to the medal-name lookup instead of being
 						// shown as a count.
-						string rewardPennantMedalName = MonoBehaviourSingleton<TextManager>.Instance.GetRewardPennantMedalName(item.presentCount);
-						result = rewardPennantMedalName;
+						result = MonoBehaviourSingleton<TextManager>.Instance.GetRewardPennantMedalName(item.presentCount);
 						break;
 					}
 			}
