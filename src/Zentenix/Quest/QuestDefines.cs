@@ -141,25 +141,25 @@ namespace Zentenix.Quest
 		public static string GetQuestPresentTextName(Zentenix.ProtocolService.Param.QuestPresentInfo item)
 		{
 			string result = string.Empty;
-			string text = StringConversion.CommaStyle(item.presentCount);
+			string countText = StringConversion.CommaStyle(item.presentCount);
 			switch ((Zentenix.Define.CommonDefine.PresentType)item.presentType)
 			{
 				case Zentenix.Define.CommonDefine.PresentType.YellPoint:
 					{
 						// The wildcard must be set before GetText, because the text is built from
 						// the wildcard value at that moment.
-						MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.ALPHMIX_00008, text);
+						MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.ALPHMIX_00008, countText);
 						result = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_GET_YP_WC);
 						break;
 					}
 				case Zentenix.Define.CommonDefine.PresentType.Stamina:
 					{
-						result = text + MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_PARAMETER_SP);
+						result = countText + MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_PARAMETER_SP);
 						break;
 					}
 				case Zentenix.Define.CommonDefine.PresentType.Ten_Ball:
 					{
-						result = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_TUKUBALL_COUNT,new WildCardValue{{TextWildCard.ALPH_382, text}});
+						result = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.COMM_TUKUBALL_COUNT,new WildCardValue{{TextWildCard.ALPH_382, countText}});
 						break;
 					}
 				case Zentenix.Define.CommonDefine.PresentType.Item:
@@ -168,8 +168,8 @@ namespace Zentenix.Quest
 						// itemSpec is not null-checked, unlike playerSpec below, so an unknown
 						// item id throws here.
 						MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.ALPHMIX_00016, itemSpec.Name);
-						string str = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_NAME_TYPE_2);
-						result = str + text;
+						string itemLabel = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_NAME_TYPE_2);
+						result = itemLabel + countText;
 						break;
 					}
 				case Zentenix.Define.CommonDefine.PresentType.Player:
@@ -178,8 +178,8 @@ namespace Zentenix.Quest
 						if (playerSpec != null)
 						{
 							MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.ALPHMIX_00016, playerSpec.FullName);
-							string str2 = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_PLAYER_CARD) + MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_NAME_TYPE_1);
-							result = str2 + text;
+							string playerLabel = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_PLAYER_CARD) + MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PRESENT_NAME_TYPE_1);
+							result = playerLabel + countText;
 						}
 						break;
 					}
