@@ -51,12 +51,9 @@ namespace Zentenix
 			{
 				if (useDayFromat)
 				{
-					TextManager instance = MonoBehaviourSingleton<TextManager>.Instance;
-					TextWildCard key = TextWildCard.DAY;
-					string value = span.Days.ToString();
 					// The wild card must be set before GetText so the day count is substituted
 					// into the text.
-					instance.SetWildCard(key, value);
+					MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.DAY, span.Days.ToString());
 					text = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PENNANT_DIALOG_DAY_WC) + " ";
 					if (span.Hours > 0)
 					{
