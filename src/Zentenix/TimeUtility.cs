@@ -18,20 +18,20 @@ namespace Zentenix
 		/// </summary>
 		public static TimeSpan StrToTimeSpan(string str)
 		{
-			string[] array = str.Split(':');
+			string[] parts = str.Split(':');
 			int hours = 0;
 			int minutes = 0;
 			int seconds = 0;
-			if (array.Length == 2)
+			if (parts.Length == 2)
 			{
-				minutes = int.Parse(array[0]);
-				seconds = int.Parse(array[1]);
+				minutes = int.Parse(parts[0]);
+				seconds = int.Parse(parts[1]);
 			}
-			else if (array.Length == 3)
+			else if (parts.Length == 3)
 			{
-				hours = int.Parse(array[0]);
-				minutes = int.Parse(array[1]);
-				seconds = int.Parse(array[2]);
+				hours = int.Parse(parts[0]);
+				minutes = int.Parse(parts[1]);
+				seconds = int.Parse(parts[2]);
 			}
 			else
 			{
@@ -46,7 +46,7 @@ namespace Zentenix
 		/// </summary>
 		public static string TimeSpanToStr(TimeSpan span, bool forceHour = false, bool useDayFromat = false, bool noUseSeconds = false)
 		{
-			string text = string.Empty;
+			string timeText = string.Empty;
 			if (span.Days > 0)
 			{
 				if (useDayFromat)
@@ -54,32 +54,32 @@ namespace Zentenix
 					// The wild card must be set before GetText so the day count is substituted
 					// into the text.
 					MonoBehaviourSingleton<TextManager>.Instance.SetWildCard(TextWildCard.DAY, span.Days.ToString());
-					text = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PENNANT_DIALOG_DAY_WC) + " ";
+					timeText = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.PENNANT_DIALOG_DAY_WC) + " ";
 					if (span.Hours > 0)
 					{
-						text += string.Format("{0:00}:{1:00}", span.Hours, span.Minutes);
+						timeText += string.Format("{0:00}:{1:00}", span.Hours, span.Minutes);
 					}
 					else if (forceHour)
 					{
-						text += string.Format("{0:00}:{1:00}:{2:00}", span.Hours, span.Minutes, span.Seconds);
+						timeText += string.Format("{0:00}:{1:00}:{2:00}", span.Hours, span.Minutes, span.Seconds);
 					}
 					else
 					{
-						text += string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
+						timeText += string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
 					}
 				}
 				else
 				{
-					text = string.Format("{0:00}:{1:00}:{2:00}", span.Days * 24 + span.Hours, span.Minutes, span.Seconds);
+					timeText = string.Format("{0:00}:{1:00}:{2:00}", span.Days * 24 + span.Hours, span.Minutes, span.Seconds);
 				}
 			}
 			else if (span.Hours > 0 || forceHour)
 			{
-				text = string.Format("{0:00}:{1:00}:{2:00}", span.Hours, span.Minutes, span.Seconds);
+				timeText = string.Format("{0:00}:{1:00}:{2:00}", span.Hours, span.Minutes, span.Seconds);
 			}
 			else
 			{
-				text = string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
+				timeText = string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
 			}
 			// When hours or minutes are non-zero, noUseSeconds replaces the text built above with
 			// hours:minutes. When both are zero and the span is positive, it uses minutes:seconds
@@ -88,14 +88,14 @@ namespace Zentenix
 			{
 				if (span.Hours > 0 || span.Minutes > 0)
 				{
-					text = string.Format("{0:00}:{1:00}", span.Hours, span.Minutes);
+					timeText = string.Format("{0:00}:{1:00}", span.Hours, span.Minutes);
 				}
 				else if (span.TotalSeconds > 0.0)
 				{
-					text = string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
+					timeText = string.Format("{0:00}:{1:00}", span.Minutes, span.Seconds);
 				}
 			}
-			return text;
+			return timeText;
 		}
 
 		/// <summary>
