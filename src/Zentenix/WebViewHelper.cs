@@ -35,9 +35,8 @@ namespace Zentenix
 				UnifiedUrlSpec unifiedUrlSpec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetUnifiedUrlSpec(sceneId);
 				if (unifiedUrlSpec != null)
 				{
-					string text = string.Empty;
-					text = GetModifiedUrl(unifiedUrlSpec.UrlAndroid);
-					Open(string.Format(text, sessionId), false, action);
+					string urlFormat = GetModifiedUrl(unifiedUrlSpec.UrlAndroid);
+					Open(string.Format(urlFormat, sessionId), false, action);
 				}
 			}
 		}
