@@ -443,14 +443,14 @@ namespace Zentenix
                     label = targetObject.GetComponent<UILabel>();
                     if (label != null)
                     {
-                        int num;
+                        int trainerStock;
                         if (CoachAppearanceTotalTimer != null)
                         {
                             // Once the all-trainers countdown reaches zero, the stock is shown as
                             // full (maxTrainerNum) rather than derived from the timer.
                             if ((int)CoachAppearanceTotalTimer.span.TotalSeconds <= 0)
                             {
-                                num = m_getTrainingCampInfo.campEventInfo.maxTrainerNum;
+                                trainerStock = m_getTrainingCampInfo.campEventInfo.maxTrainerNum;
                             }
                             else
                             {
@@ -459,7 +459,7 @@ namespace Zentenix
                                 // one more is subtracted for the interval in progress. Example:
                                 // maxTrainerNum 5, trainerInterval 600, 1500 s remaining gives
                                 // 1500/600 = 2, so 5 - 2 - 1 = 2 trainers.
-                                num = m_getTrainingCampInfo.campEventInfo.maxTrainerNum - (int)CoachAppearanceTotalTimer.span.TotalSeconds / m_getTrainingCampInfo.campEventInfo.trainerInterval - 1;
+                                trainerStock = m_getTrainingCampInfo.campEventInfo.maxTrainerNum - (int)CoachAppearanceTotalTimer.span.TotalSeconds / m_getTrainingCampInfo.campEventInfo.trainerInterval - 1;
                             }
                         }
                         else
@@ -467,11 +467,11 @@ namespace Zentenix
                             // With no all-trainers timer, the server's trainerNum is shown as is.
                             // The value is also stored in trainerNum, which later goes to the
                             // training windows.
-                            num = m_getTrainingCampInfo.campEventInfo.trainerNum;
+                            trainerStock = m_getTrainingCampInfo.campEventInfo.trainerNum;
                         }
 
-                        trainerNum = num;
-                        label.text = num.ToString();
+                        trainerNum = trainerStock;
+                        label.text = trainerStock.ToString();
                         label.NoLocalize();
                     }
                 }
