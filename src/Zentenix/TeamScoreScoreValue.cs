@@ -66,12 +66,12 @@ namespace Zentenix
 			this.cellSize = this.gameObject.GetComponent<UISprite>().width / this.ScoreLabels.Count;
 
 			// 所持数分だけラベル表示
-			int num = 0;
+			int itemIndex = 0;
 			// Shows the first valueCount score items and hides the rest; a valueCount above
 			// ScoreItems.Count simply shows them all.
 			foreach (var ScoreItem in this.ScoreItems)
 			{
-				if (num < valueCount)
+				if (itemIndex < valueCount)
 				{
 					NGUITools.SetActive(ScoreItem, true);
 				}
@@ -79,7 +79,7 @@ namespace Zentenix
 				{
 					NGUITools.SetActive(ScoreItem, false);
 				}
-				num++;
+				itemIndex++;
 			}
 
 			// cellSize is derived from the current sprite width, so each call shrinks from the
