@@ -698,12 +698,12 @@ namespace Zentenix
                 // Ceiling division: 23 cards give (23 - 1) / 10 + 1 = 3 pages, and 10 cards give
                 // exactly 1. The guard above keeps an empty result from reaching this, but the
                 // lookup of pageIndex below still needs at least one page.
-                pageCount = ((int)playerHitCardList.Count - 1) / MaxNum + 1;
+                pageCount = (playerHitCardList.Count - 1) / MaxNum + 1;
                 for (int i = 0; i < pageCount; i++)
                 {
                     // This is the size of page i. With 23 cards, pages 0 and 1 take 10 each and
                     // page 2 takes min(23 - 20, 10) = 3.
-                    var num = Mathf.Min((int)playerHitCardList.Count - i * MaxNum, MaxNum);
+                    var num = Mathf.Min(playerHitCardList.Count - i * MaxNum, MaxNum);
                     List<CardParam> list = new List<CardParam>();
                     for (int j = 0; j < num; j++)
                     {
