@@ -703,9 +703,9 @@ namespace Zentenix
                 {
                     // This is the size of page i. With 23 cards, pages 0 and 1 take 10 each and
                     // page 2 takes min(23 - 20, 10) = 3.
-                    var num = Mathf.Min(playerHitCardList.Count - i * MaxNum, MaxNum);
+                    var pageCardCount = Mathf.Min(playerHitCardList.Count - i * MaxNum, MaxNum);
                     List<CardParam> list = new List<CardParam>();
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < pageCardCount; j++)
                     {
                         list.Add(playerHitCardList[i * MaxNum + j]);
                     }
