@@ -186,7 +186,7 @@ namespace Zentenix
 
 		private void OpenTrainingWindow(int trainerType)
 		{
-			this.Close((object)trainerType);
+			this.Close(trainerType);
 		}
 
 		private void OnClickFielderButton(object sender, object args)
