@@ -307,13 +307,13 @@ namespace Zentenix
             selectGraph.LineColor = SelectedColor;
             this.selectedteamId = teamId;
 
-            int num = 0;
-            // GraphList holds columns in the same order as rankInfo entries, so column num marks
+            int column = 0;
+            // GraphList holds columns in the same order as rankInfo entries, so the column at index column marks
             // the rank the team had on that day.
             foreach (MovementRankingValue graph in this.GraphList)
             {
-                graph.UpdateColor(this.TeamRankDictionary[teamId][num]);
-                num++;
+                graph.UpdateColor(this.TeamRankDictionary[teamId][column]);
+                column++;
             }
         }
 
@@ -464,15 +464,15 @@ namespace Zentenix
             // up with the first box. Example: pitch 20, count 6 gives height 120 and centre y -50.
             this.gameObject.GetComponent<BoxCollider>().size = new Vector3(GraphBoxList[0].BoxObject.GetComponent<UISprite>().width, (int)(defaultBoxHieght * count));
             this.gameObject.GetComponent<BoxCollider>().center = new Vector3(0, this.gameObject.GetComponent<BoxCollider>().size.y / 2 * -1 + defaultBoxHieght / 2);
-            int num = 0;
+            int row = 0;
             foreach (GraphBox graphBox in GraphBoxList)
             {                
                 graphBox.BoxObject.GetComponent<UISprite>().color = color;
                 graphBox.Point.color = NormalColor;
-                num++;
-                // num is the 1-based row; boxes past the team count are hidden but still
+                row++;
+                // row is 1-based; boxes past the team count are hidden but still
                 // recoloured.
-                if (num > count)
+                if (row > count)
                 {
                     NGUITools.SetActive(graphBox.BoxObject, false);
                 }
@@ -483,11 +483,11 @@ namespace Zentenix
                 NGUITools.SetActive(graphBox.RankDownBorder, false);
                 NGUITools.SetActive(graphBox.RankUpBorder, false);
                 // Border flags compare with the 1-based row, so a border value of 0 never matches.
-                if (num == rankUp)
+                if (row == rankUp)
                 {
                     NGUITools.SetActive(graphBox.RankUpBorder, true);
                 }
-                if (num != rankDown)
+                if (row != rankDown)
                 {
                     continue;
                 }
