@@ -71,7 +71,7 @@ namespace Zentenix
 
             List<TeamColorCue.EffectPlayerInfo> pitcherPlayers = new List<TeamColorCue.EffectPlayerInfo>();
             List<TeamColorCue.EffectPlayerInfo> fielderPlayers = new List<TeamColorCue.EffectPlayerInfo>();
-            foreach (TeamColorCue.EffectPlayerInfo player in (info as TeamColorCue.EffectPlayersAndTeamInfo).players)
+            foreach (TeamColorCue.EffectPlayerInfo player in info.players)
             {
                 // Any type other than Fielder goes to the pitcher list.
                 if (player.playerInfo.type == Define.OriginalPlayer.PlayerType.BATTER)
