@@ -229,7 +229,7 @@ namespace Zentenix
             UIButtonDelegater.DelegateAddAll(OnClickSidebarButton, Sidebars);
 
             // ボタンの色変更だけ独立させる
-            colorController = SidePanel.AddComponent<ButtonColorController>() as ButtonColorController;
+            colorController = SidePanel.AddComponent<ButtonColorController>();
             if (colorController != null)
             {
                 List<string> list = new List<string>() { "Button_Team_Color", "Button_Team_Color_List" };
