@@ -198,7 +198,7 @@ namespace Zentenix
             parameterUpPlayer = null;
             ProtocolService.GetTrainingCampParameterUpPlayers apiGetParameterUpPlayers = new ProtocolService.GetTrainingCampParameterUpPlayers();
             apiGetParameterUpPlayers.onReceiveResponse += OnRecieveParameterUpPlayersList;
-            ProtocolManager.Request((ProtocolServiceBase)apiGetParameterUpPlayers);
+            ProtocolManager.Request(apiGetParameterUpPlayers);
 
             m_state = State.WaitingResponsePlayerInfoList;
             // Labels are filled straight away from the local lists, before any response arrives.
@@ -331,7 +331,7 @@ namespace Zentenix
             parameterUpPlayer = null;
             ProtocolService.GetTrainingCampParameterUpPlayers apiGetParameterUpPlayers = new ProtocolService.GetTrainingCampParameterUpPlayers();
             apiGetParameterUpPlayers.onReceiveResponse += OnRecieveParameterUpPlayersList;
-            ProtocolManager.Request((ProtocolServiceBase)apiGetParameterUpPlayers);
+            ProtocolManager.Request(apiGetParameterUpPlayers);
 
             if (isPitcherList) {
                 // The player must already be in the list; if FindIndex returns -1, the indexer

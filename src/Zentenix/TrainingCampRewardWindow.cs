@@ -178,7 +178,7 @@ namespace Zentenix
             {
                 request.onReceiveResponse += OnReceiveResponse;
 
-                ProtocolManager.Request((ProtocolServiceBase)request);
+                ProtocolManager.Request(request);
             }
             else
             {
