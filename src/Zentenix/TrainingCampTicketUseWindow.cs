@@ -62,8 +62,8 @@ namespace Zentenix
 				m_closeButton.onClick += OnClickCloseButton;
 			}
 			
-			m_captionLabel = (AppUILabel)GetLabel("Panel_Ticket_Use/Label_Explanation_1");
-			m_haveTicketNum = (AppUILabel)GetLabel("Panel_Ticket_Use/Label_Explanation_2");
+			m_captionLabel = GetLabel("Panel_Ticket_Use/Label_Explanation_1");
+			m_haveTicketNum = GetLabel("Panel_Ticket_Use/Label_Explanation_2");
 		}
 
 		/// <summary>
