@@ -1080,7 +1080,7 @@ namespace Zentenix
 				EventDelegate.Add(objectItem.GetComponent<UIToggle>().onChange, OnChangeColor);
 				
 				//Sprite色を書き換える
-				UISprite uiSprite = (UISprite)UnityExtention.FindChild(objectItem, "Background", true).GetComponent<UISprite>();
+				UISprite uiSprite = UnityExtention.FindChild(objectItem, "Background", true).GetComponent<UISprite>();
 				if (uiSprite != null){
 					//specはRGBの順で並んでいる
 					float r = (float)spec.ColorR / 255.0f;
@@ -1090,7 +1090,7 @@ namespace Zentenix
 				}
 				
 				//色情報Label
-				UILabel uiLabel = (UILabel)UnityExtention.FindChild(objectItem, "Label", true).GetComponent<UILabel>();
+				UILabel uiLabel = UnityExtention.FindChild(objectItem, "Label", true).GetComponent<UILabel>();
 				if (uiLabel != null){
 					uiLabel.text = GetText(TextId.OWNER_LOGOEDIT_COLOR_NUM, new Dictionary<TextWildCard, string> {{TextWildCard.TeamColor, (index + 1).ToString()}});
 				}
