@@ -377,7 +377,7 @@ public class TrainingPitcherPanel : UIElement, ICueReceiver<TrainingCue>
 			// A special training that has run shows the special high score, ahead of the bullpen
 			// high score.
 			if(this.Training.roomInfo.specialTrainingPitcher.execNum > 0) {
-				var highScore = (int)MonoBehaviourSingleton<ApplicationModel>.Instance.GetSpecialPitchingTrainingHighScore();
+				var highScore = MonoBehaviourSingleton<ApplicationModel>.Instance.GetSpecialPitchingTrainingHighScore();
 
 				Score.Evaluation.SetActive(true);
 				Score.RankIcon.gameObject.SetActive(true);
