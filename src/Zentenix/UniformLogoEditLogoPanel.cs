@@ -183,7 +183,7 @@ namespace Zentenix
 				page_now++;
 				// Going right from the last page wraps to page 0. page_max must be at least 1 or
 				// this modulo throws.
-				page_now %= (int)page_max;
+				page_now %= page_max;
 				SetLogoList();
 				SetPage();
 			}
