@@ -137,7 +137,7 @@ namespace Zentenix
             // Columns are built from the newest index down to 0, so the caption counter starts at
             // 1 on the last rankInfo entry while its x offset is the largest; every team is
             // assumed to have as many entries as infoList[0].
-            for (int i = (int)(infoList[0].rankInfo.Count - 1); i >= 0; i--)
+            for (int i = infoList[0].rankInfo.Count - 1; i >= 0; i--)
             {
                 GameObject captionObject = NGUITools.AddChild(this.RankingCaptionParent, RankingCaptionPrefab);
 
@@ -462,7 +462,7 @@ namespace Zentenix
 
             // Collider height covers count rows; its centre is shifted down so the top edge lines
             // up with the first box. Example: pitch 20, count 6 gives height 120 and centre y -50.
-            this.gameObject.GetComponent<BoxCollider>().size = new Vector3(GraphBoxList[0].BoxObject.GetComponent<UISprite>().width, (int)(defaultBoxHieght * count));
+            this.gameObject.GetComponent<BoxCollider>().size = new Vector3(GraphBoxList[0].BoxObject.GetComponent<UISprite>().width, defaultBoxHieght * count);
             this.gameObject.GetComponent<BoxCollider>().center = new Vector3(0, this.gameObject.GetComponent<BoxCollider>().size.y / 2 * -1 + defaultBoxHieght / 2);
             int row = 0;
             foreach (GraphBox graphBox in GraphBoxList)
