@@ -1006,7 +1006,7 @@ namespace Zentenix
                   {
                      MonoBehaviourSingleton<ApplicationModel>.Instance.currentLevelInfo = this.relationLevelUpInfoList[ this.relationLevelUpInfoList.Count - 1 ];
 
-                     this.References.OwnerLevel.Set((int)OwnerGradeManager.GetDisplayLevelFromLevel(MonoBehaviourSingleton<ApplicationModel>.Instance.currentLevelInfo));
+                     this.References.OwnerLevel.Set(OwnerGradeManager.GetDisplayLevelFromLevel(MonoBehaviourSingleton<ApplicationModel>.Instance.currentLevelInfo));
 
                      this.GradeManager.SetOwnerGrade(MonoBehaviourSingleton<ApplicationModel>.Instance.currentLevelInfo.grade, MonoBehaviourSingleton<ApplicationModel>.Instance.currentLevelInfo.grade_level);
                   }
