@@ -1271,14 +1271,14 @@ namespace Zentenix
 		{
 			// When all trainers are used, the protein cost is multiplied by useTrainerNum.
 			// Example: need 2 with 3 trainers requires 6 proteins, and otherwise only 2.
-			if( m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1))
+			if( m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1))
 			{	//ダイアログ出しの判断用
 
 				if(MonoBehaviourSingleton<PrefsManager>.Instance.TrainingCampProteinConfirm)
 				{
 					string title = GetText(TextId.EVENT_TRAINING_TRAINING_EXP_UP);
 					string message = GetText(TextId.EVENT_TRAINING_TRAINING_EXP_UP_TEXT_PROTEIN, new Dictionary<TextWildCard, string>(){
-						{ TextWildCard.EventTrainingUseItemCount, (m_playTrainingCampRoullet.needProtainNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1)).ToString() },
+						{ TextWildCard.EventTrainingUseItemCount, (m_playTrainingCampRoullet.needProtainNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1)).ToString() },
 						{ TextWildCard.EventTrainingNumber, m_playTrainingCampRoullet.expUpRate.ToString() },
 						{ TextWildCard.CommonItemCount, m_playTrainingCampRoullet.protainNum.ToString() },
 					}, false);
@@ -1292,13 +1292,13 @@ namespace Zentenix
 				}
 
 			} else if(m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum && 
-					  m_TsukuroTamaNum + m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1))
+					  m_TsukuroTamaNum + m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1))
 			{		//ポーションとツクールタマ
 
 				// The premium currency shortfall is the multiplied cost minus each owned protein
 				// valued at needTsukuroTamaNum. Example: cost 10*3 = 30 with 2 proteins gives 30 -
 				// 20 = 10.
-				var needTsukuroTamaNum = m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1) - m_playTrainingCampRoullet.protainNum * m_playTrainingCampRoullet.needTsukuroTamaNum;
+				var needTsukuroTamaNum = m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1) - m_playTrainingCampRoullet.protainNum * m_playTrainingCampRoullet.needTsukuroTamaNum;
 				string title = GetText(TextId.EVENT_TRAINING_TRAINING_EXP_UP);
 				string message = GetText(TextId.EVENT_TRAINING_EXP_UP_TEXT_PROTEIN_AND_TSUKUBALL, new Dictionary<TextWildCard, string>(){
 					{ TextWildCard.EventTrainingUseItemCount, m_playTrainingCampRoullet.protainNum.ToString() },
@@ -1313,12 +1313,12 @@ namespace Zentenix
 				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowDialog_TwoButton(title, message, 
 					okButtonText, cancelButtonText, OnClickExpUpDialogButton);
 
-			} else if(m_TsukuroTamaNum >= m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1))
+			} else if(m_TsukuroTamaNum >= m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1))
 			{		//ツクールタマのみ
 
 				string title = GetText(TextId.EVENT_TRAINING_TRAINING_EXP_UP);
 				string message = GetText(TextId.EVENT_TRAINING_TRAINING_EXP_UP_TEXT_TSUKUBALL, new Dictionary<TextWildCard, string>(){
-					{ TextWildCard.EventTrainingUseTsukuroTamaCount, (m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1)).ToString() },
+					{ TextWildCard.EventTrainingUseTsukuroTamaCount, (m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1)).ToString() },
 					{ TextWildCard.EventTrainingNumber, m_playTrainingCampRoullet.expUpRate.ToString() },
 					{ TextWildCard.CommonItemCount, m_TsukuroTamaNum.ToString() },
 				}, false);
@@ -1330,7 +1330,7 @@ namespace Zentenix
 
 			} else {	//ツクールタマ購入
 
-				var needTsukuroTamaNum = m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1) - m_playTrainingCampRoullet.protainNum * m_playTrainingCampRoullet.needTsukuroTamaNum;
+				var needTsukuroTamaNum = m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1) - m_playTrainingCampRoullet.protainNum * m_playTrainingCampRoullet.needTsukuroTamaNum;
 
 				string title = GetText(TextId.EVENT_TRAINING_TRAINING_EXP_UP);
 				string message;
@@ -1347,7 +1347,7 @@ namespace Zentenix
 				else
 				{
 					message = GetText(TextId.EVENT_TRAINING_TRAINING_EXP_UP_TEXT_TSUKUBALL, new Dictionary<TextWildCard, string>(){
-						{ TextWildCard.EventTrainingUseTsukuroTamaCount, (m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1)).ToString() },
+						{ TextWildCard.EventTrainingUseTsukuroTamaCount, (m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1)).ToString() },
 						{ TextWildCard.EventTrainingNumber, m_playTrainingCampRoullet.expUpRate.ToString() },
 						{ TextWildCard.CommonItemCount, m_TsukuroTamaNum.ToString() },
 					}, false);
@@ -1370,11 +1370,11 @@ namespace Zentenix
 				Zentenix.ProtocolService.UseTrainingCampExpUp api = new Zentenix.ProtocolService.UseTrainingCampExpUp();
 				// The pay type is chosen again here with the same conditions as the branch that
 				// chose the dialog. The server receives only payType.
-				if( m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1))
+				if( m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1))
 				{	//ポーションのみ
 					api.request.payType = 0;
 				}else if (m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needProtainNum &&
-						  m_TsukuroTamaNum + m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? (int)m_playTrainingCampRoullet.useTrainerNum : 1))
+						  m_TsukuroTamaNum + m_playTrainingCampRoullet.protainNum >= m_playTrainingCampRoullet.needTsukuroTamaNum * ((m_useAllTrainer == 1) ? m_playTrainingCampRoullet.useTrainerNum : 1))
 				{	//ポーションとツクールタマ
 					api.request.payType = 2;
 				}else
