@@ -68,7 +68,7 @@ namespace Zentenix
 			{
 				// While any bonus time remains, every ball shows its experience on the bonus-time
 				// label instead of the normal one.
-				createBall(index, (int)item.exp, item.rare == 1, responseData.bonusTimeRemaingSec > 0);
+				createBall(index, item.exp, item.rare == 1, responseData.bonusTimeRemaingSec > 0);
 				++index;
 			}
 			
