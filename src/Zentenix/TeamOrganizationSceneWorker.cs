@@ -761,7 +761,7 @@ namespace Zentenix
 				yield break;
 			}
 
-			SimpleTask task = InterruptIfElapseDailyProcess(((ProtocolResponse)request.response).result, request.response.status);
+			SimpleTask task = InterruptIfElapseDailyProcess(request.response.result, request.response.status);
 			yield return WaitTask(task);
 			DailyProcess result = (DailyProcess)(int)task.Result;
 			if (result == DailyProcess.DayChange) {
@@ -1645,7 +1645,7 @@ namespace Zentenix
 				(int)Team.SpecialEffect.Type);
 			yield return WaitTask(service);
 
-			SimpleTask task = InterruptIfElapseDailyProcess(((ProtocolResponse)service.response).result, service.response.status);
+			SimpleTask task = InterruptIfElapseDailyProcess(service.response.result, service.response.status);
 			yield return WaitTask(task);
 			DailyProcess result = (DailyProcess)(int)task.Result;
 			if(result == DailyProcess.DayChange){
