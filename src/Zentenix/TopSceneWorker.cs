@@ -1556,7 +1556,7 @@ namespace Zentenix {
 		}
 
 		private void WebCodeError(ErrorCode.StatusCode code) {
-			MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog((ErrorCode.StatusCode)code, OnClickDialogButton);
+			MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowStatusErrorDialog(code, OnClickDialogButton);
 		}
 
 		private void OnClickDialogButton(SystemDialogManager.Button button) {
