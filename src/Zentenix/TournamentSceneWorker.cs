@@ -808,7 +808,7 @@ namespace Zentenix
 				var worker = SceneManager.FindWorker<TopBarSceneWorker>();
 				if(worker != null)
 				{
-					worker.HelpButton.SetSceneId(GetHelpButoonSceneId((TournamentSceneWorker.TournamentHelpType)type));
+					worker.HelpButton.SetSceneId(GetHelpButoonSceneId(type));
 				}
 			}
 		}
