@@ -596,7 +596,7 @@ namespace Zentenix
 			{
 				// Remaining uses equal the field limit minus the uses so far.
 				int tl = fieldSpec.GroundAvailableNum - this.Training.roomInfo.ground.useNum;
-				SetWildCard((Zentenix.TextWildCard)pt_self, tl.ToString());
+				SetWildCard(pt_self, tl.ToString());
 			}
 			SetWildCard(Zentenix.TextWildCard.PT_MAX, fieldSpec.GroundAvailableNum.ToString());
 
