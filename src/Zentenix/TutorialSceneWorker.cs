@@ -864,7 +864,7 @@ namespace Zentenix
             service.request.id = id;
             ProtocolManager.RequestUsual(service, (s) =>
             {
-                var response = ((PassedTutorialPoint)s).response;
+                var response = s.response;
                 onAction.Call(response);
             });
             return service;
@@ -878,7 +878,7 @@ namespace Zentenix
             service.request.fanBallClub = fanBallClub;
             ProtocolManager.RequestUsual(service, (s) =>
             {
-                var response = ((RegisterFanBallClub)s).response;
+                var response = s.response;
                 onAction.Call(response);
             });
             return service;
