@@ -696,7 +696,7 @@ namespace Zentenix
 								PostCueNR (new BigCardCue (Cue.Category.UI, BigCardCue.Id.DecideTransitionMenu).With(true));
 								if(BigCardSceneWorker.GetCurrentScenePattern() == ScenePattern.TrainingCamp){
 									// キャリアカップ時限定の修正
-									// #23388 本則が守られないため、本則を崩してキャリアカップのみ行う。
+									// 本則が守られないため、本則を崩してキャリアカップのみ行う。
 									TerminateTeamOrganization ();
 								}
 							} else {
@@ -913,7 +913,7 @@ namespace Zentenix
 				PostCueNR (new BigCardCue (Cue.Category.UI, BigCardCue.Id.DecideTransitionMenu).With(true));
 				if(BigCardSceneWorker.GetCurrentScenePattern() == ScenePattern.TrainingCamp){
 					// キャリアカップ時限定の修正
-					// #23388 本則が守られないため、本則を崩してキャリアカップのみ行う。
+					// 本則が守られないため、本則を崩してキャリアカップのみ行う。
 					TerminateTeamOrganization ();
 				}
 			}
