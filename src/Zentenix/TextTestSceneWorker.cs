@@ -27,9 +27,9 @@ namespace Zentenix
         public void OnClickOutput()
         {
 			//直接TextAssetに入っている文字を持ってくる
-			var text1 = Resources.Load("svnversion") as TextAsset;
+			var versionAsset = Resources.Load("svnversion") as TextAsset;
 			//取ってきた文字をラベルに入れる
-			inlabel1.text = text1.text;
+			inlabel1.text = versionAsset.text;
 			//テキストIDから文字列を取得する
 			var restext = MonoBehaviourSingleton<TextManager>.Instance.GetText(inlabel1.text, false);
 
