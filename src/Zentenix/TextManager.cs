@@ -587,8 +587,7 @@ namespace Zentenix
             // The output is `<BC=3>text</>`, which ConvertHtmlTag later turns into
             // "[b][c][fea53c]text[-][/c][/b]". Passing the result through GetText or
             // ConvertHtmlTag is what makes it render.
-            string result = "<BC=3>" + text + "</>";
-            return result;
+            return "<BC=3>" + text + "</>";
         }
 
         //! ローカライズ
