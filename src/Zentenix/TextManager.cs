@@ -1764,40 +1764,35 @@ namespace Zentenix
         {
             Dictionary<TextWildCard, string> wildcards = new Dictionary<TextWildCard, string>() { { TextWildCard.WC24, num.ToString() } };
 
-            string reward_name = GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_YP, wildcards);
-            return reward_name;
+            return GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_YP, wildcards);
         }
 
         private string GetRewardTsukuroTamaName(int num)
         {
             Dictionary<TextWildCard, string> wildcards = new Dictionary<TextWildCard, string>() { { TextWildCard.WC382, num.ToString() } };
 
-            string reward_name = GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_YC, wildcards);
-            return reward_name;
+            return GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_YC, wildcards);
         }
 
         private string GetRewardSoulName(int num)
         {
             Dictionary<TextWildCard, string> wildcards = new Dictionary<TextWildCard, string>() { { TextWildCard.WC67, num.ToString() } };
 
-            string reward_name = GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_SPIRITS, wildcards);
-            return reward_name;
+            return GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_SPIRITS, wildcards);
         }
 
         private string GetRewardSpSoulName(int num)
         {
             Dictionary<TextWildCard, string> wildcards = new Dictionary<TextWildCard, string>() { { TextWildCard.WC67, num.ToString() } };
 
-            string reward_name = GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_SP_SOUL, wildcards);
-            return reward_name;
+            return GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_SP_SOUL, wildcards);
         }
 
         public string GetRewardPennantMedalName(int num)
         {
             Dictionary<TextWildCard, string> wildcards = new Dictionary<TextWildCard, string>() { { TextWildCard.WC642, num.ToString() } };
 
-            string reward_name = GetText(TextId.EVENT_PENNANTMEDAL_GET_COUNT_WC, wildcards);
-            return reward_name;
+            return GetText(TextId.EVENT_PENNANTMEDAL_GET_COUNT_WC, wildcards);
         }
 
         public string GetRewardNameByPresentType(Zentenix.Define.CommonDefine.PresentType presentType, int num)
