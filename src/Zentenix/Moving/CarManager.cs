@@ -256,8 +256,7 @@ public class CarManager : MonoBehaviourSingleton<CarManager> {
 		if ( IsLoopRoute( route ) ) {
 			return null;
 		}
-		CarMotion carMotion = RouteToMotion(startX, startY, direction, route, is2ndLane, isFirst);
-		return carMotion;
+		return RouteToMotion(startX, startY, direction, route, is2ndLane, isFirst);
 	}
 
 	/// <summary>
