@@ -51,8 +51,7 @@ namespace Zentenix
             {
                 // Icons count from 1, so value 3 fills the first three icons and leaves the rest
                 // empty; 0 or less fills none.
-                string __selector = (__i <= value) ? STAMINA_GAUGE_ACTIVE : STAMINA_GAUGE_INACTIVE;
-                sprite.spriteName = __selector;
+                sprite.spriteName = (__i <= value) ? STAMINA_GAUGE_ACTIVE : STAMINA_GAUGE_INACTIVE;
                 __i++;
             }
         }
