@@ -46,13 +46,13 @@ namespace Zentenix
                     labelStamina.text = string.Empty;
                 }
             }
-            int __i = 1;
+            int iconNumber = 1;
             foreach (UISprite sprite in staminaGauges)
             {
                 // Icons count from 1, so value 3 fills the first three icons and leaves the rest
                 // empty; 0 or less fills none.
-                sprite.spriteName = (__i <= value) ? STAMINA_GAUGE_ACTIVE : STAMINA_GAUGE_INACTIVE;
-                __i++;
+                sprite.spriteName = (iconNumber <= value) ? STAMINA_GAUGE_ACTIVE : STAMINA_GAUGE_INACTIVE;
+                iconNumber++;
             }
         }
     }
