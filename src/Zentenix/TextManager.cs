@@ -1613,9 +1613,9 @@ namespace Zentenix
                         { TextWildCard.WC351, managerSpec.FullName }, 
                         { TextWildCard.WC67, num.ToString() } };
 
-                // ManagerType 3 selects the legend text, and every other value uses the normal
+                // ManagerType Legend (3) selects the legend text, and every other value uses the normal
                 // manager text.
-                if (managerSpec.ManagerType == 3)
+                if (managerSpec.ManagerType == (int)Define.CommonDefine.ManagerType.Legend)
                 {
                     reward_name = GetText(TextId.EVENT_FIGHTING_RANKING_REWARD_LEGEND_MANAGER, wildcards);
                 }
@@ -1723,7 +1723,7 @@ namespace Zentenix
             {
                 // The category is resolved to text first, because it is passed in as the value of
                 // WC727.
-                if (managerSpec.ManagerType == 3)
+                if (managerSpec.ManagerType == (int)Define.CommonDefine.ManagerType.Legend)
                 {
                     categoryStr = GetText(TextId.COMM_WEB_MANAGER_CATEGORY_LEGEND);
                 }
