@@ -354,7 +354,7 @@ namespace Zentenix {
 
 		private void OnReceivedCue_PennantNewsLinq(MainMenuCue cue) {
 			var param = (MainMenuCue.NewsLinqParam)cue.parameter;
-			if ((int)param.newsType == 0) {
+			if (param.newsType == MainMenuCue.NewsType.News) {
 				// パラメータで画面分岐
 				DateTime gameDateTime = DateTime.ParseExact(param.newsInfo.gameDateTime, "yyyy-MM-dd HH:mm:ss", null);
 				int _pennantDay = MonoBehaviourSingleton<ApplicationModel>.Instance.teamInfo.pennantDay;
