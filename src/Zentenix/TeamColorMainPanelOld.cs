@@ -485,10 +485,10 @@ namespace Zentenix
         {
             for (int i = 0; i < itemList.Count; ++i)
             {
-                GameObject gameObject = itemList[i].gameObject;
+                GameObject item = itemList[i].gameObject;
                 // Items are placed at their final positions before ResetPosition so the scroll
                 // view measures the full list.
-                gameObject.transform.localPosition = new Vector3(0.0f, -itemHeight * i, 0.0f);
+                item.transform.localPosition = new Vector3(0.0f, -itemHeight * i, 0.0f);
             }
 
             scrollView.ResetPosition();
@@ -499,23 +499,23 @@ namespace Zentenix
 
             for (int i = 0; i < tweenedItemCount; ++i)
             {
-                GameObject gameObject = itemList[i].gameObject;
-                TweenPosition tweenPosition = gameObject.GetComponent<TweenPosition>();
+                GameObject item = itemList[i].gameObject;
+                TweenPosition tweenPosition = item.GetComponent<TweenPosition>();
                 tweenPosition.from = new Vector3(0.0f, offset, 0.0f);
                 tweenPosition.to = new Vector3(0.0f, -itemHeight * i, 0.0f);
                 // Each visible row starts 0.1 seconds after the one above. With the 0.4 lead, row
                 // 6 starts at 0.4 + 0.6 = 1.0 seconds.
                 tweenPosition.delay = startDelay + incrementalDelay * i;
-                gameObject.transform.localPosition = new Vector3(0.0f, offset, 0.0f);
+                item.transform.localPosition = new Vector3(0.0f, offset, 0.0f);
             }
 
             // Rows past the first page lose their TweenPosition so any later tween play cannot
             // move them off their place.
             for (int i = tweenedItemCount; i < itemList.Count; ++i)
             {
-                GameObject gameObject = itemList[i];
-                Destroy(gameObject.GetComponent<TweenPosition>());
-                gameObject.transform.localPosition = new Vector3(0.0f, -itemHeight * i, 0.0f);
+                GameObject item = itemList[i];
+                Destroy(item.GetComponent<TweenPosition>());
+                item.transform.localPosition = new Vector3(0.0f, -itemHeight * i, 0.0f);
             }
         }
 
