@@ -200,13 +200,13 @@ namespace Zentenix
 
             frontData.effectLevel.spriteName = ManagerDefines.GetManagerEffectLvSpriteName(mCard);
 
-            // Only one of firstObj or secondObj is switched on for types 2 and 1; neither is
+            // Only one of firstObj or secondObj is switched on, for a second or first team manager; neither is
             // turned off, so a reused card can show both.
-            if (mCard.spec.ManagerType == 2)
+            if (mCard.spec.ManagerType == (int)Define.CommonDefine.ManagerType.Secondmanager)
             {
                 frontData.secondObj.SetActive(true);
             }
-            else if (mCard.spec.ManagerType == 1)
+            else if (mCard.spec.ManagerType == (int)Define.CommonDefine.ManagerType.Firstmanager)
             {
                 frontData.firstObj.SetActive(true);
             }
