@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using match.Ytom.Shared;
 using UnityEngine;
 using Zentenix.ProtocolService;
 
@@ -414,9 +413,9 @@ namespace Zentenix
 
 			// ボタン切り替え表示.
 			if((m_trainerNum > 0 || m_getTrainingResultResponse.stampNum >= STAMP_MAX)
-				&& (m_useTrainerType == (int)AccessControl.TrainerType.Free
-					|| m_useTrainerType == (int)AccessControl.TrainerType.PlayBallChallengedayTicket
-					|| m_useTrainerType == (int)AccessControl.TrainerType.SpecialTrainingCampTicket)) 
+				&& (m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseNormal
+					|| m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAll
+					|| m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAllSC)) 
 			{
 				// ラベルを中央に配置、外部通貨アイコンを非表示
 				UnityExtention.SetLocalPositionX(UnityExtention.FindChild(m_oneMoreButton.gameObject, "Label").transform, 0);
@@ -424,19 +423,19 @@ namespace Zentenix
 				m_tsukuroTamaIcon.SetActive(false);
 			}
 			else if (m_useTicketPlayOneMore
-				&& (m_useTrainerType == (int)AccessControl.TrainerType.Free
-					|| m_useTrainerType == (int)AccessControl.TrainerType.PlayBallChallengedayTicket
-					|| m_useTrainerType == (int)AccessControl.TrainerType.TrainingCampTicket))
+				&& (m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseNormal
+					|| m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAll
+					|| m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseTicket))
 			{
 				// ラベルを中央よりずらし、トレーニング券を表示する
 				UnityExtention.SetLocalPositionX(UnityExtention.FindChild(m_oneMoreButton.gameObject, "Label").transform, 18);
 				m_ticketIcon.SetActive(true);
 				m_tsukuroTamaIcon.SetActive(false);
 			}
-			else if (m_useTrainerType == (int)AccessControl.TrainerType.Free
-					|| m_useTrainerType == (int)AccessControl.TrainerType.PlayBallChallengedayTicket
-					|| m_useTrainerType == (int)AccessControl.TrainerType.SpecialTrainingCampTicket
-					|| m_useTrainerType == (int) AccessControl.TrainerType.ShikinBukuroShopTicket)
+			else if (m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseNormal
+					|| m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAll
+					|| m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAllSC
+					|| m_useTrainerType == (int) TrainingCampSceneManager.UseTrainerType.UseSC)
 			{
 				// ツクールタマを表示する。
 				UnityExtention.SetLocalPositionX(UnityExtention.FindChild(m_oneMoreButton.gameObject, "Label").transform, 18);
@@ -452,7 +451,7 @@ namespace Zentenix
 
 			// This type always ends with a centred label and no icons, whatever the branches above
 			// chose.
-			if (m_useTrainerType == (int) AccessControl.TrainerType.TrainingCampShikinShopTicket) {
+			if (m_useTrainerType == (int) TrainingCampSceneManager.UseTrainerType.UseAllTicket) {
 				UnityExtention.SetLocalPositionX(UnityExtention.FindChild(m_oneMoreButton.gameObject, "Label").transform, 0);
 				m_ticketIcon.SetActive(false);
 				m_tsukuroTamaIcon.SetActive(false);
@@ -576,9 +575,9 @@ namespace Zentenix
 			if (m_getTrainingResultResponse != null && m_getTrainingResultResponse.stampNum >= STAMP_MAX)
 			{
 				// スタンプが最大まで貯まっているので、「もう一度誘う」ボタンは常時表示する。
-				if (m_useTrainerType == (int)AccessControl.TrainerType.Free ||
-					m_useTrainerType == (int)AccessControl.TrainerType.TrainingCampShikinShopTicket ||
-					m_useTrainerType == (int)AccessControl.TrainerType.PlayBallChallengedayTicket)
+				if (m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseNormal ||
+					m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAllTicket ||
+					m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAll)
 				{
 					m_oneMoreButton.Enabled = true;
 				}
@@ -590,7 +589,7 @@ namespace Zentenix
 				// button becomes a buy-currency-then-retry button instead.
 				if (!openParameters.missingTraining && ! m_oneMoreButton.Enabled)
 				{
-					if (m_useTrainerType == (int)AccessControl.TrainerType.ShikinBukuroShopTicket || m_useTrainerType == (int)AccessControl.TrainerType.SpecialTrainingCampTicket)
+					if (m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseSC || m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAllSC)
 					{
 						// 「もう一度誘う」ボタンのトレーナーが足りないので、ツクールボール購入＆もう一度誘うボタンとして活性化
 						// 次へボタンは押下可能にしておく
@@ -603,7 +602,7 @@ namespace Zentenix
 			// This check runs last, so having enough currency overrides the buy path set above.
 			// Enough means trainerNum plus the currency held is at least needSC. For example, 1 +
 			// 4 >= 5 passes.
-			if (m_useTrainerType == (int)AccessControl.TrainerType.SpecialTrainingCampTicket || m_useTrainerType == (int)AccessControl.TrainerType.ShikinBukuroShopTicket)
+			if (m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseAllSC || m_useTrainerType == (int)TrainingCampSceneManager.UseTrainerType.UseSC)
 			{
 				// ツクールタマ保持してるか？
 				if (m_trainerNum + MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.vm >= m_needSC)
