@@ -578,7 +578,7 @@ namespace Zentenix
             NGUITools.SetActive(dailyMvpPitcher.gameObject, true);
             dailyMvpPitcher.SetData(pitcher);
            
-            // #27446 MVP画面でSEが鳴らないバグ
+            // MVP画面でSEが鳴らないバグ
             foreach (var t in tl_day1)
             {
                 t.PlayForward();
