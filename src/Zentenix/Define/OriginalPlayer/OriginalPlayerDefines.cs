@@ -195,8 +195,7 @@ namespace Zentenix.Define.OriginalPlayer
 			var heightList = new List<DrumrollElementInfo>();
 			for (int height = start; height <= stop; height += step)
 			{
-				var info = new DrumrollElementInfo(height, height.ToString());
-				heightList.Add(info);
+				heightList.Add(new DrumrollElementInfo(height, height.ToString()));
 			}
 
 			return heightList;
@@ -213,8 +212,7 @@ namespace Zentenix.Define.OriginalPlayer
 			var backNumList = new List<DrumrollElementInfo>();
 			for (int no = start; no <= stop; no++)
 			{
-				var info = new DrumrollElementInfo(no, no.ToString());
-				backNumList.Add(info);
+				backNumList.Add(new DrumrollElementInfo(no, no.ToString()));
 			}
 
 			return backNumList;
@@ -228,8 +226,7 @@ namespace Zentenix.Define.OriginalPlayer
 			var dominantArmList = new List<DrumrollElementInfo>();
 			foreach (var kv in DominantArmIDList)
 			{
-				var info = new DrumrollElementInfo(kv.Key, MonoBehaviourSingleton<TextManager>.Instance.GetText(kv.Value));
-				dominantArmList.Add(info);
+				dominantArmList.Add(new DrumrollElementInfo(kv.Key, MonoBehaviourSingleton<TextManager>.Instance.GetText(kv.Value)));
 			}
 
 			return dominantArmList;
@@ -245,8 +242,7 @@ namespace Zentenix.Define.OriginalPlayer
 			var formList = new List<DrumrollElementInfo>();
 			foreach (var kv in dict)
 			{
-				var info = new DrumrollElementInfo(kv.Key, MonoBehaviourSingleton<TextManager>.Instance.GetText(kv.Value));
-				formList.Add(info);
+				formList.Add(new DrumrollElementInfo(kv.Key, MonoBehaviourSingleton<TextManager>.Instance.GetText(kv.Value)));
 			}
 
 			return formList;
@@ -263,8 +259,7 @@ namespace Zentenix.Define.OriginalPlayer
 			var monthList = new List<DrumrollElementInfo>();
 			for (int month = start; month <= stop; month++)
 			{
-				var info = new DrumrollElementInfo(month, month.ToString());
-				monthList.Add(info);
+				monthList.Add(new DrumrollElementInfo(month, month.ToString()));
 			}
 
 			return monthList;
@@ -288,8 +283,7 @@ namespace Zentenix.Define.OriginalPlayer
 			var dayInMonthList = new List<DrumrollElementInfo>();
 			for (int day = start; day <= stop; day++)
 			{
-				var info = new DrumrollElementInfo(day, day.ToString());
-				dayInMonthList.Add(info);
+				dayInMonthList.Add(new DrumrollElementInfo(day, day.ToString()));
 			}
 
 			return dayInMonthList;
