@@ -169,8 +169,7 @@ public class BaseballSceneStadiumDistanceToFence
 			float fInterRatio = (fDegree - (fDegreeMin + nIndex * fDegreeInterval)) / fDegreeInterval;
 			// Linear interpolation. For example, at level 1 and 42.5 degrees, index 0 and ratio
 			// 0.5 give (74.4632 + 92.26485) / 2 ≈ 83.36.
-			float fDistance = aDistanceToFence[nLv, nIndex+1] * fInterRatio + aDistanceToFence[nLv, nIndex] * (1.0f - fInterRatio);
-			return fDistance;
+			return aDistanceToFence[nLv, nIndex+1] * fInterRatio + aDistanceToFence[nLv, nIndex] * (1.0f - fInterRatio);
 		}
 		else
 		{
