@@ -38,8 +38,7 @@ public class AtlasLeakTester1 : MonoBehaviour
 		// Waits one frame so the click handler returns before the scene load starts.
 		yield return null;
 		Debug.Log("AtlasLeakTest2へ遷移開始");
-		AsyncOperation ao = Application.LoadLevelAsync("AtlasLeakTest2");
-		yield return ao;
+		yield return Application.LoadLevelAsync("AtlasLeakTest2");
 		Debug.Log("AtlasLeakTest2へ遷移完了");
 	}
 

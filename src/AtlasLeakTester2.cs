@@ -32,8 +32,7 @@ public class AtlasLeakTester2 : MonoBehaviour
 		yield return null;
 		Debug.Log("AtlasLeakTest1へ遷移開始");
 		// Loading by name requires "AtlasLeakTest1" to be in the build's scene list.
-		AsyncOperation ao = Application.LoadLevelAsync("AtlasLeakTest1");
-		yield return ao;
+		yield return Application.LoadLevelAsync("AtlasLeakTest1");
 		Debug.Log("AtlasLeakTest1へ遷移完了");
 	}
 }
