@@ -176,13 +176,11 @@ public static class NGUIExtensions {
 	public static IEnumerator CoAnimationPlayInputGuard(this UIPlayTween playTween, GameObject target, int tweenGroup, EventDelegate.Callback callback = null) {
 		playTween.tweenTarget = target;
 		playTween.tweenGroup = tweenGroup;
-		var tweens = new[]{playTween};
-		yield return WindowManager.Instance.StartCoroutine(CoPlayTemporaryAllInputGuard(tweens, callback));
+		yield return WindowManager.Instance.StartCoroutine(CoPlayTemporaryAllInputGuard(new[]{playTween}, callback));
 	}
 
 	public static IEnumerator CoAnimationPlayInputGuard(this UIPlayTween playTween, EventDelegate.Callback callback = null) {
-		var tweens = new[]{playTween};
-		yield return WindowManager.Instance.StartCoroutine(CoPlayTemporaryAllInputGuard(tweens, callback));
+		yield return WindowManager.Instance.StartCoroutine(CoPlayTemporaryAllInputGuard(new[]{playTween}, callback));
 	}
 
 	public static IEnumerator CoPlayTemporaryAll(this UIPlayTween[] playTweens, EventDelegate.Callback finishAll = null, bool waitOneFrame = true) {
