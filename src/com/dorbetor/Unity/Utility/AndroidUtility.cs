@@ -155,8 +155,7 @@ public class AndroidUtility : ICommonPlatformUtility {
         try {
             // Parsing through Guid rejects malformed text and normalises the stored value to
             // lowercase "D" format, e.g. "xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx".
-            var guid = new Guid(uuid);
-            uid = guid.ToString();
+            uid = new Guid(uuid).ToString();
         } catch (Exception) {
             return false;
         }
