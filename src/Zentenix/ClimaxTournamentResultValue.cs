@@ -35,8 +35,8 @@ namespace Zentenix
     public override void OnDestroy()
     {
       base.OnDestroy();
-      this.tournamentResultPrefab = (GameObject) null;
-      this.playTweenPrefab = (GameObject) null;
+      this.tournamentResultPrefab = null;
+      this.playTweenPrefab = null;
     }
 
     /// <summary>

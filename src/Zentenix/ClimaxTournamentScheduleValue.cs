@@ -35,7 +35,7 @@ namespace Zentenix
     public override void OnDestroy()
     {
       base.OnDestroy();
-      CTgameResultListPrefab = (GameObject) null;
+      CTgameResultListPrefab = null;
     }
 
     public void SetData(ClimaxTournamentInfo ct)

@@ -119,7 +119,7 @@ namespace Zentenix
 
       // タブ - 開催概要とルール
       {
-        GameObject toggleObj = ((GameObject)null);
+        GameObject toggleObj = null;
 
         if ((toggleObj = UnityExtention.FindChildPath(PanelRoot, "Tab_set/Tab_Overview")) != null)
         {
@@ -139,7 +139,7 @@ namespace Zentenix
 
       // タブ - 個人貢献度ランキング
       {
-        GameObject toggleObj = ((GameObject)null);
+        GameObject toggleObj = null;
 
         if ((toggleObj = UnityExtention.FindChildPath(PanelRoot, "Tab_set/Tab_Ranking_Personal")) != null)
         {
@@ -159,7 +159,7 @@ namespace Zentenix
 
       // タブ - ギルド中間貢献度ランキング
       {
-        GameObject toggleObj = ((GameObject)null);
+        GameObject toggleObj = null;
 
         if ((toggleObj = UnityExtention.FindChildPath(PanelRoot, "Tab_set/Tab_Ranking_Guild2")) != null)
         {
@@ -179,7 +179,7 @@ namespace Zentenix
 
       // タブ - ギルド最終貢献度ランキング
       {
-        GameObject toggleObj = ((GameObject)null);
+        GameObject toggleObj = null;
 
         if ((toggleObj = UnityExtention.FindChildPath(PanelRoot, "Tab_set/Tab_Ranking_Guild")) != null)
         {
@@ -199,7 +199,7 @@ namespace Zentenix
 
       // タブ - 個人マラソン報酬
       {
-        GameObject toggleObj = ((GameObject)null);
+        GameObject toggleObj = null;
 
         if ((toggleObj = UnityExtention.FindChildPath(PanelRoot, "Tab_set/Tab_Achieved_Personal")) != null)
         {
@@ -219,7 +219,7 @@ namespace Zentenix
 
       // タブ - ギルドマラソン報酬
       {
-        GameObject toggleObj = ((GameObject)null);
+        GameObject toggleObj = null;
 
         if ((toggleObj = UnityExtention.FindChildPath(PanelRoot, "Tab_set/Tab_Achieved_Guild")) != null)
         {
@@ -1046,7 +1046,7 @@ namespace Zentenix
         SpriteAdjust(titleItemObj);
         titleItemObj.SetActive(true);
 
-        GameObject item_go = ((GameObject)null);
+        GameObject item_go = null;
 
         if ((item_go = UnityExtention.FindChildPath(titleItemObj, "TableText_set_S/Label_TableText_Rank")) != null)
         {
@@ -1135,7 +1135,7 @@ namespace Zentenix
           SpriteAdjust(someItemObj);
           someItemObj.SetActive(true);
 
-          GameObject item_go = ((GameObject)null);
+          GameObject item_go = null;
 
           if ((item_go = UnityExtention.FindChildPath(someItemObj, "TableTitleText_set/Label_TableTitleText_1")) != null)
           {
@@ -1174,7 +1174,7 @@ namespace Zentenix
 
           if (someItemObj != null)
           {
-            GameObject item_go = ((GameObject)null);
+            GameObject item_go = null;
             SpriteAdjust(someItemObj);
             someItemObj.SetActive(true);
 
@@ -1325,7 +1325,7 @@ namespace Zentenix
             SpriteAdjust(titleItemObj);
             titleItemObj.SetActive(true);
 
-            GameObject item_go = ((GameObject)null);
+            GameObject item_go = null;
             if ((item_go = UnityExtention.FindChildPath(titleItemObj, "TableTitleText_set/Label_TableTitleText")) != null)
             {
               UILabel titleText = item_go.GetComponent<UILabel>();
@@ -1347,7 +1347,7 @@ namespace Zentenix
             SpriteAdjust(titleItemObj);
             titleItemObj.SetActive(true);
 
-            GameObject item_go = ((GameObject)null);
+            GameObject item_go = null;
             if ((item_go = UnityExtention.FindChildPath(titleItemObj, "TableTitleText_set/Label_TableTitleText_1")) != null)
             {
               UILabel titleText = item_go.GetComponent<UILabel>();
@@ -1389,7 +1389,7 @@ namespace Zentenix
           SpriteAdjust(titleItemObj);
           titleItemObj.SetActive(true);
 
-          GameObject item_go = ((GameObject)null);
+          GameObject item_go = null;
           if ((item_go = UnityExtention.FindChildPath(titleItemObj, "TableTitleText_set/Label_TableTitleText")) != null)
           {
             UILabel titleText = item_go.GetComponent<UILabel>();
@@ -1411,7 +1411,7 @@ namespace Zentenix
           SpriteAdjust(titleItemObj);
           titleItemObj.SetActive(true);
 
-          GameObject item_go = ((GameObject)null);
+          GameObject item_go = null;
           if ((item_go = UnityExtention.FindChildPath(titleItemObj, "TableTitleText_set/Label_TableTitleText_1")) != null)
           {
             UILabel titleText = item_go.GetComponent<UILabel>();
@@ -1455,7 +1455,7 @@ namespace Zentenix
         SpriteAdjust(someItemObj);
         someItemObj.SetActive(true);
 
-        GameObject item_go = ((GameObject)null);
+        GameObject item_go = null;
 
         if ((item_go = UnityExtention.FindChildPath(someItemObj, "TableText_set/Label_TableText_1")) != null)
         {
@@ -1596,7 +1596,7 @@ namespace Zentenix
         eventLimitItemObj.SetActive(true);
 
         // テキスト
-        GameObject item_go = ((GameObject)null);
+        GameObject item_go = null;
         if ((item_go = UnityExtention.FindChildPath(eventLimitItemObj, "Label_Text_Title")) != null)
         {
           UILabel titleText = item_go.GetComponent<UILabel>();
