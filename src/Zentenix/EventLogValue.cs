@@ -230,24 +230,24 @@ namespace Zentenix
 
 			switch (wild)
 			{
-				case (TextWildCard)TextWildCard.MONEY:
+				case TextWildCard.MONEY:
 					dispText = GetText(TextId.COMM_GET_YP_WC, new Dictionary<TextWildCard, string>()
 					{
-						{(TextWildCard)TextWildCard.YELL,value.ToString()}
+						{TextWildCard.YELL,value.ToString()}
 					});
 
 					break;
 
-				case (TextWildCard)TextWildCard.PENNANT_RANK:
+				case TextWildCard.PENNANT_RANK:
 					dispText = GetText(TextId.PENNANT_TEAM_RANKING_WC, new Dictionary<TextWildCard, string>()
 					{
-						{(TextWildCard)TextWildCard.PENNANT_RANK,value.ToString()}
+						{TextWildCard.PENNANT_RANK,value.ToString()}
 					});
 					break;
-				case (TextWildCard)TextWildCard.SUPPORT_STAR_NUM:
+				case TextWildCard.SUPPORT_STAR_NUM:
 					dispText = GetText(TextId.MAIN_MAINMENU_STATUS_SUPPORT, new Dictionary<TextWildCard, string>()
 					{
-						{(TextWildCard)TextWildCard.SUPPORT_LEVEL,value.ToString()}
+						{TextWildCard.SUPPORT_LEVEL,value.ToString()}
 					});
 
 					// Only the friend-support level-up event adds the "and item" suffix.
@@ -461,14 +461,14 @@ namespace Zentenix
 				case (int)Event.EventLogValueType.Stone:
 					dispText = GetText(TextId.COMM_TUKUBALL_COUNT,  new Dictionary<TextWildCard, string>()
 					{
-						{(TextWildCard)TextWildCard.TUKUBALL_NUM,value.value.ToString()}
+						{TextWildCard.TUKUBALL_NUM,value.value.ToString()}
 					});
 					break;
 
 				case (int)Event.EventLogValueType.Friend:
 					dispText = GetText(TextId.MAIN_MAINMENU_STATUS_SUPPORT,  new Dictionary<TextWildCard, string>()
 					{
-						{(TextWildCard)TextWildCard.SUPPORT_LEVEL,value.value.ToString()}
+						{TextWildCard.SUPPORT_LEVEL,value.value.ToString()}
 					});
 					if (currentEventId == (int)Define.TextEventId.FriendSupport.LevelUp)
 					{
@@ -483,7 +483,7 @@ namespace Zentenix
 
 					var dictionary = new Dictionary<TextWildCard, string>()
 					{
-						{(TextWildCard)TextWildCard.PENNANTMEDAL_NUM,value.value.ToString()}
+						{TextWildCard.PENNANTMEDAL_NUM,value.value.ToString()}
 					};
 
 					dispText += GetText(TextId.EVENT_PENNANTMEDAL_GET_COUNT_WC, dictionary);

@@ -121,14 +121,14 @@ namespace Zentenix
 				// fan_team_id counts from 0, while the NPC team spec lookup is called with that id
 				// plus 1. A negative id means there is no fan team, and the label is cleared.
 				var fan_info = MonoBehaviourSingleton<ApplicationModel>.Instance.GetExciteMatchNpcTeamSpecList( info.fan_team_id + 1 );
-				SetWildCard((TextWildCard)TextWildCard.FRIEND_FRIEND_FAN, fan_info.TeamName);
+				SetWildCard(TextWildCard.FRIEND_FRIEND_FAN, fan_info.TeamName);
 				this.fanTeam.text = GetText(TextId.FRIEND_LIST_OWNER_FAN_TEAM);
 			}
 			else this.fanTeam.text = "";
 
 			if( info.home_id >= 0 )
 			{
-				SetWildCard((TextWildCard)TextWildCard.FRIEND_FRIEND_HOME, PlayerDefines.GetHometown((HometownType)info.home_id));
+				SetWildCard(TextWildCard.FRIEND_FRIEND_HOME, PlayerDefines.GetHometown((HometownType)info.home_id));
 				this.homeTown.text = GetText(TextId.FRIEND_LIST_OWNER_HOMETOWN, new Dictionary<TextWildCard, string>
 				{
 					{TextWildCard.FRIEND_FRIEND_HOME, PlayerDefines.GetHometown((HometownType)info.home_id)},

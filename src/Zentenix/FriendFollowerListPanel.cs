@@ -189,8 +189,8 @@ namespace Zentenix
 			}
 
 			var dic = new Dictionary<TextWildCard,string>();
-			dic[(TextWildCard)TextWildCard.FRIEND_NUMBER_CURRENT] = this.follower_max.ToString();
-			dic[(TextWildCard)TextWildCard.FRIEND_NUMBER_MAX] = info.follower_max_num.ToString();
+			dic[TextWildCard.FRIEND_NUMBER_CURRENT] = this.follower_max.ToString();
+			dic[TextWildCard.FRIEND_NUMBER_MAX] = info.follower_max_num.ToString();
 			this.title.text = GetText(TextId.FRIEND_MAIN_FOLLOWER, dic);
 		}
 

@@ -641,7 +641,7 @@ namespace Zentenix
         public void InitializeManegerPanelWindow()
         {
             //まずCameraをこっちに向ける
-            PostCue(new TeamOrganizationCue(Cue.Category.UI, TeamOrganizationCue.Id.PushSceneId).With((Define.UnifiedUrl.Id)Define.UnifiedUrl.Id.OrganizationMenuCameraStatus));
+            PostCue(new TeamOrganizationCue(Cue.Category.UI, TeamOrganizationCue.Id.PushSceneId).With(Define.UnifiedUrl.Id.OrganizationMenuCameraStatus));
 
             var originManager = manager;
             var currentMnager = manager;

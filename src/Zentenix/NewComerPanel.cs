@@ -273,7 +273,7 @@ namespace Zentenix
         private void updateRemaining()
         {
             // Fills the VALUE wildcard with the remaining uses for the purchase-count text.
-            var texts = new WildCardValue { { (TextWildCard) TextWildCard.VALUE, responseScoutInfo.limitCount.ToString() } };
+            var texts = new WildCardValue { { TextWildCard.VALUE, responseScoutInfo.limitCount.ToString() } };
             Labels.Remaining.text = GetText(TextId.SCOUT_NEWCOMER_BUYNUM, texts);
         }
     }
