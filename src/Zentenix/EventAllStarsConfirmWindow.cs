@@ -549,7 +549,7 @@ namespace Zentenix
 				param.m_titleString = GetText(TextId.EVENT_GVG_GP_USE_TICKET_NUM);
 				param.m_itemDic = new Dictionary<int, string>();
 				for (int index = 1; index <= maxNum; index++) {
-					param.m_itemDic.Add((int)index, index.ToString());
+					param.m_itemDic.Add(index, index.ToString());
 				}
 				param.m_selectIndex = m_selectGPIndex;
 				param.m_useTextManager = false;
@@ -564,7 +564,7 @@ namespace Zentenix
 				int maxNum = Math.Min(MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.vm, TSUKURO_TAMA_USE_MAX);
 				param.m_itemDic = new Dictionary<int, string>();
 				for (int index = 1; index <= maxNum; index++) {
-					param.m_itemDic.Add((int)index, index.ToString());
+					param.m_itemDic.Add(index, index.ToString());
 				}
 				param.m_selectIndex = m_selectGPIndex;
 				param.m_useTextManager = false;
@@ -701,7 +701,7 @@ namespace Zentenix
 				// the last choice.
 				int maxNum = Math.Min(m_getGvgBoostItemNumResponse.count, TICKET_USE_MAX);
 				for (int index = 1; index <= maxNum; index++) {
-					param.m_itemDic.Add((int)index, index.ToString());
+					param.m_itemDic.Add(index, index.ToString());
 				}
 				param.m_selectIndex = 1;
 			} else {
@@ -710,7 +710,7 @@ namespace Zentenix
 				// never end the loop.
 				int maxNum = Math.Min(MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.vm, TICKET_USE_MAX * m_getGvgBoostTimeInfoResponse.useSc);
 				for (int index = m_getGvgBoostTimeInfoResponse.useSc; index <= maxNum; index+=m_getGvgBoostTimeInfoResponse.useSc) {
-					param.m_itemDic.Add((int)index, index.ToString());
+					param.m_itemDic.Add(index, index.ToString());
 				}
 				param.m_selectIndex = m_getGvgBoostTimeInfoResponse.useSc;
 			}

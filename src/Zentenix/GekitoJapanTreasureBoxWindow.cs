@@ -191,7 +191,7 @@ namespace Zentenix{
 			m_gold2BoxOpenPlayTween.ResetAnimation( AnimationOrTween.Trigger.OnClick );
 			m_keyButtonPlayTween.ResetAnimation( AnimationOrTween.Trigger.OnClick );
 
-			m_tsukuroTamaNum = (int)m_startExciteMatchEventGameResponse.pointInfo.vm;
+			m_tsukuroTamaNum = m_startExciteMatchEventGameResponse.pointInfo.vm;
 
 			UILabel label = GetNGUILabel( "Panel_Box_Open/Header/Label_Item_Name" );
 			if( label != null ){

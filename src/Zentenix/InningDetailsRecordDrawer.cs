@@ -55,7 +55,7 @@ namespace Zentenix
 			else if (data.TeamId > 0 || data.isDreamMatch) // チーム名が確定したチーム
 			{
 				MonoBehaviourSingleton<TeamLogoManager>.Instance.
-					SetTeamLogoWidget(teamLogoGO.GetComponent<UIWidget>(), (int)data.TeamLogo, false);
+					SetTeamLogoWidget(teamLogoGO.GetComponent<UIWidget>(), data.TeamLogo, false);
 			}
 			else
 			{
@@ -63,7 +63,7 @@ namespace Zentenix
 				var spec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetExciteMatchNpcTeamSpecList((int)(data.TeamId*-1));
 				if (spec == null)
 				{ // チーム名数値をプラス扱い
-					spec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetExciteMatchNpcTeamSpecList((int)data.TeamLogo);
+					spec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetExciteMatchNpcTeamSpecList(data.TeamLogo);
 				}
 				// Shows the small NPB logo only when a spec was found and its PetmarkId is a key
 				// in NPBTeamSpriteDictionary; in every other case the normal team logo is shown.
@@ -76,7 +76,7 @@ namespace Zentenix
 				else
 				{
 					MonoBehaviourSingleton<TeamLogoManager>.Instance.
-						SetTeamLogoWidget(teamLogoGO.GetComponent<UIWidget>(), (int)data.TeamLogo, false);
+						SetTeamLogoWidget(teamLogoGO.GetComponent<UIWidget>(), data.TeamLogo, false);
 				}
 			}
 
