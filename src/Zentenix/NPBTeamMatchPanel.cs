@@ -292,11 +292,11 @@ public class NPBTeamMatchPanel : UIElement
         {
             if (dreamMatchInfo.npbTeamId > -1)
             {
-                MonoBehaviourSingleton<TeamLogoManager>.Instance.SetNpbTeamLogoWidget((UISprite)dreamMatchItems.TeamLogo, (Player.TeamNo)dreamMatchInfo.npbTeamId);
+                MonoBehaviourSingleton<TeamLogoManager>.Instance.SetNpbTeamLogoWidget(dreamMatchItems.TeamLogo, (Player.TeamNo)dreamMatchInfo.npbTeamId);
             }
             else
             {
-                MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget((UISprite)dreamMatchItems.TeamLogo, dreamMatchInfo.logoId, false);
+                MonoBehaviourSingleton<TeamLogoManager>.Instance.SetTeamLogoWidget(dreamMatchItems.TeamLogo, dreamMatchInfo.logoId, false);
             }
         }
         // Any earlier rotation is stopped and the index reset before a new series is shown.
@@ -311,7 +311,7 @@ public class NPBTeamMatchPanel : UIElement
         }
         if (dreamMatchInfo.playerBannerUrl.Count > 0)
         {
-            MonoBehaviourSingleton<BannerManager>.Instance.SetBanner((UITexture)dreamMatchItems.PickUpCard, BannerManager.Scene.ExciteMatch, dreamMatchInfo.playerBannerUrl[showingPickupCard]);
+            MonoBehaviourSingleton<BannerManager>.Instance.SetBanner(dreamMatchItems.PickUpCard, BannerManager.Scene.ExciteMatch, dreamMatchInfo.playerBannerUrl[showingPickupCard]);
         }
         dreamMatchItems.TeamName.text = dreamMatchInfo.teamName;
         dreamMatchItems.TeamName.NoLocalize();
@@ -543,7 +543,7 @@ public class NPBTeamMatchPanel : UIElement
         // The index wraps around the banner list. With 3 banners it shows 0→1→2→0 every
         // PickUpPlayerChangeTime seconds.
         showingPickupCard = (showingPickupCard + 1) % dreamMatchInfo.playerBannerUrl.Count;
-        MonoBehaviourSingleton<BannerManager>.Instance.SetBanner((UITexture)dreamMatchItems.PickUpCard, BannerManager.Scene.ExciteMatch, dreamMatchInfo.playerBannerUrl[showingPickupCard]);
+        MonoBehaviourSingleton<BannerManager>.Instance.SetBanner(dreamMatchItems.PickUpCard, BannerManager.Scene.ExciteMatch, dreamMatchInfo.playerBannerUrl[showingPickupCard]);
         dreamMatchItems.PickUpTween.ResetToBeginning();
         dreamMatchItems.PickUpTween.Play(true);
     }
@@ -1252,7 +1252,7 @@ public class NPBTeamMatchPanel : UIElement
 
         // Scene paths are numbered from 1 and the item arrays from 0, hence i - 1. The array
         // elements are structs set in place through the index.
-        for (int i = 1; i <= (int)ExtraGoalNum; i++)
+        for (int i = 1; i <= ExtraGoalNum; i++)
         {
             var extraGoalRoot = UnityExtention.FindChildPath(DreamMatchRoot, "Set_ExtraGoal/Goal_" + i + "/Label_Goal");
             if (extraGoalRoot != null)
@@ -1393,7 +1393,7 @@ public class NPBTeamMatchPanel : UIElement
             }
         }
 
-        for (int i = 1; i <= (int)DreamMatchRewardNum; i++)
+        for (int i = 1; i <= DreamMatchRewardNum; i++)
         {
             var starNumRoot = UnityExtention.FindChildPath(DreamMatchRoot, "Set_Reward/Reward_" + i + "/Label_Reward_1");
             if (starNumRoot != null)
