@@ -349,16 +349,16 @@ namespace Zentenix
 			this.m_homeTeamObject.TeamNameLabel.text = this.m_opponentOrderResponse.team.teamName;
 			// The name label's collider, when present, is switched off so the name cannot be
 			// clicked on this screen.
-			BoxCollider colider = ((Component)this.m_homeTeamObject.TeamNameLabel).gameObject.GetComponent<BoxCollider>();
+			BoxCollider colider = this.m_homeTeamObject.TeamNameLabel.gameObject.GetComponent<BoxCollider>();
 			if (colider != null)
 			{
-				((Collider)colider).enabled = false;
+				colider.enabled = false;
 			}
 			this.m_homeTeamObject.OwnerNameLabel.text = this.m_opponentOrderResponse.team.ownerName;
 			this.m_homeTeamObject.ClassNameLabel.text = MonoBehaviourSingleton<TextManager>.Instance.GetPennantClassName((Define.CommonDefine.League)this.m_opponentOrderResponse.team.leagueRank);
 			// The cost text is still set, but the label and its caption are both hidden.
 			this.m_homeTeamObject.CostLabel.text = this.m_opponentOrderResponse.order.totalCost.ToString();
-			((Behaviour)this.m_homeTeamObject.CostLabel).enabled = false;
+			this.m_homeTeamObject.CostLabel.enabled = false;
 			this.m_homeTeamObject.CostCaption.SetActive(false);
 			// An unknown manager card id gives a null spec and an empty name instead of an
 			// exception.
@@ -371,15 +371,15 @@ namespace Zentenix
 			managerSpec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetManagerSpec(this.m_ownOrderResponse.order.managerCardId);
 			EventAllStarsTopWindow topWindow = (EventAllStarsTopWindow)manager.GetWindow(EventAllStarsSceneManager.WindowType.Top);
 			this.m_visitorTeamObject.TeamNameLabel.text = userInfo.teamName;
-			colider = ((Component)this.m_visitorTeamObject.TeamNameLabel).gameObject.GetComponent<BoxCollider>();
+			colider = this.m_visitorTeamObject.TeamNameLabel.gameObject.GetComponent<BoxCollider>();
 			if (colider != null)
 			{
-				((Collider)colider).enabled = false;
+				colider.enabled = false;
 			}
 			this.m_visitorTeamObject.OwnerNameLabel.text = userInfo.ownerName;
 			this.m_visitorTeamObject.ClassNameLabel.text = MonoBehaviourSingleton<TextManager>.Instance.GetPennantClassName((Define.CommonDefine.League)teamInfo.leagueRankType);
 			this.m_visitorTeamObject.CostLabel.text = this.m_ownOrderResponse.order.totalCost.ToString();
-			((Behaviour)this.m_visitorTeamObject.CostLabel).enabled = false;
+			this.m_visitorTeamObject.CostLabel.enabled = false;
 			this.m_visitorTeamObject.CostCaption.SetActive(false);
 			this.m_visitorTeamObject.ManagerNameLabel.text = ((managerSpec != null) ? managerSpec.FullName : string.Empty);
 			this.m_visitorTeamObject.TeamPowerLabel.text = this.m_teamPowerInfoResponse.strengthValue.ToString();
@@ -516,7 +516,7 @@ namespace Zentenix
 				select x;
 			foreach (ExciteMatchPlayerOrder order in ordersWithOriginal)
 			{
-				teamIds.Add((long)order.playerCardId);
+				teamIds.Add(order.playerCardId);
 				originalIds.Add(order.originalPlayerId);
 			}
 		}
