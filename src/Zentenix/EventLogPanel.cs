@@ -261,7 +261,7 @@ namespace Zentenix
         private UITweener SetAnimation(GameObject go, float height, float startHeight, int Count)
         {
             //トゥイーンポジションのコンポーネントを追加してあげる。
-            TweenPosition CheckTweenPosition = (TweenPosition)go.GetComponent<TweenPosition>();
+            TweenPosition CheckTweenPosition = go.GetComponent<TweenPosition>();
             if (CheckTweenPosition == null)
                 CheckTweenPosition = go.AddComponent<TweenPosition>();
 

@@ -130,7 +130,7 @@ namespace Zentenix
 				{
 					try
 					{
-						DateTime nextArrivalDay = (DateTime)DateTime.Parse(spec.stockResetAt);
+						DateTime nextArrivalDay = DateTime.Parse(spec.stockResetAt);
 						prize.soldOutAtrrive.text  = GetText(TextId.EXCITE_NEXT_ARRIVAL_DAY,new Dictionary<TextWildCard, string>(){{TextWildCard.EXCITE_MEDAL_PRIZE_STOCK_RESET_DAY, nextArrivalDay.Day.ToString()},{TextWildCard.EXCITE_MEDAL_PRIZE_STOCK_RESET_MONTH, nextArrivalDay.Month.ToString()}} );
 					}
 					catch(Exception)

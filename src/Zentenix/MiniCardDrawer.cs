@@ -652,7 +652,7 @@ namespace Zentenix
 			// contract and logo widgets are hidden.
 			if (card.info.planLineId > 0)
 			{
-				Param.Team = (Define.Player.TeamNo)card.spec.TeamNumber;
+				Param.Team = card.spec.TeamNumber;
 				Param.Rarity = (Define.Player.Rarity)card.info.rarity;
 				Param.Contract = card.info.remaining;
 				Param.ExtendContract = card.info.contractFlag > 0;
