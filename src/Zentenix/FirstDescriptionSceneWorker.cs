@@ -61,7 +61,7 @@ namespace Zentenix {
 			MainPanel.depth = MainPanelDepth;
 
 			object[] parameter;
-			parameter = SceneManager.GetParameter(ScenePattern.FirstSecretaryGuide) as object[];
+			parameter = SceneManager.GetParameter(ScenePattern.FirstSecretaryGuide);
 			// With no parameter the scene closes straight away.
 			if (parameter != null && parameter.Length > 0) {
 				if (parameter[0] is FirstDescriptionHelper.DescriptionParam) {

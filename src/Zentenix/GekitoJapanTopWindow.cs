@@ -1478,7 +1478,7 @@ namespace Zentenix
                 {
                     // The event data is laid out as [0] the start response, [1] the opponent as
                     // TeamNo (-1 when none was shown), and [2] the shortcut flag.
-                    object[] eventData = new object[]{ret as System.Object, (Define.Player.TeamNo)m_enemyNpbTeamId, m_clickShortCut};
+                    object[] eventData = new object[]{ret, (Define.Player.TeamNo)m_enemyNpbTeamId, m_clickShortCut};
 
                     onStartMatch(this, eventData);
                 }
