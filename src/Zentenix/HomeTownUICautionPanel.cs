@@ -223,7 +223,7 @@ namespace Zentenix
 			{
 				// The YP shortage goes to a system dialog rather than a variant, so nothing here
 				// opens; the dialog's callback turns input back on.
-				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowDialog_OneButton(GetText(TextId.COMM_YP_SHORTAGE_ERROR_CAP), GetText(TextId.COMM_MES_YP_SHORTAGE_ERROR), GetText(TextId.COMM_CLOSE), (System.Action<SystemDialogManager.Button>)delegate
+				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowDialog_OneButton(GetText(TextId.COMM_YP_SHORTAGE_ERROR_CAP), GetText(TextId.COMM_MES_YP_SHORTAGE_ERROR), GetText(TextId.COMM_CLOSE), delegate
 				{
 					Basic.AllowInput = true;
 				});
