@@ -46,7 +46,7 @@ namespace Zentenix
 				}
 				// Both branches currently set the same texts; beginner seasons differ only through
 				// checks elsewhere, such as the class label shift in the unseen panel.
-				if (!ApplicationModel.Instance.CheckBegginerSeason((long)receive.season))
+				if (!ApplicationModel.Instance.CheckBegginerSeason(receive.season))
 				{
 					TextManager.Instance.SetWildCard(TextWildCard.SEASON, receive.season.ToString());
 					labelSeason.text = TextManager.Instance.GetText(TextId.PENNANT_SEASON_NUMBER_WC);
@@ -335,7 +335,7 @@ namespace Zentenix
 				result.text = SetResult(receive.win, receive.lose, receive.draw);
 				YP.text = StringConversion.CommaStyle(receive.point) + TextManager.Instance.GetText(TextId.COMM_PARAMETER_YP);
 
-				if (ApplicationModel.Instance.CheckBegginerSeason((long)receiver.region.season))
+				if (ApplicationModel.Instance.CheckBegginerSeason(receiver.region.season))
 				{
 					labelClass.transform.localPosition = new Vector3(151f, labelClass.transform.localPosition.y);
 				}

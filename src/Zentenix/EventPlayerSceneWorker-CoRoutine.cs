@@ -641,7 +641,7 @@ namespace Zentenix
             }
 
             // The dictionary index throws if the source id has no facility entry.
-            Zentenix.ProtocolService.Param.FacilityInfo info = MonoBehaviourSingleton<ApplicationModel>.Instance.ballClubFacilityInfoDictonary[(long)townItemId];
+            Zentenix.ProtocolService.Param.FacilityInfo info = MonoBehaviourSingleton<ApplicationModel>.Instance.ballClubFacilityInfoDictonary[townItemId];
             global::BaseballBuildingSpec spec = MonoBehaviourSingleton<ApplicationModel>.Instance.GetBaseballBuildingSpec(info.facilityId);
             SetWildCard(TextWildCard.STRING_10, spec.Name);
 

@@ -726,12 +726,12 @@ namespace Zentenix
             else if (CheckOperation(currentEvent, Zentenix.Define.Event.SpecificOperation.SEASON_SUMMARY_TABLE))
             {
                 // シーズンサマリー順位表
-                yield return StartCoroutine(CoSeasonSummary((short)1));
+                yield return StartCoroutine(CoSeasonSummary(1));
             }
             else if (CheckOperation(currentEvent, Zentenix.Define.Event.SpecificOperation.SEASON_SUMMARY_BATTING))
             {
                 // シーズンサマリー打撃表
-                yield return StartCoroutine(CoSeasonSummary((short)2));
+                yield return StartCoroutine(CoSeasonSummary(2));
             }
             else if (CheckOperation(currentEvent, Zentenix.Define.Event.SpecificOperation.SEND_YWEEK_RESULT))
             {
