@@ -38,7 +38,7 @@ namespace Zentenix
             if (targetCamera != null)
             {
                 // 640 / 1136 is about 0.563.
-                float defaultScreenAspect = (float)aspect.y / (float)aspect.x;
+                float defaultScreenAspect = aspect.y / aspect.x;
                 float screenAspect = (float)Screen.height / (float)Screen.width;
                 if (defaultScreenAspect > screenAspect)
                 {
