@@ -155,8 +155,7 @@ namespace Zentenix
             // A return of -1 marks an undefined ratio; the Fix* formatters show it as a hyphen.
             // The digit parameter is not used.
             if (0 == b) return -1;
-            double ret = (a / b);
-            return ret;
+            return a / b;
         }
 
         //足し算
@@ -196,25 +195,21 @@ namespace Zentenix
             if(innSou > 0)
                 inning = intIning + (innSou * 10 / 3);
 
-            double ret = value / inning;
-            return ret;
+            return value / inning;
         }
 
         // 状況パラメータ計算(OBS)
         public static double GetOutBaseParam(double hit, double bb, double hbp, double ab, double sf)
         {
             if (ab + bb + hbp + sf == 0) return -1;
-            double ret = (hit + bb + hbp) / (ab + bb + hbp + sf);
-            return (ret);
+            return (hit + bb + hbp) / (ab + bb + hbp + sf);
         }
 
         // 貢献度
         public static double GetContribution(double po, double ao, double inning)
         {
             if (0 == inning) return -1;
-            double ret = (po + ao) / inning * 9;
-
-            return ret;
+            return (po + ao) / inning * 9;
         }
 
         // SQ 勝率
@@ -222,22 +217,19 @@ namespace Zentenix
         {
             if (win + lose == 0) return -1;
 
-            double ret = win / (win + lose);
-            return ret;
+            return win / (win + lose);
         }
 
         // 安打数
         public static double GetHitCount(double tpa, double bb, double hbp, double sh, double sf)
         {
-            double ret = (tpa - (bb + hbp + sh + sf));
-            return ret;
+            return tpa - (bb + hbp + sh + sf);
         }
 
         // 塁打
         public static double GetTotalBase(double hit, double second, double third, double homerun)
         {
-            double ret = (hit + second + third * 2 + homerun * 3);
-            return ret;
+            return hit + second + third * 2 + homerun * 3;
         }
 
         // 防御率
@@ -266,8 +258,7 @@ namespace Zentenix
         {
             if (po + ao + e == 0) return -1;
 
-            double ret = (po + ao) / (po + ao + e);
-            return (ret);
+            return (po + ao) / (po + ao + e);
         }
 
         // RC/27
