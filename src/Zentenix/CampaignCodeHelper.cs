@@ -48,8 +48,7 @@ namespace Zentenix
             {
                 // Only the exact "?serial=" form is stripped; other query text stays in the
                 // returned code.
-                string urlScheme = url.Replace("com.dorbetor.yakyutsuku.campaign://?serial=", string.Empty);
-                return urlScheme;
+                return url.Replace("com.dorbetor.yakyutsuku.campaign://?serial=", string.Empty);
             }
 
             return string.Empty;

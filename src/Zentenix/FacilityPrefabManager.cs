@@ -200,9 +200,7 @@ namespace Zentenix
         public GameObject GetPrefab(int typeId, int level)
         {
             Spec spec;
-            GameObject go = (CompanyLevelDictionary.TryGetValue(typeId, level, out spec)) ? spec.Prefab : null;
-
-            return go;
+            return (CompanyLevelDictionary.TryGetValue(typeId, level, out spec)) ? spec.Prefab : null;
         }
 
         public bool IsEffectFacility(string prefabName)

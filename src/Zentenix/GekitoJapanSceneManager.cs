@@ -402,8 +402,7 @@ namespace Zentenix
 		public static string GetRareTeamRateText(double rate)
 		{
 			// Always one decimal place, for example 2 gives "2.0".
-			string text = rate.ToString("F1");
-			return text;
+			return rate.ToString("F1");
 		}
 
 		private void OnClickAppearRival(object sender, object args)

@@ -286,9 +286,7 @@ namespace Zentenix
         {
             // The int is cast straight to PresentType, so itemType must use the same numbering as
             // that enum.
-            var itemName = MonoBehaviourSingleton<TextManager>.Instance.GetRewardItemName((CommonDefine.PresentType)ItemType, ItemId, Count);
-
-            return itemName;
+            return MonoBehaviourSingleton<TextManager>.Instance.GetRewardItemName((CommonDefine.PresentType)ItemType, ItemId, Count);
         }
 
         

@@ -601,9 +601,7 @@ public class MiniCardInfo{
 	/// </summary>
 	/// <returns>プロトコルパラメータ.</returns>
 	public OriginalPlayerInfo ToOriginalPlayerInfo() {
-		OriginalPlayerInfo pInfo = new OriginalPlayerInfo();
-
-		return pInfo;
+		return new OriginalPlayerInfo();
 	}
 
 	public static PitcherAptitude GetPitcherAptitude(List<int> pitcherAptitude) {
