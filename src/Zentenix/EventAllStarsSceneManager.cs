@@ -171,9 +171,7 @@ namespace Zentenix
                 m_labelTimeNamePrefabName,
 		        m_teamOrderPrefabName,
 		    };
-            EventAllStarsSceneManager scene = new EventAllStarsSceneManager(parentObject, AssetLoader.Type.EventAllStars, m_uiRootEventAllStarsPrefabName, etcPrefabNameList);
-
-            return scene;
+            return new EventAllStarsSceneManager(parentObject, AssetLoader.Type.EventAllStars, m_uiRootEventAllStarsPrefabName, etcPrefabNameList);
         }
 
         /// <summary>

@@ -37,8 +37,7 @@ namespace Zentenix
         {
             // Loads the inventory root prefab together with the list item prefab the window later
             // fetches by name.
-            ItemInventorySceneManager sceneManager = new ItemInventorySceneManager(parentObject, AssetLoader.Type.ItemInventory, itemInventoryPrefabName, new string[] { itemInventoryListItemPrefabName });
-            return sceneManager;
+            return new ItemInventorySceneManager(parentObject, AssetLoader.Type.ItemInventory, itemInventoryPrefabName, new string[] { itemInventoryListItemPrefabName });
         }
 
         void OnAssetInitialized(object sender, object args)
