@@ -86,8 +86,7 @@ namespace Zentenix
             this.ui.minicard.SetOriginalPlayerInfo( _data.opInfo, itemHolder.atlasOriginalPlayer );
 
             // The false flag is passed through to GetScoutOpinion as is.
-            string str = OriginalPlayerDefines.GetScoutOpinion( _data.opInfo, false );
-            ui.labelExplain.text = str;
+            ui.labelExplain.text = OriginalPlayerDefines.GetScoutOpinion( _data.opInfo, false );
         }
     }
 }

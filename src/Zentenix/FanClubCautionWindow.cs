@@ -51,8 +51,7 @@ namespace Zentenix
 				// The wildcard must be set before GetText so the usable-level text picks up the
 				// level.
 				SetWildCard(TextWildCard.ReachLevel, _lv.ToString());
-				string _text = GetText(TextId.COMM_FANCLUB_BUILDING_YET)+"\n"+GetText(TextId.HOMETOWN_FACILITY_USABLE_LEVEL);
-				lvLabel.text = _text;
+				lvLabel.text = GetText(TextId.COMM_FANCLUB_BUILDING_YET)+"\n"+GetText(TextId.HOMETOWN_FACILITY_USABLE_LEVEL);
 			}
 			if(_error == FanClubCue.ErrorType.Match){
 				panels[1].SetActive(true);

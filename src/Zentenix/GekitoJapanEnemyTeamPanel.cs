@@ -83,8 +83,7 @@ namespace Zentenix
                     {
                         m_closeButton = new AppUIButton(obj, AppUIButton.Type.None);
                         {
-                            string name = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.EVENT_FIGHTING_TOP_TO_EXCITE, false);
-                            m_closeButton.Text = name;
+                            m_closeButton.Text = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.EVENT_FIGHTING_TOP_TO_EXCITE, false);
                         }
                         m_closeButton.onClick += OnClickCloseButton;
                         m_enemyNonePanel.AddChild(m_closeButton);
@@ -125,8 +124,7 @@ namespace Zentenix
                     m_enemyAppearPanel.Visible = true;
                     if (m_labelTeamName != null)
                     {
-                        var Text = TextManager.GetNPBTeamName((CommonDefine.BaseballTeamType)npbTeamId);
-                        m_labelTeamName.text = Text;
+                        m_labelTeamName.text = TextManager.GetNPBTeamName((CommonDefine.BaseballTeamType)npbTeamId);
                     }
                     if (m_textureTeamLogo != null)
                     {

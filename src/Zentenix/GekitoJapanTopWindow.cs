@@ -703,8 +703,7 @@ namespace Zentenix
             m_teamPower = res.teamPower;
             if (m_teamPowerLabel != null)
             {
-                var ret = TextManager.GetGameParamterText(TextManager.GameParameterType.TeamPower, res.teamPower);
-                m_teamPowerLabel.text = ret;
+                m_teamPowerLabel.text = TextManager.GetGameParamterText(TextManager.GameParameterType.TeamPower, res.teamPower);
             }
 
             if(m_specialEffectPlayerNumLabel != null)

@@ -66,8 +66,7 @@ namespace Zentenix
 
 			// Two-letter specifiers keep leading zeros, so 2024-03-05 14:07:00 prints as
 			// "03/05 14:07".
-			string txt = dt.ToString("MM/dd HH:mm");
-			dayLbl.text = txt;
+			dayLbl.text = dt.ToString("MM/dd HH:mm");
 
 			string text = string.Empty;
 
