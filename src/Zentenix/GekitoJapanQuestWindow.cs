@@ -312,8 +312,7 @@ namespace Zentenix
                 {
                     var questLink = (CommonDefine.QuestLink)questInfo.questLink;// questInfo には整数で入っている　それを定義型に戻す
                     // The owner receives the event type and the link and handles the scene change.
-                    var v = new object[] { EventType.GotoAnotherScene, questLink };
-                    Close(v);
+                    Close(new object[] { EventType.GotoAnotherScene, questLink });
                 }
             }
         }
