@@ -968,9 +968,9 @@ namespace Zentenix
             //ビギナークエスト設定値
             yield return loader.LoadAsync<QuestRookieSpecList>(AssetLoader.Type.Spec, "QuestRookieSpecList");
             questRookieSpec = loader.GetAsset<QuestRookieSpecList>().list;
-            // QuestId is widened to long for the key. A duplicate id throws. The same applies to
-            // the pennant and achievement quest tables below.
-            questRookieSpecDic = questRookieSpec.ToDictionary(x => (long)x.QuestId, x => x);
+            // QuestId is the key. A duplicate id throws. The same applies to the pennant and
+            // achievement quest tables below.
+            questRookieSpecDic = questRookieSpec.ToDictionary(x => x.QuestId, x => x);
 
             //デイリークエスト設定値
             yield return loader.LoadAsync<QuestDailySpecList>(AssetLoader.Type.Spec, "QuestDailySpecList");
@@ -980,12 +980,12 @@ namespace Zentenix
             //ペナントクエスト設定値
             yield return loader.LoadAsync<QuestPennantSpecList>(AssetLoader.Type.Spec, "QuestPennantSpecList");
             questPennantSpec = loader.GetAsset<QuestPennantSpecList>().list;
-            questPennantSpecDic = questPennantSpec.ToDictionary(x => (long)x.QuestId, x => x);
+            questPennantSpecDic = questPennantSpec.ToDictionary(x => x.QuestId, x => x);
 
             //実績クエスト設定値
             yield return loader.LoadAsync<QuestAchievementsSpecList>(AssetLoader.Type.Spec, "QuestAchievementsSpecList");
             questAchievementsSpec = loader.GetAsset<QuestAchievementsSpecList>().list;
-            questAchievementsSpecDic = questAchievementsSpec.ToDictionary(x => (long)x.QuestId, x => x);
+            questAchievementsSpecDic = questAchievementsSpec.ToDictionary(x => x.QuestId, x => x);
 
             //リンク先設定値
             yield return loader.LoadAsync<QuestLinkInfoSpecList>(AssetLoader.Type.Spec, "QuestLinkInfoSpecList");
