@@ -152,7 +152,7 @@ namespace Zentenix
             // with the default type: BallSpeed for pitchers and Hit for fielders.
             int maxval = 0;
             // 一番高い能力値を求める
-            PlayerInfoExtends.PlayerCapability.Type maxParamType = (PlayerInfoExtends.PlayerCapability.Type)(player.IsPitcher() ? PlayerInfoExtends.PlayerCapability.Type.BallSpeed : PlayerInfoExtends.PlayerCapability.Type.Hit);
+            PlayerInfoExtends.PlayerCapability.Type maxParamType = player.IsPitcher() ? PlayerInfoExtends.PlayerCapability.Type.BallSpeed : PlayerInfoExtends.PlayerCapability.Type.Hit;
             // Only a strictly higher value replaces the current best, so when two abilities tie,
             // the one reached first in the enumeration keeps the slot.
             foreach (KeyValuePair<PlayerInfoExtends.PlayerCapability.Type, int> pair in parameters) {
