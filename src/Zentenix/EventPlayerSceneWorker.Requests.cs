@@ -171,7 +171,7 @@ namespace Zentenix
 
 				if (onAction != null)
 				{
-					onAction(response as global::Zentenix.ProtocolService.GetAddAbroadPlayerInfo.Response);
+					onAction(response);
 				}
 			};
 			return service;
@@ -285,7 +285,7 @@ namespace Zentenix
 					// The callback runs only on success. On error the caller is never called back.
 					if (onAction != null)
 					{
-						onAction(response as global::Zentenix.ProtocolService.GetEventTeamResult.Response);
+						onAction(response);
 					}
 				}
 				else
