@@ -364,8 +364,8 @@ namespace Zentenix
 			// the flag was set earlier. The flag is set true further down.
 			if (isStartPennantScene) PlayTweenAnimation(UIToggle.current.gameObject, PennantSceneAnimationType.FadeIn);
 
-			AddCueReceiver(Cue.Stream.Pennant, (ICueReceiver<PennantCue>)this);
-			AddCueReceiver(Cue.Stream.GameResult, (ICueReceiver<GameResultCue>)this);
+			AddCueReceiver(Cue.Stream.Pennant, this);
+			AddCueReceiver(Cue.Stream.GameResult, this);
 
 			if (isPreview)
 			{
