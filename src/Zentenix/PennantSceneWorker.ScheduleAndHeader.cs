@@ -465,7 +465,7 @@ namespace Zentenix
                     if (drumrollLeftCenterId != selectedId)
                     {
                         //表示をしていないリーグの選択肢には反応しない
-                        drumrollLeftCenterId = (long)selectedId;
+                        drumrollLeftCenterId = selectedId;
                         foreach (PennantTeamList team in pennantTeamList)
                         {
                             if (selectedId == team.leagueId)
@@ -487,7 +487,7 @@ namespace Zentenix
                         //表示をしていないシーズンの選択肢には反応しない
                         if (drumrollLeftCenterId != selectedId)
                         {
-                            drumrollLeftCenterId = (long)selectedId;
+                            drumrollLeftCenterId = selectedId;
 
                             // Seasons for which CheckBegginerSeason is true get a fixed list of
                             // days 1 to 7, built from the day wildcard text.
@@ -510,7 +510,7 @@ namespace Zentenix
                         }
 
                         // 選択情報更新
-                        drumrollLeftCenterId = (long)selectedId;
+                        drumrollLeftCenterId = selectedId;
 
 
                         // For the current season the postseason entries are grayed; for past

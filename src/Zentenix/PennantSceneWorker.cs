@@ -97,7 +97,7 @@ namespace Zentenix
 		private ScoreBoardWorker GameSceneScoreBoard;//ゲームシーン中のスコアボード
 
 		private bool inputedGameIdEnabled = false;
-		private long	cachedGameId      = (long)0;
+		private long	cachedGameId      = 0;
 		private PennantGameIdInputWindow.Argument cachedInputParams = null;
 		//スコアボードを閉じて戻る際はtrueにする
 		private	bool            NoRequestGameScene = false;
