@@ -300,7 +300,7 @@ namespace Zentenix {
 			}
 
 			// パネル側にキュー投げて、情報を渡す
-			PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenDepotListPanel).With((object)response));
+			PostCue(new HomeTownUICue(Cue.Category.UI, HomeTownUICue.Id.OpenDepotListPanel).With(response));
 		}
 
 		void OnReceivedCue_RequestGetWarehouseInfomation(HomeTownCue cue) {

@@ -694,7 +694,7 @@ namespace Zentenix
 
 			if (facility.facilityKind == Zentenix.HomeTown.FacilityKind.Capitalized)
 			{
-				var spec = ApplicationModel.Instance.GetCapitalizedBuildingSpec((int)facility.facilityId);
+				var spec = ApplicationModel.Instance.GetCapitalizedBuildingSpec(facility.facilityId);
 				// Without a spec, the cleanup below is skipped and the mode is left unchanged.
 				if (spec == null) return;
 				
