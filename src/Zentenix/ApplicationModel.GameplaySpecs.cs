@@ -10,11 +10,7 @@ namespace Zentenix
         /// </summary>
         public System.Collections.Generic.List<AbroadPlaceSpec> GetAllSpanAbroadPlaceSpec(int countryId)
         {
-            System.Collections.Generic.List<AbroadPlaceSpec> spec = new System.Collections.Generic.List<AbroadPlaceSpec>();
-
-            spec = abroadPlaceSpecListDictionary[countryId];
-
-            return spec;
+            return abroadPlaceSpecListDictionary[countryId];
         }
 
         /// <summary>
@@ -594,8 +590,7 @@ namespace Zentenix
             // normalised before the search.
             if (main == sub) sub = 0;
             // All three fields must match. Returns null when no row does.
-            SkillInfoSpec spec = skillInfoSpec.Find(a => a.MainSystem == main && a.Sub1System == sub && a.Level == level);
-            return spec;
+            return skillInfoSpec.Find(a => a.MainSystem == main && a.Sub1System == sub && a.Level == level);
         }
 
         public SkillSyntheticFormulaSpec GetSkillSyntheticFormulaSpec(int id)
@@ -617,15 +612,12 @@ namespace Zentenix
 
         public SkillItemSpec GetSkillItemSpec(int id)
         {
-            SkillItemSpec spec;
             SkillInfoSpec skillInfoSpec;
             ItemSpec itemSpec;
 
             // The same id is used for both the skill and the item master. Either part may be null,
             // and the wrapper is always created.
-            spec = new SkillItemSpec(skillInfoSpecDic.TryGetValue(id, out skillInfoSpec) ? skillInfoSpec : null, itemSpecDic.TryGetValue(id, out itemSpec) ? itemSpec : null);
-
-            return spec;
+            return new SkillItemSpec(skillInfoSpecDic.TryGetValue(id, out skillInfoSpec) ? skillInfoSpec : null, itemSpecDic.TryGetValue(id, out itemSpec) ? itemSpec : null);
         }
 
         public SkillTypeNameSpec GetSkillTypeNameSpec(int type)

@@ -1094,12 +1094,10 @@ namespace Zentenix
 		/// <param name="level">野球部レベル.</param>
 		public BallClubBuildingInitSpec GetBallClubBuildingLevelSpec(int level)
 		{
-			BallClubBuildingInitSpec spec = null;
 			// Returns the first spec whose UsableLevel equals level exactly, or null.
-			spec = ballClubBuildingInitSpecDictionary.Values
+			return ballClubBuildingInitSpecDictionary.Values
 				.ToList()
 				.Find(x => x.UsableLevel == level);
-			return spec;
 		}
 
 		/// <summary>
