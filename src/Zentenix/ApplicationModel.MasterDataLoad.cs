@@ -1139,8 +1139,7 @@ namespace Zentenix
             // conditionCorrectionSpec keeps the empty dictionary created just above.
             if (loader.isDone)
             {
-                var skip1 = loader.GetAsset<ConditionCorrectionSpecList>().list;
-                foreach (var spec in skip1)
+                foreach (var spec in loader.GetAsset<ConditionCorrectionSpecList>().list)
                 {
                     // Add throws if two rows map to the same Ability.
                     conditionCorrectionSpec.Add((ConditionCorrection.Conditioncorrectiontype)spec.Ability, spec);
