@@ -355,8 +355,7 @@ namespace Zentenix
                 obj = GetGameObjectFromPath("Panel_Battle/Panel_Battle_Score/Team_Left/Win_Star/Star_" + i);
                 if(obj != null)
                 {
-                    UISprite tempImage = obj.GetComponent<UISprite>();
-                    m_resultOwnerStarList.Add(tempImage);
+                    m_resultOwnerStarList.Add(obj.GetComponent<UISprite>());
                 }
             }
             //相手リーグ名.
@@ -372,8 +371,7 @@ namespace Zentenix
                 obj = GetGameObjectFromPath("Panel_Battle/Panel_Battle_Score/Team_Right/Win_Star/Star_" + i);
                 if(obj != null)
                 {
-                    UISprite tempImage = obj.GetComponent<UISprite>();
-                    m_resultEnemyStarList.Add(tempImage);
+                    m_resultEnemyStarList.Add(obj.GetComponent<UISprite>());
                 }
             }
             {
