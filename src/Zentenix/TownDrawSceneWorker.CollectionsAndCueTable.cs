@@ -217,8 +217,7 @@ public partial class TownDrawSceneWorker : SceneWorker, ICueReceiver<HomeTownUIC
             {
                 return;
             }
-            var res = service.response;
-            model.hometownInfo.campEventInfo = res.campEventInfo;
+            model.hometownInfo.campEventInfo = service.response.campEventInfo;
         });
         return service;
     }

@@ -139,8 +139,7 @@ namespace Zentenix
             }
             foreach (GameObject path in pathList)
             {
-                DrawnObject obj = path.GetComponent<DrawnObject>();
-                gridMap.PutBuilding(obj);
+                gridMap.PutBuilding(path.GetComponent<DrawnObject>());
             }
         }
         /// <summary>
@@ -397,8 +396,7 @@ namespace Zentenix
 
             if (trainingCampIcon == null)
             {
-                GameObject obj = AddChild(InfoIconParent, InformationIcon);
-                trainingCampIcon = obj.GetComponent<TownInformationIcon>();
+                trainingCampIcon = AddChild(InfoIconParent, InformationIcon).GetComponent<TownInformationIcon>();
             }
             if (trainingCampIcon == null) return;
 

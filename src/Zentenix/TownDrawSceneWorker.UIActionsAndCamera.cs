@@ -599,8 +599,7 @@ namespace Zentenix
 
 			//見た目を変える
 			var child = moveBuilding.transform.FindChild("BuildingPrefab");
-			var child1 = child.GetChild(0);
-			FacilityPrefabManager.ChangeFacilityDirection(child1.gameObject,nextDirection,BuildingUtility.IsEffectFacility(targetBuilding.pattern));
+			FacilityPrefabManager.ChangeFacilityDirection(child.GetChild(0).gameObject,nextDirection,BuildingUtility.IsEffectFacility(targetBuilding.pattern));
 
 			//サイズ変更
 			int resetWidth = targetBuilding.width;

@@ -902,8 +902,7 @@ namespace Zentenix
                         // moving.
                         if (clientType != HomeTownClientType.Viewer)
                         {
-                            var tmpList = CalculateCompatibilityFacilities(drawn, selectedBuilding.itemId, gridMap);
-                            FillCompabilityFacilities(tmpList);
+                            FillCompabilityFacilities(CalculateCompatibilityFacilities(drawn, selectedBuilding.itemId, gridMap));
                         }
                     }
                 }
