@@ -550,14 +550,14 @@ namespace Zentenix
                         // Path of the current node, e.g. ["Panel_Main","Button_OK"] gives
                         // "Panel_Main/Button_OK"; a duplicate path keeps the last one found.
                         string path = string.Join( "/", treeNameList.ToArray() );
-                        m_nameToUIControlList[path] = (AppUIControl)ui;
+                        m_nameToUIControlList[path] = ui;
                     }
 				} else if( goTransform.name.IndexOf( CONTROL_NAME_PREFIX_LABEL ) == 0 ) {
 					UILabel label = goTransform.gameObject.GetComponent( typeof( UILabel ) ) as UILabel;
 					if( label != null ) {
 						AppUILabel ui = new AppUILabel( this, goTransform.gameObject );
 						string path = string.Join( "/", treeNameList.ToArray() );
-						m_nameToUIControlList[path] = (AppUIControl)ui;
+						m_nameToUIControlList[path] = ui;
 						m_nameToNGUILabelTbl[path]	= label;
 					}
 
@@ -598,7 +598,7 @@ namespace Zentenix
 						AppUIInput ui = new AppUIInput( goTransform.gameObject, UIInput.KeyboardType.Default );
 						AddChild( ui );
 						string path = string.Join( "/", treeNameList.ToArray() );
-						m_nameToUIControlList[path] = (AppUIControl)ui;
+						m_nameToUIControlList[path] = ui;
 					}
 				}
 				
