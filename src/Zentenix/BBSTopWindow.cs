@@ -408,8 +408,8 @@ public class BBSTopWindow : AppUIWindow
 
 		if (scene != null)
 		{
-			m_stampWindow = (AppUIWindow)scene.GetWindow(BBSSceneManager.WindowType.Stamp);
-			m_drumRollWindow = (AppUIWindow)scene.GetWindow(BBSSceneManager.WindowType.DrumRoll);
+			m_stampWindow = scene.GetWindow(BBSSceneManager.WindowType.Stamp);
+			m_drumRollWindow = scene.GetWindow(BBSSceneManager.WindowType.DrumRoll);
 		}
 
 		// コメント文字数を設定
