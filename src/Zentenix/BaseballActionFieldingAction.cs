@@ -67,7 +67,7 @@ namespace Zentenix
 
                 if (data != null && data is BaseballSceneFielderThrowingInfoRawData)
                 {
-                    this.throwBasePositionFirst = GetCurrentBasePosition(((BaseballSceneFielderThrowingInfoRawData)data).m_targetBaseId.ToBaseId());
+                    this.throwBasePositionFirst = GetCurrentBasePosition(data.m_targetBaseId.ToBaseId());
                 }
             }
 
