@@ -554,7 +554,7 @@ namespace Zentenix
 		{
 			var renderer = obj.GetComponent<MeshRenderer> ();
 			if (renderer != null) {
-				renderer.sharedMaterial = (Material)playerProcedural.UniformMaterial;
+				renderer.sharedMaterial = playerProcedural.UniformMaterial;
 			}
 		}
 
