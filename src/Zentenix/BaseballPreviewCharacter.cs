@@ -55,9 +55,9 @@ namespace Zentenix
 
         private void Start()
         {
-            this.procedural = (BaseballPlayerProcedural)GetComponent<BaseballPlayerProcedural>();
-            this.equipment = (BaseballPlayerEquipment)GetComponent<BaseballPlayerEquipment>();
-            this.avatar = (BaseballPlayerAvatar)GetComponent<BaseballPlayerAvatar>();
+            this.procedural = GetComponent<BaseballPlayerProcedural>();
+            this.equipment = GetComponent<BaseballPlayerEquipment>();
+            this.avatar = GetComponent<BaseballPlayerAvatar>();
         }
 
         void Update()
