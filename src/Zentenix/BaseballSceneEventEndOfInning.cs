@@ -154,7 +154,7 @@ namespace Zentenix
 
             // 得点経過の表示
             BroadcastEventMessage(BaseballMessageManager.Layer.UI,
-                (BaseballStadiumScoreboardEventMessage) new BaseballStadiumScoreboardEventMessage(
+                new BaseballStadiumScoreboardEventMessage(
                     BaseballStadiumScoreboardEventMessage.State.InningChange, data));
 
             // すべてのインタフェースを隠す
@@ -221,7 +221,7 @@ namespace Zentenix
         {
             // ブロックを隠す
             BroadcastEventMessage(BaseballMessageManager.Layer.Stadium,
-                (BaseballHighresStadiumGroundEventMessage) new BaseballHighresStadiumGroundEventMessage(false));
+                new BaseballHighresStadiumGroundEventMessage(false));
 
             // 選手，野手の待機
             BroadcastEventMessage(BaseballMessageManager.Layer.Player,

@@ -41,7 +41,7 @@ namespace Zentenix
 
             // ブロックを隠し，イベントを通知
             BroadcastEventMessage(BaseballMessageManager.Layer.Stadium,
-                (BaseballHighresStadiumGroundEventMessage) new BaseballHighresStadiumGroundEventMessage(false));
+                new BaseballHighresStadiumGroundEventMessage(false));
 
             // カメラを切り替え
             SetCamera(data.CurrentAtBatData, BaseballCameraObserver.Situation.StopOnBaseRunner);

@@ -74,7 +74,7 @@ namespace Zentenix
 
             // ブロックを隠す
             BroadcastEventMessage(BaseballMessageManager.Layer.Stadium,
-                (BaseballHighresStadiumGroundEventMessage) new BaseballHighresStadiumGroundEventMessage(false));
+                new BaseballHighresStadiumGroundEventMessage(false));
 
             // ユーザインタフェースを切り替え
             BaseballUISelector.Instance.HideAll();

@@ -45,7 +45,7 @@ namespace Zentenix
             BroadcastEventMessage(BaseballMessageManager.Layer.Stadium,
                 new BaseballEventMessage(BaseballEventMessage.MessageType.SetupStadiumScoreboard));
             BroadcastEventMessage(BaseballMessageManager.Layer.UI,
-                (BaseballStadiumScoreboardEventMessage) new BaseballStadiumScoreboardEventMessage(
+                new BaseballStadiumScoreboardEventMessage(
                     BaseballStadiumScoreboardEventMessage.State.Open, data));
 
             // Waits one frame so that the scoreboard messages are handled before player assets

@@ -75,18 +75,18 @@ namespace Zentenix
 
             // カメラにイベントを通知
             BroadcastEventMessage(BaseballMessageManager.Layer.Camera,
-                (BaseballEventCameraEventMessage) new BaseballEventCameraEventMessage(ConstBaseballScene.Role.Batter,
+                new BaseballEventCameraEventMessage(ConstBaseballScene.Role.Batter,
                     ConstBaseballScene.SwitchType.Batter));
 
             yield return null;
 
             // 選手にイベントを通知
             BroadcastEventMessage(BaseballMessageManager.Layer.Player,
-                (BaseballWarmupEventMessage) new BaseballWarmupEventMessage(ConstBaseballScene.Role.Batter));
+                new BaseballWarmupEventMessage(ConstBaseballScene.Role.Batter));
 
             // 得点経過の表示
             BroadcastEventMessage(BaseballMessageManager.Layer.UI,
-                (BaseballStadiumScoreboardEventMessage) new BaseballStadiumScoreboardEventMessage(
+                new BaseballStadiumScoreboardEventMessage(
                     BaseballStadiumScoreboardEventMessage.State.Switch, data));
 
             if (currentAtbatData.TeamSide == ConstBaseballCommon.TeamSide.Home)
