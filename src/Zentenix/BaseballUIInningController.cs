@@ -307,7 +307,7 @@ namespace Zentenix
             if (playbackManager != null)
             {
                 playbackManager.SendEventMessage(BaseballMessageManager.Layer.Scene,
-                        (BaseballEventMessage)new BaseballGameSpeedEventMessage(gameSpeed));
+                        new BaseballGameSpeedEventMessage(gameSpeed));
 
                 if (this.gameSpeedLabel != null)
                 {
