@@ -125,7 +125,7 @@ public class BaseballStadiumBehavior : MonoBehaviour, IBaseballMessageBehavior {
 		if( BaseballPlatform.UseMobileStadium ) {
 			return;
 		}
-		BaseballUIStadiumScoreBoard scoreBoard = (BaseballUIStadiumScoreBoard)GameObject.FindObjectOfType<BaseballUIStadiumScoreBoard>();
+		BaseballUIStadiumScoreBoard scoreBoard = GameObject.FindObjectOfType<BaseballUIStadiumScoreBoard>();
 		if(scoreBoard == null) {
 			Debug.LogError("not found stadium scoreboard.");
 			return;
