@@ -195,7 +195,7 @@ namespace Zentenix
 						if (MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture != null) {
 								Shader shader = Shader.Find ("Unlit/Transparent Colored");
 								Material material = new Material (shader);
-								material.mainTexture = (Texture)MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture;
+								material.mainTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture;
 								TeamLogoMaterial = material;
 								TeamLogo64Material = material;
 								MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture = null;
@@ -464,7 +464,7 @@ namespace Zentenix
 						if (MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture != null) {
 								Shader shader = Shader.Find ("Unlit/Transparent Colored");
 								Material material = new Material (shader);
-								material.mainTexture = (Texture)MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture;
+								material.mainTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture;
 								TeamLogoMaterial = material;
 								MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture = null;
 						}
@@ -475,7 +475,7 @@ namespace Zentenix
 						if (MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture != null) {
 								Shader shader = Shader.Find ("Unlit/Transparent Colored");
 								Material material = new Material (shader);
-								material.mainTexture = (Texture)MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture;
+								material.mainTexture = MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture;
 								TeamLogo64Material = material;
 								MonoBehaviourSingleton<TeamLogoManager>.Instance.currentTexture = null;
 						}
