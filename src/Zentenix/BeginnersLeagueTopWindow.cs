@@ -750,7 +750,7 @@ namespace Zentenix
 						var match = schedule.matches[teamCnt];
 						int gameNoStr = match.no;
 
-						int homeId = (int)match.homeTeamId;
+						int homeId = match.homeTeamId;
 						
 						// Home team ids are looked up in the maps that Setup builds from the
 						// rankings. A team missing from the rankings makes this lookup throw.
