@@ -666,7 +666,7 @@ namespace Zentenix
                 //パラメータレベル表示
                 int result = CardDefines.GetBasicParamerterRank(capabilitySum);
 
-                SpriteLocation spriteLocation = paramIconStocker.GetSpriteLocation((int)result);
+                SpriteLocation spriteLocation = paramIconStocker.GetSpriteLocation(result);
 
                 SpriteLocation.SetSprite(capabilityValues.paramerters[i], spriteLocation);
 
