@@ -631,8 +631,7 @@ namespace Zentenix
 			if (animatorOverrideController != null) {
 				var s = BaseballPlaybackEngine.Instance.animationDefaultClipList.StateHashToClipName(fullPathHash);
 				if (!string.IsNullOrEmpty(s)) {
-					var clip = animatorOverrideController [s];
-					return clip;
+					return animatorOverrideController [s];
 				}
 			}
 			return null;
@@ -712,8 +711,7 @@ namespace Zentenix
 				// This reads the override controller directly without a null check, unlike the
 				// methods above, so it expects a clip for every state that has a name.
 				string n = Context.behavior.animatorOverrideController [s].name;
-				var eventInfo = BaseballPlaybackEngine.Instance.animationEventInfoList.GetEventInfo (n);
-				return eventInfo;
+				return BaseballPlaybackEngine.Instance.animationEventInfoList.GetEventInfo (n);
 			}
 			return null;
 		}
