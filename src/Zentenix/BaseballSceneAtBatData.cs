@@ -1509,8 +1509,7 @@ namespace Zentenix {
 		// モーション取得用、ユニフォームの汚れ値を取得
 		public int GetUniformDirtCount (ConstBaseballCommon.TeamSide teamSide, ConstBaseballCommon.RosterType rosterType, Zentenix.Baseball.ConstBaseballScene.UniformDirtType uniformDirtType)
 		{
-			int uniformDirtCount = this.TeamUniformDirtInfoList[ ( int )teamSide ].m_playerDirtInfoList[ ( int )rosterType ].m_dirtCountList[ ( int )uniformDirtType ];
-			return uniformDirtCount;
+			return this.TeamUniformDirtInfoList[ ( int )teamSide ].m_playerDirtInfoList[ ( int )rosterType ].m_dirtCountList[ ( int )uniformDirtType ];
 		}
 		// モーション取得用、対象チームのヒット本数取得
 		public int GetTeamHitCount (ConstBaseballCommon.TeamSide teamSide)
@@ -1567,8 +1566,7 @@ namespace Zentenix {
 		public ConstBaseballCommon.RosterType GetRosterTypeFromPositionId(  ConstBaseballCommon.TeamSide teamSide, ConstBaseballCommon.PosId posId )
 		{
 			int rosterIndex = ( int )posId;
-			ConstBaseballCommon.RosterType rosterType = ( ConstBaseballCommon.RosterType )this.m_teamFieldingOrderList[ ( int )teamSide ][ ( int )rosterIndex ];
-			return rosterType;
+			return ( ConstBaseballCommon.RosterType )this.m_teamFieldingOrderList[ ( int )teamSide ][ ( int )rosterIndex ];
 		}
 
 		/// <summary> runnerActionInfoList をもとに preBaseSituationData と postBaseSituationData を作り直す。
