@@ -181,8 +181,7 @@ namespace Zentenix
         public float GetBattedBallCatchDirection()
         {
             // 値が補正されてないのでPositionから値を再計算する
-            float direction = Mathf.Atan2(m_battedBallCatchPosition.y, m_battedBallCatchPosition.x);
-            return direction;
+            return Mathf.Atan2(m_battedBallCatchPosition.y, m_battedBallCatchPosition.x);
         }
 
         /// <summary>
