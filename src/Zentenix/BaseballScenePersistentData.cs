@@ -2044,8 +2044,7 @@ namespace Zentenix
       // − 6.68) / −9.81 ≈ 1.19 s. fH is the start height relative to the landing height, so pass a
       // negative value when the ball starts above the ground.
       var rad = Mathf.Sqrt(fV * fV + 2.0f * Physics.gravity.y * fH);
-      var fT = (-fV - rad) / Physics.gravity.y;
-      return fT;
+      return (-fV - rad) / Physics.gravity.y;
     }
 	} // BaseballScenePersistentData
 } // Zentenix
