@@ -438,8 +438,7 @@ namespace Zentenix
 
         public Coroutine SetPlayerInfoExtends(PlayerInfo playerInfo, Zentenix.Define.BigCard.BigCardDispType dispType, System.Action action = null)
         {
-            Coroutine coroutine = StartCoroutine(CoOpenPlayerScene(playerInfo, dispType, action));
-            return coroutine;
+            return StartCoroutine(CoOpenPlayerScene(playerInfo, dispType, action));
         }
         /// <summary>
         /// Order matters here. Card assets must load before the card object is built. cardValues
