@@ -105,8 +105,7 @@ public class AppUISystem
     // Unloadを複数回呼び出さないように終わったらフレーム終了かすみに回収する
     IEnumerator CoUnloadAppUISystemAssets()
     {
-        WaitForEndOfFrame wait = new WaitForEndOfFrame();
-        yield return(wait);
+        yield return new WaitForEndOfFrame();
 
         // Unload直前に GC.Collect()を走らせることでメモリ確保負荷を軽減
         System.GC.Collect();
