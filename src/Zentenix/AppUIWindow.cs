@@ -572,8 +572,7 @@ namespace Zentenix
 							if (key != null && key != string.Empty) {
 								// Text is set once from the key and the localize component is
 								// turned off, so later language changes do not update this label.
-								string text = GetText(key);
-								uilabel.text = text;
+								uilabel.text = GetText(key);
 							}
 						}
 						localize.enabled = false;
