@@ -757,8 +757,7 @@ namespace Zentenix
 						{
 							diff = Quaternion.AngleAxis(-lookAtOffset, Vector3.up) * diff;
 						}
-						var lookRotation = Quaternion.LookRotation(diff);
-						m_qRotate = lookRotation;
+						m_qRotate = Quaternion.LookRotation(diff);
 
 						SetMatchTarget(ConstAnimatorStateName.FieldingSharedErrorThrow, () =>
 						{
