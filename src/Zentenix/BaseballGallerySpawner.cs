@@ -254,8 +254,7 @@ namespace Zentenix
                         // exclusive, so the last live entry itself is not drawn at this step.
                         int index = UnityEngine.Random.Range(0, space - 1);
                         bigaku[j] = pickupIndexRange[index];
-                        int tmp = pickupIndexRange[space - 1];
-                        pickupIndexRange[index] = tmp;
+                        pickupIndexRange[index] = pickupIndexRange[space - 1];
                         space--;
                     }
 
@@ -266,8 +265,7 @@ namespace Zentenix
                         // area never share a position.
                         int index = UnityEngine.Random.Range(0, space - 1);
                         wa[j] = pickupIndexRange[index];
-                        int tmp = pickupIndexRange[space - 1];
-                        pickupIndexRange[index] = tmp;
+                        pickupIndexRange[index] = pickupIndexRange[space - 1];
                         space--;
                     }
 
