@@ -81,8 +81,7 @@ namespace Zentenix
 
 		public GameObject Get(ConstBaseballCommon.PosId posId)
 		{
-			var role = posId.ToRole();
-			return Get(role);
+			return Get(posId.ToRole());
 		}
 	}
 }
