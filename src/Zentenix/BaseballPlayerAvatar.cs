@@ -78,8 +78,7 @@ namespace Zentenix
 
 				// アバター情報を取得するために、Prefabに含まれているアバター(Humanoidで指定されている)を取得する
 				var clone = Object.Instantiate(prefab);
-				var anim = clone.GetComponent<Animator>();
-				avatarList.Add(anim.avatar);
+				avatarList.Add(clone.GetComponent<Animator>().avatar);
 				Object.Destroy(clone);
 			}
 			loader.UnLoadAll();
