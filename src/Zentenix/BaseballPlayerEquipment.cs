@@ -808,16 +808,14 @@ namespace Zentenix
 						// between can change backgroundLoading for the loads that are still to
 						// come.
 						yield return loader.LoadAsync<Material> (assetLoaderType, materialName, backgroundLoading);
-						Material mat = loader.GetAsset<Material>();
-						materials[i] = mat;
+						materials[i] = loader.GetAsset<Material>();
 						loader.UnLoadAll();
 					} else if (materials [i].name.Equals(hairLongMaterialName)) {
 						// 横髪、マツゲマテリアル設定
 						string materialName = string.Format(hairAddMatFormat, materialNumber);
 						AssetLoader loader = new AssetLoader(AssetLoader.LoaderMode.Resources);
 						yield return loader.LoadAsync<Material> (assetLoaderType, materialName, backgroundLoading);
-						Material mat = loader.GetAsset<Material>();
-						materials[i] = mat;
+						materials[i] = loader.GetAsset<Material>();
 						loader.UnLoadAll();
 					}
 				}
@@ -852,8 +850,7 @@ namespace Zentenix
 				string materialName = string.Format(hairAddMatFormat, materialNumber);
 				AssetLoader loader = new AssetLoader(AssetLoader.LoaderMode.Resources);
 				yield return loader.LoadAsync<Material> (assetLoaderType, materialName, backgroundLoading);
-				Material mat = loader.GetAsset<Material>();
-				materials[i] = mat;
+				materials[i] = loader.GetAsset<Material>();
 				loader.UnLoadAll();
 			}
 			renderer.materials = materials;
