@@ -1138,8 +1138,7 @@ namespace Zentenix {
 
 		public ConstBaseballCommon.BaseId SwitchBaseId () {
 			if (SwitchType == Baseball.ConstBaseballScene.SwitchType.Runner) {
-				var roasterIndex = switchFromPlayerIndex;
-				return this.getBaseIdFromRunnerRosterType ((ConstBaseballCommon.RosterType)roasterIndex);
+				return this.getBaseIdFromRunnerRosterType ((ConstBaseballCommon.RosterType)switchFromPlayerIndex);
 			} else {
 				return ConstBaseballCommon.BaseId.Invalid;
 			}
