@@ -69,8 +69,7 @@ namespace Zentenix
         {
             for( int i=0; i<(int)StatsId.STATS_ID_NUM; i++ )
             {
-                var v = src.getStats((StatsId)i);
-			    dst.setStats((StatsId)i,v);
+			    dst.setStats((StatsId)i,src.getStats((StatsId)i));
             }
 	    }
 
