@@ -247,8 +247,7 @@ namespace Zentenix
 			for (int i = 0; i < this.PlayerData.Length; i++)
 			{
 				// Every slot must hold player data; an empty slot fails here.
-				int data = this.PlayerData[i].getStats(statsId);
-				result += data;
+				result += this.PlayerData[i].getStats(statsId);
 			}
 			return result;
 		}
