@@ -394,8 +394,7 @@ namespace Zentenix {
 			//Assetをセット
 			if (this.IsPlayer) {
 
-				BigCardValues v = instance.GetComponent<BigCardValues>();
-				v.SetAssets(this);
+				instance.GetComponent<BigCardValues>().SetAssets(this);
 
 			} else {
 				BigManagerCardValues manager = instance.GetComponent<BigManagerCardValues>();
