@@ -227,8 +227,7 @@ namespace Zentenix
             }
             else
             {
-                UIButton UIB = goSubMenu.GetComponent<UIButton>();
-                EventDelegate.Add(UIB.onClick, OnClickSubMenuButton);
+                EventDelegate.Add(goSubMenu.GetComponent<UIButton>().onClick, OnClickSubMenuButton);
 
                 // The shortcut menu scene is added with the player being shown, so it must run
                 // after the player branch above has set playerInfoExtends.playerInfo.
@@ -1090,14 +1089,12 @@ namespace Zentenix
                             var ButtonLeader = Root.gameObject.FindChild("Button_Leader");
                             if (ButtonLeader != null)
                             {
-                                UIButton UIB = ButtonLeader.GetComponent<UIButton>();
-                                UIB.isEnabled = false;
+                                ButtonLeader.GetComponent<UIButton>().isEnabled = false;
                             }
                             var ButtonLeader2 = Root.gameObject.FindChild("Button_Leader2");
                             if (ButtonLeader2 != null)
                             {
-                                UIButton UIB = ButtonLeader2.GetComponent<UIButton>();
-                                UIB.isEnabled = false;
+                                ButtonLeader2.GetComponent<UIButton>().isEnabled = false;
                             }
                             AppointLeader request = new AppointLeader();
                             request.request.player_id = m_PlayerID;
@@ -1136,8 +1133,7 @@ namespace Zentenix
                 var ButtonLeader = Root.gameObject.FindChild("Button_Leader");
                 if (ButtonLeader != null)
                 {
-                    UIButton UIB = ButtonLeader.GetComponent<UIButton>();
-                    UIB.isEnabled = false;
+                    ButtonLeader.GetComponent<UIButton>().isEnabled = false;
 
                     GameObject bttonLabelObj = ButtonLeader.FindChild("Label");
                     if (bttonLabelObj != null)
@@ -1151,8 +1147,7 @@ namespace Zentenix
                 var ButtonLeader2 = Root.gameObject.FindChild("Button_Leader2");
                 if (ButtonLeader2 != null)
                 {
-                    UIButton UIB = ButtonLeader2.GetComponent<UIButton>();
-                    UIB.isEnabled = false;
+                    ButtonLeader2.GetComponent<UIButton>().isEnabled = false;
 
                     GameObject bttonLabelObj = ButtonLeader2.FindChild("Label");
                     if (bttonLabelObj != null)
