@@ -50,7 +50,7 @@ namespace Zentenix
             // プール上に非表示状態のオブジェクトがあれば取得
             foreach (var _prefab in _list)
             {
-                GameObject item = (_prefab as GameObject);
+                GameObject item = _prefab;
 
                 // Active objects count as in use. The first inactive one is reused.
                 if (item.activeInHierarchy)
@@ -64,7 +64,7 @@ namespace Zentenix
 
             // プールになければ Object を複製して返す
             // 次回利用のためにプールに確保する
-            GameObject instance = NGUITools.AddChild (this.gameObject, prefab) as GameObject;
+            GameObject instance = NGUITools.AddChild (this.gameObject, prefab);
             _list.Add(instance);
             return instance;
         }
