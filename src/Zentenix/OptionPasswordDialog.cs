@@ -190,7 +190,7 @@ namespace Zentenix
 					SuccessDialog.SetActive(true);
 
 					//プレイ起動
-					UIPlayTween playTween = IntroDialogAnime.GetComponent<UIPlayTween>() as UIPlayTween;
+					UIPlayTween playTween = IntroDialogAnime.GetComponent<UIPlayTween>();
 					playTween.tweenTarget = SuccessDialog;
 					StartCoroutine(CoActionTween(IntroDialogAnime));
 				}
@@ -199,7 +199,7 @@ namespace Zentenix
 					BanErrorDialog.SetActive(true);
 					
 					//プレイ起動
-					var playTween = IntroDialogAnime.GetComponent<UIPlayTween>() as UIPlayTween;
+					var playTween = IntroDialogAnime.GetComponent<UIPlayTween>();
 					playTween.tweenTarget = BanErrorDialog;
 					StartCoroutine(CoActionTween(IntroDialogAnime));
 				}
