@@ -1522,7 +1522,7 @@ namespace Zentenix
 				{
 					// 制限確認に成功しました
 					MonoBehaviourSingleton<SystemDialogManager>.Instance.
-						ShowStatusErrorDialog((Zentenix.Define.ErrorCode.StatusCode)Zentenix.Define.ErrorCode.StatusCode.E_GUILD_JOIN_RESTRICTION_OK);
+						ShowStatusErrorDialog(Zentenix.Define.ErrorCode.StatusCode.E_GUILD_JOIN_RESTRICTION_OK);
 				}
 			}
 			else
