@@ -549,10 +549,10 @@ namespace Zentenix
             // cast throw.
             OwnerGuildSearchResultWindow.CloseStatus status = (OwnerGuildSearchResultWindow.CloseStatus)args;
 
-            // The result window's status value 0 closes this window as Normal. The two checks
+            // The result window's Normal status closes this window as Normal. The two checks
             // below map its OpenInformation and GoToMain statuses to the matching statuses of this
             // window, so the scene manager sees the same next step.
-            if ((int)status == 0)
+            if (status == OwnerGuildSearchResultWindow.CloseStatus.Normal)
             {
                 Close(CloseStatus.Normal);
             }
