@@ -413,7 +413,7 @@ namespace Zentenix
 
             // The season page is built once in Setup, so switching back to it only flips which
             // page is visible.
-            if ( selectCategory == (Category)Category.Season )
+            if ( selectCategory == Category.Season )
             {
                 pageSeason.SetActive(true);
                 pageDetail.SetActive(false);
