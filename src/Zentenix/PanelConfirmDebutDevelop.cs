@@ -114,7 +114,7 @@ namespace Zentenix
 			//スカウトコメント
 			if(ui.labelExplanation != null && _data.opInfoEx is OriginalPlayerInfoEx)
 			{
-				OriginalPlayerInfoEx opInfoEx = _data.opInfoEx as OriginalPlayerInfoEx;
+				OriginalPlayerInfoEx opInfoEx = _data.opInfoEx;
 				string comment = OriginalPlayerDefines.GetScoutOpinion(opInfoEx.opInfo, true);
 				ui.labelExplanation.text = comment;
 			}
