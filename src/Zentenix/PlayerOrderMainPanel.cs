@@ -885,7 +885,7 @@ namespace Zentenix
                 {
                     return;
                 }
-                this.PostCue(new TeamOrganizationCue(Cue.Category.UI, TeamOrganizationCue.Id.MiniCardClickChangePlayer).With((int)position.Index));
+                this.PostCue(new TeamOrganizationCue(Cue.Category.UI, TeamOrganizationCue.Id.MiniCardClickChangePlayer).With(position.Index));
             }
         }
 
