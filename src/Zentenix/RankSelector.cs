@@ -36,7 +36,7 @@ namespace Zentenix
 		/// </summary>
 		public IEnumerator<KeyValuePair<TValue, TRank>> GetEnumerator()
 		{
-			return (IEnumerator<KeyValuePair<TValue, TRank>>)list.GetEnumerator();
+			return list.GetEnumerator();
 		}
 
 		/// <summary>
