@@ -1307,7 +1307,7 @@ namespace Zentenix
 								{
 										recordValueState.beforeBlowSort = RecordSortType.TopBad;
 								}
-								else if ((int)recordValueState.beforeBlowSort == 0)
+								else if (recordValueState.beforeBlowSort == RecordSortType.TopBad)
 								{
 										recordValueState.beforeBlowSort = RecordSortType.TopGood;
 								}
@@ -1739,7 +1739,7 @@ namespace Zentenix
 								{
 										recordValueState.beforePitcherSort = RecordSortType.TopBad;
 								}
-								else if ((int)recordValueState.beforePitcherSort == 0)
+								else if (recordValueState.beforePitcherSort == RecordSortType.TopBad)
 								{
 										recordValueState.beforePitcherSort = RecordSortType.TopGood;
 								}
@@ -2252,7 +2252,7 @@ namespace Zentenix
 								{
 										recordValueState.beforeDefenseSort = RecordSortType.TopBad;
 								}
-								else if ((int)recordValueState.beforeDefenseSort == 0)
+								else if (recordValueState.beforeDefenseSort == RecordSortType.TopBad)
 								{
 										recordValueState.beforeDefenseSort = RecordSortType.TopGood;
 								}
