@@ -893,7 +893,7 @@ namespace Zentenix
 								// Starts best-first on the very first sort, or when the user picks
 								// a different batting column than last time.
 								if (recordValueState.beforeBlowSort == RecordSortType.NoneSort ||
-									(int)recordInfo.recordType == 0 && recordValueState.beforeBlowParam != targetParam)
+									recordInfo.recordType == RecordType.Hits && recordValueState.beforeBlowParam != targetParam)
 								{
 										recordValueState.beforeBlowSort = RecordSortType.TopGood;
 								}
