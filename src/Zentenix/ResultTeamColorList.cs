@@ -44,7 +44,7 @@ namespace Zentenix
             string LSprite = "UIParts_text_teamcolor_" + num;
             item.ListCheckBG.spriteName = LSprite;
             LBG.spriteName = LSprite;
-            item.IconBG.spriteName = teamColorSprite[(int)spec.Category];
+            item.IconBG.spriteName = teamColorSprite[spec.Category];
             item.Name.text = spec.Name;
             float value = (float)spec.Rank / MaxTeamColorRank;
             item.Bar.value = value;
