@@ -2316,7 +2316,7 @@ namespace Zentenix
 			// and stored. Any other status clears the stored response, so no earlier game is shown.
 			if (response.status == 2707)
 			{
-				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError((int)response.status);
+				MonoBehaviourSingleton<SystemDialogManager>.Instance.ShowServerError(response.status);
 				var worker = SceneManager.FindWorker<TournamentSceneWorker>();
 				if(worker != null) {
 					worker.TerminateTournament();
