@@ -2467,7 +2467,7 @@ namespace Zentenix
 			}
 
 
-			ScoreBoardWorker sb = GetComponentInParent<ScoreBoardWorker>() as ScoreBoardWorker;
+			ScoreBoardWorker sb = GetComponentInParent<ScoreBoardWorker>();
 			bool enableHomeNpcData = false;
 			bool enableVisitorNpcData = false;
 			if (sb != null)
@@ -2508,7 +2508,7 @@ namespace Zentenix
 		{
 			value.OwnerNameLabel.text = ownerName;
 			value.TeamNameLabel.text = teamName;
-			ScoreBoardWorker sb = GetComponentInParent<ScoreBoardWorker>() as ScoreBoardWorker;
+			ScoreBoardWorker sb = GetComponentInParent<ScoreBoardWorker>();
 			// Excite matches hide the ranking object, but CreateRanking below still writes to its
 			// label.
 			if (sb.BattleType == CommonDefine.GameBattleType.EXCITE){
@@ -2604,7 +2604,7 @@ namespace Zentenix
 					return true;
 				}
 
-				ScoreBoardWorker sb = GetComponentInParent<ScoreBoardWorker>() as ScoreBoardWorker;
+				ScoreBoardWorker sb = GetComponentInParent<ScoreBoardWorker>();
 				bool isDream = false;
 				if (sb != null)
 				{
