@@ -1953,7 +1953,7 @@ public partial class ScoutAnimationManager : MonoBehaviourExtends
 		// finish callback receives whether that state was Skip.
 		while (tweenFinishCount != 0)
 		{
-			if ((int)tenPackValues.GetWindowState() != (int)ScoutResultState.Wait)
+			if (tenPackValues.GetWindowState() != ScoutResultState.Wait)
 			{
 				break;
 			}
