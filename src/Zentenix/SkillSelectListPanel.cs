@@ -1176,7 +1176,7 @@ namespace Zentenix
                 // Both switches send every id that has no case (0, 1, 8, 9 and anything out of
                 // range) back through the default, which returns the input list unfiltered. It is
                 // the same list object, not a copy.
-                SkillSystem filter = (SkillSystem)0;
+                SkillSystem filter = SkillSystem.None;
                 if( playerInfo.type != 1 )
                 {
                     switch( system )
