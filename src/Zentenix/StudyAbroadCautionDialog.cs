@@ -135,7 +135,7 @@ namespace Zentenix
 
             // The wildcard must be set before GetText so the usable-level message substitutes the
             // required facility level.
-            SetWildCard((TextWildCard)TextWildCard.FacilityLevel, param.level.ToString());
+            SetWildCard(TextWildCard.FacilityLevel, param.level.ToString());
             string Text = GetText(TextId.ABROAD_BUILDING_YET) + "\n" + GetText(TextId.HOMETOWN_FACILITY_USABLE_LEVEL);
             panelCollection.Text.text = Text;
 

@@ -129,7 +129,7 @@ namespace Zentenix
                         if (item.condition.type == Zentenix.StudyAbroad.StudyAbroadSpotType.Level)
                         {
                             widget.LvCap.SetActive(true);
-                            SetWildCard((TextWildCard)TextWildCard.SimpleNumeric, item.condition.level.ToString());
+                            SetWildCard(TextWildCard.SimpleNumeric, item.condition.level.ToString());
                             widget.LvLabel.text = GetText(TextId.ABROAD_LA_AVAILABLE_LV);
                         }
                         else
@@ -167,8 +167,8 @@ namespace Zentenix
                         if (now.Hour < 22)
                             effectDate = effectDate.AddDays(-1);
 
-                        SetWildCard((TextWildCard)TextWildCard.SimpleDay, placeSpec.AbroadPeriod.ToString());
-                        SetWildCard((TextWildCard)TextWildCard.SimpleDate, effectDate.ToString("MM/dd 22:00"));
+                        SetWildCard(TextWildCard.SimpleDay, placeSpec.AbroadPeriod.ToString());
+                        SetWildCard(TextWildCard.SimpleDate, effectDate.ToString("MM/dd 22:00"));
 
                         widget.ActiveItem.Day.text = GetText(TextId.ABROAD_RETURN_DAY_WC);
                         widget.ActiveItem.Logo.spriteName = "UIParts_league_" + placeSpec.Logo;
