@@ -181,9 +181,9 @@ namespace Zentenix
                         UILabel label = null;
                         // The "Up" indicator is always hidden. The percent label is found by path
                         // because Widget has no field for it.
-                        GameObject obj = ((transform.FindChild("Active/Ability_Explosion/Progress Bar/Up")).gameObject) as GameObject;
+                        GameObject obj = (transform.FindChild("Active/Ability_Explosion/Progress Bar/Up")).gameObject;
                         NGUITools.SetActive(obj, false);
-                        obj = ((transform.FindChild("Active/Ability_Explosion/Label_Percent")).gameObject) as GameObject;
+                        obj = (transform.FindChild("Active/Ability_Explosion/Label_Percent")).gameObject;
                         label = obj.GetComponent<UILabel>();
 
                         // Missing inspector references are filled in by path once. Localization is
