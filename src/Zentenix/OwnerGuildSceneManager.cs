@@ -302,8 +302,7 @@ namespace Zentenix
 				m_owneListPrefabName,
 				m_drumRollListPrefabName
 			};
-			var sceneManager = new OwnerGuildSceneManager(parentObject, AssetLoader.Type.OwnerGuild, m_uiRootOwnerGuildPrefabName, etcPrefabNameList);
-			return sceneManager;
+			return new OwnerGuildSceneManager(parentObject, AssetLoader.Type.OwnerGuild, m_uiRootOwnerGuildPrefabName, etcPrefabNameList);
 		}
 
 		/// <summary>

@@ -33,8 +33,7 @@ namespace Zentenix
 		public static QuestDailySceneManager CreateSceneManager(GameObject parentObject)
 		{
 			string[] etcPrefabNames = new string[] { m_uiRootQuestDailyPrefabName, };
-			QuestDailySceneManager uiScene = new QuestDailySceneManager(parentObject, AssetLoader.Type.QuestDaily, m_uiRootQuestDailyPrefabName, etcPrefabNames);
-			return uiScene;
+			return new QuestDailySceneManager(parentObject, AssetLoader.Type.QuestDaily, m_uiRootQuestDailyPrefabName, etcPrefabNames);
 		}
 
 		private void OnAssetInitialized(object sender, object args)

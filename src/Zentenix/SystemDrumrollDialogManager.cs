@@ -72,8 +72,7 @@ namespace Zentenix
 
 				private static SystemDrumrollDialogManager CreateSceneManager(GameObject parentObject)
 				{
-						SystemDrumrollDialogManager uiScene = new SystemDrumrollDialogManager(parentObject, AssetLoader.Type.CommonDrumroll, prefabName, null);
-						return uiScene;
+						return new SystemDrumrollDialogManager(parentObject, AssetLoader.Type.CommonDrumroll, prefabName, null);
 				}
 
 				private void OnAssetInitialized(System.Object sender, System.Object args)
