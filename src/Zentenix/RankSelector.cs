@@ -69,8 +69,7 @@ namespace Zentenix
 				// 次ランクキーがデータ値より大きかったらヒットとして、返却.
 				if (value.CompareTo(next) < 0)
 				{
-					var rank = list[i].Value;
-					return rank;
+					return list[i].Value;
 				}
 			}
 			// Values at or above the last key get the last rank. With duplicate keys the later
