@@ -163,8 +163,7 @@ namespace Zentenix
 			// The delegate is bound by method name, so renaming OnAnimeFinish stops the count from
 			// ever reaching zero.
 			var eventCounter = new EventDelegate(this, "OnAnimeFinish");
-			var delegateList = new List<EventDelegate>() { eventCounter };
-			return delegateList;
+			return new List<EventDelegate>() { eventCounter };
 		}
 
 		// 決定
