@@ -97,8 +97,7 @@ namespace Zentenix
 					if (IsDestroied ()) {
 						return;
 					}
-					var response = request.response;
-					onAction.Call (response);
+					onAction.Call (request.response);
 				});
 			return request;
 		}
@@ -112,8 +111,7 @@ namespace Zentenix
 					if (IsDestroied ()) {
 						return;
 					}
-					var response = request.response;
-					onAction.Call (response);
+					onAction.Call (request.response);
 				});
 			return request;
 		}
@@ -127,8 +125,7 @@ namespace Zentenix
 					if (IsDestroied ()) {
 						return;
 					}
-					var response = request.response;
-					onAction.Call (response);
+					onAction.Call (request.response);
 				});
 			return request;
 		}
@@ -141,8 +138,7 @@ namespace Zentenix
 					if (IsDestroied ()) {
 						return;
 					}
-					var response = request.response;
-					onAction.Call (response);
+					onAction.Call (request.response);
 				});
 			return request;
 		}
