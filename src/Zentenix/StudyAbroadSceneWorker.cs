@@ -749,8 +749,7 @@ namespace Zentenix
 
 			ProtocolManager.RequestUsual<ProtocolService.StudyAbroadAssign>(service, s =>
 			{
-				var response = service.response;
-				onAction.Call(response);
+				onAction.Call(service.response);
 			});
 
 			return service;
