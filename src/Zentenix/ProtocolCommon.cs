@@ -1045,8 +1045,7 @@ namespace Zentenix
 			service.request.id = id;
 			ProtocolManager.RequestUsual( service, ( s ) =>
 			{
-				PassedFirstManual.Response response = service.response;
-				onAction.Call( response );
+				onAction.Call( service.response );
 			} );
 			return service;
 		}
