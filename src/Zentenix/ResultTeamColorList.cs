@@ -46,8 +46,7 @@ namespace Zentenix
             LBG.spriteName = LSprite;
             item.IconBG.spriteName = teamColorSprite[spec.Category];
             item.Name.text = spec.Name;
-            float value = (float)spec.Rank / MaxTeamColorRank;
-            item.Bar.value = value;
+            item.Bar.value = (float)spec.Rank / MaxTeamColorRank;
 
             // Each call adds another OnClick to the button, so setting the same item twice fires
             // it twice per click.
