@@ -70,8 +70,7 @@ namespace Zentenix
                         FielderListObject.SetData(recordInfo.firstTeamBatterList, teamColor.playerIds);
                         // Wraps the spec text with arguments 24 and 3 before showing it in
                         // teamColorDetail.
-                        var text = hyphenation.TextGetTest(detailTxt, 24, 3, teamColorDetail);
-                        teamColorDetail.text = text;
+                        teamColorDetail.text = hyphenation.TextGetTest(detailTxt, 24, 3, teamColorDetail);
                        
                     }
 
@@ -85,8 +84,7 @@ namespace Zentenix
                         selectId = goInfo.teamColorNo;
                         // detailTxt is declared inside the loop, so each row's handler keeps its
                         // own colour's text.
-                        var text = hyphenation.TextGetTest(detailTxt, 24, 3, teamColorDetail);
-                        teamColorDetail.text = text;
+                        teamColorDetail.text = hyphenation.TextGetTest(detailTxt, 24, 3, teamColorDetail);
 
                         PitcherListObject.SetData(recordInfo.firstTeamPitcherList, goInfo.playerIds);
                         FielderListObject.SetData(recordInfo.firstTeamBatterList, goInfo.playerIds);
