@@ -27,8 +27,7 @@ namespace Zentenix
             {
                 var parent = NGUITools.AddChild(LeftScrollView.gameObject, ListItem);
                 var label = parent.GetComponentInChildren<UILabel>();
-                var dummyString = BgmIDs.InfoTable[i].CueName;
-                label.text = dummyString;
+                label.text = BgmIDs.InfoTable[i].CueName;
 
                 var playerSpecTestListItem = parent.GetComponent<PlayerSpecTestListItem>();
                 playerSpecTestListItem.CardId = i;
@@ -48,8 +47,7 @@ namespace Zentenix
             {
                 var parent = NGUITools.AddChild(RightScrollView.gameObject, ListItem);
                 var label = parent.GetComponentInChildren<UILabel>();
-                var dummyString = SeID.CueInfoDict[i].cueName;
-                label.text = dummyString;
+                label.text = SeID.CueInfoDict[i].cueName;
 
                 var playerSpecTestListItem = parent.GetComponent<PlayerSpecTestListItem>();
                 playerSpecTestListItem.CardId = i;
