@@ -377,8 +377,7 @@ namespace Zentenix
 						if(spec2 != null)
 						{
 							presentImageName = spec2.PresentImageFileName;
-							string itemName = spec2.Name;
-							this.SetWildCard(TextWildCard.PRESENT_NAME, itemName);
+							this.SetWildCard(TextWildCard.PRESENT_NAME, spec2.Name);
 							
 							presentName = MonoBehaviourSingleton<TextManager>.Instance.GetText(TextId.EVENT_PENNANTMEDAL_GET_COUNT_WC
 							                          , new WildCardValue() { { TextWildCard.MEDAL_COUNT, presentCountStr } });
