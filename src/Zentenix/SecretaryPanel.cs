@@ -148,8 +148,7 @@ public class SecretaryPanel : MonoBehaviourExtends
 		if(serifList != null && serifList.Count > playingSerif + 1)
 		{
 			playingSerif++;
-			string message = serifList[playingSerif].Message;
-			SetMessage(message);
+			SetMessage(serifList[playingSerif].Message);
 			changeImage(serifList[playingSerif].ImageId);
 			if(onSerifUpdateAction != null)
 			{onSerifUpdateAction(playingSerif + 1, serifList.Count);}
@@ -238,8 +237,7 @@ public class SecretaryPanel : MonoBehaviourExtends
 
 		// This requires at least one line in the list; an empty list fails here.
 		currentImageId = serifList[playingSerif].ImageId;
-		string message = serifList[playingSerif].Message;
-		SetMessage(message);
+		SetMessage(serifList[playingSerif].Message);
 		setImage(SecretarySprite, currentImageId);
 		if(onSerifUpdateAction != null)
 		{onSerifUpdateAction(playingSerif + 1, serifList.Count);}
@@ -277,8 +275,7 @@ public class SecretaryPanel : MonoBehaviourExtends
 		if(serifList.Count - serifs.Length == playingSerif)
 		{
 			currentImageId = serifList[playingSerif].ImageId;
-			string message = serifList[playingSerif].Message;
-			SetMessage(message);
+			SetMessage(serifList[playingSerif].Message);
 			setImage(SecretarySprite, currentImageId);
 			if(onSerifUpdateAction != null)
 			{onSerifUpdateAction(playingSerif + 1, serifList.Count);}
