@@ -83,8 +83,7 @@ namespace Zentenix
             }
 
             // Qualityが変更されていたら適用
-            var quality = this.QualityPopup.value;
-            this.ChangeQualityAndPopup(quality);
+            this.ChangeQualityAndPopup(this.QualityPopup.value);
         }
 
         /// <summary>
