@@ -136,8 +136,7 @@ namespace Zentenix
             // The wildcard must be set before GetText so the usable-level message substitutes the
             // required facility level.
             SetWildCard(TextWildCard.FacilityLevel, param.level.ToString());
-            string Text = GetText(TextId.ABROAD_BUILDING_YET) + "\n" + GetText(TextId.HOMETOWN_FACILITY_USABLE_LEVEL);
-            panelCollection.Text.text = Text;
+            panelCollection.Text.text = GetText(TextId.ABROAD_BUILDING_YET) + "\n" + GetText(TextId.HOMETOWN_FACILITY_USABLE_LEVEL);
 
             // The dialog sets its text immediately and opens about 0.2 s later through CoOpen.
             base.StartCoroutine(CoOpen());
