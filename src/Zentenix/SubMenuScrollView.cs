@@ -340,8 +340,7 @@ namespace Zentenix
             buttons = new List<UIButton>();
             // Passing true also collects inactive buttons, because UpdateButtonsActive later
             // toggles them.
-            var buts = GetComponentsInChildren<UIButton>(true);
-            buttons.AddRange(buts);
+            buttons.AddRange(GetComponentsInChildren<UIButton>(true));
 
 
             InitButtonsActiveRange();
