@@ -210,7 +210,7 @@ namespace Zentenix
 		{
 			// Index into the per-game-type arrays position and battingOrder: 0 for Normal, the
 			// Official enum value for tournaments.
-			int gametype = 0;
+			int gametype = (int)GetMiniFirstTeamList.Request.GameType.Normal;
 			if (tournamentID > 0)
 			{
 				gametype = (int)GetMiniFirstTeamList.Request.GameType.Official;
