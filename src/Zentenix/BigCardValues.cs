@@ -610,9 +610,9 @@ namespace Zentenix
 			if (frontData.contract != null)
 			{
 				// The black background is used when the contract flag is 0 or the player is an
-				// original one (Rarity.Original); all other cases use red.
+				// original one; all other cases use red.
 				frontData.contract.spriteName = playerInfoExtends.playerInfo.contractFlag == 0
-					|| playerInfoExtends.playerInfo.rare == (int)Rarity.Original
+					|| playerInfoExtends.playerInfo.IsOriginal()
 					? "UIparts_contract_BG_black"
 					: "UIparts_contract_BG_red";
 			}

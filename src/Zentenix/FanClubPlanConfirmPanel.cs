@@ -196,7 +196,7 @@ namespace Zentenix
 			MiniCardDrawer drawer = miniCardObject.GetComponent<MiniCardDrawer>();
 			drawer.EnableDragAndDrop = false;
 			// Only original players' cards get the team logo set before SetPlayerInfo is called.
-			if (info.rare == (int)Define.Player.Rarity.Original)
+			if (info.IsOriginal())
 			{
 				drawer.SetOriginalTeamLogo(teamLogoId);
 			}
