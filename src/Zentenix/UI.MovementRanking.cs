@@ -308,8 +308,8 @@ namespace Zentenix
             this.selectedteamId = teamId;
 
             int column = 0;
-            // GraphList holds columns in the same order as rankInfo entries, so the column at index column marks
-            // the rank the team had on that day.
+            // GraphList holds columns in the same order as rankInfo entries, so the team's rank at index column is
+            // the rank it had on that day.
             foreach (MovementRankingValue graph in this.GraphList)
             {
                 graph.UpdateColor(this.TeamRankDictionary[teamId][column]);
