@@ -20,7 +20,7 @@ namespace Zentenix {
 		/// <summary>
 		/// Mute is checked on every play, and the current SE volume is applied before starting.
 		/// </summary>
-		private void Play(){
+		public new void Play(){
 			if (SoundVolume.IsMuteSe) {
 				return;
 			}
