@@ -83,7 +83,7 @@ namespace Zentenix
 		/// <summary>
 		/// ドメインの書式.
 		/// </summary>
-		private readonly String domainFomat = "http://#";
+		private readonly String domainFomat = "https://#";
 
 
 		public Dictionary<HostPattern, String> URLDic;
@@ -833,16 +833,14 @@ namespace Zentenix
 		/// </summary>
 		public void SetHostPattern(HostPattern pattern, string host)
 		{
-			host = host.Replace("http://", String.Empty);
-
 			if (URLDic == null)
 			{
 				URLDic = new Dictionary<HostPattern, string>();
 				URLDic.Add(HostPattern.Default,SystemSetting.Instance.domain);
 			}
 
-			// 書式にドメインを挿入してURLを生成.
-			string url = domainFomat.Replace("#", host);
+			// 書式にドメインを挿入してURLを生成. A host that names its scheme is kept as it is.
+			string url = host.Contains("://") ? host : domainFomat.Replace("#", host);
 
 			if (URLDic.ContainsKey(pattern))
 			{

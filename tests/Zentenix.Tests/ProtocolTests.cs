@@ -45,5 +45,20 @@ namespace Zentenix.Tests
 				Assert.False(failed.isSuccess);
 			}
 		}
+
+		[Fact]
+		public void AHostKeepsTheSchemeItNamesAndABareHostTakesHttps()
+		{
+			using (var game = new Game())
+			{
+				game.Core();
+				// As the version check sets the server's match_api_url, and a host given without its scheme.
+				var manager = MonoBehaviourSingleton<ProtocolManager>.Instance;
+				manager.SetHostPattern(ProtocolManager.HostPattern.ExciteMatch, "https://match.example/");
+				Assert.Equal("https://match.example/", manager.GetHostPattern(ProtocolManager.HostPattern.ExciteMatch));
+				manager.SetHostPattern(ProtocolManager.HostPattern.ExciteMatch, "match.example/");
+				Assert.Equal("https://match.example/", manager.GetHostPattern(ProtocolManager.HostPattern.ExciteMatch));
+			}
+		}
 	}
 }
