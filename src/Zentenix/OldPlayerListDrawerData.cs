@@ -4,7 +4,7 @@ namespace Zentenix
 	public class OldPlayerListDrawerData
 	{
 		public int index;
-		public Zentenix.ProtocolService.Param.RetireOriginalPlayerInfo ropInfo;
+		public Zentenix.ProtocolService.Param.DebutedOriginalPlayerInfo ropInfo;
 		
 		/// <summary>
 		/// Empty when there is no retired-player info; otherwise shows the start and end joined by

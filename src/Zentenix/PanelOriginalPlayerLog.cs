@@ -99,8 +99,8 @@ namespace Zentenix
 
 
 		/// <summary>
-		/// Rebuilt empty on every response, so it is never null once the request coroutine has
-		/// finished, but it may hold no entries.
+		/// Rebuilt from the players of every response, so it is never null once the request
+		/// coroutine has finished, but it may hold no entries.
 		/// </summary>
 		private List<OldPlayerListDrawerData> dataList;
 
@@ -306,6 +306,10 @@ namespace Zentenix
 			var res = (Zentenix.ProtocolService.GetRetireOriginalPlayers.Response)service.responseObject;
 
 			dataList = new List<OldPlayerListDrawerData>();
+			foreach (var player in res.players)
+			{
+				dataList.Add(new OldPlayerListDrawerData { ropInfo = player });
+			}
 		}
 
 		#endregion Request

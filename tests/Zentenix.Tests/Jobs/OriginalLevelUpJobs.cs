@@ -197,6 +197,51 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(77L, Convert.ToInt64(game.Server.Received("DebutOriginalPlayer")[0]["originalPlayerId"]));
 			}
 		}
+
+		/// <summary>
+		/// The log panel loads GetRetireOriginalPlayers when the scene starts it: each retired player the server sends
+		/// gets a row (the list row prefab with its mini card), and the first one's name and record are shown.
+		/// </summary>
+		[Fact]
+		public void TheLogListsTheRetiredPlayersTheServerSends()
+		{
+			using (var game = new Game())
+			{
+				game.Core();
+				ApplicationModel.Instance.teamInfo = new TeamInfo { fanTeamId = 1 };
+				ApplicationModel.Instance.userInfo = new UserInfo();
+				// Master data of the asset step the mini card reads: no image and no comments for the player.
+				Setup.Master("originalPlayerImageSpecDic", new Dictionary<int, OriginalPlayerImageSpec>());
+				Setup.Master("originalPlayerGrowthTypeCommentSpecDic", new Dictionary<int, GrowthTypeCommentSpec>());
+				Setup.Master("originalPlayerGiftCommentSpecDic", new Dictionary<int, GiftCommentSpec>());
+				TutorialJob.Logos();
+				var retired = new OriginalPlayerInfo { familyName = "Sato", firstName = "Ken", mainPosition = 4, pitchesVarieties = new List<int>(new int[10]) };
+				game.Server.SetAnswer("GetRetireOriginalPlayers", new GetRetireOriginalPlayers.Response
+				{
+					status = 0,
+					players = new List<DebutedOriginalPlayerInfo> { new DebutedOriginalPlayerInfo { playerInfo = retired, record = new OriginalPlayerRecord { game = 120, homerun = 31 } } },
+				});
+				// The list row as its prefab holds it: the drawer, its mini card and the three opening tweens.
+				var row = new GameObject("OldPlayerList");
+				var drawer = row.AddComponent<OldPlayerListDrawer>();
+				drawer.ui = new OldPlayerListDrawer.UIElements { minicard = Prefab.Add<MiniCardDrawer>(row, "MiniCard") };
+				Prefab.Widgets(drawer.ui.minicard, "Widgets");
+				Serialized.Group(drawer, drawer.ui);
+				for (int i = 0; i < 3; i++) row.AddComponent<TweenPosition>();
+				var log = PanelParts.Panel<PanelOriginalPlayerLog>(new GameObject("UI Root").AddComponent<UIRoot>(), "Panel_Original_Player_Log", p =>
+				{
+					p.listHolder = PanelParts.Scroll(p, "ScrollView").gameObject;
+					p.playerListPrefab = row;
+					p.itemHolder = new GameObject("ItemHolder").AddComponent<OriginalPlayerItemHolder>();
+				});
+
+				log.StartCoroutine(log.Initialize());
+
+				Assert.True(game.Run(() => log.ui.labelName.text == "Sato Ken"));
+				Assert.Equal(1, log.listHolder.transform.childCount);
+				Assert.Equal("31", log.uiFielder.labelHR.text);
+			}
+		}
 	}
 
 	public class FacilityLevelUpJob
