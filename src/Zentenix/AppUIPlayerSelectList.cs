@@ -378,9 +378,21 @@ namespace Zentenix
 				break;
 			case TabCategory.Manager:	// 監督表示
 				{
-					// The manager branch does not change panel visibility or rebuild the list.
-					// Only the tab states change here.
 					m_currentTabCategory = TabCategory.Manager;
+					
+					m_panelPlayerListTabObject.SetActive( false );
+					m_panelManagerListTabObject.SetActive( true );
+					
+					if (sound)
+					{
+						// SEを再生
+						SeHandler.Instance.Play( SystemSeID.WindowSlideIn );
+					}
+					
+					m_managerListScrollView.ResetPosition();
+					// 監督一覧を表示・再生
+					m_selectManagerListPanel.SetManagerList( m_managerInfoList );
+					m_selectManagerListPanel.AnimateList();
 					
 					m_fielderTabButton.Enabled = (m_fielderInfoList != null);
 					m_pictherTabButton.Enabled = (m_pitcherInfoList != null);
