@@ -73,19 +73,19 @@ namespace Zentenix
             SupportCenterButton.isEnabled = true;
             GoToMainButton.isEnabled = true;
 
-            // The order button is optional. The shortcut menu scene is registered only when the
-            // button is found, before any click can open that menu.
+            // The order button is optional. The shortcut menu scene is registered whenever the
+            // button is assigned or found, before any click can open that menu.
             if (SupportOrderButton == null)
             {
                 if ((obj = UnityExtention.FindChild(gameObject, "Button_Team_Organization")) != null)
                 {
                     SupportOrderButton = obj.GetComponent<UIButtonCustom>();
-                    SceneManager.AddScene(ScenePattern.ShortCutMenu);
                 }
             }
 
             if (SupportOrderButton != null)
             {
+                SceneManager.AddScene(ScenePattern.ShortCutMenu);
                 EventDelegate.Add(SupportOrderButton.onClick, OnClick);
             }
 

@@ -25,6 +25,17 @@ namespace Zentenix.Tests.Jobs
 		}
 	}
 
+	/// <summary>Records the scenes whose end of loading SceneManager broadcasts to the workers.</summary>
+	public class SceneLoadWatch : MonoBehaviour
+	{
+		public readonly List<ScenePattern> Loaded = new List<ScenePattern>();
+
+		void OnSceneLoaded(ScenePattern pattern)
+		{
+			Loaded.Add(pattern);
+		}
+	}
+
 	static class Harness
 	{
 		/// <summary>The ApplicationCore scene and a logged-in user fed through the login's own import.</summary>
@@ -571,6 +582,30 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(new[] { 51L, 52L }, worker.GetRevivalList().ConvertAll(r => r.revivalPlayer.playerId).ToArray());
 				Assert.All(worker.GetRevivalList(), r => Assert.Equal((int)Zentenix.Define.CommonDefine.Rarity.RS, r.revivalPlayer.rare));
 				Assert.Equal((long)Zentenix.Define.RevivalPlayerInfo.Type.Normal, Harness.Field(game.Server.Received("GetRevivalMainInfo")[0], "type"));
+			}
+		}
+
+		/// <summary>
+		/// The side panel with its order button set in the scene (not found by name): the shortcut menu scene, which
+		/// that button opens, is loaded with the panel.
+		/// </summary>
+		[Fact]
+		public void AnOrderButtonSetInTheSceneLoadsTheShortcutMenu()
+		{
+			using (var game = new Game())
+			{
+				Harness.Login(game);
+				var watch = SceneManager.FindWorker<SceneWorker>().gameObject.AddComponent<SceneLoadWatch>();
+				Harness.Worker<SupportSidePanel>(p =>
+				{
+					p.ActivePlayerButton = Prefab.Add<UIButtonCustom>(p.gameObject, "Button_Active_Player");
+					p.RevivalPlayerButton = Prefab.Add<UIButtonCustom>(p.gameObject, "Button_Revival_Player");
+					p.SupportCenterButton = Prefab.Add<UIButtonCustom>(p.gameObject, "Button_Support_Center");
+					p.GoToMainButton = Prefab.Add<UIButtonCustom>(p.gameObject, "Button_Back");
+					p.SupportOrderButton = Prefab.Add<UIButtonCustom>(p.gameObject, "Button_Order");
+				});
+
+				Assert.True(game.Run(() => watch.Loaded.Contains(ScenePattern.ShortCutMenu)));
 			}
 		}
 	}
