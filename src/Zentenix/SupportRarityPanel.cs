@@ -353,6 +353,9 @@ public class SupportRarityPanel : UIElement
 			}
 		}
 
+		// DecideButton stays disabled until an arrow sets a cost, as for a normal card.
+		DecideButton.isEnabled = false;
+
 		// Starts at the current level. SetSpPlayerRarity then shows index 0, the unchanged card,
 		// until an arrow is pressed.
 		selectSpRarity = playerInfo.orverlapCount;
