@@ -140,8 +140,8 @@ namespace Zentenix
                         Buttons.Entry.isEnabled = true;
                     }
                     
-                    // The caption for the open-entry stage uses the TOURNAMENT_ENTRY_ENDED text.
-                    labelCaption = GetText(TextId.TOURNAMENT_ENTRY_ENDED);
+                    // The caption says entry is done for an entered team and entry is open otherwise.
+                    labelCaption = GetText((info.entryStatus == (int)CommonDefine.EntryStatus.Entryed) ? TextId.TOURNAMENT_ENTRY_ENDED : TextId.TOURNAMENT_ENTRY_NOW);
                     break;
                 case CommonDefine.TournamentStatus.EntryEnd:
                     //エントリ締切

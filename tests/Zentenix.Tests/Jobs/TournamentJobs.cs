@@ -5,6 +5,7 @@ using UnityEngine;
 using Xunit;
 using Zentenix.ProtocolService;
 using Zentenix.ProtocolService.Param;
+using Zentenix.Tests.Rules;
 
 namespace Zentenix.Tests.Jobs
 {
@@ -120,6 +121,29 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.True(game.Run(() => Object.FindObjectsOfType<TournamentListPanel>().Length == 1 && TournamentJob.top.isEnabled, 5));
 				Assert.Null(Prefab.OpenDialog());
+			}
+		}
+
+		/// <summary>
+		/// A tournament's stage panel (TournamentGamePanel) for a tournament open for entry (status 2) that the team has
+		/// not entered offers Entry under the entry-open caption, as the list's row does.
+		/// </summary>
+		[Fact]
+		public void TheStagePanelOfAnOpenTournamentNotEnteredSaysEntryIsOpen()
+		{
+			using (new FirstTexts(TextId.TOURNAMENT_ENTRY_ENDED, "Entry done", TextId.TOURNAMENT_ENTRY_NOW, "Entry open"))
+			using (var game = new Game())
+			{
+				game.Core();
+				var go = new GameObject("Tournament_Game");
+				var panel = go.AddComponent<TournamentGamePanel>();
+				Prefab.Widgets(panel, "Buttons", "Panels");
+				var caption = Prefab.Add<UILabel>(go, "Label_Caption");
+
+				panel.SetTournamentData(new TournamentInfo { tournamentId = 11, tournamentStatus = 2, entryStatus = 0 }, null);
+
+				Assert.True(panel.Buttons.Entry.gameObject.activeSelf);
+				Assert.Equal("Entry open", caption.text);
 			}
 		}
 	}
