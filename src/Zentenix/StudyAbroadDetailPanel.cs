@@ -112,8 +112,8 @@ namespace Zentenix
             var longSpec = specList[specList.Count() - 1];
             // 部品にデータ情報の組み込み
             widget.LeagueName.text = longSpec.LeagueName;
-            // TextId is assigned directly as the display string.
-            widget.Explanation.text = longSpec.TextId;
+            // TextId names the league's explanation text, which is looked up for display.
+            widget.Explanation.text = GetText(longSpec.TextId);
             widget.Logo.spriteName = "UIParts_league_" + longSpec.Logo;
 
             /// 予算表示

@@ -1,4 +1,4 @@
-// Tests of special training, fan club, present box, quests,
+// Tests of special training, fan club, present box, quests, a study abroad league's detail,
 // excite match, friends and tournament, each through its own scene worker, service and handler.
 using System;
 using System.Collections.Generic;
@@ -446,6 +446,39 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(FriendSceneWorker.TryGetFollowState(22, out bool mutual, out Zentenix.Define.CommonDefine.FollowStatus status));
 				Assert.True(mutual);
 				Assert.Equal(Zentenix.Define.CommonDefine.FollowStatus.MUTUAL, status);
+			}
+		}
+	}
+
+	public class StudyAbroadDetailJob
+	{
+		/// <summary>
+		/// A league's detail (StudyAbroadDetailPanel, opened by the place list's detail button with the league's specs):
+		/// the explanation shows the text that the last spec's text id names.
+		/// </summary>
+		[Fact]
+		public void TheDetailPanelShowsTheLeaguesExplanationText()
+		{
+			using (new FirstTexts("ABROAD_LEAGUE_PACIFIC", "A league of sluggers"))
+			using (var game = new Game())
+			{
+				Harness.Login(game);
+				var go = new GameObject("Panel_Abroad_Detail");
+				var panel = go.AddComponent<StudyAbroadDetailPanel>();
+				Prefab.Widgets(panel, "widget");
+				panel.widget.YPLabels = new[] { Prefab.Add<UILabel>(go, "Label_YP") };
+				// the six fielder and six pitcher skill icons
+				var icons = new StudyAbroadDetailPanel.Parameter[6];
+				for (int i = 0; i < icons.Length; i++) icons[i] = new StudyAbroadDetailPanel.Parameter { OnIcon = new GameObject("On"), OffIcon = new GameObject("Off") };
+				panel.widget.FielderParam = panel.widget.PitcherParam = icons;
+				game.Run(() => false, 0.1);
+
+				var cues = MonoBehaviourSingleton<CueManager>.Instance;
+				cues.Post(new StudyAbroadCue(Cue.Category.UI, StudyAbroadCue.Id.MainPanelOpen).With(new StudyAbroadInfo()));
+				cues.Post(new StudyAbroadCue(Cue.Category.Data, StudyAbroadCue.Id.DetailPanelOpen).With(new List<AbroadPlaceSpec> { new AbroadPlaceSpec { LeagueName = "Pacific", TextId = "ABROAD_LEAGUE_PACIFIC", Price = 300 } }));
+
+				Assert.True(game.Run(() => panel.widget.LeagueName.text == "Pacific"));
+				Assert.Equal("A league of sluggers", panel.widget.Explanation.text);
 			}
 		}
 	}
