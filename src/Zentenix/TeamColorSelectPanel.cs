@@ -135,7 +135,10 @@ namespace Zentenix
 		public void OnReceivedCue( TeamColorCue cue )
 		{
 			if( callBackTable == null ){
-				callBackTable = new Cue.CallBackTable<TeamColorCue>();
+				callBackTable = new Cue.CallBackTable<TeamColorCue>{
+					{ TeamColorCue.Id.OpenSelectPanel,
+						c => OnReceivedCue_OpenSelectPanel( c, c.parameter as TeamColorCue.SelectTeamColorInfo )},
+				};
 			}
 
 			callBackTable.Execute( cue );

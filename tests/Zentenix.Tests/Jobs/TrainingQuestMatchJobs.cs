@@ -1,4 +1,4 @@
-// Tests of special training, fan club, present box, quests, a study abroad league's detail,
+// Tests of special training, fan club, present box, quests, a study abroad league's detail, the team colour picker,
 // excite match, friends and tournament, each through its own scene worker, service and handler.
 using System;
 using System.Collections.Generic;
@@ -479,6 +479,41 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.True(game.Run(() => panel.widget.LeagueName.text == "Pacific"));
 				Assert.Equal("A league of sluggers", panel.widget.Explanation.text);
+			}
+		}
+	}
+
+	public class TeamColorSelectJob
+	{
+		/// <summary>
+		/// The team colour picker (TeamColorSelectPanel) opens on the main panel's OpenSelectPanel cue with the slot, the
+		/// first team's 25 players and the owned colours: for a slot with no colour yet the affected players stay hidden and
+		/// decide stays off until a colour is picked.
+		/// </summary>
+		[Fact]
+		public void ThePickerOpensOnTheMainPanelsCueForASlotWithNoColour()
+		{
+			using (var game = new Game())
+			{
+				Harness.Login(game);
+				var go = new GameObject("Panel_TeamColor_Select");
+				var panel = go.AddComponent<TeamColorSelectPanel>();
+				Prefab.Widgets(panel, "widgets", "Buttons");
+				foreach (var kind in new[] { typeof(UIPanel), typeof(UIScrollView), typeof(UIScrollContent) }) panel.widgets.selectTeamColorView.AddComponent(kind);
+				panel.widgets.FielderListObject = Prefab.Add<EffectedTeamColorObject>(go, "Fielders");
+				panel.widgets.PitcherListObject = Prefab.Add<EffectedTeamColorObject>(go, "Pitchers");
+				game.Run(() => false, 0.1);
+
+				var players = new List<PlayerInfo>();
+				for (int i = 0; i < 25; i++) players.Add(new PlayerInfo { playerId = 100 + i });
+				var slot = new TeamColorListItemProperty(null, new TeamColorFrameInfo { param = new TeamColorFrameParam { frameId = 1 } });
+				MonoBehaviourSingleton<CueManager>.Instance.Post(new TeamColorCue(Cue.Category.UI, TeamColorCue.Id.OpenSelectPanel).With(new TeamColorCue.SelectTeamColorInfo
+				{
+					selectedProperty = slot, otherProperty = new List<TeamColorListItemProperty> { slot }, firstPlayers = players, colors = new List<TeamColorInfo>(),
+				}));
+
+				Assert.True(game.Run(() => !panel.Buttons.decideButton.isEnabled, 5));
+				Assert.False(panel.widgets.FielderListObject.gameObject.activeSelf);
 			}
 		}
 	}
