@@ -70,6 +70,10 @@ namespace Zentenix
 			{
 				Panels.resultPanel.GameBrowse(UIBaseballHelper.SceneType.Normal);
 			}
+			if (UIButton.current == Buttons.ScoreBoard)
+			{
+				StartCoroutine(Panels.resultPanel.CoShowScoreBoard());
+			}
 			if (UIButton.current == Buttons.Close)
 			{
 				// Close runs first, then the object is deactivated.

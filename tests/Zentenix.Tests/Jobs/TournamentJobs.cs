@@ -151,60 +151,95 @@ namespace Zentenix.Tests.Jobs
 	public class TournamentResultRules
 	{
 		/// <summary>
-		/// The results screen (TournamentResultPanel) of a tournament in its final (status 8, FinalStart) asks for the
-		/// best-16 tree and the final; a non-entrant's browse status at the final (NotEntryFinal) opens it on the final's tab,
-		/// which shows the final game in the schedule, where the tree's winner
-		/// becomes game result 1 (TournamentSchedule) and that marks the left team's win (TournamentGameResultPanel).
+		/// The results screen (TournamentResultPanel) of tournament 7 in its final (status 8, FinalStart), opened by a
+		/// non-entrant at the final (browse status NotEntryFinal): it asks for the best-16 tree and the final, whose one
+		/// game 501 against 502 the tree gives to 501.
+		/// </summary>
+		static TournamentResultPanel OpenAtFinal(Game game)
+		{
+			Menu.LogIn(game);
+			var teams = new List<TournamentTreeTeam> { new TournamentTreeTeam { id = 501, name = "Left", logo = -1 }, new TournamentTreeTeam { id = 502, name = "Right", logo = -1 } };
+			var final = new List<TournamentTreeGame> { new TournamentTreeGame { round = 4, leftTeamId = 501, rightTeamId = 502, winTeamId = 501, tournamentGamePartResults = new List<TournamentGamePartResult>() } };
+			game.Server.SetAnswer("GetTournamentTreeResult", new GetTournamentTreeResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
+			game.Server.SetAnswer("GetTournamentFinalResult", new GetTournamentFinalResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
+			// a non-entrant browsing at the final (first-commit NotEntryFinal, 13)
+			game.Server.SetAnswer("GetTournamentBrowseInfo", new GetTournamentBrowseInfo.Response { status = 0, browseStatus = 13 });
+
+			var go = new GameObject("Tournament_Result");
+			go.SetActive(false);
+			var panel = go.AddComponent<TournamentResultPanel>();
+			// the prefab's parts: the common parts' sidebar holds Skip; the block sprite sits in a frame a non-entrant's
+			// screen hides; the schedule clones the final's game panel into its scroll view
+			var sidebar = new GameObject("Sidebar_Left");
+			sidebar.transform.parent = Prefab.Add<TournamentResultCommonParts>(go, "CommonParts").transform;
+			panel.Buttons = new TournamentResultPanel.ButtonGroup();
+			foreach (var f in typeof(TournamentResultPanel.ButtonGroup).GetFields())
+			{
+				f.SetValue(panel.Buttons, Prefab.Add<UIButtonCustom>(f.Name == "Skip" ? sidebar : go, "Button_" + f.Name));
+			}
+			Prefab.Widgets(panel, "resultObjects", "Panels");
+			panel.resultObjects.TournamentBlock.transform.parent = Prefab.Add<UIWidget>(go, "Block").transform;
+			panel.Panels.GameBrowse = Prefab.Add<UIElement>(go, "GameBrowse");
+			var schedule = panel.Panels.Schedule = Prefab.Add<TournamentSchedule>(go, "Schedule");
+			Prefab.Field(schedule, "scrollView", Prefab.Add<UIScrollView>(schedule.gameObject, "ScrollView").gameObject);
+			var prefab = new GameObject("GameResult_Final");
+			prefab.SetActive(false);
+			var result = prefab.AddComponent<TournamentGameResultPanel>();
+			Prefab.Widgets(result, "objects");
+			result.objects.teamObject = new List<TournamentGameResultPanel.TeamObject> { Team(prefab, "Left"), Team(prefab, "Right") };
+			Prefab.Field(schedule, "gameResultPanelFinal", prefab);
+			go.SetActive(true);
+			var info = new TournamentInfo { tournamentId = 7, tournamentStatus = 8 };
+			TournamentSceneWorker.currentTournamentInfo = info;
+			panel.Open(info);
+
+			Assert.True(game.Run(() => game.Server.Received("GetTournamentFinalResult").Count == 1 && game.Server.Received("GetTournamentTreeResult").Count == 1));
+			game.Run(() => false, 0.2);
+			return panel;
+		}
+
+		/// <summary>
+		/// At FinalStart the results screen asks for the best-16 tree and the final; a non-entrant's browse status at the
+		/// final opens it on the final's tab, which shows the final game in the schedule, where the tree's winner becomes
+		/// game result 1 (TournamentSchedule) and that marks the left team's win (TournamentGameResultPanel).
 		/// </summary>
 		[Fact]
 		public void AtFinalStartTheTreeIsLoadedAndTheFinalMarksItsLeftWinner()
 		{
 			using (var game = new Game())
 			{
-				Menu.LogIn(game);
-				var teams = new List<TournamentTreeTeam> { new TournamentTreeTeam { id = 501, name = "Left", logo = -1 }, new TournamentTreeTeam { id = 502, name = "Right", logo = -1 } };
-				var final = new List<TournamentTreeGame> { new TournamentTreeGame { round = 4, leftTeamId = 501, rightTeamId = 502, winTeamId = 501, tournamentGamePartResults = new List<TournamentGamePartResult>() } };
-				game.Server.SetAnswer("GetTournamentTreeResult", new GetTournamentTreeResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
-				game.Server.SetAnswer("GetTournamentFinalResult", new GetTournamentFinalResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
-				// a non-entrant browsing at the final (first-commit NotEntryFinal, 13)
-				game.Server.SetAnswer("GetTournamentBrowseInfo", new GetTournamentBrowseInfo.Response { status = 0, browseStatus = 13 });
-
-				var go = new GameObject("Tournament_Result");
-				go.SetActive(false);
-				var panel = go.AddComponent<TournamentResultPanel>();
-				// the prefab's parts: the common parts' sidebar holds Skip; the block sprite sits in a frame a non-entrant's
-				// screen hides; the schedule clones the final's game panel into its scroll view
-				var sidebar = new GameObject("Sidebar_Left");
-				sidebar.transform.parent = Prefab.Add<TournamentResultCommonParts>(go, "CommonParts").transform;
-				panel.Buttons = new TournamentResultPanel.ButtonGroup();
-				foreach (var f in typeof(TournamentResultPanel.ButtonGroup).GetFields())
-				{
-					f.SetValue(panel.Buttons, Prefab.Add<UIButtonCustom>(f.Name == "Skip" ? sidebar : go, "Button_" + f.Name));
-				}
-				Prefab.Widgets(panel, "resultObjects", "Panels");
-				panel.resultObjects.TournamentBlock.transform.parent = Prefab.Add<UIWidget>(go, "Block").transform;
-				panel.Panels.GameBrowse = Prefab.Add<UIElement>(go, "GameBrowse");
-				var schedule = panel.Panels.Schedule = Prefab.Add<TournamentSchedule>(go, "Schedule");
-				Prefab.Field(schedule, "scrollView", Prefab.Add<UIScrollView>(schedule.gameObject, "ScrollView").gameObject);
-				var prefab = new GameObject("GameResult_Final");
-				prefab.SetActive(false);
-				var result = prefab.AddComponent<TournamentGameResultPanel>();
-				Prefab.Widgets(result, "objects");
-				result.objects.teamObject = new List<TournamentGameResultPanel.TeamObject> { Team(prefab, "Left"), Team(prefab, "Right") };
-				Prefab.Field(schedule, "gameResultPanelFinal", prefab);
-				go.SetActive(true);
-				var info = new TournamentInfo { tournamentId = 7, tournamentStatus = 8 };
-				TournamentSceneWorker.currentTournamentInfo = info;
-				panel.Open(info);
-
-				Assert.True(game.Run(() => game.Server.Received("GetTournamentFinalResult").Count == 1 && game.Server.Received("GetTournamentTreeResult").Count == 1));
+				var panel = OpenAtFinal(game);
 				Assert.Equal(7, Harness.Field(game.Server.Received("GetTournamentTreeResult")[0], "tournamentId"));
-				game.Run(() => false, 0.2);
 
-				var shown = schedule.GetComponentInChildren<TournamentGameResultPanel>();
+				var shown = panel.Panels.Schedule.GetComponentInChildren<TournamentGameResultPanel>();
 				Assert.Equal(1, shown.gameResult.result);
 				Assert.True(shown.objects.teamObject[0].Winner.activeSelf);
 				Assert.False(shown.objects.teamObject[1].Winner.activeSelf);
+			}
+		}
+
+		/// <summary>
+		/// The result pop-up (TournamentResultPopupPanel) over the results screen: its score board button asks the server
+		/// for the score board of the chosen game of the tournament, as the results screen's own score board button does.
+		/// </summary>
+		[Fact]
+		public void ThePopupsScoreBoardButtonAsksForTheChosenGamesScoreBoard()
+		{
+			using (var game = new Game())
+			{
+				var panel = OpenAtFinal(game);
+				var popup = new GameObject("Tournament_Result_Popup").AddComponent<TournamentResultPopupPanel>();
+				Prefab.Widgets(popup, "Buttons", "Panels");
+				popup.Panels.resultPanel = panel;
+				game.Run(() => false, 0.1);
+				TournamentSceneWorker.currentRoundResult = new TournamentGameResult { tournamentGamePartResults = new List<TournamentGamePartResult> { new TournamentGamePartResult { gameId = 9001 } } };
+				TournamentSceneWorker.currentGameId = 9001;
+
+				popup.Buttons.ScoreBoard.SendMessage("OnClick");
+
+				Assert.True(game.Run(() => game.Server.Received("GetTournamentScoreboard").Count == 1, 5));
+				Assert.Equal(9001, Harness.Field(game.Server.Received("GetTournamentScoreboard")[0], "gameId"));
+				Assert.Equal(7, Harness.Field(game.Server.Received("GetTournamentScoreboard")[0], "tournamentId"));
 			}
 		}
 
