@@ -104,6 +104,36 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(needOffer == 0, toggle.value);
 			}
 		}
+
+		/// <summary>
+		/// The invite menu's reject of a join request opens the decide window on the applicant's team info: its owner
+		/// cell shows the owner's name in the owner slot and the team's name in the team slot.
+		/// </summary>
+		[Fact]
+		public void TheDecideWindowShowsTheApplicantsOwnerAndTeamInTheirSlots()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				var root = new GameObject("ui_root_ownerguild");
+				const string Cell = "Panel_Set_Guild_Invitation_Decide/Panel_Guild_Invitation_Decide/Reject/OwnerList/";
+				Setup.Ui(root, Cell + "Label_Owner_Name");
+				Setup.Ui(root, Cell + "Label_Team_Name");
+				Setup.Ui(root, Cell + "Icon_Class").AddComponent<UISprite>();
+				game.Server.SetAnswer("GetCommonGuildInfo", new GetCommonGuildInfo.Response { status = 0, maxMember = 20 });
+				game.Server.SetAnswer("GetUnassignedGuildInfo", new GetUnassignedGuildInfo.Response { status = 0, comment = "" });
+				var scene = Open(root);
+				var applicant = new GuildTeamInfo
+				{
+					teamId = 31, name = "Harbor Gulls", ownerName = "Mika", leagueRank = (int)Zentenix.Define.CommonDefine.League.D, followStatus = (int)Zentenix.Define.CommonDefine.FollowStatus.None, comment = "",
+					playStyle = new PlayStyle { activeTimes = new List<int> { 0, 0 } },
+				};
+				scene.GetWindow(OwnerGuildSceneManager.WindowType.AdmitEntryRequest).Open(new object[] { OwnerGuildAdmitEntryRequestWindow.OpenStatus.Reject, applicant, new GetGuildInfo.Response() });
+
+				Assert.Equal("[u]Mika[/u]", Setup.Text(scene.SceneRoot, Cell + "Label_Owner_Name"));
+				Assert.Equal("Harbor Gulls", Setup.Text(scene.SceneRoot, Cell + "Label_Team_Name"));
+			}
+		}
 	}
 
 	public class DreamScoutJob
