@@ -30,14 +30,15 @@ namespace Zentenix
 				var lose = 0;
 				for(var i = 0; i < res.gameResults.Count; i++)
 				{
-					// result 1 is counted as a home win and 2 as a visitor win; every other value,
-					// including unplayed ones, counts as a loss.
+					// result 1 is counted as a home win and 2 as a visitor win; the other side of
+					// either is a loss, and unplayed games (0) and draws (3) count as neither.
 					if((res.gameResults[i].result == 1 && res.gameResults[i].homeTeamId == selectedTeamId) 
 						|| (res.gameResults[i].result == 2 && res.gameResults[i].visitorTeamId == selectedTeamId))
 					{
 						win++;
 					}
-					else
+					else if((res.gameResults[i].result == 1 && res.gameResults[i].visitorTeamId == selectedTeamId) 
+						|| (res.gameResults[i].result == 2 && res.gameResults[i].homeTeamId == selectedTeamId))
 					{
 						lose++;
 					}

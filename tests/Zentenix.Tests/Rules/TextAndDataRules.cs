@@ -1,6 +1,7 @@
 // Rule tests of a text looked up through TextManager by its TextId key and the enum-driven names a job shows, and
 // of the error code table the master data load fills and the error path reads; the asset bundle load operations
-// under the add-on text load; the event player's group loop; the result list's view-all; Top's tournament notices.
+// under the add-on text load; the event player's group loop; the result list's view-all; the exhibition games' record;
+// Top's tournament notices.
 // The text tables are not in the tree, so each test writes its own.
 using System;
 using System.Collections.Generic;
@@ -312,6 +313,37 @@ namespace Zentenix.Tests.Rules
 				Assert.False(rows[1].GetComponent<ResultListValues>().resultValues.GameScore.activeSelf);
 				Assert.False(rowless.IsChecked);
 				Assert.Equal(!aFinishedGameHasNoRow, close.isEnabled);
+			}
+		}
+	}
+
+	/// <summary>TestMatchInfo, the exhibition games' list the pennant builds from the GetScResultStrengthening answer.</summary>
+	public class TestMatchRecordRules
+	{
+		/// <summary>
+		/// Each game carries the team's record up to it: a win or loss of the team's side counts, a game not yet
+		/// played (0) or drawn (3) adds neither.
+		/// </summary>
+		[Fact]
+		public void AGameNotYetPlayedOrDrawnAddsNoLoss()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				const long team = 55;
+				var answer = new GetScResultStrengthening.Response
+				{
+					status = 0, gameResults = new List<GameResult>
+					{
+						new GameResult { gameId = 1, result = 1, homeTeamId = team, visitorTeamId = 901 },
+						new GameResult { gameId = 2, result = 3, homeTeamId = 902, visitorTeamId = team },
+						new GameResult { gameId = 3, result = 1, homeTeamId = 903, visitorTeamId = team },
+						new GameResult { gameId = 4, result = 0, homeTeamId = team, visitorTeamId = 904 },
+					},
+				};
+
+				var records = new TestMatchInfo(answer, team).gameResultList.ConvertAll(g => g.winNum + "-" + g.loseNum);
+				Assert.Equal(new[] { "1-0", "1-0", "1-1", "1-1" }, records);
 			}
 		}
 	}
