@@ -138,10 +138,10 @@ namespace Zentenix.Result
                 PlayerSpec playerSpec = PlayerInfoExtends.GetPlayerSpec(skill.playerId, skill.originalPlayerId);
                 prop.playerName = playerSpec.FullName;
 
-                // skillRare is never set here, so it stays 0 when SetProperty looks it up.
                 SkillItemSpec skillSpec = appModel.GetSkillItemSpec(skill.skillId);
 
                 prop.skillName = skillSpec.itemSpec.Name;
+                prop.skillRare = skillSpec.skillSpec.Level;
                 prop.skill = skill;
 
                 var ctl = listItem.GetComponent<SkillInspirationListItem>();

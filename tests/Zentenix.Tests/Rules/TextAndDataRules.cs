@@ -1,7 +1,7 @@
 // Rule tests of a text looked up through TextManager by its TextId key and the enum-driven names a job shows, and
 // of the error code table the master data load fills and the error path reads; the asset bundle load operations
-// under the add-on text load; the event player's group loop; the result list's view-all; the exhibition games' record;
-// Top's tournament notices.
+// under the add-on text load; the event player's group loop; the result list's view-all; the result's inspired skills;
+// the exhibition games' record; Top's tournament notices.
 // The text tables are not in the tree, so each test writes its own.
 using System;
 using System.Collections.Generic;
@@ -313,6 +313,46 @@ namespace Zentenix.Tests.Rules
 				Assert.False(rows[1].GetComponent<ResultListValues>().resultValues.GameScore.activeSelf);
 				Assert.False(rowless.IsChecked);
 				Assert.Equal(!aFinishedGameHasNoRow, close.isEnabled);
+			}
+		}
+	}
+
+	/// <summary>Zentenix.Result.SkillInspirationPanel, the result's list of the skills the game inspired.</summary>
+	public class SkillInspirationRules
+	{
+		/// <summary>
+		/// Each skill gets a row under the list's grid naming the player and the skill with its level's cost text.
+		/// (The panel and its row are parts of the result prefab: the test makes them as the prefab holds them.)
+		/// </summary>
+		[Fact]
+		public void EachSkillRowShowsTheSkillWithItsLevelsCostText()
+		{
+			using (new FirstTexts(TextId.COMM_COST3, "*3"))
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 12, new PlayerSpec { CardId = 12, LastName = "Sato", FirstName = "" } } });
+				Setup.Master("skillInfoSpecDic", new Dictionary<int, SkillInfoSpec> { { 40001, new SkillInfoSpec { SkillId = 40001, Level = 3 } } });
+				Setup.Master("itemSpecDic", new Dictionary<int, ItemSpec> { { 40001, new ItemSpec { Id = 40001, Name = "Power Swing" } } });
+				var row = new GameObject("SkillInspirationListItem");
+				var item = row.AddComponent<Zentenix.Result.SkillInspirationListItem>();
+				item.inning = Prefab.Add<UILabel>(row, "Label_Inning");
+				item.playerName = Prefab.Add<UILabel>(row, "Label_Player_Name");
+				item.skillName = Prefab.Add<UILabel>(row, "Label_Skill_Name");
+				var go = new GameObject("SkillInspiration");
+				var panel = go.AddComponent<Zentenix.Result.SkillInspirationPanel>();
+				panel.skillCount = Prefab.Add<UILabel>(go, "Label_Count");
+				panel.scrollView = Prefab.Add<UIScrollView>(go, "Scroll View");
+				panel.scrollView.gameObject.AddComponent<UIGrid>();
+				panel.skillInspirationListItem = row;
+				game.Run(() => false, 0.1);
+
+				panel.SetViewData(new List<Skill> { new Skill { inningNo = 5, inning = 1, playerId = 12, skillId = 40001 } });
+
+				var shown = panel.scrollView.GetComponentInChildren<Zentenix.Result.SkillInspirationListItem>();
+				Assert.Equal("Sato", shown.playerName.text);
+				Assert.Equal("Power Swing*3", shown.skillName.text);
+				Assert.Equal("1", panel.skillCount.text);
 			}
 		}
 	}
