@@ -756,6 +756,7 @@ namespace Zentenix
                 if (newSerifs != null)
                 {
                     secretaryPanel.SetEventSerif(newSerifs);
+                    yield return StartCoroutine(CoWaitForSecretaryPanel());
                 }
             }
             choicePanel.Close();

@@ -1,4 +1,4 @@
-// Tests of the owner guild, the Gekito Japan, training camp, dream scout and all stars
+// Tests of the owner guild, a pennant spot facility's choice event, the Gekito Japan, training camp, dream scout and all stars
 // events and the beginners league, each through its own scene manager, service and handler. The scenes' prefabs are not in the tree, so each test makes the root with
 // the panels and widgets the path touches, as the prefab would hold them.
 using System;
@@ -132,6 +132,67 @@ namespace Zentenix.Tests.Jobs
 
 				Assert.Equal("[u]Mika[/u]", Setup.Text(scene.SceneRoot, Cell + "Label_Owner_Name"));
 				Assert.Equal("Harbor Gulls", Setup.Text(scene.SceneRoot, Cell + "Label_Team_Name"));
+			}
+		}
+	}
+
+	public class FacilityChoiceEventJob
+	{
+		/// <summary>
+		/// A pennant spot facility's event (type 3) with a choice in the event player: its line is tapped through, the
+		/// choice panel (EV_SELECT_PLAYING) offers the spec's texts, a pick is sent (SelectEventChoice) and, answered with
+		/// status 0, the secretary tells the chosen option's reply line and stays until it is tapped through.
+		/// </summary>
+		[Fact]
+		public void APickedOptionsReplyIsToldBeforeTheSecretaryCloses()
+		{
+			using (new FirstTexts(TextId.Secretary_DreamScout_Finish_2_1, "A fine pick"))
+			using (var game = new Game())
+			{
+				var dummy = new GameObject("EventPanel_dummy").AddComponent<EventPanel>();
+				Serialized.Widgets(dummy);
+				var choices = new GameObject("EV_SELECT_PLAYING").AddComponent<EventChoicePanel>();
+				Serialized.Widgets(choices);
+				// The prefab holds no buttons in its list: ShowChoice adds the ones it sets up.
+				choices.selectButtonList.Clear();
+				var two = Setup.Ui(choices.gameObject, "Select_2");
+				foreach (string button in new[] { "Button_1", "Button_2" })
+				{
+					Setup.Ui(two, button);
+					Setup.Ui(two, button + "/Label");
+				}
+				choices.ButtonContainer = new[] { two };
+				var worker = EventSceneJob.Player(game, 0, dummy, choices);
+				var facility = MonoBehaviourSingleton<ApplicationModel>.Instance.eventGroupInfo[0].eventInfoList[0];
+				facility.type = 3;
+				facility.effectSet = new EventEffectSet { detail = new List<EventEffectDetail>() };
+				facility.choice = new EventChoice
+				{
+					id = 5, type = (int)Zentenix.Define.EventChoice.Type.NormalOrder,
+					item = new List<EventChoiceItem> { new EventChoiceItem { type = (int)Zentenix.Define.EventChoice.Choice.Text }, new EventChoiceItem { type = (int)Zentenix.Define.EventChoice.Choice.Text } },
+				};
+				// The facility has no building spec here, so its advertising and title stay empty.
+				Setup.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec>());
+				Setup.Master("eventChoiceSpecDic", new Dictionary<int, EventChoiceSpec>
+				{
+					{ 5, new EventChoiceSpec { Id = 5, Choices = new List<EventChoiceSpec.Choice> { new EventChoiceSpec.Choice { No = 1, Text = "Yes", SerifId = 110002 }, new EventChoiceSpec.Choice { No = 2, Text = "No", SerifId = 110002 } } } },
+				});
+				game.Server.SetAnswer("SelectEventChoice", new SelectEventChoice.Response { status = 0 });
+
+				EventChoicePanel shown = null;
+				Assert.True(EventSceneJob.Reaches(game, worker, () => (shown = worker.MainPanel.GetComponentInChildren<EventChoicePanel>()) != null && shown.selectButtonList.Count > 0), string.Join(",", game.Server.ReceivedNames()));
+				Assert.Equal("Yes", shown.selectButtonList[0].GetComponentInChildren<UILabel>().text);
+				shown.selectButtonList[0].SendMessage("OnClick");
+
+				Assert.True(game.Run(() => game.Server.Received("SelectEventChoice").Count == 1));
+				game.Run(() => false, 0.5);
+				var secretary = worker.MainPanel.GetComponentInChildren<SecretaryPanel>();
+				Assert.NotNull(secretary);
+				Assert.Equal(SecretaryPanel.PanelState.Playing, secretary.State);
+				Assert.Equal("A fine pick", secretary.MessageLabel.text);
+				Assert.Equal(1L, game.Server.Received("SelectEventChoice")[0]["choice"]);
+				// Tapped through, the reply closes and the player ends.
+				Assert.True(EventSceneJob.Reaches(game, worker, () => worker == null));
 			}
 		}
 	}
