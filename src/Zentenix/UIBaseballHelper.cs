@@ -355,8 +355,7 @@ namespace Zentenix
 					case MainPositionType.ClosingPitcher:
 
 						// Several stat ids are filled from fields whose names do not match: SAVE
-						// is set from draw, WALK from hitsAllowed, RUN from basesOnBalls, NP from
-						// inningsPitched.
+						// is set from draw, RUN from basesOnBalls, NP from inningsPitched.
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_GAME, playerList[i].gamesPlayed);
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_WIN, playerList[i].win);
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_LOSE, playerList[i].lose);
@@ -365,7 +364,7 @@ namespace Zentenix
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_ER, playerList[i].earnedRuns);
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_SO, playerList[i].strikeouts);
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_HIT, playerList[i].hitsAllowed);
-						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_WALK, playerList[i].hitsAllowed);
+						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_WALK, playerList[i].basesOnBalls);
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_RUN, playerList[i].basesOnBalls);
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_NP, playerList[i].inningsPitched);
 						player.setStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_BF, playerList[i].battingChance);

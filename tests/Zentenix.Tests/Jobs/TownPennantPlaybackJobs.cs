@@ -182,6 +182,22 @@ namespace Zentenix.Tests
 			Assert.False(bunt.IsSqueezePlay);
 			Assert.Equal(ConstBaseballCommon.BuntType.Safety, bunt.GetBuntType());
 		}
+
+		[Fact]
+		public void APitchersWalksInTheRosterAreItsBasesOnBalls()
+		{
+			using (var game = new Game())
+			{
+				game.Core();
+				// Master data of the asset step: the card's spec, a starting pitcher.
+				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 1001, new PlayerSpec { CardId = 1001, MainPosition = Zentenix.Define.Player.MainPositionType.StartupPitcher } } });
+				var pitcher = new ViewMatchPlayer { playerId = 501, cardId = 1001, hitsAllowed = 9, basesOnBalls = 4 };
+
+				BaseballSceneTeamData team = UIBaseballHelper.GetTeamData(new List<ViewMatchPlayer> { pitcher }, ConstBaseballCommon.TeamSide.Visitor);
+
+				Assert.Equal(4, team.getPlayerDataFromRosterIndex(0).getStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_WALK));
+			}
+		}
 	}
 
 	/// <summary>The event log scene asks GetEventLog and lists the rows it can show; a tab shows one category.</summary>
