@@ -513,8 +513,12 @@ namespace Zentenix
         private static void setupBatterOutRunnerActionInfo( BaseballSceneAtBatRawData atBatRawData )
         {
             var battedInfo = atBatRawData.battedResultInfo;
-            // Reads entry 0 as the batter. Every at-bat, including a Switch one, must have at
-            // least one runner entry.
+            // Reads entry 0 as the batter. A Switch at-bat never receives runner entries, so it
+            // has no batter entry to adjust.
+            if ( atBatRawData.m_runnerActionInfoList.Count == 0 )
+            {
+                return;
+            }
             var batterAction = atBatRawData.m_runnerActionInfoList[0];
             switch ( atBatRawData.sceneType )
             {
@@ -547,13 +551,13 @@ namespace Zentenix
         }
 
         /// <summary>
-        /// Fills the per-runner arrays for slots 0 to 3, so at least four runner entries are
-        /// required.
+        /// Fills the per-runner arrays for slots 0 to 3 from the runner entries there are. A
+        /// Switch at-bat has none and keeps the arrays' defaults.
         /// </summary>
         private static void setupOldRunnerData( BaseballSceneAtBatRawData atBatRawData )
         {
             //レガシーデータ変換
-            for ( int r = 0; r < 4; r++ )
+            for ( int r = 0; r < 4 && r < atBatRawData.m_runnerActionInfoList.Count; r++ )
             {
                 var sceneRunnerInfo = atBatRawData.m_runnerActionInfoList[r];
                 switch ( sceneRunnerInfo.m_actionType )
@@ -661,13 +665,14 @@ namespace Zentenix
 
         /// <summary>
         /// Counts runs as the entries among the first four whose target is Num, whatever their
-        /// result. A runner sent home and put out still counts.
+        /// result. A runner sent home and put out still counts. A Switch at-bat has no entries
+        /// and no runs.
         /// </summary>
         private static int
         getRunsFromRunnerActionInfoList(List<BaseballSceneRunnerActionInfoRawData>  runnerActionInfoList)
         {
             int runs = 0;
-            for ( int r = 0; r < 4; r++ )
+            for ( int r = 0; r < 4 && r < runnerActionInfoList.Count; r++ )
             {
                 var runnerInfo = runnerActionInfoList[r];
                 switch ( runnerInfo.m_targetBaseId )

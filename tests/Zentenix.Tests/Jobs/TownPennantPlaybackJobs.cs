@@ -108,6 +108,34 @@ namespace Zentenix.Tests
 			}
 		}
 
+		/// <summary>
+		/// A play sheet as the tutorial's (its title and header rows, then one row per line, each line naming its
+		/// cells as column=value), imported as CreateTutorialSceneData imports the shipped one.
+		/// </summary>
+		static BaseballSceneData Import(params string[] lines)
+		{
+			using (var game = new Game())
+			{
+				game.Core();
+				string[] shipped = Resources.Load<TextAsset>("Tutorial/baseball_scenedata").text.Split('\n');
+				List<string> header = shipped[1].Split('\t').ToList();
+				string tsv = shipped[0] + "\n" + shipped[1] + "\n";
+				foreach (string line in lines)
+				{
+					string[] cells = Enumerable.Repeat(string.Empty, header.Count).ToArray();
+					foreach (string cell in line.Split(' '))
+					{
+						cells[header.IndexOf(cell.Split('=')[0])] = cell.Split('=')[1];
+					}
+					tsv += string.Join("\t", cells) + "\n";
+				}
+				var importer = new BaseballSceneExcelDataImporter();
+				BaseballSceneData scene = importer.createBaseballSceneDataFromBaseballTSVText(tsv, 12345, new BaseballSceneTeamData(), new BaseballSceneTeamData());
+				Assert.Equal(BaseballSceneExcelDataImporter.ErrorType.Success, importer.getErrorType());
+				return scene;
+			}
+		}
+
 		[Fact]
 		public void DecodesTheRecordingAndAnswersInningsScoreAndAtBats()
 		{
@@ -197,6 +225,18 @@ namespace Zentenix.Tests
 
 				Assert.Equal(4, team.getPlayerDataFromRosterIndex(0).getStats(BaseballSceneStatsData.StatsId.STATS_ID_PITCHING_WALK));
 			}
+		}
+
+		[Fact]
+		public void ASwitchSceneOfTheSheetIsImported()
+		{
+			// a change before the first pitch: a Switch row has no runner rows
+			BaseballSceneData scene = Import(
+				"イニング=1 裏表=Top シーンの種類=Switch 打席結果=Ball",
+				"打席結果=StrikeOut 現在の塁=Home", "現在の塁=First", "現在の塁=Second", "現在の塁=Third");
+
+			Assert.Equal(2, scene.AtBatDataNum);
+			Assert.Equal(ConstBaseballScene.SceneType.Switch, scene.GetAtBatData(0).SceneType);
 		}
 	}
 
