@@ -664,9 +664,9 @@ namespace Zentenix
         }
 
         /// <summary>
-        /// Counts runs as the entries among the first four whose target is Num, whatever their
-        /// result. A runner sent home and put out still counts. A Switch at-bat has no entries
-        /// and no runs.
+        /// Counts runs as the entries among the first four whose target is Num and whose result
+        /// is Safe, as setupOldRunnerData makes them Homein. A runner sent home and put out does
+        /// not count. A Switch at-bat has no entries and no runs.
         /// </summary>
         private static int
         getRunsFromRunnerActionInfoList(List<BaseballSceneRunnerActionInfoRawData>  runnerActionInfoList)
@@ -678,7 +678,10 @@ namespace Zentenix
                 switch ( runnerInfo.m_targetBaseId )
                 {
                     case ConstBaseballCommon.BaseId.Num:
-                        runs++;
+                        if ( runnerInfo.m_resultType == ConstBaseballCommon.RunnerResultType.Safe )
+                        {
+                            runs++;
+                        }
                         break;
                 }
             }

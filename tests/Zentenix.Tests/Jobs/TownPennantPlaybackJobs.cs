@@ -238,6 +238,18 @@ namespace Zentenix.Tests
 			Assert.Equal(2, scene.AtBatDataNum);
 			Assert.Equal(ConstBaseballScene.SceneType.Switch, scene.GetAtBatData(0).SceneType);
 		}
+
+		[Fact]
+		public void ARunnerTaggedOutAtHomeScoresNoRun()
+		{
+			// a grounder out; the runner on third is sent home (Num, as the importer keeps home) and tagged out there
+			BaseballSceneData scene = Import(
+				"イニング=1 裏表=Top 打席結果=Batted 打撃結果=Out 打球の種類=Grounder 現在の塁=Home", "現在の塁=First", "現在の塁=Second",
+				"現在の塁=Third 目標の塁=Num 走者行動=Go 走者結果=TouchOut");
+
+			Assert.Equal(0, scene.GetAtBatData(0).Run);
+			Assert.Equal(0, scene.GetTotalScore(ConstBaseballCommon.TeamSide.Visitor));
+		}
 	}
 
 	/// <summary>The event log scene asks GetEventLog and lists the rows it can show; a tab shows one category.</summary>
