@@ -839,12 +839,12 @@ namespace Zentenix
 					var param = paramTable.GetMovementParameter (distance, 13, throwingData.m_throwPlayerPosId, throwingData.m_catchPlayerPosId);
 					if (param != null) {
 						// A short throw from the outfield to an infielder loses its bounces and is
-						// thrown on the fly. The bounce list is cleared in place, which changes
-						// the table entry this call returned.
+						// thrown on the fly. The parameter gets its own empty bounce list, as its
+						// list is the table entry's own and later throws still need it.
 						if (distance < BaseballPlaybackEngine.Instance.fieldingParameter.throwData.OutFielderNoBoundRange
 							&& BaseballSceneQuery.GetPositionAreaType (throwingData.m_throwPlayerPosId) == ConstBaseballCommon.PositionAreaType.Outfield
 							&& BaseballSceneQuery.GetPositionAreaType (throwingData.m_catchPlayerPosId) == ConstBaseballCommon.PositionAreaType.Infield) {
-							param.bounds.Clear ();
+							param.bounds = new System.Collections.Generic.List<float> ();
 						}
 						ThrowToInternal (targetPosition, data.m_throwingResult, param);
 					} else {
