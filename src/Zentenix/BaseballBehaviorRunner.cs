@@ -43,16 +43,17 @@ namespace Zentenix
         void ResponseAnimatorSetting(BaseballEventMessage message)
         {
             var m = message as BaseballAnimatorSettingEventMessage;
-            // This handler checks the catcher flag and fades to the catcher idle state, while the
-            // clips it loads come from the runner clip set.
+            // This handler checks the catcher flag, which the animator settings event sets together
+            // with the others; the clips come from the runner clip set and the runner fades to its
+            // set-lead pose, as on a reposition.
             if (m != null && m.catcherUpdated)
             {
                 Dictionary<string, string> replacements = BaseballPlaybackEngine.Instance.persistentData.RunnerClip;
                 StartCoroutine(CoOverrideAnimationClips(replacements, () =>
                 {
-                    animator.CrossFade(ConstAnimatorStateName.CatcherIdle, 0f);
+                    animator.CrossFade(ConstAnimatorStateName.RunnerSetLead, 0f);
                     // The mask is set up after the clips are swapped, in the same callback as the
-                    // idle cross-fade.
+                    // cross-fade.
                     equipment.SetupMask(appearanceData);
                 }));
             }
