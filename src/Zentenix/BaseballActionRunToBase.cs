@@ -299,12 +299,9 @@ namespace Zentenix
             }
             else if (info.SlidingType != ConstBaseballCommon.SlidingType.None)
             {
+                // Sliding info from the binary data decides alone: a runner it gives no sliding
+                // type keeps the state chosen above.
                 nextStateName = BaseballActionState.Sliding;
-            }
-            else
-            {
-                nextStateName = BaseballActionState.Sliding;
-                Context.property.runnerActionInfo.m_slidingType = ConstBaseballCommon.SlidingType.Foot;
             }
         }
 
