@@ -61,6 +61,9 @@ namespace Zentenix
 
 		// 選手情報
 		private TeamInfo userInfo;
+
+		// Set until the entry order is answered with status 0.
+		private bool isError;
 		/// <summary>
 		/// 開始処理
 		/// </summary>
@@ -108,6 +111,8 @@ namespace Zentenix
 			// Expects a TournamentInfo; any other type throws on the cast.
 			tournamentInfo = (TournamentInfo)o;
 			yield return StartCoroutine(GetTeamMemberList());
+			// On an error the view is neither filled nor opened.
+			if (isError) yield break;
 
 			SetLabelText();
 			yield return StartCoroutine(base.CoOpen(o));
@@ -118,13 +123,15 @@ namespace Zentenix
 		{
 			GetTournamentEntryOrder order = new GetTournamentEntryOrder();
 			order.request.tournamentId = tournamentInfo.tournamentId;
-			// textdata is filled only on status 0; otherwise it keeps null lists and SetLabelText
-			// then throws on fielderInfoList.Count.
+			// RequestUsual calls back only on status 0; on any other status it shows the shared
+			// error dialog itself, textdata keeps what it held and isError stays set.
+			isError = true;
 			ProtocolManager.RequestUsual(order, (s) =>
 			{
 				GetTournamentEntryOrder.Response rs = order.response;
 				if (rs.status == 0)
 				{
+					isError = false;
 					textdata.managerId = rs.managerCardId;
 					textdata.teamPower = rs.teamPower;
 					textdata.teamCost = rs.totalCost;

@@ -99,6 +99,45 @@ namespace Zentenix.Tests.Jobs
 		}
 
 		/// <summary>
+		/// The re-entry view (TournamentReEntry) shows the entry order GetTournamentEntryOrder answers; opened again for
+		/// another tournament whose order is answered with an error status, it shows the error and does not come up with
+		/// the first tournament's order.
+		/// </summary>
+		[Fact]
+		public void AReEntryViewWhoseOrderIsRefusedDoesNotOpenWithTheLastOrder()
+		{
+			using (var game = new Game())
+			{
+				Menu.LogIn(game);
+				Prefab.DialogRoot();
+				Setup.Master("managerSpecDictionary", new Dictionary<int, ManagerSpec> { { 5, new ManagerSpec { CardId = 5, LastName = "Boss" } } });
+				game.Server.SetAnswer("GetTournamentEntryOrder", new GetTournamentEntryOrder.Response { status = 0, managerCardId = 5, teamPower = 1234,
+					starterFielders = new List<TournamentPlayerOrder>(), benchFielders = new List<TournamentPlayerOrder>(), starterPitchers = new List<TournamentPlayerOrder>(),
+					relayPitchers = new List<TournamentPlayerOrder>(), setupPitcher = new TournamentPlayerOrder(), closingPitcher = new TournamentPlayerOrder() });
+				var view = new GameObject("Tournament_ReEntry").AddComponent<TournamentReEntry>();
+				Prefab.Widgets(view, "Buttons", "Labels");
+				view.Labels.MemberListFielder = new List<GameObject>();
+				view.Labels.MemberListBench = new List<GameObject>();
+				view.Labels.MemberListPitcher = new List<GameObject>();
+				view.Labels.MemberListReliever = new List<GameObject>();
+				game.Run(() => false, 0.1);
+				view.Open(new TournamentInfo { tournamentId = 11 });
+				Assert.True(game.Run(() => view.AllowInput));
+				Assert.Equal("1234", view.Labels.TeamPower.text);
+				view.Close();
+				Assert.True(game.Run(() => !view.AllowInput));
+
+				game.Server.SetAnswer("GetTournamentEntryOrder", new GetTournamentEntryOrder.Response { status = (int)Zentenix.Define.ErrorCode.StatusCode.TournamentNotOpen });
+				view.Open(new TournamentInfo { tournamentId = 12 });
+
+				Assert.True(game.Run(() => Prefab.OpenDialog() != null));
+				Assert.Equal(12, Harness.Field(game.Server.Received("GetTournamentEntryOrder")[1], "tournamentId"));
+				game.Run(() => false, 0.3);
+				Assert.False(view.AllowInput);
+			}
+		}
+
+		/// <summary>
 		/// Opened from Top with no tournament banner (the single 0), the list of held tournaments comes up without the
 		/// "tournament not found" dialog and then takes taps.
 		/// </summary>
