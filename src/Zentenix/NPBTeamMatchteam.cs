@@ -52,7 +52,7 @@ namespace Zentenix
 			TeamNumber = teamNumber;
 		}
 
-		public void SelectTeamNumber(int num)
+		public void SelectTeamNumber(out int num)
 		{
 			num = TeamNumber;
 		}
