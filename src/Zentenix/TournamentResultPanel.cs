@@ -1045,8 +1045,9 @@ namespace Zentenix
 		private void OnFinishGameSceneSetting()
 		{
 			SetLeftSideMenuButtonState(ScreenState.Scoreboard);
-			// Back is forced on only for the last part of a round that is already confirmed.
-			bool isLastScoreBoard = ((TournamentSceneWorker.currentRoundResult.confirmed > 0) && (scoreBoardIndex == TournamentSceneWorker.currentRoundResult.tournamentGamePartResults.Count - 1));
+			// Back is forced on for the last part of the round, confirmed or not, as when a
+			// scoreboard ends playing; Back then confirms an unconfirmed round (returnScoreBoard).
+			bool isLastScoreBoard = (scoreBoardIndex == TournamentSceneWorker.currentRoundResult.tournamentGamePartResults.Count - 1);
 			if (isLastScoreBoard)
 			{
 				Buttons.Next.isVisibled  = false;

@@ -192,9 +192,10 @@ namespace Zentenix.Tests.Jobs
 		/// <summary>
 		/// The results screen (TournamentResultPanel) of tournament 7 in its final (status 8, FinalStart), opened by a
 		/// non-entrant at the final (browse status NotEntryFinal): it asks for the best-16 tree and the final, whose one
-		/// game 501 against 502 the tree gives to 501.
+		/// game 501 against 502 the tree gives to 501. Given an own round, the user has entered and that round is the
+		/// own schedule (GetTournamentScResult).
 		/// </summary>
-		static TournamentResultPanel OpenAtFinal(Game game)
+		static TournamentResultPanel OpenAtFinal(Game game, TournamentGameResult own = null)
 		{
 			Menu.LogIn(game);
 			var teams = new List<TournamentTreeTeam> { new TournamentTreeTeam { id = 501, name = "Left", logo = -1 }, new TournamentTreeTeam { id = 502, name = "Right", logo = -1 } };
@@ -203,6 +204,10 @@ namespace Zentenix.Tests.Jobs
 			game.Server.SetAnswer("GetTournamentFinalResult", new GetTournamentFinalResult.Response { status = 0, tournamentTreeGames = final, tournamentTreeTeams = teams });
 			// a non-entrant browsing at the final (first-commit NotEntryFinal, 13)
 			game.Server.SetAnswer("GetTournamentBrowseInfo", new GetTournamentBrowseInfo.Response { status = 0, browseStatus = 13 });
+			if (own != null)
+			{
+				game.Server.SetAnswer("GetTournamentScResult", new GetTournamentScResult.Response { status = 0, block = 1, tournamentGameResults = new List<TournamentGameResult> { own } });
+			}
 
 			var go = new GameObject("Tournament_Result");
 			go.SetActive(false);
@@ -228,7 +233,7 @@ namespace Zentenix.Tests.Jobs
 			result.objects.teamObject = new List<TournamentGameResultPanel.TeamObject> { Team(prefab, "Left"), Team(prefab, "Right") };
 			Prefab.Field(schedule, "gameResultPanelFinal", prefab);
 			go.SetActive(true);
-			var info = new TournamentInfo { tournamentId = 7, tournamentStatus = 8 };
+			var info = new TournamentInfo { tournamentId = 7, tournamentStatus = 8, entryStatus = own != null ? 1 : 0 };
 			TournamentSceneWorker.currentTournamentInfo = info;
 			panel.Open(info);
 
@@ -279,6 +284,29 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => game.Server.Received("GetTournamentScoreboard").Count == 1, 5));
 				Assert.Equal(9001, Harness.Field(game.Server.Received("GetTournamentScoreboard")[0], "gameId"));
 				Assert.Equal(7, Harness.Field(game.Server.Received("GetTournamentScoreboard")[0], "tournamentId"));
+			}
+		}
+
+		/// <summary>
+		/// An entrant who watched the one part of an own round not yet confirmed in the game scene comes back
+		/// (UIBaseballHelper's onFinishGameScene) to the results screen with Back enabled and Next hidden, so the
+		/// screen can be left.
+		/// </summary>
+		[Fact]
+		public void BackFromTheGameSceneAfterTheLastPartOfAnUnconfirmedRoundIsEnabled()
+		{
+			using (var game = new Game())
+			{
+				var round = new TournamentGameResult { round = 1, result = 1, confirmed = 0, tournamentGamePartResults = new List<TournamentGamePartResult> { new TournamentGamePartResult { gameId = 9001 } } };
+				var panel = OpenAtFinal(game, round);
+				TournamentSceneWorker.currentRoundResult = round;
+				TournamentSceneWorker.currentGameId = 9001;
+
+				UIBaseballHelper.onFinishGameScene();
+				game.Run(() => false, 0.1);
+
+				Assert.True(panel.Buttons.Back.isEnabled);
+				Assert.False(panel.Buttons.Next.isVisibled);
 			}
 		}
 
