@@ -625,8 +625,8 @@ namespace Zentenix
 
                 yield return StartCoroutine(CoChoiceEvent(currentEvent.choice, newSerifs));
             }
-            // This line uses secretaryPanel, which the choice branch has already closed and which
-            // is not rebuilt here.
+            // The choice branch closes the narration panel and clears it, so this line makes a new
+            // one when none is open.
             if (followUserName.Length > 0)
             {
                 if(!possesion)
@@ -635,6 +635,14 @@ namespace Zentenix
                     if (serifs == null)
                     {
                         yield break;
+                    }
+                    if (secretaryPanel == null)
+                    {
+                        yield return StartCoroutine(CoCreateSecretaryPanel((SecretaryPanel panel) =>
+                        {
+                            secretaryPanel = panel;
+                        }));
+                        secretaryPanel.Open();
                     }
                     secretaryPanel.SetEventSerif(serifs);
                     secretaryPanel.SetSerifFinishCallBack(() => { });
@@ -761,6 +769,7 @@ namespace Zentenix
             }
             choicePanel.Close();
             secretaryPanel.Close();
+            secretaryPanel = null;
         }
 
         private IEnumerator PlayerInfoSet(MiniCardDrawer cardObj, long playerId)

@@ -138,6 +138,54 @@ namespace Zentenix.Tests.Jobs
 
 	public class FacilityChoiceEventJob
 	{
+		/// <summary>The dummy picture and the choice panel (EV_SELECT_PLAYING) with its two-button container, as their prefabs hold them.</summary>
+		static Component[] Panels()
+		{
+			var dummy = new GameObject("EventPanel_dummy").AddComponent<EventPanel>();
+			Serialized.Widgets(dummy);
+			var choices = new GameObject("EV_SELECT_PLAYING").AddComponent<EventChoicePanel>();
+			Serialized.Widgets(choices);
+			// The prefab holds no buttons in its list: ShowChoice adds the ones it sets up.
+			choices.selectButtonList.Clear();
+			var two = Setup.Ui(choices.gameObject, "Select_2");
+			foreach (string button in new[] { "Button_1", "Button_2" })
+			{
+				Setup.Ui(two, button);
+				Setup.Ui(two, button + "/Label");
+			}
+			choices.ButtonContainer = new[] { two };
+			return new Component[] { dummy, choices };
+		}
+
+		/// <summary>Makes the event a pennant spot facility's (type 3) with a two-text choice; the server answers its pick with status 0.</summary>
+		static void Choice(Game game, EventInfo facility)
+		{
+			facility.type = 3;
+			facility.effectSet = new EventEffectSet { detail = new List<EventEffectDetail>() };
+			facility.choice = new EventChoice
+			{
+				id = 5, type = (int)Zentenix.Define.EventChoice.Type.NormalOrder,
+				item = new List<EventChoiceItem> { new EventChoiceItem { type = (int)Zentenix.Define.EventChoice.Choice.Text }, new EventChoiceItem { type = (int)Zentenix.Define.EventChoice.Choice.Text } },
+			};
+			// The facility has no building spec here, so its advertising and title stay empty.
+			Setup.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec>());
+			Setup.Master("eventChoiceSpecDic", new Dictionary<int, EventChoiceSpec>
+			{
+				{ 5, new EventChoiceSpec { Id = 5, Choices = new List<EventChoiceSpec.Choice> { new EventChoiceSpec.Choice { No = 1, Text = "Yes", SerifId = 110002 }, new EventChoiceSpec.Choice { No = 2, Text = "No", SerifId = 110002 } } } },
+			});
+			game.Server.SetAnswer("SelectEventChoice", new SelectEventChoice.Response { status = 0 });
+		}
+
+		/// <summary>Waits for the choice panel to offer its texts and taps the first.</summary>
+		static void PickFirst(Game game, EventPlayerSceneWorker worker)
+		{
+			EventChoicePanel shown = null;
+			Assert.True(EventSceneJob.Reaches(game, worker, () => (shown = worker.MainPanel.GetComponentInChildren<EventChoicePanel>()) != null && shown.selectButtonList.Count > 0), string.Join(",", game.Server.ReceivedNames()));
+			Assert.Equal("Yes", shown.selectButtonList[0].GetComponentInChildren<UILabel>().text);
+			shown.selectButtonList[0].SendMessage("OnClick");
+			Assert.True(game.Run(() => game.Server.Received("SelectEventChoice").Count == 1));
+		}
+
 		/// <summary>
 		/// A pennant spot facility's event (type 3) with a choice in the event player: its line is tapped through, the
 		/// choice panel (EV_SELECT_PLAYING) offers the spec's texts, a pick is sent (SelectEventChoice) and, answered with
@@ -149,42 +197,10 @@ namespace Zentenix.Tests.Jobs
 			using (new FirstTexts(TextId.Secretary_DreamScout_Finish_2_1, "A fine pick"))
 			using (var game = new Game())
 			{
-				var dummy = new GameObject("EventPanel_dummy").AddComponent<EventPanel>();
-				Serialized.Widgets(dummy);
-				var choices = new GameObject("EV_SELECT_PLAYING").AddComponent<EventChoicePanel>();
-				Serialized.Widgets(choices);
-				// The prefab holds no buttons in its list: ShowChoice adds the ones it sets up.
-				choices.selectButtonList.Clear();
-				var two = Setup.Ui(choices.gameObject, "Select_2");
-				foreach (string button in new[] { "Button_1", "Button_2" })
-				{
-					Setup.Ui(two, button);
-					Setup.Ui(two, button + "/Label");
-				}
-				choices.ButtonContainer = new[] { two };
-				var worker = EventSceneJob.Player(game, 0, dummy, choices);
-				var facility = MonoBehaviourSingleton<ApplicationModel>.Instance.eventGroupInfo[0].eventInfoList[0];
-				facility.type = 3;
-				facility.effectSet = new EventEffectSet { detail = new List<EventEffectDetail>() };
-				facility.choice = new EventChoice
-				{
-					id = 5, type = (int)Zentenix.Define.EventChoice.Type.NormalOrder,
-					item = new List<EventChoiceItem> { new EventChoiceItem { type = (int)Zentenix.Define.EventChoice.Choice.Text }, new EventChoiceItem { type = (int)Zentenix.Define.EventChoice.Choice.Text } },
-				};
-				// The facility has no building spec here, so its advertising and title stay empty.
-				Setup.Master("capitalizedBuildingSpecDictionary", new Dictionary<int, TownInstitutionSpec>());
-				Setup.Master("eventChoiceSpecDic", new Dictionary<int, EventChoiceSpec>
-				{
-					{ 5, new EventChoiceSpec { Id = 5, Choices = new List<EventChoiceSpec.Choice> { new EventChoiceSpec.Choice { No = 1, Text = "Yes", SerifId = 110002 }, new EventChoiceSpec.Choice { No = 2, Text = "No", SerifId = 110002 } } } },
-				});
-				game.Server.SetAnswer("SelectEventChoice", new SelectEventChoice.Response { status = 0 });
+				var worker = EventSceneJob.Player(game, 0, Panels());
+				Choice(game, MonoBehaviourSingleton<ApplicationModel>.Instance.eventGroupInfo[0].eventInfoList[0]);
 
-				EventChoicePanel shown = null;
-				Assert.True(EventSceneJob.Reaches(game, worker, () => (shown = worker.MainPanel.GetComponentInChildren<EventChoicePanel>()) != null && shown.selectButtonList.Count > 0), string.Join(",", game.Server.ReceivedNames()));
-				Assert.Equal("Yes", shown.selectButtonList[0].GetComponentInChildren<UILabel>().text);
-				shown.selectButtonList[0].SendMessage("OnClick");
-
-				Assert.True(game.Run(() => game.Server.Received("SelectEventChoice").Count == 1));
+				PickFirst(game, worker);
 				game.Run(() => false, 0.5);
 				var secretary = worker.MainPanel.GetComponentInChildren<SecretaryPanel>();
 				Assert.NotNull(secretary);
@@ -192,6 +208,41 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal("A fine pick", secretary.MessageLabel.text);
 				Assert.Equal(1L, game.Server.Received("SelectEventChoice")[0]["choice"]);
 				// Tapped through, the reply closes and the player ends.
+				Assert.True(EventSceneJob.Reaches(game, worker, () => worker == null));
+			}
+		}
+
+		/// <summary>
+		/// The same event of a facility in a followed user's town, played as the town's icon starts it (the event, the
+		/// followed team's name and possession 0): once the reply is tapped through, the secretary tells that the
+		/// facility is not in the user's possession and stays until that line is tapped through too.
+		/// </summary>
+		[Fact]
+		public void AFollowedTownsFacilityNotInPossessionIsToldAfterTheReply()
+		{
+			using (new FirstTexts(TextId.Secretary_DreamScout_Finish_2_1, "A fine pick", TextId.Secretary_Follow_Town_UnPossession, "Not in possession"))
+			using (var game = new Game())
+			{
+				var facility = new EventInfo { eventId = 1, userEventId = 42, serifs1 = 110001, serifs2 = 110001 };
+				var worker = Menu.Open<EventPlayerSceneWorker>(game, ScenePattern.EventPlayer, new List<EventInfo> { facility }, "Harbor Gulls", 0);
+				Choice(game, facility);
+				worker.Root = new GameObject("UI Root").AddComponent<UIRoot>();
+				worker.MainPanel = Prefab.Add<UIPanel>(worker.Root.gameObject, "Panel_Main");
+				worker.SecretaryOpenAnimeDelay = 0f;
+				var assets = new GameObject("Assets");
+				assets.SetActive(false);
+				TutorialJob.ServeSecretary(game, assets);
+				foreach (var panel in Panels())
+				{
+					panel.transform.parent = assets.transform;
+					game.Server.SetAsset("operation/eventpanel/" + panel.name.ToLowerInvariant(), AssetBundle.Build(panel.gameObject));
+				}
+
+				PickFirst(game, worker);
+				Func<string, SecretaryPanel> telling = text => Array.Find(worker.MainPanel.GetComponentsInChildren<SecretaryPanel>(), s => s.State == SecretaryPanel.PanelState.Playing && s.MessageLabel.text == text);
+				Assert.True(game.Run(() => telling("A fine pick") != null));
+				telling("A fine pick").Buttons.NextText.SendMessage("OnClick");
+				Assert.True(game.Run(() => telling("Not in possession") != null, 5));
 				Assert.True(EventSceneJob.Reaches(game, worker, () => worker == null));
 			}
 		}
