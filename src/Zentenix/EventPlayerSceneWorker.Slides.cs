@@ -253,6 +253,7 @@ namespace Zentenix
             yield return StartCoroutine(CoWaitForSecretaryPanel());
             eventPanel.Close();
             secretaryPanel.Close();
+            secretaryPanel = null;
         }
 
         /// <summary>
