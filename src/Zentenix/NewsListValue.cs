@@ -150,6 +150,13 @@ namespace Zentenix
 				linqLabel.lbl = marqueeLbl;
 
 			}
+			else
+			{
+				// A recycled row that showed a long text goes back to the plain label.
+				marquee.gameObject.SetActive(false);
+				lbl.gameObject.SetActive(true);
+				linqLabel.lbl = lbl;
+			}
 		}
 
 		/* リンク処理 */
