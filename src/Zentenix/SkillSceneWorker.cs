@@ -601,7 +601,8 @@ public class SkillSceneWorker : SceneWorker
 			int materialCount = 0;
 			if(isMaterial)
 			{
-				if(this.dicMaterialInfo.ContainsKey(materialId)) 
+				// dicMaterialInfo stays null when the material list request failed; the material then counts as none owned.
+				if(this.dicMaterialInfo != null && this.dicMaterialInfo.ContainsKey(materialId)) 
 				{
 					materialCount = this.dicMaterialInfo[materialId].num;
 				}

@@ -251,6 +251,41 @@ namespace Zentenix.Tests.Jobs
 				Assert.Equal(3, recipe.materials[1].count);
 			}
 		}
+
+		/// <summary>
+		/// The owned skills are answered but the owned materials (the second GetItemInfo) get an error status: the error
+		/// is shown and the recipes are still built, the materials counted as none owned, and the scene goes on.
+		/// </summary>
+		[Fact]
+		public void AnErrorForTheMaterialListStillBuildsTheRecipes()
+		{
+			using (var game = new Game())
+			{
+				game.BootToTop();
+				Master();
+				Prefab.DialogRoot();
+				MonoBehaviourSingleton<ApplicationModel>.Instance.pointInfo.ap = 5000;
+				game.Server.SetAnswer("GetPreparationTeamfacility", new GetPreparationTeamfacility.Response { status = 0, level = 2, conditions = new List<PreparationCondition>() });
+				game.Server.SetAnswer("GetItemInfo", new GetItemInfo.Response { status = 0, syntheticSkillList = new List<int> { Skill }, itemInfoList = new List<ItemInfo> { new ItemInfo { mid = OtherSkill, num = 2 } } });
+				game.Server.SetAnswer("GetSkillExchangeInfoList", new GetSkillExchangeInfoList.Response { status = 0, exchangeInfoList = new List<SkillExchangeInfo>() });
+				game.Server.SetAnswer("GetMiniFieldPlayersList", new GetMiniFieldPlayersList.Response { status = 0, fieldPlayers = new List<MiniPlayerInfo>() });
+				game.Server.SetAnswer("GetMiniPitchersList", new GetMiniPitchersList.Response { status = 0, pitchers = new List<MiniPlayerInfo>() });
+				SceneManager.AddScene(ScenePattern.Skill);
+				game.Run(() => false, 0.2);
+				SkillSynthesisDetailPanel detail;
+				var worker = Scene(out detail);
+				// The skill list (type 1) is asked first; once its answer is in, the material list (type 2) is answered with an error.
+				Assert.True(game.Run(() => typeof(SkillSceneWorker).GetField("dicSkillInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(worker) != null));
+				game.Server.SetAnswer("GetItemInfo", new GetItemInfo.Response { status = 1505 });
+
+				Assert.True(game.Run(() => worker.GetSkilSynthesisDataList() != null && worker.GetBatterList() != null));
+				Assert.Equal(2L, Harness.Field(game.Server.Received("GetItemInfo")[1], "type"));
+				Assert.NotNull(Prefab.OpenDialog());
+				var recipe = worker.GetSkilSynthesisDataList().Find(r => r.skillData.id == Skill);
+				Assert.Equal(new[] { 0, 2 }, recipe.materials.ConvertAll(m => m.count).ToArray());
+				Assert.True(recipe.isLessCost);
+			}
+		}
 	}
 
 	public class SkillSlotRule
