@@ -352,6 +352,12 @@ public class SupportRarityPanel : UIElement
 				}
 			}
 		}
+		else if(!rarityPlayerInfoDic.ContainsKey(player.playerId))
+		{
+			// With no request past the limit, a card not yet cached is cached as itself at index 0,
+			// the card as it is now, which SetSpPlayerRarity and Cancel read.
+			rarityPlayerInfoDic[player.playerId] = new List<PlayerInfo> { player };
+		}
 
 		// DecideButton stays disabled until an arrow sets a cost, as for a normal card.
 		DecideButton.isEnabled = false;

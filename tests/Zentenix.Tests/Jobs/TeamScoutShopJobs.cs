@@ -608,6 +608,76 @@ namespace Zentenix.Tests.Jobs
 				Assert.True(game.Run(() => watch.Loaded.Contains(ScenePattern.ShortCutMenu)));
 			}
 		}
+
+		/// <summary>
+		/// An SP card whose level (5) is above its soul rebirth limit (3), opened for the first time in the rarity panel:
+		/// no level choices are asked of the server, and the player info shows the card as it is, with Decide off.
+		/// </summary>
+		[Fact]
+		public void AnSpCardPastItsSoulLimitShowsItselfWithoutAskingForLevels()
+		{
+			using (var game = new Game())
+			{
+				Harness.Login(game);
+				Setup.Master("playerSpecDictionary", new Dictionary<int, PlayerSpec> { { 88, new PlayerSpec { CardId = 88 } } });
+				Setup.Master("skillRaritySlotNumSpecDic", new Dictionary<int, SkillRaritySlotNumSpec> { { 7, new SkillRaritySlotNumSpec { Rarity = 7, OpenNum = 4 } } });
+				var player = Rules.LineupPlayers.Fielder(88, 50, Zentenix.Define.Player.MainPositionType.CATCHER);
+				player.rare = (int)Zentenix.Define.GachaProbability.RareType.SP;
+				player.orverlapCount = 5;
+				player.rebirthSpSoulMax = 3;
+				player.rebirthMax = 9;
+				player.studyInfoList = new List<StudyInfo>();
+				player.skillList = new List<int>();
+				player.extendSkillList = new List<SkillSlot>();
+				// The ApplicationModel's rank tables as the core scene holds them (set in the scene, not loaded).
+				var model = MonoBehaviourSingleton<ApplicationModel>.Instance;
+				model.GetPlayerParamBasicRankSpecSelector().Add(0, new PlayerParamBasicRankSpec { Rank = 3 });
+				model.GetPlayerParamBasicRankSpecSelector().Add(1000, new PlayerParamBasicRankSpec { Rank = 4 });
+				model.GetPlayerParamBattingAptitudeRankSelector().Add(0, Zentenix.Define.Player.Rank.E);
+				model.GetPlayerParamBattingAptitudeRankSelector().Add(1000, Zentenix.Define.Player.Rank.D);
+				var panel = Harness.Worker<SupportRarityPanel>(p =>
+				{
+					// The prefab's rarity and rebirth areas, which Awake finds by path.
+					foreach (string path in new[] { "Panel_Select/Rarity", "Panel_Select/Rebirth/Label_Soul_SP", "Panel_Select/Rebirth/Label_YP", "Panel_Select/Rebirth/Rebirth_Select/Button_Minus", "Panel_Select/Rebirth/Rebirth_Select/Button_Plus", "Panel_Select/Rebirth/Big_Card_Base" })
+					{
+						Setup.Ui(p.gameObject, path);
+					}
+					Setup.Ui(p.gameObject, "Panel_Select/Rebirth/Rebirth_Select/Number").AddComponent<UISprite>();
+					var info = p.PlayerInfoPanel = Prefab.Add<SkillPlayerInfoPanel>(p.gameObject, "Panel_PlayerInfo");
+					Serialized.Widgets(p);
+					info.BatterParams = new List<SkillPlayerInfoPanel.ParameterPanel>();
+					info.EquipSkills = new List<SkillPlayerInfoPanel.SkillPanel>();
+					// Six fielding senses and three batting order aptitudes.
+					info.BatterAbilityRanks = new List<UISprite>();
+					for (int i = 0; i < 9; i++) info.BatterAbilityRanks.Add(Prefab.Add<UISprite>(p.gameObject, "Rank" + i));
+					for (int i = 0; i < 8; i++)
+					{
+						info.BatterParams.Add(Serialized.Group(info, new SkillPlayerInfoPanel.ParameterPanel()));
+						info.EquipSkills.Add(Serialized.Group(info, new SkillPlayerInfoPanel.SkillPanel()));
+					}
+					Serialized.Widgets(info);
+					info.MiniCard = new GameObject(MiniCardUtility.MiniCardPrefabName);
+					Prefab.Widgets(info.MiniCard.AddComponent<MiniCardDrawer>(), "Widgets");
+					info.MiniCard.AddComponent<BoxCollider>();
+					// The card the active panel chose, with its eight empty skill slots (SupportActivePlayerPanel's SetParameter).
+					info.playerInfo = player;
+					var slots = new List<Zentenix.Define.Skill.SkillDataProperty>();
+					for (int i = 0; i < 8; i++) slots.Add(new Zentenix.Define.Skill.SkillDataProperty());
+					Prefab.Field(info, "equipSkills", slots);
+				});
+
+				panel.StartCoroutine(panel.SetPlayerParameter(player));
+
+				// The figures shown are the card's own (50), with no change beside them; the big card then stops at the
+				// card frame spec, master data not in the tree.
+				var contact = panel.PlayerInfoPanel.BatterParams[0];
+				Assert.True(game.Run(() => contact.ParamValue.text == "50", 2));
+				Assert.Equal(string.Empty, contact.DiffValue.text);
+				Assert.Equal("UIparts_SP_level_5", panel.spritePlusNum.spriteName);
+				Assert.Empty(game.Server.Received("GetRebirthSPPlayerSelect"));
+				Assert.False(panel.DecideButton.isEnabled);
+			}
+		}
 	}
 
 	public class StudyAbroadJob
