@@ -30,17 +30,13 @@ namespace Zentenix
 
 		protected override void OnUpdate(float factor, bool isFinished)
 		{
-			// The final frame with isFinished true is skipped, so the last applied value is the
-			// one from the frame before.
-			if (!isFinished)
-			{
-				// Linear blend; from 2, to 4 at factor 0.25 gives 2.5.
-				value = from * (1f - factor) + to * factor;
+			// Linear blend; from 2, to 4 at factor 0.25 gives 2.5. The final frame (isFinished) is
+			// applied too, so the camera ends on to.
+			value = from * (1f - factor) + to * factor;
 
-                cam.orthographicSize = value;
-				// The camera must carry a UIDraggableCamera, or this throws every frame.
-				cam.gameObject.GetComponent<UIDraggableCamera>().scale = new Vector2( value, value );
-			}
+            cam.orthographicSize = value;
+			// The camera must carry a UIDraggableCamera, or this throws every frame.
+			cam.gameObject.GetComponent<UIDraggableCamera>().scale = new Vector2( value, value );
 		}
 	}
 }
