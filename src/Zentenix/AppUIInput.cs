@@ -355,6 +355,14 @@ namespace Zentenix {
 				}
 			}
 			
+			// The Enter key's line feed is rejected. With manual line feed on it is kept, because the
+			// lines LineFeed breaks are set through the value, which passes this validator too.
+			if(IgnoreShortcutEnter && !m_isManualLineFeed) {
+				if(addedChar == '\n') {
+					return (char)0x0000;
+				}
+			}
+			
 			if(HiraganaOnly) {
 				// Accepts U+3041–U+3093 only, so other characters such as the long-vowel mark are
 				// rejected.
