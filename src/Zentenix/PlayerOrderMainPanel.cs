@@ -1218,11 +1218,10 @@ namespace Zentenix
                 var dropBattingOrder = PlayerBattingOrder(dropTargetCard);
                 var dragBattingOrder = PlayerBattingOrder(draggedCard);
                 var dragIndex = ChangePlayer(dropTargetCard, dropBattingOrder, draggedCardDrawer.Info);
-                // When a starting batter moves onto an empty starting slot, the vacated slot takes
-                // the target's batting order. Otherwise the vacated slot keeps its own order, or
-                // for bench slots the position number, which ChangePlayer ignores for bench slots.
+                // The vacated slot keeps its own order, or for bench slots the position number,
+                // which ChangePlayer ignores for bench slots.
                 // The vacated slot gets null, so it becomes empty.
-                ChangePlayer(draggedCard, draggedCard.Type == PlayerType.StartBatter && dropTargetCard.Type == PlayerType.StartBatter ? dropBattingOrder : dragBattingOrder >= 0 ? dragBattingOrder : (int)draggedCard.Position, null);
+                ChangePlayer(draggedCard, dragBattingOrder >= 0 ? dragBattingOrder : (int)draggedCard.Position, null);
                 // The dragged card now occupies the target slot, so that slot's index becomes the
                 // one returned when the dragged player was placed there.
                 dropTargetCard.Index = dragIndex;
