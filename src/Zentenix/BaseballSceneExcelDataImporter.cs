@@ -352,9 +352,9 @@ namespace Zentenix
                                     case ConstBaseballCommon.RunnerActionType.Start:
                                     case ConstBaseballCommon.RunnerActionType.Steal:
                                     case ConstBaseballCommon.RunnerActionType.TagUp:
-                                        if ( currentRunnerActionInfoData.m_targetBaseId == ConstBaseballCommon.BaseId.First )
+                                        if ( currentRunnerActionInfoData.m_targetBaseId == ConstBaseballCommon.BaseId.Home )
                                         {
-                                            // An advance whose target is First is stored as Num.
+                                            // An advance whose target is Home is stored as Num.
                                             // Runs and total bases then treat Num as reaching
                                             // home.
                                             currentRunnerActionInfoData.m_targetBaseId  = ConstBaseballCommon.BaseId.Num;

@@ -242,10 +242,21 @@ namespace Zentenix.Tests
 		[Fact]
 		public void ARunnerTaggedOutAtHomeScoresNoRun()
 		{
-			// a grounder out; the runner on third is sent home (Num, as the importer keeps home) and tagged out there
+			// a grounder out; the runner on third is sent home and tagged out there
 			BaseballSceneData scene = Import(
 				"イニング=1 裏表=Top 打席結果=Batted 打撃結果=Out 打球の種類=Grounder 現在の塁=Home", "現在の塁=First", "現在の塁=Second",
-				"現在の塁=Third 目標の塁=Num 走者行動=Go 走者結果=TouchOut");
+				"現在の塁=Third 目標の塁=Home 走者行動=Go 走者結果=TouchOut");
+
+			Assert.Equal(0, scene.GetAtBatData(0).Run);
+			Assert.Equal(0, scene.GetTotalScore(ConstBaseballCommon.TeamSide.Visitor));
+		}
+
+		[Fact]
+		public void ABatterWhoSinglesReachesFirstAndScoresNoRun()
+		{
+			BaseballSceneData scene = Import(
+				"イニング=1 裏表=Top 打席結果=Batted 打撃結果=Hit 打球の種類=Grounder 塁打=1 現在の塁=Home 目標の塁=First 走者行動=Go 走者結果=Safe",
+				"現在の塁=First", "現在の塁=Second", "現在の塁=Third");
 
 			Assert.Equal(0, scene.GetAtBatData(0).Run);
 			Assert.Equal(0, scene.GetTotalScore(ConstBaseballCommon.TeamSide.Visitor));
